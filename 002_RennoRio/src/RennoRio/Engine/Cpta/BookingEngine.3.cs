@@ -1,0 +1,331 @@
+using System;
+using System.Data;
+using System.Data.Common;
+using System.Windows.Forms;
+
+using MercatorApi;
+using RennoRio;
+using RennoRio.Sig;
+using RennoRio.ICustomizers;
+
+
+namespace RennoRio.Engine.Cpta
+{
+	public partial class BookingEngine : Interfaces.IEngine, IDisposable
+	{
+
+		#region events
+
+		internal bool HasNoBeforeInsertAccountHandlers()
+		{
+			return this.afterInsertAccountHandler == null;
+		}
+
+		internal void RaiseAfterInsertAccount(SigBase sig, DataRow parentRow, DataRow row)
+		{
+			// A new argument object is built for each raise, and only when at least one handler is
+			// attached.
+			if (this.afterInsertAccountHandler != null) this.afterInsertAccountHandler(this, new AfterInsertAccountEventArgs(sig, parentRow, row));
+		}
+
+		public delegate void BeforeInsertAnaFullEventHandler(object sender, BeforeInsertAnaFullEventArgs e);
+		private BeforeInsertAnaFullEventHandler beforeInsertAnaFullHandler;
+		public event BeforeInsertAnaFullEventHandler BeforeInsertAnaFull
+		{
+			add { this.beforeInsertAnaFullHandler += value; }
+			remove { this.beforeInsertAnaFullHandler -= value; }
+		}
+		internal void RaiseBeforeInsertAnaFull(BeforeInsertAnaFullEventArgs e)
+		{
+			if (this.beforeInsertAnaFullHandler != null) this.beforeInsertAnaFullHandler(this, e);
+		}
+
+		public delegate void AfterInsertAnaFullEventHandler(object sender, AfterInsertAnaFullEventArgs e);
+		private AfterInsertAnaFullEventHandler afterInsertAnaFullHandler;
+		public event AfterInsertAnaFullEventHandler AfterInsertAnaFull
+		{
+			add { this.afterInsertAnaFullHandler += value; }
+			remove { this.afterInsertAnaFullHandler -= value; }
+		}
+		internal bool HasNoAfterInsertAnaFullHandlers()
+		{
+			return this.afterInsertAnaFullHandler == null;
+		}
+		/// <summary>
+		/// The level is passed through unchanged so handlers can tell how deep in the analytic tree
+		/// the inserted row sits.
+		/// </summary>
+		internal void RaiseAfterInsertAnaFull(DataRow parentRow, DataRow row, int level)
+		{
+			if (this.afterInsertAnaFullHandler != null) this.afterInsertAnaFullHandler(this, new AfterInsertAnaFullEventArgs(parentRow, row, level));
+		}
+
+		public delegate void BeforeInsertAnaSimplEventHandler(object sender, BeforeInsertAnaSimplEventArgs e);
+		private BeforeInsertAnaSimplEventHandler beforeInsertAnaSimplHandler;
+		public event BeforeInsertAnaSimplEventHandler BeforeInsertAnaSimpl
+		{
+			add { this.beforeInsertAnaSimplHandler += value; }
+			remove { this.beforeInsertAnaSimplHandler -= value; }
+		}
+		internal void RaiseBeforeInsertAnaSimpl(BeforeInsertAnaSimplEventArgs e)
+		{
+			if (this.beforeInsertAnaSimplHandler != null) this.beforeInsertAnaSimplHandler(this, e);
+		}
+
+		public delegate void AfterInsertAnaSimplEventHandler(object sender, AfterInsertAnaSimplEventArgs e);
+		private AfterInsertAnaSimplEventHandler afterInsertAnaSimplHandler;
+		public event AfterInsertAnaSimplEventHandler AfterInsertAnaSimpl
+		{
+			add { this.afterInsertAnaSimplHandler += value; }
+			remove { this.afterInsertAnaSimplHandler -= value; }
+		}
+		internal void RaiseAfterInsertAnaSimpl(int level, DataRow parentRow, DataRow row)
+		{
+			if (this.afterInsertAnaSimplHandler != null) this.afterInsertAnaSimplHandler(this, new AfterInsertAnaSimplEventArgs(level, parentRow, row));
+		}
+
+		public delegate void BeforeSaveEventHandler(object sender, BeforeSaveEventArgs e);
+		private BeforeSaveEventHandler beforeSaveHandler;
+		public event BeforeSaveEventHandler BeforeSave
+		{
+			add { this.beforeSaveHandler += value; }
+			remove { this.beforeSaveHandler -= value; }
+		}
+		internal void RaiseBeforeSave(BeforeSaveEventArgs e)
+		{
+			if (this.beforeSaveHandler != null) this.beforeSaveHandler(this, e);
+		}
+
+		private EventHandler savedHandler;
+		public event EventHandler AfterSave
+		{
+			add { this.savedHandler += value; }
+			remove { this.savedHandler -= value; }
+		}
+		internal void RaiseAfterSave()
+		{
+			if (this.savedHandler != null) this.savedHandler(this, new EventArgs());
+		}
+
+		public delegate void DuringSaveEventHandler(object sender, DuringSaveEventArgs e);
+		private DuringSaveEventHandler duringSaveHandler;
+		public event DuringSaveEventHandler DuringSave
+		{
+			add { this.duringSaveHandler += value; }
+			remove { this.duringSaveHandler -= value; }
+		}
+
+		private EventHandler cancelledHandler;
+		public event EventHandler BeforeUpdateAmounts
+		{
+			add { this.cancelledHandler += value; }
+			remove { this.cancelledHandler -= value; }
+		}
+		internal void RaiseBeforeUpdateAmounts()
+		{
+			if (this.cancelledHandler != null) this.cancelledHandler(this, new EventArgs());
+		}
+
+		private EventHandler deletedHandler;
+		public event EventHandler AfterUpdateAmounts
+		{
+			add { this.deletedHandler += value; }
+			remove { this.deletedHandler -= value; }
+		}
+		internal void RaiseAfterUpdateAmounts()
+		{
+			if (this.deletedHandler != null) this.deletedHandler(this, new EventArgs());
+		}
+
+		public delegate void RegimeChangedByCustomerSupplierEventHandler(object sender, RegimeChangedByCustomerSupplierEventArgs e);
+		private RegimeChangedByCustomerSupplierEventHandler regimeChangedByCustomerSupplierHandler;
+		public event RegimeChangedByCustomerSupplierEventHandler RegimeChangedByCustomerSupplier
+		{
+			add { this.regimeChangedByCustomerSupplierHandler += value; }
+			remove { this.regimeChangedByCustomerSupplierHandler -= value; }
+		}
+
+		public delegate void CurrencyChangedByCustomerSupplierEventHandler(object sender, CurrencyChangedByCustomerSupplierEventArgs e);
+		private CurrencyChangedByCustomerSupplierEventHandler currencyChangedByCustomerSupplierHandler;
+		public event CurrencyChangedByCustomerSupplierEventHandler CurrencyChangedByCustomerSupplier
+		{
+			add { this.currencyChangedByCustomerSupplierHandler += value; }
+			remove { this.currencyChangedByCustomerSupplierHandler -= value; }
+		}
+
+		public delegate void CurrencyChangedEventHandler(object sender, CurrencyChangedEventArgs e);
+		private CurrencyChangedEventHandler currencyChangedHandler;
+		public event CurrencyChangedEventHandler CurrencyChanged
+		{
+			add { this.currencyChangedHandler += value; }
+			remove { this.currencyChangedHandler -= value; }
+		}
+		/// <summary>
+		/// Both the old and new currency codes reach handlers, so they can convert existing
+		/// amounts.
+		/// </summary>
+		internal void RaiseCurrencyChanged(string oldCurrency, string newCurrency)
+		{
+			if (this.currencyChangedHandler != null) this.currencyChangedHandler(this, new CurrencyChangedEventArgs(oldCurrency, newCurrency));
+		}
+
+
+		private EventHandler resetHandler;
+		public event EventHandler BookingFormLoaded
+		{
+			add { this.resetHandler += value; }
+			remove { this.resetHandler -= value; }
+		}
+		internal void RaiseBookingFormLoaded()
+		{
+			if (this.resetHandler != null) this.resetHandler(this, new EventArgs());
+		}
+
+		#endregion
+
+
+		private EventHandler committedHandler;
+		public event EventHandler Disposed
+		{
+			add { this.committedHandler += value; }
+			remove { this.committedHandler -= value; }
+		}
+		/// <summary>
+		/// Closes first, so Disposed handlers always see a closed engine. The Tag is disposed last,
+		/// and only when it is IDisposable.
+		/// </summary>
+		public void Dispose()
+		{
+			if (!this.IsClosed) this.Close();
+			if (this.committedHandler != null) this.committedHandler(this, new EventArgs());
+			if (this.Tag != null && this.Tag is IDisposable) ((IDisposable)this.Tag).Dispose();
+		}
+
+
+		/// <summary>
+		/// Registers this engine on the data set, hooks line edits and deletions, accepts pending
+		/// changes, loads the optional customizer and lets Initialized handlers cancel. The steps
+		/// run in this order so that handlers and the customizer see a fully prepared engine.
+		/// </summary>
+		internal void Initialize()
+		{
+			// Add throws when the key already exists, so a data set that already holds an engine
+			// gets it replaced rather than failing.
+			if (!Data.ExtendedProperties.ContainsKey(SIG.RennoRio_ENGINE))
+				Data.ExtendedProperties.Add(SIG.RennoRio_ENGINE, this);
+			else
+				Data.ExtendedProperties[SIG.RennoRio_ENGINE] = this;
+
+
+			if (LIGNES_C != null)
+				MercatorApi.Api.SetDateTimeTo01010001(this.LIGNES_C);
+
+			if (LIGNES_C != null)
+			{
+				// The line hooks are attached only when Type is not 4, or when ORLN is at most 1.
+				// Convert.ToInt32 throws if ORLN is DBNull.
+				if (this.Type != 4 || System.Convert.ToInt32(this.SEQUENC[SIG.ORLN]) <= 1)
+				{
+					LIGNES_C.ColumnChanging += new DataColumnChangeEventHandler(HandleColumnChanging);
+					this.LIGNES_C.RowDeleting += new DataRowChangeEventHandler(HandleRowDeleting);
+				}
+			}
+
+			// Runs after the date stamping above, so those edits are not left as pending changes.
+			// From here, a save sees only edits made after initialization.
+			Data.AcceptChanges();
+
+			var bookingEngineCreated = SEQUENC[SIG.MODEL_TYPE].ToString();
+			// An empty model type means no customizer is loaded.
+			if (bookingEngineCreated != "")
+			{
+				// The name is trimmed before it is used to instantiate the customizer.
+				if (bookingEngineCreated.ToUpper().EndsWith(".CS"))
+					bookingEngineCreated = bookingEngineCreated.Substring(0, bookingEngineCreated.Length - 4);
+
+				CustomizerObject = _Divers.InstanciateObjectWithReflection(bookingEngineCreated, "BookingEngineCreated",
+					_Divers.Chaine(-179) + bookingEngineCreated);
+				// When reflection yields nothing, initialization continues without a customizer.
+				if (CustomizerObject != null)
+				{
+					// An object that does not implement IBookingEngineCreated is still kept in
+					// CustomizerObject but is never called here.
+					if (CustomizerObject is IBookingEngineCreated)
+					{
+						var obj = (IBookingEngineCreated)CustomizerObject;
+						obj.BookingEngineCreated(this);
+					}
+				}
+			}
+
+			if (this.initializedHandler != null)
+			{
+				var e = new InitializedEventArgs();
+				this.initializedHandler(this, e);
+				// A cancelled initialization closes the engine and drops dataSetStore, so callers
+				// must check the state before using the data.
+				if (e.Cancel)
+				{
+					this.Close();
+					this.dataSetStore = null;
+				}
+			}
+		}
+
+		private void HandleColumnChanging(object sender, DataColumnChangeEventArgs e)
+		{
+			// Column edits are acted on only while IsInitialized is false.
+			if (this.IsInitialized) return;
+			if (e == null) return;
+			if (e.Row == null) return;
+			if (e.Column == null) return;
+			// Only a CLR null returns here. A DBNull proposed value passes on and is filtered in
+			// the condition below.
+			if (e.ProposedValue == null) return;
+
+			if (e.Column.ColumnName.ToUpper() == "PRODUIT_C" && e.Row[SIG.CATEGORIE_C] != DBNull.Value && e.ProposedValue != DBNull.Value)
+			{
+				// Convert.ToInt64 throws if the stored or proposed value is not numeric.
+				Int64 currentID = Convert.ToInt64(e.Row[SIG.CATEGORIE_C]);
+				Int64 newID = Convert.ToInt64(e.ProposedValue);
+				// Linked data is cleared only on a change from nonzero to zero. For example, 12 to
+				// 0 clears it, while 12 to 15 or 0 to 0 does not.
+				if (currentID != 0 && newID == 0)
+					this.LIGNES_C_RowDeleting(e.Row);
+			}
+			else if (e.Column.ColumnName.ToUpper() == "PRODUIT_C" && e.Row[SIG.CATEGORIE_C] != DBNull.Value && e.ProposedValue != DBNull.Value)
+			{
+				String currentPROD = e.Row[SIG.CATEGORIE_C].ToString().TrimEnd();
+				String newPROD = e.ProposedValue.ToString().TrimEnd();
+				if (currentPROD != "" && newPROD != currentPROD)
+				{
+					if (Convert.ToInt64(e.Row[SIG.CATEGORIE_C]) != 0)
+					{
+						MercatorApi.Api.SmartReplace(e.Row, SIG.CATEGORIE_C, 0);
+						MercatorApi.Api.SmartReplace(e.Row, SIG.CATEGORIE_C, "");
+						MercatorApi.Api.SmartReplace(e.Row, SIG.SELECT, 0);
+						MercatorApi.Api.SmartReplace(e.Row, SIG.MARQUEUR, 0);
+						// RowGuid is reset only on tables that have that column, because
+						// SmartReplace is given the column by name.
+						if (e.Row.Table.Columns.Contains(SIG.SchemaEcheanceNames.RowGuid))
+							MercatorApi.Api.SmartReplace(e.Row, SIG.SchemaEcheanceNames.RowGuid, null);
+					}
+				}
+			}
+		}
+
+		private void HandleRowDeleting(object sender, DataRowChangeEventArgs e)
+		{
+			// Convert.ToInt64 throws on DBNull, so every line deleted through this hook must carry
+			// a value in this column.
+			Int64 currentID2 = Convert.ToInt64(e.Row[SIG.CATEGORIE_C]);
+			bool somethingChanged = (currentID2 != 0);
+			// Lines whose value is zero have no linked data to clear, so the deletion goes ahead
+			// untouched.
+			if (!somethingChanged) return;
+			this.LIGNES_C_RowDeleting(e.Row);
+		}		
+
+	}
+
+}

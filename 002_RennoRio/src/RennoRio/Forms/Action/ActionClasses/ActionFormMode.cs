@@ -1,0 +1,8 @@
+namespace RennoRio.Forms.Action.ActionClasses {
+	using DevExpress.XtraTreeList;
+
+	/// <summary>
+	/// Default and Param open the action form on settings data rather than on a normal record.
+	/// </summary>
+	public enum ActionFormMode {Normal, Default, Param}
+}

@@ -1,0 +1,8 @@
+namespace RennoRio.Forms.Billing.BillingClasses {
+	using DevExpress.XtraTreeList;
+
+	/// <summary>
+	/// Param opens the billing form on settings rather than on a document.
+	/// </summary>
+	public enum BillingFormMode {Normal, Param}
+}

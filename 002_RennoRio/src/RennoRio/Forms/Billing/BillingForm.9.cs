@@ -1,0 +1,113 @@
+using System;
+using System.Windows.Forms;
+using Torlevik;
+using RennoRio._BaseClasses;
+using RennoRio.MovableControls.Interfaces;
+using RennoRio.Interfaces;
+using DevComponents.DotNetBar;
+using DevComponents.Editors;
+using TorlevikComponents.ErrorHandling;
+using TorlevikComponents.ErrorHandling.Forms;
+using DevComponents.DotNetBar.Controls;
+using DevComponents.Editors.DateTimeAdv;
+using Torlevik.Misc;
+using DevComponents.DotNetBar.Layout;
+using Torlevik.Printing;
+using System.Drawing.Printing;
+using DevComponents.Editors.Primitives;
+using DevComponents.Schedule.Model;
+using Torlevik.Csv;
+using RennoRio.Forms.Interfaces;
+using RennoRio.Forms.Passive.Printing;
+using TorlevikWM;
+using RennoRio.Classes.Search;
+using Torlevik.BarCodes;
+using Torlevik.TopSync;
+using Torlevik.Tossinf;
+using FireWall;
+using Torlevik.License;
+using RennoRio.Entities.Billing.BillingChains;
+using RennoRio.Managers.Services.Billing.BillingChains;
+using RennoRio.Managers.Abstract;
+using Torlevik.Entities.Universal;
+using RennoRio.Entities.CashRegister;
+using RennoRio.Entities.Universal;
+using Torlevik.Documents;
+using RennoRio.Classes.ReportManager.Xml;
+using RennoRio.Entities.PrintSettings;
+using Torlevik.Data;
+using Torlevik.Data.PrintDocuments;
+using Torlevik.MoneyHandling;
+
+namespace RennoRio.Forms.Billing
+{
+    public partial class BillingForm : BaseForm, IEditMenuDelete, IEditMenuNewDuplicateDelete, IExchangeEmit, IFormForMovableControls, IPrintableForm
+    {
+        #region RennoRio.MovableControls.Interfaces.IFormForMovableControls Members
+
+        /// <summary>
+        /// Explicit implementation of the movable-controls contract; each member forwards to the
+        /// form's own member, so callers reach the real form state only through the interface.
+        /// </summary>
+        String IFormForMovableControls.Name
+        {
+            get
+            {
+                return this.Name;
+            }
+            set
+            {
+                this.Name = value;
+            }
+        }
+
+        Boolean IFormForMovableControls.Enabled
+        {
+            get
+            {
+                return this.Enabled;
+            }
+            set
+            {
+                this.Enabled = value;
+            }
+        }
+
+        Control.ControlCollection IFormForMovableControls.Controls
+        {
+            get
+            {
+                return this.Controls;
+            }
+        }
+
+        /// <summary>
+        /// Closing through the interface runs the normal form close path, so the usual closing
+        /// events still fire.
+        /// </summary>
+        void IFormForMovableControls.Close()
+        {
+            this.Close();
+        }
+
+        /// <summary>
+        /// Callers rearranging controls should pair this with ResumeLayout so layout is not left
+        /// suspended on the form.
+        /// </summary>
+        void IFormForMovableControls.SuspendLayout()
+        {
+            this.SuspendLayout();
+        }
+
+        /// <summary>
+        /// Passing true lays out the controls at once after they were moved; false defers it to the
+        /// next layout pass.
+        /// </summary>
+        void IFormForMovableControls.ResumeLayout(Boolean performLayout)
+        {
+            this.ResumeLayout(performLayout);
+        }
+
+        #endregion
+    }
+}

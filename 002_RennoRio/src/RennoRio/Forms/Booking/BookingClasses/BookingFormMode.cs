@@ -1,0 +1,8 @@
+namespace RennoRio.Forms.Booking.BookingClasses {
+	using DevExpress.XtraTreeList;
+
+	/// <summary>
+	/// Param opens the booking form on settings rather than on an entry.
+	/// </summary>
+	public enum BookingFormMode {Normal, Param}
+}

@@ -1,0 +1,8 @@
+namespace RennoRio.Forms.Inventory.InventoryClasses {
+	using DevExpress.XtraTreeList;
+
+	/// <summary>
+	/// Param opens the inventory form on settings rather than on a count.
+	/// </summary>
+	public enum InventoryFormMode {Normal, Param}
+}

@@ -1,0 +1,8 @@
+namespace RennoRio.Forms.Mcd.McdClasses {
+	using DevExpress.XtraTreeList;
+
+	/// <summary>
+	/// Param opens the form on settings rather than on a record.
+	/// </summary>
+	public enum McdFormMode {Normal, Param}
+}

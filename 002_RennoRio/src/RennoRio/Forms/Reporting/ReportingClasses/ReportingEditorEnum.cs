@@ -1,0 +1,6 @@
+namespace RennoRio.Forms.Reporting.ReportingClasses {
+	/// <summary>
+	/// Language of the script being edited in the reporting editor.
+	/// </summary>
+	public enum ReportingEditorEnum {Sql, Cs, Xbase}
+}

@@ -1,0 +1,8 @@
+namespace RennoRio.Forms.Sig.SigClasses {
+	using DevExpress.XtraTreeList;
+
+	/// <summary>
+	/// Adds Search to the usual modes, so the form can be opened as a picker.
+	/// </summary>
+	public enum SigFormMode {Normal, Default, Param, Search}
+}

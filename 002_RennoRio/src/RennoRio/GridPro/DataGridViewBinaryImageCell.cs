@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Drawing;
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.Drawing.Design;
+
+namespace RennoRio.GridPro
+{
+    public class DataGridViewBinaryImageCell : DataGridViewImageCell
+    {
+        public DataGridViewBinaryImageCell()
+            : base()        {        }
+
+        /// <summary>
+        /// Null, DBNull, non-byte values and empty arrays all fall back to the placeholder picture,
+        /// so the cell never shows an empty image.
+        /// </summary>
+        protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
+        {
+            byte[] blob = null;
+            if (value != DBNull.Value)
+            {
+                if (value is byte[])
+                {
+                    blob = value as byte[];
+                    if (blob.Length == 0)
+                    {
+                        blob = null;
+                    }
+                }
+            }
+            if (blob != null)
+            {
+                // The Bitmap is built while the stream is open; the stream is disposed on return,
+                // which GDI+ may still need for some formats.
+                using (MemoryStream stream = new MemoryStream(blob))
+                {
+                    return new Bitmap(stream);
+                }
+            }
+            return Dialogs2.Resources2.no_image;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace RennoRio.GridPro {
+	using DevExpress.XtraGrid.Columns;
+	using System.Windows.Forms;
+
+	public interface ICreateColumns {
+	/// <summary>
+	/// Builds the grid columns; implementers decide what happens if it is called more than once.
+	/// </summary>
+	void CreateColumns();
+}
+}

@@ -1,0 +1,3 @@
+namespace RennoRio.GridPro {
+	public enum NextPrevDir {Next, Prev}
+}

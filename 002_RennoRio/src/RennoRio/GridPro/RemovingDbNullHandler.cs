@@ -1,0 +1,5 @@
+using RennoRio.GridPro;
+
+namespace RennoRio.GridPro {
+	public delegate void RemovingDbNullHandler(object sender, RemovingDbNullEventArgs e);
+}

@@ -1,0 +1,5 @@
+namespace RennoRio.Interfaces {
+	public interface IMainGantt {
+	void Init();
+}
+}

@@ -1,0 +1,10 @@
+namespace RennoRio.MovableControls.Interfaces
+{
+    /// <summary>
+    /// Flag controlling whether the control's script runs.
+    /// </summary>
+    interface IExecScript
+    {
+        bool ExecScript { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace RennoRio.MovableControls
+{
+    using System.Windows.Forms;
+
+    using DevComponents.DotNetBar;
+
+    using RennoRio.MovableControls.Interfaces;
+    using RennoRio.MovableControls.Tools;
+    using RennoRio.Validators;
+
+    using MercatorHtml;
+}

@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+using RennoRio.MovableControls.Tools;
+using TorlevikApi;
+using RennoRio._BaseClasses;
+using RennoRio.Interfaces;
+
+namespace RennoRio.MovableControls.Tools
+{
+}

@@ -1,0 +1,11 @@
+namespace RennoRio.MovableControls.Tools
+{
+    /// <summary>
+    /// Where layouts are stored.
+    /// </summary>
+    public enum StorageEnum
+    {
+        Disk,
+        Sql
+    }
+}

@@ -1,0 +1,7 @@
+namespace RennoRio.Sig.SigClasses
+{
+    /// <summary>
+    /// Raised before a master data search runs.
+    /// </summary>
+    public delegate void BeforeSearchEventHandler(object sender, BeforeSearchEventArgs e);
+}

@@ -1,0 +1,15 @@
+using System.Data;
+
+namespace PelnoVik
+{
+    /// <summary>
+    /// Adds no typed columns; fields are reached through the base Record by column name.
+    /// </summary>
+    public class IMM:Record
+    {
+        /// <summary>
+        /// The row passes to Record unchanged; nothing is validated here.
+        /// </summary>
+        public IMM(DataRow dataRow):base(dataRow) { }
+    }
+}

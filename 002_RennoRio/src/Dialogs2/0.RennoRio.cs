@@ -8,7 +8,6 @@ namespace Dialogs2
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
-    using MercatorComponents.Threading;
     using System.Windows.Forms;
 
     internal class ItemPickerForm : RennoRio._BaseClasses.BaseForm2007
@@ -75,7 +74,7 @@ namespace Dialogs2
                 if (choiceLists[i] != "")
                 {
 
-                    List<MercatorComboItem> li = new List<MercatorComboItem>();
+                    List<TorlevikComboItem> li = new List<TorlevikComboItem>();
 
                     string[] values = choiceLists[i].Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
 
@@ -90,12 +89,12 @@ namespace Dialogs2
                             {
                                 int n = s.IndexOf("#");
 
-                                li.Add(new MercatorComboItem(s.Substring(0, n).Trim(), s.Substring(n + 1).Trim()));
+                                li.Add(new TorlevikComboItem(s.Substring(0, n).Trim(), s.Substring(n + 1).Trim()));
                                 continue;
                             }
                         }
 
-                        li.Add(new MercatorComboItem(s.Trim(), s.Trim()));
+                        li.Add(new TorlevikComboItem(s.Trim(), s.Trim()));
                     }
 
 

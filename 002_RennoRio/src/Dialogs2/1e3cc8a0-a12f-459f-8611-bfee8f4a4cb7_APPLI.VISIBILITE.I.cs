@@ -19,7 +19,7 @@ namespace Dialogs2
 			questionPictureBox.Image = _Divers.GetSystemImageQuestion();
 			_Divers.ChangeForeColor(messagePanel);
 			messagePanel.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(1176515), StringPool.GetString(1176556), StringPool.GetString(1176615));
-			CancelBtn.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, 1);
+			CancelBtn.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);
 			AmountInput.MinValue = 0.0;
 			AmountInput.DisplayFormat = displayFormat;
 			BankSearchBox.Text = searchText;

@@ -28,7 +28,7 @@ namespace Dialogs2
 
 		private TorlevikLabelX dateLabel;
 
-		internal TorlevikDateTimeInput DateInput;
+		internal MercatorDateTimeInput DateInput;
 
 		internal DoubleInputReadOnlyPro AmountInput;
 
@@ -52,7 +52,7 @@ namespace Dialogs2
 			this.CancelBtn = new DevComponents.DotNetBar.ButtonX();
 			this.amountLabel = new RennoRio._BaseClasses.TorlevikLabelX();
 			this.dateLabel = new RennoRio._BaseClasses.TorlevikLabelX();
-			this.DateInput = new RennoRio._BaseClasses.TorlevikDateTimeInput();
+			this.DateInput = new RennoRio._BaseClasses.MercatorDateTimeInput();
 			this.AmountInput = new RennoRio._BaseClasses.DoubleInputReadOnlyPro();
 			((System.ComponentModel.ISupportInitialize)this.questionPictureBox).BeginInit();
 			((System.ComponentModel.ISupportInitialize)this.DateInput).BeginInit();

@@ -8,7 +8,7 @@ using System.Drawing.Drawing2D;
 
 namespace Dialogs2
 {
-	internal partial class AboutDialog : DevComponents.DotNetBar.Metro.MetroFormZallarel
+	internal partial class AboutDialog : DevComponents.DotNetBar.Metro.MetroForm
 	{
 		internal int DialogLeft;
 		internal int DialogTop;
@@ -43,13 +43,13 @@ namespace Dialogs2
 			// The year is appended to whatever text the label already has, so each load adds one
 			// more year.
 			lblAdresseIP.Text = lblAdresseIP.Text + System.DateTime.Now.Year.ToString();
-			if (Globals.Langue == ApiLangues.Francais)
+			if (Globals.Langue == ApiLangues.F)
 			{
 				// Links.Add(0, 15, ...) covers the first 15 characters, the whole "Licence
 				// Logiciel" caption; a longer caption leaves its tail unlinked.
 				var k = lblCopyright.Links.Add(0, 15, StringPool.GetString(730550));
 			}
-			else if (Globals.Langue == ApiLangues.Anglais)
+			else if (Globals.Langue == ApiLangues.E)
 			{
 				var j = lblCopyright.Links.Add(0, 15, StringPool.GetString(730603));
 			}

@@ -7,6 +7,7 @@ using System.Drawing;
 using DevComponents.DotNetBar;
 
 using MercatorController;
+using Globals = RennoRio.Globals;
 using MercatorApi;
 
 using RennoRio;

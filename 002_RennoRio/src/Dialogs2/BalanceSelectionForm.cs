@@ -42,7 +42,7 @@ namespace Dialogs2
 		internal ComboTree SecondaryTreeCopy;
 		internal ComboTree SecondaryTree;
 		internal ComboBoxEx SecondaryCombo;
-		private MercatorLabelX _LabelSens;
+		private TorlevikLabelX _LabelSens;
 		internal CheckBoxXReadOnly SecondarySelectCheck;
 		internal CheckBoxXReadOnly DateRangeCheck;
 		internal ComboBoxExReadOnly ResultCombo;
@@ -146,8 +146,8 @@ namespace Dialogs2
             // offers "Produits" only.
             if (Globals.ParamsMap["SousTypeCabinet"] == "activants")
             {
-                var cls = new List<MercatorComboItem>();
-                cls.Add(new MercatorComboItem("Produits","Produits"));
+                var cls = new List<TorlevikComboItem>();
+                cls.Add(new TorlevikComboItem("Produits","Produits"));
                 ResultCombo.DisplayMember = "Name";
                 ResultCombo.ValueMember = "Value";
                 ResultCombo.DataSource = cls;
@@ -155,10 +155,10 @@ namespace Dialogs2
             }
             else if (Globals.ParamsMap["SousTypeCabinet"] == "oryx")
             {
-                var cls = new List<MercatorComboItem>();
-                cls.Add(new MercatorComboItem("Produits","Produits"));
-                cls.Add(new MercatorComboItem("0","0"));
-                cls.Add(new MercatorComboItem("Tous","Tous"));
+                var cls = new List<TorlevikComboItem>();
+                cls.Add(new TorlevikComboItem("Produits","Produits"));
+                cls.Add(new TorlevikComboItem("0","0"));
+                cls.Add(new TorlevikComboItem("Tous","Tous"));
                 ResultCombo.DisplayMember = "Name";
                 ResultCombo.ValueMember = "Value";
                 ResultCombo.DataSource = cls;
@@ -177,11 +177,11 @@ namespace Dialogs2
             }
             else
             {
-                var cls = new List<MercatorComboItem>();
-                cls.Add(new MercatorComboItem("Produits", "Produits"));
-                cls.Add(new MercatorComboItem("Charges", "Charges"));
-                cls.Add(new MercatorComboItem("Tous", "Tous"));
-                cls.Add(new MercatorComboItem("0", "0"));
+                var cls = new List<TorlevikComboItem>();
+                cls.Add(new TorlevikComboItem("Produits", "Produits"));
+                cls.Add(new TorlevikComboItem("Charges", "Charges"));
+                cls.Add(new TorlevikComboItem("Tous", "Tous"));
+                cls.Add(new TorlevikComboItem("0", "0"));
 
                 ResultCombo.DisplayMember = "Name";
                 ResultCombo.ValueMember = "Value";
@@ -373,7 +373,7 @@ namespace Dialogs2
             this.ExerciseEndPicker = new MercatorDateTimeInput();
             this.ExerciseStartPicker = new MercatorDateTimeInput();
             this.ResultCombo = new ComboBoxExReadOnly();
-            this._LabelSens = new MercatorLabelX();
+            this._LabelSens = new TorlevikLabelX();
             ((ISupportInitialize)this._Image).BeginInit();
             this._TabControl.SuspendLayout();
             this._TabPagePeriods.SuspendLayout();

@@ -16,8 +16,7 @@ namespace Dialogs2 {
 	using MercatorApi;
 	using RennoRio;
 	using RennoRio._BaseClasses;
-	using RennoRio.Forms.Accounting.AccountingProcedures.Procedures;
-	using StringPool = StringTable.StringPool;
+	using static RennoRio.Forms.Accounting.AccountingProcedures.Procedures;
 
 	internal class BalanceSelectionForm2 : BaseForm2007 {
 
@@ -44,7 +43,7 @@ namespace Dialogs2 {
 		internal ComboTree PrimaryPeriodTree;
 		internal ComboBoxEx PeriodYearCombo;
 		internal ComboBoxEx DateYearCombo;
-		private MercatorLabelX ModeLabel;
+		private TorlevikLabelX ModeLabel;
 		internal ComboBoxExReadOnly ModeCombo;
 		internal MercatorDateTimeInput PrimaryDateEnd;
 		internal MercatorDateTimeInput PrimaryDateStart;
@@ -169,8 +168,8 @@ namespace Dialogs2 {
 				ComparisonDateEnd.Value = DateTime.MinValue;
 			}
 			if (Globals.ParamsMap[StringPool.GetString(249840)] == StringPool.GetString(424947)) {
-				var swissAccountingSortedList = new List<MercatorComboItem>();
-				swissAccountingSortedList.Add(new MercatorComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
+				var swissAccountingSortedList = new List<TorlevikComboItem>();
+				swissAccountingSortedList.Add(new TorlevikComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
 				this.ModeCombo.DisplayMember = StringPool.GetString(9685);
 				this.ModeCombo.ValueMember = StringPool.GetString(9708);
 				this.ModeCombo.DataSource = swissAccountingSortedList;
@@ -180,10 +179,10 @@ namespace Dialogs2 {
 				return;
 			}
 			if (Globals.ParamsMap[StringPool.GetString(249840)] == StringPool.GetString(361300)) {
-				var frenchAccountingSortedList = new List<MercatorComboItem>();
-				frenchAccountingSortedList.Add(new MercatorComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
-				frenchAccountingSortedList.Add(new MercatorComboItem(StringPool.GetString(30349), StringPool.GetString(30349)));
-				frenchAccountingSortedList.Add(new MercatorComboItem(StringPool.GetString(10200), StringPool.GetString(10200)));
+				var frenchAccountingSortedList = new List<TorlevikComboItem>();
+				frenchAccountingSortedList.Add(new TorlevikComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
+				frenchAccountingSortedList.Add(new TorlevikComboItem(StringPool.GetString(30349), StringPool.GetString(30349)));
+				frenchAccountingSortedList.Add(new TorlevikComboItem(StringPool.GetString(10200), StringPool.GetString(10200)));
 				this.ModeCombo.DisplayMember = StringPool.GetString(9685);
 				this.ModeCombo.ValueMember = StringPool.GetString(9708);
 				this.ModeCombo.DataSource = frenchAccountingSortedList;
@@ -196,11 +195,11 @@ namespace Dialogs2 {
 				}
 				return;
 			}
-			var genericSortedList = new List<MercatorComboItem>();
-			genericSortedList.Add(new MercatorComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
-			genericSortedList.Add(new MercatorComboItem(StringPool.GetString(10197), StringPool.GetString(10197)));
-			genericSortedList.Add(new MercatorComboItem(StringPool.GetString(10200), StringPool.GetString(10200)));
-			genericSortedList.Add(new MercatorComboItem(StringPool.GetString(30349), StringPool.GetString(30349)));
+			var genericSortedList = new List<TorlevikComboItem>();
+			genericSortedList.Add(new TorlevikComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
+			genericSortedList.Add(new TorlevikComboItem(StringPool.GetString(10197), StringPool.GetString(10197)));
+			genericSortedList.Add(new TorlevikComboItem(StringPool.GetString(10200), StringPool.GetString(10200)));
+			genericSortedList.Add(new TorlevikComboItem(StringPool.GetString(30349), StringPool.GetString(30349)));
 			this.ModeCombo.DisplayMember = StringPool.GetString(9685);
 			this.ModeCombo.ValueMember = StringPool.GetString(9708);
 			this.ModeCombo.DataSource = genericSortedList;
@@ -509,7 +508,7 @@ namespace Dialogs2 {
 			this.PrimaryPeriodEnd = new MercatorDateTimeInput();
 			this.PrimaryPeriodStart = new MercatorDateTimeInput();
 			this.ModeCombo = new ComboBoxExReadOnly();
-			this.ModeLabel = new MercatorLabelX();
+			this.ModeLabel = new TorlevikLabelX();
 			((System.ComponentModel.ISupportInitialize)this.IconPicture).BeginInit();
 			this.SelectionTabs.SuspendLayout();
 			this.PeriodsTab.SuspendLayout();

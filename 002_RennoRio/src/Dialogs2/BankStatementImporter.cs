@@ -9,8 +9,8 @@ namespace Dialogs2 {
     using System;
     using System.Globalization;
     using System.Linq;
-    using MercatorComponents;
     using MercatorController;
+    using Globals = RennoRio.Globals;
     
     
     internal static class BankStatementImporter {

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using RennoRio.BarcodeTerm.BarcodeTermClasses;
 using _Divers = RennoRio._Divers;
 using RennoRio.BarcodeTerm.BarcodeTermInterfaces;
-using TorlevikApi;
+using MercatorApi;
 
 namespace Dialogs2
 {
@@ -230,7 +230,7 @@ namespace Dialogs2
 			if (RennoRio.Globals.SqlServerIsDynamic)
 			{
 				string serreur;
-				sConnectionString = TorlevikSqlConnection.GetDynamicSqlServer(TorlevikSqlConnection.DynamicSqlServerContext.BarcodeTerm, RennoRio.Globals.RepDataValue, out serreur);
+				sConnectionString = MercatorSqlConnection.GetDynamicSqlServer(MercatorSqlConnection.DynamicSqlServerContext.BarcodeTerm, RennoRio.Globals.RepDataValue, out serreur);
 				if (!String.IsNullOrEmpty(serreur))
 				{
 					RennoRio.Dialogs.Stop(serreur);

@@ -3,6 +3,7 @@ using System.Collections .Generic;
 using System.Windows .Forms ;
 
 using RennoRio;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.BarcodeTerm;
 using RennoRio .Interfaces ;
@@ -20,7 +21,7 @@ namespace Dialogs2
         {
             barcodeTerm=C_Barcodeterm;
             InitializeComponent();
-            CancelButton.Text =TorlevikApi.Api .Iif_langue (RennoRio.Globals .Langue, 1);
+            CancelButton.Text =MercatorApi.Api .Iif_langue (RennoRio.Globals .Langue, 1);
             Text = _Divers.Iif_langue(RennoRio.Globals.Langue, Api.const_Language_NLD, Api.const_Language_NLD, Api.const_Language_FRA) + Api.const_Fleche + C_Barcodeterm.Text;
         }
       
@@ -83,7 +84,7 @@ namespace Dialogs2
             String cx_ErrorMsg=null ;
             if (RennoRio.Globals.IsMajuroFlag)
             {
-                cx_ErrorMsg =String.Format (Api.const_GuiModifBarcodeTermINIT,TorlevikApi .Api .UnquoteSql (RennoRio.Forms.Param .ParamOptionsForm .ParamPosStem ()),BarcodeNoNb.Value );
+                cx_ErrorMsg =String.Format (Api.const_GuiModifBarcodeTermINIT,MercatorApi .Api .UnquoteSql (RennoRio.Forms.Param .ParamOptionsForm .ParamPosStem ()),BarcodeNoNb.Value );
             }
 
             // cx_ErrorMsg stays null unless IsMajuroFlag is set; otherwise it is built from the
@@ -93,7 +94,7 @@ namespace Dialogs2
             {
 
                 // Mise a jour du stem 
-                    RennoRio .Globals .MainInstance .UpdateParamPos(RennoRio .Api .const_GuiPosIdStem ,BarcodeNoNb.Value .ToString ());
+                    RennoRio .Globals .MainInstance .UpdateParamPos(Api .const_GuiPosIdStem ,BarcodeNoNb.Value .ToString ());
 
                         // The announce is only sent when a tunnel instance exists; the save and
                         // the parameter update still happen without one.

@@ -40,11 +40,11 @@ namespace Dialogs2
             // Marks the freshly read rows as unchanged, so only the user's edits in this dialog
             // count as changes.
             _pTable.AcceptChanges();
-            List<MercatorComboItem> portCoombo = new List<MercatorComboItem>();
-            portCoombo.Add(new MercatorComboItem("COM1", "COM1"));
-            portCoombo.Add(new MercatorComboItem("COM2", "COM2"));
-            portCoombo.Add(new MercatorComboItem("COM3", "COM3"));
-            portCoombo.Add(new MercatorComboItem("AutrePort", "AutrePort"));
+            List<TorlevikComboItem> portCoombo = new List<TorlevikComboItem>();
+            portCoombo.Add(new TorlevikComboItem("COM1", "COM1"));
+            portCoombo.Add(new TorlevikComboItem("COM2", "COM2"));
+            portCoombo.Add(new TorlevikComboItem("COM3", "COM3"));
+            portCoombo.Add(new TorlevikComboItem("AutrePort", "AutrePort"));
             // Both members hold the same string here, so display and value match for every item.
             PortCombo.DisplayMember = "Code";
             PortCombo.ValueMember = "LibellePourCombo";
@@ -129,9 +129,9 @@ namespace Dialogs2
         private BindableTextBoxDirectory InitDir;
         private BindableComboBox PortCombo;
         private BindableCheckBox Compress;
-        private MercatorLabelX mercatorLabelX3;
-        private MercatorLabelX mercatorLabelX4;
-        private MercatorLabelX mercatorLabelX1;
+        private TorlevikLabelX mercatorLabelX3;
+        private TorlevikLabelX mercatorLabelX4;
+        private TorlevikLabelX mercatorLabelX1;
         private BindableTextBox PortName;
 
         /// <summary>
@@ -146,9 +146,9 @@ namespace Dialogs2
             this.InitDir = new RennoRio._BaseClasses.BindableTextBoxDirectory();
             this.PortCombo = new RennoRio._BaseClasses.BindableComboBox();
             this.Compress = new RennoRio._BaseClasses.BindableCheckBox();
-            this.mercatorLabelX3 = new RennoRio._BaseClasses.MercatorLabelX();
-            this.mercatorLabelX4 = new RennoRio._BaseClasses.MercatorLabelX();
-            this.mercatorLabelX1 = new RennoRio._BaseClasses.MercatorLabelX();
+            this.mercatorLabelX3 = new RennoRio._BaseClasses.TorlevikLabelX();
+            this.mercatorLabelX4 = new RennoRio._BaseClasses.TorlevikLabelX();
+            this.mercatorLabelX1 = new RennoRio._BaseClasses.TorlevikLabelX();
             this.PortName = new RennoRio._BaseClasses.BindableTextBox();
             this.SuspendLayout();
             // Cancel

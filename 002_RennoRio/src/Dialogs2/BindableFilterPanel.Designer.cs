@@ -14,22 +14,22 @@ namespace Dialogs2
         private System.Windows.Forms.GroupBox gpMain;
         private RennoRio._BaseClasses.BindableComboBox cmStatA;
         private RennoRio._BaseClasses.BindableComboBox cmStat;
-        private RennoRio._BaseClasses.MercatorLabelX lblStat;
+        private RennoRio._BaseClasses.TorlevikLabelX lblStat;
         private RennoRio._BaseClasses.BindableComboTree cmSystemeCoteZ;
         private RennoRio._BaseClasses.BindableComboTree cmFiltre;
         private RennoRio._BaseClasses.BindableComboBox cmValue3B;
         private RennoRio._BaseClasses.BindableComboBox cmValue3A;
-        private RennoRio._BaseClasses.MercatorLabelX lblValue3;
+        private RennoRio._BaseClasses.TorlevikLabelX lblValue3;
         private RennoRio._BaseClasses.BindableComboBox cmValue2B;
         private RennoRio._BaseClasses.BindableComboBox cmValue2A;
-        private RennoRio._BaseClasses.MercatorLabelX lblValue2;
+        private RennoRio._BaseClasses.TorlevikLabelX lblValue2;
         private RennoRio._BaseClasses.BindableComboBox cmValue1B;
         private RennoRio._BaseClasses.BindableComboBox cmValue1A;
-        private RennoRio._BaseClasses.MercatorLabelX lblValue1;
+        private RennoRio._BaseClasses.TorlevikLabelX lblValue1;
         private RennoRio._BaseClasses.BindableTextBoxTargetSig txtTargetSigB;
         private RennoRio._BaseClasses.BindableTextBoxTargetSig txtTargetSigA;
-        private RennoRio._BaseClasses.MercatorLabelX lblTargetSig;
-        private RennoRio._BaseClasses.MercatorLabelX lblFiltre;
+        private RennoRio._BaseClasses.TorlevikLabelX lblTargetSig;
+        private RennoRio._BaseClasses.TorlevikLabelX lblFiltre;
         private RennoRio._BaseClasses.BindableSwitchButton swArea;
 
         #region personalisé
@@ -106,17 +106,17 @@ namespace Dialogs2
                 
             }
             #region ComboBox stat
-            List<RennoRio._BaseClasses.MercatorComboItem> l = new List<RennoRio._BaseClasses.MercatorComboItem>();
-            List<RennoRio._BaseClasses.MercatorComboItem> lv = new List<RennoRio._BaseClasses.MercatorComboItem>();
-            l.Add(new RennoRio._BaseClasses.MercatorComboItem("", ""));
-            lv.Add(new RennoRio._BaseClasses.MercatorComboItem("", ""));
+            List<RennoRio._BaseClasses.TorlevikComboItem> l = new List<RennoRio._BaseClasses.TorlevikComboItem>();
+            List<RennoRio._BaseClasses.TorlevikComboItem> lv = new List<RennoRio._BaseClasses.TorlevikComboItem>();
+            l.Add(new RennoRio._BaseClasses.TorlevikComboItem("", ""));
+            lv.Add(new RennoRio._BaseClasses.TorlevikComboItem("", ""));
             int k = 0;
 
             string[] lst = (_Divers.Iif_langue(Globals.Langue, "LST_STAT_F_e,LST_STAT_R_e,LST_STAT_P_e", "LST_STAT_F_d,LST_STAT_R_d,LST_STAT_P_d", "LST_STAT_F,LST_STAT_R,LST_STAT_P") + StringPool.GetString(1283) + MercatorApi.Api.Iif_langue(Globals.Langue, "Nouveau,Existant,Planifié", "Neu,Bestehend,Geplant", "New,Exiting,Plan", "NouveauEN,ExistantEN,PlanifiéEN")).Split(',');
             foreach (string i in lst)
             {
-                l.Add(new RennoRio._BaseClasses.MercatorComboItem(i, k.ToString()));
-                lv.Add(new RennoRio._BaseClasses.MercatorComboItem(i, k.ToString()));
+                l.Add(new RennoRio._BaseClasses.TorlevikComboItem(i, k.ToString()));
+                lv.Add(new RennoRio._BaseClasses.TorlevikComboItem(i, k.ToString()));
                 k++;
             }
 
@@ -197,22 +197,22 @@ namespace Dialogs2
             this.swArea = new RennoRio._BaseClasses.BindableSwitchButton();
             this.cmStatA = new RennoRio._BaseClasses.BindableComboBox();
             this.cmStat = new RennoRio._BaseClasses.BindableComboBox();
-            this.lblStat = new RennoRio._BaseClasses.MercatorLabelX();
+            this.lblStat = new RennoRio._BaseClasses.TorlevikLabelX();
             this.cmSystemeCoteZ = new RennoRio._BaseClasses.BindableComboTree();
             this.cmFiltre = new RennoRio._BaseClasses.BindableComboTree();
             this.cmValue3B = new RennoRio._BaseClasses.BindableComboBox();
             this.cmValue3A = new RennoRio._BaseClasses.BindableComboBox();
-            this.lblValue3 = new RennoRio._BaseClasses.MercatorLabelX();
+            this.lblValue3 = new RennoRio._BaseClasses.TorlevikLabelX();
             this.cmValue2B = new RennoRio._BaseClasses.BindableComboBox();
             this.cmValue2A = new RennoRio._BaseClasses.BindableComboBox();
-            this.lblValue2 = new RennoRio._BaseClasses.MercatorLabelX();
+            this.lblValue2 = new RennoRio._BaseClasses.TorlevikLabelX();
             this.cmValue1B = new RennoRio._BaseClasses.BindableComboBox();
             this.cmValue1A = new RennoRio._BaseClasses.BindableComboBox();
-            this.lblValue1 = new RennoRio._BaseClasses.MercatorLabelX();
+            this.lblValue1 = new RennoRio._BaseClasses.TorlevikLabelX();
             this.txtTargetSigB = new RennoRio._BaseClasses.BindableTextBoxTargetSig();
             this.txtTargetSigA = new RennoRio._BaseClasses.BindableTextBoxTargetSig();
-            this.lblTargetSig = new RennoRio._BaseClasses.MercatorLabelX();
-            this.lblFiltre = new RennoRio._BaseClasses.MercatorLabelX();
+            this.lblTargetSig = new RennoRio._BaseClasses.TorlevikLabelX();
+            this.lblFiltre = new RennoRio._BaseClasses.TorlevikLabelX();
             this.gpMain.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -5,10 +5,9 @@ using System.Windows.Forms;
 using System.Management;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 using RennoRio._BaseClasses;
-using TorlevikComponents;
 
 namespace Dialogs2
 {

@@ -43,7 +43,7 @@ namespace Dialogs2
 
 			RennoRio._Divers.ChangeForeColor(headerPanel);
 			headerPanel.Text = RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, "Choix du code à réattribuer:", "Select the code to be reassigned:", "Seleccionar el Código a reasignar");
-			cancelButton.Text = TorlevikApi.Api.Iif_langue (RennoRio.Globals.Langue, 1);
+			cancelButton.Text = MercatorApi.Api.Iif_langue (RennoRio.Globals.Langue, 1);
 		}
 
 
@@ -101,7 +101,7 @@ namespace Dialogs2
 				}
 			}
 
-			DataSet dataSet = TorlevikApi.Api.Zselect(RennoRio.Globals.RepDataValue,"select ccom from ecogest order by 1 ");
+			DataSet dataSet = MercatorApi.Api.Zselect(RennoRio.Globals.RepDataValue,"select ccom from ecogest order by 1 ");
 			// A failed query yields an empty list, which leaves the OK button disabled in the Load
 			// handler.
 			if (dataSet==null) {return items;}
@@ -118,7 +118,7 @@ namespace Dialogs2
 								// inside "|XAB|"; includeAll only widens the list when the setting
 								// is non-empty.
 								if (zonesTable=="TORLEVIKCOMMUNES" || includeAll || zonesTable.Contains ("|"+ columnName+ "|")) {
-									items.Add (new RennoRio._BaseClasses.TorlevikComboItem (TorlevikApi.Api.Proper (columnName),columnName));
+									items.Add (new RennoRio._BaseClasses.TorlevikComboItem (MercatorApi.Api.Proper (columnName),columnName));
 								}
 							}
 						}
@@ -138,7 +138,7 @@ namespace Dialogs2
 
 			// A period whose zok flag is set is refused the same way as no selection: focus
 			// returns to the period list and the dialog stays open.
-			if (TorlevikController.xFunctions.xLookupLocalBool(RennoRio.Globals.CptaExercicesTable,string.Format("zindex={0}",tableComboBox.SelectedValue),"zok")){
+			if (MercatorController.xFunctions.xLookupLocalBool(RennoRio.Globals.CptaExercicesTable,string.Format("zindex={0}",tableComboBox.SelectedValue),"zok")){
 				RennoRio._Divers.FocusError(tableComboBox);
 				return;
 			}

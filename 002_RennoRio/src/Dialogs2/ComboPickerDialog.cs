@@ -75,12 +75,12 @@ namespace Dialogs2
 			
 			var list = GetNumericColumnItems(true);
 			// A "-" entry with an empty value is appended last.
-			list.Add(new RennoRio._BaseClasses.MercatorComboItem(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, "-", "-", "-"), ""));
+			list.Add(new RennoRio._BaseClasses.TorlevikComboItem(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, "-", "-", "-"), ""));
 			this.AllItemsCombo.DataSource    = list;
 		}
-		internal static System.Collections.Generic.List<RennoRio._BaseClasses.MercatorComboItem> GetNumericColumnItems(bool allColumns)
+		internal static System.Collections.Generic.List<RennoRio._BaseClasses.TorlevikComboItem> GetNumericColumnItems(bool allColumns)
 		{
-			var list = new List<RennoRio._BaseClasses.MercatorComboItem>();
+			var list = new List<RennoRio._BaseClasses.TorlevikComboItem>();
 
 			string columnName;
 			var functions = RennoRio.Globals.CurrentUser["zw_fonction"].ToString().ToUpper();
@@ -106,7 +106,7 @@ namespace Dialogs2
 				if(columnName != "LONGTEXT3")
 				if(functions != "")
 				if(functions == ","|| allColumns || functions.Contains(","+columnName+","))
-				list.Add(new RennoRio._BaseClasses.MercatorComboItem(MercatorApi.Api.Proper(columnName), columnName));
+				list.Add(new RennoRio._BaseClasses.TorlevikComboItem(MercatorApi.Api.Proper(columnName), columnName));
 			}
 			return list;
 		}
@@ -151,15 +151,15 @@ namespace Dialogs2
 			this.panelEx1     = new DevComponents.DotNetBar.PanelEx();
 			this.pictureBox1  = new System.Windows.Forms.PictureBox();
 			this.CompanyCombo  = new DevComponents.DotNetBar.Controls.ComboBoxEx();
-			this.mercatorLabelX1  = new RennoRio._BaseClasses.MercatorLabelX();
-			this.mercatorLabelX2  = new RennoRio._BaseClasses.MercatorLabelX();
+			this.mercatorLabelX1  = new RennoRio._BaseClasses.TorlevikLabelX();
+			this.mercatorLabelX2  = new RennoRio._BaseClasses.TorlevikLabelX();
 			this.PeriodCombo  = new DevComponents.DotNetBar.Controls.ComboBoxEx();
 			this.ItemCombo  = new DevComponents.DotNetBar.Controls.ComboBoxEx();
-			this.mercatorLabelX3  = new RennoRio._BaseClasses.MercatorLabelX();
+			this.mercatorLabelX3  = new RennoRio._BaseClasses.TorlevikLabelX();
 			this.AllItemsCombo  = new DevComponents.DotNetBar.Controls.ComboBoxEx();
-			this.mercatorLabelX4  = new RennoRio._BaseClasses.MercatorLabelX();
+			this.mercatorLabelX4  = new RennoRio._BaseClasses.TorlevikLabelX();
 			this.CompareCombo  = new DevComponents.DotNetBar.Controls.ComboBoxEx();
-			this.mercatorLabelX5  = new RennoRio._BaseClasses.MercatorLabelX();
+			this.mercatorLabelX5  = new RennoRio._BaseClasses.TorlevikLabelX();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
 			this.SuspendLayout();
 			
@@ -390,14 +390,14 @@ namespace Dialogs2
 		private         DevComponents.DotNetBar.PanelEx panelEx1;
 		private         System.Windows.Forms.PictureBox pictureBox1;
 		internal        DevComponents.DotNetBar.Controls.ComboBoxEx CompanyCombo;
-		private         RennoRio._BaseClasses.MercatorLabelX mercatorLabelX1;
-		private         RennoRio._BaseClasses.MercatorLabelX mercatorLabelX2;
+		private         RennoRio._BaseClasses.TorlevikLabelX mercatorLabelX1;
+		private         RennoRio._BaseClasses.TorlevikLabelX mercatorLabelX2;
 		internal        DevComponents.DotNetBar.Controls.ComboBoxEx PeriodCombo;
 		internal        DevComponents.DotNetBar.Controls.ComboBoxEx ItemCombo;
-		private         RennoRio._BaseClasses.MercatorLabelX mercatorLabelX3;
+		private         RennoRio._BaseClasses.TorlevikLabelX mercatorLabelX3;
 		internal        DevComponents.DotNetBar.Controls.ComboBoxEx AllItemsCombo;
-		private         RennoRio._BaseClasses.MercatorLabelX mercatorLabelX4;
+		private         RennoRio._BaseClasses.TorlevikLabelX mercatorLabelX4;
 		internal        DevComponents.DotNetBar.Controls.ComboBoxEx CompareCombo;
-		private         RennoRio._BaseClasses.MercatorLabelX mercatorLabelX5;
+		private         RennoRio._BaseClasses.TorlevikLabelX mercatorLabelX5;
 	}
 }

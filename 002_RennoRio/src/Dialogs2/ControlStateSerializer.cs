@@ -1,12 +1,13 @@
 using System;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using System.Text;
 using System.Globalization;
 using DevComponents.Editors;
 using DevComponents.DotNetBar.Controls;
 using RennoRio;
 using RennoRio._BaseClasses;
+using TextBoxX = DevComponents.DotNetBar.Controls.TextBoxX;
 
 namespace Dialogs2 {
     /// <summary>
@@ -37,8 +38,8 @@ namespace Dialogs2 {
             } else if(m_control is CheckBoxXReadOnly) {
                 CheckBoxXReadOnly cb=(CheckBoxXReadOnly)m_control;
                 sb.Append("<" + cb.Name + ">" + (cb.Checked ? "true" : "false") + "</" + cb.Name + ">");
-            } else if(m_control is TorlevikDateTimeInput) {
-                TorlevikDateTimeInput dt=(TorlevikDateTimeInput)m_control;
+            } else if(m_control is MercatorDateTimeInput) {
+                MercatorDateTimeInput dt=(MercatorDateTimeInput)m_control;
                 // Uses the invariant culture so the saved date reads back the same whatever the
                 // user's regional settings are.
                 sb.Append("<" + dt.Name + ">" + dt.Value.ToString(key.DATE_FORMAT, DateTimeFormatInfo.InvariantInfo)+ "</" + dt.Name + ">");
@@ -103,8 +104,8 @@ namespace Dialogs2 {
                 CheckBoxXReadOnly cb=(CheckBoxXReadOnly)m_control;
                 string text=Api.StrExtract(s, "\">","<");
                 cb.Checked=text=="true";
-            } else if (m_control is TorlevikDateTimeInput) {
-                TorlevikDateTimeInput dt=(TorlevikDateTimeInput)m_control;
+            } else if (m_control is MercatorDateTimeInput) {
+                MercatorDateTimeInput dt=(MercatorDateTimeInput)m_control;
                 string text=Api.StrExtract(s, "\">","<");
                 // Must use the same format and culture as SerializeState, or ParseExact throws.
                 dt.Value=DateTime.ParseExact(text, key.DATE_FORMAT,DateTimeFormatInfo.InvariantInfo);

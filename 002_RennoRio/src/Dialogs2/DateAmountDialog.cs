@@ -14,8 +14,8 @@ namespace Dialogs2 {
 		private DevComponents.DotNetBar.PanelEx bannerPanel;
 		public DevComponents.DotNetBar.ButtonX OkButton;
 		public DevComponents.DotNetBar.ButtonX CancelActionButton;
-		private RennoRio._BaseClasses.MercatorLabelX quantityLabel;
-		private RennoRio._BaseClasses.MercatorLabelX dateLabel;
+		private RennoRio._BaseClasses.TorlevikLabelX quantityLabel;
+		private RennoRio._BaseClasses.TorlevikLabelX dateLabel;
 		internal RennoRio._BaseClasses.MercatorDateTimeInput dateInput;
 		internal RennoRio._BaseClasses.DoubleInputReadOnlyPro amountInput;
 
@@ -58,8 +58,8 @@ namespace Dialogs2 {
 			this.bannerPanel = new DevComponents.DotNetBar.PanelEx();
 			this.OkButton = new DevComponents.DotNetBar.ButtonX();
 			this.CancelActionButton = new DevComponents.DotNetBar.ButtonX();
-			this.quantityLabel = new RennoRio._BaseClasses.MercatorLabelX();
-			this.dateLabel = new RennoRio._BaseClasses.MercatorLabelX();
+			this.quantityLabel = new RennoRio._BaseClasses.TorlevikLabelX();
+			this.dateLabel = new RennoRio._BaseClasses.TorlevikLabelX();
 			this.dateInput = new RennoRio._BaseClasses.MercatorDateTimeInput();
 			this.amountInput = new RennoRio._BaseClasses.DoubleInputReadOnlyPro();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox)).BeginInit();

@@ -15,7 +15,7 @@ namespace Dialogs2
         RennoRio._BaseClasses.TorlevikLabelX ValueLabel;
         RennoRio._BaseClasses.TorlevikLabelX DateLabel;
 
-        internal RennoRio._BaseClasses.TorlevikDateTimeInput DateInput;
+        internal RennoRio._BaseClasses.MercatorDateTimeInput DateInput;
         internal DevComponents.DotNetBar.Controls.ComboBoxEx ValueComboBox;
 
         public DatePickerDialog()
@@ -24,7 +24,7 @@ namespace Dialogs2
             IconPictureBox.Image = RennoRio._Divers.GetSystemImageQuestion();
             RennoRio._Divers.ChangeForeColor(MessagePanel);
             MessagePanel.Text = RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, "Cliquez sur le bouton pour démarrer le traitement", "Click the button to start processing", "Cliquez sur le bouton pour démarrer le traitement : ne fonctionne pas");
-            CancelButton.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 1);
+            CancelButton.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 1);
             // Replaces the 31/12/2099 designer value, so the dialog always opens on today.
             DateInput.Value = System.DateTime.Today;
         }
@@ -45,7 +45,7 @@ namespace Dialogs2
 
         void DateInput_ButtonCustomClick(object sender, System.EventArgs e)
         {
-            var dateInput = (RennoRio._BaseClasses.TorlevikDateTimeInput)sender;
+            var dateInput = (RennoRio._BaseClasses.MercatorDateTimeInput)sender;
             // The custom button sets 31/12/2999 to mean "no end", so consumers must treat that
             // date as open-ended.
             dateInput.Value = new System.DateTime(2999, 12, 31);
@@ -65,7 +65,7 @@ namespace Dialogs2
             IconPictureBox = new System.Windows.Forms.PictureBox();
             ValueLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             DateLabel = new RennoRio._BaseClasses.TorlevikLabelX();
-            DateInput = new RennoRio._BaseClasses.TorlevikDateTimeInput();
+            DateInput = new RennoRio._BaseClasses.MercatorDateTimeInput();
             ValueComboBox = new DevComponents.DotNetBar.Controls.ComboBoxEx();
             ((System.ComponentModel.ISupportInitialize)IconPictureBox).BeginInit();
             ((System.ComponentModel.ISupportInitialize)DateInput).BeginInit();

@@ -19,8 +19,8 @@ namespace Dialogs2
         public DevComponents.DotNetBar.ButtonX OkButton;
         private DevComponents.DotNetBar.PanelEx messagePanel;
         private System.Windows.Forms.PictureBox iconPictureBox;
-        private RennoRio._BaseClasses.MercatorLabelX depthLabel;
-        private RennoRio._BaseClasses.MercatorLabelX dateLabel;
+        private RennoRio._BaseClasses.TorlevikLabelX depthLabel;
+        private RennoRio._BaseClasses.TorlevikLabelX dateLabel;
         internal RennoRio._BaseClasses.MercatorDateTimeInput StartDateInput;
         internal ComboBoxEx ChoiceCombo;
         internal RennoRio._BaseClasses.MercatorDateTimeInput EndDateInput;
@@ -72,8 +72,8 @@ namespace Dialogs2
             this.OkButton = new DevComponents.DotNetBar.ButtonX();
             this.messagePanel = new DevComponents.DotNetBar.PanelEx();
             this.iconPictureBox = new System.Windows.Forms.PictureBox();
-            this.depthLabel = new RennoRio._BaseClasses.MercatorLabelX();
-            this.dateLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.depthLabel = new RennoRio._BaseClasses.TorlevikLabelX();
+            this.dateLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.StartDateInput = new RennoRio._BaseClasses.MercatorDateTimeInput();
             this.ChoiceCombo = new DevComponents.DotNetBar.Controls.ComboBoxEx();
             this.EndDateCheckBox = new RennoRio._BaseClasses.CheckBoxX();

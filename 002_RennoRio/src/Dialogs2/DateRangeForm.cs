@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using DevComponents.DotNetBar;
 
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 using RennoRio._BaseClasses;
 
@@ -24,8 +24,8 @@ namespace Dialogs2
         internal PanelEx HeaderPanel;
         internal new ButtonX CancelButton;
         private ListDates DatesList;
-        internal TorlevikDateTimeInput StartDate;
-        internal TorlevikDateTimeInput EndDate;
+        internal MercatorDateTimeInput StartDate;
+        internal MercatorDateTimeInput EndDate;
         private TransferValue DatesTransfer;
         private RennoRio._BaseClasses.LabelX DataTypeLabel;
         internal DevComponents.DotNetBar.Controls.ComboBoxEx PeriodCombo;
@@ -95,8 +95,8 @@ namespace Dialogs2
             CancelButton = new ButtonX();
             OkButton = new ButtonX();
             DatesList = new ListDates();
-            StartDate = new TorlevikDateTimeInput();
-            EndDate = new TorlevikDateTimeInput();
+            StartDate = new MercatorDateTimeInput();
+            EndDate = new MercatorDateTimeInput();
             DatesTransfer = new TransferValue();
             DataTypeLabel = new RennoRio._BaseClasses.LabelX();
             PeriodCombo = new DevComponents.DotNetBar.Controls.ComboBoxEx();

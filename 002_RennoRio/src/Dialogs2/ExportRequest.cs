@@ -1,5 +1,5 @@
 using System.Data;
-using TorlevikExporter;
+using MercatorExporter;
 
 namespace Dialogs2
 {

@@ -134,7 +134,7 @@ namespace Dialogs2
 			}
 			else
 			{
-				List<MercatorComboItem> items = new List<MercatorComboItem>();
+				List<TorlevikComboItem> items = new List<TorlevikComboItem>();
 				// Plans are read in order 1 to 9 and the scan stops at the first missing or empty
 				// entry, so a gap hides every later plan.
 				for (int i = 1; i <= 9; i++)
@@ -147,11 +147,11 @@ namespace Dialogs2
 					{
 						break;
 					}
-					items.Add(new MercatorComboItem(global::RennoRio.Globals.ParamsMap[StringPool.GetString(60348) + i.ToString()], (short)i));
+					items.Add(new TorlevikComboItem(global::RennoRio.Globals.ParamsMap[StringPool.GetString(60348) + i.ToString()], (short)i));
 				}
 				// The entry with value 0 is always appended last and selecting it clears the plan
 				// condition.
-				items.Add(new MercatorComboItem(_Divers.Iif_langue(global::RennoRio.Globals.Langue, StringPool.GetString(1430235), StringPool.GetString(1430246), StringPool.GetString(1430261)), (short)0));
+				items.Add(new TorlevikComboItem(_Divers.Iif_langue(global::RennoRio.Globals.Langue, StringPool.GetString(1430235), StringPool.GetString(1430246), StringPool.GetString(1430261)), (short)0));
 				ModuleCombo.ValueMember = StringPool.GetString(10197);
 				ModuleCombo.DisplayMember = StringPool.GetString(9685);
 				ModuleCombo.DataSource = items;

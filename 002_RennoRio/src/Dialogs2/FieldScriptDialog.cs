@@ -146,10 +146,10 @@ namespace Dialogs2
 			recordTypeCombo.ValueMember = "RT_CLE";
 			recordTypeCombo.DataSource = ds1.Tables[1];
 			recordTypeCombo.SelectedIndexChanged += new EventHandler(recordTypeCombo_SelectedIndexChanged);
-			List<MercatorComboItem> li = new List<MercatorComboItem>();
+			List<TorlevikComboItem> li = new List<TorlevikComboItem>();
 			foreach (DataRow drw in RennoRio.Globals.VatRates.Select(RennoRio.Globals.VatRates.Columns.Contains("VAT_RATE_USE") ? "VAT_RATE_USE=true" : ""))
 			{
-				li.Add(new MercatorComboItem(MercatorApi.Api.Transform(System.Convert.ToDouble(drw["VAT_RATE"]), "RetVAT"), MercatorApi.Api.Transform(System.Convert.ToDouble(drw["VAT_RATE"]), "RetVAT")));
+				li.Add(new TorlevikComboItem(MercatorApi.Api.Transform(System.Convert.ToDouble(drw["VAT_RATE"]), "RetVAT"), MercatorApi.Api.Transform(System.Convert.ToDouble(drw["VAT_RATE"]), "RetVAT")));
 			}
 			vatRateCombo.DisplayMember = "Text";
 			vatRateCombo.ValueMember = "Value";

@@ -103,7 +103,7 @@ namespace Dialogs2 {
 				// int.Parse throws if the extracted value is missing or not numeric, so a criteria
 				// string without this entry fails here. The type is applied before the result
 				// control is restored, so that control is restored against the matching type.
-				int idResult = int.Parse(TorlevikApi.Api.StrExtract(values, StringPool.GetString(1829126), StringPool.GetString(1828120)));
+				int idResult = int.Parse(MercatorApi.Api.StrExtract(values, StringPool.GetString(1829126), StringPool.GetString(1828120)));
 				if(form is RennoRio.Forms.Hist.HistDialogs.HistAskCpta)
 					((RennoRio.Forms.Hist.HistDialogs.HistAskCpta)form).OnTypeSelectionChanged(idResult, null);
 				else if(form is RennoRio.Forms.Hist.HistDialogs.HistAskDoc)
@@ -146,7 +146,7 @@ namespace Dialogs2 {
 					// The right panel is toggled only when the saved value matches the pooled
 					// flag, which brings back the panel state from when the criteria were
 					// collected.
-					if(TorlevikApi.Api.StrExtract(values, StringPool.GetString(1829209),
+					if(MercatorApi.Api.StrExtract(values, StringPool.GetString(1829209),
 						StringPool.GetString(1829238)) == StringPool.GetString(81429))
 						((RennoRio.Forms.Hist.HistDialogs.HistAskDoc)form).ToggleRightPanel(null, null);
 				}

@@ -2,7 +2,7 @@ namespace Dialogs2 {
   internal class HtmlEditorDialog : QuestionDialog {
     private System.ComponentModel.IContainer components;
     
-    internal TorlevikHtml.HtmlEditor HtmlEditorControl;
+    internal MercatorHtml.HtmlEditor HtmlEditorControl;
     
     public HtmlEditorDialog() {
       this.InitializeComponent();
@@ -27,7 +27,7 @@ namespace Dialogs2 {
     /// le contenu de cette méthode avec l'éditeur de code.
     /// </summary>
     private void InitializeComponent() {
-        this.HtmlEditorControl = new TorlevikHtml.HtmlEditor();
+        this.HtmlEditorControl = new MercatorHtml.HtmlEditor();
         this.SuspendLayout();
         // InputTextBox
         this.InputTextBox.Border.Class = StringPool.GetString(9106);

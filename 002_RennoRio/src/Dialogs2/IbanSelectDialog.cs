@@ -12,6 +12,7 @@ namespace Dialogs2
     using DevComponents.DotNetBar;
     using MercatorApi;
     using MercatorController;
+    using Globals = RennoRio.Globals;
     using RennoRio;
     using RennoRio._BaseClasses;
 

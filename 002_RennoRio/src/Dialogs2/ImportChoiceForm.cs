@@ -34,7 +34,7 @@ namespace Dialogs2
 			if (showSecondCheckBox)
 			{
 			    // Replaces the French-only designer text with the text for the current language.
-			    this.SecondCheckBox.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, "affecter les URLs saisies à toutes les URLs de ce regroupement","assign URLs to match the ones filled in all the URLs of this grouping","affectar as URLs completadas para todas as URLs deste agrupamento");
+			    this.SecondCheckBox.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, "affecter les URLs saisies à toutes les URLs de ce regroupement","assign URLs to match the ones filled in all the URLs of this grouping","affectar as URLs completadas para todas as URLs deste agrupamento");
 			    this.SecondCheckBox.Visible = true;
 			    // Both boxes start from the same checkState, so Indeterminate leaves this one
 			    // unticked.
@@ -209,13 +209,13 @@ namespace Dialogs2
 		private DevComponents.DotNetBar.ButtonX AlwaysButton;
 		private DevComponents.DotNetBar.ButtonX NoButton;
 		private DevComponents.DotNetBar.PanelEx MessagePanel;
-		private TorlevikImporter.ImporterFormats selectedFormat;
+		private MercatorImporter.ImporterFormats selectedFormat;
 		private DevComponents.DotNetBar.ButtonX AbortButton;
 		internal RennoRio._BaseClasses.CheckBoxX FirstCheckBox;
 		internal RennoRio._BaseClasses.CheckBoxX SecondCheckBox;
 	    private System.ComponentModel.IContainer components;
 
-	    internal TorlevikImporter.ImporterFormats ShowImportChoice(string message, string caption, System.Windows.Forms.MessageBoxIcon icon, string cancelText)
+	    internal MercatorImporter.ImporterFormats ShowImportChoice(string message, string caption, System.Windows.Forms.MessageBoxIcon icon, string cancelText)
 		{
 			this.Text = caption;
 			this.MessagePanel.Text = message;
@@ -239,21 +239,21 @@ namespace Dialogs2
 		private void YesButton_Click(System.Object sender, System.EventArgs e)
 		{
 			// Yes
-		    this.selectedFormat = TorlevikImporter.ImporterFormats.Chargez;
+		    this.selectedFormat = MercatorImporter.ImporterFormats.Chargez;
 
 		    Close();
 		}
 		private void NoButton_Click(System.Object sender, System.EventArgs e)
 		{
 			// No
-			this.selectedFormat = TorlevikImporter.ImporterFormats.ChargezOuVerifiez;
+			this.selectedFormat = MercatorImporter.ImporterFormats.ChargezOuVerifiez;
 			
 			Close();
 		}
 		private void AlwaysButton_Click(System.Object sender, System.EventArgs e)
 		{
 			// Yes all
-			this.selectedFormat = TorlevikImporter.ImporterFormats.Advanced;
+			this.selectedFormat = MercatorImporter.ImporterFormats.Advanced;
 			
 			Close();
 		}

@@ -12,18 +12,18 @@ namespace Dialogs2
     {
         private IContainer components;
         internal RennoRio._BaseClasses.ComboBoxExReadOnly ModeComboBox;
-        private RennoRio._BaseClasses.MercatorLabelX ModeLabel;
+        private RennoRio._BaseClasses.TorlevikLabelX ModeLabel;
         public new DevComponents.DotNetBar.ButtonX CancelButton;
         public DevComponents.DotNetBar.ButtonX OkButton;
         private DevComponents.DotNetBar.PanelEx MessagePanel;
         private PictureBox IconPictureBox;
-        private RennoRio._BaseClasses.MercatorLabelX SourceLabel;
+        private RennoRio._BaseClasses.TorlevikLabelX SourceLabel;
         internal DevComponents.DotNetBar.Controls.ComboBoxEx SourceComboBox;
         internal DevComponents.DotNetBar.Controls.ComboBoxEx TypeComboBox;
-        private RennoRio._BaseClasses.MercatorLabelX TypeLabel;
+        private RennoRio._BaseClasses.TorlevikLabelX TypeLabel;
         internal RennoRio._BaseClasses.CheckBoxXReadOnly IncludeCheckBox;
-        private RennoRio._BaseClasses.MercatorLabelX IncludeLabel;
-        private RennoRio._BaseClasses.MercatorLabelX YearLabel;
+        private RennoRio._BaseClasses.TorlevikLabelX IncludeLabel;
+        private RennoRio._BaseClasses.TorlevikLabelX YearLabel;
         internal RennoRio._BaseClasses.CheckBoxXReadOnly YearCheckBox;
 
         public ImportOptionsDialog()
@@ -45,16 +45,16 @@ namespace Dialogs2
             // The period must be chosen before the mode and history defaults, because the history
             // check below reads SelectedValue.
             RennoRio._Divers.SelectDefaultPeriod(this.SourceComboBox);
-            List<RennoRio._BaseClasses.MercatorComboItem> list;
-            List<RennoRio._BaseClasses.MercatorComboItem> list2;
+            List<RennoRio._BaseClasses.TorlevikComboItem> list;
+            List<RennoRio._BaseClasses.TorlevikComboItem> list2;
             // "E" movements get the three stock choices R, D, S; all others also get M. A preset
             // "Suivant" outside that set falls back to "R".
             if (RennoRio.Globals.ParamsMap["TypeMvt"] == "E")
             {
-                list = new List<RennoRio._BaseClasses.MercatorComboItem>();
-                list.Add(new RennoRio._BaseClasses.MercatorComboItem("R", "R"));
-                list.Add(new RennoRio._BaseClasses.MercatorComboItem("D", "D"));
-                list.Add(new RennoRio._BaseClasses.MercatorComboItem("S", "S"));
+                list = new List<RennoRio._BaseClasses.TorlevikComboItem>();
+                list.Add(new RennoRio._BaseClasses.TorlevikComboItem("R", "R"));
+                list.Add(new RennoRio._BaseClasses.TorlevikComboItem("D", "D"));
+                list.Add(new RennoRio._BaseClasses.TorlevikComboItem("S", "S"));
                 this.ModeComboBox.DisplayMember = "display";
                 this.ModeComboBox.ValueMember = "value";
                 this.ModeComboBox.DataSource = list;
@@ -69,11 +69,11 @@ namespace Dialogs2
             }
             else
             {
-                list2 = new List<RennoRio._BaseClasses.MercatorComboItem>();
-                list2.Add(new RennoRio._BaseClasses.MercatorComboItem("R", "R"));
-                list2.Add(new RennoRio._BaseClasses.MercatorComboItem("M", "M"));
-                list2.Add(new RennoRio._BaseClasses.MercatorComboItem("S", "S"));
-                list2.Add(new RennoRio._BaseClasses.MercatorComboItem("D", "D"));
+                list2 = new List<RennoRio._BaseClasses.TorlevikComboItem>();
+                list2.Add(new RennoRio._BaseClasses.TorlevikComboItem("R", "R"));
+                list2.Add(new RennoRio._BaseClasses.TorlevikComboItem("M", "M"));
+                list2.Add(new RennoRio._BaseClasses.TorlevikComboItem("S", "S"));
+                list2.Add(new RennoRio._BaseClasses.TorlevikComboItem("D", "D"));
                 this.ModeComboBox.DisplayMember = "display";
                 this.ModeComboBox.ValueMember = "value";
                 this.ModeComboBox.DataSource = list2;
@@ -97,12 +97,12 @@ namespace Dialogs2
             {
                 this.IncludeCheckBox.Checked = true;
             }
-            List<RennoRio._BaseClasses.MercatorComboItem> list3 = new List<RennoRio._BaseClasses.MercatorComboItem>();
+            List<RennoRio._BaseClasses.TorlevikComboItem> list3 = new List<RennoRio._BaseClasses.TorlevikComboItem>();
             // ContainsKey guards only "CodeCall"; "TypeMvt" and "Suivant" are read without a check
             // and must be present in ParamsMap.
             if (RennoRio.Globals.ParamsMap.ContainsKey("CodeCall") && (RennoRio.Globals.ParamsMap["TypeMvt"] == "R") && (RennoRio.Globals.ParamsMap["CodeCall"] == "1905"))
             {
-                list3.Add(new RennoRio._BaseClasses.MercatorComboItem(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, "Rupture fournisseur", "Supplier disruption", "Lieferantenbruch"), (short) 1));
+                list3.Add(new RennoRio._BaseClasses.TorlevikComboItem(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, "Rupture fournisseur", "Supplier disruption", "Lieferantenbruch"), (short) 1));
             }
             else
             {
@@ -111,7 +111,7 @@ namespace Dialogs2
                 // changes the stored codes; every language must keep the same count and order.
                 foreach (string str in RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, "Attente fournisseur,Annulation,Retourné fournisseur", "Awaiting supplier,Cancellation,Back to supplier", "Vorleistungswirkungsgradprufung,Annullierung,Komponente ist defekt").Split(new char[] { ',' }))
                 {
-                    list3.Add(new RennoRio._BaseClasses.MercatorComboItem(str, num2));
+                    list3.Add(new RennoRio._BaseClasses.TorlevikComboItem(str, num2));
                     num2 = (short) (num2 + 1);
                 }
             }
@@ -190,18 +190,18 @@ namespace Dialogs2
         private void InitializeComponent()
         {
             this.ModeComboBox = new RennoRio._BaseClasses.ComboBoxExReadOnly();
-            this.ModeLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.ModeLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.CancelButton = new DevComponents.DotNetBar.ButtonX();
             this.OkButton = new DevComponents.DotNetBar.ButtonX();
             this.MessagePanel = new DevComponents.DotNetBar.PanelEx();
             this.IconPictureBox = new PictureBox();
-            this.SourceLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.SourceLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.SourceComboBox = new DevComponents.DotNetBar.Controls.ComboBoxEx();
             this.TypeComboBox = new DevComponents.DotNetBar.Controls.ComboBoxEx();
-            this.TypeLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.TypeLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.IncludeCheckBox = new RennoRio._BaseClasses.CheckBoxXReadOnly();
-            this.IncludeLabel = new RennoRio._BaseClasses.MercatorLabelX();
-            this.YearLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.IncludeLabel = new RennoRio._BaseClasses.TorlevikLabelX();
+            this.YearLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.YearCheckBox = new RennoRio._BaseClasses.CheckBoxXReadOnly();
             ((ISupportInitialize) this.IconPictureBox).BeginInit();
             base.SuspendLayout();

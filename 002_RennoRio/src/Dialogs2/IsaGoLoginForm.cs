@@ -50,7 +50,7 @@ namespace Dialogs2
 			this.panelHeader.Text = RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(994440), StringPool.GetString(994551), StringPool.GetString(994268));
 			this.buttonOk.Text = RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(994664), StringPool.GetString(994691), StringPool.GetString(994218));
 			this.buttonFile.Text = RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(994714), StringPool.GetString(994731), StringPool.GetString(994193));
-			this.buttonCancel.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 1);
+			this.buttonCancel.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 1);
 			this.textName.Text = RennoRio.Globals.NomUtilValue;
 			this.textEmail.Text = RennoRio.Globals.CurrentUser[StringPool.GetString(17453)].ToString();
 			this.labelName.Text = RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(994746), StringPool.GetString(994765), StringPool.GetString(994009));
@@ -90,7 +90,7 @@ namespace Dialogs2
 			}
 			string nomUtil = RennoRio.Globals.NomUtilValue;
 			string nomSite = RennoRio.Globals.NomSiteValue;
-			string checksum = TorlevikApi.Api.Xsha1(StringPool.GetString(84286) + nomUtil + this.textName.Text + StringPool.GetString(991958) + this.isaGoKey + this.textEmail.Text + StringPool.GetString(991963));
+			string checksum = MercatorApi.Api.Xsha1(StringPool.GetString(84286) + nomUtil + this.textName.Text + StringPool.GetString(991958) + this.isaGoKey + this.textEmail.Text + StringPool.GetString(991963));
 			string result = checksum;
 			RennoRio.Wait.WaitStatic.WaitWindow(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(991968), StringPool.GetString(992023), StringPool.GetString(992078)));
 			// The wait window is cleared right after the call, and LogIsaGo never throws, so an
@@ -105,7 +105,7 @@ namespace Dialogs2
 				RennoRio.Dialogs.Stop(text2);
 				return;
 			}
-			System.Data.DataSet dataSet = TorlevikApi.Api.Zselect(RennoRio.Globals.RepDataValue, StringPool.GetString(992125));
+			System.Data.DataSet dataSet = MercatorApi.Api.Zselect(RennoRio.Globals.RepDataValue, StringPool.GetString(992125));
 			if (dataSet == null)
 			{
 				return;
@@ -120,7 +120,7 @@ namespace Dialogs2
 			text3 = text3 + StringPool.GetString(992250) + this.isaGoKey + StringPool.GetString(992261);
 			// This second checksum covers the combined value built from the stored value and the
 			// key, not the user's name or e-mail.
-			result = TorlevikApi.Api.Xsha1(StringPool.GetString(992274) + text3 + StringPool.GetString(992287));
+			result = MercatorApi.Api.Xsha1(StringPool.GetString(992274) + text3 + StringPool.GetString(992287));
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
 			stringBuilder.AppendLine(StringPool.GetString(992302));
 			stringBuilder.AppendFormat(StringPool.GetString(992429), text3);
@@ -133,7 +133,7 @@ namespace Dialogs2
 			System.Data.SqlClient.SqlCommand sqlCommand = new System.Data.SqlClient.SqlCommand(stringBuilder.ToString());
 			try
 			{
-				if (!TorlevikApi.Api.SqlExec(RennoRio.Globals.RepDataValue, sqlCommand))
+				if (!MercatorApi.Api.SqlExec(RennoRio.Globals.RepDataValue, sqlCommand))
 				{
 					return;
 				}
@@ -157,7 +157,7 @@ namespace Dialogs2
 			{
 				return;
 			}
-			System.Data.DataSet dataSet = TorlevikApi.Api.Zselect(RennoRio.Globals.RepDataValue, StringPool.GetString(992125));
+			System.Data.DataSet dataSet = MercatorApi.Api.Zselect(RennoRio.Globals.RepDataValue, StringPool.GetString(992125));
 			if (dataSet == null)
 			{
 				return;
@@ -187,18 +187,18 @@ namespace Dialogs2
 			}
 			// The shared encryption key is set only for this write and cleared on both the success
 			// and failure paths, so later callers of CryptorEngine do not inherit it.
-			TorlevikCryptorEngine.CryptorEngine.SecurityKey = StringPool.GetString(993424);
+			MercatorCryptorEngine.CryptorEngine.SecurityKey = StringPool.GetString(993424);
 			try
 			{
-				TorlevikApi.Api.StrToFile(TorlevikCryptorEngine.CryptorEngine.Encrypt(text2, false), text3);
+				MercatorApi.Api.StrToFile(MercatorCryptorEngine.CryptorEngine.Encrypt(text2, false), text3);
 			}
 			catch (Exception ex2)
 			{
-				TorlevikCryptorEngine.CryptorEngine.SecurityKey = "";
-				TorlevikApi.Api.Stop(string.Format(StringPool.GetString(993473) + ex2.Message, text3));
+				MercatorCryptorEngine.CryptorEngine.SecurityKey = "";
+				MercatorApi.Api.Stop(string.Format(StringPool.GetString(993473) + ex2.Message, text3));
 				return;
 			}
-			TorlevikCryptorEngine.CryptorEngine.SecurityKey = "";
+			MercatorCryptorEngine.CryptorEngine.SecurityKey = "";
 			RennoRio.Dialogs.Stop(string.Format(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(993522), StringPool.GetString(993670), StringPool.GetString(993846)), text3));
 			// Yes, not OK, tells the caller that a request file was written offline rather than
 			// the keys being accepted online.
@@ -214,7 +214,7 @@ namespace Dialogs2
 		{
 			try
 			{
-				TorlevikTunnel.eu.torlevik.webservice.ServiceTorlevik serviceTorlevik = new TorlevikTunnel.eu.torlevik.webservice.ServiceTorlevik();
+				MercatorTunnel.eu.torlevik.webservice.ServiceTorlevik serviceTorlevik = new MercatorTunnel.eu.torlevik.webservice.ServiceTorlevik();
 				return serviceTorlevik.LogIsaGo(nomUtil, nomSite, applicationKind, name, email, key, checksum);
 			}
 			catch (Exception ex)

@@ -20,8 +20,8 @@ namespace Dialogs2
 		internal DevComponents.DotNetBar.PanelEx messagePanel;
 		internal new DevComponents.DotNetBar.ButtonX CancelButton;
 		private DevComponents.DotNetBar.ButtonX okButton;
-		internal RennoRio._BaseClasses.MercatorListViewEx DetailList;
-		private RennoRio._BaseClasses.MercatorListViewEx lineList;
+		internal RennoRio._BaseClasses.TorlevikListViewEx DetailList;
+		private RennoRio._BaseClasses.TorlevikListViewEx lineList;
 
 		/// <summary>
 		/// Each line number is written with the separator before and after it, and the string
@@ -263,8 +263,8 @@ namespace Dialogs2
 			this.CancelButton = new DevComponents.DotNetBar.ButtonX();
 			this.okButton = new DevComponents.DotNetBar.ButtonX();
 			this.pictureBox = new System.Windows.Forms.PictureBox();
-			this.lineList = new RennoRio._BaseClasses.MercatorListViewEx();
-			this.DetailList = new RennoRio._BaseClasses.MercatorListViewEx();
+			this.lineList = new RennoRio._BaseClasses.TorlevikListViewEx();
+			this.DetailList = new RennoRio._BaseClasses.TorlevikListViewEx();
 			((System.ComponentModel.ISupportInitialize)this.pictureBox).BeginInit();
 			base.SuspendLayout();
 			this.messagePanel.AntiAlias = false;

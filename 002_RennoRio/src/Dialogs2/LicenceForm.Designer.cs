@@ -5,7 +5,7 @@ using DevComponents.DotNetBar.Metro;
 using DevComponents.DotNetBar;
 
 namespace Dialogs2 {
-	internal partial class LicenceForm : MetroFormZallarel {
+	internal partial class LicenceForm : MetroForm {
 		#region Variables Locales
 
 		string langue;

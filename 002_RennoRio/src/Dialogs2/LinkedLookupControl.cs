@@ -376,13 +376,13 @@ namespace Dialogs2
 
 		#region Code généré par le Concepteur de composants
 		private System.ComponentModel.IContainer components;
-		private RennoRio._BaseClasses.MercatorLabelX labelCaption;
+		private RennoRio._BaseClasses.TorlevikLabelX labelCaption;
 		private DevComponents.DotNetBar.Controls.TextBoxX textBoxValue;
 		private RennoRio._BaseClasses.ComboBoxExReadOnly comboBoxValue;
 
         private void InitializeComponent()
 		{
-			this.labelCaption = new RennoRio._BaseClasses.MercatorLabelX();
+			this.labelCaption = new RennoRio._BaseClasses.TorlevikLabelX();
             this.textBoxValue = new DevComponents.DotNetBar.Controls.TextBoxX();
 			this.comboBoxValue = new RennoRio._BaseClasses.ComboBoxExReadOnly();
 			this.SuspendLayout();

@@ -25,7 +25,7 @@ namespace Dialogs2
         internal PanelEx HeaderPanel;
         internal ButtonX OkBtn;
         internal ButtonX CancelBtn;
-        internal MercatorListViewEx ItemList;
+        internal TorlevikListViewEx ItemList;
         internal ButtonX SaveButton;
         internal ButtonX OpenButton;
         internal PictureBox IconBox;
@@ -564,7 +564,7 @@ namespace Dialogs2
             this.HeaderPanel = new PanelEx();
             this.CancelBtn = new ButtonX();
             this.OkBtn = new ButtonX();
-            this.ItemList = new MercatorListViewEx();
+            this.ItemList = new TorlevikListViewEx();
             this.SaveButton = new ButtonX();
             this.OpenButton = new ButtonX();
             ((ISupportInitialize)this.IconBox).BeginInit();

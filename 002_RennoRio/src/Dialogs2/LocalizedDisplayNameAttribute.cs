@@ -28,15 +28,15 @@ namespace Dialogs2
                 // "Name_Custom_DataSet_Source" prefix test.
                 if (base.DisplayName == "Name_Custom")
                 {
-                    if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.French)
+                    if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.F)
                     {
                         return "Nom de la source de données";
                     }
-                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.Spanish)
+                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.S)
                     {
                         return "Nombre de la fuente de datos";
                     }
-                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.Portugese)
+                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.P)
                     {
                         // The Portuguese branches in this chain return the same text as the French
                         // ones.
@@ -50,15 +50,15 @@ namespace Dialogs2
                 }
                 else if (base.DisplayName == "ConnectionString_Custom")
                 {
-                    if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.French)
+                    if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.F)
                     {
                         return "Chaîne de connexion";
                     }
-                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.Spanish)
+                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.S)
                     {
                         return "Cadena de conexión";
                     }
-                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.Portugese)
+                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.P)
                     {
                         return "Chaîne de connexion";
                     }
@@ -69,15 +69,15 @@ namespace Dialogs2
                 }
                 else if (base.DisplayName == "LoginAd_Custom")
                 {
-                    if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.French)
+                    if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.F)
                     {
                         return "AD";
                     }
-                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.Spanish)
+                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.S)
                     {
                         return "AD";
                     }
-                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.Portugese)
+                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.P)
                     {
                         return "AD";
                     }
@@ -88,15 +88,15 @@ namespace Dialogs2
                 }
                 else if (base.DisplayName == "ThrowExceptionOnError_Custom")
                 {
-                    if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.French)
+                    if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.F)
                     {
                         return "Erreur sur lancement";
                     }
-                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.Spanish)
+                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.S)
                     {
                         return "Error en el lanzamiento";
                     }
-                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.Portugese)
+                    else if (RennoRio.Globals.Langue == MercatorApi.ApiLangues.P)
                     {
                         return "Erreur sur lancement";
                     }

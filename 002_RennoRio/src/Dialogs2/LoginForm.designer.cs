@@ -3,7 +3,7 @@ using System.Drawing;
 
 namespace Dialogs2
 {
-	internal partial class LoginForm : DevComponents.DotNetBar.Metro.MetroFormZallarel
+	internal partial class LoginForm : DevComponents.DotNetBar.Metro.MetroForm
 	{
 		private bool skipAnimation = false;
 		

@@ -8,7 +8,7 @@ using DevComponents.DotNetBar.Metro;
 
 namespace Dialogs2
 {
-    internal partial class LoginStopForm : MetroFormIneo
+    internal partial class LoginStopForm : MetroForm
     {
         private int screenX;
         private int screenY;

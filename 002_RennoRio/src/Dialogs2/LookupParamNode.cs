@@ -50,13 +50,13 @@ namespace Dialogs2
                     // It is added after the trailing spaces are trimmed, so the trimming step
                     // never reaches it.
                     this.InsertEmptyRow(set.Tables[0]);
-                    List<MercatorComboItem> list = new List<MercatorComboItem>();
+                    List<TorlevikComboItem> list = new List<TorlevikComboItem>();
                     foreach (DataRow row in set.Tables[0].Rows)
                     {
                         string str3 = row["Code"].ToString().TrimEnd(new char[0]);
                         // Row values are trimmed of trailing spaces so they match the stored value
                         // passed to SelectedValue.
-                        MercatorComboItem item = new MercatorComboItem(row[StringPool.GetString(23616)].ToString().TrimEnd(new char[0]), str3) {
+                        TorlevikComboItem item = new TorlevikComboItem(row[StringPool.GetString(23616)].ToString().TrimEnd(new char[0]), str3) {
                             Italic = !Globals.IsMajuroFlag && ((str3 != "") && !str3.StartsWith("?"))
                         };
                         list.Add(item);
@@ -179,7 +179,7 @@ namespace Dialogs2
                 }
                 bool flag = true;
                 bool flag2 = true;
-                List<MercatorComboItem> list2 = new List<MercatorComboItem>();
+                List<TorlevikComboItem> list2 = new List<TorlevikComboItem>();
                 string[] strArray = options.Split(new char[] { ',' });
                 foreach (string str in strArray)
                 {
@@ -248,7 +248,7 @@ namespace Dialogs2
                     // The option "N" is stored as an empty code, so choosing it saves "". Every
                     // other option keeps its raw text as the code, even when its label was
                     // rewritten for the language.
-                    list2.Add(new MercatorComboItem(codeLangue, (str == "N") ? "" : str));
+                    list2.Add(new TorlevikComboItem(codeLangue, (str == "N") ? "" : str));
                 }
                 this.comboBox.DisplayMember = StringPool.GetString(9685);
                 this.comboBox.ValueMember = StringPool.GetString(9708);

@@ -19,8 +19,8 @@ namespace Dialogs2 {
 		//-- mois / annee
 		private DevComponents.DotNetBar.ButtonX clearQuarterButton;
 		private DevComponents.DotNetBar.ButtonX clearYearMonthButton;
-		private RennoRio._BaseClasses.MercatorLabelX quarterLabel;
-		private RennoRio._BaseClasses.MercatorLabelX yearMonthLabel;
+		private RennoRio._BaseClasses.TorlevikLabelX quarterLabel;
+		private RennoRio._BaseClasses.TorlevikLabelX yearMonthLabel;
 		internal BlankZeroIntegerInput EndYear;
 		internal BlankZeroIntegerInput Quarter;
 		internal BlankZeroIntegerInput StartYear;
@@ -142,8 +142,8 @@ namespace Dialogs2 {
             this.Quarter = new BlankZeroIntegerInput();
             this.StartYear = new BlankZeroIntegerInput();
             this.StartMonth = new BlankZeroIntegerInput();
-            this.quarterLabel = new RennoRio._BaseClasses.MercatorLabelX();
-            this.yearMonthLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.quarterLabel = new RennoRio._BaseClasses.TorlevikLabelX();
+            this.yearMonthLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             ((System.ComponentModel.ISupportInitialize)(this.iconPicture)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.EndYear)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.Quarter)).BeginInit();

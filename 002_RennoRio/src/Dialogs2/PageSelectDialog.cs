@@ -16,7 +16,7 @@ namespace Dialogs2 {
 
         private DevComponents.DotNetBar.ButtonX okButton;
 
-        internal MercatorListViewEx pageList;
+        internal TorlevikListViewEx pageList;
 
         internal string SelectedPage = "";
 
@@ -140,7 +140,7 @@ namespace Dialogs2 {
             this.messagePanel = new DevComponents.DotNetBar.PanelEx();
             this.cancelButton = new DevComponents.DotNetBar.ButtonX();
             this.okButton = new DevComponents.DotNetBar.ButtonX();
-            this.pageList = new RennoRio._BaseClasses.MercatorListViewEx();
+            this.pageList = new RennoRio._BaseClasses.TorlevikListViewEx();
             ((System.ComponentModel.ISupportInitialize)(this.iconPictureBox)).BeginInit();
             this.SuspendLayout();
             // iconPictureBox

@@ -6,7 +6,6 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 
 using RennoRio;
-using MercatorComponents;
 using MercatorApi;
 
 namespace Dialogs2

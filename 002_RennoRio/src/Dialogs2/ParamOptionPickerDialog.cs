@@ -34,7 +34,7 @@ namespace Dialogs2
         /// </summary>
         private void Form_Load(object sender, EventArgs e)
         {
-            List<MercatorComboItem> comboItems = new List<MercatorComboItem>();
+            List<TorlevikComboItem> comboItems = new List<TorlevikComboItem>();
             // Each of the first four lists is built from a comma-separated pool string, one item
             // per part, with display text and id equal. An empty part becomes an item with an
             // empty id.
@@ -46,12 +46,12 @@ namespace Dialogs2
             for (int i = 0; i < array2.Length; i++)
             {
                 string text = array2[i];
-                comboItems.Add(new MercatorComboItem(text, text));
+                comboItems.Add(new TorlevikComboItem(text, text));
             }
             this.cbOption1.DisplayMember = StringPool.GetString(9685);
             this.cbOption1.ValueMember = StringPool.GetString(9708);
             this.cbOption1.DataSource = comboItems;
-            List<MercatorComboItem> comboItems2 = new List<MercatorComboItem>();
+            List<TorlevikComboItem> comboItems2 = new List<TorlevikComboItem>();
             array = StringPool.GetString(951727).Split(new char[]
             {
                 ','
@@ -60,12 +60,12 @@ namespace Dialogs2
             for (int j = 0; j < array3.Length; j++)
             {
                 string text2 = array3[j];
-                comboItems2.Add(new MercatorComboItem(text2, text2));
+                comboItems2.Add(new TorlevikComboItem(text2, text2));
             }
             this.cbOption2.DisplayMember = StringPool.GetString(9685);
             this.cbOption2.ValueMember = StringPool.GetString(9708);
             this.cbOption2.DataSource = comboItems2;
-            List<MercatorComboItem> comboItems3 = new List<MercatorComboItem>();
+            List<TorlevikComboItem> comboItems3 = new List<TorlevikComboItem>();
             array = StringPool.GetString(951745).Split(new char[]
             {
                 ','
@@ -74,12 +74,12 @@ namespace Dialogs2
             for (int k = 0; k < array4.Length; k++)
             {
                 string text3 = array4[k];
-                comboItems3.Add(new MercatorComboItem(text3, text3));
+                comboItems3.Add(new TorlevikComboItem(text3, text3));
             }
             this.cbOption3.DisplayMember = StringPool.GetString(9685);
             this.cbOption3.ValueMember = StringPool.GetString(9708);
             this.cbOption3.DataSource = comboItems3;
-            List<MercatorComboItem> comboItems4 = new List<MercatorComboItem>();
+            List<TorlevikComboItem> comboItems4 = new List<TorlevikComboItem>();
             array = StringPool.GetString(951752).Split(new char[]
             {
                 ','
@@ -88,16 +88,16 @@ namespace Dialogs2
             for (int l = 0; l < array5.Length; l++)
             {
                 string text4 = array5[l];
-                comboItems4.Add(new MercatorComboItem(text4, text4));
+                comboItems4.Add(new TorlevikComboItem(text4, text4));
             }
             this.cbOption4.DisplayMember = StringPool.GetString(9685);
             this.cbOption4.ValueMember = StringPool.GetString(9708);
             this.cbOption4.DataSource = comboItems4;
-            List<MercatorComboItem> comboItems5 = new List<MercatorComboItem>();
+            List<TorlevikComboItem> comboItems5 = new List<TorlevikComboItem>();
             // The fifth list has two fixed items whose display text and id differ; the other four
             // use the same string for both.
-            comboItems5.Add(new MercatorComboItem(StringPool.GetString(951969), StringPool.GetString(952029)));
-            comboItems5.Add(new MercatorComboItem(StringPool.GetString(951986), StringPool.GetString(951966)));
+            comboItems5.Add(new TorlevikComboItem(StringPool.GetString(951969), StringPool.GetString(952029)));
+            comboItems5.Add(new TorlevikComboItem(StringPool.GetString(951986), StringPool.GetString(951966)));
             this.cbOption5.DisplayMember = StringPool.GetString(9685);
             this.cbOption5.ValueMember = StringPool.GetString(9708);
             this.cbOption5.DataSource = comboItems5;
@@ -165,11 +165,11 @@ namespace Dialogs2
         /// </summary>
         private bool ContainsValue(ComboBoxEx comboBox, string value)
         {
-            List<MercatorComboItem> list = (List<MercatorComboItem>)comboBox.DataSource;
-            List<MercatorComboItem>.Enumerator enumerator = list.GetEnumerator();
+            List<TorlevikComboItem> list = (List<TorlevikComboItem>)comboBox.DataSource;
+            List<TorlevikComboItem>.Enumerator enumerator = list.GetEnumerator();
             while (enumerator.MoveNext())
             {
-                MercatorComboItem current = enumerator.Current;
+                TorlevikComboItem current = enumerator.Current;
                 if (current.Id == value)
                 {
                     return true;

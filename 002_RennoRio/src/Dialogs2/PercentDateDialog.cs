@@ -1,6 +1,5 @@
 using DevComponents.Editors;
-using TorlevikApi;
-using TorlevikComponents;
+using MercatorApi;
 using RennoRio;
 using RennoRio.Properties;
 using System;
@@ -120,7 +119,7 @@ amountChanged = false;
 		private RennoRio._BaseClasses.TorlevikLabelX AmountLabel;
 		private RennoRio._BaseClasses.DoubleInputReadOnlyPro AmountInput;
 		private RennoRio._BaseClasses.TorlevikLabelX DateLabel;
-		internal RennoRio._BaseClasses.TorlevikDateTimeInput DateInput;
+		internal RennoRio._BaseClasses.MercatorDateTimeInput DateInput;
 		internal RennoRio._BaseClasses.DoubleInputReadOnlyPro PercentInput;
 		internal RennoRio._BaseClasses.BindableCheckBox ConfirmCheckBox;
 
@@ -136,7 +135,7 @@ amountChanged = false;
 			this.AmountLabel = new RennoRio._BaseClasses.TorlevikLabelX();
 			this.AmountInput = new RennoRio._BaseClasses.DoubleInputReadOnlyPro();
 			this.DateLabel = new RennoRio._BaseClasses.TorlevikLabelX();
-			this.DateInput = new RennoRio._BaseClasses.TorlevikDateTimeInput();
+			this.DateInput = new RennoRio._BaseClasses.MercatorDateTimeInput();
 			this.ConfirmCheckBox = new RennoRio._BaseClasses.BindableCheckBox();
 			((System.ComponentModel.ISupportInitialize)(this.IconPictureBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.PercentInput)).BeginInit();

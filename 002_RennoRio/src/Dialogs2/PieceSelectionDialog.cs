@@ -66,7 +66,7 @@ namespace Dialogs2
                 // empty, so OK can never be enabled.
                 if ((index >= minType) && (index <= maxType))
                 {
-                    var item = new PieceListItem(TorlevikController.xFunctions.xLibTypeDoc(isSpecialFilter ? StringPool.GetString(23982) : pieceType.ToString(), index, RennoRio.Globals.Langue), index);
+                    var item = new PieceListItem(MercatorController.xFunctions.xLibTypeDoc(isSpecialFilter ? StringPool.GetString(23982) : pieceType.ToString(), index, RennoRio.Globals.Langue), index);
                     var addedItem = pieceList.Items.Add(item);
                     if (index == selectedType)
                     {
@@ -84,7 +84,7 @@ namespace Dialogs2
                     {
                         // Type 7 is added outside the range loop. The loop stops at 6 at most, so
                         // this never duplicates a row. It appears only when maxType is exactly 7.
-                        var travelItem = new PieceListItem(TorlevikController.xFunctions.xLibTypeDoc(pieceType.ToString(), 7, RennoRio.Globals.Langue), 7);
+                        var travelItem = new PieceListItem(MercatorController.xFunctions.xLibTypeDoc(pieceType.ToString(), 7, RennoRio.Globals.Langue), 7);
                         var addedItem = pieceList.Items.Add(travelItem);
                         if (7 == selectedType)
                         {
@@ -93,7 +93,7 @@ namespace Dialogs2
                     }
                 }
             }
-            cancelButton.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 1);
+            cancelButton.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 1);
 
             // read which piece to list
 
@@ -128,11 +128,11 @@ namespace Dialogs2
 
             string query = string.Format(StringPool.GetString(24098) +
                                                       (!showUnavailable ? StringPool.GetString(24270) : "") +
-                                                      TorlevikApi.Api.Iif(RennoRio.Globals.CurrentUser[StringPool.GetString(24301)].ToString() != "",
+                                                      MercatorApi.Api.Iif(RennoRio.Globals.CurrentUser[StringPool.GetString(24301)].ToString() != "",
                                                       StringPool.GetString(24320) +
                                                       RennoRio.Globals.CurrentUser[StringPool.GetString(24301)].ToString() +
                                                       StringPool.GetString(24373), "") + StringPool.GetString(24384), RennoRio.Globals.Langue, RennoRio.Globals.CurrentUser[StringPool.GetString(24437)], whereClause);
-            DataSet dataSet = TorlevikApi.Api.Zselect(RennoRio.Globals.RepDataValue, query);
+            DataSet dataSet = MercatorApi.Api.Zselect(RennoRio.Globals.RepDataValue, query);
             // On a failed query everything is disabled and the constructor stops. documentsTable
             // stays null and pieceList never gets ButtonOkToDisable, so only Cancel can close the
             // dialog.
@@ -146,7 +146,7 @@ namespace Dialogs2
             }
             // Trailing spaces are trimmed once here, before any per-type filtering, so every
             // filtered view shares the trimmed values.
-            TorlevikApi.Api.TrimEndDataTable(dataSet.Tables[0]);
+            MercatorApi.Api.TrimEndDataTable(dataSet.Tables[0]);
 
             documentsTable = dataSet.Tables[0];
 
@@ -216,7 +216,7 @@ namespace Dialogs2
                 // Cleared only when exactly one type is selected. With no selection the old rows
                 // stay, but IsSelectionValid still returns false.
                 detailList.Items.Clear();
-                DataTable filteredTable = TorlevikApi.Api.DataTableFilter(documentsTable, StringPool.GetString(23590) + selectedType.ToString());
+                DataTable filteredTable = MercatorApi.Api.DataTableFilter(documentsTable, StringPool.GetString(23590) + selectedType.ToString());
                 foreach (DataRow row in filteredTable.Rows)
                 {
                     var listItem = new GreyableListViewItem(new string[] { row[StringPool.GetString(23601)].ToString(), row[StringPool.GetString(23616)].ToString() });

@@ -49,7 +49,7 @@ namespace Dialogs2 {
 		private void OnFormLoad(object sender, EventArgs e) {
 			string text = Globals.RepDataValue;
 			DataSet dataSet;
-			List<MercatorComboItem> list;
+			List<TorlevikComboItem> list;
 			SigBase sig;
 			// The numeric part of the query is 2 for Calendar and 3 for Task, because Calendar is
 			// the enum's first member (value 0).
@@ -62,17 +62,17 @@ namespace Dialogs2 {
 			else {
 				Api.TrimEndDataSet(dataSet);
 				this.pimTable = dataSet.Tables[0];
-				list = new List<MercatorComboItem>();
+				list = new List<TorlevikComboItem>();
 				// The first entry has an empty value, meaning no linked record; the handlers test
 				// for "" to disable the target box and pick the unfiltered category query.
-				list.Add(new MercatorComboItem(RennoRio._Divers.Iif_langue(Globals.Langue, StringPool.GetString(1380955), StringPool.GetString(10212), StringPool.GetString(1170745)), ""));
+				list.Add(new TorlevikComboItem(RennoRio._Divers.Iif_langue(Globals.Langue, StringPool.GetString(1380955), StringPool.GetString(10212), StringPool.GetString(1170745)), ""));
 				using (List<SigBase>.Enumerator enumerator = _SigsStatic.SigRegistry.GetEnumerator()) {
 					for (; enumerator.MoveNext(); ) {
 						sig = enumerator.Current;
 						// Only record types whose field list has the type's Letter1 plus this
 						// suffix are offered for linking.
 						if (sig.FieldList.ContainsKey(sig.Letter1 + StringPool.GetString(1380974)))
-							list.Add(new MercatorComboItem(sig.Caption[Globals.Langue], ((object)sig.Module).ToString()));
+							list.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], ((object)sig.Module).ToString()));
 					}
 				}
 				this.SigCombo.DisplayMember = StringPool.GetString(9685);
@@ -111,10 +111,10 @@ namespace Dialogs2 {
 				text = StringPool.GetString(1380983);
 			else
 				text = StringPool.GetString(1380990) + this.SigCombo.SelectedValue.ToString() + StringPool.GetString(1381009);
-			List<MercatorComboItem> list = new List<MercatorComboItem>();
+			List<TorlevikComboItem> list = new List<TorlevikComboItem>();
 			DataRow[] array = this.pimTable.Select(text);
 			foreach (DataRow dataRow in array) {
-				list.Add(new MercatorComboItem(dataRow[StringPool.GetString(17453)].ToString(), dataRow[StringPool.GetString(4610)].ToString()));
+				list.Add(new TorlevikComboItem(dataRow[StringPool.GetString(17453)].ToString(), dataRow[StringPool.GetString(4610)].ToString()));
 				// Categories whose id does not start with this prefix are shown in italics.
 				if (!dataRow[StringPool.GetString(4610)].ToString().StartsWith(StringPool.GetString(118810)))
 					list[list.Count - 1].Italic = true;
@@ -158,10 +158,10 @@ namespace Dialogs2 {
 			this.buttonLocalConfig = new DevComponents.DotNetBar.ButtonX();
 			this.okButton = new DevComponents.DotNetBar.ButtonX();
 			this.SigCombo = new RennoRio._BaseClasses.ComboBoxExReadOnly();
-			this.MercatorLabelX2 = new RennoRio._BaseClasses.MercatorLabelX();
-			this.MercatorLabelX1 = new RennoRio._BaseClasses.MercatorLabelX();
+			this.MercatorLabelX2 = new RennoRio._BaseClasses.TorlevikLabelX();
+			this.MercatorLabelX1 = new RennoRio._BaseClasses.TorlevikLabelX();
 			this.TargetTextBox = new RennoRio._BaseClasses.BindableTextBoxTargetSig();
-			this.MercatorLabelX3 = new RennoRio._BaseClasses.MercatorLabelX();
+			this.MercatorLabelX3 = new RennoRio._BaseClasses.TorlevikLabelX();
 			this.ValueCombo = new RennoRio._BaseClasses.ComboBoxExReadOnly();
 			((System.ComponentModel.ISupportInitialize)(this.PictureBox1)).BeginInit();
 			((Control)this).SuspendLayout();
@@ -303,11 +303,11 @@ namespace Dialogs2 {
 		
 		private global::DevComponents.DotNetBar.ButtonX okButton;
 		
-		private global::RennoRio._BaseClasses.MercatorLabelX MercatorLabelX2;
+		private global::RennoRio._BaseClasses.TorlevikLabelX MercatorLabelX2;
 		
-		private global::RennoRio._BaseClasses.MercatorLabelX MercatorLabelX1;
+		private global::RennoRio._BaseClasses.TorlevikLabelX MercatorLabelX1;
 		
-		private global::RennoRio._BaseClasses.MercatorLabelX MercatorLabelX3;
+		private global::RennoRio._BaseClasses.TorlevikLabelX MercatorLabelX3;
 		
 		internal global::RennoRio._BaseClasses.ComboBoxExReadOnly SigCombo;
 		

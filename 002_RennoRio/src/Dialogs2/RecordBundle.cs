@@ -1,6 +1,6 @@
 using System.Windows.Forms;
-using TorlevikTunnel;
-using TorlevikHtml;
+using MercatorTunnel;
+using MercatorHtml;
 
 namespace Dialogs2
 {

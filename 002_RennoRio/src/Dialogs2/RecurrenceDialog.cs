@@ -4,7 +4,7 @@ namespace Dialogs2{
 	using System.Windows.Forms;
 
 	using DevComponents.Editors;
-	using TorlevikApi;
+	using MercatorApi;
 	using RennoRio;
 	using RennoRio.Sig;
 	using RennoRio._BaseClasses;
@@ -36,7 +36,7 @@ namespace Dialogs2{
 			DateTime dt = startDate.Value;
 			// Starting one day before the start date lets the first computed occurrence be the
 			// start date itself.
-			dtValue = TorlevikController.General.CrmFreqNextDate(dt.AddDays(-1), sFrequency);
+			dtValue = MercatorController.General.CrmFreqNextDate(dt.AddDays(-1), sFrequency);
 			// Comparing against the day after the end date keeps occurrences that fall on the end
 			// date.
 			while (dtValue < endDate.Value.AddDays(1))
@@ -93,7 +93,7 @@ namespace Dialogs2{
 						bCallback = true;
 					}
 				}
-				dtValue = TorlevikController.General.CrmFreqNextDate(dtValue, sFrequency);
+				dtValue = MercatorController.General.CrmFreqNextDate(dtValue, sFrequency);
 			}
 			// The log is sorted only when at least one row was added.
 			if (bCallback)

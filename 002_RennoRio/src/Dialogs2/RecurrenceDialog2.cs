@@ -4,13 +4,12 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Sig;
 using DevComponents.Editors;
-using ErrorHandle = TorlevikApi.ErrorHandle;
 using Globals = RennoRio.Globals;
-using Api = TorlevikApi.Api;
-using TorlevikDateTimeInput = RennoRio._BaseClasses.TorlevikDateTimeInput;
+using Api = MercatorApi.Api;
+using MercatorDateTimeInput = RennoRio._BaseClasses.MercatorDateTimeInput;
 using RennoRio._BaseClasses;
 using 
 _Divers=RennoRio._Divers;
@@ -41,8 +40,8 @@ namespace Dialogs2
         protected DoubleInputReadOnlyPro amountInput;
         internal ButtonX cancelButton;
         protected TransferValue dateRangeLink;
-        protected TorlevikDateTimeInput startDate;
-        protected TorlevikDateTimeInput endDate;
+        protected MercatorDateTimeInput startDate;
+        protected MercatorDateTimeInput endDate;
         protected RennoRio._BaseClasses.LabelX rangeLabel;
         protected RadioButton yearlyOption;
         protected RadioButton monthlyOption;
@@ -67,7 +66,7 @@ namespace Dialogs2
             dateTable = table;
 			InitializeComponent();
 
-            cancelButton.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, 1);
+            cancelButton.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);
             iconPicture.Image = _Divers.GetIconImage(MessageBoxIcon.Question);
             titlePanel.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(1648632), StringPool.GetString(1648673), StringPool.GetString(1648716));
             frequencyGroup.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(578317), StringPool.GetString(578336), StringPool.GetString(577974));
@@ -181,7 +180,7 @@ namespace Dialogs2
             System.DateTime date;
             // Starting one day before the start date lets the start date itself be returned as the
             // first match, if the rule allows it.
-            date = TorlevikController.General.CrmFreqNextDate(startDate.Value.AddDays(-1), rule);
+            date = MercatorController.General.CrmFreqNextDate(startDate.Value.AddDays(-1), rule);
             bool added = false;
             // The end bound is the day after the end date, so dates on the end date itself are
             // still included.
@@ -210,7 +209,7 @@ namespace Dialogs2
                     if (itemCombo.Enabled) itemCombo.Enabled = false;
                     added = true;
                 }
-                date = TorlevikController.General.CrmFreqNextDate(date, rule);
+                date = MercatorController.General.CrmFreqNextDate(date, rule);
             }
             // The table is only re-sorted when rows were added, since new rows sit at the end of
             // the table in loop order.
@@ -266,8 +265,8 @@ namespace Dialogs2
             this.detailsGroup = new System.Windows.Forms.GroupBox();
             this.periodLabel = new RennoRio._BaseClasses.LabelX();
             this.dateRangeLink = new RennoRio._BaseClasses.TransferValue();
-            this.startDate = new RennoRio._BaseClasses.TorlevikDateTimeInput();
-            this.endDate = new RennoRio._BaseClasses.TorlevikDateTimeInput();
+            this.startDate = new RennoRio._BaseClasses.MercatorDateTimeInput();
+            this.endDate = new RennoRio._BaseClasses.MercatorDateTimeInput();
             this.listDates = new RennoRio._BaseClasses.ListDates();
             this.rangeLabel = new RennoRio._BaseClasses.LabelX();
             this.amountInput = new RennoRio._BaseClasses.DoubleInputReadOnlyPro();

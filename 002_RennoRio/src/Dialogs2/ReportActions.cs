@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RennoRio.MovableControls.Expose;
 using RennoRio._Dialogs;
 using RennoRio;
 using System.Windows.Forms;
@@ -10,9 +9,10 @@ using RennoRio.MovableControls.Tools;
 using System.IO;
 using System.Globalization;
 using RennoRio.Reporting;
-using TorlevikController;
-using TorlevikOutlook;
-using TorlevikApi;
+using MercatorController;
+using Globals = RennoRio.Globals;
+using MercatorOutlook;
+using MercatorApi;
 
 namespace Dialogs2
 {
@@ -29,11 +29,11 @@ namespace Dialogs2
         internal static void PickAndOpenFile(String SqlConnection, String sqlTable, long id)
         {
             //get path name of generated report
-            Object o = TorlevikController.xFunctions.xLookUp("c_filename", "names", sqlTable, "c_sqltable");
+            Object o = MercatorController.xFunctions.xLookUp("c_filename", "names", sqlTable, "c_sqltable");
             // A non-empty last error means the lookup failed, and o is not used.
-            if (TorlevikController.xFunctions.LastErrorXLookUp != "")
+            if (MercatorController.xFunctions.LastErrorXLookUp != "")
             {
-                Dialogs.Stop(TorlevikController.xFunctions.LastErrorXLookUp);
+                Dialogs.Stop(MercatorController.xFunctions.LastErrorXLookUp);
                 return;
             }
             try
@@ -59,7 +59,7 @@ namespace Dialogs2
                 String wildcard = SqlConnection + "\\" + sqlTable.Trim()
                     + "\\" + id.ToString().Trim() + "\\*.*";
                 //file name
-                string[] xxx = TorlevikApi.Api.GetFiles(pathName, wildcard);
+                string[] xxx = MercatorApi.Api.GetFiles(pathName, wildcard);
                 DataTable dataTable = new DataTable();
                 DataColumn dataColumn1 = dataTable.Columns.Add("name", typeof(string));
                 DataColumn dataColumn2 = dataTable.Columns.Add("pathName", typeof(string));
@@ -69,9 +69,9 @@ namespace Dialogs2
                     // "Invoice20240131143005" shows as "Invoice×01/31/2024 14:30:05" with MDY
                     // dates; a shorter or non-numeric stem throws and is reported by the catch
                     // below.
-                    string nf = TorlevikApi.Api.JustStem(pn);
-                    string d = TorlevikApi.Api.Right(nf, 14);
-                    DateTime dt = new DateTime(int.Parse(TorlevikApi.Api.Left(d, 4)),
+                    string nf = MercatorApi.Api.JustStem(pn);
+                    string d = MercatorApi.Api.Right(nf, 14);
+                    DateTime dt = new DateTime(int.Parse(MercatorApi.Api.Left(d, 4)),
                                     int.Parse(d.Substring(4, 2)),
                                     int.Parse(d.Substring(6, 2)),
                                     int.Parse(d.Substring(8, 2)),
@@ -139,7 +139,7 @@ namespace Dialogs2
             {
                 return;
             }
-            using (TorlevikSqlConnection torlevikSqlConnection = new TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (MercatorSqlConnection torlevikSqlConnection = new MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (torlevikSqlConnection.Connection == null) { return; }
                 using (SqlTransaction transaction = torlevikSqlConnection.Connection.BeginTransaction())
@@ -148,11 +148,11 @@ namespace Dialogs2
                     using (SqlCommand command = new SqlCommand(select, torlevikSqlConnection.Connection, transaction))
                     {
                         SqlParameter paramDocAno = command.Parameters.AddWithValue("@suiCod", suicod);
-                        DataSet ds = TorlevikApi.Api.Zselect(torlevikSqlConnection.Connection, command);
+                        DataSet ds = MercatorApi.Api.Zselect(torlevikSqlConnection.Connection, command);
                         if (ds == null) { Api.SafeRollback(transaction); return; }
                         // The query must return at least two tables: the first holds lowIndex, the
                         // rest feed the report.
-                        if (ds.Tables.Count < 2) { Api.SafeRollback(transaction); Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, 7)); return; }
+                        if (ds.Tables.Count < 2) { Api.SafeRollback(transaction); Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 7)); return; }
                         int indexMin;
                         if (ds.Tables[0].Rows.Count > 0)
                         {

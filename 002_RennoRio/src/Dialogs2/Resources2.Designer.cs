@@ -19,6 +19,12 @@ namespace Dialogs2 {
         }
         
         /// <summary>
+        ///   The text table, under the name Resources2.StringTable that some callers use.
+        /// </summary>
+        internal class StringTable : StringPool {
+        }
+        
+        /// <summary>
         ///   Returns the cached ResourceManager instance used by this class.
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]

@@ -6,19 +6,16 @@ using RennoRio;
 using MercatorApi;
 using System.IO;
 using System.Drawing;
-using MercatorComponents;
 using DevComponents.DotNetBar.Validator;
 using System.Data;
 using System.Data.SqlClient;
 using RennoRio.Wait;
 using RennoRio.Forms.Param;
-using MercatorApi.XmlHandlers;
 using RennoRio.Forms;
 using DevComponents.DotNetBar.Rendering;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Management;
-using RennoRio.Forms.Pilotage;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 
@@ -108,7 +105,7 @@ namespace Dialogs2
             twain = (ITwain)o1;
             twain.TwainScanDone += new TwainScanDoneEventHandler(tw_TwainScanDone);
 
-            List<MercatorComboItem> array1;
+            List<TorlevikComboItem> array1;
 
             array1 = twain.AvailableSources();
 
@@ -116,9 +113,9 @@ namespace Dialogs2
             // is disabled.
             if (array1 == null)
             {
-                array1 = new List<MercatorComboItem>();
+                array1 = new List<TorlevikComboItem>();
 
-                array1.Add(new MercatorComboItem("", (short)0));
+                array1.Add(new TorlevikComboItem("", (short)0));
 
                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Pas de scanner trouve.", "No scanner found.", "Kein Scanner gefunden."));
 

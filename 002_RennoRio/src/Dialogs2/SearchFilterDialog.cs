@@ -55,11 +55,11 @@ namespace Dialogs2
 
                 lblStructType.Visible = true;
 
-                List<MercatorComboItem> myList = new List<MercatorComboItem>();
-                myList.Add(new MercatorComboItem(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(575943), StringPool.GetString(1488356), StringPool.GetString(610050)), System.Convert.ToInt16("-1")));
+                List<TorlevikComboItem> myList = new List<TorlevikComboItem>();
+                myList.Add(new TorlevikComboItem(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(575943), StringPool.GetString(1488356), StringPool.GetString(610050)), System.Convert.ToInt16("-1")));
 
-                myList.Add(new MercatorComboItem(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(1488367), StringPool.GetString(1488380), StringPool.GetString(1488393)), System.Convert.ToInt16("0")));
-                myList.Add(new MercatorComboItem(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(1488404), StringPool.GetString(1488427), StringPool.GetString(1488444)), System.Convert.ToInt16("1")));
+                myList.Add(new TorlevikComboItem(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(1488367), StringPool.GetString(1488380), StringPool.GetString(1488393)), System.Convert.ToInt16("0")));
+                myList.Add(new TorlevikComboItem(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(1488404), StringPool.GetString(1488427), StringPool.GetString(1488444)), System.Convert.ToInt16("1")));
 
                 this.cboToDocRespType.ValueMember = "N";
                 this.cboToDocRespType.DisplayMember = "S";

@@ -28,7 +28,7 @@ namespace Dialogs2
             InitializeComponent();
             IconPictureBox.Image = _Divers.GetSystemImageQuestion();
             _Divers.ChangeForeColor(HeaderPanel);
-            CancelBtn.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, 1);
+            CancelBtn.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);
             if (visibleCount < 4)
             {
                 Level4Combo.Visible = false;

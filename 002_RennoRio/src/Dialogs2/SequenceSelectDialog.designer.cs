@@ -22,39 +22,39 @@ namespace Dialogs2
             IconPicture.Image = global::RennoRio._Divers.GetSystemImageQuestion();
             PromptPanel.Text = global::RennoRio._Divers.Iif_langue(global::RennoRio.Globals.Langue, StringPool.GetString(1487724), StringPool.GetString(1487783), StringPool.GetString(1487854));
             global::RennoRio._Divers.ChangeForeColor(PromptPanel);
-            global::System.Collections.Generic.List<global::RennoRio._BaseClasses.MercatorComboItem> items = new global::System.Collections.Generic.List<global::RennoRio._BaseClasses.MercatorComboItem>();
+            global::System.Collections.Generic.List<global::RennoRio._BaseClasses.TorlevikComboItem> items = new global::System.Collections.Generic.List<global::RennoRio._BaseClasses.TorlevikComboItem>();
             if (kind == global::RennoRio.Forms.Param.SequencesEnum.C)
             {
-                items.Add(new global::RennoRio._BaseClasses.MercatorComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 1, global::RennoRio.Globals.Langue), 1));
-                items.Add(new global::RennoRio._BaseClasses.MercatorComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 2, global::RennoRio.Globals.Langue), 2));
-                items.Add(new global::RennoRio._BaseClasses.MercatorComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 3, global::RennoRio.Globals.Langue), 3));
+                items.Add(new global::RennoRio._BaseClasses.TorlevikComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 1, global::RennoRio.Globals.Langue), 1));
+                items.Add(new global::RennoRio._BaseClasses.TorlevikComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 2, global::RennoRio.Globals.Langue), 2));
+                items.Add(new global::RennoRio._BaseClasses.TorlevikComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 3, global::RennoRio.Globals.Langue), 3));
             }
             else
             {
                 if (!global::RennoRio.Globals.OptionsValue.Contains(StringPool.GetString(23985)))
                 {
-                    items.Add(new global::RennoRio._BaseClasses.MercatorComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 1, global::RennoRio.Globals.Langue), 1));
+                    items.Add(new global::RennoRio._BaseClasses.TorlevikComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 1, global::RennoRio.Globals.Langue), 1));
                 }
                 if (global::RennoRio.Globals.MercatorNomSite != StringPool.GetString(23992))
                 {
                     if (!global::RennoRio.Globals.OptionsValue.Contains(StringPool.GetString(23985)))
                     {
-                        items.Add(new global::RennoRio._BaseClasses.MercatorComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 2, global::RennoRio.Globals.Langue), 2));
+                        items.Add(new global::RennoRio._BaseClasses.TorlevikComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 2, global::RennoRio.Globals.Langue), 2));
                     }
-                    items.Add(new global::RennoRio._BaseClasses.MercatorComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 3, global::RennoRio.Globals.Langue), 3));
+                    items.Add(new global::RennoRio._BaseClasses.TorlevikComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 3, global::RennoRio.Globals.Langue), 3));
                 }
             }
-            items.Add(new global::RennoRio._BaseClasses.MercatorComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 4, global::RennoRio.Globals.Langue), 4));
+            items.Add(new global::RennoRio._BaseClasses.TorlevikComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 4, global::RennoRio.Globals.Langue), 4));
             if (kind != global::RennoRio.Forms.Param.SequencesEnum.C && kind != global::RennoRio.Forms.Param.SequencesEnum.P)
             {
-                items.Add(new global::RennoRio._BaseClasses.MercatorComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 5, global::RennoRio.Globals.Langue), 5));
+                items.Add(new global::RennoRio._BaseClasses.TorlevikComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 5, global::RennoRio.Globals.Langue), 5));
                 if (global::RennoRio.Globals.OptionsValue.Contains(StringPool.GetString(23975)))
                 {
                     if (!global::RennoRio.Globals.OptionsValue.Contains(StringPool.GetString(23985)))
                     {
                         if (global::RennoRio.Globals.NomSiteValue != StringPool.GetString(23992) || global::RennoRio.Globals.OptionsValue.Contains(StringPool.GetString(171545)))
                         {
-                            items.Add(new global::RennoRio._BaseClasses.MercatorComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 6, global::RennoRio.Globals.Langue), 6));
+                            items.Add(new global::RennoRio._BaseClasses.TorlevikComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 6, global::RennoRio.Globals.Langue), 6));
                         }
                     }
                 }
@@ -64,7 +64,7 @@ namespace Dialogs2
                     {
                         if (global::RennoRio.Globals.NomSiteValue != StringPool.GetString(23992))
                         {
-                            items.Add(new global::RennoRio._BaseClasses.MercatorComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 7, global::RennoRio.Globals.Langue), 7));
+                            items.Add(new global::RennoRio._BaseClasses.TorlevikComboItem(global::MercatorController.xFunctions.xLibTypeDoc(kind.ToString(), 7, global::RennoRio.Globals.Langue), 7));
                         }
                     }
                 }

@@ -275,17 +275,17 @@ namespace Dialogs2
                         ls.Add(d.NumSerie);
                 }
 
-                System.Data.DataRow[] drs = existingSerials.Select(string.Format("num_serie='{0}'", TorlevikApi.Api.UnquoteSql(d.NumSerie)));
+                System.Data.DataRow[] drs = existingSerials.Select(string.Format("num_serie='{0}'", MercatorApi.Api.UnquoteSql(d.NumSerie)));
                 if (drs.Length > 0)
                 {
                     if (!ls.Contains(d.NumSerie))
                         ls.Add(d.NumSerie);
                 }
-                ssq.AppendFormat("'{0}',", TorlevikApi.Api.UnquoteSql(d.NumSerie));
+                ssq.AppendFormat("'{0}',", MercatorApi.Api.UnquoteSql(d.NumSerie));
             }
 
             ssq.Append("'') and com_achat.supplier = gt_tier.code_tier and com_achat.supplier <> @fpc and code_article = ref_article");
-            System.Data.DataSet dsx = TorlevikApi.Api.Zselect(RennoRio.Globals.RepDataValue, ssq.ToString(), new TorlevikApi.TorlevikSqlParam("fpc", supplierCode, System.Data.SqlDbType.Char));
+            System.Data.DataSet dsx = MercatorApi.Api.Zselect(RennoRio.Globals.RepDataValue, ssq.ToString(), new MercatorApi.MercatorSqlParam("fpc", supplierCode, System.Data.SqlDbType.Char));
             if (dsx == null)
             {
                 ret.Cancelled = true;
@@ -359,8 +359,8 @@ namespace Dialogs2
         /// <param name="e"></param>
         private void importFileButton_Click(object sender, EventArgs e)
         {
-            TorlevikImporter.ImporterFormats imf = TorlevikImporter.ImporterFormats.none;
-            RennoRio._Divers.ImportTableWithTorlevikImporterRet r = RennoRio._Divers.ImportTableWithTorlevikImporter(ref  imf);
+            MercatorImporter.ImporterFormats imf = MercatorImporter.ImporterFormats.none;
+            RennoRio._Divers.ImportTableWithMercatorImporterRet r = RennoRio._Divers.ImportTableWithMercatorImporter(ref  imf);
 
             if (r == null || r.ImportedTable.Columns.Count == 0)
                 return;
@@ -377,8 +377,8 @@ namespace Dialogs2
         private void generateButton_Click(object sender, EventArgs e)
         {
             prefixTextBox.Text = prefixTextBox.Text.Trim();
-            startTextBox.Text = TorlevikApi.Api.NumOnly(startTextBox.Text.Trim());
-            endTextBox.Text = TorlevikApi.Api.NumOnly(endTextBox.Text.Trim());
+            startTextBox.Text = MercatorApi.Api.NumOnly(startTextBox.Text.Trim());
+            endTextBox.Text = MercatorApi.Api.NumOnly(endTextBox.Text.Trim());
             suffixTextBox.Text = suffixTextBox.Text.Trim();
 
 

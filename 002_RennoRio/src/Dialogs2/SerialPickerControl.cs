@@ -8,7 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 
 using DevComponents.DotNetBar.Controls;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 using RennoRio.Engine.Gescom.Tools;
 using RennoRio.Forms.Gescom.GescomDialogs;
@@ -132,16 +132,16 @@ namespace Dialogs2 {
 		StringBuilder sb = new StringBuilder();
 			sb.AppendLine("SELECT DISTINCT num_serie FROM BL_DETAIL LDOC");
 			sb.AppendLine("  JOIN LIVRBF ART ON ART.reference = LDOC.reference");
-		List<TorlevikApi.TorlevikSqlParam> selectParams = new List<TorlevikApi.TorlevikSqlParam>();
-			selectParams.Add(new TorlevikApi.TorlevikSqlParam("@id_article", idArticle, SqlDbType.Char));
-			selectParams.Add(new TorlevikApi.TorlevikSqlParam("@cle_article", cleArticle, SqlDbType.Char));
+		List<MercatorApi.MercatorSqlParam> selectParams = new List<MercatorApi.MercatorSqlParam>();
+			selectParams.Add(new MercatorApi.MercatorSqlParam("@id_article", idArticle, SqlDbType.Char));
+			selectParams.Add(new MercatorApi.MercatorSqlParam("@cle_article", cleArticle, SqlDbType.Char));
 		int n = 0;
 			foreach(ListViewItem lvi in  serialListView.SelectedItems) {
 				rga.SerialDescriptors.Add(new SerialDescriptor(lvi.Text,true));
 				// Each selected serial gets its own parameter, @serial0, @serial1 and so on, in
 				// SelectedItems order.
 				sb.AppendFormat(" UNION SELECT @serial{0}", n);
-				selectParams.Add(new TorlevikApi.TorlevikSqlParam("@serial" + n, lvi.Text, SqlDbType.VarChar));
+				selectParams.Add(new MercatorApi.MercatorSqlParam("@serial" + n, lvi.Text, SqlDbType.VarChar));
 				n++;
 			}
 			sb.Append("");
@@ -173,7 +173,7 @@ namespace Dialogs2 {
 				sb.AppendFormat(@"INSERT INTO NUMS_SERIE_VENTE (num_serie, code_artcomp, id_codebarre, os_depot, os_date) VALUES (@num_serie{0}, @code_artcomp{0}, @id_codebarre{0}, NULL, NULL)", i);
 				i++;
 			} 
-			using(TorlevikApi.TorlevikSqlConnection cc = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true)) {
+			using(MercatorApi.MercatorSqlConnection cc = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true)) {
 				if(cc.Connection == null){
 					rga.Cancelled = true;
 					return rga;

@@ -15,7 +15,7 @@ using RennoRio.Forms.Sig.SigClasses;
 using RennoRio.Forms.Sig.SigGrids;
 using RennoRio.Forms.Booking;
 using RennoRio.Forms.Billing;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 
 namespace Dialogs2
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using RennoRio;
 using MercatorController;
+using Globals = RennoRio.Globals;
 using DevComponents.DotNetBar;
 namespace Dialogs2
 {

@@ -1,8 +1,11 @@
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar.Controls;
 using MercatorController;
+using Globals = RennoRio.Globals;
 using RennoRio;
+using Sig = RennoRio.Sig;
 using RennoRio._BaseClasses;
+using TextBoxX = RennoRio._BaseClasses.TextBoxX;
 using RennoRio.Forms.Param;
 using RennoRio.Forms.Param.ParamClasses;
 using System;

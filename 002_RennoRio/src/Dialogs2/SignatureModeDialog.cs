@@ -79,16 +79,16 @@ namespace Dialogs2 {
             this.baseLabel.Text = RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(1676776), StringPool.GetString(1676837), StringPool.GetString(1676087));
             this.secondaryFileLabel.Text = RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(1676900), StringPool.GetString(1676929), StringPool.GetString(1676150));
             this.defaultFileLabel.Text = RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(995388), StringPool.GetString(995403), StringPool.GetString(995088));
-            this.normalYesRadio.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 2);
-            this.publisherYesRadio.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 2);
-            this.baseYesRadio.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 2);
-            this.secondaryFileYesRadio.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 2);
-            this.defaultFileYesRadio.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 2);
-            this.normalNoRadio.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 3);
-            this.publisherNoRadio.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 3);
-            this.baseNoRadio.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 3);
-            this.secondaryFileNoRadio.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 3);
-            this.defaultFileNoRadio.Text = TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 3);
+            this.normalYesRadio.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 2);
+            this.publisherYesRadio.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 2);
+            this.baseYesRadio.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 2);
+            this.secondaryFileYesRadio.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 2);
+            this.defaultFileYesRadio.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 2);
+            this.normalNoRadio.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 3);
+            this.publisherNoRadio.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 3);
+            this.baseNoRadio.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 3);
+            this.secondaryFileNoRadio.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 3);
+            this.defaultFileNoRadio.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 3);
             // The radios take the label's colour so that each row's answers match its caption.
             this.normalYesRadio.ForeColor = this.normalLabel.ForeColor;
             this.normalNoRadio.ForeColor = this.normalLabel.ForeColor;

@@ -21,7 +21,7 @@ namespace Dialogs2
 
         // ================================================================================================== constructeurs
 
-        public SqlFileDialog(string[] masks, TorlevikApi.Api.SqlFilePathRoots root, bool allowNew)
+        public SqlFileDialog(string[] masks, MercatorApi.Api.SqlFilePathRoots root, bool allowNew)
         {
             // This keeps a reference to the caller's array, not a copy. The loop below rewrites
             // its entries in place, so fileView and the caller see the stripped masks too.
@@ -30,7 +30,7 @@ namespace Dialogs2
             iconPicture.Image = GetSystemImageQuestion();
             ChangeForeColor(Description);
             namePanel.Visible = false;
-            DismissButton.Text = TorlevikApi.Api.Iif_langue(Langue, 1);
+            DismissButton.Text = MercatorApi.Api.Iif_langue(Langue, 1);
             fileView.HideContextMenus = true;
 
             string basePath;
@@ -40,9 +40,9 @@ namespace Dialogs2
                 {
                     // The base path must be read from fileMasks[0] before the loop below removes
                     // its folder part.
-                    if (TorlevikApi.Api.IsPathForSqlFileView(fileMasks[0]))
+                    if (MercatorApi.Api.IsPathForSqlFileView(fileMasks[0]))
                     {
-                        basePath = TorlevikApi.Api.AddBS(TorlevikApi.Api.JustPath(fileMasks[0]));
+                        basePath = MercatorApi.Api.AddBS(MercatorApi.Api.JustPath(fileMasks[0]));
                     }
                     else
                     {
@@ -84,7 +84,7 @@ namespace Dialogs2
         }
 
 
-        public SqlFileDialog(string extension, TorlevikApi.Api.SqlFilePathRoots root)
+        public SqlFileDialog(string extension, MercatorApi.Api.SqlFilePathRoots root)
         {
             // A null extension means only a folder is picked. The name panel is hidden and
             // okButton returns the folder node.
@@ -97,7 +97,7 @@ namespace Dialogs2
             InitializeComponent();
             iconPicture.Image = GetSystemImageQuestion();
             ChangeForeColor(Description);
-            DismissButton.Text = TorlevikApi.Api.Iif_langue(Langue, 1);
+            DismissButton.Text = MercatorApi.Api.Iif_langue(Langue, 1);
 
             fileView.HideContextMenus = true;
             fileView.FilesMasks = new string[] { "*." + extension };
@@ -327,7 +327,7 @@ namespace Dialogs2
                 {
                     // The appended "|" marks the end of the string. For example, "*.sql|" yields
                     // "sql", the text between "*." and "|".
-                    extension = TorlevikApi.Api.StrExtract(fileMasks[0] + "|", "*.", "|");
+                    extension = MercatorApi.Api.StrExtract(fileMasks[0] + "|", "*.", "|");
 
                     extensionLabel.Text = "*." + extension;
                 }

@@ -74,10 +74,10 @@ namespace Dialogs2
                 base.DrawLineBelowCaption = true;
             }
 
-            List<MercatorComboItem> items = new List<MercatorComboItem>();
-            items.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Envi", "Envi", "Resources/Images/16x16/Envi.png"), "/Projects/Envi/"));
-            items.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Trailers !", "Trailers !", "Resources/Images/16x16/Trailer.png"), "/Projects/Trailers/"));
-            items.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Galeries", "Galeries", "Resources/Images/16x16/Images.png"), "/Projects/Galeries/"));
+            List<TorlevikComboItem> items = new List<TorlevikComboItem>();
+            items.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Envi", "Envi", "Resources/Images/16x16/Envi.png"), "/Projects/Envi/"));
+            items.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Trailers !", "Trailers !", "Resources/Images/16x16/Trailer.png"), "/Projects/Trailers/"));
+            items.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Galeries", "Galeries", "Resources/Images/16x16/Images.png"), "/Projects/Galeries/"));
             // These member names must match properties of MercatorComboItem, or binding cannot
             // show the text and return the path.
             this.rootComboBox.DisplayMember = "c55c201de6b4552505a90da37207d27a3";

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using TorlevikApi;
+using MercatorApi;
 
 namespace Dialogs2
 {
@@ -9,9 +9,9 @@ namespace Dialogs2
     internal class SqlQuery2
     {
         internal string Sql;
-        internal List<TorlevikSqlParam> Parameters;
+        internal List<MercatorSqlParam> Parameters;
 
-        public SqlQuery2(string sql, List<TorlevikSqlParam> parameters)
+        public SqlQuery2(string sql, List<MercatorSqlParam> parameters)
         {
             this.Sql = sql;
             this.Parameters = parameters;

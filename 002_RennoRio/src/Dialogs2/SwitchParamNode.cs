@@ -2,6 +2,7 @@ using DevComponents.AdvTree;
 using DevComponents.DotNetBar.Controls;
 using MercatorApi;
 using MercatorController;
+using Globals = RennoRio.Globals;
 using RennoRio;
 using RennoRio._BaseClasses;
 using RennoRio.Forms;

@@ -287,9 +287,9 @@ namespace Dialogs2
             this.rb_HoursDay = new System.Windows.Forms.RadioButton();
             this.rb_Gen = new System.Windows.Forms.RadioButton();
             this.rb_ManualSearch = new System.Windows.Forms.RadioButton();
-            this.lb_Target = new RennoRio._BaseClasses.MercatorLabelX();
-            this.lb_Amount = new RennoRio._BaseClasses.MercatorLabelX();
-            this.lb_Date = new RennoRio._BaseClasses.MercatorLabelX();
+            this.lb_Target = new RennoRio._BaseClasses.TorlevikLabelX();
+            this.lb_Amount = new RennoRio._BaseClasses.TorlevikLabelX();
+            this.lb_Date = new RennoRio._BaseClasses.TorlevikLabelX();
             this.DateInput = new RennoRio._BaseClasses.MercatorDateTimeInput();
             this.TargetSigInput = new RennoRio._BaseClasses.BindableTextBoxTargetSig();
             this.AmountInput = new RennoRio._BaseClasses.DoubleInputReadOnlyPro();
@@ -545,9 +545,9 @@ namespace Dialogs2
         private System.Windows.Forms.RadioButton rb_HoursDay;
         private System.Windows.Forms.RadioButton rb_Gen;
         private System.Windows.Forms.RadioButton rb_ManualSearch;
-        private RennoRio._BaseClasses.MercatorLabelX lb_Target;
-        private RennoRio._BaseClasses.MercatorLabelX lb_Amount;
-        private RennoRio._BaseClasses.MercatorLabelX lb_Date;
+        private RennoRio._BaseClasses.TorlevikLabelX lb_Target;
+        private RennoRio._BaseClasses.TorlevikLabelX lb_Amount;
+        private RennoRio._BaseClasses.TorlevikLabelX lb_Date;
         internal RennoRio._BaseClasses.MercatorDateTimeInput DateInput;
         internal RennoRio._BaseClasses.BindableTextBoxTargetSig TargetSigInput;
         internal RennoRio._BaseClasses.DoubleInputReadOnlyPro AmountInput;

@@ -2,14 +2,12 @@ using System;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using RennoRio.Classes.Screen;
 using System.Drawing;
 
 using DevComponents.DotNetBar.Metro;
 using DevComponents.DotNetBar.Metro.ColorTables;
 using DevComponents.DotNetBar.Rendering;
 using RennoRio;
-using Torlevik.License;
 using RennoRio._BaseClasses;
 
 namespace Dialogs2 {   
@@ -276,11 +274,11 @@ namespace Dialogs2 {
 #pragma warning disable 612, 618
             // The active window is captured before the toast is shown so it can be given the
             // foreground back afterwards.
-            IntPtr ownerHandle = TorlevikWM.WMdll.GetActiveWindow();
+            IntPtr ownerHandle = MercatorWM.WMdll.GetActiveWindow();
             ToastBalloon balloon = new ToastBalloon(message, title);
             balloon.Show();
             // Hands focus back to the window that was active before the toast appeared.
-            bool repositionSuccess = TorlevikWM.WMdll.SetForegroundWindow(ownerHandle);
+            bool repositionSuccess = MercatorWM.WMdll.SetForegroundWindow(ownerHandle);
         }
 
         #endregion

@@ -5,6 +5,7 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using RennoRio;
 using RennoRio._BaseClasses;
+using TextBoxX = DevComponents.DotNetBar.Controls.TextBoxX;
 
 namespace Dialogs2
 {

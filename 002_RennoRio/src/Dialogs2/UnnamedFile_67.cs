@@ -180,7 +180,7 @@ namespace Dialogs2
                     {
                         // The grid index is used as the Paths row index. This matches only while
                         // the grid is unsorted, so the columns are NotSortable.
-                        this.Paths.Rows[grd.CurrentRow.Index][StringPool.GetString(1471752)] = TorlevikApi.Api.AddBS(fld.SelectedPath);
+                        this.Paths.Rows[grd.CurrentRow.Index][StringPool.GetString(1471752)] = MercatorApi.Api.AddBS(fld.SelectedPath);
                         // The one-shot timer moves the current cell to the second column after
                         // this handler has returned.
                         new RennoRio._BaseClasses.TimerOneShot(new EventHandler(TimPlusBas));
@@ -193,7 +193,7 @@ namespace Dialogs2
             }
             else if (type == RennoRio.Dialogs.DrivesEnum.Sql)
             {
-                TorlevikApi.Api.SqlFilePathRoots root = TorlevikApi.Api.SqlFilePathRoots.SqlDir;
+                MercatorApi.Api.SqlFilePathRoots root = MercatorApi.Api.SqlFilePathRoots.SqlDir;
                 string dir = RennoRio.Dialogs.GetSqlDir(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(1471336), StringPool.GetString(1471359), StringPool.GetString(1471370)), root);
                 // An empty result means nothing was chosen, so the row is left unchanged.
                 if (dir != "")

@@ -47,7 +47,7 @@ namespace Dialogs2
         
         internal RennoRio._BaseClasses.DoubleInputReadOnlyPro secondaryValueInput;
         
-        private RennoRio._BaseClasses.MercatorLabelX secondaryValueLabel;
+        private RennoRio._BaseClasses.TorlevikLabelX secondaryValueLabel;
         
         public ValueEntryDialog(string message, double value, double secondaryValue)
         {
@@ -130,7 +130,7 @@ namespace Dialogs2
             this.fourthOptionRadio = new System.Windows.Forms.RadioButton();
             this.colorReferenceLabel = new RennoRio._BaseClasses.LabelX();
             this.secondaryValueInput = new RennoRio._BaseClasses.DoubleInputReadOnlyPro();
-            this.secondaryValueLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.secondaryValueLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             ((System.ComponentModel.ISupportInitialize)(this.iconPictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.valueInput)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.secondaryValueInput)).BeginInit();

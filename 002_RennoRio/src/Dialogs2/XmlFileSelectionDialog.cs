@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using ZallarelSmtp;
+using IneoSmtp;
 using MercatorApi;
 using RennoRio;
 using RennoRio.Forms.Accounting.AccountingClasses;

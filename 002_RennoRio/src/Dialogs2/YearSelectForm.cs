@@ -44,11 +44,11 @@ namespace Dialogs2
 
         private void cFormulaireDescription_Load(object sender, EventArgs e)
         {
-            List<MercatorComboItem> listeProduction = new List<MercatorComboItem>();
+            List<TorlevikComboItem> listeProduction = new List<TorlevikComboItem>();
 
-            listeProduction.Add(new MercatorComboItem("OUI", "OUI"));
-            listeProduction.Add(new MercatorComboItem(StringPool.GetString(30349), StringPool.GetString(30349)));
-            listeProduction.Add(new MercatorComboItem("NON", "NON"));
+            listeProduction.Add(new TorlevikComboItem("OUI", "OUI"));
+            listeProduction.Add(new TorlevikComboItem(StringPool.GetString(30349), StringPool.GetString(30349)));
+            listeProduction.Add(new TorlevikComboItem("NON", "NON"));
 
             TypeCombo.DisplayMember = StringPool.GetString(9685);
             TypeCombo.ValueMember = StringPool.GetString(9708);

@@ -7,8 +7,6 @@ using Microsoft.Win32;
 using System.Resources;
 using System.Security.Cryptography;
 using DevComponents.DotNetBar;
-using Torlevik.Tunnel;
-using TorlevikComponents;
 using RennoRio;
 using RennoRio._BaseClasses;
 

@@ -9,7 +9,7 @@ namespace Dialogs2 {
 	using System.Drawing;
 	using System.Windows.Forms;
     using RennoRio;
-				internal class AboutForm : MetroFormZallarel {
+				internal class AboutForm : MetroForm {
 					internal int FirstValue;
 					internal int SecondValue;
 					internal int ThirdValue;

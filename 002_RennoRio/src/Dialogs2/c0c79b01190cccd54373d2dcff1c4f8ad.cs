@@ -4,7 +4,7 @@ namespace Dialogs2 {
     using System.Drawing;
     using RennoRio;
     using RennoRio._BaseClasses;
-    using TorlevikApi;
+    using MercatorApi;
 
     [ToolboxItem(false)]
     class RangeInput : UserControl {
@@ -136,7 +136,7 @@ namespace Dialogs2 {
 }
 namespace Dialogs2
 {
-    using TorlevikApi;
+    using MercatorApi;
     using RennoRio;
     using RennoRio._BaseClasses;
     using System.ComponentModel;

@@ -4,14 +4,13 @@ using System.Windows.Forms;
 using System.Data;
 using System.ComponentModel;
 using System.Drawing;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 using RennoRio.BoutonsPro;
-using TorlevikHtml;
-using TorlevikTunnel;
-using LogicNP.FileView;
+using MercatorHtml;
+using MercatorTunnel;
 using System.Management;
 using RennoRio.Sig;
 

@@ -1,6 +1,5 @@
 using MercatorApi;
 using PelnoVik;
-using Mercator.Billing;
 #pragma warning disable CS0105 // The using directive for 'System.Linq' appeared previously in this namespace
 #pragma warning restore CS0105 // The using directive for 'System.Linq' appeared previously in this namespace
 using System.Windows;

@@ -1342,7 +1342,7 @@ namespace RennoRio
         #endregion
 
         #region AskRadioButton
-        static public _Dialogs.DialogAskComboRet AskRadioButtons(string Message, List<_BaseClasses.MercatorComboItem> listOfItems, int selectedItem)
+        static public _Dialogs.DialogAskComboRet AskRadioButtons(string Message, List<_BaseClasses.TorlevikComboItem> listOfItems, int selectedItem)
         {
             using (_Dialogs.DialogAskRadioButtons f = new RennoRio._Dialogs.DialogAskRadioButtons(listOfItems, selectedItem))
             {
@@ -2506,7 +2506,7 @@ namespace RennoRio
             FileExtensions = FileExtensions.Replace(Dialogs2.StringPool.GetString(2249660), string.Format(_Divers.Iif_langue(langue, Dialogs2.StringPool.GetString(2249691), Dialogs2.StringPool.GetString(2249708), Dialogs2.StringPool.GetString(2249731)), Dialogs2.StringPool.GetString(2249754)));
             FileExtensions = FileExtensions.Replace(Dialogs2.StringPool.GetString(2249775), string.Format(_Divers.Iif_langue(langue, Dialogs2.StringPool.GetString(2249691), Dialogs2.StringPool.GetString(2249708), Dialogs2.StringPool.GetString(2249731)), Dialogs2.StringPool.GetString(2249806)));
 
-            if (langue == ApiLangues.Francais)
+            if (langue == ApiLangues.F)
             {
                 // A marker is added in front so the first label can be found by the same search as
                 // the following ones. It is stripped off again after the loop.
@@ -2535,15 +2535,15 @@ namespace RennoRio
 
         #region AskCombo
 
-        static public RennoRio._Dialogs.DialogAskComboRet AskCombo(string Message, List<_BaseClasses.MercatorComboItem> ListItems)
+        static public RennoRio._Dialogs.DialogAskComboRet AskCombo(string Message, List<_BaseClasses.TorlevikComboItem> ListItems)
         {
             return AskCombo(Message, ListItems, "Result", null);
         }
-        static public RennoRio._Dialogs.DialogAskComboRet AskCombo(string Message, List<_BaseClasses.MercatorComboItem> ListItems, string valueMember)
+        static public RennoRio._Dialogs.DialogAskComboRet AskCombo(string Message, List<_BaseClasses.TorlevikComboItem> ListItems, string valueMember)
         {
             return AskCombo(Message, ListItems, valueMember, null);
         }
-        static public RennoRio._Dialogs.DialogAskComboRet AskCombo(string Message, List<_BaseClasses.MercatorComboItem> ListItems, string valueMember, object defaultValue)
+        static public RennoRio._Dialogs.DialogAskComboRet AskCombo(string Message, List<_BaseClasses.TorlevikComboItem> ListItems, string valueMember, object defaultValue)
         {
             Dialogs2.SelectionDialog2 f = new Dialogs2.SelectionDialog2();
             f.itemComboBox.DisplayMember = "Display";
@@ -2647,12 +2647,12 @@ namespace RennoRio
         #region AskComptaMultiDossier
         static public RennoRio._Dialogs.DialogAskComboRet AskComptaMultiDossier(bool withoutDefault)
         {
-            List<_BaseClasses.MercatorComboItem> ListItems = new List<_BaseClasses.MercatorComboItem>();
+            List<_BaseClasses.TorlevikComboItem> ListItems = new List<_BaseClasses.TorlevikComboItem>();
 
             if (!withoutDefault)
             {
                 // The default entry uses the same text for display and value.
-                ListItems.Add(new _BaseClasses.MercatorComboItem(Dialogs2.StringPool.GetString(1122086), Dialogs2.StringPool.GetString(1122086)));
+                ListItems.Add(new _BaseClasses.TorlevikComboItem(Dialogs2.StringPool.GetString(1122086), Dialogs2.StringPool.GetString(1122086)));
             }
 
             if (!Globals.IsMajuroFlag)
@@ -2666,7 +2666,7 @@ namespace RennoRio
                     string sigle = MercatorApi.Api.StrExtract(file.FullName.ToUpper(), Globals.AccountingAliasValue.ToUpper(), ".ADB");
                     if (sigle != "")
                     {
-                        _BaseClasses.MercatorComboItem item = new _BaseClasses.MercatorComboItem(sigle, sigle);
+                        _BaseClasses.TorlevikComboItem item = new _BaseClasses.TorlevikComboItem(sigle, sigle);
                         ListItems.Add(item);
                     }
 
@@ -2685,7 +2685,7 @@ namespace RennoRio
                         string sigle = row["SPFID"].ToString().Trim();
                         if (sigle != "")
                         {
-                            _BaseClasses.MercatorComboItem item = new _BaseClasses.MercatorComboItem(sigle, sigle);
+                            _BaseClasses.TorlevikComboItem item = new _BaseClasses.TorlevikComboItem(sigle, sigle);
                             ListItems.Add(item);
                         }
                     }

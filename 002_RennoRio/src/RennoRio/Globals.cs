@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using MercatorApi;
-using MercatorTypes;
 using System.Data;
 using System.Globalization;
 using MercatorController;
 using System.Drawing;
 using MercatorWM;
 using DevComponents.DotNetBar;
-using MercatorApplLib;
-using RennoRio.Cptaimpor;
 using RennoRio.Engine;
 using DevComponents.DotNetBar.Metro.ColorTables;
 using Dialogs2;
@@ -62,13 +59,13 @@ namespace RennoRio
                // falls back to FR, as it does for any value that is not an ApiLangues name.
                return (ApiLangues)System.Enum.Parse(typeof(ApiLangues), Params["langues"]);
             }
-            catch { return ApiLangues.FR; } 
+            catch { return ApiLangues.F; } 
          } }
       /// <summary>
       /// This is the active language and is separate from LangueDef. DebitSign, CreditSign and
       /// CptaBasePict read this field, so changing it changes those strings at once.
       /// </summary>
-      public static ApiLangues Langue = ApiLangues.FR;
+      public static ApiLangues Langue = ApiLangues.F;
 
       static internal bool DateMdyFlag = false;
       public static bool DateMDY { get { return DateMdyFlag; } }
@@ -314,8 +311,8 @@ namespace RennoRio
          }
       }
 
-      public static string DebitSign { get { return (Langue == ApiLangues.DE ? "- SOLL" : "- DBT"); } }
-      public static string CreditSign { get { return (Langue == ApiLangues.DE ? "- HABEN" : "- CRD"); } }
+      public static string DebitSign { get { return (Langue == ApiLangues.D ? "- SOLL" : "- DBT"); } }
+      public static string CreditSign { get { return (Langue == ApiLangues.D ? "- HABEN" : "- CRD"); } }
       public static string CptaBasePict { get { return "cpta" + Globals.CreditSign + Globals.DebitSign + ".ini"; } }
 
       public static int DEC_DEV_B {
@@ -884,7 +881,7 @@ namespace RennoRio
       static internal string ProcessingNoteB = "";
       static internal bool ProcessingFlag = false;
       static internal List<StringPair> PendingItems = null;
-      static internal StringTable HelperInstance = new StringTable();
+      static internal Dialogs2.StringTable HelperInstance = new Dialogs2.StringTable();
   
 
       #region Fonctions utiles

@@ -1,7 +1,7 @@
 using DevComponents.Editors.DateTimeAdv;
 using MercatorApi;
 using MercatorController;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio._Dialogs;
 using RennoRio.Sig;
 using RennoRio.Wait;
@@ -365,8 +365,8 @@ namespace RennoRio
             // The hash includes today's date formatted with the invariant culture, so it changes
             // every day and does not depend on the machine's regional settings.
             string hash = Api.Xsha1(prefix + login + suffix + DateTime.Today.ToString(StringTable.StringPool.GetString(752199), DateTimeFormatInfo.InvariantInfo));
-            SmartDictionary<string, string> dicParam = Globals.ParamsMap;
-            SmartDictionary<string, string> dicDefault = Globals.ParamIdentifMap;
+            SmartDictionary<string, string> dicParam = (SmartDictionary<string, string>)Globals.ParamsMap;
+            SmartDictionary<string, string> dicDefault = (SmartDictionary<string, string>)Globals.ParamIdentifMap;
             General.UpdateParams(ref dicParam, ref dicDefault, hash);
         }
     }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using RennoRio.Reporting;
 using System.Data;
 using RennoRio.Forms.Reporting.ReportingClasses;
-using RennoRio.Tools;
 using System.Data.SqlClient;
 using RennoRio.Sig;
 using RennoRio.Forms.Sig;
@@ -13,7 +12,6 @@ using RennoRio.Forms.Reporting;
 using RennoRio.Interfaces;
 using System.Reflection;
 using System.IO;
-using RennoRio.Interfaces.Reporting;
 using RennoRio.ICustomizers;
 using MercatorApi;
 using MercatorController;
@@ -24,7 +22,6 @@ namespace RennoRio
     {
         #region Vars
 
-        public Form StarterMainForm { get { return Globals.StarterMainForm; } }
 
         #endregion
 

@@ -6,7 +6,6 @@ using System.Security;
 using System.Windows.Forms;
 using System.Text;
 
-using MercatorComponents;
 using MercatorController;
 using System.Globalization;
 using System.Runtime.InteropServices;

@@ -1,6 +1,4 @@
-using LogicNP.FileView;
 using MercatorApi;
-using MercatorComponents;
 using MercatorController;
 using MercatorHtml;
 using MercatorTunnel;

@@ -3,10 +3,9 @@ using System.Text;
 using System.Data;
 using System.Windows.Forms;
 
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 
-using TorlevikAppl = TorlevikController.xTbBdBase.TorlevikAppl;
 
 using Dialogs2;
 using RennoRio.GridPro;
@@ -25,7 +24,7 @@ using _SigEnum = RennoRio.Sig._SigEnum;
 namespace RennoRio {
     /// <summary>
     /// Classe RennoRio.Main qui est équivalent a la classe Main de torlevik5 
-    /// pour les méthodes appellées par TorlevikController
+    /// pour les méthodes appellées par MercatorController
     /// </summary>
     public partial class Main : IMainRennoRio, IDisposable {
 
@@ -277,7 +276,7 @@ namespace RennoRio {
         #endregion
 
         #region RennoRio.Main callvba
-        // Interface TorlevikController.IMainRennoRio
+        // Interface MercatorController.IMainRennoRio
 
         public void ShowHistAfterAutomaticProcedure(string type_VAP, string whereClause, string journal) {
             // Printing is requested unless the register lookup for this journal returns exactly 1.
@@ -291,7 +290,7 @@ namespace RennoRio {
             string recordset2 = type_VAP == StringPool.GetString(23982) ? StringPool.GetString(764030) : type_VAP.ToLower();
             string detailsOrNoDetails;
             if (Globals.Params.ContainsKey(StringPool.GetString(764033)) && Globals.Params[StringPool.GetString(764033)] != ""
-                && (Globals.ApplicationKind == TorlevikAppl.MFD || Globals.ApplicationKind == TorlevikAppl.MCD)) {
+                && (Globals.ApplicationKind == MercatorAppl.MFD || Globals.ApplicationKind == MercatorAppl.MCD)) {
                 detailsOrNoDetails = StringPool.GetString(764054);
             } else if (Globals.Params.ContainsKey(StringPool.GetString(731795)) && Globals.Params[StringPool.GetString(731795)] != "" || Globals.TorlevikComptaAvailable) {
                 detailsOrNoDetails = StringPool.GetString(764091);
@@ -330,7 +329,7 @@ namespace RennoRio {
                 string recordset2 = type_vapc == StringPool.GetString(23982) ? StringPool.GetString(764030) : type_vapc.ToLower();
                 string detailsOrNoDetails;
                 if (Globals.Params.ContainsKey(StringPool.GetString(764033)) && Globals.Params[StringPool.GetString(764033)] != ""
-                    && (Globals.ApplicationKind == TorlevikAppl.MFD || Globals.ApplicationKind == TorlevikAppl.MCD)) {
+                    && (Globals.ApplicationKind == MercatorAppl.MFD || Globals.ApplicationKind == MercatorAppl.MCD)) {
                     detailsOrNoDetails = StringPool.GetString(764054);
                 } else if (Globals.Params.ContainsKey(StringPool.GetString(731795)) && Globals.Params[StringPool.GetString(731795)] != "" || Globals.TorlevikComptaAvailable) {
                     detailsOrNoDetails = StringPool.GetString(764091);

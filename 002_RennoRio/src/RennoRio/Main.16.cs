@@ -20,7 +20,7 @@ using RennoRio.Delegates;
 
 using RennoRio.Sig;
 
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 
 using RennoRio.Forms.Billing;
 

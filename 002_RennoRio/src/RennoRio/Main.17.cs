@@ -6,9 +6,9 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using RennoRio.Engine.Gescom;
 using RennoRio.Forms.Sig;
-using TorlevikApi;
-using TorlevikController;
-using TorlevikPos;
+using MercatorApi;
+using MercatorController;
+using MercatorPos;
 using RennoRio._BaseClasses;
 using RennoRio.Sig;
 
@@ -260,7 +260,7 @@ namespace RennoRio
             var worker = (ExclusiveBackgroundWorker)sender;
             string tva = e.Argument.ToString();
 
-            using (var sqlCnx = new TorlevikSqlConnection(Globals.RepDataValue))
+            using (var sqlCnx = new MercatorSqlConnection(Globals.RepDataValue))
             {
                 // On a connection failure only TagString is set. TagBool keeps its default, and
                 // the caller then shows this error text.

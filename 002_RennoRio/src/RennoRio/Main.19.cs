@@ -6,7 +6,6 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using RennoRio.GridPro;
-using _Declar;
 using System.Reflection;
 using Dialogs2;
 

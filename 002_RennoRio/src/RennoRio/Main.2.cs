@@ -7,7 +7,7 @@ using System.Data.SqlClient;
 using MercatorApi;
 using RennoRio.MovableControls.Tools;
 using RennoRio.Engine.Gescom;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms.Gescom;
 using RennoRio.Forms.Gescom.GescomDialogs;
 using RennoRio.Forms.Gescom.GescomProcedures;
@@ -310,7 +310,7 @@ public partial class Main : MercatorController.IMainRennoRio, IDisposable
         if (inventoryEngine.WorkingDataSet == null) return null;
         InventoryForm ret = CreateInventoryForm(type, inventoryEngine, false);
         // Only this overload hooks visibility changes on the new form.
-        if (ret != null) ret.HookVisibleChanged();
+        if (ret != null) ret.SubscribeVisibleChanged();
         return ret;
     }
 

@@ -16,14 +16,10 @@ using Dialogs2;
 using RennoRio.Forms.Action;
 using RennoRio.GridPro;
 using RennoRio.Sig;
-using RennoRio.Tools;
-using RennoRio.Tools.MercatorArgs;
-using DeviceName;
 using RennoRio.MovableControls.Tools;
 using RennoRio.Forms.Sig;
 using RennoRio.Forms.Sig.SigDialogs.Ress;
 using RennoRio.Forms.Sig.SigClasses;
-using RennoRio.MovableControls.SigField;
 
 namespace RennoRio
 {

@@ -7,13 +7,11 @@ using System.Text;
 using DevComponents.AdvTree;
 using MercatorApi;
 using RennoRio.Properties;
-using RennoRio.Select;
 using System.Threading;
 using MercatorController;
 using MercatorTunnel;
 using DevComponents.DotNetBar;
 using System.Diagnostics.CodeAnalysis;
-using MercatorTunnel.Tsx;
 
 namespace RennoRio
 {

@@ -59,7 +59,7 @@ namespace RennoRio {
 			// The result is used without a null check, so if OpenExistingInventoryForm returns
 			// null, the next line throws.
 			InventoryForm frm = OpenExistingInventoryForm(type, id_doc, piece, id, null);
-			frm.HookVisibleChanged();
+			frm.SubscribeVisibleChanged();
 			return frm;
 			
 		}

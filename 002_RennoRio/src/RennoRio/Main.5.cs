@@ -3,25 +3,11 @@ using System.Data;
 using System.Windows.Forms;
 using RennoRio.Forms.Billing;
 using RennoRio.Forms.Billing.BillingClasses;
-using RennoRio.Forms.Common;
-using RennoRio.Appli.ADM_Licence;
-using RennoRio.Engine.Expedition;
-using RennoRio.Forms.Appli;
-using RennoRio.Forms.Contact;
-using RennoRio.Forms.RENDEZVOUS;
-using RennoRio.Forms.Stock;
 using RennoRio.MovableControls.Tools;
 using RennoRio;
-using RennoRio.Engine.Appli.ErrorParam;
-using RennoRio.Engine.Billing;
 using RennoRio.Engine.Gescom;
-using RennoRio.Engine.Gescom.Billing;
-using RennoRio.Engine.RENDEZVOUS;
-using RennoRio.Engine.Stock;
-using RennoRio.Forms.Common.TpsNumber;
-using RennoRio.Forms.Contact.Search;
+using static RennoRio.Engine.Gescom.Billing;
 using MercatorController;
-using RennoRio.Forms.Search.Search.SearchClasses;
 
 namespace RennoRio
 {

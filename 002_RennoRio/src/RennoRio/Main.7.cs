@@ -9,7 +9,6 @@ using System.Security.Principal;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MercatorApi;
-using MercatorApi.Doc;
 
 namespace RennoRio {
 	public partial class Main : MercatorController.IMainRennoRio, IDisposable {

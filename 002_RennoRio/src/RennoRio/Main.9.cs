@@ -8,13 +8,10 @@ using System.Security;
 using System.IO;
 using System.Windows.Forms;
 using MercatorController;
-using MercatorOpt;
 using MercatorApi;
 using MercatorIni;
-using MercatorIp;
 using System.Text;
 using System.Data.SqlClient;
-using RennoRio.Primitives;
 using RennoRio.Engine.Cpta;
 
 namespace RennoRio

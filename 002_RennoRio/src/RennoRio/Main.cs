@@ -25,7 +25,6 @@ namespace RennoRio
     private BeforeLoginEventHandler beforeLoginHandler = null;
     private AfterLoginEventHandler afterLoginHandler = null;
     private List<MercatorApi.MercatorSqlConnection> connections;
-    private SecureString[] secureParts;
     public Main(object FoxObject, string sha1, string langue, string rep_data, string style, bool theme3D, int screenHwnd, string mainDir, int mercatorVersion, int formTalkHwnd)
     {
       try
@@ -40,8 +39,6 @@ namespace RennoRio
 
     private string cachedLabel = "RennoRio";
     private bool isActive = true;
-
-    private static int failedAttempts;
 
     private int screenHandle;
     private string displayText;

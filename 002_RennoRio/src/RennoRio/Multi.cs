@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Data;
-using TorlevikApi;
+using MercatorApi;
 
 
 namespace RennoRio
@@ -19,7 +19,7 @@ namespace RennoRio
 		{
 			string param=StringTable.StringPool.GetString(2288765)+(Globals.IsMajuroFlag?StringTable.StringPool.GetString(2288800):"")+StringTable.StringPool.GetString(2288833);
 			// The company key is padded to 10 characters to match a fixed-width char parameter.
-			DataSet ds=Api.Zselect(path,param,new TorlevikSqlParam(StringTable.StringPool.GetString(2288916),dossier.PadRight(10),SqlDbType.Char));
+			DataSet ds=Api.Zselect(path,param,new MercatorSqlParam(StringTable.StringPool.GetString(2288916),dossier.PadRight(10),SqlDbType.Char));
 			if (ds==null) return StringTable.StringPool.GetString(2288933);
 			if (ds.Tables[0].Rows.Count==0) return StringTable.StringPool.GetString(2288954);
 			string code=ds.Tables[0].Rows[0][StringTable.StringPool.GetString(17453)].ToString();

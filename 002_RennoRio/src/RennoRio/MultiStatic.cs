@@ -7,7 +7,6 @@ using MercatorApi;
 using MercatorController;
 using MercatorTunnel;
 using MercatorHtml;
-using MercatorComponents.Glassbutton;
 using RennoRio;
 namespace RennoRio
 {

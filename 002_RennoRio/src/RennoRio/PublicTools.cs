@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 
 using DevComponents.DotNetBar;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio
 {
@@ -22,7 +22,7 @@ namespace RennoRio
         private static void _set_langue(ApiLangues langue, Control.ControlCollection collections)
         {
             // eNone leaves every caption as it is.
-            if (langue == ApiLangues.eNone) return;
+            if (langue == ApiLangues.none) return;
             // Only direct children are visited, so labels and buttons inside panels or group boxes
             // keep their captions.
             foreach (Control c in collections)
@@ -33,17 +33,17 @@ namespace RennoRio
                     RennoRio._BaseClasses.TorlevikLabelX cc = (RennoRio._BaseClasses.TorlevikLabelX)c;
                     // French and English take the stored TextN or TextE caption; any other
                     // language translates the current Text.
-                    cc.Text = (langue == ApiLangues.eFrench || langue == ApiLangues.eEnglish ? Api.Iif(langue == ApiLangues.eFrench, cc.TextN, cc.TextE) : _Divers.Iif_langue(langue, cc.Text));
+                    cc.Text = (langue == ApiLangues.F || langue == ApiLangues.E ? Api.Iif(langue == ApiLangues.F, cc.TextN, cc.TextE) : _Divers.Iif_langue(langue, cc.Text));
                     // Text0 is set to the caption just shown, so a later read of Text0 gives the
                     // translated text.
                     cc.Text0 = cc.Text;
                 }
 
                 //le button
-                if (c is RennoRio.ButtonsForVfp.TorlevikButtonX)
+                if (c is RennoRio.ButtonsForVfp.MercatorButtonX)
                 {
-                    RennoRio.ButtonsForVfp.TorlevikButtonX cc = (RennoRio.ButtonsForVfp.TorlevikButtonX)c;
-                    cc.Text = (langue == ApiLangues.eFrench || langue == ApiLangues.eEnglish ? Api.Iif(langue == ApiLangues.eFrench, cc.TextN, cc.TextE) : _Divers.Iif_langue(langue, cc.Text));
+                    RennoRio.ButtonsForVfp.MercatorButtonX cc = (RennoRio.ButtonsForVfp.MercatorButtonX)c;
+                    cc.Text = (langue == ApiLangues.F || langue == ApiLangues.E ? Api.Iif(langue == ApiLangues.F, cc.TextN, cc.TextE) : _Divers.Iif_langue(langue, cc.Text));
                     cc.Text0 = cc.Text;
                     // Menu items are handled two levels deep under the button; deeper items keep
                     // their captions.
@@ -52,13 +52,13 @@ namespace RennoRio
                         if (e is RennoRio.ButtonsForVfp.TorlevikButtonItem)
                         {
                             RennoRio.ButtonsForVfp.TorlevikButtonItem f = (RennoRio.ButtonsForVfp.TorlevikButtonItem)e;
-                            f.Text = (langue == ApiLangues.eFrench || langue == ApiLangues.eEnglish ? Api.Iif(langue == ApiLangues.eFrench, f.TextN, f.TextE) : _Divers.Iif_langue(langue, f.Text));
+                            f.Text = (langue == ApiLangues.F || langue == ApiLangues.E ? Api.Iif(langue == ApiLangues.F, f.TextN, f.TextE) : _Divers.Iif_langue(langue, f.Text));
                             foreach (BaseItem z in f.SubItems)
                             {
                                 if (z is RennoRio.ButtonsForVfp.TorlevikButtonItem)
                                 {
                                     RennoRio.ButtonsForVfp.TorlevikButtonItem g = (RennoRio.ButtonsForVfp.TorlevikButtonItem)z;
-                                    g.Text = (langue == ApiLangues.eFrench || langue == ApiLangues.eEnglish ? Api.Iif(langue == ApiLangues.eFrench, g.TextN, g.TextE) : _Divers.Iif_langue(langue, g.Text));
+                                    g.Text = (langue == ApiLangues.F || langue == ApiLangues.E ? Api.Iif(langue == ApiLangues.F, g.TextN, g.TextE) : _Divers.Iif_langue(langue, g.Text));
                                 }
                             }
                         }

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using MercatorApi;
 using MercatorTunnel;
-using MercatorClientServer;
 
 namespace RennoRio
 {

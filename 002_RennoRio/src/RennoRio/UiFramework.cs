@@ -9,9 +9,9 @@ using RennoRio.MovableControls;
 using RennoRio.Sig;
 using System.Runtime.CompilerServices;
 using System.Data;
-using TorlevikApi;
-using TorlevikController;
-using TorlevikPayTerm;
+using MercatorApi;
+using MercatorController;
+using MercatorPayTerm;
 using System.ComponentModel;
 using Dialogs2;
 

@@ -8,17 +8,13 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using MercatorZipper;
 using System.Data;
-using MercatorDal;
 using System.Diagnostics;
 using Microsoft.Win32;
-using RennoRio.Forms.ParametersAdmin;
 using RennoRio.MovableControls.Interfaces;
 using DevComponents.DotNetBar;
 using RennoRio.Forms.Gescom;
 using RennoRio.Forms.Accounting.AccountingProcedures;
 using System.Net;
-using MercatorNet;
-using RennoRio.MovableControls.Src;
 using Dialogs2;
 
 namespace RennoRio

@@ -1,4 +1,5 @@
 using DevComponents.DotNetBar;
+using Validator = DevComponents.DotNetBar.Validator;
 using DevComponents.AdvTree;
 using System;
 using System.Data;
@@ -40,14 +41,14 @@ namespace RennoRio
             // A setting with two or more commas is taken as a plugin reference; otherwise it is
             // handed to the built-in driver.
             if (MercatorApi.Api.Occurs(",", Globals.ParamPosMap["POSUPDATECTLS"]) >= 2) { InvokePlugin(ctrl); }
-            else if (defered || Mercator.MercatorPos.Pos.Start(Globals.ParamPosMap["POSUPDATECTLS"]))
+            else if (defered || MercatorPos.Pos.Start(Globals.ParamPosMap["POSUPDATECTLS"]))
             {
                 bool pp = MercatorPos.Pos.Send(ctrl);
                 defered = true;
             }
             // Stop is only called after a send through the built-in driver, never after the plugin
             // path.
-            if (defered) { Mercator.MercatorPos.Pos.Stop(); }
+            if (defered) { MercatorPos.Pos.Stop(); }
         }
 
         /// <summary>

@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using TorlevikApi;
+using MercatorApi;
 using System.Windows.Forms;
-using TorlevikApi.Inscription;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls;
 using DevComponents.DotNetBar.Rendering;
@@ -148,11 +147,11 @@ namespace RennoRio {
 
         public static System.Globalization.CultureInfo CultureFromLangue(ApiLangues langue, bool dateMDY) {
             System.Globalization.CultureInfo oCulture = default(System.Globalization.CultureInfo);
-            if (langue == ApiLangues.cNeutral) {
+            if (langue == ApiLangues.none) {
                 oCulture = new System.Globalization.CultureInfo("en-US");
-            } else if (langue == ApiLangues.cFrench) {
+            } else if (langue == ApiLangues.F) {
                 oCulture = new System.Globalization.CultureInfo("fr-FR");
-            } else if (langue == ApiLangues.cSpain) {
+            } else if (langue == ApiLangues.S) {
                 oCulture = new System.Globalization.CultureInfo("es-ES");
             } else {
                 oCulture = new System.Globalization.CultureInfo("ja-JP");
@@ -185,7 +184,7 @@ namespace RennoRio {
 
         #region utility for InstanciateObjectWithReflection
 
-        /// <summary>Créé une instance d'un objet en fonction de la dll en paramètre et de son nom de classe + une instance TorlevikSqlConnection</summary>
+        /// <summary>Créé une instance d'un objet en fonction de la dll en paramètre et de son nom de classe + une instance MercatorSqlConnection</summary>
         /// <param name="dll">Dll name</param>
         /// <param name="className">Class name</param>
         /// <returns>object instanciate</returns>
@@ -193,7 +192,7 @@ namespace RennoRio {
             return InstanciateObjectWithReflection(dll, className, null, null, null);
         }
 
-        /// <summary>Créé une instance d'un objet en fonction de la dll en paramètre et de son nom de classe + une instance TorlevikSqlConnection</summary>
+        /// <summary>Créé une instance d'un objet en fonction de la dll en paramètre et de son nom de classe + une instance MercatorSqlConnection</summary>
         /// <param name="dll">Dll name</param>
         /// <param name="className">Class name</param>
         /// <param name="args">object argument used by the constructor</param>
@@ -202,7 +201,7 @@ namespace RennoRio {
             return InstanciateObjectWithReflection(dll, className, null, null, args);
         }
 
-        /// <summary>Créé une instance d'un objet en fonction de la dll en paramètre et de son nom de classe + une instance TorlevikSqlConnection</summary>
+        /// <summary>Créé une instance d'un objet en fonction de la dll en paramètre et de son nom de classe + une instance MercatorSqlConnection</summary>
         /// <param name="dll">Dll name</param>
         /// <param name="className">Class name</param>
         /// <param name="customizerName">Nom du customizer</param>
@@ -211,23 +210,23 @@ namespace RennoRio {
             return InstanciateObjectWithReflection(dll, className, null, customizerName, null);
         }
 
-        /// <summary>Créé une instance d'un objet en fonction de la dll en paramètre et de son nom de classe + une instance TorlevikSqlConnection</summary>
+        /// <summary>Créé une instance d'un objet en fonction de la dll en paramètre et de son nom de classe + une instance MercatorSqlConnection</summary>
         /// <param name="dll">Dll name</param>
         /// <param name="className">Class name</param>
         /// <param name="oConn">Connexion à utiliser</param>
         /// <returns>object instanciate</returns>
-        public static object InstanciateObjectWithReflection(string dll, string className, TorlevikSqlConnection oConn) {
+        public static object InstanciateObjectWithReflection(string dll, string className, MercatorSqlConnection oConn) {
             return InstanciateObjectWithReflection(dll, className, oConn, null, null);
         }
 
-        /// <summary>Créé une instance d'un objet en fonction de la dll en paramètre et de son nom de classe + une instance TorlevikSqlConnection</summary>
+        /// <summary>Créé une instance d'un objet en fonction de la dll en paramètre et de son nom de classe + une instance MercatorSqlConnection</summary>
         /// <param name="dll">Dll name</param>
         /// <param name="className">Class name</param>
         /// <param name="oConn">Connexion à utiliser</param>
         /// <param name="customizerName">Nom du customizer</param>
         /// <param name="args">object argument used by the constructor</param>
         /// <returns>object instanciate</returns>
-        public static object InstanciateObjectWithReflection(string dll, string className, TorlevikSqlConnection oConn, string customizerName, object[] args) {
+        public static object InstanciateObjectWithReflection(string dll, string className, MercatorSqlConnection oConn, string customizerName, object[] args) {
 
             // The resolver is hooked only for the duration of the load and unhooked right after;
             // if LoadAndCreateInstance throws, the removal is skipped and the handler stays
@@ -245,7 +244,7 @@ namespace RennoRio {
         /// ".zip" file on disk. Returns null on any failure, after showing a message for load
         /// errors.
         /// </summary>
-        private static object LoadAndCreateInstance(string dll, string className, TorlevikSqlConnection oConn, string customizerName, object[] args) {
+        private static object LoadAndCreateInstance(string dll, string className, MercatorSqlConnection oConn, string customizerName, object[] args) {
 
             object oo = null;
             System.Reflection.Assembly oobj = null;
@@ -269,7 +268,7 @@ namespace RennoRio {
                             // lclose records that this method owns it and must close it; a
                             // caller's connection is left open.
                             if (oConn == null) {
-                                oConn = new TorlevikSqlConnection(Globals.RepDataValue);
+                                oConn = new MercatorSqlConnection(Globals.RepDataValue);
                                 if (oConn.Connection == null) {
                                     if (!string.IsNullOrEmpty(Api.GetLastError())) {
                                         Dialogs.Stop(Api.GetLastError());
@@ -285,7 +284,7 @@ namespace RennoRio {
                                 lclose = true;
                             }
 
-                            oDSet1 = Api.Zselect(oConn, "select cmi_KeyItem, cmi_File from ConfigurationMultiItems where (cmi_TypeKey = 4) and (cmi_KeyName1 = @cmi_KeyName1)", new TorlevikSqlParam("@cmi_KeyName1", "Exec.Customers." + customizerName, SqlDbType.Char));
+                            oDSet1 = Api.Zselect(oConn, "select cmi_KeyItem, cmi_File from ConfigurationMultiItems where (cmi_TypeKey = 4) and (cmi_KeyName1 = @cmi_KeyName1)", new MercatorSqlParam("@cmi_KeyName1", "Exec.Customers." + customizerName, SqlDbType.Char));
                             if (lclose) {
                                 try {
                                     oConn.Connection.Close();

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
 
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Forms;
 using RennoRio.Forms.Billing;
 using RennoRio.Forms.Transfer;
@@ -226,7 +226,7 @@ namespace RennoRio.BarcodeTerm
             // Lire setup dans mt_barcodeterm
             //
             //
-            DataSet ds = Api.Zselect(Globals.RepDataValue, "mt_select_barcodeterm", new TorlevikSqlParam("@barcode_term_id", TermId(), SqlDbType.Char));
+            DataSet ds = Api.Zselect(Globals.RepDataValue, "mt_select_barcodeterm", new MercatorSqlParam("@barcode_term_id", TermId(), SqlDbType.Char));
             // Having no row is treated the same as a failed query. The caller then chooses between
             // null and the default setup.
             if (ds == null || ds.Tables[0].Rows.Count == 0)
@@ -856,7 +856,7 @@ namespace RennoRio.BarcodeTerm
 
             //------------------------------------------------
 
-            if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+            if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
             {
                 sb.AppendLine(@"
                         // facturation");
@@ -911,7 +911,7 @@ namespace RennoRio.BarcodeTerm
             //-- nécessaire d'ouvrir avant la boucle ! --
             //
             //
-            using (TorlevikSqlConnection TorlevikSqlConnection1 = new TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (MercatorSqlConnection TorlevikSqlConnection1 = new MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (TorlevikSqlConnection1.Connection == null)
                     return;
@@ -1100,10 +1100,10 @@ namespace RennoRio.BarcodeTerm
                         // Si la requête articles retourne des informations alors ...
                         //
                         //
-                        DataSet ds = Api.Zselect(TorlevikSqlConnection1,               // On passe un objet TorlevikSqlConnection à Zselect
+                        DataSet ds = Api.Zselect(TorlevikSqlConnection1,               // On passe un objet MercatorSqlConnection à Zselect
                         finalSql, 
-                            new TorlevikSqlParam("@a_code_barre", row_import["a_code_barre"], SqlDbType.Char),
-                            new TorlevikSqlParam("@ds_key_def", default_ds_key, SqlDbType.Char));
+                            new MercatorSqlParam("@a_code_barre", row_import["a_code_barre"], SqlDbType.Char),
+                            new MercatorSqlParam("@ds_key_def", default_ds_key, SqlDbType.Char));
                         // A failed query ends the whole import. Remaining rows are not processed
                         // and AfterImportDataFromTerminal is not called.
                         if (ds == null)

@@ -3,7 +3,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Text;
 using DevComponents.DotNetBar;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 
 namespace RennoRio.BarcodeTerm {
@@ -249,7 +249,7 @@ namespace RennoRio.BarcodeTerm {
 
 			Wait.WaitStatic.WaitWindow(_Divers.Iif_langue(Globals.Langue, "Communication avec le code barre...", "Communicating with barcode...", "Comunicando com código de barras ..."));
 
-			var res2 = TorlevikImporter.Importer.Import(TorlevikImporter.ImporterFormats.UnixCsv, filetmp, ',', dt);
+			var res2 = MercatorImporter.Importer.Import(MercatorImporter.ImporterFormats.UnixCsv, filetmp, ',', dt);
 
 			Wait.WaitStatic.WaitClear();
 

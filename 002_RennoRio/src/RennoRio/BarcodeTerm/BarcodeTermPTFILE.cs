@@ -1,4 +1,3 @@
-using _BASE_;
 using MercatorApi;
 using MercatorImporter;
 using RennoRio._BaseClasses;

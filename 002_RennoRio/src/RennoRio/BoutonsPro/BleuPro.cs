@@ -658,15 +658,15 @@ namespace RennoRio.BoutonsPro
                 {
                     ButtonXPro Xpro = (ButtonXPro)oControl;
 
-                    if (Globals.Langue != MercatorApi.ApiLangues.English)
+                    if (Globals.Langue != MercatorApi.ApiLangues.E)
                     {
                         string newName = "";
 
                         switch (Globals.Langue)
                         {
-                            case MercatorApi.ApiLangues.Français:
+                            case MercatorApi.ApiLangues.F:
                             case MercatorApi.ApiLangues.International:
-                                newName = MercatorApi.Api.Iif(Globals.Langue == MercatorApi.ApiLangues.Français, Xpro.TextN, Xpro.TextE);
+                                newName = MercatorApi.Api.Iif(Globals.Langue == MercatorApi.ApiLangues.F, Xpro.TextN, Xpro.TextE);
                                 break;
                             default:
                                 newName = _Divers.Iif_langue(Globals.Langue, Xpro.Text);
@@ -688,9 +688,9 @@ namespace RennoRio.BoutonsPro
                                 newName = "";
                                 switch (Globals.Langue)
                                 {
-                                    case MercatorApi.ApiLangues.Français:
+                                    case MercatorApi.ApiLangues.F:
                                     case MercatorApi.ApiLangues.International:
-                                        newName = MercatorApi.Api.Iif(Globals.Langue == MercatorApi.ApiLangues.Français, Ibi.TextN, Ibi.TextE);
+                                        newName = MercatorApi.Api.Iif(Globals.Langue == MercatorApi.ApiLangues.F, Ibi.TextN, Ibi.TextE);
                                         break;
                                     default:
                                         newName = _Divers.Iif_langue(Globals.Langue, Ibi.Text);
@@ -708,9 +708,9 @@ namespace RennoRio.BoutonsPro
                                         newName = "";
                                         switch (Globals.Langue)
                                         {
-                                            case MercatorApi.ApiLangues.Français:
+                                            case MercatorApi.ApiLangues.F:
                                             case MercatorApi.ApiLangues.International:
-                                                newName = MercatorApi.Api.Iif(Globals.Langue == MercatorApi.ApiLangues.Français, Ibi1.TextN, Ibi1.TextE);
+                                                newName = MercatorApi.Api.Iif(Globals.Langue == MercatorApi.ApiLangues.F, Ibi1.TextN, Ibi1.TextE);
                                                 break;
                                             default:
                                                 newName = _Divers.Iif_langue(Globals.Langue, Ibi1.Text);

@@ -101,7 +101,7 @@ namespace RennoRio.BoutonsPro
         /// </summary>
         void SetProperties7Pouces()
         {
-            ColorTable = eButtonColor.Torlevik;
+            ColorTable = eButtonColor.Mercator;
             Flat = true;
             ForeColor = ColorTranslator.FromHtml("#404040");
             FlatBackColor = ColorTranslator.FromHtml("#64C8F0");

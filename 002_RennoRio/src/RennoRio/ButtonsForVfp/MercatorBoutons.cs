@@ -242,7 +242,7 @@ namespace RennoRio.ButtonsForVfp
                                     if (b.SubItems.Count > 0)
                                         if (b.Cmd <= b.SubItems.Count)
                                         {
-                                            MercatorButtonItem mc = (MercatorButtonItem)b.SubItems[b.Cmd - 1];
+                                            TorlevikButtonItem mc = (TorlevikButtonItem)b.SubItems[b.Cmd - 1];
                                             b.UpdateFromChild(mc, b.Cmd);
                                         }
                                 }
@@ -289,9 +289,9 @@ namespace RennoRio.ButtonsForVfp
                         // Text0 keeps the translated caption of the button itself.
                         button1.Text0 = button1.Text;
                         foreach (DevComponents.DotNetBar.BaseItem item in button1.SubItems)
-                            if (item is MercatorButtonItem)
+                            if (item is TorlevikButtonItem)
                             {
-                                MercatorButtonItem m1 = (MercatorButtonItem)item;
+                                TorlevikButtonItem m1 = (TorlevikButtonItem)item;
                                 if (langue != "FR" && langue != "DE")
                                     m1.Text = _Divers.Iif_langue(langue, m1.Text);
                                 else
@@ -299,9 +299,9 @@ namespace RennoRio.ButtonsForVfp
                                 // Only two levels of sub-items are translated.
                                 foreach (DevComponents.DotNetBar.BaseItem item2 in m1.SubItems)
                                 {
-                                    if (item2 is MercatorButtonItem)
+                                    if (item2 is TorlevikButtonItem)
                                     {
-                                        MercatorButtonItem m2 = (MercatorButtonItem)item2;
+                                        TorlevikButtonItem m2 = (TorlevikButtonItem)item2;
                                         if (langue != "FR" && langue != "DE")
                                             m2.Text = _Divers.Iif_langue(langue, m2.Text);
                                         else

@@ -321,7 +321,7 @@ namespace RennoRio.ButtonsForVfp
         /// Image32 is used because the button face shows the large image. ReorderSubItems runs last
         /// so it can compare against the image that was just set.
         /// </summary>
-        public void UpdateFromChild(MercatorButtonItem sub, int cmd)
+        public void UpdateFromChild(TorlevikButtonItem sub, int cmd)
         {
             this.Image = sub.Image32;
             this.SetText(sub.Text);
@@ -344,10 +344,10 @@ namespace RennoRio.ButtonsForVfp
                     {
                         BaseItem item0 = (BaseItem)this.SubItems[0];
                         BaseItem item1 = (BaseItem)this.SubItems[1];
-                        if ((item0 is MercatorButtonItem) && (item1 is MercatorButtonItem))
+                        if ((item0 is TorlevikButtonItem) && (item1 is TorlevikButtonItem))
                         {
-                            MercatorButtonItem bit0 = (MercatorButtonItem)item0;
-                            MercatorButtonItem bit1 = (MercatorButtonItem)item1;
+                            TorlevikButtonItem bit0 = (TorlevikButtonItem)item0;
+                            TorlevikButtonItem bit1 = (TorlevikButtonItem)item1;
                             // The images are compared by reference. When the face doesn't show the
                             // second item's image, the two items are swapped, so the item matching
                             // the face ends up second.

@@ -1,15 +1,15 @@
 namespace RennoRio.ButtonsForVfp
 {
-	/// <summary>Classe <code>boutons_action</code> héritant de <see cref="RennoRio.MercatorBoutons"/> permettant d'afficher des boutons d'action.</summary>
+	/// <summary>Classe <code>boutons_action</code> héritant de <see cref="RennoRio.ButtonsForVfp.MercatorBoutons"/> permettant d'afficher des boutons d'action.</summary>
 	[System.ComponentModel.ToolboxItem(false)]
-	public class boutons_action : RennoRio.MercatorBoutons
+	public class boutons_action : RennoRio.ButtonsForVfp.MercatorBoutons
 	{
 		private System.ComponentModel.IContainer components;
-		public RennoRio.MercatorButtonX annuler;
-		public RennoRio.MercatorButtonX valider;
-		public RennoRio.MercatorButtonX updown;
-		public RennoRio.MercatorButtonItem down;
-		public RennoRio.MercatorButtonItem Up;
+		public RennoRio.ButtonsForVfp.MercatorButtonX annuler;
+		public RennoRio.ButtonsForVfp.MercatorButtonX valider;
+		public RennoRio.ButtonsForVfp.MercatorButtonX updown;
+		public RennoRio.ButtonsForVfp.TorlevikButtonItem down;
+		public RennoRio.ButtonsForVfp.TorlevikButtonItem Up;
 
 		#region Constructeurs
 		/// <summary>Constructeur par defaut.</summary>
@@ -99,7 +99,7 @@ namespace RennoRio.ButtonsForVfp
 		}
 		#endregion Handlers
 		#region Méthodes
-		/// <summary>Redimensionner les deux <see cref="RennoRio.MercatorButtonX"/>.</summary>
+		/// <summary>Redimensionner les deux <see cref="RennoRio.ButtonsForVfp.MercatorButtonX"/>.</summary>
 		/// <param name="sender">object originaire du handler.</param>
 		/// <param name="e">evenement originaire du handler.</param>
 		void boutons_action_Resize(object sender, System.EventArgs e)
@@ -127,8 +127,8 @@ namespace RennoRio.ButtonsForVfp
 			// The finish handler is removed before the unlock handler is added, so a click runs
 			// only ON_UNL. If this method is called a second time, the unlock handler is added
 			// again.
-			valider.ClickInButton -= new RennoRio.MercatorButtonX.ClickInButtonHandler(valider_ClickInButton);
-			valider.ClickInButton += new RennoRio.MercatorButtonX.ClickInButtonHandler(deverrouiller_ClickInButton);
+			valider.ClickInButton -= new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(valider_ClickInButton);
+			valider.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(deverrouiller_ClickInButton);
 			// The caption is picked by language, and '&' is stripped so no mnemonic underline or
 			// access key is shown.
 			valider.Text0 = (_Divers.Iif_langue(Langue, RennoRio.ButtonsForVfp.Properties.Settings.Default.val_0_fra, RennoRio.ButtonsForVfp.Properties.Settings.Default.val_0_eng, RennoRio.ButtonsForVfp.Properties.Settings.Default.val_0_gbr)).Replace("&", "");
@@ -158,11 +158,11 @@ namespace RennoRio.ButtonsForVfp
 		/// <summary>initialiser le composants.</summary>
 		private void InitializeComponent_()
 		{
-			this.valider = new RennoRio.MercatorButtonX();
-			this.annuler = new RennoRio.MercatorButtonX();
-			this.updown = new RennoRio.MercatorButtonX();
-			this.Up = new RennoRio.MercatorButtonItem();
-			this.down = new RennoRio.MercatorButtonItem();
+			this.valider = new RennoRio.ButtonsForVfp.MercatorButtonX();
+			this.annuler = new RennoRio.ButtonsForVfp.MercatorButtonX();
+			this.updown = new RennoRio.ButtonsForVfp.MercatorButtonX();
+			this.Up = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
+			this.down = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
 			this.SuspendLayout();
 			// 
 			// valider
@@ -182,7 +182,7 @@ namespace RennoRio.ButtonsForVfp
 			this.valider.Text0 = "&Terminer";
 			this.valider.TextE = "&Terminer";
 			this.valider.TextN = "&Termin_er";
-			this.valider.ClickInButton += new RennoRio.MercatorButtonX.ClickInButtonHandler(this.valider_ClickInButton);
+			this.valider.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(this.valider_ClickInButton);
 			// 
 			// annuler
 			// 
@@ -201,7 +201,7 @@ namespace RennoRio.ButtonsForVfp
 			this.annuler.Text0 = "Annu&ler";
 			this.annuler.TextE = "Annu&ler";
 			this.annuler.TextN = "Annu&ler";
-			this.annuler.ClickInButton += new RennoRio.MercatorButtonX.ClickInButtonHandler(this.annuler_ClickInButton);
+			this.annuler.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(this.annuler_ClickInButton);
 			// 
 			// updown
 			// 
@@ -227,7 +227,7 @@ namespace RennoRio.ButtonsForVfp
 			this.updown.Text0 = "Descendre d'une tâche";
 			this.updown.TextE = "After";
 			this.updown.TextN = "After";
-			this.updown.ClickInButton += new RennoRio.MercatorButtonX.ClickInButtonHandler(this.updown_ClickInButton);
+			this.updown.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(this.updown_ClickInButton);
 			// 
 			// ButtonItem up
 			// 

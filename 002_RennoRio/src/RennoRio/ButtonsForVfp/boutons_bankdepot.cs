@@ -25,13 +25,13 @@ namespace RennoRio.ButtonsForVfp
 
 		public MercatorButtonX valider;
 
-		public MercatorButtonItem lignesadd;
+		public TorlevikButtonItem lignesadd;
 
-		public MercatorButtonItem lignesinsert;
+		public TorlevikButtonItem lignesinsert;
 
-		public MercatorButtonItem lignesremove;
+		public TorlevikButtonItem lignesremove;
 
-		public MercatorButtonItem lignesdelete;
+		public TorlevikButtonItem lignesdelete;
 
 		public boutons_bankdepot()
 		{
@@ -163,10 +163,10 @@ namespace RennoRio.ButtonsForVfp
 		private void InitializeComponent()
 		{
 			lignes = new MercatorButtonX();
-			lignesadd = new MercatorButtonItem();
-			lignesinsert = new MercatorButtonItem();
-			lignesremove = new MercatorButtonItem();
-			lignesdelete = new MercatorButtonItem();
+			lignesadd = new TorlevikButtonItem();
+			lignesinsert = new TorlevikButtonItem();
+			lignesremove = new TorlevikButtonItem();
+			lignesdelete = new TorlevikButtonItem();
 			pieds = new MercatorButtonX();
 			annuler = new MercatorButtonX();
 			valider = new MercatorButtonX();

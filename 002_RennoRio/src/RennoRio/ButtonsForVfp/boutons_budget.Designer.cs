@@ -7,20 +7,20 @@ namespace RennoRio.ButtonsForVfp
 {
 	[ToolboxItem(false)]
 	public class boutons_budget:
-	TorlevikBoutons
+	MercatorBoutons
 	{
 
 		private System.ComponentModel.IContainer components;
 		
-		public TorlevikButtonX lignes;
+		public MercatorButtonX lignes;
 		public TorlevikButtonItem lignesadd;
 		public TorlevikButtonItem lignesinsert;
 		public TorlevikButtonItem lignesremove;
 		public TorlevikButtonItem lignesdelete;
-		public TorlevikButtonX baguette;
-		public TorlevikButtonX annuler;
-		public TorlevikButtonX valider;
-		public TorlevikButtonX raz;
+		public MercatorButtonX baguette;
+		public MercatorButtonX annuler;
+		public MercatorButtonX valider;
+		public MercatorButtonX raz;
 		
 		public boutons_budget()
 		{
@@ -30,7 +30,7 @@ namespace RennoRio.ButtonsForVfp
 		
 		public boutons_budget(object FoxObject, string formname, string langue)
 		{
-			TunnelObject = new TorlevikTunnel.Tunnel(FoxObject);
+			TunnelObject = new MercatorTunnel.Tunnel(FoxObject);
 			FormName = formname;
 			compl_nom = formname;
 			InitializeComponent();
@@ -138,15 +138,15 @@ namespace RennoRio.ButtonsForVfp
 		
 		private void InitializeComponent()
 		{
-			this.lignes = new TorlevikButtonX();
+			this.lignes = new MercatorButtonX();
 			this.lignesadd = new TorlevikButtonItem();
 			this.lignesinsert = new TorlevikButtonItem();
 			this.lignesremove = new TorlevikButtonItem();
 			this.lignesdelete = new TorlevikButtonItem();
-			this.baguette = new TorlevikButtonX();
-			this.annuler = new TorlevikButtonX();
-			this.valider = new TorlevikButtonX();
-			this.raz = new TorlevikButtonX();
+			this.baguette = new MercatorButtonX();
+			this.annuler = new MercatorButtonX();
+			this.valider = new MercatorButtonX();
+			this.raz = new MercatorButtonX();
 			this.SuspendLayout();
 			//
 			//lignes
@@ -166,7 +166,7 @@ namespace RennoRio.ButtonsForVfp
 			this.lignes.Text0 = " 1 élément";
 			this.lignes.TextE = " 1 elem";
 			this.lignes.TextN = " 1 item";
-			this.lignes.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(clicksurlignes);
+			this.lignes.ClickInButton += new MercatorButtonX.ClickInButtonHandler(clicksurlignes);
 			//
 			//lignesadd
 			//
@@ -229,7 +229,7 @@ namespace RennoRio.ButtonsForVfp
 			this.baguette.Text0 = "Work";
 			this.baguette.TextE = "Work";
 			this.baguette.TextN = "Work";
-			this.baguette.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(baguette_Click);
+			this.baguette.ClickInButton += new MercatorButtonX.ClickInButtonHandler(baguette_Click);
 			//
 			//annuler
 			//
@@ -248,7 +248,7 @@ namespace RennoRio.ButtonsForVfp
 			this.annuler.Text0 = "Close";
 			this.annuler.TextE = "Close";
 			this.annuler.TextN = "Close";
-			this.annuler.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(annuler_Click);
+			this.annuler.ClickInButton += new MercatorButtonX.ClickInButtonHandler(annuler_Click);
 			//
 			//valider
 			//
@@ -267,7 +267,7 @@ namespace RennoRio.ButtonsForVfp
 			this.valider.Text0 = "Validate";
 			this.valider.TextE = "Validate";
 			this.valider.TextN = "Apply";
-			this.valider.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(valider_Click);
+			this.valider.ClickInButton += new MercatorButtonX.ClickInButtonHandler(valider_Click);
 			//
 			//raz
 			//
@@ -286,7 +286,7 @@ namespace RennoRio.ButtonsForVfp
 			this.raz.Text0 = "Retour paramétrage";
 			this.raz.TextE = "Reset settings";
 			this.raz.TextN = "Reset settings";
-			this.raz.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(razform_Click);
+			this.raz.ClickInButton += new MercatorButtonX.ClickInButtonHandler(razform_Click);
 			//
 			//Barre
 			//

@@ -7,7 +7,7 @@ namespace RennoRio.ButtonsForVfp
 {
 	[ToolboxItem(false)]
 	public class boutons_cancelok:
-	TorlevikBoutons
+	MercatorBoutons
 	{
 
 		private string cmdannuler;
@@ -15,8 +15,8 @@ namespace RennoRio.ButtonsForVfp
 		private bool ismodal;
 		private string cmdModalTimer = "";
 		private System.ComponentModel.IContainer components;
-		public TorlevikButtonX annuler;
-		public TorlevikButtonX valider;
+		public MercatorButtonX annuler;
+		public MercatorButtonX valider;
 
 		public boutons_cancelok()
 		{
@@ -26,7 +26,7 @@ namespace RennoRio.ButtonsForVfp
 
 		public boutons_cancelok(object FoxObject, string cmd_annuler, string cmd_valider, string langue, bool ismodal, string formname)
 		{
-			TunnelObject = new TorlevikTunnel.Tunnel(FoxObject);
+			TunnelObject = new MercatorTunnel.Tunnel(FoxObject);
 			cmdannuler = cmd_annuler;
 			cmdvalider = cmd_valider;
 			this.ismodal = ismodal;
@@ -67,8 +67,8 @@ namespace RennoRio.ButtonsForVfp
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(boutons_cancelok));
-			this.annuler = new TorlevikButtonX();
-			this.valider = new TorlevikButtonX();
+			this.annuler = new MercatorButtonX();
+			this.valider = new MercatorButtonX();
 			this.SuspendLayout();
 			//
 			//annuler
@@ -88,7 +88,7 @@ namespace RennoRio.ButtonsForVfp
 			this.annuler.Text0 = "Close";
 			this.annuler.TextE = "Close";
 			this.annuler.TextN = "Close";
-			this.annuler.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(annuler_Click);
+			this.annuler.ClickInButton += new MercatorButtonX.ClickInButtonHandler(annuler_Click);
 			//
 			//valider
 			//
@@ -107,7 +107,7 @@ namespace RennoRio.ButtonsForVfp
 			this.valider.Text0 = "Validate";
 			this.valider.TextE = "Validate";
 			this.valider.TextN = "OK";
-			this.valider.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(valider_Click);
+			this.valider.ClickInButton += new MercatorButtonX.ClickInButtonHandler(valider_Click);
 			//
 			//BoutonsCancelOk
 			//

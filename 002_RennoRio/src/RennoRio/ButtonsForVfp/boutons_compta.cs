@@ -6,11 +6,11 @@ using System.Windows.Forms;
 namespace RennoRio.ButtonsForVfp
 {
 	[ToolboxItem(false)]
-	public class boutons_compta : TorlevikBoutons
+	public class boutons_compta : MercatorBoutons
 	{
 		private IContainer components;
 
-		public TorlevikButtonX lignes;
+		public MercatorButtonX lignes;
 
 		public TorlevikButtonItem lignesadd;
 
@@ -20,15 +20,15 @@ namespace RennoRio.ButtonsForVfp
 
 		public TorlevikButtonItem lignesdelete;
 
-		public TorlevikButtonX pieds;
+		public MercatorButtonX pieds;
 
-		public TorlevikButtonX annuler;
+		public MercatorButtonX annuler;
 
-		public TorlevikButtonX valider;
+		public MercatorButtonX valider;
 
-		public TorlevikButtonX anaistat;
+		public MercatorButtonX anaistat;
 
-		public TorlevikButtonX updown;
+		public MercatorButtonX updown;
 
 		public TorlevikButtonItem ana;
 
@@ -62,7 +62,7 @@ namespace RennoRio.ButtonsForVfp
 		/// </summary>
 		public boutons_compta(object FoxObject, string journal, string formname, string langue, bool isAna, bool isIstat, bool isUpdDown, bool ancienne)
 		{
-			base.TunnelObject = new TorlevikTunnel.Tunnel(FoxObject);
+			base.TunnelObject = new MercatorTunnel.Tunnel(FoxObject);
 			base.FormName = formname;
 			base.compl_nom = journal;
 			InitializeComponent();
@@ -458,22 +458,22 @@ namespace RennoRio.ButtonsForVfp
 
 		private void InitializeComponent()
 		{
-			this.lignes = new RennoRio.ButtonsForVfp.TorlevikButtonX();
+			this.lignes = new RennoRio.ButtonsForVfp.MercatorButtonX();
 			this.lignesadd = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
 			this.lignesinsert = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
 			this.lignesremove = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
 			this.lignesdelete = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
-			this.pieds = new RennoRio.ButtonsForVfp.TorlevikButtonX();
-			this.annuler = new RennoRio.ButtonsForVfp.TorlevikButtonX();
+			this.pieds = new RennoRio.ButtonsForVfp.MercatorButtonX();
+			this.annuler = new RennoRio.ButtonsForVfp.MercatorButtonX();
 			this.cancelclose = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
 			this.cancelnoclose = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
-			this.valider = new RennoRio.ButtonsForVfp.TorlevikButtonX();
+			this.valider = new RennoRio.ButtonsForVfp.MercatorButtonX();
 			this.saveclose = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
 			this.saveonly = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
-			this.anaistat = new RennoRio.ButtonsForVfp.TorlevikButtonX();
+			this.anaistat = new RennoRio.ButtonsForVfp.MercatorButtonX();
 			this.ana = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
 			this.istat = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
-			this.updown = new RennoRio.ButtonsForVfp.TorlevikButtonX();
+			this.updown = new RennoRio.ButtonsForVfp.MercatorButtonX();
 			this.up = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
 			this.down = new RennoRio.ButtonsForVfp.TorlevikButtonItem();
 			base.SuspendLayout();
@@ -498,7 +498,7 @@ namespace RennoRio.ButtonsForVfp
 			this.lignes.Text0 = StringTable.StringPool.GetString(353153);
 			this.lignes.TextE = StringTable.StringPool.GetString(352971);
 			this.lignes.TextN = StringTable.StringPool.GetString(352988);
-			this.lignes.ClickInButton += new RennoRio.ButtonsForVfp.TorlevikButtonX.ClickInButtonHandler(this.lignes_ClickInButton);
+			this.lignes.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(this.lignes_ClickInButton);
 			this.lignesadd.GlobalItem = false;
 			this.lignesadd.Image = StringTable.Resources2.wadd16;
 			this.lignesadd.Image32 = StringTable.Resources2.wadd32;
@@ -550,7 +550,7 @@ namespace RennoRio.ButtonsForVfp
 			this.pieds.Text0 = StringTable.StringPool.GetString(578833);
 			this.pieds.TextE = StringTable.StringPool.GetString(578803);
 			this.pieds.TextN = StringTable.StringPool.GetString(578816);
-			this.pieds.ClickInButton += new RennoRio.ButtonsForVfp.TorlevikButtonX.ClickInButtonHandler(this.pieds_ClickInButton);
+			this.pieds.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(this.pieds_ClickInButton);
 			this.annuler.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
 			this.annuler.BackColor = Color.Transparent;
 			this.annuler.ColorTable = (DevComponents.DotNetBar.eButtonColor)3;
@@ -570,7 +570,7 @@ namespace RennoRio.ButtonsForVfp
 			this.annuler.Text0 = StringTable.StringPool.GetString(876069);
 			this.annuler.TextE = StringTable.StringPool.GetString(876104);
 			this.annuler.TextN = StringTable.StringPool.GetString(876137);
-			this.annuler.ClickInButton += new RennoRio.ButtonsForVfp.TorlevikButtonX.ClickInButtonHandler(this.annuler_ClickInButton);
+			this.annuler.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(this.annuler_ClickInButton);
 			this.cancelclose.GlobalItem = false;
 			this.cancelclose.Image = StringTable.Resources2.cancelclose16;
 			this.cancelclose.Image32 = StringTable.Resources2.cancelclose32;
@@ -606,7 +606,7 @@ namespace RennoRio.ButtonsForVfp
 			this.valider.Text0 = StringTable.StringPool.GetString(693369);
 			this.valider.TextE = StringTable.StringPool.GetString(693412);
 			this.valider.TextN = StringTable.StringPool.GetString(693441);
-			this.valider.ClickInButton += new RennoRio.ButtonsForVfp.TorlevikButtonX.ClickInButtonHandler(this.valider_ClickInButton);
+			this.valider.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(this.valider_ClickInButton);
 			this.saveclose.GlobalItem = false;
 			this.saveclose.Image = StringTable.Resources2.saveclose16;
 			this.saveclose.Image32 = StringTable.Resources2.saveclose32;
@@ -642,7 +642,7 @@ namespace RennoRio.ButtonsForVfp
 			this.anaistat.Text0 = StringTable.StringPool.GetString(1417904);
 			this.anaistat.TextE = StringTable.StringPool.GetString(1417943);
 			this.anaistat.TextN = StringTable.StringPool.GetString(1417972);
-			this.anaistat.ClickInButton += new RennoRio.ButtonsForVfp.TorlevikButtonX.ClickInButtonHandler(this.anaistat_ClickInButton);
+			this.anaistat.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(this.anaistat_ClickInButton);
 			this.ana.GlobalItem = false;
 			this.ana.Image = StringTable.Resources2.AnalysisIcon;
 			this.ana.Image32 = StringTable.Resources2.ana32;
@@ -679,7 +679,7 @@ namespace RennoRio.ButtonsForVfp
 			this.updown.Text0 = StringTable.StringPool.GetString(1417786);
 			this.updown.TextE = StringTable.StringPool.GetString(1417821);
 			this.updown.TextN = StringTable.StringPool.GetString(1417846);
-			this.updown.ClickInButton += new RennoRio.ButtonsForVfp.TorlevikButtonX.ClickInButtonHandler(this.updown_ClickInButton);
+			this.updown.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(this.updown_ClickInButton);
 			this.up.GlobalItem = false;
 			this.up.Image = StringTable.Resources2.up16;
 			this.up.Image32 = StringTable.Resources2.up32;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using MercatorComponents;
 using System.Windows.Forms;
 using MercatorTunnel;
 
@@ -20,10 +19,10 @@ namespace RennoRio.ButtonsForVfp
 		public MercatorButtonX naviguer;
 		public MercatorButtonX browser;
 		public MercatorButtonX pieceliees;
-		public MercatorButtonItem go_top;
-		public MercatorButtonItem go_prev;
-		public MercatorButtonItem go_next;
-		public MercatorButtonItem go_bottom;
+		public TorlevikButtonItem go_top;
+		public TorlevikButtonItem go_prev;
+		public TorlevikButtonItem go_next;
+		public TorlevikButtonItem go_bottom;
 		public MercatorButtonX floppy;
 
 		public boutons_domvir(object FoxObject, string formname, string langue)
@@ -157,10 +156,10 @@ namespace RennoRio.ButtonsForVfp
 		{
 			browser = new MercatorButtonX();
 			naviguer = new MercatorButtonX();
-			go_top = new MercatorButtonItem();
-			go_prev = new MercatorButtonItem();
-			go_next = new MercatorButtonItem();
-			go_bottom = new MercatorButtonItem();
+			go_top = new TorlevikButtonItem();
+			go_prev = new TorlevikButtonItem();
+			go_next = new TorlevikButtonItem();
+			go_bottom = new TorlevikButtonItem();
 			pieceliees = new MercatorButtonX();
 			floppy = new MercatorButtonX();
 			SuspendLayout();

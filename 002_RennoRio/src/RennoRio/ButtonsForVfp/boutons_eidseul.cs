@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using MercatorComponents;
 using System.Windows.Forms;
 using MercatorTunnel;
 

@@ -16,16 +16,16 @@ namespace RennoRio.ButtonsForVfp
     public class boutons_invent : MercatorBoutons
     {
         private IContainer components;
-        public MercatorButtonItem lignesadd;
-        public MercatorButtonItem lignesinsert;
-        public MercatorButtonItem lignesremove;
-        public MercatorButtonItem lignesdelete;
+        public TorlevikButtonItem lignesadd;
+        public TorlevikButtonItem lignesinsert;
+        public TorlevikButtonItem lignesremove;
+        public TorlevikButtonItem lignesdelete;
         public MercatorButtonX valider;
         public MercatorButtonX divers;
-        public MercatorButtonItem initialiser;
-        public MercatorButtonItem raz;
-        public MercatorButtonItem open;
-        public MercatorButtonItem save;
+        public TorlevikButtonItem initialiser;
+        public TorlevikButtonItem raz;
+        public TorlevikButtonItem open;
+        public TorlevikButtonItem save;
         public MercatorButtonX lignes;
         public MercatorButtonX pieds;
         public MercatorButtonX annuler;
@@ -259,20 +259,20 @@ namespace RennoRio.ButtonsForVfp
         private void InitializeComponent()
         {
             this.lignes = new MercatorButtonX();
-            this.lignesadd = new MercatorButtonItem();
-            this.lignesinsert = new MercatorButtonItem();
-            this.lignesremove = new MercatorButtonItem();
-            this.lignesdelete = new MercatorButtonItem();
+            this.lignesadd = new TorlevikButtonItem();
+            this.lignesinsert = new TorlevikButtonItem();
+            this.lignesremove = new TorlevikButtonItem();
+            this.lignesdelete = new TorlevikButtonItem();
             this.pieds = new MercatorButtonX();
             this.annuler = new MercatorButtonX();
             this.valider = new MercatorButtonX();
             this.divers = new MercatorButtonX();
-            this.initialiser = new MercatorButtonItem();
-            this.raz = new MercatorButtonItem();
+            this.initialiser = new TorlevikButtonItem();
+            this.raz = new TorlevikButtonItem();
             this.gun = new MercatorButtonX();
             this.fichier = new MercatorButtonX();
-            this.open = new MercatorButtonItem();
-            this.save = new MercatorButtonItem();
+            this.open = new TorlevikButtonItem();
+            this.save = new TorlevikButtonItem();
             base.SuspendLayout();
             this.lignes.AccessibleRole = AccessibleRole.PushButton;
             this.lignes.BackColor = Color.Transparent;

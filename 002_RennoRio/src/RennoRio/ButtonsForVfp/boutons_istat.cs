@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using MercatorComponents;
 
 namespace RennoRio.ButtonsForVfp
 {
@@ -8,15 +7,15 @@ namespace RennoRio.ButtonsForVfp
 	{
 		private System.ComponentModel.IContainer components = null;
 		public MercatorButtonX lignes;
-		public MercatorButtonItem lignesadd;
-		public MercatorButtonItem lignesinsert;
-		public MercatorButtonItem lignesremove;
-		public MercatorButtonItem lignesdelete;
+		public TorlevikButtonItem lignesadd;
+		public TorlevikButtonItem lignesinsert;
+		public TorlevikButtonItem lignesremove;
+		public TorlevikButtonItem lignesdelete;
 		public MercatorButtonX annuler;
 		public MercatorButtonX valider;
 		public MercatorButtonX fichier;
-		public MercatorButtonItem floppy;
-		public MercatorButtonItem email;
+		public TorlevikButtonItem floppy;
+		public TorlevikButtonItem email;
 		/// <summary>
 		/// Designer constructor: no host tunnel or form name is set, so the click commands carry no
 		/// form prefix.
@@ -177,16 +176,16 @@ namespace RennoRio.ButtonsForVfp
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.lignes = new MercatorComponents.MercatorButtonX();
-			this.lignesadd = new MercatorComponents.MercatorButtonItem();
-			this.lignesinsert = new MercatorComponents.MercatorButtonItem();
-			this.lignesremove = new MercatorComponents.MercatorButtonItem();
-			this.lignesdelete = new MercatorComponents.MercatorButtonItem();
-			this.annuler = new MercatorComponents.MercatorButtonX();
-			this.valider = new MercatorComponents.MercatorButtonX();
-			this.fichier = new MercatorComponents.MercatorButtonX();
-			this.floppy = new MercatorComponents.MercatorButtonItem();
-			this.email = new MercatorComponents.MercatorButtonItem();
+			this.lignes = new MercatorButtonX();
+			this.lignesadd = new TorlevikButtonItem();
+			this.lignesinsert = new TorlevikButtonItem();
+			this.lignesremove = new TorlevikButtonItem();
+			this.lignesdelete = new TorlevikButtonItem();
+			this.annuler = new MercatorButtonX();
+			this.valider = new MercatorButtonX();
+			this.fichier = new MercatorButtonX();
+			this.floppy = new TorlevikButtonItem();
+			this.email = new TorlevikButtonItem();
 			this.SuspendLayout();
 			// 
 			// lignes
@@ -210,7 +209,7 @@ namespace RennoRio.ButtonsForVfp
 			this.lignes.Text0 = " ";
 			this.lignes.TextE = "Anglais";
 			this.lignes.TextN = "Nom du bouton";
-			this.lignes.ClickInButton += new MercatorComponents.MercatorButtonX.ClickInButtonHandler(this.lignes_ClickInButton);
+			this.lignes.ClickInButton += new MercatorButtonX.ClickInButtonHandler(this.lignes_ClickInButton);
 			// 
 			// lignesadd
 			// 
@@ -273,7 +272,7 @@ namespace RennoRio.ButtonsForVfp
 			this.annuler.Text0 = "Quitter";
 			this.annuler.TextE = "Close the window";
 			this.annuler.TextN = "Quit...";
-			this.annuler.ClickInButton += new MercatorComponents.MercatorButtonX.ClickInButtonHandler(this.annuler_ClickInButton);
+			this.annuler.ClickInButton += new MercatorButtonX.ClickInButtonHandler(this.annuler_ClickInButton);
 			// 
 			// valider
 			// 
@@ -292,7 +291,7 @@ namespace RennoRio.ButtonsForVfp
 			this.valider.Text0 = "Valider";
 			this.valider.TextE = "Save";
 			this.valider.TextN = "Save a file...";
-			this.valider.ClickInButton += new MercatorComponents.MercatorButtonX.ClickInButtonHandler(this.valider_ClickInButton);
+			this.valider.ClickInButton += new MercatorButtonX.ClickInButtonHandler(this.valider_ClickInButton);
 			// 
 			// fichier
 			// 
@@ -313,7 +312,7 @@ namespace RennoRio.ButtonsForVfp
 			this.fichier.Text0 = "Enregistrer dans un fichier player";
 			this.fichier.TextE = "Save to player file";
 			this.fichier.TextN = "Enregistrer dans un fichier player";
-			this.fichier.ClickInButton += new MercatorComponents.MercatorButtonX.ClickInButtonHandler(this.fichier_ClickInButton);
+			this.fichier.ClickInButton += new MercatorButtonX.ClickInButtonHandler(this.fichier_ClickInButton);
 			// 
 			// floppy
 			// 

@@ -24,13 +24,13 @@ namespace RennoRio.ButtonsForVfp
 
 		public MercatorButtonX divers;
 
-		public MercatorButtonItem lies;
+		public TorlevikButtonItem lies;
 
-		public MercatorButtonItem pdf;
+		public TorlevikButtonItem pdf;
 
-		public MercatorButtonItem einv;
+		public TorlevikButtonItem einv;
 
-		public MercatorButtonItem EdiItem;
+		public TorlevikButtonItem EdiItem;
 
 		public boutons_piedsdoc()
 		{
@@ -245,10 +245,10 @@ namespace RennoRio.ButtonsForVfp
 		private void InitializeComponent()
 		{
 			this.divers = new MercatorButtonX();
-			this.lies = new MercatorButtonItem();
-			this.pdf = new MercatorButtonItem();
-			this.einv = new MercatorButtonItem();
-			this.EdiItem = new MercatorButtonItem();
+			this.lies = new TorlevikButtonItem();
+			this.pdf = new TorlevikButtonItem();
+			this.einv = new TorlevikButtonItem();
+			this.EdiItem = new TorlevikButtonItem();
 			this.valider = new MercatorButtonX();
 			this.annuler = new MercatorButtonX();
 			this.SuspendLayout();

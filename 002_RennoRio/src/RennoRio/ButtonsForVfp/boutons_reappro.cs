@@ -8,19 +8,19 @@ using System.Windows.Forms;
 namespace RennoRio.ButtonsForVfp
 {
 	[ToolboxItem(false)]
-	public class boutons_reappro : TorlevikBoutons
+	public class boutons_reappro : MercatorBoutons
 	{
 		private IContainer components;
 
-		public TorlevikButtonX lignes;
+		public MercatorButtonX lignes;
 		public TorlevikButtonItem lignesadd;
 		public TorlevikButtonItem lignesinsert;
 		public TorlevikButtonItem lignesremove;
 		public TorlevikButtonItem lignesdelete;
-		public TorlevikButtonX ScannerButton;
-		public TorlevikButtonX annuler;
-		public TorlevikButtonX valider;
-		public TorlevikButtonX fichier;
+		public MercatorButtonX ScannerButton;
+		public MercatorButtonX annuler;
+		public MercatorButtonX valider;
+		public MercatorButtonX fichier;
 		public TorlevikButtonItem open;
 		public TorlevikButtonItem save;
 		public boutons_reappro()
@@ -30,7 +30,7 @@ namespace RennoRio.ButtonsForVfp
 		}
 		public boutons_reappro(object FoxObject, string formname, string langue, string x_gun)
 		{
-			base.TunnelObject = new TorlevikTunnel.Tunnel(FoxObject);
+			base.TunnelObject = new MercatorTunnel.Tunnel(FoxObject);
 			base.FormName = formname;
 			base.compl_nom = formname;
 			InitializeComponent();
@@ -182,15 +182,15 @@ namespace RennoRio.ButtonsForVfp
 		}
 		private void InitializeComponent()
 		{
-			this.lignes = new TorlevikButtonX();
+			this.lignes = new MercatorButtonX();
 			this.lignesadd = new TorlevikButtonItem();
 			this.lignesinsert = new TorlevikButtonItem();
 			this.lignesremove = new TorlevikButtonItem();
 			this.lignesdelete = new TorlevikButtonItem();
-			this.ScannerButton = new TorlevikButtonX();
-			this.annuler = new TorlevikButtonX();
-			this.valider = new TorlevikButtonX();
-			this.fichier = new TorlevikButtonX();
+			this.ScannerButton = new MercatorButtonX();
+			this.annuler = new MercatorButtonX();
+			this.valider = new MercatorButtonX();
+			this.fichier = new MercatorButtonX();
 			this.open = new TorlevikButtonItem();
 			this.save = new TorlevikButtonItem();
 			base.SuspendLayout();
@@ -215,7 +215,7 @@ namespace RennoRio.ButtonsForVfp
 			this.lignes.Text0 = StringPool.GetString(353153);
 			this.lignes.TextE = StringPool.GetString(352971);
 			this.lignes.TextN = StringPool.GetString(352988);
-			this.lignes.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(lignes_ClickInButton);
+			this.lignes.ClickInButton += new MercatorButtonX.ClickInButtonHandler(lignes_ClickInButton);
 			this.lignesadd.GlobalItem = false;
 			this.lignesadd.Image = (Image)Resources2.wadd16;
 			this.lignesadd.Image32 = Resources2.wadd32;
@@ -264,7 +264,7 @@ namespace RennoRio.ButtonsForVfp
 			this.ScannerButton.TextAlignment = DevComponents.DotNetBar.eButtonTextAlignment.Left;
 			this.ScannerButton.TextE = StringPool.GetString(2244551);
 			this.ScannerButton.TextN = StringPool.GetString(2244551);
-			this.ScannerButton.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(ScannerButton_ClickInButton);
+			this.ScannerButton.ClickInButton += new MercatorButtonX.ClickInButtonHandler(ScannerButton_ClickInButton);
 			this.annuler.AccessibleRole = AccessibleRole.PushButton;
 			this.annuler.BackColor = Color.Transparent;
 			this.annuler.ColorTable = DevComponents.DotNetBar.eButtonColor.Magenta;
@@ -280,7 +280,7 @@ namespace RennoRio.ButtonsForVfp
 			this.annuler.Text0 = StringPool.GetString(876069);
 			this.annuler.TextE = StringPool.GetString(876104);
 			this.annuler.TextN = StringPool.GetString(876137);
-			this.annuler.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(annuler_ClickInButton);
+			this.annuler.ClickInButton += new MercatorButtonX.ClickInButtonHandler(annuler_ClickInButton);
 			this.valider.AccessibleRole = AccessibleRole.PushButton;
 			this.valider.BackColor = Color.Transparent;
 			this.valider.ColorTable = DevComponents.DotNetBar.eButtonColor.Magenta;
@@ -296,7 +296,7 @@ namespace RennoRio.ButtonsForVfp
 			this.valider.Text0 = StringPool.GetString(693369);
 			this.valider.TextE = StringPool.GetString(693412);
 			this.valider.TextN = StringPool.GetString(2243575);
-			this.valider.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(valider_ClickInButton);
+			this.valider.ClickInButton += new MercatorButtonX.ClickInButtonHandler(valider_ClickInButton);
 			this.fichier.AccessibleRole = AccessibleRole.PushButton;
 			this.fichier.BackColor = Color.Transparent;
 			this.fichier.ColorTable = DevComponents.DotNetBar.eButtonColor.Magenta;
@@ -317,7 +317,7 @@ namespace RennoRio.ButtonsForVfp
 			this.fichier.Text0 = StringPool.GetString(935860);
 			this.fichier.TextE = StringPool.GetString(935893);
 			this.fichier.TextN = StringPool.GetString(935918);
-			this.fichier.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(fichier_ClickInButton);
+			this.fichier.ClickInButton += new MercatorButtonX.ClickInButtonHandler(fichier_ClickInButton);
 			this.open.GlobalItem = false;
 			this.open.Image = (Image)Resources2.open16;
 			this.open.Image32 = Resources2.open32;

@@ -15,9 +15,9 @@ namespace RennoRio.ButtonsForVfp
 	{
 		private IContainer components;
 		public MercatorButtonX lignes;
-		public MercatorButtonItem lignesadd;
-		public MercatorButtonItem lignesinsert;
-		public MercatorButtonItem lignesremove;
+		public TorlevikButtonItem lignesadd;
+		public TorlevikButtonItem lignesinsert;
+		public TorlevikButtonItem lignesremove;
 		public MercatorButtonX gomme;
 		public MercatorButtonX annuler;
 		public MercatorButtonX valider;
@@ -145,9 +145,9 @@ namespace RennoRio.ButtonsForVfp
 		private void InitializeComponent()
 		{
 			this.lignes = new MercatorButtonX();
-			this.lignesadd = new MercatorButtonItem();
-			this.lignesinsert = new MercatorButtonItem();
-			this.lignesremove = new MercatorButtonItem();
+			this.lignesadd = new TorlevikButtonItem();
+			this.lignesinsert = new TorlevikButtonItem();
+			this.lignesremove = new TorlevikButtonItem();
 			this.gomme = new MercatorButtonX();
 			this.annuler = new MercatorButtonX();
 			this.valider = new MercatorButtonX();

@@ -1,26 +1,25 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using TorlevikTunnel;
+using MercatorTunnel;
 using System.ComponentModel;
 using System.Data.Common;
 using DevComponents.DotNetBar;
-using TorlevikComponents;
 using System.Xml.Serialization;
 
 namespace RennoRio.ButtonsForVfp
 {
     [ToolboxItem(false)]
-    public class boutons_seq : TorlevikBoutons
+    public class boutons_seq : MercatorBoutons
     {
         private System.ComponentModel.IContainer components;
-        public TorlevikButtonX browser;
-        public TorlevikButtonX naviguer;
+        public MercatorButtonX browser;
+        public MercatorButtonX naviguer;
         public TorlevikButtonItem go_top;
         public TorlevikButtonItem go_prev;
         public TorlevikButtonItem go_next;
         public TorlevikButtonItem go_bottom;
-        public TorlevikButtonX grille;
+        public MercatorButtonX grille;
 
         public boutons_seq(Object FoxObject, string formname, string langue)
         {
@@ -161,13 +160,13 @@ namespace RennoRio.ButtonsForVfp
 
         private void InitializeComponent()
         {
-            browser = new TorlevikButtonX();
-            naviguer = new TorlevikButtonX();
+            browser = new MercatorButtonX();
+            naviguer = new MercatorButtonX();
             go_top = new TorlevikButtonItem();
             go_prev = new TorlevikButtonItem();
             go_next = new TorlevikButtonItem();
             go_bottom = new TorlevikButtonItem();
-            grille = new TorlevikButtonX();
+            grille = new MercatorButtonX();
             SuspendLayout();
             // 
             // browser
@@ -187,7 +186,7 @@ namespace RennoRio.ButtonsForVfp
             browser.Text0 = "Browser";
             browser.TextE = "Browser (g)";
             browser.TextN = "Bureau des messages";
-            browser.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(browser_ClickInButton);
+            browser.ClickInButton += new MercatorButtonX.ClickInButtonHandler(browser_ClickInButton);
             // 
             // naviguer
             // 
@@ -208,7 +207,7 @@ namespace RennoRio.ButtonsForVfp
             naviguer.Text0 = "Suivant";
             naviguer.TextE = "Elément suivant (Droite)";
             naviguer.TextN = "Va à l'élément suivant";
-            naviguer.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(naviguer_ClickInButton);
+            naviguer.ClickInButton += new MercatorButtonX.ClickInButtonHandler(naviguer_ClickInButton);
             // 
             // go_top
             // 
@@ -268,7 +267,7 @@ namespace RennoRio.ButtonsForVfp
             grille.Text0 = "Grille";
             grille.TextE = "Grille (n)";
             grille.TextN = "Grille (n)";
-            grille.ClickInButton += new TorlevikButtonX.ClickInButtonHandler(grille_ClickInButton);
+            grille.ClickInButton += new MercatorButtonX.ClickInButtonHandler(grille_ClickInButton);
             // 
             // boutons_seq
             // 

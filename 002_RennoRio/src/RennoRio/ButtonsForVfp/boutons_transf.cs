@@ -14,10 +14,10 @@ namespace RennoRio.ButtonsForVfp
 	{
 		private System.ComponentModel.IContainer components;
 		public MercatorButtonX lignes;
-		public MercatorButtonItem lignesadd;
-		public MercatorButtonItem lignesinsert;
-		public MercatorButtonItem lignesremove;
-		public MercatorButtonItem lignesdelete;
+		public TorlevikButtonItem lignesadd;
+		public TorlevikButtonItem lignesinsert;
+		public TorlevikButtonItem lignesremove;
+		public TorlevikButtonItem lignesdelete;
 		public MercatorButtonX pieds;
 		public MercatorButtonX annuler;
 		public MercatorButtonX PdaButton;
@@ -185,10 +185,10 @@ namespace RennoRio.ButtonsForVfp
 		private void InitializeComponent()
 		{
 			this.lignes = new MercatorButtonX();
-			this.lignesadd = new MercatorButtonItem();
-			this.lignesinsert = new MercatorButtonItem();
-			this.lignesremove = new MercatorButtonItem();
-			this.lignesdelete = new MercatorButtonItem();
+			this.lignesadd = new TorlevikButtonItem();
+			this.lignesinsert = new TorlevikButtonItem();
+			this.lignesremove = new TorlevikButtonItem();
+			this.lignesdelete = new TorlevikButtonItem();
 			this.pieds = new MercatorButtonX();
 			this.annuler = new MercatorButtonX();
 			this.valider = new MercatorButtonX();

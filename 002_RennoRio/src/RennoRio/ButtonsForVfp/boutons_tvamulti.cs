@@ -10,18 +10,18 @@ namespace RennoRio.ButtonsForVfp
 	using System.Windows.Forms;
 
 	[ToolboxItem(false)]
-	public class boutons_tvamulti: RennoRio.ButtonsForVfp.TorlevikBoutons
+	public class boutons_tvamulti: RennoRio.ButtonsForVfp.MercatorBoutons
 	{
   	// -------- Attributes -------- //
 
 		private System.ComponentModel.IContainer components;
 
-		public TorlevikButtonX lignes;
+		public MercatorButtonX lignes;
 		public TorlevikButtonItem lignesadd;
 		public TorlevikButtonItem lignesremove;
 		public TorlevikButtonItem lignesdelete;
-		public TorlevikButtonX liste;
-		public TorlevikButtonX save;
+		public MercatorButtonX liste;
+		public MercatorButtonX save;
 		private SwitchButton switchlegislat;
 		private TransparentLabel switchlegislatLabel;
 		
@@ -33,7 +33,7 @@ namespace RennoRio.ButtonsForVfp
 		public boutons_tvamulti(): base()
 		{
 			InitializeComponent();
-			count_buttonx(Globals.Langue);
+			count_buttonx(Globals.Langue.ToString());
 		}
 		
 		/// <summary>
@@ -42,7 +42,7 @@ namespace RennoRio.ButtonsForVfp
 		/// </summary>
 		public boutons_tvamulti(Object FoxObject, string formname, string langue, int mversion, string repdata, string legislat) : base()
 		{
-			TunnelObject = new TorlevikTunnel.Tunnel(FoxObject);
+			TunnelObject = new MercatorTunnel.Tunnel(FoxObject);
 			FormName = formname;
 			compl_nom = formname;
 			TunnelVersion = mversion;
@@ -198,12 +198,12 @@ namespace RennoRio.ButtonsForVfp
 
 		private void InitializeComponent()
 		{
-			lignes = new TorlevikButtonX();
+			lignes = new MercatorButtonX();
 			lignesadd = new TorlevikButtonItem();
 			lignesremove = new TorlevikButtonItem();
 			lignesdelete = new TorlevikButtonItem();
-			liste = new TorlevikButtonX();
-			save = new TorlevikButtonX();
+			liste = new MercatorButtonX();
+			save = new MercatorButtonX();
 			switchlegislat = new SwitchButton();
 			switchlegislatLabel = new TransparentLabel();
 			SuspendLayout();
@@ -226,7 +226,7 @@ namespace RennoRio.ButtonsForVfp
 			lignes.Text0 = "";
 			lignes.TextE = "Create...";
 			lignes.TextN = "Aanmaken...";
-			lignes.ClickInButton += new RennoRio.ButtonsForVfp.TorlevikButtonX.ClickInButtonHandler(lignes_ClickInButton);
+			lignes.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(lignes_ClickInButton);
 			//
 			// lignesaddMenu
 			//
@@ -278,7 +278,7 @@ namespace RennoRio.ButtonsForVfp
 			liste.Text0 = "Test";
 			liste.TextE = "Print...";
 			liste.TextN = "Printen...";
-			liste.ClickInButton += new RennoRio.ButtonsForVfp.TorlevikButtonX.ClickInButtonHandler(liste_ClickInButton);
+			liste.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(liste_ClickInButton);
 			//
 			// saveButton
 			//
@@ -297,7 +297,7 @@ namespace RennoRio.ButtonsForVfp
 			save.Text0 = "";
 			save.TextE = "Save...";
 			save.TextN = "Bewaren...";
-			save.ClickInButton += new RennoRio.ButtonsForVfp.TorlevikButtonX.ClickInButtonHandler(save_ClickInButton);
+			save.ClickInButton += new RennoRio.ButtonsForVfp.MercatorButtonX.ClickInButtonHandler(save_ClickInButton);
 
 			//
 			// switchlegislat

@@ -1,5 +1,4 @@
 using DevComponents.DotNetBar;
-using DevComponents.DotNetBar.Designer;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
@@ -14,8 +13,8 @@ namespace RennoRio.ButtonsForVfp
         private System.ComponentModel.IContainer components;
         internal MercatorButtonX prevButton;
         internal MercatorButtonX nextButton;
-        internal MercatorButtonItem topItem;
-        internal MercatorButtonItem bottomItem;
+        internal TorlevikButtonItem topItem;
+        internal TorlevikButtonItem bottomItem;
 
         public naviguer(string langue) : base()
         {
@@ -53,9 +52,9 @@ namespace RennoRio.ButtonsForVfp
         private void InitializeComponent()
         {
             this.prevButton = new MercatorButtonX();
-            this.topItem = new MercatorButtonItem();
+            this.topItem = new TorlevikButtonItem();
             this.nextButton = new MercatorButtonX();
-            this.bottomItem = new MercatorButtonItem();
+            this.bottomItem = new TorlevikButtonItem();
             this.SuspendLayout();
             // 
             // prevButton

@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.ComponentModel;
 
-using TorlevikApi;
-using TorlevikTunnel;
+using MercatorApi;
+using MercatorTunnel;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Rendering;
 

@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.ComponentModel;
 
-using TorlevikApi;
-using TorlevikTunnel;
+using MercatorApi;
+using MercatorTunnel;
 using DevComponents.DotNetBar.Rendering;
 using DevComponents.DotNetBar.Controls;
 
@@ -164,7 +164,7 @@ namespace RennoRio.ComponentsForVfp
             {
                 // When both parts are present they are joined by a separator into a single
                 // command.
-                reponse = reponse + TorlevikApi.Api.Iif(reponse != "" , StringPool.GetString(5503), "");
+                reponse = reponse + MercatorApi.Api.Iif(reponse != "" , StringPool.GetString(5503), "");
 
                 // The first two characters decide between a direct assignment and a field write; a
                 // field name shorter than two characters throws.

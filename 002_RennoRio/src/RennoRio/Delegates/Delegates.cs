@@ -31,6 +31,12 @@ namespace RennoRio.Delegates
 
     public delegate void GenericDelegateVoid2Booleans(bool b1, bool b2);
 
+    public delegate void GenericDelegateVoidNoParam();
+
+    public delegate void GenericDelegateVoid1Int(int i);
+
+    public delegate string GenericDelegateString1String(string s);
+
     public delegate void GenericDelegateVoidSqlCommand(SqlCommand cmd);
 
     public delegate Smtp DelegateStmpNoParam();

@@ -1,5 +1,5 @@
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio._BaseClasses;
 using Dialogs2;
 

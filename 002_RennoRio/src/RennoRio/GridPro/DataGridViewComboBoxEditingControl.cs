@@ -40,13 +40,13 @@ namespace RennoRio.GridPro
                 return;
 
             // With no previous value to go back to, any selection is accepted.
-            if (DataSource is System.Collections.Generic.List<MercatorComboItem> && _previousValue != null)
+            if (DataSource is System.Collections.Generic.List<TorlevikComboItem> && _previousValue != null)
             {
                 // Index 0 is never checked, so the first entry can be selected even if it is
                 // disabled.
                 if ((SelectedValue != null) && (SelectedIndex > 0) && (SelectedIndex < Items.Count))
                 {
-                    var item = ((System.Collections.Generic.List<MercatorComboItem>)DataSource)[SelectedIndex];
+                    var item = ((System.Collections.Generic.List<TorlevikComboItem>)DataSource)[SelectedIndex];
 
                     if (!item.Enabled)
                     {
@@ -59,11 +59,11 @@ namespace RennoRio.GridPro
                 }
             }
 
-            if (DataSource is System.ComponentModel.BindingList<MercatorComboItem> && _previousValue != null)
+            if (DataSource is System.ComponentModel.BindingList<TorlevikComboItem> && _previousValue != null)
             {
                 if ((SelectedValue != null) && (SelectedIndex > 0) && (SelectedIndex < Items.Count))
                 {
-                    var item = ((System.ComponentModel.BindingList<MercatorComboItem>)DataSource)[SelectedIndex];
+                    var item = ((System.ComponentModel.BindingList<TorlevikComboItem>)DataSource)[SelectedIndex];
 
                     if (!item.Enabled)
                     {
@@ -84,16 +84,16 @@ namespace RennoRio.GridPro
             bool enableItem = true;
             bool italicItem = false;
             string alternativeDescription = null;
-            MercatorComboItem item = null;
+            TorlevikComboItem item = null;
 
-            if (DataSource is System.Collections.Generic.List<MercatorComboItem> || DataSource is System.ComponentModel.BindingList<MercatorComboItem>)
+            if (DataSource is System.Collections.Generic.List<TorlevikComboItem> || DataSource is System.ComponentModel.BindingList<TorlevikComboItem>)
             {
-                if (e.Index >= 0 && e.Index < (DataSource is System.Collections.Generic.List<MercatorComboItem> ? ((System.Collections.Generic.List<MercatorComboItem>)DataSource).Count : ((System.ComponentModel.BindingList<MercatorComboItem>)DataSource).Count))
+                if (e.Index >= 0 && e.Index < (DataSource is System.Collections.Generic.List<TorlevikComboItem> ? ((System.Collections.Generic.List<TorlevikComboItem>)DataSource).Count : ((System.ComponentModel.BindingList<TorlevikComboItem>)DataSource).Count))
                 {
-                    if (DataSource is System.Collections.Generic.List<MercatorComboItem>)
-                        item = ((System.Collections.Generic.List<MercatorComboItem>)DataSource)[e.Index];
+                    if (DataSource is System.Collections.Generic.List<TorlevikComboItem>)
+                        item = ((System.Collections.Generic.List<TorlevikComboItem>)DataSource)[e.Index];
                     else
-                        item = ((System.ComponentModel.BindingList<MercatorComboItem>)DataSource)[e.Index];
+                        item = ((System.ComponentModel.BindingList<TorlevikComboItem>)DataSource)[e.Index];
 
                     // A "-" entry is a separator and is forced to disabled, which also makes it
                     // impossible to select.

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using MercatorApi;
 using RennoRio;
-using MercatorComponents;
 using DevComponents.DotNetBar.Controls;
 
 #endregion

@@ -1,5 +1,4 @@
 namespace RennoRio.GridPro {
-	using DevExpress.XtraGrid.Columns;
 	using System.Windows.Forms;
 
 	public interface ICreateColumns {

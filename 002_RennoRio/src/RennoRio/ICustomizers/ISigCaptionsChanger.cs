@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.ICustomizers {
 	public interface ISigCaptionsChanger {

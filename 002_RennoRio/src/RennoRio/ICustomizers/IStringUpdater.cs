@@ -1,5 +1,4 @@
 using System.Data.SqlClient;
-using RennoRio.Crm2;
 
 namespace RennoRio.ICustomizers {
 	public interface IStringUpdater {

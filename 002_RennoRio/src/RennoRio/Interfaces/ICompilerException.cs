@@ -1,14 +1,9 @@
 using Mercator;
 using PelnoVik;
-using JASPERDataSource;
 using MercatorApi;
-using Mercator.BO;
 using System.Collections.Concurrent;
-using Mercator.Xaml.Engines;
-using Mercator.Xaml.Controls;
 using System.Windows;
 using Microsoft.Data.SqlClient;
-using Microsoft.EntityFrameworkCore.Internal;
 using RennoRio.Interfaces;
 using System.Net.Http;
 

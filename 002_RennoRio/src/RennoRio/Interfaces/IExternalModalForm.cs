@@ -6,7 +6,7 @@ namespace RennoRio.Interfaces {
 	/// <summary>
 	/// Blocking show; the owner overload keeps the dialog above that window.
 	/// </summary>
-	void ShowModal();
-	void ShowModal(IWin32Window owner);
+	DialogResult ShowDialog();
+	DialogResult ShowDialog(IWin32Window owner);
 }
 }

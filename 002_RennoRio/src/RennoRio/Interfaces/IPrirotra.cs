@@ -1,5 +1,5 @@
 using System.Data;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Interfaces {
 	/// <summary>

@@ -103,6 +103,6 @@ namespace RennoRio.Interfaces {
 	/// Runs on the UI thread and waits for the return value.
 	/// </summary>
 	object Invoke(Delegate method, object[] args);
-	TorlevikVirtualUI.VirtualUI VirtualUI { get; }
+	MercatorVirtualUI.VirtualUI VirtualUI { get; }
 }
 }

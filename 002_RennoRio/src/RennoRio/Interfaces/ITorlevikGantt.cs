@@ -1,5 +1,4 @@
 namespace RennoRio.Interfaces {
-	using DevExpress.XtraScheduler;
 	using RennoRio.Forms.Sig;
 	using System;
 	using System.Data;

@@ -12,12 +12,6 @@ namespace RennoRio.McdClient
 {
     public partial class McdClientStatic
     {
-        private static BeforeExportEventHandler beforeExport;
-        private static AfterExportEventHandler afterExport;
-        private static BeforeImportEventHandler beforeImport;
-        private static AfterImportEventHandler afterImport;
-        private static Dictionary<string, long> ItemCounts;
-
         public static event BeforeExportEventHandler BeforeExport
         {
             add { beforeExport += value; }

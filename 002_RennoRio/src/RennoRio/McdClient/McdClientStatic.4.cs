@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Text;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.ICustomizers;
 using RennoRio.McdClient.McdClientClasses;
@@ -40,7 +40,7 @@ namespace RennoRio.McdClient
 
             // A single local connection serves every item. It is disposed before afterExport runs,
             // so the after hook cannot use it.
-            using (var sqlConnection = new TorlevikSqlConnection(Globals.RepDataValue, false))
+            using (var sqlConnection = new MercatorSqlConnection(Globals.RepDataValue, false))
             {
                 // A missing connection stops the export before any item is sent. afterExport is
                 // not raised here either.
@@ -238,7 +238,7 @@ namespace RennoRio.McdClient
                                     // pooled value, and the application has to be MFACT. The full
                                     // four-table export only runs once all of these pass.
                                     if (!Globals.ParamsMap.ContainsKey(StringTable.StringPool.GetString(153831)) ||
-                                        Globals.ParamsMap[StringTable.StringPool.GetString(153831)] == StringTable.StringPool.GetString(10951) || !(Globals.TorlevikAppl == TorlevikAppl.MFACT && Globals.TorlevikAppl != TorlevikAppl.MFD))
+                                        Globals.ParamsMap[StringTable.StringPool.GetString(153831)] == StringTable.StringPool.GetString(10951) || !(Globals.MercatorAppl == MercatorAppl.MFACT && Globals.MercatorAppl != MercatorAppl.MFD))
                                     {
                                         FetchPagedItems(item.Key, options, new[] { StringTable.StringPool.GetString(677740), StringTable.StringPool.GetString(691310) }, item.Value, messages, worker, connector, sqlConnection, StringTable.StringPool.GetString(819771), StringTable.StringPool.GetString(819876));
                                         continue;
@@ -416,8 +416,8 @@ namespace RennoRio.McdClient
                                                         remoteTable.CaseSensitive = false;
 
                                                         var localSet = Api.Zselect(sqlConnection, StringTable.StringPool.GetString(827979),
-                                                            new TorlevikSqlParam(StringTable.StringPool.GetString(828469), localDir, SqlDbType.Char),
-                                                            new TorlevikSqlParam(StringTable.StringPool.GetString(828490), remoteDir, SqlDbType.Char));
+                                                            new MercatorSqlParam(StringTable.StringPool.GetString(828469), localDir, SqlDbType.Char),
+                                                            new MercatorSqlParam(StringTable.StringPool.GetString(828490), remoteDir, SqlDbType.Char));
 
                                                         if (localSet == null)
                                                         {

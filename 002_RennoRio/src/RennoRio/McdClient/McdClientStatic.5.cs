@@ -13,12 +13,6 @@ namespace RennoRio.McdClient
 {
     public partial class McdClientStatic
     {
-        /// <summary>
-        /// These are per-module totals, keyed by a fixed prefix followed by the module number, and
-        /// filled only for datasets matching a registered sig.
-        /// </summary>
-        private static Dictionary<string, Int64> ItemCounts;
-
         private static Boolean FetchPagedItems(McdBaseDicoKeyEnum findKey, Dictionary<string, string> dicTableUnitNumbers, string[] unitNumbers,
             McdItemDescriptor mcdItemDescriptor, StringBuilder sbError,
             ExclusiveBackgroundWorker backgroundWorker,

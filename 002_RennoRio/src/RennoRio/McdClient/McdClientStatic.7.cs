@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.McdClient.McdClientClasses;
-using Q = TorlevikApi.Api;
+using Q = MercatorApi.Api;
 using RennoRio;
 using RennoRio.ICustomizers;
 using RennoRio.Sig;
@@ -138,8 +138,7 @@ namespace RennoRio.McdClient
         }
 
 
-        private static Dictionary<string, Int64> ItemCounts;
-        private static bool RunMcdTransfer(McdBaseDicoKeyEnum key, string[] tableNames, McdItemDescriptor item, StringBuilder sbErr, ExclusiveBackgroundWorker worker, McdConnector connector, TorlevikSqlConnection sqlConnection, string mcdQuery, string sqlImport)
+        private static bool RunMcdTransfer(McdBaseDicoKeyEnum key, string[] tableNames, McdItemDescriptor item, StringBuilder sbErr, ExclusiveBackgroundWorker worker, McdConnector connector, MercatorSqlConnection sqlConnection, string mcdQuery, string sqlImport)
         {
             if (Globals.FlagSeventeen)
                 Console.WriteLine(DateTime.Now.ToString("HH:mm:ss,fff") + " DoBaseImport — "
@@ -227,7 +226,7 @@ namespace RennoRio.McdClient
                     // ItemCounts is a shared static dictionary and Add throws on a duplicate key,
                     // so the same suffix may be recorded only once while it holds that entry. It
                     // must also be created before this method runs.
-                    ItemCounts.Add("TatDateEntree" + tatSuffix, TorlevikApi.Api.ConvertToInt64(maxEntree));
+                    ItemCounts.Add("TatDateEntree" + tatSuffix, MercatorApi.Api.ConvertToInt64(maxEntree));
                 }
                 #endregion
             }
@@ -269,13 +268,13 @@ namespace RennoRio.McdClient
                     foreach (var tableName in tableNames)
                     {
 
-                        TorlevikApi.Api.ApplyDateTimeOffsetToDataTable(dsResult.Tables[tableIndex], offset);
+                        MercatorApi.Api.ApplyDateTimeOffsetToDataTable(dsResult.Tables[tableIndex], offset);
 
                         // Each table goes into its "tmp_" work table; the plain table name is
                         // passed along as well.
-                        if (!TorlevikApi.Api.BulkDataTable(dsResult.Tables[tableIndex], "tmp_" + tableName, sqlConnection.Connection, transaction, tableName))
+                        if (!MercatorApi.Api.BulkDataTable(dsResult.Tables[tableIndex], "tmp_" + tableName, sqlConnection.Connection, transaction, tableName))
                         {
-                            sbErr.AppendLine(key + "/*† 2264 † " + tableName + " † 2 " + TorlevikApi.Api.GetLastError());
+                            sbErr.AppendLine(key + "/*† 2264 † " + tableName + " † 2 " + MercatorApi.Api.GetLastError());
                             if (worker != null)
                                 worker.ReportProgress(1, new object[] { item, McdItemDescriptor.McdItemValueEnum.Error });
                             else
@@ -314,12 +313,12 @@ namespace RennoRio.McdClient
                     if (sbSelect.Length > 0)
                     {
                         cmd.CommandText = sbSelect.ToString();
-                        DataSet dsIds = TorlevikApi.Api.Zselect(
+                        DataSet dsIds = MercatorApi.Api.Zselect(
                                 sqlConnection.Connection, cmd);
 
                         if (dsIds == null)
                         {
-                            sbErr.AppendLine(key + "/*† 2270 †*/ " + TorlevikApi.Api.GetLastError());
+                            sbErr.AppendLine(key + "/*† 2270 †*/ " + MercatorApi.Api.GetLastError());
                             if (worker != null)
                                 worker.ReportProgress(1, new object[] { item, McdItemDescriptor.McdItemValueEnum.Error });
                             else
@@ -363,7 +362,7 @@ namespace RennoRio.McdClient
                         }
                         cmd.CommandText = sqlImport;
 
-                        if (!TorlevikApi.Api.SqlExec(cmd))
+                        if (!MercatorApi.Api.SqlExec(cmd))
                         {
                             StringBuilder sbError = new StringBuilder(Q.GetLastError());
                             // Error 547 is a constraint violation. Extra detail is added only for
@@ -387,7 +386,7 @@ namespace RennoRio.McdClient
                                     // ever adding it, so this lookup is expected to fail, in which
                                     // case Zselect returns null and no detail is added.
                                     cmd.Parameters.AddWithValue("@ForeignKeyConstraintName", sForeignKeyConstraintName).SqlDbType = SqlDbType.Char;
-                                    DataSet dsForeignKey = TorlevikApi.Api.Zselect(sqlConnection.Connection, cmd);
+                                    DataSet dsForeignKey = MercatorApi.Api.Zselect(sqlConnection.Connection, cmd);
                                     if (dsForeignKey != null)
                                     {
                                         if (dsForeignKey.Tables.Count > 0)
@@ -420,7 +419,7 @@ namespace RennoRio.McdClient
 
                             // Rollback comes before the progress report, so the Error state is
                             // never shown while the transaction is still open.
-                            TorlevikApi.Api.SafeRollback(transaction);
+                            MercatorApi.Api.SafeRollback(transaction);
                             if (worker != null)
                                 worker.ReportProgress(1, new object[] { item, McdItemDescriptor.McdItemValueEnum.Error });
                             else
@@ -430,7 +429,7 @@ namespace RennoRio.McdClient
                         else
                         {
                             // Only this branch commits; it is the only path that reports Ok.
-                            TorlevikApi.Api.SafeCommit(transaction);
+                            MercatorApi.Api.SafeCommit(transaction);
                             if (worker != null)
                                 worker.ReportProgress(1, new object[] { item, McdItemDescriptor.McdItemValueEnum.Ok });
                             else

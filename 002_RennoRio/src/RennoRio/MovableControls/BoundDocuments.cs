@@ -12,7 +12,7 @@ using System.Text.RegularExpressions;
 using RennoRio.MovableControls.Interfaces;
 
 // Spécifique Torlevik
-using TorlevikApi;
+using MercatorApi;
 
 using RennoRio;
 using TorlevikGlobals = RennoRio.Globals;
@@ -280,7 +280,7 @@ namespace RennoRio.MovableControls
 
                 // piece_liee is replaced by the expanded list with a leading separator. Row i is
                 // therefore read as occurrence i + 1 in RetrieveVirtualItem and CacheVirtualItems.
-                piece_liee = "<#|>" + TorlevikController.xFunctions.xLiees(this.type_VAC, Globals.Langue, this.piece_liee, true);
+                piece_liee = "<#|>" + MercatorController.xFunctions.xLiees(this.type_VAC, Globals.Langue, this.piece_liee, true);
 
                 listViewEx1.VirtualMode = true;
                 listViewEx1.VirtualListSize = Regex.Matches(piece_liee, "<#|>").Count;

@@ -26,11 +26,11 @@ namespace RennoRio.MovableControls
             { return control.TextF; }
             set 
             {
-                control.TextF = TorlevikApi.Api.IsNull(value, "");
+                control.TextF = MercatorApi.Api.IsNull(value, "");
                 // Each language setter stores its own value first and then rebuilds the displayed
                 // Text from all four, so the caption follows the current Globals.Langue whichever
                 // language was edited. The arguments go in the order D, E, N, F.
-                control.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN, TextF);
+                control.Text = MercatorApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN, TextF);
             }
         }
 
@@ -43,9 +43,9 @@ namespace RennoRio.MovableControls
             { return control.TextN; }
             set
             {
-                control.TextN = TorlevikApi.Api.IsNull(value, "");
+                control.TextN = MercatorApi.Api.IsNull(value, "");
                 // Same rebuild as TextF: store first, then recompute Text from all four languages.
-                control.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN, TextF);
+                control.Text = MercatorApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN, TextF);
             }
         }
 
@@ -58,9 +58,9 @@ namespace RennoRio.MovableControls
             { return control.TextE; }
             set
             {
-                control.TextE = TorlevikApi.Api.IsNull(value, "");
+                control.TextE = MercatorApi.Api.IsNull(value, "");
                 // Same rebuild as TextF: store first, then recompute Text from all four languages.
-                control.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN, TextF);
+                control.Text = MercatorApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN, TextF);
             }
         }
 
@@ -73,9 +73,9 @@ namespace RennoRio.MovableControls
             { return control.TextD; }
             set
             {
-                control.TextD = TorlevikApi.Api.IsNull(value, "");
+                control.TextD = MercatorApi.Api.IsNull(value, "");
                 // Same rebuild as TextF: store first, then recompute Text from all four languages.
-                control.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN, TextF);
+                control.Text = MercatorApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN, TextF);
             }
         }
 
@@ -125,7 +125,7 @@ namespace RennoRio.MovableControls
         {
             get { return control.Source; }
             // Invalidate so the control repaints after the binding changes.
-            set { control.Source = TorlevikApi.Api.IsNull(value, ""); control.Invalidate(); }
+            set { control.Source = MercatorApi.Api.IsNull(value, ""); control.Invalidate(); }
         }
 
         // Niveau Hide
@@ -156,7 +156,7 @@ namespace RennoRio.MovableControls
         public string Dept
         {
             get { return control.Dept; }
-            set { control.Dept = TorlevikApi.Api.IsNull(value, ""); }
+            set { control.Dept = MercatorApi.Api.IsNull(value, ""); }
         }
 
         [MovableControlsCategory("Behavior")]
@@ -164,7 +164,7 @@ namespace RennoRio.MovableControls
         public string Dept2
         {
             get { return control.Dept2; }
-            set { control.Dept2 = TorlevikApi.Api.IsNull(value, ""); }
+            set { control.Dept2 = MercatorApi.Api.IsNull(value, ""); }
         }
 
         [System.ComponentModel.Description("TabIndex")]

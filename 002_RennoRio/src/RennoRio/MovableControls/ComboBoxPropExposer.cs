@@ -1,14 +1,12 @@
 using System.ComponentModel;
 using System.Drawing;
 using DevComponents.DotNetBar;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
-using RennoRio.MovableControls.Tools.NetbarRibbonForms;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using DevComponents.DotNetBar.Controls;
-using RennoRio.DataBase.Sql;
 
 namespace RennoRio.MovableControls
 {

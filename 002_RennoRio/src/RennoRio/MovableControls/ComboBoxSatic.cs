@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using MercatorApi;
 
-using StringPool = StringTable.StringPool;
 
 namespace RennoRio.MovableControls
 {
@@ -19,7 +18,7 @@ namespace RennoRio.MovableControls
         /// every combo of that kind for the rest of the session. Nothing here clears it, so changed
         /// balance definitions appear only after it is set back to null.
         /// </summary>
-        internal static List<RennoRio._BaseClasses.MercatorComboItem> ListIdBilanLuCombo;
+        internal static List<RennoRio._BaseClasses.TorlevikComboItem> ListIdBilanLuCombo;
 
         #region Public Static Methods
 
@@ -86,13 +85,13 @@ namespace RennoRio.MovableControls
                     else
                         ds.Tables[0].Rows.InsertAt(rblanche, 0);
                     // creation de la liste de bilans
-                    ListIdBilanLuCombo = new List<RennoRio._BaseClasses.MercatorComboItem>();
+                    ListIdBilanLuCombo = new List<RennoRio._BaseClasses.TorlevikComboItem>();
                     // The blank row is now the first row, so the blank item is always the first
                     // entry in the list.
                     foreach (DataRow dataRow in ds.Tables[0].Rows)
                     {
                         // creation de l'element de la liste combo : code bilan et intitulé
-                        RennoRio._BaseClasses.MercatorComboItem item = new RennoRio._BaseClasses.MercatorComboItem(dataRow[StringPool.GetString(23616)].ToString(), dataRow[StringPool.GetString(4610)].ToString());
+                        RennoRio._BaseClasses.TorlevikComboItem item = new RennoRio._BaseClasses.TorlevikComboItem(dataRow[StringPool.GetString(23616)].ToString(), dataRow[StringPool.GetString(4610)].ToString());
                         // le bilan n'est sélectionnable que si les deux longueurs correspondent
                         int longueur = Convert.ToInt32(dataRow[StringPool.GetString(24437)]);
                         int periodicity = Convert.ToInt32(dataRow[StringPool.GetString(1787210)]);
@@ -108,7 +107,7 @@ namespace RennoRio.MovableControls
                 comboOrTree.DisplayMember = StringPool.GetString(9685);
                 // Each control gets its own list object, so adding or removing items in one combo
                 // does not change the shared cache. The items themselves are still shared.
-                comboOrTree.DataSource = new List<_BaseClasses.MercatorComboItem>(ListIdBilanLuCombo);
+                comboOrTree.DataSource = new List<_BaseClasses.TorlevikComboItem>(ListIdBilanLuCombo);
                 return;
             }
 
@@ -154,7 +153,7 @@ namespace RennoRio.MovableControls
                 // markers.
                 string sField = Api.StrExtract(sqlQuery, StringPool.GetString(1600207), StringPool.GetString(1600222));
 
-                BindingList<RennoRio._BaseClasses.MercatorComboItem> comboItems = new BindingList<RennoRio._BaseClasses.MercatorComboItem>();
+                BindingList<RennoRio._BaseClasses.TorlevikComboItem> comboItems = new BindingList<RennoRio._BaseClasses.TorlevikComboItem>();
 
                 // When true, the leading blank item below is not added. Only the sources tested
                 // here, and only in the listed modules or forms, set this flag.
@@ -185,11 +184,11 @@ namespace RennoRio.MovableControls
                     //  chaine vide...
                     //
                     if (comboOrTree.Xtype == /*char*/175)
-                        comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem("", ""));
+                        comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem("", ""));
                     else if (comboOrTree.Xtype == /*smallint*/52)
-                        comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem("", (Int16)0));
+                        comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem("", (Int16)0));
                     else if (comboOrTree.Xtype == /*tinyint*/48)
-                        comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem("", (Byte)0));
+                        comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem("", (Byte)0));
                 }
 
                 // In-memory tables are used instead of SQL for these two markers. The global
@@ -199,10 +198,10 @@ namespace RennoRio.MovableControls
                     // -999 with empty text is the first item, so no real exercise can be confused
                     // with "none". The values are Int16, matching the short-number ValueMember
                     // chosen below.
-                    comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem("", Convert.ToInt16(-999)));
+                    comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem("", Convert.ToInt16(-999)));
                     foreach (DataRow r in RennoRio.Globals.ImmExercicesTable.Rows)
                     {
-                        comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem((r)[StringPool.GetString(23616)].ToString(), Convert.ToInt16((r)[StringPool.GetString(74378)])));
+                        comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem((r)[StringPool.GetString(23616)].ToString(), Convert.ToInt16((r)[StringPool.GetString(74378)])));
                     }
                 }
                 else if (sqlQuery == StringPool.GetString(1787357))
@@ -211,7 +210,7 @@ namespace RennoRio.MovableControls
                     // chosen below. A value above 255 would make Convert.ToByte throw.
                     foreach (DataRow r in RennoRio.Globals.ImmPeriodesTable.Rows)
                     {
-                        comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem((r)[StringPool.GetString(23616)].ToString(), Convert.ToByte((r)[StringPool.GetString(74378)])));
+                        comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem((r)[StringPool.GetString(23616)].ToString(), Convert.ToByte((r)[StringPool.GetString(74378)])));
                     }
                 }
                 //----
@@ -345,32 +344,32 @@ namespace RennoRio.MovableControls
                         if (comboOrTree.Xtype == /*tinyint*/48 && ds.Tables[0].Columns.Count >= 2 && Api.TypeIsNumeric(ds.Tables[0].Columns[1].DataType))
                         {
                             // la 2e colonne numérique fait office de data
-                            comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem(r[0].ToString(), Convert.ToByte(r[1])));
+                            comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem(r[0].ToString(), Convert.ToByte(r[1])));
                         }
                         else if (comboOrTree.Xtype == /*tinyint*/48)
                         {
                             // c'est un type de colonne byte : charger un byte
-                            comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem(r[0].ToString(), (Byte)j));
+                            comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem(r[0].ToString(), (Byte)j));
                         }
                         else if (Api.IsXtypeNumeric(comboOrTree.Xtype) && ds.Tables[0].Columns.Count >= 2 && Api.TypeIsNumeric(ds.Tables[0].Columns[1].DataType))
                         {
                             // la 2e colonne numérique fait office de data
-                            comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem(r[0].ToString(), Convert.ToInt16(r[1])));
+                            comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem(r[0].ToString(), Convert.ToInt16(r[1])));
                         }
                         else if (Api.IsXtypeNumeric(comboOrTree.Xtype))
                         {
                             // c'est un type de colonne int16 : charger un int16
-                            comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem(r[0].ToString(), j));
+                            comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem(r[0].ToString(), j));
                         }
                         else if (ds.Tables[0].Columns.Count >= 2)
                         {
                             // 2 colonnes retournées -> ID texte
-                            comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem(r[0].ToString(), r[1].ToString()));
+                            comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem(r[0].ToString(), r[1].ToString()));
                         }
                         else
                         {
                             // c'est un type de colonne string : charger un string
-                            comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem(r[0].ToString(), r[0].ToString()));
+                            comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem(r[0].ToString(), r[0].ToString()));
                         }
 
                         j += 1;
@@ -383,7 +382,7 @@ namespace RennoRio.MovableControls
                         if (comboOrTree.Source == StringPool.GetString(285126) || comboOrTree.Source == StringPool.GetString(285107))
                         {
                             string Intitule_EVENEMENT = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430235), StringPool.GetString(1430246), StringPool.GetString(1430261));
-                            comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem(Intitule_EVENEMENT, StringPool.GetString(1947)));
+                            comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem(Intitule_EVENEMENT, StringPool.GetString(1947)));
                         }
                     }
                 }
@@ -400,12 +399,12 @@ namespace RennoRio.MovableControls
                         // blank item. Text columns store the entry text as its value.
                         if (Api.IsXtypeNumeric(comboOrTree.Xtype))
                         {
-                            comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem(s, j));
+                            comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem(s, j));
                             j += 1;
                         }
                         else
                         {
-                            comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem(s, s));
+                            comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem(s, s));
                         }
                     }
 
@@ -416,7 +415,7 @@ namespace RennoRio.MovableControls
                     {
                         for (Int16 k = 5; k >= 2; k--)
                         {
-                            comboItems.Insert(5, new RennoRio._BaseClasses.MercatorComboItem(k.ToString() + StringPool.GetString(5243) + _Divers.Iif_langue(Globals.Langue, StringPool.GetString(1787924), StringPool.GetString(1787935), StringPool.GetString(1787946)), Convert.ToInt16(k + 30)));
+                            comboItems.Insert(5, new RennoRio._BaseClasses.TorlevikComboItem(k.ToString() + StringPool.GetString(5243) + _Divers.Iif_langue(Globals.Langue, StringPool.GetString(1787924), StringPool.GetString(1787935), StringPool.GetString(1787946)), Convert.ToInt16(k + 30)));
                         }
                     }
                 }
@@ -432,7 +431,7 @@ namespace RennoRio.MovableControls
                     // it are dropped.
                     while (s1 != "")
                     {
-                        comboItems.Add(new RennoRio._BaseClasses.MercatorComboItem(s2, s1));
+                        comboItems.Add(new RennoRio._BaseClasses.TorlevikComboItem(s2, s1));
                         j += 1;
                         s1 = Api.StrExtract(sField, StringPool.GetString(758268), StringPool.GetString(1360356), j);
                         s2 = Api.StrExtract(sField, StringPool.GetString(1360373), StringPool.GetString(758314), j);
@@ -563,13 +562,13 @@ namespace RennoRio.MovableControls
                 String sTypeCP = cCatVal_Titre;
                 switch (Globals.Langue)
                 {
-                    case MercatorApi.ApiLangues.Fr:
+                    case MercatorApi.ApiLangues.F:
                         sTypeCP += StringPool.GetString(1789832);
                         break;
-                    case MercatorApi.ApiLangues.En:
+                    case MercatorApi.ApiLangues.E:
                         sTypeCP += StringPool.GetString(1789700);
                         break;
-                    case MercatorApi.ApiLangues.Nl:
+                    case MercatorApi.ApiLangues.N:
                         sTypeCP += StringPool.GetString(1789566);
                         break;
                     default:
@@ -701,7 +700,7 @@ namespace RennoRio.MovableControls
             {
                 sqlQuery = StringPool.GetString(1600207) + Api.Iif_langue(Globals.Langue, StringPool.GetString(1800132), StringPool.GetString(1800253), StringPool.GetString(1800344), StringPool.GetString(1800469)) + StringPool.GetString(1600222);
             }
-            else if (Source == StringPool.GetString(1800115) && Globals.PeridocityCpta == PeriodicityEnum.Quarterly)
+            else if (Source == StringPool.GetString(1800115) && Globals.PeridocityCpta == PeriodicityEnum.T)
             {
                 sqlQuery = StringPool.GetString(1600207) + Api.Iif_langue(Globals.Langue, StringPool.GetString(1800586), StringPool.GetString(1800661), StringPool.GetString(1800716), StringPool.GetString(1800785)) + StringPool.GetString(1600222);
             }
@@ -921,7 +920,7 @@ namespace RennoRio.MovableControls
                     if (!form.DataSource.Columns.Contains(mcb.Source))
                         continue;
                     // sélectionner le combobox, unifier sa source dans un BindingList
-                    if (!(mcb.DataSource is BindingList<RennoRio._BaseClasses.MercatorComboItem>))
+                    if (!(mcb.DataSource is BindingList<RennoRio._BaseClasses.TorlevikComboItem>))
                         continue;
                     // écarter les combos à source dynamique
                     if (mcb.Source == StringPool.GetString(978941) || mcb.Source == StringPool.GetString(978973) || mcb.Source == StringPool.GetString(979039))
@@ -931,7 +930,7 @@ namespace RennoRio.MovableControls
                     else if (mcb.Source.StartsWith(StringPool.GetString(979226)))
                         continue;
 
-                    BindingList<RennoRio._BaseClasses.MercatorComboItem> dataSource = (BindingList<RennoRio._BaseClasses.MercatorComboItem>)mcb.DataSource;
+                    BindingList<RennoRio._BaseClasses.TorlevikComboItem> dataSource = (BindingList<RennoRio._BaseClasses.TorlevikComboItem>)mcb.DataSource;
 
                     // A unique table name per combo, so the uploads do not collide on the shared
                     // connection.
@@ -948,7 +947,7 @@ namespace RennoRio.MovableControls
                         // valeurs textuelles index
                         table.Columns.Add(StringPool.GetString(33219), typeof(System.String));
 
-                        foreach (RennoRio._BaseClasses.MercatorComboItem d in dataSource)
+                        foreach (RennoRio._BaseClasses.TorlevikComboItem d in dataSource)
                         {
                             table.Rows.Add(new object[] { d.Id });
                         }
@@ -967,7 +966,7 @@ namespace RennoRio.MovableControls
                         // valeurs entieres
                         table.Columns.Add(StringPool.GetString(10197), typeof(System.String));
 
-                        foreach (RennoRio._BaseClasses.MercatorComboItem d in dataSource)
+                        foreach (RennoRio._BaseClasses.TorlevikComboItem d in dataSource)
                         {
                             table.Rows.Add(new object[] { d.ShortNumber });
                         }
@@ -977,7 +976,7 @@ namespace RennoRio.MovableControls
                         // valeurs byte
                         table.Columns.Add(StringPool.GetString(703053), typeof(System.String));
 
-                        foreach (RennoRio._BaseClasses.MercatorComboItem d in dataSource)
+                        foreach (RennoRio._BaseClasses.TorlevikComboItem d in dataSource)
                         {
                             table.Rows.Add(new object[] { d.ByteNumber });
                         }

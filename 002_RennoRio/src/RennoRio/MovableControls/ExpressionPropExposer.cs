@@ -4,7 +4,7 @@ using System.ComponentModel;
 using RennoRio.MovableControls.Tools;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.MovableControls
 {

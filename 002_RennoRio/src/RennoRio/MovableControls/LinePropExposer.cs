@@ -1,9 +1,8 @@
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikComponents;
-using RennoRio.Dialogs;
+using MercatorApi;
+using static RennoRio.Dialogs;
 using DevComponents.DotNetBar;
 using RennoRio._BaseClasses;
 using RennoRio.Components.ValueEditors;

@@ -1,4 +1,4 @@
-using TorlevikConverter;
+using MercatorConverter;
 using RennoRio.MovableControls.Tools;
 using System.Data;
 using System.Data.SqlClient;
@@ -102,7 +102,7 @@ namespace RennoRio.MovableControls
     /// </summary>
     public void AfterDragDrop(bool IsParamMode)
     {
-      Name = TorlevikApi.Api.Ident();
+      Name = MercatorApi.Api.Ident();
       if(IsParamMode)
       {
         TabIndex = 0;
@@ -112,7 +112,7 @@ namespace RennoRio.MovableControls
         TextD = StringPool.GetString(572029);
         // Argument order is German, English, Dutch, French text, which is the reverse of the field
         // declaration order. Keep it when adding languages.
-        Text = TorlevikApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN,
+        Text = MercatorApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN,
           TextF);
         moverResizer = new MoverResizer(this);
         if(MovableStatic.tabIndexGrips != null)
@@ -147,7 +147,7 @@ namespace RennoRio.MovableControls
       TextD = dr[StringPool.GetString(939978)].ToString();
       // Computed after all four captions are loaded, so the displayed text matches the current
       // language.
-      Text = TorlevikApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN,
+      Text = MercatorApi.Api.Iif_langue(Globals.Langue, TextD, TextE, TextN,
         TextF);
       BackColor = StringConverter.ToColor(dr[StringPool.GetString(975200)].ToString());
       ForeColor = StringConverter.ToColor(dr[StringPool.GetString(975221)].ToString());

@@ -7,18 +7,12 @@ using System.Resources;
 using System.Reflection;
 using System.Drawing;
 using System.Data;
-using MercatorComponents;
 using MercatorApi;
 using MercatorConverter;
-using MercatorWindows;
 using RennoRio._BaseClasses;
-using RennoRio.Helpers;
-using RennoRio.Popups;
 using RennoRio.MovableControls.Tools;
-using RennoRio.Splitter;
 using RennoRio.Interfaces;
 using RennoRio.MovableControls.Interfaces;
-using RennoRio.MovableControls.ParamSubClasses;
 
 namespace RennoRio.MovableControls
 {
@@ -290,11 +284,11 @@ namespace RennoRio.MovableControls
             get { return base.Bottom; }
         }
         /// <summary>
-        /// The interface offers only a setter method for Bounds, not a property.
+        /// The interface offers only a setter for Bounds, no getter.
         /// </summary>
-        void IControl.set_Bounds(Rectangle b)
+        Rectangle IControl.Bounds
         {
-            base.Bounds = b;
+            set { base.Bounds = value; }
         }
         Boolean IControl.CanFocus
         {

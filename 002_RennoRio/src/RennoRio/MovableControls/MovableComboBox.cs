@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
 using RennoRio.Validators;
@@ -345,10 +345,10 @@ namespace RennoRio.MovableControls
 
                                 foreach (IMovableComboBoxOrTree childCobo in _childComboBoxesOrTrees)
                                 {
-                                    List<TorlevikSqlParam> lSqlParams = new List<TorlevikSqlParam>();
+                                    List<MercatorSqlParam> lSqlParams = new List<MercatorSqlParam>();
                                     // The child query receives the parent value as @id_parent,
                                     // Char(10); an empty string stands in for no selection.
-                                    lSqlParams.Add(new TorlevikSqlParam("@id_parent", base.SelectedValue != null ? base.SelectedValue : "", SqlDbType.Char, 10));
+                                    lSqlParams.Add(new MercatorSqlParam("@id_parent", base.SelectedValue != null ? base.SelectedValue : "", SqlDbType.Char, 10));
 
                                     // Bindings are dropped before refilling so the old bound value
                                     // is not pushed into the new item list.
@@ -444,7 +444,7 @@ namespace RennoRio.MovableControls
             PopulateList(MovableStatic.Form.Smodule, null);
         }
 
-        public void PopulateList(string Smodule, List<TorlevikSqlParam> listParams)
+        public void PopulateList(string Smodule, List<MercatorSqlParam> listParams)
         {
             object customizer = MovableStatic.currentCustomizer();
 

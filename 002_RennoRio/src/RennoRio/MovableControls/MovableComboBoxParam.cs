@@ -338,12 +338,12 @@ namespace RennoRio.MovableControls
         }
 
         /// <summary>
-        /// The interface exposes Bounds as a setter method. It assigns the full rectangle, so
+        /// The interface exposes Bounds write-only. It assigns the full rectangle, so
         /// position and size change in one step.
         /// </summary>
-        void RennoRio.Interfaces.IControl.set_Bounds(System.Drawing.Rectangle value)
+        System.Drawing.Rectangle RennoRio.Interfaces.IControl.Bounds
         {
-            this.Bounds = value;
+            set { this.Bounds = value; }
         }
 
         bool RennoRio.Interfaces.IControl.CanFocus

@@ -8,13 +8,12 @@ using System.ComponentModel;
 
 using System.Collections.Generic;
 
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.Forms.Sig;
 using RennoRio.Forms.Sig.SigObjects;
 using RennoRio.MovableControls.Tools;
 using RennoRio.MovableControls.Interfaces;
-using RennoRio.MovableControls.Interfaces.Specialized;
 
 
 namespace RennoRio.MovableControls {

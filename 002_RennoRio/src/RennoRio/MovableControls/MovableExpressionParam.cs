@@ -8,10 +8,8 @@ using MercatorApi;
 using MercatorConverter;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
-using RennoRio.MovableControls.Events;
 using RennoRio.MovableControls.Tools;
 using RennoRio.MovableControls.Interfaces;
-using RennoRio.Tools;
 using System.IO;
 using System.Reflection;
 using StringConverter = MercatorConverter.StringConverter;
@@ -25,6 +23,7 @@ namespace RennoRio.MovableControls
     [DesignerCategory("")]
     [ToolboxItem(false)]
     class MovableExpressionParam : MercatorRectangle
+                                  , IMovableControlParam
                                   , IMovableControlParamWithTabIndexGrip
     {
       internal MoverResizer moverResizer       ;

@@ -10,7 +10,7 @@ namespace RennoRio.MovableControls
 {
  [System.ComponentModel.DesignerCategory("")]
  [System.ComponentModel.ToolboxItem(false)]
- public abstract class MovableGrid : _BaseClasses.TorlevikRectangle, IMovableControl, IWritableMovableControl, IReleasableMovableControl, IFillWhenVisible
+ public abstract class MovableGrid : _BaseClasses.MercatorRectangle, IMovableControl, IWritableMovableControl, IReleasableMovableControl, IFillWhenVisible
  {
   public abstract void FillWithData();
   /// <summary>

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Data;
 using MercatorConverter;
 using MercatorApi;
-using RennoRio.StandardGridTools;
 using RennoRio.MovableControls.Tools;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio._BaseClasses;

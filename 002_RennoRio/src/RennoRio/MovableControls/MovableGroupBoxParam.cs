@@ -1,17 +1,17 @@
 using System;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Reflection;
-using TorlevikConverter;
+using MercatorConverter;
 using RennoRio._BaseClasses;
 using System.ComponentModel;
 using RennoRio.MovableControls.Tools;
 using RennoRio.Interfaces;
 using RennoRio.MovableControls.Interfaces;
-using StringConverter = TorlevikConverter.StringConverter;
+using StringConverter = MercatorConverter.StringConverter;
 
 namespace RennoRio.MovableControls
 {
@@ -457,9 +457,9 @@ namespace RennoRio.MovableControls
             get { return Bottom; }
         }
 
-        void IControl.set_Bounds(Rectangle value)
+        Rectangle IControl.Bounds
         {
-            Bounds = value;
+            set { Bounds = value; }
         }
 
         bool IControl.CanFocus

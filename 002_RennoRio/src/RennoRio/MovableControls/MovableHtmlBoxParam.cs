@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Data;
 using System.IO;
 using System.Reflection;
-using RennoRio.Mdi;
 using RennoRio._BaseClasses;
 using RennoRio.MovableControls.Tools;
 using RennoRio.MovableControls.Interfaces;
@@ -18,7 +17,7 @@ namespace RennoRio.MovableControls
     /// reading a stored row.
     /// </summary>
     [DesignerCategory(""), ToolboxItem(false)]
-    internal class MovableHtmlBoxParam : TorlevikRectangle, IMovableControlParam, IMovableControlParamWithTabIndexGrip
+    internal class MovableHtmlBoxParam : MercatorRectangle, IMovableControlParam, IMovableControlParamWithTabIndexGrip
     {
         public MovableHtmlBoxParam() : this(false)
         {
@@ -147,7 +146,7 @@ namespace RennoRio.MovableControls
         /// </summary>
         public void AfterDragDrop(bool IsParamMode)
         {
-            Name = TorlevikApi.Api.Ident();
+            Name = MercatorApi.Api.Ident();
             if (IsParamMode)
             {
                 Size = new Size(160, 80);
@@ -173,7 +172,7 @@ namespace RennoRio.MovableControls
             // be non-null in the layout row, or loading the whole form fails at this box.
             Location = new Point(Convert.ToInt32(dr["X"]), Convert.ToInt32(dr["Y"]));
             Size = new Size(Convert.ToInt32(dr["W"]), Convert.ToInt32(dr["H"]));
-            Anchor = TorlevikConverter.StringConverter.ToAnchorStyles(dr["Arrimage"].ToString());
+            Anchor = MercatorConverter.StringConverter.ToAnchorStyles(dr["Arrimage"].ToString());
             TabIndex = Convert.ToInt32(dr["TabIndex"]);
 
             // Niveau and Niveau2 are the two access levels and Dept and Dept2 the two departments;
@@ -212,7 +211,7 @@ namespace RennoRio.MovableControls
                 SqlParameter paramY = cmd.Parameters.AddWithValue("@Y", Location.Y);
                 SqlParameter paramW = cmd.Parameters.AddWithValue("@W", Size.Width);
                 SqlParameter paramH = cmd.Parameters.AddWithValue("@H", Size.Height);
-                SqlParameter paramAnchor = cmd.Parameters.AddWithValue("@Arrimage", TorlevikConverter.StringConverter.FromAnchorStyles(this.Anchor));
+                SqlParameter paramAnchor = cmd.Parameters.AddWithValue("@Arrimage", MercatorConverter.StringConverter.FromAnchorStyles(this.Anchor));
                 SqlParameter paramTabIndex = cmd.Parameters.AddWithValue("@TabIndex", TabIndex);
                 SqlParameter paramParentName = cmd.Parameters.AddWithValue("@ParentName", ParentName);
                 SqlParameter paramNiveau = cmd.Parameters.AddWithValue("@Niveau", Niveau);

@@ -20,7 +20,7 @@ namespace RennoRio.MovableControls
     /// by drop or by loading a layout.
     /// </summary>
     [DesignerCategory(""), ToolboxItem(false)]
-    class MovableInlineBrowserParam : MercatorRectangle, IMovableControlParamWithTabIndexGrip
+    class MovableInlineBrowserParam : MercatorRectangle, IMovableControlParam, IMovableControlParamWithTabIndexGrip
     {
         internal MoverResizer moverResizer = null;
         internal InlineBrowserPropExposer exposer = null;
@@ -322,12 +322,12 @@ namespace RennoRio.MovableControls
         }
 
         /// <summary>
-        /// The interface exposes the Bounds setter as a method named set_Bounds, which forwards to
+        /// The interface exposes Bounds write-only; the setter forwards to
         /// base.Bounds.
         /// </summary>
-        void RennoRio.Interfaces.IControl.set_Bounds(Rectangle b)
+        Rectangle RennoRio.Interfaces.IControl.Bounds
         {
-            base.Bounds = b;
+            set { base.Bounds = value; }
         }
 
         bool RennoRio.Interfaces.IControl.CanFocus

@@ -10,6 +10,7 @@ using RennoRio.Interfaces;
 using RennoRio.MovableControls.Interfaces;
 using MercatorApi;
 using MercatorConverter;
+using StringConverter = MercatorConverter.StringConverter;
 using System.Drawing.Drawing2D;
 namespace RennoRio.MovableControls
 {

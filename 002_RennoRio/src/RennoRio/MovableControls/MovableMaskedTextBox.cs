@@ -5,7 +5,6 @@ using System.Data;
 using System.Windows.Forms;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.DotNetBar.Validator;
-using RennoRio.FeatureClasses;
 using RennoRio._BaseClasses;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;

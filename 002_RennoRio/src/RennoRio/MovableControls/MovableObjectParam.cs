@@ -11,13 +11,12 @@ using System.Text;
 using System.Windows.Forms;
 using Dialogs2;
 using MercatorApi;
-using MercatorControls;
 using MercatorConverter;
+using StringConverter = MercatorConverter.StringConverter;
 using RennoRio;
 using RennoRio._BaseClasses;
 using RennoRio.Forms.Billing;
 using RennoRio.Interfaces;
-using RennoRio.Interfaces.BaseClasses;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
 

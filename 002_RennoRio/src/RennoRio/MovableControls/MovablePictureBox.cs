@@ -5,7 +5,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using RennoRio.MovableControls.Interfaces;
-using RennoRio.Formatters;
 using RennoRio;
 using RennoRio.Validators;
 
@@ -17,7 +16,7 @@ namespace RennoRio.MovableControls
     /// </summary>
     [ToolboxItem(false)]
     [System.ComponentModel.DesignerCategory("")]
-    public class MovablePictureBox : RennoRio._BaseClasses.TorlevikPictureBox, IMovableControlWithSource, IMovableControl, IDisposable, IMovableControlReadOnlyReadOnlyOri, IReleasableMovableControl
+    public class MovablePictureBox : RennoRio._BaseClasses.MercatorPictureBox, IMovableControlWithSource, IMovableControl, IDisposable, IMovableControlReadOnlyReadOnlyOri, IReleasableMovableControl
     {
         // Nécessaire pour implémenter l'interface IMovableControl
 

@@ -1,6 +1,6 @@
 namespace RennoRio.MovableControls
 {
-    using TorlevikApi;
+    using MercatorApi;
     using RennoRio.Interfaces;
     using RennoRio.MovableControls.Interfaces;
     using RennoRio.MovableControls.Tools;
@@ -22,7 +22,7 @@ namespace RennoRio.MovableControls
     /// </summary>
     [ToolboxItem(false)]
     [DesignerCategory("")]
-    internal class MovableRatingStarsParam : _BaseClasses.TorlevikRectangle
+    internal class MovableRatingStarsParam : _BaseClasses.MercatorRectangle
       , IMovableControlParam
       , IControl
       , IMovableControlParamWithTabIndexGrip
@@ -188,7 +188,7 @@ namespace RennoRio.MovableControls
             this.EnterStop = Convert.ToBoolean(dr[StringTable.StringPool.GetString(1434186)]);
             this.AfterDone = Convert.ToBoolean(dr[StringTable.StringPool.GetString(975270)]);
 
-            this.Anchor = TorlevikConverter.StringConverter.ToAnchorStyles(dr[StringTable.StringPool.GetString(975168)].ToString());
+            this.Anchor = MercatorConverter.StringConverter.ToAnchorStyles(dr[StringTable.StringPool.GetString(975168)].ToString());
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace RennoRio.MovableControls
                 SqlParameter a11 = c.Parameters.AddWithValue(StringTable.StringPool.GetString(975553), this.AfterDone);
                 // Anchor is stored as text and read back with ToAnchorStyles in AfterReadFromCtl.
                 // Both conversions must agree for the anchor to survive a save and reload.
-                c.Parameters.AddWithValue(StringTable.StringPool.GetString(975335), TorlevikConverter.StringConverter.FromAnchorStyles(Anchor));
+                c.Parameters.AddWithValue(StringTable.StringPool.GetString(975335), MercatorConverter.StringConverter.FromAnchorStyles(Anchor));
                 // The command carries only parameters here; DoSqlCommandSaveToCtl supplies the
                 // rest of the execution. Its boolean result is returned unchanged as this method's
                 // result.
@@ -241,7 +241,7 @@ namespace RennoRio.MovableControls
         string IControl.AccessibleName { get { return base.AccessibleName; } set { base.AccessibleName = value; } }
         AccessibleRole IControl.AccessibleRole { get { return base.AccessibleRole; } set { base.AccessibleRole = value; } }
         int IControl.Bottom { get { return base.Bottom; } }
-        void IControl.set_Bounds(Rectangle b) { base.Bounds = b; }
+        Rectangle IControl.Bounds { set { base.Bounds = value; } }
         bool IControl.CanFocus { get { return base.CanFocus; } }
         bool IControl.CanSelect { get { return base.CanSelect; } }
         bool IControl.Capture { get { return base.Capture; } set { base.Capture = value; } }

@@ -12,7 +12,7 @@ namespace RennoRio.MovableControls
 	/// </summary>
 	[ToolboxItem(false)]
     [DesignerCategory("")]
-	public class MovableRectangle : _BaseClasses.TorlevikRectangle, IMovableControl, IDisposable, IContainerForMovableControls, ISubContainerForMovableControls
+	public class MovableRectangle : _BaseClasses.MercatorRectangle, IMovableControl, IDisposable, IContainerForMovableControls, ISubContainerForMovableControls
 	{
   		/// <summary>
   		/// A rectangle that holds movable controls, acts as a sub-container for them and raises

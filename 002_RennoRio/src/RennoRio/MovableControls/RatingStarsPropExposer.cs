@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
 

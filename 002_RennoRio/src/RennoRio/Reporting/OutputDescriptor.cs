@@ -1,8 +1,8 @@
 using System;
 using System.IO;
 using System.Drawing.Printing;
-using TorlevikApi;
-using TorlevikOutlook;
+using MercatorApi;
+using MercatorOutlook;
 
 namespace RennoRio.Reporting
 {
@@ -24,7 +24,7 @@ namespace RennoRio.Reporting
         private Boolean _showOptionsDialog;
         private Boolean _sendMail;
         private Boolean _noWaitWindow;
-        private TorlevikOutlook.SendMailDescriptor _sendMailDescriptor;
+        private MercatorOutlook.SendMailDescriptor _sendMailDescriptor;
         private Boolean _deleteAfterSendMail = true;
         private ExportOpenAfterEnum _openAfter = ExportOpenAfterEnum.Prompt;
         /// <summary>
@@ -131,7 +131,7 @@ namespace RennoRio.Reporting
             get { return _noWaitWindow; }
             set { _noWaitWindow = value; }
         }
-        public TorlevikOutlook.SendMailDescriptor SendMailDescriptor
+        public MercatorOutlook.SendMailDescriptor SendMailDescriptor
         {
             get { return _sendMailDescriptor; }
             set { _sendMailDescriptor = value; }

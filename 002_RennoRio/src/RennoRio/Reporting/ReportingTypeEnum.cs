@@ -2,17 +2,11 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Windows;
 using Mercator;
-using Mercator.BO;
 using MercatorApi;
-using Mercator.Xaml.Controls;
 using RennoRio.Engine.Gescom.Tools;
 using RennoRio;
-using JASPERDataSource;
-using Mercator.Billing;
 using RennoRio.Engine.Gescom;
 using System.Windows.Controls;
-using Mercator.Xaml.Engines;
-using Mercator.Invariant;
 
 namespace RennoRio.Reporting
 {

@@ -156,9 +156,9 @@ namespace RennoRio.Sig
                 return;
 
             string sParam = _Divers.Iif_langue(Globals.Langue,
-                "Toutes les " + sigForm.Sig.Caption[ApiLangues.Francais].ToLower() + " existantes vont être mises à jour.",
-                "Alle existierenden " + sigForm.Sig.Caption[ApiLangues.Deutsch].ToLower() + " werden aktualisiert.",
-                "All existing " + sigForm.Sig.Caption[ApiLangues.English].ToLower() + " will be updated.");
+                "Toutes les " + sigForm.Sig.Caption[ApiLangues.F].ToLower() + " existantes vont être mises à jour.",
+                "Alle existierenden " + sigForm.Sig.Caption[ApiLangues.D].ToLower() + " werden aktualisiert.",
+                "All existing " + sigForm.Sig.Caption[ApiLangues.E].ToLower() + " will be updated.");
 
             int iAns = Dialogs.Answer3Buttons(sParam,
                 _Divers.Iif_langue(Globals.Langue, "Ok", "Ok", "Ok"),
@@ -246,10 +246,10 @@ namespace RennoRio.Sig
 			get
 			{
 				Dictionary<ApiLangues, string> oOut = new Dictionary<ApiLangues, string>();
-				oOut.Add(ApiLangues.English, "analytic");
-				oOut.Add(ApiLangues.Deutsch, "analytischen");
-				oOut.Add(ApiLangues.Francais, "analytique");
-				oOut.Add(ApiLangues.Italiano, "analitico");
+				oOut.Add(ApiLangues.E, "analytic");
+				oOut.Add(ApiLangues.D, "analytischen");
+				oOut.Add(ApiLangues.F, "analytique");
+				oOut.Add(ApiLangues.I, "analitico");
 
 				if (this.customizer != null)
 				{
@@ -351,12 +351,12 @@ namespace RennoRio.Sig
 		}
 
 		#region ICustomization
-		internal override LocalStrings.FieldValueMap CreateSigDictionary()
+		internal override LocalStrings.SigEnumDictionary CreateSigDictionary()
 		{
-			LocalStrings.FieldValueMap _customtzr = base.CreateSigDictionary();
+			LocalStrings.SigEnumDictionary _customtzr = base.CreateSigDictionary();
 			if (Globals.VersionNumber >= 860)
 			{
-                _customtzr.Add("catCanvasMenuSaas", new LocalStrings.FieldQuery("catCanvasMenuSaas", "Fonctionnalités.png", "N", "luxueuses"));
+                _customtzr.Add("catCanvasMenuSaas", new LocalStrings.SigEnumItem("catCanvasMenuSaas", "Fonctionnalités.png", "N", "luxueuses"));
             }
 			return _customtzr;
 		}

@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.ICustomizers;
 using RennoRio.Sig.Tools;
 using RennoRio.Delegates;
@@ -20,13 +20,13 @@ namespace RennoRio.Sig
 		/// position, so with keys [X, STOCK, Y] on a STOCK structure, X rows get 0, STOCK rows get
 		/// 0 and Y rows get 2.
 		/// </summary>
-		internal virtual LocalStrings.FieldEntryList LoadFields(bool keepGenData) {
+		internal virtual LocalStrings.EntryList LoadFields(bool keepGenData) {
 			
-			LocalStrings.FieldEntryList rows = new LocalStrings.FieldEntryList();
+			LocalStrings.EntryList rows = new LocalStrings.EntryList();
 			int pos = 0;
 
 
-			LocalStrings.FieldValueMap dictionaryByOrder = CreateSigDictionary();
+			LocalStrings.SigEnumDictionary dictionaryByOrder = CreateSigDictionary();
 
 			// With keepGenData and more than one entry, the other entries are dropped. A STOCK
 			// structure whose ArtfouFields is set keeps them all.
@@ -46,7 +46,7 @@ namespace RennoRio.Sig
 					foreach(
 						string field in FieldList.Keys)
 					
-						rows.Add(new LocalStrings.FieldEntry(field, 0, FieldList[field].Xtype));
+						rows.Add(new LocalStrings.SigMessage(field, 0, FieldList[field].Xtype));
 
 				}
 				else
@@ -73,7 +73,7 @@ namespace RennoRio.Sig
 
 
 					DataSet planSig = Api.Zselect(Globals.RepData, LocalStrings.ResourceStrings.GetString(1876493) + _sigTypeOrderPerLedgerPosition,
-															new TorlevikApi.TorlevikSqlParam("@sig", key, System.Data.SqlDbType.Char));
+															new MercatorApi.MercatorSqlParam("@sig", key, System.Data.SqlDbType.Char));
 					
 					// A failed select skips the key, but pos still advances, so later keys keep
 					// their positions.
@@ -81,7 +81,7 @@ namespace RennoRio.Sig
 
 					foreach(DataRow line in planSig.Tables[0].Rows) {
 
-						rows.Add(new LocalStrings.FieldEntry(line["ide_per_ledger_posi"].ToString().ToUpper(), pos, 
+						rows.Add(new LocalStrings.SigMessage(line["ide_per_ledger_posi"].ToString().ToUpper(), pos, 
 																			Convert.ToInt32(line["sequence"])));
 					}
 				
@@ -131,7 +131,7 @@ namespace RennoRio.Sig
 				if (f.ShowDialog(Globals.ScreenWindow) != DialogResult.OK)
 					return;
 
-				using (TorlevikSqlConnection cnn = new TorlevikSqlConnection(Globals.RepDataValue, true))
+				using (MercatorSqlConnection cnn = new MercatorSqlConnection(Globals.RepDataValue, true))
 				{
 					if (cnn.Connection == null)
 						return;
@@ -275,7 +275,7 @@ update tanax set smart_name = @target_dir  where smart_name = @source_dir and re
 					targetCode = f.secondTextBox.Text;
 				}
 			}
-			using (TorlevikSqlConnection cnn = new TorlevikSqlConnection(Globals.RepDataValue, true))
+			using (MercatorSqlConnection cnn = new MercatorSqlConnection(Globals.RepDataValue, true))
 			{
 				if (cnn.Connection == null)
 					return;
@@ -441,7 +441,7 @@ update a set a.ide_retail_site = @target from tanax AS a inner join cpt_{0} c on
 						else
 						{
 							string[] columns;
-							if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+							if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
 							{
 								columns = new string[] { LocalStrings.ResourceStrings.GetString(971435), LocalStrings.ResourceStrings.GetString(971476), LocalStrings.ResourceStrings.GetString(214592),
 									LocalStrings.ResourceStrings.GetString(971581), LocalStrings.ResourceStrings.GetString(971620), LocalStrings.ResourceStrings.GetString(971629) };
@@ -517,7 +517,7 @@ update a set a.ide_retail_site = @target from tanax AS a inner join cpt_{0} c on
 			{
 				// Only STOCK structures in MFACT or MFD get the two statements that name the
 				// current database.
-				if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+				if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
 				{
 					sb.AppendLine();
 					sb.AppendFormat(LocalStrings.ResourceStrings.GetString(1888079), Globals.DatabaseNameValue);

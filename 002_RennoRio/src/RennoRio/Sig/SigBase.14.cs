@@ -8,11 +8,8 @@ using MercatorTunnel;
 using RennoRio.Wait;
 using MercatorApi;
 using System.Linq;
-using LogicNP.FileView;
 using RennoRio.Forms;
-using RennoRio.Forms.Devis;
 using RennoRio.Forms.Sig;
-using RennoRio.Forms.Stock;
 using MercatorHtml;
 using Dialogs2;
 

@@ -5,8 +5,8 @@ using System.Data.SqlClient;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio.Forms.Sig;
 using RennoRio.MovableControls.Tools;
 
@@ -182,7 +182,7 @@ namespace RennoRio.Sig
             if (!MovableStatic.askDevice(moduleKind.ToString(), true))
                 return;
 
-            TorlevikSqlConnection torlevikSqlConnection = new TorlevikSqlConnection(Globals.RepDataValue, true);
+            MercatorSqlConnection torlevikSqlConnection = new MercatorSqlConnection(Globals.RepDataValue, true);
 
             if (torlevikSqlConnection.Connection == null)
             {
@@ -194,7 +194,7 @@ namespace RennoRio.Sig
 
             string _requestIdSigsForFixStocks = "SELECT f" + _Divers.GetDeviceStatus("", true) + "_idstockcalc FROM V_ (nolock) ";
 
-            DataSet _dsIdsSigsForFixStocks = Api.Zselect(torlevikSqlConnection, _requestIdSigsForFixStocks, new TorlevikSqlParam("m", moduleKind.ToString(), SqlDbType.Char));
+            DataSet _dsIdsSigsForFixStocks = Api.Zselect(torlevikSqlConnection, _requestIdSigsForFixStocks, new MercatorSqlParam("m", moduleKind.ToString(), SqlDbType.Char));
 
             // When the query fails, the connection is closed and disposed before returning,
             // because it was created here and is not wrapped in a using block.
@@ -222,7 +222,7 @@ namespace RennoRio.Sig
         /// Runs one command once for each matching row of idSigsTable, and binds every column of
         /// that row as a parameter named "@" plus the column name.
         /// </summary>
-        private void ExecuteSqlForRows(string sqlCode, TorlevikSqlConnection torlevikSqlConnection, DataTable idSigsTable)
+        private void ExecuteSqlForRows(string sqlCode, MercatorSqlConnection torlevikSqlConnection, DataTable idSigsTable)
         {
             using (var _cmdGetIdStockInTemp = new SqlCommand(sqlCode.Replace("@n_schema", ""), torlevikSqlConnection.Connection))
             {
@@ -257,7 +257,7 @@ namespace RennoRio.Sig
             }
         }
 
-        public bool ScriptsApplyToSomeRecords(string reqSql, TorlevikSqlConnection torlevikSqlConnection, SqlTransaction transac, bool showProgressBar, bool countRecords, ref int n_record)
+        public bool ScriptsApplyToSomeRecords(string reqSql, MercatorSqlConnection torlevikSqlConnection, SqlTransaction transac, bool showProgressBar, bool countRecords, ref int n_record)
         {
             return ScriptsApplyToSomeRecords(reqSql, torlevikSqlConnection.Connection, transac, showProgressBar, countRecords, ref n_record);
         }
@@ -287,7 +287,7 @@ namespace RennoRio.Sig
                 // read V_ followed by t.
                 reqSql = reqSql + " ###Fix_id_device###" + t;
 
-                string _xLookUpString_technicalField = TorlevikController.xFunctions.xLookUpString(
+                string _xLookUpString_technicalField = MercatorController.xFunctions.xLookUpString(
                         "SQL_TechnicalField",
                         "NIV_ID",
                         moduleKind.ToString() + "_1Z",

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using System.Text;
-using TorlevikApi;
-using TorlevikFreedelity;
+using MercatorApi;
+using MercatorFreedelity;
 using RennoRio.Engine.Gescom;
 using RennoRio.Forms.Sig;
 using RennoRio.Sig.Tools;
@@ -54,7 +54,7 @@ namespace RennoRio.Sig
                 _Divers.Iif_langue(Globals.Langue, "Recherche de la procédure stockée", "Searching for stored procedure", "Buscando procedimiento"));
             // Every exit below clears the wait window before it shows a message, so none of the
             // failure paths leaves the window open.
-            DataSet ds = TorlevikApi.Api.Zselect(Globals.RepData, "SELECT DATA FROM SIG WHERE FLTYPE = @fltype", new TorlevikSqlParam("fltype", moduleKind, SqlDbType.Char));
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, "SELECT DATA FROM SIG WHERE FLTYPE = @fltype", new MercatorSqlParam("fltype", moduleKind, SqlDbType.Char));
             // A null result gives no message here.
             if (ds == null)
             {
@@ -65,7 +65,7 @@ namespace RennoRio.Sig
             if (ds.Tables[0].Rows.Count == 0)
             {
                 WaitStatic.WaitClear();
-                Dialogs.Stop("Entrée SIG non trouvée. Code=" + TorlevikApi.Api.Iif_langue(Globals.Langue, 7));
+                Dialogs.Stop("Entrée SIG non trouvée. Code=" + MercatorApi.Api.Iif_langue(Globals.Langue, 7));
                 return;
             }
             if (ds.Tables[0].Rows[0]["DATA"] == DBNull.Value)
@@ -157,7 +157,7 @@ namespace RennoRio.Sig
                 _Divers.Iif_langue(Globals.Langue, "Recherche de la ligne fidélité", "Searching for fidelity line", "Buscando linea de fidelización"));
             // The loyalty plugin comes from SIGFID, matched on FDFLTYPE. It is kept apart from the
             // SIG entry read by RunSigAssembly.
-            DataSet dsFid = TorlevikApi.Api.Zselect(Globals.RepData, "SELECT * FROM SIGFID WHERE FDFLTYPE = @fltype", new TorlevikSqlParam("fltype", moduleKind, SqlDbType.Char));
+            DataSet dsFid = MercatorApi.Api.Zselect(Globals.RepData, "SELECT * FROM SIGFID WHERE FDFLTYPE = @fltype", new MercatorSqlParam("fltype", moduleKind, SqlDbType.Char));
             if (dsFid == null)
             {
                 WaitStatic.WaitClear();
@@ -167,7 +167,7 @@ namespace RennoRio.Sig
             if (dsFid.Tables[0].Rows.Count == 0)
             {
                 WaitStatic.WaitClear();
-                Dialogs.Stop("Entrée SIG non trouvée. Code=" + TorlevikApi.Api.Iif_langue(Globals.Langue, 7));
+                Dialogs.Stop("Entrée SIG non trouvée. Code=" + MercatorApi.Api.Iif_langue(Globals.Langue, 7));
                 return;
             }
             if (dsFid.Tables[0].Rows[0]["DATA"] == DBNull.Value)
@@ -219,7 +219,7 @@ namespace RennoRio.Sig
 
         internal long GetNextTagNumber()
         {
-            DataSet ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, string.Format("SELECT MAX({0}CODE) FROM SIG WHERE FLTYPE = @fltype", Letter1, moduleKind));
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format("SELECT MAX({0}CODE) FROM SIG WHERE FLTYPE = @fltype", Letter1, moduleKind));
             if (ds == null)
             {
                 // 0 means the query failed, not that the first number is 0.
@@ -251,12 +251,12 @@ namespace RennoRio.Sig
                         // same value as a zero counter.
                         return 0;
                     }
-                    DataTable dt = TorlevikApi.Api.DataTableFromDbf(Globals.RepDataValue + "MODIFTAG.DBF");
+                    DataTable dt = MercatorApi.Api.DataTableFromDbf(Globals.RepDataValue + "MODIFTAG.DBF");
                     if (dt == null)
                     {
                         return 0;
                     }
-                    TorlevikApi.Api.TrimEndDataTable(dt);
+                    MercatorApi.Api.TrimEndDataTable(dt);
                     // forTagOut selects the "O" row, otherwise the "D" row. Only the first letter
                     // of SIGLET is compared with the module letter, and only the first matching
                     // row is read.
@@ -272,7 +272,7 @@ namespace RennoRio.Sig
                 }
             }
 
-            DataSet ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, string.Format("SELECT TAG FROM MODIFTAG WHERE SIGTYPE = '{0}' AND LEFT(SIGLET, 1) = '{1}'", forTagOut ? "O" : "D", Letter1));
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format("SELECT TAG FROM MODIFTAG WHERE SIGTYPE = '{0}' AND LEFT(SIGLET, 1) = '{1}'", forTagOut ? "O" : "D", Letter1));
             if (ds == null || ds.Tables[0].Rows.Count == 0)
             {
                 return 0;
@@ -354,7 +354,7 @@ namespace RennoRio.Sig
                             {
                                 // Each code is passed through UnquoteSql before it goes into the
                                 // SQL text.
-                                sb.AppendFormat("(SNTGTIERS = '{0}') OR ", TorlevikApi.Api.UnquoteSql(drPieds["SIGTACTCODE" + i].ToString()));
+                                sb.AppendFormat("(SNTGTIERS = '{0}') OR ", MercatorApi.Api.UnquoteSql(drPieds["SIGTACTCODE" + i].ToString()));
                             }
                         }
                     }
@@ -363,7 +363,7 @@ namespace RennoRio.Sig
                         // This removes the trailing " OR " (4 characters) that the loop leaves
                         // after the last condition.
                         sb = sb.Remove(sb.Length - 4, 4);
-                        DataSet ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, "SELECT * FROM SIGTACT WHERE " + sb.ToString());
+                        DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, "SELECT * FROM SIGTACT WHERE " + sb.ToString());
                         if (ds != null)
                         {
                             SigBase tactSig = _SigsStatic.SigByModule(_SigEnum.TACT);

@@ -119,10 +119,10 @@ namespace RennoRio.Sig
 				{
 					string captionInsert = string.Format(StringTable.StringPool.GetString(1941278),
 						StringTable.StringPool.GetString(806702) + this.moduleKind.ToString().Substring(0, 1),
-						Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1941726) + this.Caption[ApiLangues.FR].ToLower(), 50)),
-						Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1941755) + this.Caption[ApiLangues.NL].ToLower(), 50)),
-						Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1941808) + this.Caption[ApiLangues.EN].ToLower() + StringTable.StringPool.GetString(1941823), 50)),
-						Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1941840) + this.Caption[ApiLangues.DE], 50)));
+						Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1941726) + this.Caption[ApiLangues.F].ToLower(), 50)),
+						Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1941755) + this.Caption[ApiLangues.N].ToLower(), 50)),
+						Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1941808) + this.Caption[ApiLangues.E].ToLower() + StringTable.StringPool.GetString(1941823), 50)),
+						Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1941840) + this.Caption[ApiLangues.D], 50)));
 					strRequete = strRequete + StringTable.StringPool.GetString(1835) + captionInsert;
 					string linkedCode = null;
 					if (this.moduleKind == _SigEnum.XLEAD)
@@ -145,10 +145,10 @@ namespace RennoRio.Sig
 					{
 						strRequete = strRequete + string.Format(StringTable.StringPool.GetString(1941873),
 							StringTable.StringPool.GetString(1864541) + linkedCode + StringTable.StringPool.GetString(1864546),
-							Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1942327) + this.Caption[ApiLangues.FR].ToLower() + StringTable.StringPool.GetString(1942338), 50)),
-							Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1942363) + this.Caption[ApiLangues.NL].ToLower() + StringTable.StringPool.GetString(1942390), 50)),
-							Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1942401) + this.Caption[ApiLangues.EN].ToLower() + StringTable.StringPool.GetString(1942390), 50)),
-							Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1942422) + this.Caption[ApiLangues.DE] + StringTable.StringPool.GetString(107768), 50)));
+							Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1942327) + this.Caption[ApiLangues.F].ToLower() + StringTable.StringPool.GetString(1942338), 50)),
+							Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1942363) + this.Caption[ApiLangues.N].ToLower() + StringTable.StringPool.GetString(1942390), 50)),
+							Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1942401) + this.Caption[ApiLangues.E].ToLower() + StringTable.StringPool.GetString(1942390), 50)),
+							Api.UnquoteSql(Api.Left(StringTable.StringPool.GetString(1942422) + this.Caption[ApiLangues.D] + StringTable.StringPool.GetString(107768), 50)));
 					}
 					Dictionary<string, string> extraFields = new Dictionary<string, string> {
 						{ StringTable.StringPool.GetString(10194), StringTable.StringPool.GetString(1615383) },

@@ -10,7 +10,7 @@ using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
 using RennoRio.Forms.Sig.SigClasses;
-using RennoRio._BaseClasses.DetachableContainer;
+using static RennoRio._BaseClasses.DetachableContainer;
 
 namespace RennoRio.Sig
 {
@@ -202,7 +202,7 @@ namespace RennoRio.Sig
             }
 
             DataSet ds;
-            ds = TorlevikApi.Api.Zselect(Globals.RepData, LocalStrings.ResourceStrings.GetString(716006) + moduleKind.ToString() + LocalStrings.ResourceStrings.GetString(772203) + moduleKind.ToString().Substring(0, 1).ToLower() + LocalStrings.ResourceStrings.GetString(1859421) + extraFilter, new TorlevikApi.TorlevikSqlParam(LocalStrings.ResourceStrings.GetString(30963), id, SqlDbType.Char));
+            ds = MercatorApi.Api.Zselect(Globals.RepData, LocalStrings.ResourceStrings.GetString(716006) + moduleKind.ToString() + LocalStrings.ResourceStrings.GetString(772203) + moduleKind.ToString().Substring(0, 1).ToLower() + LocalStrings.ResourceStrings.GetString(1859421) + extraFilter, new MercatorApi.MercatorSqlParam(LocalStrings.ResourceStrings.GetString(30963), id, SqlDbType.Char));
 
             //Connection error : exit.
             if (ds == null)
@@ -212,7 +212,7 @@ namespace RennoRio.Sig
 
             if (ds.Tables[0].Rows.Count == 0)
             {
-                Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, 10));
+                Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 10));
                 return;
             }
 
@@ -295,7 +295,7 @@ namespace RennoRio.Sig
         {
             // The root is the configured parameter when present and not empty, else the data
             // directory; the id is trimmed and cleaned before it becomes the last path segment.
-            return TorlevikApi.Api.AddBS(Globals.Params.ContainsKey(LocalStrings.ResourceStrings.GetString(115705)) && Globals.Params[LocalStrings.ResourceStrings.GetString(115705)] != "" ? Globals.Params[LocalStrings.ResourceStrings.GetString(115705)] : Globals.RepData) + LocalStrings.ResourceStrings.GetString(1344886) + moduleKind.ToString() + LocalStrings.ResourceStrings.GetString(24849) + TorlevikApi.Api.CleanRep(id.Trim());
+            return MercatorApi.Api.AddBS(Globals.Params.ContainsKey(LocalStrings.ResourceStrings.GetString(115705)) && Globals.Params[LocalStrings.ResourceStrings.GetString(115705)] != "" ? Globals.Params[LocalStrings.ResourceStrings.GetString(115705)] : Globals.RepData) + LocalStrings.ResourceStrings.GetString(1344886) + moduleKind.ToString() + LocalStrings.ResourceStrings.GetString(24849) + MercatorApi.Api.CleanRep(id.Trim());
         }
 
         /// <summary>
@@ -311,7 +311,7 @@ namespace RennoRio.Sig
         /// </summary>
         public string SqlFileViewFolder(string id)
         {
-            return LocalStrings.ResourceStrings.GetString(24846) + TorlevikApi.Api.SqlFilePathRoots.Sql.ToString() + LocalStrings.ResourceStrings.GetString(24849) + moduleKind.ToString() + LocalStrings.ResourceStrings.GetString(24849) + TorlevikApi.Api.CleanRep(id.Trim());
+            return LocalStrings.ResourceStrings.GetString(24846) + MercatorApi.Api.SqlFilePathRoots.Sql.ToString() + LocalStrings.ResourceStrings.GetString(24849) + moduleKind.ToString() + LocalStrings.ResourceStrings.GetString(24849) + MercatorApi.Api.CleanRep(id.Trim());
         }
 
         /// <summary>
@@ -363,7 +363,7 @@ namespace RennoRio.Sig
                 // Text columns are right-trimmed except the id column, which keeps its padding so
                 // it still compares equal to the ten-character padded id in ActivateOpenForm and
                 // FindOpenForm.
-                TorlevikApi.Api.TrimEndDataTable(dt, true, new string[] { moduleKind.ToString().Substring(0, 1) + LocalStrings.ResourceStrings.GetString(716470) });
+                MercatorApi.Api.TrimEndDataTable(dt, true, new string[] { moduleKind.ToString().Substring(0, 1) + LocalStrings.ResourceStrings.GetString(716470) });
 
                 if (sigForm == null)
                 {
@@ -389,7 +389,7 @@ namespace RennoRio.Sig
 
                     // The new values are merged into the existing first row, so bindings on the
                     // other controls stay attached to the same row object.
-                    TorlevikApi.Api.DataRowMerge(sigForm.SourceTable.Rows[0], dt.Rows[0]);
+                    MercatorApi.Api.DataRowMerge(sigForm.SourceTable.Rows[0], dt.Rows[0]);
                 }
             }
 
@@ -423,8 +423,8 @@ namespace RennoRio.Sig
                     if (ci.ParentField != "")
                     {
                         ci.DataBindings.Clear();
-                        List<TorlevikApi.TorlevikSqlParam> darrDefine = new List<TorlevikApi.TorlevikSqlParam>();
-                        darrDefine.Add(new TorlevikApi.TorlevikSqlParam(LocalStrings.ResourceStrings.GetString(717095), dt.Rows[0][ci.ParentField], SqlDbType.Char, 10));
+                        List<MercatorApi.MercatorSqlParam> darrDefine = new List<MercatorApi.MercatorSqlParam>();
+                        darrDefine.Add(new MercatorApi.MercatorSqlParam(LocalStrings.ResourceStrings.GetString(717095), dt.Rows[0][ci.ParentField], SqlDbType.Char, 10));
                         ci.PopulateList(Module.ToString(), darrDefine);
                     }
                     // Only controls left without a binding are bound again; a failed bind is
@@ -581,7 +581,7 @@ namespace RennoRio.Sig
                 }
                 else
                 {
-                    caption = TorlevikController.xFunctions.xDesign(dt.Rows[0][LocalStrings.ResourceStrings.GetString(1989)].ToString());
+                    caption = MercatorController.xFunctions.xDesign(dt.Rows[0][LocalStrings.ResourceStrings.GetString(1989)].ToString());
                 }
             }
             else

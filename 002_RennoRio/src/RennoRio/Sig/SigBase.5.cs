@@ -4,25 +4,18 @@ using System.Data.SqlClient;
 using System.Text;
 using System.Windows.Forms;
 
-using LogicNP.FileView;
 
 using MercatorApi;
 using MercatorController;
 using MercatorFreedelity;
 using MercatorHtml;
-using MercatorTunnel.Controls;
 
 using RennoRio.ICustomizers;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls;
 using RennoRio.Forms;
 using RennoRio.Forms.Sig;
-using RennoRio.Forms.Sig.CalcStatics;
 using RennoRio.Forms.Sig.SigObjects;
-using RennoRio.TextBoxes;
-using RennoRio.ComboBoxes;
-using RennoRio.Forms.Sig.Print.Mqry;
-using MercatorComponents.ContainersComponents;
 
 namespace RennoRio.Sig
 {

@@ -1,4 +1,4 @@
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Forms.Sig;
 using System;
 using System.Collections.Generic;
@@ -45,7 +45,7 @@ namespace RennoRio.Sig
 
             if (sigForm.Filter == "" && sigForm.SigCode != "")
             {
-                using (TorlevikSqlConnection pubConnection = new TorlevikSqlConnection(Globals.RepDataValue, true))
+                using (MercatorSqlConnection pubConnection = new MercatorSqlConnection(Globals.RepDataValue, true))
                 {
                     if (pubConnection.Connection == null)
                         return;
@@ -108,7 +108,7 @@ INSERT INTO @TMP_newTable (zzrowidbrowse) SELECT {0}zzrowidbrowse FROM {1}", mod
                     if (rih == null)
                         return;
 
-                    filter = " AND " + sigForm.SigCode.Replace("+", "||") + " IN (SELECT " + TorlevikApi.Api.UnquoteSql(rih.Tables[0].Rows[0]["THEZONE"].ToString()) + ")";
+                    filter = " AND " + sigForm.SigCode.Replace("+", "||") + " IN (SELECT " + MercatorApi.Api.UnquoteSql(rih.Tables[0].Rows[0]["THEZONE"].ToString()) + ")";
                 }
             }
             else if (sigForm.Filter != "")
@@ -123,8 +123,8 @@ INSERT INTO @TMP_newTable (zzrowidbrowse) SELECT {0}zzrowidbrowse FROM {1}", mod
 
             string qs = StringTable.StringPool.GetString(716006) + Module.ToString() + "." + Letter1 + " collate French_CS_AS = @";
             DataSet tmpDataSource =
-                TorlevikApi.Api.Zselect(Globals.RepData, qs,
-                new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(30963), filteredCode, SqlDbType.Char));
+                MercatorApi.Api.Zselect(Globals.RepData, qs,
+                new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(30963), filteredCode, SqlDbType.Char));
             if (tmpDataSource != null)
             {
                 if (tmpDataSource.Tables[0].Rows.Count > 0)
@@ -139,7 +139,7 @@ INSERT INTO @TMP_newTable (zzrowidbrowse) SELECT {0}zzrowidbrowse FROM {1}", mod
         /// </summary>
         public DataSet NavigatePrepare(NavigateInSig dir, DataRow currentRow, string tri, string filter)
         {
-            using (TorlevikApi.TorlevikSqlConnection pubConnection = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (MercatorApi.MercatorSqlConnection pubConnection = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (pubConnection.Connection == null)
                     return null;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar.Controls;
 using RennoRio.Forms.Sig.SigDialogs;
 using RennoRio.MovableControls;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.Forms.Sig;
 
@@ -40,11 +40,11 @@ namespace RennoRio.Sig
                 }
 
                 string[] wArrayCols;
-                if (Module == _SigEnum.STOCK && (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD))
+                if (Module == _SigEnum.STOCK && (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD))
                 {
                     wArrayCols = new string[] { LocalStrings.ResourceStrings.GetString(119682), LocalStrings.ResourceStrings.GetString(150178), LocalStrings.ResourceStrings.GetString(978620), LocalStrings.ResourceStrings.GetString(978633), LocalStrings.ResourceStrings.GetString(1989), LocalStrings.ResourceStrings.GetString(213817) };
                 }
-                else if (Module == _SigEnum.STOCK && (Globals.ApplicationKind != TorlevikAppl.MFACT && Globals.ApplicationKind != TorlevikAppl.MFD))
+                else if (Module == _SigEnum.STOCK && (Globals.ApplicationKind != MercatorAppl.MFACT && Globals.ApplicationKind != MercatorAppl.MFD))
                 {
                     wArrayCols = new string[] { LocalStrings.ResourceStrings.GetString(119682), LocalStrings.ResourceStrings.GetString(150178), LocalStrings.ResourceStrings.GetString(978620), LocalStrings.ResourceStrings.GetString(978633), LocalStrings.ResourceStrings.GetString(1989) };
                 }
@@ -212,7 +212,7 @@ namespace RennoRio.Sig
                 string wSqlSig = Globals.RepData;
                 string wSel = LocalStrings.ResourceStrings.GetString(716006) + Module.ToString() + LocalStrings.ResourceStrings.GetString(772349) + Letter1 + LocalStrings.ResourceStrings.GetString(1870598);
 
-                DataSet wDs = Api.Zselect(wSqlSig, wSel, new TorlevikSqlParam(LocalStrings.ResourceStrings.GetString(30963), wRet, SqlDbType.Char));
+                DataSet wDs = Api.Zselect(wSqlSig, wSel, new MercatorSqlParam(LocalStrings.ResourceStrings.GetString(30963), wRet, SqlDbType.Char));
                 // Tables[0] is read only after the null check. An empty result leaves the card and
                 // FilterCriteria untouched.
                 if ((wDs != null) && (wDs.Tables[0].Rows.Count > 0))

@@ -3,10 +3,10 @@ using System.Data;
 using System.Windows.Forms;
 using RennoRio.Sig;
 using RennoRio.Sig.SigClasses;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms.Billing;
 using RennoRio.Validators;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Sig
 {
@@ -130,7 +130,7 @@ namespace RennoRio.Sig
                     {
                         #region mot clé
 
-                        DataSet d2 = Api.Zselect(Globals.RepDataValue, "SELECT * FROM " + description + "." + Module.ToString() + "OATAG WHERE " + Letter1 + "TAG01 = @1" + compl_where, new TorlevikSqlParam("1", key, SqlDbType.Char));
+                        DataSet d2 = Api.Zselect(Globals.RepDataValue, "SELECT * FROM " + description + "." + Module.ToString() + "OATAG WHERE " + Letter1 + "TAG01 = @1" + compl_where, new MercatorSqlParam("1", key, SqlDbType.Char));
 
                         // A failed tag query ends the search with null instead of falling through
                         // to the browse list.
@@ -167,7 +167,7 @@ namespace RennoRio.Sig
                         // version of the number while key stays as typed for the browse step.
                         if (ControlValidator.CheckVatNo(ref VatNo, true))
                         {
-                            DataSet d3 = Api.Zselect(Globals.RepDataValue, "SELECT * FROM " + description + "." + Module.ToString() + "OATAG WHERE " + Letter1 + "TAG02 = @1" + compl_where, new TorlevikSqlParam("1", VatNo, SqlDbType.Char));
+                            DataSet d3 = Api.Zselect(Globals.RepDataValue, "SELECT * FROM " + description + "." + Module.ToString() + "OATAG WHERE " + Letter1 + "TAG02 = @1" + compl_where, new MercatorSqlParam("1", VatNo, SqlDbType.Char));
 
                             if (d3 == null)
                             {
@@ -231,7 +231,7 @@ namespace RennoRio.Sig
 
                 if (Module == _SigEnum.STOCK)
                 {
-                    if (Globals.TorlevikAppl == TorlevikAppl.MFACT || Globals.TorlevikAppl == TorlevikAppl.MFD)
+                    if (Globals.MercatorAppl == MercatorAppl.MFACT || Globals.MercatorAppl == MercatorAppl.MFD)
                     {
                         if (Globals.ParamsMap.ContainsKey("T2_F7_pgm"))
                         {
@@ -352,7 +352,7 @@ namespace RennoRio.Sig
             }
 
             // The chosen key is read again so the caller gets the full row, not only the key.
-            DataSet ds = Api.Zselect(Globals.RepDataValue, "SELECT * FROM " + description + "." + Module.ToString() + "ATARTICLE WHERE " + Letter1 + "KEY34 = @1", new TorlevikSqlParam("1", SelectedKey, SqlDbType.Char));
+            DataSet ds = Api.Zselect(Globals.RepDataValue, "SELECT * FROM " + description + "." + Module.ToString() + "ATARTICLE WHERE " + Letter1 + "KEY34 = @1", new MercatorSqlParam("1", SelectedKey, SqlDbType.Char));
 
             if (ds == null || ds.Tables[0].Rows.Count == 0)
             {
@@ -397,7 +397,7 @@ namespace RennoRio.Sig
                     return null;
                 }
 
-                DataSet ds = Api.Zselect(Globals.RepDataValue, string.Format("SELECT * FROM {0}ATARTICLE WHERE {1}KEY34 = @1", moduleKind, moduleKind.ToString().Substring(0, 1).ToLower()), new TorlevikSqlParam("1", prefVal, SqlDbType.Char));
+                DataSet ds = Api.Zselect(Globals.RepDataValue, string.Format("SELECT * FROM {0}ATARTICLE WHERE {1}KEY34 = @1", moduleKind, moduleKind.ToString().Substring(0, 1).ToLower()), new MercatorSqlParam("1", prefVal, SqlDbType.Char));
 
                 if (ds == null || ds.Tables[0].Rows.Count == 0)
                 {

@@ -38,17 +38,17 @@ namespace RennoRio.Sig
                 // both branches.
                 if (Globals.ApplicationKind == MercatorAppl.MREST)
                 {
-                    dic.Add(ApiLangues.Francais , "Clients");
-                    dic.Add(ApiLangues.Anglais , "Customers");
-                    dic.Add(ApiLangues.Portugais , "Fregueses");
-                    dic.Add(ApiLangues.Catalan , "Clients");
+                    dic.Add(ApiLangues.F , "Clients");
+                    dic.Add(ApiLangues.E , "Customers");
+                    dic.Add(ApiLangues.P , "Fregueses");
+                    dic.Add(ApiLangues.C , "Clients");
                 }
                 else
                 {
-                    dic.Add(ApiLangues.Francais, "Clients");
-                    dic.Add(ApiLangues.Anglais , "Customers");
-                    dic.Add(ApiLangues.Portugais , "Clientes");
-                    dic.Add(ApiLangues.Catalan , "Clients");
+                    dic.Add(ApiLangues.F, "Clients");
+                    dic.Add(ApiLangues.E , "Customers");
+                    dic.Add(ApiLangues.P , "Clientes");
+                    dic.Add(ApiLangues.C , "Clients");
                 }
                 
                             // The customizer gets the dictionary by ref, so it can edit entries or

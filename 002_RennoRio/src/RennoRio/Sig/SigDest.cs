@@ -4,8 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data;
 using DevComponents.DotNetBar;
-using TorlevikApi;
-using TorlevikComponents;
+using MercatorApi;
 
 namespace RennoRio.Sig
 {
@@ -20,7 +19,7 @@ namespace RennoRio.Sig
         /// </summary>
         private eShortcut _shortcutKey;
 
-        public SigDest(TorlevikSqlConnection oConn, DataTable dt_ctl)
+        public SigDest(MercatorSqlConnection oConn, DataTable dt_ctl)
             : base(_SigEnum.DEST, oConn, dt_ctl)
         {
         }
@@ -32,10 +31,10 @@ namespace RennoRio.Sig
                 // A new dictionary is built on every read, so a customizer that edits it through
                 // ref cannot alter the captions seen by later callers.
                 Dictionary<ApiLangues, string> retVal = new Dictionary<ApiLangues, string>();
-                retVal.Add(ApiLangues.FR, "SIG dépenses");
-                retVal.Add(ApiLangues.NL, "SIG beweging");
-                retVal.Add(ApiLangues.GB, "SIG Expenditure");
-                retVal.Add(ApiLangues.DE, "SIG Ausgabe");
+                retVal.Add(ApiLangues.F, "SIG dépenses");
+                retVal.Add(ApiLangues.N, "SIG beweging");
+                retVal.Add(ApiLangues.E, "SIG Expenditure");
+                retVal.Add(ApiLangues.D, "SIG Ausgabe");
                 // The customizer may replace or rename any entry; without one, or when it does not
                 // implement the captions interface, the four fixed captions are returned
                 // unchanged.
@@ -119,7 +118,7 @@ namespace RennoRio.Sig
             }
             retVal.AppendLine(base.BuildScript(createment));
 
-            if (Globals.ApplicationKind != TorlevikAppl.MTD)
+            if (Globals.ApplicationKind != MercatorAppl.MTD)
             {
                 // Each index is emitted only when its column exists, so the upgrade does not fail
                 // on databases that were created without it.
@@ -129,7 +128,7 @@ namespace RennoRio.Sig
                 }
             }
             // The IMM_F_N index applies only to these two application kinds.
-            if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+            if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
             {
                 if (Api.ZfieldExists("IMM_F_N", "SIG") == true)
                 {

@@ -4,8 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data;
 using DevComponents.DotNetBar;
-using TorlevikApi;
-using TorlevikComponents;
+using MercatorApi;
 
 namespace RennoRio.Sig
 {
@@ -20,7 +19,7 @@ namespace RennoRio.Sig
         /// </summary>
         private eShortcut _shortcutKey;
 
-        public SigEmb(TorlevikSqlConnection oConn, DataTable dt_ctl)
+        public SigEmb(MercatorSqlConnection oConn, DataTable dt_ctl)
             : base(_SigEnum.EMB, oConn, dt_ctl)
         {
         }
@@ -34,10 +33,10 @@ namespace RennoRio.Sig
                 Dictionary<ApiLangues, string> retVal = new Dictionary<ApiLangues, string>();
                 // These are the same four captions as SigDest, so the two types look alike unless
                 // a customizer tells them apart.
-                retVal.Add(ApiLangues.FR, "SIG dépenses");
-                retVal.Add(ApiLangues.NL, "SIG beweging");
-                retVal.Add(ApiLangues.GB, "SIG Expenditure");
-                retVal.Add(ApiLangues.DE, "SIG Ausgabe");
+                retVal.Add(ApiLangues.F, "SIG dépenses");
+                retVal.Add(ApiLangues.N, "SIG beweging");
+                retVal.Add(ApiLangues.E, "SIG Expenditure");
+                retVal.Add(ApiLangues.D, "SIG Ausgabe");
                 // Without a customizer that implements the captions interface, the fixed captions
                 // are returned as they are.
                 if (customizer != null)

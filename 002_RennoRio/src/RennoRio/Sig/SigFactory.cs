@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using TorlevikApi;
+using MercatorApi;
 
 
 namespace RennoRio.Sig
@@ -11,7 +11,7 @@ namespace RennoRio.Sig
         /// dt_listes and dt_assemblies may be omitted and are passed on as null. Every enum value
         /// without a case throws, so a new module type needs its own case here.
         /// </summary>
-        internal static Sig InstanciateSig(_SigEnum sigEnum, TorlevikSqlConnection conn, DataTable dt_ctl, DataTable dt_listes = null, DataTable dt_assemblies = null)
+        internal static SigBase InstanciateSig(_SigEnum sigEnum, MercatorSqlConnection conn, DataTable dt_ctl, DataTable dt_listes = null, DataTable dt_assemblies = null)
         {
             switch (sigEnum)
             {

@@ -4,8 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data;
 using DevComponents.DotNetBar;
-using TorlevikApi;
-using TorlevikComponents;
+using MercatorApi;
 
 namespace RennoRio.Sig
 {
@@ -20,7 +19,7 @@ namespace RennoRio.Sig
         /// </summary>
         private eShortcut _shortcutKey = eShortcut.CtrlF;
 
-        public SigFou(TorlevikSqlConnection oConn, DataTable dt_ctl)
+        public SigFou(MercatorSqlConnection oConn, DataTable dt_ctl)
             : base(_SigEnum.FOU, oConn, dt_ctl)
         {
         }
@@ -32,10 +31,10 @@ namespace RennoRio.Sig
                 // A new dictionary is built on every read, so a customizer's edits affect only the
                 // copy it is given.
                 Dictionary<ApiLangues, string> retVal = new Dictionary<ApiLangues, string>();
-                retVal.Add(ApiLangues.FR, "SIG factures");
-                retVal.Add(ApiLangues.NL, "SIG facturen");
-                retVal.Add(ApiLangues.GB, "SIG bills");
-                retVal.Add(ApiLangues.DE, "SIG rechnungen");
+                retVal.Add(ApiLangues.F, "SIG factures");
+                retVal.Add(ApiLangues.N, "SIG facturen");
+                retVal.Add(ApiLangues.E, "SIG bills");
+                retVal.Add(ApiLangues.D, "SIG rechnungen");
                 if (customizer != null)
                 {
                     if (customizer is RennoRio.ICustomizers.ISigCaptionsChanger)
@@ -105,9 +104,9 @@ namespace RennoRio.Sig
         /// </summary>
         internal void RunPostWriteCommand(RennoRio.Forms.Sig.SigForm sigForm)
         {
-            if (Globals.ApplicationKind != TorlevikAppl.MCD)
+            if (Globals.ApplicationKind != MercatorAppl.MCD)
             {
-                if (Globals.ApplicationKind != TorlevikAppl.MFD)
+                if (Globals.ApplicationKind != MercatorAppl.MFD)
                 {
 
                     // The ContainsKey check comes first so the indexer is never used on a key that
@@ -167,7 +166,7 @@ namespace RennoRio.Sig
             }
             // Emitted unconditionally, whatever the application kind or options.
             retVal.AppendLine(StringTable.StringPool.GetString(1986242));
-            if (Globals.ApplicationKind != TorlevikAppl.MTD)
+            if (Globals.ApplicationKind != MercatorAppl.MTD)
             {
                 if (Api.ZfieldExists(StringTable.StringPool.GetString(625740), StringTable.StringPool.GetString(1986367)) == true)
                 {
@@ -175,7 +174,7 @@ namespace RennoRio.Sig
                 }
             }
             retVal.AppendLine(StringTable.StringPool.GetString(1986522));
-            if (Globals.ApplicationKind != TorlevikAppl.MTD)
+            if (Globals.ApplicationKind != MercatorAppl.MTD)
             {
                 retVal.AppendLine(StringTable.StringPool.GetString(1986686));
             }

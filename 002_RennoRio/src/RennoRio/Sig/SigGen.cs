@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Dialogs2;
 using DevComponents.DotNetBar;
 using MercatorApi;
-using MercatorComponents;
 using MercatorTunnel;
 using RennoRio.Forms.Sig;
 using RennoRio.ICustomizers;
@@ -39,9 +38,9 @@ namespace RennoRio.Sig
             get
             {
                 Dictionary<ApiLangues, string> dic = new Dictionary<ApiLangues, string>();
-                dic.Add(ApiLangues.FR, @"S");
-                dic.Add(ApiLangues.GB, @"S");
-                dic.Add(ApiLangues.ES, @"S");
+                dic.Add(ApiLangues.F, @"S");
+                dic.Add(ApiLangues.E, @"S");
+                dic.Add(ApiLangues.S, @"S");
                 dic.Add(ApiLangues.RU, @"С");
                 //Lanceur de l'évènement ChangeCaption du Hook
                 if (customizer != null)

@@ -13,7 +13,6 @@ using MercatorApi;
 using RennoRio._Dialogs;
 using RennoRio.Engine.Cpta;
 using RennoRio.Forms.Booking;
-using RennoRio.Forms.Report;
 using RennoRio.Forms.Sig;
 using RennoRio.Forms.Sig.SigGrids;
 using RennoRio.Wait;

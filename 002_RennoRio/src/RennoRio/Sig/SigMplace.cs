@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using TorlevikApi;
+using MercatorApi;
 
 
 namespace RennoRio.Sig
@@ -9,14 +9,14 @@ namespace RennoRio.Sig
     /// <summary>
     /// GESTION, définition DE LA TABLE MPLACE
     /// </summary>
-    public class SigMplace : RennoRio.Sig.Sig
+    public class SigMplace : SigBase
     {
         /// <summary>
         /// Always null in the shown code; the constructor sets it and nothing here reads it.
         /// </summary>
         private string m_CaptionChild;
 
-        public SigMplace(TorlevikSqlConnection conn, DataTable dt_ctl, DataTable dt_listes, DataTable dt_assemblies) : base(_SigEnum.MPLACE, conn, dt_ctl, dt_listes, dt_assemblies)
+        public SigMplace(MercatorSqlConnection conn, DataTable dt_ctl, DataTable dt_listes, DataTable dt_assemblies) : base(_SigEnum.MPLACE, conn, dt_ctl, dt_listes, dt_assemblies)
         {
             this.m_CaptionChild = null;
         }
@@ -80,7 +80,7 @@ namespace RennoRio.Sig
                 // ARTMPLACE and the LIGNES links, because they reference M_ID. The unique index on
                 // (m_id, m_id_depot) is what lets ARTLOT and NUMSERIES point at the pair through a
                 // composite foreign key.
-                string sql = TorlevikExtensions.TorlevikExtensionsClass.UnIndent(@"
+                string sql = MercatorExtensions.MercatorExtensionsClass.UnIndent(@"
                         if dbo.table_exists('MPLACE')=0
                         begin
                            CREATE TABLE [dbo].[MPLACE](

@@ -11,10 +11,9 @@ using RennoRio.Forms.Billing;
 using RennoRio.Forms.Booking;
 using RennoRio.Forms.Sig;
 using RennoRio.Engine.Gescom;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.ICustomizers;
 
-using MercatorComponents;
 
 namespace RennoRio.Sig
 {
@@ -56,10 +55,10 @@ namespace RennoRio.Sig
                 // Each language key is added once. Adding a key that is already present would make
                 // Dictionary.Add throw.
                 Dictionary<ApiLangues, string> myCaption = new Dictionary<ApiLangues, string>();
-                myCaption.Add(ApiLangues.FR, "Projets");
-                myCaption.Add(ApiLangues.EN, "Projects");
-                myCaption.Add(ApiLangues.ES, "Projects");
-                myCaption.Add(ApiLangues.NL, "Project");
+                myCaption.Add(ApiLangues.F, "Projets");
+                myCaption.Add(ApiLangues.E, "Projects");
+                myCaption.Add(ApiLangues.S, "Projects");
+                myCaption.Add(ApiLangues.N, "Project");
 
                 // ********************
                 // Customizing action
@@ -182,7 +181,7 @@ namespace RennoRio.Sig
 
             // Applications other than MFACT drop PROJ1Cnx, but only when Api.ZfieldExists reports
             // the field. This keeps a second run from failing on a column that is already gone.
-            if (Globals.ApplicationKind != MercatorApi.MercatorAppl.MFACT)
+            if (Globals.ApplicationKind != MercatorAppl.MFACT)
             {
                 if (Api.ZfieldExists(StringTable.StringPool.GetString(131583), StringTable.StringPool.GetString(58315)))
                     myStringBuilder.AppendLine("ALTER TABLE PROJ1 DROP COLUMN PROJ1Cnx");

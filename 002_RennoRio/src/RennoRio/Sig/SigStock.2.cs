@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using MercatorApi;
-using MercatorComponents;
 using MercatorController;
 
 using RennoRio.Forms.Sig;

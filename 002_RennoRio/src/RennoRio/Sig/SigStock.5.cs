@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using Dialogs2;
 using MercatorApi;
-using MercatorComponents;
 using RennoRio.Forms.Billing;
 using RennoRio.ICustomizers;
 using RennoRio.Sig.SigDialogs;

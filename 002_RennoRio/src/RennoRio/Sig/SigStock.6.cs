@@ -10,10 +10,8 @@ using RennoRio.Forms.Sig;
 
 namespace RennoRio.Sig
 {
-    public class SigStock : SigBase
+    public partial class SigStock : SigBase
     {
-
-        string cachedQuery;
 
         public Dictionary<string, double> SearchGammes(string key, Form formContext)
         {

@@ -5,8 +5,8 @@ using DevComponents.DotNetBar;
 using System.Data;
 using System.Data.SqlClient;
 using RennoRio.Forms;
-using TorlevikController;
-using TorlevikApi;
+using MercatorController;
+using MercatorApi;
 using RennoRio.Forms.Sig;
 using System.Drawing;
 using RennoRio.Sig.Tools;
@@ -48,26 +48,26 @@ namespace RennoRio.Sig
         /// A new dictionary is built on every read. The customizer can then change it by ref
         /// without affecting later reads.
         /// </summary>
-        public override Dictionary<TorlevikApi.ApiLangues, string> Caption
+        public override Dictionary<MercatorApi.ApiLangues, string> Caption
         {
             get
             {
-                Dictionary<TorlevikApi.ApiLangues, string> r = new Dictionary<TorlevikApi.ApiLangues, string>();
+                Dictionary<MercatorApi.ApiLangues, string> r = new Dictionary<MercatorApi.ApiLangues, string>();
                 // MREST gets the captions for items only; every other application kind also
                 // mentions services.
-                if (Globals.ApplicationKind == TorlevikAppl.MREST) 
+                if (Globals.ApplicationKind == MercatorAppl.MREST) 
                 {
-                    r.Add(ApiLangues.fr, "gestion des articles");
-                    r.Add(ApiLangues.en, "items management");
-                    r.Add(ApiLangues.de, "artikeln verwalten");
-                    r.Add(ApiLangues.nl, "beheer produkten");
+                    r.Add(ApiLangues.F, "gestion des articles");
+                    r.Add(ApiLangues.E, "items management");
+                    r.Add(ApiLangues.D, "artikeln verwalten");
+                    r.Add(ApiLangues.N, "beheer produkten");
                 }
                 else
                 {
-                    r.Add(ApiLangues.fr, "gestion des articles et services");
-                    r.Add(ApiLangues.en, "items and services management");
-                    r.Add(ApiLangues.de, "artikeln und ripe verwalten");
-                    r.Add(ApiLangues.nl, "beheer produkten en diensten");
+                    r.Add(ApiLangues.F, "gestion des articles et services");
+                    r.Add(ApiLangues.E, "items and services management");
+                    r.Add(ApiLangues.D, "artikeln und ripe verwalten");
+                    r.Add(ApiLangues.N, "beheer produkten en diensten");
                 }
                 if (customizer != null)
                 {
@@ -105,7 +105,7 @@ namespace RennoRio.Sig
 
         #region "Instanciation"
 
-        public SigStock(TorlevikApi.TorlevikSqlConnection oConn, DataTable dt_ctl)
+        public SigStock(MercatorApi.MercatorSqlConnection oConn, DataTable dt_ctl)
             : base(_SigEnum.STOCK, oConn, dt_ctl)
         {
 
@@ -165,8 +165,8 @@ namespace RennoRio.Sig
                     // criterion. If the query returns null the form keeps what it had.
                     if (sigForm.DataSourceRow["strg__inventcrit"].ToString() != "")
                     {
-                        DataSet dss = TorlevikApi.Api.Zselect(Globals.RepData, "sig_stock_generic_explor_getinvent",
-                            new TorlevikSqlParam("@id", sigForm.DataSourceRow["strg__inventcrit"], System.Data.SqlDbType.Char)
+                        DataSet dss = MercatorApi.Api.Zselect(Globals.RepData, "sig_stock_generic_explor_getinvent",
+                            new MercatorSqlParam("@id", sigForm.DataSourceRow["strg__inventcrit"], System.Data.SqlDbType.Char)
                             );
                         if (dss != null)
                         {
@@ -201,7 +201,7 @@ namespace RennoRio.Sig
             string sql = "sig_stock_new_inventory_criterion";
 
             // A null connection ends the method silently, without any message to the user.
-            SqlConnection oConnection = new TorlevikSqlConnection(Globals.RepDataValue, true).Connection;
+            SqlConnection oConnection = new MercatorSqlConnection(Globals.RepDataValue, true).Connection;
 
             if (oConnection == null)
             {
@@ -222,7 +222,7 @@ namespace RennoRio.Sig
                 }
                 catch (System.Data.SqlClient.SqlException Ex)
                 {
-                    TorlevikApi.Api.Zstoperror("", pCommande, Ex);
+                    MercatorApi.Api.Zstoperror("", pCommande, Ex);
                     noerror = false;
                 }
 
@@ -241,8 +241,8 @@ namespace RennoRio.Sig
             {
                 if (sigForm.DataSourceRow["strg__inventcrit"].ToString() != "")
                 {
-                    DataSet dss = TorlevikApi.Api.Zselect(Globals.RepData, "sig_stock_generic_explor_getinvent",
-                        new TorlevikSqlParam("@id", sigForm.DataSourceRow["strg__inventcrit"], System.Data.SqlDbType.Char)
+                    DataSet dss = MercatorApi.Api.Zselect(Globals.RepData, "sig_stock_generic_explor_getinvent",
+                        new MercatorSqlParam("@id", sigForm.DataSourceRow["strg__inventcrit"], System.Data.SqlDbType.Char)
                         );
                     if (dss != null)
                     {
@@ -258,9 +258,9 @@ namespace RennoRio.Sig
         /// for each index 1 to 9, and then adds the matching entries. Every text is built in the
         /// current language.
         /// </summary>
-        internal override LocalStrings.FieldEntryList LoadFields(bool isMinorVersion)
+        internal override LocalStrings.EntryList LoadFields(bool isMinorVersion)
         {
-            LocalStrings.FieldEntryList l = base.LoadFields(isMinorVersion);
+            LocalStrings.EntryList l = base.LoadFields(isMinorVersion);
 
             l.SetValue(LocalStrings.ResourceStrings.GetString(978941),
                 LocalStrings.ResourceStrings.GetString(2143991)
@@ -297,17 +297,17 @@ namespace RennoRio.Sig
                     + LocalStrings.ResourceStrings.GetString(2145108));
             }
 
-            l.Add(new LocalStrings.FieldEntry(LocalStrings.ResourceStrings.GetString(978941), 0, 175,
+            l.Add(new LocalStrings.SigMessage(LocalStrings.ResourceStrings.GetString(978941), 0, 175,
                 LocalStrings.ResourceStrings.GetString(1901688), LocalStrings.ResourceStrings.GetString(2145367), LocalStrings.ResourceStrings.GetString(1782778)));
-            l.Add(new LocalStrings.FieldEntry(LocalStrings.ResourceStrings.GetString(978973), 0, 175,
+            l.Add(new LocalStrings.SigMessage(LocalStrings.ResourceStrings.GetString(978973), 0, 175,
                 LocalStrings.ResourceStrings.GetString(1901699), LocalStrings.ResourceStrings.GetString(2145565), LocalStrings.ResourceStrings.GetString(1782778)));
-            l.Add(new LocalStrings.FieldEntry(LocalStrings.ResourceStrings.GetString(979039), 0, 175,
+            l.Add(new LocalStrings.SigMessage(LocalStrings.ResourceStrings.GetString(979039), 0, 175,
                 LocalStrings.ResourceStrings.GetString(1901731), LocalStrings.ResourceStrings.GetString(2145833), LocalStrings.ResourceStrings.GetString(1782778)));
 
             for (int i = 1; i <= 9; i++)
             {
                 string si = i.ToString();
-                l.Add(new LocalStrings.FieldEntry(LocalStrings.ResourceStrings.GetString(979146) + si, 0, 175,
+                l.Add(new LocalStrings.SigMessage(LocalStrings.ResourceStrings.GetString(979146) + si, 0, 175,
                     LocalStrings.ResourceStrings.GetString(817071) + si,
                     LocalStrings.ResourceStrings.GetString(2146097) + si
                     + LocalStrings.ResourceStrings.GetString(2146120) + si
@@ -315,7 +315,7 @@ namespace RennoRio.Sig
                     + LocalStrings.ResourceStrings.GetString(2146208) + si
                     + LocalStrings.ResourceStrings.GetString(16911),
                     LocalStrings.ResourceStrings.GetString(1782778)));
-                l.Add(new LocalStrings.FieldEntry(LocalStrings.ResourceStrings.GetString(979226) + si, 0, 175,
+                l.Add(new LocalStrings.SigMessage(LocalStrings.ResourceStrings.GetString(979226) + si, 0, 175,
                     LocalStrings.ResourceStrings.GetString(817084) + si,
                     LocalStrings.ResourceStrings.GetString(2146295) + si
                     + LocalStrings.ResourceStrings.GetString(2146320) + si
@@ -326,7 +326,7 @@ namespace RennoRio.Sig
                     LocalStrings.ResourceStrings.GetString(1782778)));
             }
 
-            l.Add(new LocalStrings.FieldEntry(LocalStrings.ResourceStrings.GetString(152082), 1, 175,
+            l.Add(new LocalStrings.SigMessage(LocalStrings.ResourceStrings.GetString(152082), 1, 175,
                 LocalStrings.ResourceStrings.GetString(1897165), LocalStrings.ResourceStrings.GetString(2146503), LocalStrings.ResourceStrings.GetString(1782778)));
 
             return l;
@@ -349,20 +349,20 @@ namespace RennoRio.Sig
             StringBuilder sb = new StringBuilder();
 
             sb.AppendLine(LocalStrings.ResourceStrings.GetString(2146616));
-            if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+            if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
             {
                 sb.AppendLine(LocalStrings.ResourceStrings.GetString(2146697));
             }
             sb.AppendLine(LocalStrings.ResourceStrings.GetString(2146778));
             sb.AppendLine(base.BuildScript(forExportOnly));
             sb.AppendLine(LocalStrings.ResourceStrings.GetString(2146859));
-            if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+            if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
             {
                 sb.AppendLine(LocalStrings.ResourceStrings.GetString(2146938));
             }
             sb.AppendLine(LocalStrings.ResourceStrings.GetString(2147017));
             sb.AppendLine(LocalStrings.ResourceStrings.GetString(2147096));
-            if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+            if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
             {
                 sb.AppendLine(LocalStrings.ResourceStrings.GetString(2147230));
             }
@@ -379,23 +379,23 @@ namespace RennoRio.Sig
             return sb.ToString();
         }
 
-        internal override LocalStrings.FieldValueMap CreateSigDictionary()
+        internal override LocalStrings.SigEnumDictionary CreateSigDictionary()
         {
-            LocalStrings.FieldValueMap d = base.CreateSigDictionary();
+            LocalStrings.SigEnumDictionary d = base.CreateSigDictionary();
             d.Add(LocalStrings.ResourceStrings.GetString(818611),
-                new LocalStrings.FieldQuery(LocalStrings.ResourceStrings.GetString(818611), LocalStrings.ResourceStrings.GetString(137587),
+                new LocalStrings.SigEnumItem(LocalStrings.ResourceStrings.GetString(818611), LocalStrings.ResourceStrings.GetString(137587),
                     LocalStrings.ResourceStrings.GetString(2147600), LocalStrings.ResourceStrings.GetString(981596)));
             // This entry is registered only from version 860 on.
             if (Globals.VersionNumber >= 860)
             {
                 d.Add(LocalStrings.ResourceStrings.GetString(818958),
-                    new LocalStrings.FieldQuery(LocalStrings.ResourceStrings.GetString(818958), LocalStrings.ResourceStrings.GetString(1843567),
+                    new LocalStrings.SigEnumItem(LocalStrings.ResourceStrings.GetString(818958), LocalStrings.ResourceStrings.GetString(1843567),
                         LocalStrings.ResourceStrings.GetString(2147671), ""));
             }
             return d;
         }
 
-        public string GetModele(DataRow dr_stock, TorlevikApi.ApiLangues langue)
+        public string GetModele(DataRow dr_stock, MercatorApi.ApiLangues langue)
         {
             // The enum name (for example "en") is passed as the language suffix, so column names
             // depend on the ApiLangues member names.
@@ -417,7 +417,7 @@ namespace RennoRio.Sig
             }
             else if (HasLocalizedColumns(dr_stock))
             {
-                text = TorlevikController.xFunctions.xDesign(dr_stock[LocalStrings.ResourceStrings.GetString(4670)].ToString(), langue);
+                text = MercatorController.xFunctions.xDesign(dr_stock[LocalStrings.ResourceStrings.GetString(4670)].ToString(), langue);
             }
             else
             {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using MercatorApi;
-using MercatorComponents;
 using MercatorHtml;
 using MercatorWM;
 using MercatorTunnel;

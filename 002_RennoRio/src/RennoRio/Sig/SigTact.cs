@@ -11,10 +11,9 @@ using RennoRio.Forms.Billing;
 using RennoRio.Forms.Booking;
 using RennoRio.Forms.Sig;
 using RennoRio.Engine.Gescom;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.ICustomizers;
 
-using MercatorComponents;
 
 namespace RennoRio.Sig
 {
@@ -51,10 +50,10 @@ namespace RennoRio.Sig
             get
             {
                 Dictionary<ApiLangues, string> myCaption = new Dictionary<ApiLangues, string>();
-                myCaption.Add(ApiLangues.FR, "Tâches");
-                myCaption.Add(ApiLangues.EN, "Tasks");
-                myCaption.Add(ApiLangues.ES, "Tâches");
-                myCaption.Add(ApiLangues.NL, "Task");
+                myCaption.Add(ApiLangues.F, "Tâches");
+                myCaption.Add(ApiLangues.E, "Tasks");
+                myCaption.Add(ApiLangues.S, "Tâches");
+                myCaption.Add(ApiLangues.N, "Task");
 
                 // ********************
                 // Mise en forme des captions

@@ -13,7 +13,6 @@ using RennoRio.Forms.Sig;
 using RennoRio.Engine.Gescom;
 using RennoRio.ICustomizers;
 
-using MercatorComponents;
 
 namespace RennoRio.Sig
 {
@@ -50,10 +49,10 @@ namespace RennoRio.Sig
             get
             {
                 Dictionary<ApiLangues, string> myCaption = new Dictionary<ApiLangues, string>();
-                myCaption.Add(ApiLangues.FR, "Prospects");
-                myCaption.Add(ApiLangues.EN, "Prospects");
-                myCaption.Add(ApiLangues.ES, "Prospekte");
-                myCaption.Add(ApiLangues.NL, "Prospect");
+                myCaption.Add(ApiLangues.F, "Prospects");
+                myCaption.Add(ApiLangues.E, "Prospects");
+                myCaption.Add(ApiLangues.S, "Prospekte");
+                myCaption.Add(ApiLangues.N, "Prospect");
 
                 // ********************
                 // Mise en forme des captions

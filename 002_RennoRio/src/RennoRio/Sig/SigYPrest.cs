@@ -13,7 +13,6 @@ using RennoRio.Forms.Sig;
 using RennoRio.Engine.Gescom;
 using RennoRio.ICustomizers;
 
-using MercatorComponents;
 
 namespace RennoRio.Sig
 {
@@ -48,10 +47,10 @@ namespace RennoRio.Sig
             get
             {
                 Dictionary<ApiLangues, string> myCaption = new Dictionary<ApiLangues, string>();
-                myCaption.Add(ApiLangues.FR, "Réservations");
-                myCaption.Add(ApiLangues.EN, "Bookings");
-                myCaption.Add(ApiLangues.ES, "Reserven");
-                myCaption.Add(ApiLangues.NL, "Reservering");
+                myCaption.Add(ApiLangues.F, "Réservations");
+                myCaption.Add(ApiLangues.E, "Bookings");
+                myCaption.Add(ApiLangues.S, "Reserven");
+                myCaption.Add(ApiLangues.N, "Reservering");
 
                 // ********************
                 // Mise en forme des captions

@@ -19,7 +19,7 @@ namespace RennoRio.Validators
     {
         #region internal static Boolean ValidateSelectedTab - Vrai si la page selectionnée d'un tabstrip contient des erreurs existantes
 
-        internal static Boolean ValidateSelectedTab(TabStrip ctab)
+        internal static Boolean ValidateSelectedTab(DevComponents.DotNetBar.TabStrip ctab)
         {
             if (ctab.SelectedTab != null)
             {

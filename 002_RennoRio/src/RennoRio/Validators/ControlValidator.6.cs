@@ -15,7 +15,6 @@ using RennoRio.Forms.Param;
 using RennoRio.Forms.Action;
 using RennoRio.Sig;
 using RennoRio.MovableControls;
-using RennoRio.ProDataSetTableAdapters;
 using RennoRio.Forms.Booking;
 using MercatorController;
 

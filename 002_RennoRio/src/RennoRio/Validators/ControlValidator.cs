@@ -7,13 +7,13 @@ using RennoRio.Forms.Sig.SigClasses;
 using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
-using RennoRio._BaseClasses.DetachableContainer;
+using static RennoRio._BaseClasses.DetachableContainer;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.DotNetBar.Validator;
 using DevComponents.AdvTree;
 namespace RennoRio.Validators
 {
-    public class ControlValidator
+    public partial class ControlValidator
     {
         internal static ControlValidator CreatePeriodValidator(Control c)
         {

@@ -15,6 +15,7 @@ using RennoRio.MovableControls;
 using RennoRio.Sig;
 using RennoRio.Forms.Sig.SigClasses;
 using RennoRio._BaseClasses;
+using TextBoxX = DevComponents.DotNetBar.Controls.TextBoxX;
 
 namespace RennoRio.Validators
 {

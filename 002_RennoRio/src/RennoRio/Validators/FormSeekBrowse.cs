@@ -5,7 +5,6 @@ using System.Data;
 using RennoRio;
 using RennoRio.GridPro;
 using MercatorApi;
-using MercatorComponents;
 using MercatorWM;
 
 namespace RennoRio.Validators

@@ -27,7 +27,7 @@ public static class QuickValidator
         else if (QuickValidator.TargetModuleByControl(source) != 0)
         {
             Sig._SigEnum sigEnum = QuickValidator.TargetModuleByControl(source);
-            Sig.Sig sig = Sig._SigsStatic.SigByModule(sigEnum);
+            Sig.SigBase sig = Sig._SigsStatic.SigByModule(sigEnum);
 
             // The lookup uses the module name as table and its first letter plus "_ID" as key
             // column, so CLI checks C_ID. An empty value counts as valid.

@@ -1,8 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikWM;
+using MercatorApi;
+using MercatorWM;
 using Dialogs2;
 
 namespace RennoRio.Wait

@@ -10,7 +10,7 @@ using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
 
 namespace RennoRio._BaseClasses {
-	public partial class BaseForm : DevComponents.DotNetBar.Metro.MetroFormIneo {
+	public partial class BaseForm : DevComponents.DotNetBar.Metro.MetroForm {
 		/// <summary>
 		/// The WM_MOUSEACTIVATE message is sent when the cursor is in an 
 		/// inactive window and the user presses a mouse button.
@@ -108,7 +108,7 @@ namespace RennoRio._BaseClasses {
 		#endregion
 		#region Locals
 
-		private TouchableControls touchableControls1;
+		private TouchableControls touchableControls1 = new TouchableControls();
 
 		internal TouchableControls TouchControls {
 			get { return touchableControls1; }

@@ -14,7 +14,7 @@ using RennoRio.BoutonsPro;
 
 namespace RennoRio._BaseClasses
 {
-	public class BaseForm2007 : MetroFormIneo
+	public class BaseForm2007 : MetroForm
 	{
 		private const int WmMouseActivate = 0x21;
 

@@ -185,12 +185,12 @@ namespace RennoRio._BaseClasses
 		AccessibleRole Interfaces.IControl.AccessibleRole { get => base.AccessibleRole; set => base.AccessibleRole = value; }
 		Int32 Interfaces.IControl.Bottom => base.Bottom;
 		/// <summary>
-		/// The interface declares the Bounds setter as a method, so it is implemented here as a
-		/// separate forwarder with no getter.
+		/// The interface declares Bounds write-only, so it is implemented here as a
+		/// forwarder with no getter.
 		/// </summary>
-		void Interfaces.IControl.set_Bounds(Rectangle value)
+		Rectangle Interfaces.IControl.Bounds
 		{
-			base.Bounds = value;
+			set { base.Bounds = value; }
 		}
 
 		Boolean Interfaces.IControl.CanFocus => base.CanFocus;

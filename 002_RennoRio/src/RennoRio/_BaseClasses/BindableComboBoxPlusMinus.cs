@@ -54,9 +54,9 @@ namespace RennoRio._BaseClasses
 		/// </summary>
 		public void PopulateList()
 		{
-			var list = new System.Collections.Generic.List<MercatorComboItem>();
-			list.Add(new MercatorComboItem("+", "+"));
-			list.Add(new MercatorComboItem("-", "-"));
+			var list = new System.Collections.Generic.List<TorlevikComboItem>();
+			list.Add(new TorlevikComboItem("+", "+"));
+			list.Add(new TorlevikComboItem("-", "-"));
 
 			// Display and value members are set before DataSource, so the list binds with the
 			// right members from the start. Both entries use the same text for name and value, so

@@ -6,7 +6,6 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 
 using RennoRio.Forms;
-using RennoRio.Common;
 
 using MercatorApi;
 

@@ -8,7 +8,6 @@ using System.ComponentModel.Design;
 
 using MercatorApi;
 using RennoRio.Interfaces;
-using RennoRio.Classes;
 
 
 namespace RennoRio._BaseClasses

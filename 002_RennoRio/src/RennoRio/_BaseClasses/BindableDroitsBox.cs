@@ -194,12 +194,12 @@ namespace RennoRio._BaseClasses
         }
 
         /// <summary>
-        /// IControl exposes Bounds through a setter method rather than a property, so only
+        /// IControl exposes Bounds write-only, so only
         /// assignment is offered here. Callers read the bounds through Location and Size.
         /// </summary>
-        void IControl.set_Bounds(Rectangle value)
+        Rectangle IControl.Bounds
         {
-            base.Bounds = value;
+            set { base.Bounds = value; }
         }
 
         bool IControl.CanFocus

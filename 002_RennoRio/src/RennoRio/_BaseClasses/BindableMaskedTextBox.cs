@@ -200,9 +200,9 @@ namespace RennoRio._BaseClasses
         System.Windows.Forms.AccessibleRole RennoRio.Interfaces.IControl.AccessibleRole { get { return base.AccessibleRole; } set { base.AccessibleRole = value; } }
         int RennoRio.Interfaces.IControl.Bottom { get { return base.Bottom; } }
         /// <summary>
-        /// The interface exposes Bounds as a setter method only. It assigns base.Bounds.
+        /// The interface exposes Bounds as a setter only. It assigns base.Bounds.
         /// </summary>
-        void RennoRio.Interfaces.IControl.set_Bounds(System.Drawing.Rectangle value) { base.Bounds = value; }
+        System.Drawing.Rectangle RennoRio.Interfaces.IControl.Bounds { set { base.Bounds = value; } }
         bool RennoRio.Interfaces.IControl.CanFocus { get { return base.CanFocus; } }
         bool RennoRio.Interfaces.IControl.CanSelect { get { return base.CanSelect; } }
         bool RennoRio.Interfaces.IControl.Capture { get { return base.Capture; } set { base.Capture = value; } }

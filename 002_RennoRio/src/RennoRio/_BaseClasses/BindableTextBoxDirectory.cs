@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using System.IO;
 using System.Management;
 

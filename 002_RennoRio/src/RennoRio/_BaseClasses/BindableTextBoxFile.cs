@@ -95,7 +95,7 @@ namespace RennoRio._BaseClasses
                 // (*.pdf)|*.pdf|Txt files (*.txt)|*.txt|".
                 for (int i = _Extensions.Length - 1; i >= 0; i--)
                 {
-                    filters = string.Format("{0} files (*.{1})|*.{1}|", TorlevikApi.Api.Proper(_Extensions[i]), _Extensions[i].ToLower()) + filters;
+                    filters = string.Format("{0} files (*.{1})|*.{1}|", MercatorApi.Api.Proper(_Extensions[i]), _Extensions[i].ToLower()) + filters;
                 }
             }
             string path = Dialogs.GetFile(filters, _DialogPrompt, _InitialDirectory, false, Globals.Langue, Globals.TorlevikVersion, Globals.RepData);
@@ -117,18 +117,18 @@ namespace RennoRio._BaseClasses
             {
                 for (int i = _Extensions.Length - 1; i >= 0; i--)
                 {
-                    filters = string.Format("{0} files (*.{1})|*.{1}|", TorlevikApi.Api.Proper(_Extensions[i]), _Extensions[i].ToLower()) + filters;
+                    filters = string.Format("{0} files (*.{1})|*.{1}|", MercatorApi.Api.Proper(_Extensions[i]), _Extensions[i].ToLower()) + filters;
                 }
             }
             //Ici le récupérer le root par defaut si InitialDirectory contient ApplicationMbDocs ou ApplicationMbData
-            TorlevikApi.Api.SqlFilePathRoots root = TorlevikApi.Api.SqlFilePathRoots.CurrentApplHome;
+            MercatorApi.Api.SqlFilePathRoots root = MercatorApi.Api.SqlFilePathRoots.CurrentApplHome;
             if (!string.IsNullOrEmpty(_InitialDirectory))
             {
                 try
                 {
                     // InitialDirectory is tried as a SqlFilePathRoots member name; an ordinary
                     // folder path fails to parse and the root stays CurrentApplHome.
-                    root = (TorlevikApi.Api.SqlFilePathRoots)System.Enum.Parse(typeof(TorlevikApi.Api.SqlFilePathRoots), _InitialDirectory);
+                    root = (MercatorApi.Api.SqlFilePathRoots)System.Enum.Parse(typeof(MercatorApi.Api.SqlFilePathRoots), _InitialDirectory);
                 }
                 catch { }
             }

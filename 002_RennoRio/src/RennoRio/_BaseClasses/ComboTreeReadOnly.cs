@@ -3,7 +3,7 @@ using System;
 
 using System.Windows.Forms;
 
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio._BaseClasses
 {

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System.Windows;
 using System.Drawing;
 using System.ComponentModel;
 using DevComponents.DotNetBar;
+using Validator = DevComponents.DotNetBar.Validator;
 using DevComponents.DotNetBar.Metro;
 using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;

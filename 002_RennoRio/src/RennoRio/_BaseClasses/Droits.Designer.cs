@@ -9,7 +9,6 @@ using System.Data;
 
 
 
-using MercatorComponents;
 using DevComponents.AdvTree;
 
 

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using TorlevikApi;
-using TorlevikController;
-using TorlevikExtensions;
+using MercatorApi;
+using MercatorController;
+using MercatorExtensions;
 
 namespace RennoRio._BaseClasses {
     // ReSharper disable once ClassNeverInstantiated.Global
@@ -251,7 +251,7 @@ namespace RennoRio._BaseClasses {
                     {
                         DataSet ds = Api.Zselect(Globals.GetConnectionString(),
                             "select id_droitsm from USERS where id=@id",
-                            new TorlevikSqlParam("@id", CurrentUserId, SqlDbType.Char));
+                            new MercatorSqlParam("@id", CurrentUserId, SqlDbType.Char));
                         if (ds == null)
                             Globals.LogError?.Invoke("DroitsStandAlone : select user \"" + CurrentUserId + "\" : " +
                                                                                 Api.LastError);
@@ -307,7 +307,7 @@ namespace RennoRio._BaseClasses {
                 select id,libelle from groupes (NOLOCK) order by libelle 
                 select id,nom,cast(0 as bit) as sel,id_groupes,dept from users (NOLOCK) where (id not like 'TMPL-%') and (sommeil = 0) order by nom
                 """;
-            DataSet ds = Api.Zselect(Globals.GetConnectionString(), Q1, (List<TorlevikSqlParam>)null);
+            DataSet ds = Api.Zselect(Globals.GetConnectionString(), Q1, (List<MercatorSqlParam>)null);
             if (ds == null)
                 return;
             Api.TrimEndDataSet(ds);

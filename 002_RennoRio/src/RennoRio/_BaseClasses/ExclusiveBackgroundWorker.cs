@@ -260,9 +260,9 @@ namespace RennoRio._BaseClasses
                 }
                 // Cleared before starting so that only a stop error raised by this job is replayed
                 // on completion.
-                TorlevikApi.Api.LastZstoperrorEventArgs = null;
+                MercatorApi.Api.LastZstoperrorEventArgs = null;
 
-                TorlevikApi.Api.IsExclusiveBackgroundWorker = true;
+                MercatorApi.Api.IsExclusiveBackgroundWorker = true;
                 // Started before the blocker is shown: ShowDialog blocks this constructor until
                 // OnRunWorkerCompleted closes the blocker, so the whole job finishes before the
                 // constructor returns.
@@ -448,7 +448,7 @@ namespace RennoRio._BaseClasses
             {
                 // Despite the flag name, the message is shown through the stop dialog, using text
                 // entry 14 in the current language.
-                Dialogs.Stop(TorlevikApi.Api.Iif_langue(RennoRio.Globals.Langue, 14));
+                Dialogs.Stop(MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 14));
             }
         }
 
@@ -494,17 +494,17 @@ namespace RennoRio._BaseClasses
             // Closing first ends the modal loop in the constructor, so the error dialogs below are
             // not hidden behind the blocker.
             this.mainUiBlocker.Close();
-            TorlevikApi.Api.IsExclusiveBackgroundWorker = false;
+            MercatorApi.Api.IsExclusiveBackgroundWorker = false;
             if (this.exceptionDuringDoWork != null)
             {
                 Dialogs.ShowException("", this.exceptionDuringDoWork);
             }
-            if (TorlevikApi.Api.LastZstoperrorEventArgs != null)
+            if (MercatorApi.Api.LastZstoperrorEventArgs != null)
             {
                 // A stop error recorded during the job is replayed here on the UI thread, then
                 // cleared so it fires once.
-                TorlevikApi.Api.Zstoperror(TorlevikApi.Api.LastZstoperrorEventArgs);
-                TorlevikApi.Api.LastZstoperrorEventArgs = null;
+                MercatorApi.Api.Zstoperror(MercatorApi.Api.LastZstoperrorEventArgs);
+                MercatorApi.Api.LastZstoperrorEventArgs = null;
             }
             // The blocker and this worker are disposed later by a one-shot timer, not inside this
             // completion call, while the base event is still to run.

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio._BaseClasses
 {

@@ -92,7 +92,7 @@ namespace RennoRio._BaseClasses
                     return 0;
 
                 // Example: "07:30" gives 7 * 60 + 30 = 450 minutes.
-                return TorlevikApi.Api.ValSafeInt(hours.Trim()) * 60 + TorlevikApi.Api.ValSafeInt(mins.Trim());
+                return MercatorApi.Api.ValSafeInt(hours.Trim()) * 60 + MercatorApi.Api.ValSafeInt(mins.Trim());
             }
         }
         //*******************************************************************//

@@ -8,7 +8,6 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.Editors;
 using System.Xml.Serialization;
-using MercatorComponents;
 
 namespace RennoRio._BaseClasses
 {

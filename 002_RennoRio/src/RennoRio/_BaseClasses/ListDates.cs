@@ -7,9 +7,6 @@ using System.Data;
 using System.Runtime.InteropServices;
 using System.Management;
 
-using MercatorComponents;
-using MercatorComponents._DivTo;
-using MercatorComponents._BaseClasses;
 
 
 namespace RennoRio._BaseClasses

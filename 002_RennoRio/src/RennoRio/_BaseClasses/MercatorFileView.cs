@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using MercatorApi;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Keyboard;
-using DevComponents.DotNetBar.SuperGrid;
 using DevComponents.Editors;
 using System.Drawing;
 using System.Data.OleDb;
@@ -132,15 +131,15 @@ namespace RennoRio._BaseClasses
       fileView1.CurrentFolderChanged += new CurrentFolderChangedEventHandler(fileView1_CurrentFolderChanged_1);
       fileView1.BeforeShellCommandExecute += new BeforeShellCommandExecuteHandler(fileView1_BeforeShellCommandExecute_1);
       fileView1.Visible = false;
-      if (Globals.Langue == ApiLangues.APfrancais)
+      if (Globals.Langue == ApiLangues.F)
       {
         fileView1.StringResources.SetCulture(new System.Globalization.CultureInfo("fr-FR"));
       }
-      else if (Globals.Langue == ApiLangues.APespagnol)
+      else if (Globals.Langue == ApiLangues.S)
       {
         fileView1.StringResources.SetCulture(new System.Globalization.CultureInfo("es-ES"));
       }
-      else if (Globals.Langue == ApiLangues.APbresilien)
+      else if (Globals.Langue == ApiLangues.P)
       {
         fileView1.StringResources.SetCulture(new System.Globalization.CultureInfo("pt-BR"));
       }

@@ -33,7 +33,7 @@ namespace RennoRio._BaseClasses
         : PictureBox, INotifyPropertyChanged, System.ComponentModel.IEditableObject
     {
         private string _fullPathDir;
-        private MercatorPictureBoxDataTypes _dataTypes;
+        private TorlevikPictureBoxDataTypes _dataTypes;
         private BindableTextBoxFile.StorageEnum _storage;
         private bool _ReadOnly;
         internal System.Windows.Forms.Form hostForm;
@@ -82,8 +82,8 @@ namespace RennoRio._BaseClasses
 
         #region Properties
 
-        [DefaultValue(typeof(MercatorPictureBoxDataTypes), "None")]
-        public MercatorPictureBoxDataTypes DataType
+        [DefaultValue(typeof(TorlevikPictureBoxDataTypes), "None")]
+        public TorlevikPictureBoxDataTypes DataType
         {
             get
             {
@@ -140,13 +140,13 @@ namespace RennoRio._BaseClasses
             get
             {
                 // Reading Value while DataType is None switches the control to String mode.
-                if (this._dataTypes == MercatorPictureBoxDataTypes.None) this._dataTypes = MercatorPictureBoxDataTypes.String;
+                if (this._dataTypes == TorlevikPictureBoxDataTypes.None) this._dataTypes = TorlevikPictureBoxDataTypes.String;
                 return this._PropValue;
             }
             set
             {
                 // Writing Value while DataType is None also switches the control to String mode.
-                if (this._dataTypes == MercatorPictureBoxDataTypes.None) this._dataTypes = MercatorPictureBoxDataTypes.String;
+                if (this._dataTypes == TorlevikPictureBoxDataTypes.None) this._dataTypes = TorlevikPictureBoxDataTypes.String;
 
                 // Null and "" both clear. When no image is shown, nothing changes and no event is
                 // raised.
@@ -261,7 +261,7 @@ namespace RennoRio._BaseClasses
             get
             {
                 // Reading BinaryValue while DataType is None switches the control to Binary mode.
-                if (this._dataTypes == MercatorPictureBoxDataTypes.None) this._dataTypes = MercatorPictureBoxDataTypes.Binary;
+                if (this._dataTypes == TorlevikPictureBoxDataTypes.None) this._dataTypes = TorlevikPictureBoxDataTypes.Binary;
                 // An empty array, not null, stands for "no picture".
                 if (this.Image == null) return new byte[0];
                 using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
@@ -274,7 +274,7 @@ namespace RennoRio._BaseClasses
             }
             set
             {
-                if (this._dataTypes == MercatorPictureBoxDataTypes.None) this._dataTypes = MercatorPictureBoxDataTypes.Binary;
+                if (this._dataTypes == TorlevikPictureBoxDataTypes.None) this._dataTypes = TorlevikPictureBoxDataTypes.Binary;
                 // Null, DBNull, any non-byte[] object and an empty array all clear the picture.
                 if (value == null || value == System.DBNull.Value || !(value is byte[]) || ((byte[])value).Length == 0)
                 {
@@ -462,7 +462,7 @@ namespace RennoRio._BaseClasses
                     {
                         // In String mode only the path is kept. In any other mode the picture is
                         // stored as PNG bytes through BinaryValue.
-                        if (this._dataTypes == MercatorPictureBoxDataTypes.String)
+                        if (this._dataTypes == TorlevikPictureBoxDataTypes.String)
                         {
                             this.Value = path;
                         }
@@ -495,7 +495,7 @@ namespace RennoRio._BaseClasses
         private void OnErasePictureClick(object sender, EventArgs e)
         {
             // Erasing clears whichever of Value or BinaryValue the current mode uses.
-            if (this._dataTypes == MercatorPictureBoxDataTypes.String)
+            if (this._dataTypes == TorlevikPictureBoxDataTypes.String)
             {
                 this.Value = "";
                 return;
@@ -599,8 +599,8 @@ namespace RennoRio._BaseClasses
             // message also explains the 32-bit limitation.
             if (scans == null || scans.Count == 0)
             {
-                scans = new List<MercatorComboItem>();
-                scans.Add(new MercatorComboItem("", 0));
+                scans = new List<TorlevikComboItem>();
+                scans.Add(new TorlevikComboItem("", 0));
                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "No scanner found (Twain)", "Aucun scanner trouvé (Twain)", "No scanner found (Twain)"));
                 if (Globals.IsMercator64bits)
                 {
@@ -635,12 +635,12 @@ namespace RennoRio._BaseClasses
             }
             // In Binary mode the capture goes straight to bytes. A null result leaves the picture
             // unchanged.
-            if (this._dataTypes == MercatorPictureBoxDataTypes.Binary)
+            if (this._dataTypes == TorlevikPictureBoxDataTypes.Binary)
             {
                 byte[] bImg = metmap.AcquireFromCamToBytes(N);
                 if (bImg != null) this.BinaryValue = bImg;
             }
-            else if (this._dataTypes == MercatorPictureBoxDataTypes.String)
+            else if (this._dataTypes == TorlevikPictureBoxDataTypes.String)
             {
                 if (this._fullPathDir == null) this._fullPathDir = GetPictureDirectory();
                 string sFile = Dialogs.PutFile
@@ -693,7 +693,7 @@ namespace RennoRio._BaseClasses
         /// </summary>
         private void OnContextMenuPopup(object sender, EventArgs e)
         {
-            if (this._dataTypes == MercatorPictureBoxDataTypes.String)
+            if (this._dataTypes == TorlevikPictureBoxDataTypes.String)
             {
                 // In String mode erase, show and copy need a stored path.
                 this.ContextMenu.MenuItems[0].Enabled = !_ReadOnly;
@@ -748,7 +748,7 @@ namespace RennoRio._BaseClasses
             string fileName;
             if (DroppedFileName(out fileName, drgevent))
             {
-                if (this._dataTypes == MercatorPictureBoxDataTypes.String)
+                if (this._dataTypes == TorlevikPictureBoxDataTypes.String)
                 {
                     // In String mode a disk file is first copied into the picture directory so
                     // that the stored path is relative to it.

@@ -104,9 +104,9 @@ namespace RennoRio._BaseClasses
 						if (ds.Tables.Count == 2)
 						{
 							// Configurer la combobox affichant les tailles d'icones
-							List<MercatorComboItem> lst = new List<MercatorComboItem>();
-							lst.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Petites icônes", "Small icones", "Piccole icone"), (short) 1));
-							lst.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Grosses icônes", "Large icones", "Grande icone"), (short) 2));												
+							List<TorlevikComboItem> lst = new List<TorlevikComboItem>();
+							lst.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Petites icônes", "Small icones", "Piccole icone"), (short) 1));
+							lst.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Grosses icônes", "Large icones", "Grande icone"), (short) 2));												
 							this.comboBoxPieces.DisplayMember = "DisplayMember";
 							this.comboBoxPieces.ValueMember = "ValueMember";
 							this.comboBoxPieces.DataSource = lst;

@@ -9,7 +9,6 @@ using System.Drawing.Imaging;
 using MercatorApi;
 using MercatorTunnel;
 using MercatorOutlook;
-using MercatorComponents;
 using MercatorHtml;
 
 namespace RennoRio._BaseClasses

@@ -44,11 +44,6 @@ public partial class SqlFileView : UserControl, Dialogs2.IPieceFolderView {
     [DllImport("shell32.dll", EntryPoint = "SHGetFileInfo")]
     private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref NativeBrowseInfo psfi, uint cbFileInfo, uint uFlags);
 
-    /// <summary>
-    /// Does the tree accepts commands (drag n' drop, delete, ...) ?
-    /// </summary>
-    public bool ReadOnly { get; set; }
-
     internal List<string> SelectedPaths = new();
     private string basePath = "";
     private string[] filesMasks;

@@ -8,7 +8,6 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using DevComponents.AdvTree;
-using LogicNP.FileView;
 using MercatorApi;
 using Dialogs2;
 

@@ -62,7 +62,7 @@ namespace RennoRio._BaseClasses
             if (!done && !Globals.DesignModeFlag)
             {
                 done = true;
-                if (Globals.Langue != TorlevikApi.ApiLangues.none)
+                if (Globals.Langue != MercatorApi.ApiLangues.none)
                 {
                     // Picks the English or Dutch text per the current language, with the existing
                     // Text as the fallback.

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Dialogs2;
-using TorlevikApi;
+using MercatorApi;
 
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;

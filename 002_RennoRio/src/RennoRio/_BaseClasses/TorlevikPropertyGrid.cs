@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using DevComponents.DotNetBar;
 using System.ComponentModel;
-using TorlevikApi;
+using MercatorApi;
 
 
 namespace RennoRio._BaseClasses

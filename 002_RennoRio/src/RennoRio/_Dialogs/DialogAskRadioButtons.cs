@@ -16,7 +16,7 @@ namespace RennoRio._Dialogs
 	/// </summary>
 	public class DialogAskRadioButtons : BaseForm2007
 	{
-		private List<MercatorComboItem> items;
+		private List<TorlevikComboItem> items;
 
 		private List<ItemRadioButton> radioButtons;
 
@@ -39,7 +39,7 @@ namespace RennoRio._Dialogs
 		/// <summary>
 		/// selectedItem is a zero-based index; out-of-range values leave every button unchecked.
 		/// </summary>
-		public DialogAskRadioButtons(List<MercatorComboItem> listOfItems, int selectedItem)
+		public DialogAskRadioButtons(List<TorlevikComboItem> listOfItems, int selectedItem)
 		{
 			items = listOfItems;
 			selectedIndex = selectedItem;
@@ -53,8 +53,8 @@ namespace RennoRio._Dialogs
 		private void DialogAskRadioButtons_Load(object sender, EventArgs e)
 		{
 			int count = 0;
-			MercatorComboItem mercatorComboItem;
-			foreach (MercatorComboItem item in items)
+			TorlevikComboItem mercatorComboItem;
+			foreach (TorlevikComboItem item in items)
 			{
 				mercatorComboItem = item;
 				ItemRadioButton radioButton = new ItemRadioButton(mercatorComboItem);
@@ -203,9 +203,9 @@ namespace RennoRio._Dialogs
 
 		internal class ItemRadioButton : RadioButton
 		{
-			internal MercatorComboItem item;
+			internal TorlevikComboItem item;
 
-			internal ItemRadioButton(MercatorComboItem comboItem)
+			internal ItemRadioButton(TorlevikComboItem comboItem)
 			{
 				item = comboItem;
 			}

@@ -2,13 +2,8 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using RennoRio.Controles;
 using RennoRio.Enums;
-using RennoRio.Functions;
 using RennoRio.Interfaces;
-using RennoRio.Reports;
-using RennoRio.Resources;
-using MercatorComponents;
 
 namespace RennoRio.Engine.Cpta
 {

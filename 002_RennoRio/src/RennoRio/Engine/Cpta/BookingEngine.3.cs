@@ -28,8 +28,6 @@ namespace RennoRio.Engine.Cpta
 			if (this.afterInsertAccountHandler != null) this.afterInsertAccountHandler(this, new AfterInsertAccountEventArgs(sig, parentRow, row));
 		}
 
-		public delegate void BeforeInsertAnaFullEventHandler(object sender, BeforeInsertAnaFullEventArgs e);
-		private BeforeInsertAnaFullEventHandler beforeInsertAnaFullHandler;
 		public event BeforeInsertAnaFullEventHandler BeforeInsertAnaFull
 		{
 			add { this.beforeInsertAnaFullHandler += value; }
@@ -40,8 +38,6 @@ namespace RennoRio.Engine.Cpta
 			if (this.beforeInsertAnaFullHandler != null) this.beforeInsertAnaFullHandler(this, e);
 		}
 
-		public delegate void AfterInsertAnaFullEventHandler(object sender, AfterInsertAnaFullEventArgs e);
-		private AfterInsertAnaFullEventHandler afterInsertAnaFullHandler;
 		public event AfterInsertAnaFullEventHandler AfterInsertAnaFull
 		{
 			add { this.afterInsertAnaFullHandler += value; }
@@ -60,8 +56,6 @@ namespace RennoRio.Engine.Cpta
 			if (this.afterInsertAnaFullHandler != null) this.afterInsertAnaFullHandler(this, new AfterInsertAnaFullEventArgs(parentRow, row, level));
 		}
 
-		public delegate void BeforeInsertAnaSimplEventHandler(object sender, BeforeInsertAnaSimplEventArgs e);
-		private BeforeInsertAnaSimplEventHandler beforeInsertAnaSimplHandler;
 		public event BeforeInsertAnaSimplEventHandler BeforeInsertAnaSimpl
 		{
 			add { this.beforeInsertAnaSimplHandler += value; }
@@ -72,8 +66,6 @@ namespace RennoRio.Engine.Cpta
 			if (this.beforeInsertAnaSimplHandler != null) this.beforeInsertAnaSimplHandler(this, e);
 		}
 
-		public delegate void AfterInsertAnaSimplEventHandler(object sender, AfterInsertAnaSimplEventArgs e);
-		private AfterInsertAnaSimplEventHandler afterInsertAnaSimplHandler;
 		public event AfterInsertAnaSimplEventHandler AfterInsertAnaSimpl
 		{
 			add { this.afterInsertAnaSimplHandler += value; }
@@ -84,8 +76,6 @@ namespace RennoRio.Engine.Cpta
 			if (this.afterInsertAnaSimplHandler != null) this.afterInsertAnaSimplHandler(this, new AfterInsertAnaSimplEventArgs(level, parentRow, row));
 		}
 
-		public delegate void BeforeSaveEventHandler(object sender, BeforeSaveEventArgs e);
-		private BeforeSaveEventHandler beforeSaveHandler;
 		public event BeforeSaveEventHandler BeforeSave
 		{
 			add { this.beforeSaveHandler += value; }
@@ -96,7 +86,6 @@ namespace RennoRio.Engine.Cpta
 			if (this.beforeSaveHandler != null) this.beforeSaveHandler(this, e);
 		}
 
-		private EventHandler savedHandler;
 		public event EventHandler AfterSave
 		{
 			add { this.savedHandler += value; }
@@ -107,15 +96,12 @@ namespace RennoRio.Engine.Cpta
 			if (this.savedHandler != null) this.savedHandler(this, new EventArgs());
 		}
 
-		public delegate void DuringSaveEventHandler(object sender, DuringSaveEventArgs e);
-		private DuringSaveEventHandler duringSaveHandler;
 		public event DuringSaveEventHandler DuringSave
 		{
 			add { this.duringSaveHandler += value; }
 			remove { this.duringSaveHandler -= value; }
 		}
 
-		private EventHandler cancelledHandler;
 		public event EventHandler BeforeUpdateAmounts
 		{
 			add { this.cancelledHandler += value; }
@@ -126,7 +112,6 @@ namespace RennoRio.Engine.Cpta
 			if (this.cancelledHandler != null) this.cancelledHandler(this, new EventArgs());
 		}
 
-		private EventHandler deletedHandler;
 		public event EventHandler AfterUpdateAmounts
 		{
 			add { this.deletedHandler += value; }
@@ -137,24 +122,18 @@ namespace RennoRio.Engine.Cpta
 			if (this.deletedHandler != null) this.deletedHandler(this, new EventArgs());
 		}
 
-		public delegate void RegimeChangedByCustomerSupplierEventHandler(object sender, RegimeChangedByCustomerSupplierEventArgs e);
-		private RegimeChangedByCustomerSupplierEventHandler regimeChangedByCustomerSupplierHandler;
 		public event RegimeChangedByCustomerSupplierEventHandler RegimeChangedByCustomerSupplier
 		{
 			add { this.regimeChangedByCustomerSupplierHandler += value; }
 			remove { this.regimeChangedByCustomerSupplierHandler -= value; }
 		}
 
-		public delegate void CurrencyChangedByCustomerSupplierEventHandler(object sender, CurrencyChangedByCustomerSupplierEventArgs e);
-		private CurrencyChangedByCustomerSupplierEventHandler currencyChangedByCustomerSupplierHandler;
 		public event CurrencyChangedByCustomerSupplierEventHandler CurrencyChangedByCustomerSupplier
 		{
 			add { this.currencyChangedByCustomerSupplierHandler += value; }
 			remove { this.currencyChangedByCustomerSupplierHandler -= value; }
 		}
 
-		public delegate void CurrencyChangedEventHandler(object sender, CurrencyChangedEventArgs e);
-		private CurrencyChangedEventHandler currencyChangedHandler;
 		public event CurrencyChangedEventHandler CurrencyChanged
 		{
 			add { this.currencyChangedHandler += value; }
@@ -170,7 +149,6 @@ namespace RennoRio.Engine.Cpta
 		}
 
 
-		private EventHandler resetHandler;
 		public event EventHandler BookingFormLoaded
 		{
 			add { this.resetHandler += value; }
@@ -184,7 +162,6 @@ namespace RennoRio.Engine.Cpta
 		#endregion
 
 
-		private EventHandler committedHandler;
 		public event EventHandler Disposed
 		{
 			add { this.committedHandler += value; }

@@ -1,5 +1,5 @@
 namespace RennoRio.Engine.Cpta {
-    using TorlevikApi;
+    using MercatorApi;
     using RennoRio;
     using RennoRio.Interfaces;
     using System;

@@ -6,12 +6,6 @@ namespace RennoRio.Engine.Cpta
 
     public partial class BookingEngine : IEngine, IDisposable
     {
-        internal string errorMessage;
-
-        public System.Data.DataRow SEQUENC { get; }
-
-        internal DataSet Data { get; set; }
-
         internal bool ValidateEntry(string code, bool option, bool extraOption)
         {
             // TrimEnd with an empty char array trims trailing whitespace, so a code made only of

@@ -6,8 +6,7 @@ using System.Text;
 using MercatorApi;
 using RennoRio.Interfaces;
 using RennoRio.Sig;
-using MercatorComponents;
-using Pool = StringTable.StringPool;
+using Pool = Dialogs2.StringPool;
 
 namespace RennoRio.Engine.Cpta {
     public partial class BookingEngine : IEngine, IDisposable {

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Text;
 using MercatorApi;
-using StringPool = StringTable.StringPool;
 
 namespace RennoRio.Engine.Cpta
 {

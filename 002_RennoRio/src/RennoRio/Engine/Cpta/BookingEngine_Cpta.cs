@@ -5,20 +5,15 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 
-using TorlevikApi;
-using TorlevikTunnel;
-using TorlevikController;
+using MercatorApi;
+using MercatorTunnel;
+using MercatorController;
 
 using RennoRio.Interfaces;
 using RennoRio.Sig;
 
 
-using TorlevikComponents;
-using TorlevikMultilingue;
-using TorlevikMultilingueExtensions;
-using RennoRio.Dyna;
 using RennoRio.Engine;
-using RennoRio.Dialog;
 using System.Windows.Forms;
 
 namespace RennoRio.Engine.Cpta
@@ -91,11 +86,11 @@ namespace RennoRio.Engine.Cpta
                 DataSet dstemp = null;
                 if (code != "")
                 {
-                    dstemp = TorlevikApi.Api.Zselect(Globals.RepData, string.Format(StringTable.StringPool.GetString(30872), AnaFilter + ((object)SignatureObject.Module).ToString(), SignatureObject.Letter1, (!string.IsNullOrEmpty(AnaFilter) ? StringTable.StringPool.GetString(5728) : SignatureObject.FieldsListForSelectRtrimNoBytes)), new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(30963), code));
+                    dstemp = MercatorApi.Api.Zselect(Globals.RepData, string.Format(StringTable.StringPool.GetString(30872), AnaFilter + ((object)SignatureObject.Module).ToString(), SignatureObject.Letter1, (!string.IsNullOrEmpty(AnaFilter) ? StringTable.StringPool.GetString(5728) : SignatureObject.FieldsListForSelectRtrimNoBytes)), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(30963), code));
 
                     if (dstemp == null)
                     {
-                        errorMessage = TorlevikApi.Api.GetLastError();
+                        errorMessage = MercatorApi.Api.GetLastError();
                         return false;
                     }
 
@@ -110,7 +105,7 @@ namespace RennoRio.Engine.Cpta
 
                     // Trailing blanks are trimmed before any value is shown in a prompt or copied
                     // onto the entry.
-                    TorlevikApi.Api.TrimEndDataTable(dstemp.Tables[0]);
+                    MercatorApi.Api.TrimEndDataTable(dstemp.Tables[0]);
 
                     // The confirmation prompts run only in an interactive, non-web, non-silent
                     // call. Silent or web callers accept flagged accounts without asking.
@@ -216,7 +211,7 @@ namespace RennoRio.Engine.Cpta
                 // dstemp.Tables[0] directly would throw, since it already belongs to dstemp.
                 Data.Tables.Add(cbLocal.Copy());
 
-                TorlevikApi.Api.SmartReplace(PIEDS_C, (nGenre_local == 1) ? StringTable.StringPool.GetString(30987) : StringTable.StringPool.GetString(30970), cbLocal.Rows[0][(nGenre_local == 1) ? StringTable.StringPool.GetString(31964) : StringTable.StringPool.GetString(31955)]);
+                MercatorApi.Api.SmartReplace(PIEDS_C, (nGenre_local == 1) ? StringTable.StringPool.GetString(30987) : StringTable.StringPool.GetString(30970), cbLocal.Rows[0][(nGenre_local == 1) ? StringTable.StringPool.GetString(31964) : StringTable.StringPool.GetString(31955)]);
 
                 // These are cleared before the lookup so that a failed or empty lookup never
                 // leaves the previous party's values in place.
@@ -319,7 +314,7 @@ namespace RennoRio.Engine.Cpta
                             sModCol = StringTable.StringPool.GetString(32667);
                         }
 
-                        DataSet dstemp = TorlevikApi.Api.Zselect(Globals.RepData, string.Format(StringTable.StringPool.GetString(32781) + sModCol + StringTable.StringPool.GetString(32812), AnaFilter), new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(30963), cbLocal.Rows[0][TypeReglt].ToString()));
+                        DataSet dstemp = MercatorApi.Api.Zselect(Globals.RepData, string.Format(StringTable.StringPool.GetString(32781) + sModCol + StringTable.StringPool.GetString(32812), AnaFilter), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(30963), cbLocal.Rows[0][TypeReglt].ToString()));
 
                         if (dstemp != null)
                         {
@@ -354,7 +349,7 @@ namespace RennoRio.Engine.Cpta
                         }
                         else
                         {
-                            DataSet dstemp = TorlevikApi.Api.Zselect(Globals.RepDataValue, string.Format(StringTable.StringPool.GetString(32967) + ((object)Globals.Langue).ToString() + StringTable.StringPool.GetString(32990), AnaFilter), new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(33120), Journal2));
+                            DataSet dstemp = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format(StringTable.StringPool.GetString(32967) + ((object)Globals.Langue).ToString() + StringTable.StringPool.GetString(32990), AnaFilter), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(33120), Journal2));
 
                             if (dstemp != null)
                             {
@@ -410,11 +405,11 @@ namespace RennoRio.Engine.Cpta
                         // is stored, so a looked-up 0.8 becomes 1.25.
                         if (ConverInv == false)
                         {
-                            PIEDS_C[StringTable.StringPool.GetString(29513)] = TorlevikController.xFunctions.xCours(cbCol[((object)SignatureObject.Letter1).ToString() + StringTable.StringPool.GetString(33180)].ToString(), Convert.ToDateTime(PIEDS_C[StringTable.StringPool.GetString(33195)]));
+                            PIEDS_C[StringTable.StringPool.GetString(29513)] = MercatorController.xFunctions.xCours(cbCol[((object)SignatureObject.Letter1).ToString() + StringTable.StringPool.GetString(33180)].ToString(), Convert.ToDateTime(PIEDS_C[StringTable.StringPool.GetString(33195)]));
                         }
                         else
                         {
-                            PIEDS_C[StringTable.StringPool.GetString(29513)] = 1d / TorlevikController.xFunctions.xCours(cbCol[((object)SignatureObject.Letter1).ToString() + StringTable.StringPool.GetString(33180)].ToString(), Convert.ToDateTime(PIEDS_C[StringTable.StringPool.GetString(33195)]));
+                            PIEDS_C[StringTable.StringPool.GetString(29513)] = 1d / MercatorController.xFunctions.xCours(cbCol[((object)SignatureObject.Letter1).ToString() + StringTable.StringPool.GetString(33180)].ToString(), Convert.ToDateTime(PIEDS_C[StringTable.StringPool.GetString(33195)]));
                         }
 
                         string confLocal = PIEDS_C[StringTable.StringPool.GetString(33167)].ToString();
@@ -423,7 +418,7 @@ namespace RennoRio.Engine.Cpta
                         // actually changed. The rate above is refreshed every time.
                         if (confLocalOld != confLocal)
                         {
-                            PIEDS_C[StringTable.StringPool.GetString(26571)] = TorlevikController.xFunctions.xLookUpInt(StringTable.StringPool.GetString(33204), StringTable.StringPool.GetString(33219), confLocal, StringTable.StringPool.GetString(33224));
+                            PIEDS_C[StringTable.StringPool.GetString(26571)] = MercatorController.xFunctions.xLookUpInt(StringTable.StringPool.GetString(33204), StringTable.StringPool.GetString(33219), confLocal, StringTable.StringPool.GetString(33224));
                         }
 
                         // The form refreshes its currency display before listeners are told, so

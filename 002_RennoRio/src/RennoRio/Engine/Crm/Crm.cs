@@ -57,7 +57,7 @@ FROM Public.C460300038
 			// Result sets come back in batch order: 0 column list, 1 and 2 single-row values used
 			// for selectFromClause. When the call returns null the dictionary and both fragments
 			// stay null.
-			DataSet ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, sql);
+			DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, sql);
 			if (ds != null)
 			{
 				this._FieldListActions = new Dictionary<string, Tools.FieldDescriptor>();

@@ -7,8 +7,8 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms; 
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio._BaseClasses;
 using RennoRio.Forms;
 using RennoRio.Forms.Billing;
@@ -16,7 +16,6 @@ using RennoRio.Forms.Billing.BillingClasses;
 using RennoRio.GridPro;
 using RennoRio.Interfaces;
 using RennoRio.Sig;
-using _Divers = TorlevikController._Divers;
 using RennoRio.Engine.Gescom.Tools;
 
 #endregion
@@ -497,15 +496,15 @@ namespace RennoRio.Engine.Gescom
                             bool b = false;
                             // The journal number is looked up for the currency and trimmed. An
                             // empty result means no journal file is consulted.
-                            string n = TorlevikController.xFunctions.xLookUpString("devise", "rate", devise, "journal").TrimEnd();
+                            string n = MercatorController.xFunctions.xLookUpString("devise", "rate", devise, "journal").TrimEnd();
                             if (n != "")
                                 if (File.Exists(Globals.RepDataValue + "journal" + n + ".txt"))
                                 {
                                     // Only the text between the first <filter> and </filter> tags
                                     // is used, with surrounding whitespace trimmed. A file without
                                     // those tags yields no filter and falls back to account=0.
-                                    string filtre = TorlevikApi.Api.StrExtract(
-                                        TorlevikApi.Api.FileToStr(Globals.RepDataValue + "journal" + n +
+                                    string filtre = MercatorApi.Api.StrExtract(
+                                        MercatorApi.Api.FileToStr(Globals.RepDataValue + "journal" + n +
                                                                   ".txt"), "<filter>", "</filter>").Trim();
                                     if (filtre != "")
                                     {
@@ -566,7 +565,7 @@ namespace RennoRio.Engine.Gescom
                         sb.AppendLine(" AND (account=0");
                         // The parameter value passes through UnquoteSql before it is formatted
                         // into the query text.
-                        sb.AppendFormat(Resources2.StringTable.GetString(146307), TorlevikApi.Api.UnquoteSql(Globals.ParamsMap["000"]));
+                        sb.AppendFormat(Resources2.StringTable.GetString(146307), MercatorApi.Api.UnquoteSql(Globals.ParamsMap["000"]));
                         sb.AppendLine(Resources2.StringTable.GetString(146445));
                         sb.AppendLine(" AND State<>'X'");
                         sb.AppendLine(" AND Type4=3");
@@ -603,8 +602,8 @@ namespace RennoRio.Engine.Gescom
             // must match that order.
             ssTmp = ssTmp + string.Format(Resources2.StringTable.GetString(147352),
                                           Globals.CashDrawerValue,
-                                          TorlevikApi.Api.DateTimeSqlString(date.Date),
-                                          TorlevikApi.Api.UnquoteSql(fName));
+                                          MercatorApi.Api.DateTimeSqlString(date.Date),
+                                          MercatorApi.Api.UnquoteSql(fName));
         }
 
         /// <summary>

@@ -1,12 +1,10 @@
 namespace RennoRio.Engine.Gescom
 {
-    using TorlevikApi;
-    using TorlevikComponents;
-    using TorlevikController;
-    using TorlevikGescom;
-    using TorlevikPayTerm;
+    using MercatorApi;
+    using MercatorController;
+    using Globals = RennoRio.Globals;
+    using MercatorPayTerm;
     using RennoRio;
-    using RennoRio.Engine.Gescom.Subs;
     using RennoRio.Engine.Gescom.Tools;
     using RennoRio.ICustomizers;
     using RennoRio.Interfaces;
@@ -158,10 +156,10 @@ namespace RennoRio.Engine.Gescom
                 try
                 {
                     Assembly assembly = Assembly.Load(buffer);
-                    // The type is looked up as TorlevikTunnel.<name>, case-sensitive, and a
+                    // The type is looked up as MercatorTunnel.<name>, case-sensitive, and a
                     // missing type throws. The result is converted to double only to check that it
                     // is numeric.
-                    Type type = assembly.GetType("TorlevikTunnel." + typeName, true, false);
+                    Type type = assembly.GetType("MercatorTunnel." + typeName, true, false);
                     this.InitMethod = type.GetMethod("CallInsertLigne");
                     DataRow row2 = this.LIGNES.NewRow();
                     Api.DataRowResetContent(row2);
@@ -193,7 +191,7 @@ namespace RennoRio.Engine.Gescom
                     try
                     {
                         Assembly assembly2 = Assembly.Load(buffer2);
-                        Type type2 = assembly2.GetType("TorlevikTunnel." + str4, true, false);
+                        Type type2 = assembly2.GetType("MercatorTunnel." + str4, true, false);
                         this.ValidateMethod = type2.GetMethod("CallUpdateLigne");
                         DataRow row3 = this.LIGNES.NewRow();
                         Api.DataRowResetContent(row3);
@@ -236,7 +234,7 @@ namespace RennoRio.Engine.Gescom
                 try
                 {
                     Assembly assembly3 = Assembly.Load(buffer3);
-                    Type type3 = assembly3.GetType("TorlevikTunnel." + str6, true, false);
+                    Type type3 = assembly3.GetType("MercatorTunnel." + str6, true, false);
                     this.PrintMethod = type3.GetMethod("CallDefinitionPied");
                     DataRow row4 = this.dataSet.Tables["PIEDS4Script"].NewRow();
                     Api.DataRowResetContent(row4);

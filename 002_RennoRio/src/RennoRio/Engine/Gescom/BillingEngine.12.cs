@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data;
 using System.IO;
-using TorlevikApi;
+using MercatorApi;
 
 using System.Data.SqlClient;
 
 namespace RennoRio.Engine.Gescom
 {
-    public partial class BillingEngine : IEngineGescom, Interfaces.IEngine, IDisposable, TorlevikController.IBillingEngine
+    public partial class BillingEngine : IEngineGescom, Interfaces.IEngine, IDisposable, MercatorController.IBillingEngine
     {
         #region Events Handlers
 
@@ -327,7 +327,7 @@ namespace RennoRio.Engine.Gescom
                 // Example: value 4 gives DO_Parity 0.25, which Conversion turns back into 4.
                 if (!IsSimplified) // DP
                 {
-                    PIEDS[TorlevikApi.DataBase.F_DOCENTETE.DO_Parity] = value;
+                    PIEDS[MercatorApi.DataBase.F_DOCENTETE.DO_Parity] = value;
                 }
                 else // DP TTC
                 {
@@ -335,9 +335,9 @@ namespace RennoRio.Engine.Gescom
                     // zero.
                     if (Math.Round(value, 10) != 0)
                     {
-                        PIEDS[TorlevikApi.DataBase.F_DOCENTETE.DO_Parity] = 1 / value;
+                        PIEDS[MercatorApi.DataBase.F_DOCENTETE.DO_Parity] = 1 / value;
                     }
-                    else PIEDS[TorlevikApi.DataBase.F_DOCENTETE.DO_Parity] = 1;
+                    else PIEDS[MercatorApi.DataBase.F_DOCENTETE.DO_Parity] = 1;
                 }
             }
         }
@@ -350,16 +350,16 @@ namespace RennoRio.Engine.Gescom
             get
             {
                 // With no footer row or a zero parity, the rate falls back to 1.
-                if ((PIEDS == null) || Math.Round(Convert.ToDouble(PIEDS[TorlevikApi.DataBase.F_DOCENTETE.DO_Parity]), 10) == 0)
+                if ((PIEDS == null) || Math.Round(Convert.ToDouble(PIEDS[MercatorApi.DataBase.F_DOCENTETE.DO_Parity]), 10) == 0)
                     return 1;
 
                 if (!IsSimplified) // DP
                 {
-                    return Convert.ToDouble(PIEDS[TorlevikApi.DataBase.F_DOCENTETE.DO_Parity]);
+                    return Convert.ToDouble(PIEDS[MercatorApi.DataBase.F_DOCENTETE.DO_Parity]);
                 }
                 else // DP TTC
                 {
-                    return 1 / Convert.ToDouble(PIEDS[TorlevikApi.DataBase.F_DOCENTETE.DO_Parity]);
+                    return 1 / Convert.ToDouble(PIEDS[MercatorApi.DataBase.F_DOCENTETE.DO_Parity]);
                 }
 
             }

@@ -7,7 +7,6 @@ using MercatorApi;
 
 using RennoRio.Forms.Billing.BillingClasses;
 using RennoRio.Interfaces;
-using RennoRio.Services.Gescom;
 
 namespace RennoRio.Engine.Gescom
 {

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Text;
 using RennoRio.Interfaces;
-using MercatorController.Attributes;
 using MercatorController;
 using MercatorApi;
 

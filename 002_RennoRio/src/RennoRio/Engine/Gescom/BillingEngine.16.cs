@@ -1,8 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Data;
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio.Interfaces;
 
 namespace RennoRio.Engine.Gescom
@@ -55,7 +55,7 @@ namespace RennoRio.Engine.Gescom
             lastError = null;
             hasError = false;
             string query = Resources2.StringTable.GetString(153018);
-            DataSet dataSet = Api.Zselect(Globals.RepDataValue, query, new TorlevikSqlParam(Resources2.StringTable.GetString(153306), id_article, SqlDbType.Char));
+            DataSet dataSet = Api.Zselect(Globals.RepDataValue, query, new MercatorSqlParam(Resources2.StringTable.GetString(153306), id_article, SqlDbType.Char));
             if (dataSet == null)
             {
                 lastError = Api.GetLastError();

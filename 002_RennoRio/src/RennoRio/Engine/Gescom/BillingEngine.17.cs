@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using MercatorApi;
-using MercatorComponents;
 using MercatorTunnel;
 using MercatorController;
 

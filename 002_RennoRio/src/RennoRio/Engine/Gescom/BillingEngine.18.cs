@@ -4,9 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using MercatorApi;
 using MercatorController;
-using MercatorGescom;
 using RennoRio.Interfaces;
-using RennoRio.Ged;
 
 namespace RennoRio.Engine.Gescom {
 	public partial class BillingEngine : IEngineGescom, IEngine, IDisposable, IBillingEngine {

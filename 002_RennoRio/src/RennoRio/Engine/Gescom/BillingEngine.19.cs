@@ -2,26 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using TorlevikFreedelity;
-using TorlevikController;
-using RennoRio.Code;
+using MercatorFreedelity;
+using MercatorController;
 using RennoRio.Forms.Billing.BillingDialogs;
 using RennoRio.Forms;
 using RennoRio.Sig;
 using RennoRio.Sig.SigClasses;
-using RennoRio.Utils;
-using TorlevikAppl = TorlevikApi.TorlevikAppl;
-using TorlevikHtml;
-using TorlevikTunnel;
+using MercatorHtml;
+using MercatorTunnel;
 using RennoRio.Engine.Gescom.Tools;
 using RennoRio.Interfaces;
-using RennoRio.Sig.SigControls;
-using TorlevikApi;
-using TorlevikComponents;
+using MercatorApi;
 
 namespace RennoRio.Engine.Gescom
 {
-	public partial class BillingEngine : IEngineGescom, RennoRio.Interfaces.IEngine, IDisposable, TorlevikController.IBillingEngine
+	public partial class BillingEngine : IEngineGescom, RennoRio.Interfaces.IEngine, IDisposable, MercatorController.IBillingEngine
 	{
 		/// <summary>
 		/// Fills dr_BillingLine from the item row dr and returns true when the line stays in the
@@ -426,7 +421,7 @@ namespace RennoRio.Engine.Gescom
 				{
 					if (billing.FieldListLignes.ContainsKey(StringTable.StringPool.GetString(210082)))
 					{
-						if (Globals.ApplicationKind == TorlevikAppl.MFD || Globals.ApplicationKind == TorlevikAppl.MFACT)
+						if (Globals.ApplicationKind == MercatorAppl.MFD || Globals.ApplicationKind == MercatorAppl.MFACT)
 						{
 							// The module-specific multiple overwrites the item row's multiple only
 							// when it is above zero after rounding, so a zero in that table never
@@ -437,14 +432,14 @@ namespace RennoRio.Engine.Gescom
 								if (TypeVAP == Billing.TypeVAPEnum.Purchase)
 								{
 									dsMultiple = Api.Zselect(Globals.RepDataValue, StringTable.StringPool.GetString(210120),
-										new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(182468), dr[StringTable.StringPool.GetString(4670)], System.Data.SqlDbType.Char, 10),
-										new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(85160), PIEDS[StringTable.StringPool.GetString(78922)], System.Data.SqlDbType.Char, 10));
+										new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(182468), dr[StringTable.StringPool.GetString(4670)], System.Data.SqlDbType.Char, 10),
+										new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(85160), PIEDS[StringTable.StringPool.GetString(78922)], System.Data.SqlDbType.Char, 10));
 								}
 								else
 								{
 									dsMultiple = Api.Zselect(Globals.RepDataValue, StringTable.StringPool.GetString(210296),
-										new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(182468), dr[StringTable.StringPool.GetString(4670)], System.Data.SqlDbType.Char, 10),
-										new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(2516), sModuleExpected, System.Data.SqlDbType.Char));
+										new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(182468), dr[StringTable.StringPool.GetString(4670)], System.Data.SqlDbType.Char, 10),
+										new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(2516), sModuleExpected, System.Data.SqlDbType.Char));
 								}
 								if (dsMultiple != null)
 								{
@@ -982,12 +977,12 @@ namespace RennoRio.Engine.Gescom
 						                            sTableName, name, bIsF5Mode ? StringTable.StringPool.GetString(100433) : "", s.FieldsListForSelectRtrimNoBytes);
 
 						DataSet dsFinal = Api.Zselect(Globals.RepDataValue, sSQL,
-									new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(153641), dr[StringTable.StringPool.GetString(4670)], System.Data.SqlDbType.Char, 10),
-									new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(213604), (object)dP),
-									new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(129548), (object)rndQ));
+									new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(153641), dr[StringTable.StringPool.GetString(4670)], System.Data.SqlDbType.Char, 10),
+									new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(213604), (object)dP),
+									new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(129548), (object)rndQ));
 						if (dsFinal != null)
 						{
-							TorlevikApi.Api.TrimEndDataSet(dsFinal);
+							MercatorApi.Api.TrimEndDataSet(dsFinal);
 							if (nAcompte == 0 && nAvoir == 0 && nReliquat == 0)
 							{
 								// A top-level call clears currentRow so the appended extra lines

@@ -5,19 +5,10 @@ using System.Text;
 using System.Windows.Forms;
 using System.Management;
 
-using TorlevikApi;
-using RennoRio.UserControls;
-using RennoRio.Controls;
-using Dialogs = TorlevikApi.Dialogs;
-using _Divers = TorlevikApi._Divers;
-using RennoRio.DataSets;
+using MercatorApi;
 using RennoRio.Forms;
 using RennoRio.Forms.Billing;
 using RennoRio.Forms.Billing.BillingDialogs;
-using RennoRio.Forms.Common;
-using RennoRio.Forms.Parameter;
-using RennoRio.Forms.Parameter.Admi;
-using RennoRio.Forms.Bases;
 using RennoRio.Interfaces;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -25,7 +16,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace RennoRio.Engine.Gescom
 {
     //#############################################################################
-    public partial class BillingEngine : IEngineGescom, IEngine, IDisposable, TorlevikController.IBillingEngine
+    public partial class BillingEngine : IEngineGescom, IEngine, IDisposable, MercatorController.IBillingEngine
     {
         //-------------------------------------------------------------------------
         internal static void ClearCache()
@@ -183,7 +174,7 @@ namespace RennoRio.Engine.Gescom
 
             DataSet DsQ = null;
 
-            using (TorlevikApi.TorlevikSqlConnection cnTemp = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (MercatorApi.MercatorSqlConnection cnTemp = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (cnTemp.Connection == null)
                     return false;
@@ -280,7 +271,7 @@ namespace RennoRio.Engine.Gescom
         //-------------------------------------------------------------------------
         public void Countermark()
         {
-            using (TorlevikApi.TorlevikSqlConnection cnTemp = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (MercatorApi.MercatorSqlConnection cnTemp = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (cnTemp.Connection == null)
                     return;

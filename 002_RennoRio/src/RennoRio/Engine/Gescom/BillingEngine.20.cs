@@ -4,7 +4,7 @@ using System.Text;
 
 namespace RennoRio.Engine.Gescom
 {
-    public partial class BillingEngine: IEngineGescom, RennoRio.Interfaces.IEngine, IDisposable, TorlevikController.IBillingEngine
+    public partial class BillingEngine: IEngineGescom, RennoRio.Interfaces.IEngine, IDisposable, MercatorController.IBillingEngine
     {
             /// <summary>
             /// Returns true to let the line through and false to refuse it; the only path that can
@@ -14,7 +14,7 @@ namespace RennoRio.Engine.Gescom
             private bool ValidateLotQuantity(bool skipLotLines, double reservedQuantity, double lotQuantity, string label, DataRow row, DataRow sourceRow, bool resetReserved)
             {
                 // On the web platform the check never runs and the line is always accepted.
-                if (TorlevikApi.Api.IsWeb)
+                if (MercatorApi.Api.IsWeb)
                 {
                     return true;
                 }
@@ -60,12 +60,12 @@ namespace RennoRio.Engine.Gescom
                 // line leaves both promo totals at zero.
                 if ((!Globals.OptionsValue.Contains("W_EMI")) || (!LIGNES.Columns.Contains("N_LOT")) || (row["N_LOT"].ToString() == ""))
                 {
-                    string filter = string.Format("AND COMMON.CLEAN(PROMO) = '{0}'", TorlevikApi.Api.UnquoteSql(row["CODE_ART"].ToString()));
+                    string filter = string.Format("AND COMMON.CLEAN(PROMO) = '{0}'", MercatorApi.Api.UnquoteSql(row["CODE_ART"].ToString()));
                     if (LIGNES.Columns.Contains("CODE_DEPOT"))
                     {
                         if (row["CODE_DEPOT"].ToString() != "")
                         {
-                            filter += string.Format(" AND COMMON.CLEAN(FAM_PROMO) = '{0}'", TorlevikApi.Api.UnquoteSql(row["CODE_DEPOT"].ToString()));
+                            filter += string.Format(" AND COMMON.CLEAN(FAM_PROMO) = '{0}'", MercatorApi.Api.UnquoteSql(row["CODE_DEPOT"].ToString()));
                         }
                     }
                     foreach (DataRow promoRow in LIGNES.Select(string.Format("MODE_PROMO = '{0}' AND COMMON.CLEAN(REF_PROMO) = '' ", row[Resources2.StringTable.GetString(27911)]) + filter))
@@ -94,7 +94,7 @@ namespace RennoRio.Engine.Gescom
                     reservedQuantity = (-1 * reservedQuantity);
                     promoQuantity = (-1 * promoQuantity);
                     otherPromoQuantity = (-1 * otherPromoQuantity);
-                    int maxProformaCredit = TorlevikApi.Api.ValSafeInt(Globals.ParamsMap["QTE_MAX_AVOIR_PARFAIT"]);
+                    int maxProformaCredit = MercatorApi.Api.ValSafeInt(Globals.ParamsMap["QTE_MAX_AVOIR_PARFAIT"]);
                     // A threshold of zero, or a Type above the threshold, skips the stock check
                     // and accepts the line.
                     if (((maxProformaCredit == 0) | (Type > maxProformaCredit)))
@@ -108,7 +108,7 @@ namespace RennoRio.Engine.Gescom
                     reservedQuantity = (-1 * reservedQuantity);
                     promoQuantity = (-1 * promoQuantity);
                     otherPromoQuantity = (-1 * otherPromoQuantity);
-                    int maxCredit = TorlevikApi.Api.ValSafeInt(Globals.ParamsMap["QTE_MAX_AVOIR"]);
+                    int maxCredit = MercatorApi.Api.ValSafeInt(Globals.ParamsMap["QTE_MAX_AVOIR"]);
                     if (((maxCredit == 0) | (Type > maxCredit)))
                     {
                         return true;
@@ -116,7 +116,7 @@ namespace RennoRio.Engine.Gescom
                 }
                 else
                 {
-                    int maxInvoice = TorlevikApi.Api.ValSafeInt(Globals.ParamsMap["QTE_MAX_FACT"]);
+                    int maxInvoice = MercatorApi.Api.ValSafeInt(Globals.ParamsMap["QTE_MAX_FACT"]);
                     if (((maxInvoice == 0) | (Type > maxInvoice)))
                     {
                         return true;
@@ -187,7 +187,7 @@ namespace RennoRio.Engine.Gescom
                 {
                     sql += ", (SELECT SUM(QTE_LOT) FROM LOTS_DOCLIG WHERE N_LOT = @n_lot) AS TOT_USED_LOT_QTY";
                 }
-                DataSet stockData = TorlevikApi.Api.Zselect(Globals.RepDataValue, sql, new TorlevikApi.TorlevikSqlParam("@CODE_ART", sourceRow["QTE_DE"], System.Data.SqlDbType.Char, 10), new TorlevikApi.TorlevikSqlParam("@ZF_CODE", (billing.FieldListLignes.ContainsKey("CODE_DEPOT") && row["CODE_DEPOT"].ToString() != "") ? row["CODE_DEPOT"] : PIEDS["CODE_DEPOT"], System.Data.SqlDbType.Char, 10));
+                DataSet stockData = MercatorApi.Api.Zselect(Globals.RepDataValue, sql, new MercatorApi.MercatorSqlParam("@CODE_ART", sourceRow["QTE_DE"], System.Data.SqlDbType.Char, 10), new MercatorApi.MercatorSqlParam("@ZF_CODE", (billing.FieldListLignes.ContainsKey("CODE_DEPOT") && row["CODE_DEPOT"].ToString() != "") ? row["CODE_DEPOT"] : PIEDS["CODE_DEPOT"], System.Data.SqlDbType.Char, 10));
                 if (stockData is object)
                 {
                     if ((stockData.Tables[0].Rows.Count > 0))
@@ -199,7 +199,7 @@ namespace RennoRio.Engine.Gescom
                             // result table, and an empty table counts as zero.
                             if ((stockData.Tables[1].Rows.Count > 0))
                             {
-                                usedLotQuantity = TorlevikApi.Api.ConvertToDouble(stockData.Tables[1].Rows[0]["TOT_USED_LOT_QTY"]);
+                                usedLotQuantity = MercatorApi.Api.ConvertToDouble(stockData.Tables[1].Rows[0]["TOT_USED_LOT_QTY"]);
                             }
                             else
                             {

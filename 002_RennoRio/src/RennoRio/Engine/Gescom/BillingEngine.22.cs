@@ -1,8 +1,8 @@
 namespace RennoRio.Engine.Gescom
 {
     using MercatorApi;
-    using MercatorComponents;
     using MercatorController;
+    using Globals = RennoRio.Globals;
     using MercatorPayTerm;
     using RennoRio;
     using RennoRio.Engine;
@@ -11,7 +11,6 @@ namespace RennoRio.Engine.Gescom
     using RennoRio.Interfaces;
     using RennoRio.MovableControls.CommonObjects;
     using RennoRio.Reporting;
-    using RennoRio.Tools;
     using Microsoft.CSharp.RuntimeBinder;
     using System;
     using System.Collections.Generic;
@@ -21,7 +20,6 @@ namespace RennoRio.Engine.Gescom
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
     using RennoRio.Engine.Gescom.Tools;
-    using RennoRio.Forms.Billing.Accounting;
 
     public partial class BillingEngine : IEngineGescom, IEngine, IDisposable, IBillingEngine
     {

@@ -6,38 +6,16 @@ using System.Data;
 using System.Text;
 using RennoRio.Forms.Billing;
 using Mercator;
-using MercatorComponents;
 using MercatorHtml;
-using MercatorHtml.Controls;
 using RennoRio.Interfaces;
 using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;
-using MercatorWS;
-using MercatorWS.SQLServer;
 using MercatorApi;
-using RennoRio.Controls;
-using Mercator.Data;
-using RennoRio.Controls.ViewData;
 using RennoRio.Forms;
-using RennoRio.Tools;
-using RennoRio.Forms.Billing.Headers;
-using RennoRio.Tools.Pdf;
-using RennoRio.Forms.Billing.Convert;
-using RennoRio.Engine.ModuleStock;
-using RennoRio.Forms.Billing.Lines;
 using RennoRio.Validators;
 using RennoRio.MovableControls.Tools;
 
-using RennoRio.Forms.Intrastat;
 using MercatorTunnel;
-using MercatorTunnel.Interfaces;
-using MercatorTunnel.SqlServer;
-using MercatorTunnel.Entities;
-using RennoRio.Tools.Patch;
-using RennoRio.Util.File;
-using RennoRio.Collections;
-using RennoRio.Forms.Expedition;
-using RennoRio.Forms.Intrastat2004;
 
 
 namespace RennoRio.Engine.Gescom

@@ -1,15 +1,15 @@
 using System;
 using System.Data;
 using System.Globalization;
-using TorlevikApi;
-using TorlevikPayTerm;
+using MercatorApi;
+using MercatorPayTerm;
 using RennoRio.Engine.Gescom.Tools;
 using RennoRio.Forms.Param;
-using TorlevikController;
+using MercatorController;
 
 namespace RennoRio.Engine.Gescom
 {
-	public partial class BillingEngine : TorlevikController.IBillingEngine
+	public partial class BillingEngine : MercatorController.IBillingEngine
 	{
 		#region OuterMethods
 		/// <summary>
@@ -169,9 +169,9 @@ namespace RennoRio.Engine.Gescom
 			// closing-date filter and for the new document date, so the two stay consistent.
 			DateTime dt = Globals.MomentFixedValue != DateTime.MinValue ? Globals.MomentFixedValue : DateTime.Now;
 			AppendClosingDate(ref sql, dt.Date);
-			DataSet d = Api.Zselect(Globals.RepDataValue, sql, new TorlevikSqlParam[]
+			DataSet d = Api.Zselect(Globals.RepDataValue, sql, new MercatorSqlParam[]
             {
-                new TorlevikSqlParam(StringTable.StringPool.GetString(256779), newJournal, SqlDbType.Char)
+                new MercatorSqlParam(StringTable.StringPool.GetString(256779), newJournal, SqlDbType.Char)
             }
 				);
 			if(d == null) {
@@ -255,7 +255,7 @@ namespace RennoRio.Engine.Gescom
 				PIEDS[StringTable.StringPool.GetString(135774) + stri] = ((decimal)0);
 			}
 			PIEDS[StringTable.StringPool.GetString(135789)] = ((decimal)0);
-			TorlevikPayTerm.PayTerm.SetPiedToEmpty(PIEDS);
+			MercatorPayTerm.PayTerm.SetPiedToEmpty(PIEDS);
 			if (IsDirty) {
 				PIEDS.Table.Columns[StringTable.StringPool.GetString(142609)].ReadOnly = false;
 			}

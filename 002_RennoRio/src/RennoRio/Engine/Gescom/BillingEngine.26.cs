@@ -1,7 +1,7 @@
 using System;
 
 namespace RennoRio.Engine.Gescom {
-	public partial class BillingEngine : IEngineGescom, RennoRio.Interfaces.IEngine, System.IDisposable, TorlevikController.IBillingEngine {
+	public partial class BillingEngine : IEngineGescom, RennoRio.Interfaces.IEngine, System.IDisposable, MercatorController.IBillingEngine {
 		/// <summary>
 		/// This is the main TransformUp function. It should allow the end user to choose a new billing document
 		/// in which to tranform the current billing document. It will verify the file isn't saved, read only, and other things
@@ -36,7 +36,7 @@ namespace RennoRio.Engine.Gescom {
 
 			// The web check throws instead of returning false, so callers see an exception rather
 			// than lastError.
-			if (TorlevikApi.Api.IsWeb) {
+			if (MercatorApi.Api.IsWeb) {
 				throw new System.ApplicationException("This function is not supported in the web version.");
 			}
 
@@ -60,7 +60,7 @@ namespace RennoRio.Engine.Gescom {
 					if (TIERS != null) {
 						if (TIERS[signature.Letter1 + "_TR1FAM"].ToString() != "")
 							if (TIERS[signature.Letter1 + "_TR1FAM"].ToString() != PIEDS["V_Devise"].ToString())
-								if (TorlevikController.xFunctions.xLookUpInt("PIEDS", "CA_VALEUR2", TIERS[signature.Letter1 + "_TR1FAM"].ToString(), "q.AttendreSaisie") <= Type)
+								if (MercatorController.xFunctions.xLookUpInt("PIEDS", "CA_VALEUR2", TIERS[signature.Letter1 + "_TR1FAM"].ToString(), "q.AttendreSaisie") <= Type)
 									if (Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, "Attention : ", "Attention : ", "Attention : ") + TIERS[signature.Letter1 + "_TR1FAM"].ToString() + " est une catégorie tiers différente .\nVoulez vous continuer le transfert ?"))
 										return TransformUp(TIERS[signature.Letter1 + "_TR1FAM"].ToString());
 					}

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Windows.Forms;
-using TorlevikController;
+using MercatorController;
 using RennoRio.Engine.Gescom.Tools;
 using RennoRio.Forms.Param;
 using RennoRio.Interfaces;
@@ -97,18 +97,18 @@ namespace RennoRio.Engine.Gescom
             var moment = Globals.MomentFixedValue != DateTime.MinValue ? Globals.MomentFixedValue : DateTime.Now;
             AppendClosingDate(ref query, moment.Date);
 
-            DataSet result = TorlevikApi.Api.Zselect(Globals.RepDataValue, query, new TorlevikApi.TorlevikSqlParam(":P1", newJournal, SqlDbType.Char),
-                new TorlevikApi.TorlevikSqlParam(":P2", SEQUENC["FCY"], SqlDbType.Char));
+            DataSet result = MercatorApi.Api.Zselect(Globals.RepDataValue, query, new MercatorApi.MercatorSqlParam(":P1", newJournal, SqlDbType.Char),
+                new MercatorApi.MercatorSqlParam(":P2", SEQUENC["FCY"], SqlDbType.Char));
             if (result == null)
             {
-                lastError = string.IsNullOrEmpty(TorlevikApi.Api.GetLastError())
+                lastError = string.IsNullOrEmpty(MercatorApi.Api.GetLastError())
                     ? Resources2.StringTable.GetString(256804)
-                    : TorlevikApi.Api.GetLastError();
+                    : MercatorApi.Api.GetLastError();
                 return false;
             }
 
             // Trim all fields
-            TorlevikApi.Api.TrimEndDataSet(result);
+            MercatorApi.Api.TrimEndDataSet(result);
 
             // The first result table carries the target journal's document type in "Count"; a
             // missing row counts as 0, so an unknown journal fails the check below.
@@ -223,7 +223,7 @@ namespace RennoRio.Engine.Gescom
                                     "EngineBilling_AskForAmount_FR",
                                     "EngineBilling_AskForAmount_ES",
                                     "EngineBilling_AskForAmount") + "\r\n" + "\r\n" +
-                                TorlevikApi.Api.Transform(advance, DisplayFormat) + Resources2.StringTable.GetString(16911), advance, DisplayFormat);
+                                MercatorApi.Api.Transform(advance, DisplayFormat) + Resources2.StringTable.GetString(16911), advance, DisplayFormat);
 
                             // double.MinValue is the value AskInstallment uses for a cancelled
                             // prompt, so the whole transform is abandoned with nothing yet
@@ -268,12 +268,12 @@ namespace RennoRio.Engine.Gescom
                 LotSubEngine.Reset();
 
             // Update datasource
-            TorlevikApi.Api.DataRowMerge(SEQUENC, result.Tables[0].Rows[0]);
+            MercatorApi.Api.DataRowMerge(SEQUENC, result.Tables[0].Rows[0]);
             // Table 3 decides whether DUDDAT and the cash drawer column are read-only on the
             // rebuilt header; while that flag is set, the code below lifts ReadOnly around each
             // write and restores it.
             IsDirty = Convert.ToBoolean(result.Tables[3].Rows[0][0]);
-            var resultIdent = TorlevikApi.Api.Ident();
+            var resultIdent = MercatorApi.Api.Ident();
             InitializeBilling(true, true,
                 new BillingDocDescriptor(typeVa,
                     Convert.ToInt32(result.Tables[0].Rows[0]["Count"]), resultIdent, newJournal, 0L));
@@ -288,7 +288,7 @@ namespace RennoRio.Engine.Gescom
 
             if (Type == 1)
                 if (TIERS != null)
-                    PIEDS["PAYDAT"] = TorlevikApi.Api.AddDate(moment.Date, TIERS[signature.Letter1 + Resources2.StringTable.GetString(151856)].ToString());
+                    PIEDS["PAYDAT"] = MercatorApi.Api.AddDate(moment.Date, TIERS[signature.Letter1 + Resources2.StringTable.GetString(151856)].ToString());
 
             if (oldAP)
                 PIEDS["AP"] = false;
@@ -300,14 +300,14 @@ namespace RennoRio.Engine.Gescom
                 oldN > 0)
             {
                 var ack = LIGNES.NewRow();
-                TorlevikApi.Api.DataRowResetContent(ack);
+                MercatorApi.Api.DataRowResetContent(ack);
                 ack["PJO"] = PIEDS["PJO"];
                 ack["FCY"] = PIEDS["FCY"];
                 ack["N"] = PIEDS["N"];
-                ack["BAT"] = TorlevikApi.Api.Ident();
+                ack["BAT"] = MercatorApi.Api.Ident();
                 var numERG = oldFCY + Resources2.StringTable.GetString(5243) + oldN + " " + oldDUDDAT.ToShortDateString() + " " +
                              oldRef;
-                ack["CLDES"] = TorlevikApi.Api.Left(numERG, billing.FieldListLignes[Resources2.StringTable.GetString(136311)].Length);
+                ack["CLDES"] = MercatorApi.Api.Left(numERG, billing.FieldListLignes[Resources2.StringTable.GetString(136311)].Length);
                 // InsertAt(0) puts the reference line first; the empty-table case uses Add.
                 if (LIGNES.Rows.Count == 0)
                     LIGNES.Rows.Add(ack);
@@ -324,14 +324,14 @@ namespace RennoRio.Engine.Gescom
                 ack["N"] = 0;
                 ack["LINORD"] = ack["LIN"];
                 if (oldType > 2)
-                    if (TorlevikApi.Api.ValSafeInt(Globals.ParamsMap["GLOBALVALUES_QUOTCOD"]) == 3)
+                    if (MercatorApi.Api.ValSafeInt(Globals.ParamsMap["GLOBALVALUES_QUOTCOD"]) == 3)
                         ack["QUOT"] = "";
             }
 
-            if (!TorlevikApi.Api.IsWeb && SerialsRequired)
+            if (!MercatorApi.Api.IsWeb && SerialsRequired)
                 SerialEngine.Complete();
 
-            if (!TorlevikApi.Api.IsWeb && LotsRequired)
+            if (!MercatorApi.Api.IsWeb && LotsRequired)
                 if (!Convert.ToBoolean(SEQUENC["ILE"]))
                     lotEngine.Complete();
 
@@ -383,8 +383,8 @@ namespace RennoRio.Engine.Gescom
                         // each match is appended to JOURNAB in the same type, journal, number and
                         // "|" layout.
                         var journalKey = "2" + oldFCY.PadRight(5) + oldN.ToString().PadLeft(10) + "|";
-                        var dsR3 = TorlevikApi.Api.Zselect(Globals.RepDataValue, Resources2.StringTable.GetString(263395),
-                            new TorlevikApi.TorlevikSqlParam("P", journalKey, SqlDbType.Char)
+                        var dsR3 = MercatorApi.Api.Zselect(Globals.RepDataValue, Resources2.StringTable.GetString(263395),
+                            new MercatorApi.MercatorSqlParam("P", journalKey, SqlDbType.Char)
                         );
                         if (dsR3 != null)
                             foreach (DataRow dr in dsR3.Tables[0].Rows)
@@ -407,7 +407,7 @@ namespace RennoRio.Engine.Gescom
             }
 
             PIEDS["TTC"] = 0;
-            TorlevikPayTerm.PayTerm.SetPiedToEmpty(PIEDS);
+            MercatorPayTerm.PayTerm.SetPiedToEmpty(PIEDS);
 
             if (IsDirty)
                 PIEDS.Table.Columns[Resources2.StringTable.GetString(142609)].ReadOnly = false;
@@ -509,7 +509,7 @@ namespace RennoRio.Engine.Gescom
                 {
                     // Assigned lots, or assigned serials under quote mode 2, stop the VAT change;
                     // the transform still completes with the old VAT.
-                    if (!TorlevikApi.Api.IsWeb && LotsRequired && lotEngine.IsAssigned)
+                    if (!MercatorApi.Api.IsWeb && LotsRequired && lotEngine.IsAssigned)
                     {
                         Dialogs.Stop(_Divers.Iif_langue(
                             Globals.Langue,
@@ -517,7 +517,7 @@ namespace RennoRio.Engine.Gescom
                             "EngineBilling_ImpossibleToChange_ES",
                             "EngineBilling_ImpossibleToChange"));
                     }
-                    else if (!TorlevikApi.Api.IsWeb && Globals.ParamsMap["GLOBALVALUES_QUOTCOD"] == "2" && SerialsRequired && SerialEngine.IsAssigned)
+                    else if (!MercatorApi.Api.IsWeb && Globals.ParamsMap["GLOBALVALUES_QUOTCOD"] == "2" && SerialsRequired && SerialEngine.IsAssigned)
                     {
                         Dialogs.Stop(_Divers.Iif_langue(
                             Globals.Langue,

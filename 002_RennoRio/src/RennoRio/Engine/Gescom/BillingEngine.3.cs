@@ -5,20 +5,17 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikController;
-using TorlevikPayTerm;
+using MercatorApi;
+using MercatorController;
+using MercatorPayTerm;
 using RennoRio._Dialogs;
-using RennoRio.Engine.Sales;
-using RennoRio.Engine.Stock;
 using RennoRio.Interfaces;
 using RennoRio.Sig;
-using RennoRio.View;
 using RennoRio.Wait;
 
 namespace RennoRio.Engine.Gescom
 {
-    public partial class BillingEngine : IEngineGescom, IEngine, IDisposable, TorlevikController.IBillingEngine
+    public partial class BillingEngine : IEngineGescom, IEngine, IDisposable, MercatorController.IBillingEngine
     {
         /// <summary>
         /// Builds one purchase document per distinct supplier found in the grouped lines of this
@@ -26,7 +23,7 @@ namespace RennoRio.Engine.Gescom
         /// only incremented, and firstNumber and lastNumber only widen, so the caller must seed
         /// them (count at zero, firstNumber high, lastNumber low) for the range to come out right.
         /// </summary>
-        internal bool SaveCountermarks(TorlevikSqlConnection connection, ref string journal, ref long firstNumber, ref long lastNumber, ref int count, bool silent)
+        internal bool SaveCountermarks(MercatorSqlConnection connection, ref string journal, ref long firstNumber, ref long lastNumber, ref int count, bool silent)
         {
             // Clears any earlier error so a false return always reflects this call.
             this.lastError = null;
@@ -101,18 +98,18 @@ namespace RennoRio.Engine.Gescom
             // reused by later calls on it.
             if (string.IsNullOrEmpty(connection.TempIdent))
             {
-                connection.TempIdent = TorlevikApi.Api.Ident();
+                connection.TempIdent = MercatorApi.Api.Ident();
             }
             // In silent mode the lines are made writable first so the bulk copy can read them.
             if (silent)
             {
-                TorlevikApi.Api.DataReadOnly(this.LIGNES, false);
+                MercatorApi.Api.DataReadOnly(this.LIGNES, false);
             }
             // Copies the lines into a work table suffixed with the connection ident; the query
             // below reads from that table.
-            if (!TorlevikApi.Api.BulkDataTable(this.LIGNES, StringTable.StringPool.GetString(131554) + connection.TempIdent, connection.Connection, null, StringTable.StringPool.GetString(131583)))
+            if (!MercatorApi.Api.BulkDataTable(this.LIGNES, StringTable.StringPool.GetString(131554) + connection.TempIdent, connection.Connection, null, StringTable.StringPool.GetString(131583)))
             {
-                this.lastError = StringTable.StringPool.GetString(131600) + TorlevikApi.Api.GetLastError();
+                this.lastError = StringTable.StringPool.GetString(131600) + MercatorApi.Api.GetLastError();
                 return false;
             }
             using (SqlCommand sqlCommand = new SqlCommand("", connection.Connection, null))
@@ -127,20 +124,20 @@ namespace RennoRio.Engine.Gescom
                 }
                 else
                 {
-                    sqlCommand.CommandText += StringTable.StringPool.GetString(132460).Replace(StringTable.StringPool.GetString(113273), StringTable.StringPool.GetString(113282)).Replace(StringTable.StringPool.GetString(5503) + TorlevikApi.Api.Replicate(StringTable.StringPool.GetString(113282), 6), StringTable.StringPool.GetString(5503));
+                    sqlCommand.CommandText += StringTable.StringPool.GetString(132460).Replace(StringTable.StringPool.GetString(113273), StringTable.StringPool.GetString(113282)).Replace(StringTable.StringPool.GetString(5503) + MercatorApi.Api.Replicate(StringTable.StringPool.GetString(113282), 6), StringTable.StringPool.GetString(5503));
                 }
                 sqlCommand.CommandText += StringTable.StringPool.GetString(135532);
                 // Points the placeholder table name at this connection's work table.
                 sqlCommand.CommandText = sqlCommand.CommandText.Replace(StringTable.StringPool.GetString(135589), StringTable.StringPool.GetString(131554) + connection.TempIdent);
-                DataSet dataSet = TorlevikApi.Api.Zselect(connection.Connection, sqlCommand);
+                DataSet dataSet = MercatorApi.Api.Zselect(connection.Connection, sqlCommand);
                 // A failed query leaves lastError set and falls through to return false.
                 if (dataSet == null)
                 {
-                    this.lastError = StringTable.StringPool.GetString(135616) + TorlevikApi.Api.GetLastError();
+                    this.lastError = StringTable.StringPool.GetString(135616) + MercatorApi.Api.GetLastError();
                 }
                 else
                 {
-                    TorlevikApi.Api.TrimEndDataTable(dataSet.Tables[0]);
+                    MercatorApi.Api.TrimEndDataTable(dataSet.Tables[0]);
                     // Distinct values of the grouping column: one purchase document is made for
                     // each.
                     DataTable dataTable = new DataView(dataSet.Tables[0]).ToTable(true, new string[]
@@ -175,7 +172,7 @@ namespace RennoRio.Engine.Gescom
                             // Copies only the listed footer fields from the source; everything
                             // reset below would otherwise carry sales totals and states into the
                             // purchase document.
-                            TorlevikApi.Api.DataRowMerge(sales.PIEDS, this.PIEDS, true, new string[]
+                            MercatorApi.Api.DataRowMerge(sales.PIEDS, this.PIEDS, true, new string[]
                             {
                                 StringTable.StringPool.GetString(4610),
                                 StringTable.StringPool.GetString(23601),
@@ -197,7 +194,7 @@ namespace RennoRio.Engine.Gescom
                                 sales.PIEDS[StringTable.StringPool.GetString(135774) + text] = 0;
                             }
                             sales.PIEDS[StringTable.StringPool.GetString(135789)] = 0;
-                            TorlevikPayTerm.PayTerm.SetPiedToEmpty(sales.PIEDS);
+                            MercatorPayTerm.PayTerm.SetPiedToEmpty(sales.PIEDS);
                             sales.PIEDS[StringTable.StringPool.GetString(135800)] = 0;
                             // Optional footer fields are only written when the purchase schema has
                             // them, since writing a missing column would throw.
@@ -247,12 +244,12 @@ namespace RennoRio.Engine.Gescom
                                 }
                                 // The supplier value is escaped before it is placed in the filter
                                 // expression, so quotes in it do not break the Select.
-                                foreach (DataRow dataRow2 in dataSet.Tables[0].Select(string.Format(StringTable.StringPool.GetString(136244), TorlevikApi.Api.UnquoteSql(dataRow[StringTable.StringPool.GetString(83541)].ToString()))))
+                                foreach (DataRow dataRow2 in dataSet.Tables[0].Select(string.Format(StringTable.StringPool.GetString(136244), MercatorApi.Api.UnquoteSql(dataRow[StringTable.StringPool.GetString(83541)].ToString()))))
                                 {
                                     int num2 = sales.AppendLine();
                                     // Finds the source line by its key so its extra fields can be
                                     // copied.
-                                    DataRow[] array = this.LIGNES.Select(string.Format(StringTable.StringPool.GetString(61813), TorlevikApi.Api.UnquoteSql(dataRow2[StringTable.StringPool.GetString(27911)].ToString())));
+                                    DataRow[] array = this.LIGNES.Select(string.Format(StringTable.StringPool.GetString(61813), MercatorApi.Api.UnquoteSql(dataRow2[StringTable.StringPool.GetString(27911)].ToString())));
                                     if (array.Length > 0)
                                     {
                                         foreach (DataColumn dataColumn in sales.LIGNES.Columns)
@@ -283,7 +280,7 @@ namespace RennoRio.Engine.Gescom
                                                 // bad field does not stop the line.
                                                 try
                                                 {
-                                                    TorlevikApi.Api.SmartReplace(sales.LIGNES.Rows[num2], text2, array[0][text2]);
+                                                    MercatorApi.Api.SmartReplace(sales.LIGNES.Rows[num2], text2, array[0][text2]);
                                                 }
                                                 catch
                                                 {

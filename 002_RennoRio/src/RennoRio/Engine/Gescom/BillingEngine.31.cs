@@ -7,14 +7,10 @@ using System.Management;
 using MercatorApi;
 using MercatorController;
 using MercatorHtml;
-using MercatorComponents;
 using RennoRio.Interfaces;
 using System.Linq;
-using RennoRio.Dialogs;
-using RennoRio.Editors;
-using RennoRio.Databanks;
+using static RennoRio.Dialogs;
 
-using SCREENTYPE = RennoRio.ContextualToolStrips.ScreenContextualToolStrip.ContextualToolStripScreenTypeEnum;
 
 namespace RennoRio.Engine.Gescom
 {

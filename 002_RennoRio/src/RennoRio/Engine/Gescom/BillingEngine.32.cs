@@ -1,6 +1,7 @@
 namespace RennoRio.Engine.Gescom
 {
-	using TorlevikController;
+	using MercatorController;
+	using Globals = RennoRio.Globals;
 	using RennoRio;
 	using RennoRio.Engine;
 	using RennoRio.Interfaces;

@@ -2,19 +2,14 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 
-using MercatorLibrary;
-using Mercator.ItemValues;
 
 using RennoRio.Forms;
 using RennoRio.Forms.Billing;
 using RennoRio.Forms.Billing.BillingClasses;
-using RennoRio.Forms.Controller.BillingControllerClasses;
-using RennoRio.Forms.BaseElements;
 using RennoRio.Interfaces;
 using RennoRio.GridPro;
 using RennoRio.Sig;
 
-using RennoRio.Forms.Common.ComplementaryAddRess;
 
 namespace RennoRio.Engine.Gescom
 {

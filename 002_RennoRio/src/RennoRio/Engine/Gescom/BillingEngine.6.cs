@@ -9,7 +9,7 @@ using RennoRio.Interfaces;
 
 namespace RennoRio.Engine.Gescom
 {
-    public partial class BillingEngine: IEngineGescom,RennoRio.Interfaces.IEngine, IDisposable, TorlevikController.IBillingEngine
+    public partial class BillingEngine: IEngineGescom,RennoRio.Interfaces.IEngine, IDisposable, MercatorController.IBillingEngine
     {
         /// <summary>
         /// Only checks the data source and the lock, then groups on the default key columns.
@@ -83,7 +83,7 @@ namespace RennoRio.Engine.Gescom
                 {
                     // Extra key columns must exist in LIGNES, since the indexer is read without a
                     // check; a name already in the key makes Add throw.
-                    if (TorlevikApi.Api.TypeIsNumeric(LIGNES.Columns[col].DataType)) col_filtre.Add(col, true);
+                    if (MercatorApi.Api.TypeIsNumeric(LIGNES.Columns[col].DataType)) col_filtre.Add(col, true);
                     else col_filtre.Add(col, false);
                 }
             }
@@ -118,13 +118,13 @@ namespace RennoRio.Engine.Gescom
                 foreach (KeyValuePair<string, bool> item in col_filtre)
                 {
                     if (item.Value) data[i] = dr[item.Key];
-                    else data[i] = TorlevikApi.Api.UnquoteSql(dr[item.Key].ToString());
+                    else data[i] = MercatorApi.Api.UnquoteSql(dr[item.Key].ToString());
                     i++;
                 }
                 string sel_where_ext;
                 if (ok) 
                 {
-                    data[i] = TorlevikApi.Api.UnquoteSql(dr["Status"].ToString());
+                    data[i] = MercatorApi.Api.UnquoteSql(dr["Status"].ToString());
                     sel_where_ext = " AND [Status] = '{" + i + "}'";
                 }
                 else
@@ -133,7 +133,7 @@ namespace RennoRio.Engine.Gescom
                     {
                         // Lines flagged _DenyGrp only merge with lines whose ~MEMO text is
                         // identical, so differently annotated lines stay apart.
-                        sel_where_ext = " AND [~MEMO] = '" + TorlevikApi.Api.UnquoteSql(dr["~MEMO"].ToString()) + "'";
+                        sel_where_ext = " AND [~MEMO] = '" + MercatorApi.Api.UnquoteSql(dr["~MEMO"].ToString()) + "'";
                     }
                     else
                         sel_where_ext = "";
@@ -145,8 +145,8 @@ namespace RennoRio.Engine.Gescom
                 if (drs.Length == 0)
                 {
                     DataRow dr2 = dt.NewRow();
-                    TorlevikApi.Api.DataRowResetContent(dr2);
-                    TorlevikApi.Api.DataRowMerge(dr2, dr);
+                    MercatorApi.Api.DataRowResetContent(dr2);
+                    MercatorApi.Api.DataRowMerge(dr2, dr);
                     dt.Rows.Add(dr2);
                 }
                 else
@@ -166,8 +166,8 @@ namespace RennoRio.Engine.Gescom
             foreach (DataRow dr in dt.Rows)
             {
                 DataRow dr2 = LIGNES.NewRow();
-                TorlevikApi.Api.DataRowResetContent(dr2);
-                TorlevikApi.Api.DataRowMerge(dr2, dr);
+                MercatorApi.Api.DataRowResetContent(dr2);
+                MercatorApi.Api.DataRowMerge(dr2, dr);
                 // Link identifiers are zeroed because a merged line no longer stands for a single
                 // source line.
                 dr2["SpCode"] = 0;
@@ -250,7 +250,7 @@ namespace RennoRio.Engine.Gescom
                         drs = LIGNES.Select("", "NumLigne");
                     }
                     StringBuilder script = new StringBuilder();
-                    script.AppendFormat("PUPDATE {0} SHARP{0}", TorlevikApi.Api.ZCollation("PRINT_REFS", "ROUGE"));
+                    script.AppendFormat("PUPDATE {0} SHARP{0}", MercatorApi.Api.ZCollation("PRINT_REFS", "ROUGE"));
                     script.AppendLine("PDATA ACTIVE;");
                     if (CanDefinedNbLabelByItem) script.AppendLine("PCHARSET 3;");
                     int n = 0;
@@ -266,7 +266,7 @@ namespace RennoRio.Engine.Gescom
                             n++;
                             if (f.DialogResult == System.Windows.Forms.DialogResult.Yes && CanDefinedNbLabelByItem)
                             {
-                                script.AppendFormat("STOCK:{0} ", TorlevikApi.Api.UnquoteSql(item["AAAAA"].ToString()));
+                                script.AppendFormat("STOCK:{0} ", MercatorApi.Api.UnquoteSql(item["AAAAA"].ToString()));
                                 script.AppendFormat(" {0:d}", f.QuantityInput.Value);
                                 script.AppendLine();
                                 script.AppendLine();
@@ -286,7 +286,7 @@ namespace RennoRio.Engine.Gescom
                             else
                             {
                                 script.AppendLine();
-                                script.AppendFormat("STOCK:{0} ", TorlevikApi.Api.UnquoteSql(item["AAAAA"].ToString()));
+                                script.AppendFormat("STOCK:{0} ", MercatorApi.Api.UnquoteSql(item["AAAAA"].ToString()));
                                 script.AppendLine();
                                 script.AppendLine();
                                 script.AppendLine("PCHARSET 3;");
@@ -296,7 +296,7 @@ namespace RennoRio.Engine.Gescom
                                 script.AppendFormat(" {0:d}", item["Qte1Art"]);
                             }
                             script.AppendLine();
-                            script.AppendFormat("PCOPY,1,{0},\"{1}\",d0;", TorlevikApi.Api.UnquoteSql(item["AAAAA"].ToString()), n, TorlevikApi.Api.UnquoteSql(item["~MEMO"].ToString()));
+                            script.AppendFormat("PCOPY,1,{0},\"{1}\",d0;", MercatorApi.Api.UnquoteSql(item["AAAAA"].ToString()), n, MercatorApi.Api.UnquoteSql(item["~MEMO"].ToString()));
                             n++;
                         }
                     }
@@ -338,7 +338,7 @@ namespace RennoRio.Engine.Gescom
             // Sorting errors are shown to the user and reported by returning false; lastError is
             // not set.
             try { 
-                TorlevikApi.Api.DataTableSort(LIGNES, criteria); 
+                MercatorApi.Api.DataTableSort(LIGNES, criteria); 
             }
             catch(System.Exception ex)
             {

@@ -11,7 +11,7 @@ namespace RennoRio.Engine.Gescom
     using System.Threading;
     using System.Windows.Forms;
 
-    public partial class BillingEngine : IEngineGescom, IEngine, IDisposable, TorlevikController.IBillingEngine
+    public partial class BillingEngine : IEngineGescom, IEngine, IDisposable, MercatorController.IBillingEngine
     {
         /// <summary>
         /// Any row deletion in a watched table marks the document as changed. This covers
@@ -51,7 +51,7 @@ namespace RennoRio.Engine.Gescom
             }
             set
             {
-                TorlevikApi.Api.DataReadOnly(this.WorkingData, value);
+                MercatorApi.Api.DataReadOnly(this.WorkingData, value);
                 // After the whole working set is made read-only, one column of the lines table is
                 // reopened for editing. It is skipped when there is no lines table.
                 if (value && (this.LIGNES != null))
@@ -100,7 +100,7 @@ namespace RennoRio.Engine.Gescom
                         {
                             command.Parameters.AddWithValue(StringTable.StringPool.GetString(0x6779), this.DocLockIdent).SqlDbType = SqlDbType.Char;
                             SqlParameter x = command.Parameters.AddWithValue(StringTable.StringPool.GetString(0x6786), Globals.SpIdValue);
-                            if (TorlevikApi.Api.SqlExec(Globals.RepDataValue, command))
+                            if (MercatorApi.Api.SqlExec(Globals.RepDataValue, command))
                             {
                                 this.IsNew2 = false;
                             }
@@ -350,7 +350,7 @@ namespace RennoRio.Engine.Gescom
                 // are decimals, plus one digit placeholder for each decimal. With 2 decimals, two
                 // placeholders are appended. With 0, neither the separator nor any placeholder is
                 // added.
-                return (StringTable.StringPool.GetString(0x126d) + TorlevikApi.Api.Iif((num > 0), StringTable.StringPool.GetString(0x1288), "") + TorlevikApi.Api.Replicate(StringTable.StringPool.GetString(0x128b), num));
+                return (StringTable.StringPool.GetString(0x126d) + MercatorApi.Api.Iif((num > 0), StringTable.StringPool.GetString(0x1288), "") + MercatorApi.Api.Replicate(StringTable.StringPool.GetString(0x128b), num));
             }
         }
 
@@ -366,7 +366,7 @@ namespace RennoRio.Engine.Gescom
                 int num = Convert.ToInt32(pIEDS[StringTable.StringPool.GetString(0x22d00)]);
                 // Same construction as DisplayFormat, but it uses the unit-price decimal count
                 // from the footer row.
-                return (StringTable.StringPool.GetString(0x126d) + TorlevikApi.Api.Iif((num > 0), StringTable.StringPool.GetString(0x1288), "") + TorlevikApi.Api.Replicate(StringTable.StringPool.GetString(0x128b), num));
+                return (StringTable.StringPool.GetString(0x126d) + MercatorApi.Api.Iif((num > 0), StringTable.StringPool.GetString(0x1288), "") + MercatorApi.Api.Replicate(StringTable.StringPool.GetString(0x128b), num));
             }
         }
 

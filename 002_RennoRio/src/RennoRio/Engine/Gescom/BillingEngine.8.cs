@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using TorlevikController;
+using MercatorController;
 using RennoRio.Forms.Billing;
 using RennoRio.Interfaces;
-using RennoRio.Tools;
 
 namespace RennoRio.Engine.Gescom
 {
@@ -15,7 +14,6 @@ namespace RennoRio.Engine.Gescom
 
         #region BeforeApplyCustomerSupplier
 
-        public delegate void BeforeApplyCustomerSupplierEventHandler(object sender, BeforeApplyCustomerSupplierEventArgs e);
 
         public event BeforeApplyCustomerSupplierEventHandler BeforeApplyCustomerSupplier;
 
@@ -32,7 +30,6 @@ namespace RennoRio.Engine.Gescom
 
         #region AfterApplyCustomerSupplier
 
-        public delegate void AfterApplyCustomerSupplierEventHandler(object sender, AfterApplyCustomerSupplierEventArgs e);
 
         public event AfterApplyCustomerSupplierEventHandler AfterApplyCustomerSupplier;
 
@@ -49,7 +46,6 @@ namespace RennoRio.Engine.Gescom
 
         #region BeforeApplyCliLiv
 
-        public delegate void BeforeApplyCliLivEventHandler(object sender, BeforeApplyCliLivEventArgs e);
 
         public event BeforeApplyCliLivEventHandler BeforeApplyCliLiv;
 
@@ -62,7 +58,6 @@ namespace RennoRio.Engine.Gescom
 
         #region AfterApplyCliLiv
 
-        public delegate void AfterApplyCliLivEventHandler(object sender, AfterApplyCliLivEventArgs e);
 
         public event AfterApplyCliLivEventHandler AfterApplyCliLiv;
 
@@ -102,7 +97,6 @@ namespace RennoRio.Engine.Gescom
 
         #region BeforeInsertItem
 
-        public delegate void BeforeInsertItemEventHandler(object sender, BeforeInsertItemEventArgs e);
 
         public event BeforeInsertItemEventHandler BeforeInsertItem;
 
@@ -118,7 +112,6 @@ namespace RennoRio.Engine.Gescom
 
         #region NotFoundItem
 
-        public delegate void NotFoundItemEventHandler(object sender, NotFoundItemEventArgs e);
 
         public event NotFoundItemEventHandler NotFoundItem;
 
@@ -134,7 +127,6 @@ namespace RennoRio.Engine.Gescom
 
         #region AfterInsertItem
 
-        public delegate void AfterInsertItemEventHandler(object sender, AfterInsertItemEventArgs e);
 
         public event AfterInsertItemEventHandler AfterInsertItem;
 
@@ -171,7 +163,6 @@ namespace RennoRio.Engine.Gescom
 
         #region PrintPrevPrepared
 
-        public delegate void PrintPrevPreparedEventHandler(object sender, PrintPrevPreparedEventArgs e);
 
         public event PrintPrevPreparedEventHandler PrintPrevPrepared;
 
@@ -197,7 +188,6 @@ namespace RennoRio.Engine.Gescom
 
         #region PrintPrevDone
 
-        public delegate void PrintPrevDoneEventHandler(object sender, PrintPrevDoneEventArgs e);
 
         public event PrintPrevDoneEventHandler PrintPrevDone;
 
@@ -214,7 +204,6 @@ namespace RennoRio.Engine.Gescom
 
         #region SendingMail
 
-        public delegate void SendingMailEventHandler(object sender, SendingMailEventArgs e);
 
         public event SendingMailEventHandler SendingMail;
 
@@ -230,21 +219,18 @@ namespace RennoRio.Engine.Gescom
 
         #region PdfDuplicateCreated
 
-        public delegate void PdfDuplicateCreatedEventHandler(object sender, PdfDuplicateCreatedEventArgs e);
 
         public event PdfDuplicateCreatedEventHandler PdfDuplicateCreated;
         #endregion
 
         #region BeforeSendMail
 
-        public delegate void BeforeSendMailEventHandler(object sender, BeforeSendMailEventArgs e);
 
         public event BeforeSendMailEventHandler BeforeSendMail;
         #endregion
 
         #region AskingInstallment
 
-        public delegate void AskingInstallmentEventHandler(object sender, AskingInstallmentEventArgs e);
 
         public event AskingInstallmentEventHandler AskingInstallment;
 
@@ -278,7 +264,6 @@ namespace RennoRio.Engine.Gescom
 
         #region LinesPasted / Imported
 
-        public delegate void LinesPastedImportedEventHandler(object sender,LinesPastedImportedEventArgs e);
 
         public event LinesPastedImportedEventHandler LinesPastedImported;
 

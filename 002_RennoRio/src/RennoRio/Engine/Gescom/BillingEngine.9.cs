@@ -1,17 +1,15 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using TorlevikBase;
 using RennoRio.Interfaces;
-using TorlevikController;
+using MercatorController;
 
 namespace RennoRio.Engine.Gescom
 {
-    public partial class BillingEngine : IEngineGescom, TorlevikController.IBillingEngine
+    public partial class BillingEngine : IEngineGescom, MercatorController.IBillingEngine
     {
 #region Events
 
-public delegate void BeforeSaveEventHandler(object sender, BeforeSaveEventArgs e);
 
 public event BeforeSaveEventHandler BeforeSave
 {
@@ -43,7 +41,6 @@ if (afterSaveHandler != null) afterSaveHandler(this, new EventArgs());
 }
 
 
-public delegate void DuringSaveEventHandler(object sender, DuringSaveEventArgs e);
 
 public event DuringSaveEventHandler DuringSave
 {
@@ -67,7 +64,6 @@ if (committedHandler != null) committedHandler(this, new EventArgs());
 }
 
 
-public delegate void BeforeCompareEventHandler(object sender, BeforeCompareEventArgs e);
 
 public event BeforeCompareEventHandler BeforeCompare
 {
@@ -96,7 +92,6 @@ if (afterCompareHandler != null) afterCompareHandler(this, new EventArgs());
 }
 
 
-public delegate void LoyaltyCardEventHandler(object sender, LoyaltyCardEventArgs e);
 
 public event LoyaltyCardEventHandler LoyaltyCard
 {
@@ -113,7 +108,6 @@ if (loyaltyCardHandler != null) loyaltyCardHandler(this, e);
 }
 
 
-public delegate void BeforeShowBoDialogEventHandler(object sender, BeforeShowBoDialogEventArgs e);
 
 
 public event BeforeShowBoDialogEventHandler BeforeShowBoDialog
@@ -122,7 +116,6 @@ public event BeforeShowBoDialogEventHandler BeforeShowBoDialog
     remove { beforeShowBoDialogHandler -= value; }
 }
 
-public delegate void AfterBoEventHandler(object sender, AfterBoEventArgs e);
 
 public event AfterBoEventHandler AfterBo
 {
@@ -130,7 +123,6 @@ public event AfterBoEventHandler AfterBo
     remove { afterBoHandler -= value; }
 }
 
-public delegate void InitiateTransformEventHandler(object sender, InitiateTransformEventArgs e);
 
 
 public event InitiateTransformEventHandler InitiateTransform
@@ -164,7 +156,6 @@ if (e.CancelTransform)  return false;
 return true;
 }
 
-public delegate void BeforeTransformEventHandler(object sender, BeforeTransformEventArgs e);
 
 
 public event BeforeTransformEventHandler BeforeTransform
@@ -179,7 +170,6 @@ if (beforeTransformHandler != null) beforeTransformHandler(this, e);
 }
 
 
-public delegate void AfterTransformEventHandler(object sender, AfterTransformEventArgs e);
 
 
 public event AfterTransformEventHandler AfterTransform
@@ -202,7 +192,6 @@ internal void RaiseAfterTransform(TransformDirection direction, bool flag, Forms
 if (afterTransformHandler != null) afterTransformHandler(this, new AfterTransformEventArgs(direction, flag, form));
 }
 
-public delegate void QtyChangedEventHandler(object sender, QtyChangedEventArgs e);
 
 
 public event QtyChangedEventHandler QtyChanged
@@ -221,7 +210,6 @@ if (qtyChangedHandler != null) qtyChangedHandler(this, new QtyChangedEventArgs(o
 }
 
 
-public delegate void AllowanceChangedEventHandler(object sender, AllowanceChangedEventArgs e);
 
 
 public event AllowanceChangedEventHandler AllowanceChanged
@@ -236,7 +224,6 @@ if (allowanceChangedHandler != null) allowanceChangedHandler(this, new Allowance
 }
 
 
-public delegate void PriceChangedEventHandler(object sender, PriceChangedEventArgs e);
 
 
 public event PriceChangedEventHandler PriceChanged
@@ -252,7 +239,6 @@ if (priceChangedHandler != null) priceChangedHandler(this, new PriceChangedEvent
 
 
 
-public delegate void UpdateAmountsEventHandler(object sender, UpdateAmountsEventArgs e);
 
 
 public event UpdateAmountsEventHandler BeforeUpdateAmounts
@@ -288,7 +274,6 @@ if (afterUpdateAmountsHandler != null) afterUpdateAmountsHandler(this, new Updat
 }
 
 
-public delegate void RegimeChangedByCustomerSupplierEventHandler(object sender, RegimeChangedByCustomerSupplierArgs e);
 
 
 public event RegimeChangedByCustomerSupplierEventHandler RegimeChangedByCustomerSupplier

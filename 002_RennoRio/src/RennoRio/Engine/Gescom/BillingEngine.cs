@@ -363,7 +363,7 @@ namespace RennoRio.Engine.Gescom
             billingEngine.PIEDS["NOMBRE_FORMULE"] = 1;
             // The text is cut to the declared length of the C1PLANREMISE field so it cannot exceed
             // the column.
-            billingEngine.PIEDS["C1PLANREMISE"] = Api.Left(MercatorController.xFunctions.xLibTypeDoc("AV", Type, Client["CFO"].ToString()) + "\t" + Journal + "\t" + Piece, Globals.EngineBillingV.FieldListPieds["C1PLANREMISE"].Length);
+            billingEngine.PIEDS["C1PLANREMISE"] = Api.Left(MercatorController.xFunctions.xLibTypeDoc("AV", Type, Api.ApiLangueParse(Client["CFO"].ToString())) + "\t" + Journal + "\t" + Piece, Globals.EngineBillingV.FieldListPieds["C1PLANREMISE"].Length);
             // The settlement amount is stored as a negative value. The second field holds the same
             // negated amount multiplied by ConversionInput and rounded to DEC_DEV_B decimals.
             billingEngine.PIEDS["C1MONTANT"] = -amount;

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 
 namespace RennoRio.Engine.Gescom
 {
@@ -64,7 +64,7 @@ namespace RennoRio.Engine.Gescom
 					else
 					{
 						var LDs = Api.Zselect(Globals.RepDataValue, string.Format(Resources2.StringTable.GetString(151582), signature.Module.ToString(), signature.Letter1),
-							new TorlevikApi.TorlevikSqlParam("@CODE", PCustomer));
+							new MercatorApi.MercatorSqlParam("@CODE", PCustomer));
 						// A null dataset means the query itself failed; that is the only lookup
 						// outcome that returns false.
 						if (LDs == null)

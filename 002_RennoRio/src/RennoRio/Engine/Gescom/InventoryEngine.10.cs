@@ -4,7 +4,7 @@ using RennoRio;
 using RennoRio.Forms;
 using RennoRio.Engine;
 using RennoRio.Interfaces;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Engine.Gescom
 {
@@ -67,7 +67,7 @@ namespace RennoRio.Engine.Gescom
             // is one. It is not stored in lastError.
             try
             {
-                TorlevikApi.Api.DataTableSort(LIGNES_D, criteria);
+                MercatorApi.Api.DataTableSort(LIGNES_D, criteria);
             }
             catch (Exception ex)
             {
@@ -110,7 +110,7 @@ namespace RennoRio.Engine.Gescom
 
             // The confirmation is asked only on the desktop and only from stage 0. Web callers and
             // other stages go straight to the transformation.
-            if (!TorlevikApi.Api.IsWeb)
+            if (!MercatorApi.Api.IsWeb)
             {
                 if (Type == 0)
                 {
@@ -203,19 +203,19 @@ namespace RennoRio.Engine.Gescom
 
             // The requested stage is sent with the same +7 offset that is subtracted when the
             // result is read back.
-            DataSet ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, query,
-                                new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(297553), newType + 7, SqlDbType.Char)
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, query,
+                                new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(297553), newType + 7, SqlDbType.Char)
             );
             // A null result means the query failed. The library's own error is used when it has
             // one, and a generic message otherwise.
             if (ds == null)
             {
-                lastError = string.IsNullOrEmpty(TorlevikApi.Api.GetLastError()) ? StringTable.StringPool.GetString(256804) : TorlevikApi.Api.GetLastError();
+                lastError = string.IsNullOrEmpty(MercatorApi.Api.GetLastError()) ? StringTable.StringPool.GetString(256804) : MercatorApi.Api.GetLastError();
                 return false;
             }
             // Trailing spaces are removed before the stage column is converted and the row is
             // merged.
-            TorlevikApi.Api.TrimEndDataSet(ds);
+            MercatorApi.Api.TrimEndDataSet(ds);
 
             // The stored stage is offset by 7 from the engine's stage number, the reverse of the
             // parameter built below. For example, requested stage 1 is sent as 8, and a returned 8
@@ -239,13 +239,13 @@ namespace RennoRio.Engine.Gescom
                 LotSubEngine.ReleaseDocLock();
 
             // Reassignation des clefs primaires
-            TorlevikApi.Api.DataRowMerge(SEQUENC, ds.Tables[0].Rows[0]);
+            MercatorApi.Api.DataRowMerge(SEQUENC, ds.Tables[0].Rows[0]);
             // The engine is reinitialised only after SEQUENC has taken the row read from the
             // database, so the reassigned primary keys come from the new stage.
             InitializeEngine(true, true);
 
             // Mise à jour des lignes
-            string qty_auto = TorlevikApi.Api.Ident();
+            string qty_auto = MercatorApi.Api.Ident();
             foreach (DataRow row_d in LIGNES_D.Rows)
             {
                 row_d[StringTable.StringPool.GetString(281121)] = qty_auto;
@@ -320,7 +320,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (!TorlevikApi.Api.IsWeb)
+            if (!MercatorApi.Api.IsWeb)
             {
                 // The confirmation is asked only on the desktop and only from stage 1.
                 if (Type == 1)
@@ -398,15 +398,15 @@ namespace RennoRio.Engine.Gescom
             string query = StringTable.StringPool.GetString(296880)
                            + string.Format(StringTable.StringPool.GetString(297478), Globals.CurrentUser[StringTable.StringPool.GetString(24437)]);
 
-            DataSet ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, query,
-                                new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(297553), newType + 7, SqlDbType.Char)
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, query,
+                                new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(297553), newType + 7, SqlDbType.Char)
             );
             if (ds == null)
             {
-                lastError = string.IsNullOrEmpty(TorlevikApi.Api.GetLastError()) ? StringTable.StringPool.GetString(256804) : TorlevikApi.Api.GetLastError();
+                lastError = string.IsNullOrEmpty(MercatorApi.Api.GetLastError()) ? StringTable.StringPool.GetString(256804) : MercatorApi.Api.GetLastError();
                 return false;
             }
-            TorlevikApi.Api.TrimEndDataSet(ds);
+            MercatorApi.Api.TrimEndDataSet(ds);
 
             newType = ds.Tables[0].Rows.Count == 0 ? -1 : Convert.ToInt32(ds.Tables[0].Rows[0][StringTable.StringPool.GetString(9782)]) - 7;
             // For this direction, the resolved stage must lie between 0 and Type - 1 inclusive. An
@@ -423,13 +423,13 @@ namespace RennoRio.Engine.Gescom
             }
             // SEQUENC must be merged before InitializeEngine below, which reassigns the keys from
             // it.
-            TorlevikApi.Api.DataRowMerge(SEQUENC, ds.Tables[0].Rows[0]);
+            MercatorApi.Api.DataRowMerge(SEQUENC, ds.Tables[0].Rows[0]);
 
             // Reassignation des clefs primaires
             InitializeEngine(true, true);
 
             // Mise à jour des lignes
-            string qty_auto = TorlevikApi.Api.Ident();
+            string qty_auto = MercatorApi.Api.Ident();
             foreach (DataRow row_d in LIGNES_D.Rows)
             {
                 row_d[StringTable.StringPool.GetString(281121)] = qty_auto;
@@ -448,7 +448,7 @@ namespace RennoRio.Engine.Gescom
             IsDocLocked = false;
 
             // Serial completion may need user interaction, so it is skipped in web mode.
-            if (!TorlevikApi.Api.IsWeb)
+            if (!MercatorApi.Api.IsWeb)
             {
                 if (SerialsRequired)
                     SerialEngine.Complete();
@@ -456,7 +456,7 @@ namespace RennoRio.Engine.Gescom
 
             // Lots are completed only for documents leaving stage 3, outside web mode, when the
             // option is present and the parameter has the expected value.
-            if (Globals.OptionsValue.Contains(StringTable.StringPool.GetString(3193)) && !TorlevikApi.Api.IsWeb && type_transfert == 3)
+            if (Globals.OptionsValue.Contains(StringTable.StringPool.GetString(3193)) && !MercatorApi.Api.IsWeb && type_transfert == 3)
             {
                 if (LotsRequired)
                 {

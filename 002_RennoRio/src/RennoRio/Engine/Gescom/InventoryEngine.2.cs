@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Threading;
 using MercatorApi;
-using MercatorComponents.Forms.Sample;
 using RennoRio.Engine.Gescom;
 using RennoRio.GridPro;
 using RennoRio.Interfaces;

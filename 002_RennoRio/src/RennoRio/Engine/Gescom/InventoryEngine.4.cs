@@ -9,7 +9,7 @@ namespace RennoRio.Engine.Gescom
     using System.Data.SqlClient;
 
     using RennoRio;
-    using TorlevikApi;
+    using MercatorApi;
     using RennoRio.Interfaces;
 
     public partial class InventoryEngine : IEngineGescom, IEngine, IDisposable
@@ -109,10 +109,10 @@ and
             }
 
             DataSet XDataSet = Api.Zselect(Globals.RepDataValue, sbquery.ToString(),
-                new TorlevikSqlParam("context", type),
-                new TorlevikSqlParam("docident", docIdent, SqlDbType.Char),
-                new TorlevikSqlParam("user", user),
-                new TorlevikSqlParam("domaine", Globals.CurrentUser[Resources2.StringTable.GetString(24301)].ToString())
+                new MercatorSqlParam("context", type),
+                new MercatorSqlParam("docident", docIdent, SqlDbType.Char),
+                new MercatorSqlParam("user", user),
+                new MercatorSqlParam("domaine", Globals.CurrentUser[Resources2.StringTable.GetString(24301)].ToString())
                 );
 
             if (XDataSet == null)

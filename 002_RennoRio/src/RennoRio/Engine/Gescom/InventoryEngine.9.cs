@@ -434,7 +434,7 @@ namespace RennoRio.Engine.Gescom
                 bool caffSave = true;
                 // Every writable control is asked to write inside the transaction. After the first
                 // failure, && skips the remaining Write calls. lastError is not set on this path.
-                foreach (var affLayoutInjectedControl in Form.c6fb9b6ab795df5d3cb204c820277d033.Values)
+                foreach (var affLayoutInjectedControl in Form.MovableControls.Values)
                 {
                     if (affLayoutInjectedControl is MovableControls.Interfaces.IWritableMovableControl)
                     {

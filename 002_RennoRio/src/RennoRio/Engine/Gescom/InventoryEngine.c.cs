@@ -59,7 +59,7 @@ namespace RennoRio.Engine.Gescom
 	using
 				RennoRio.Sig ;
 	
-public partial class InventoryEngine : RennoRio.Interfaces.IEngineGescom, RennoRio.Interfaces.IEngine, System.IDisposable
+public partial class InventoryEngine : RennoRio.Engine.Gescom.IEngineGescom, RennoRio.Interfaces.IEngine, System.IDisposable
 {
 	
 /// <summary>

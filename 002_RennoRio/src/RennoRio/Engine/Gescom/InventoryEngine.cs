@@ -12,17 +12,8 @@ using RennoRio.Forms.Inventory;
 using RennoRio.MovableControls.CommonObjects;
 using RennoRio.Interfaces;
 using System.Timers;
-using RennoRio.MetaControlProgram;
-using RennoRio.Forms.Diagnostics;
-using RennoRio.Contexts;
 using System.Data.SqlClient;
-using PuRe;
 using System.ComponentModel;
-using MercatorComponents;
-using RennoRio._Databases.Gescom;
-using RennoRio.Forms.Miscellaneous;
-using RennoRio.Forms.Miscellaneous.MetaUi;
-using RennoRio.Forms.Sql;
 using RennoRio.Engine;
 
 namespace RennoRio.Engine.Gescom

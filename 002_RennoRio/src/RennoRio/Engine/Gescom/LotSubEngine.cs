@@ -11,7 +11,6 @@ using RennoRio.Forms.Gescom.GescomDialogs;
 using RennoRio.Wait;
 using RennoRio.GridPro;
 using _Divers = RennoRio._Divers;
-using Dialogs = RennoRio._Dialogs.Dialogs;
 using System.Text;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;

@@ -1,11 +1,11 @@
-using TorlevikApi;
+using MercatorApi;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Text;
-using Microsoft.Data.SqlClient;
+using System.Data.SqlClient;
 using typectx = RennoRio.Engine.Gescom.MplaceSubEngine.MplaceTypeEnumVADI;
 
 using RennoRio;
@@ -133,8 +133,8 @@ namespace RennoRio.Engine.Gescom {
                 sql_cmd.Parameters.AddWithValue("@sql_id", Globals.IdSql).SqlDbType=SqlDbType.Char;
                 // Without a connection the command runs on the global connection; the transaction
                 // is only attached when it is passed in.
-                if (sql_conn==null) return TorlevikApi.Api.SqlExec(Globals.GetSqlConnection(), sql_cmd);
-                else return (TorlevikApi.Api.SqlExec(sql_cmd));
+                if (sql_conn==null) return MercatorApi.Api.SqlExec(Globals.GetSqlConnection(), sql_cmd);
+                else return (MercatorApi.Api.SqlExec(sql_cmd));
             }
         }
 
@@ -149,12 +149,12 @@ namespace RennoRio.Engine.Gescom {
         /// <param name="DefaultFilter">Compared to the WARNING_Q parameters to decide whether ComponentSourceDataTable2 is used</param>
         /// <param name="sql_conn">Optional connection, used together with sql_tran</param>
         /// <param name="sql_tran">Optional transaction, used together with sql_conn</param>
-        internal void ReplaceInsert(DataTable ComponentSourceDataTable, string ComponentSourceElement, DataTable ComponentSourceDataTable2, string ComponentSourceElement2, int QuantityCount, int DefaultFilter, TorlevikApi.TorlevikSqlConnection sql_conn = null,SqlTransaction sql_tran=null) {
+        internal void ReplaceInsert(DataTable ComponentSourceDataTable, string ComponentSourceElement, DataTable ComponentSourceDataTable2, string ComponentSourceElement2, int QuantityCount, int DefaultFilter, MercatorApi.MercatorSqlConnection sql_conn = null,SqlTransaction sql_tran=null) {
             // Past the WARNING_Q threshold for its type nothing is written and DOCTMP is left
             // untouched; transfer documents use a fixed limit of 2 instead of a parameter.
-            if (TypeVAPDI==MplaceTypeEnumVAPDI.V && QuantityCount>TorlevikApi.Api.ValSafeInt(Globals.Parameters["WARNING_Q"])) return;
-            if (TypeVAPDI==MplaceTypeEnumVAPDI.A && QuantityCount > TorlevikApi.Api.ValSafeInt(Globals.Parameters["WARNING_QA"])) return;
-            if (TypeVAPDI==MplaceTypeEnumVAPDI.P && QuantityCount > TorlevikApi.Api.ValSafeInt(Globals.Parameters["WARNING_QP"])) return;
+            if (TypeVAPDI==MplaceTypeEnumVAPDI.V && QuantityCount>MercatorApi.Api.ValSafeInt(Globals.Parameters["WARNING_Q"])) return;
+            if (TypeVAPDI==MplaceTypeEnumVAPDI.A && QuantityCount > MercatorApi.Api.ValSafeInt(Globals.Parameters["WARNING_QA"])) return;
+            if (TypeVAPDI==MplaceTypeEnumVAPDI.P && QuantityCount > MercatorApi.Api.ValSafeInt(Globals.Parameters["WARNING_QP"])) return;
             if (TypeVAPDI==MplaceTypeEnumVAPDI.D && QuantityCount > 2) return;
 
             // Quantities are compared after rounding to N_DEC_Q decimals, so a value such as
@@ -195,8 +195,8 @@ namespace RennoRio.Engine.Gescom {
                 bool SendMode3=true;
                 // DefaultFilter over the warning threshold drops the second table entirely while
                 // keeping the totals of the first.
-                if (TypeVADI==typectx.V && DefaultFilter>TorlevikApi.Api.ValSafeInt(Globals.Parameters["WARNING_Q"])) SendMode3=false;
-                if (TypeVADI==typectx.A && DefaultFilter>TorlevikApi.Api.ValSafeInt(Globals.Parameters["WARNING_QA"])) SendMode3=false;
+                if (TypeVADI==typectx.V && DefaultFilter>MercatorApi.Api.ValSafeInt(Globals.Parameters["WARNING_Q"])) SendMode3=false;
+                if (TypeVADI==typectx.A && DefaultFilter>MercatorApi.Api.ValSafeInt(Globals.Parameters["WARNING_QA"])) SendMode3=false;
 
                 if (SendMode3 && !(ComponentSourceDataTable2 is null)) {
                     foreach (DataRow rw in ComponentSourceDataTable2.Rows) {
@@ -238,21 +238,21 @@ namespace RennoRio.Engine.Gescom {
                 // supplier for returns; every other case writes to q_tmp.
                 if (TypeVADI==typectx.V && QuantityCount==3)
                     sb.AppendFormat("insert into DOCTMP (id_art,id_depot,id_mplace,q_comm_cli_tmp,id_sql,ident_doc) values ('{0}','{1}','{2}',{3},@sql_id,@ident) \r\n",
-                        TorlevikApi.Api.UnquoteSql(Component.Key.Substring(0,10)),
-                        TorlevikApi.Api.UnquoteSql(Component.Key.Substring(10,10)),
-                        TorlevikApi.Api.UnquoteSql(Component.Key.Substring(20,10)),
+                        MercatorApi.Api.UnquoteSql(Component.Key.Substring(0,10)),
+                        MercatorApi.Api.UnquoteSql(Component.Key.Substring(10,10)),
+                        MercatorApi.Api.UnquoteSql(Component.Key.Substring(20,10)),
                             Component.Value);
                 else if (TypeVADI==typectx.A && QuantityCount == 3)
                     sb.AppendFormat("insert into DOCTMP (id_art,id_depot,id_mplace,q_comm_fou_tmp,id_sql,ident_doc) values ('{0}','{1}','{2}',{3},@sql_id,@ident) \r\n",
-                        TorlevikApi.Api.UnquoteSql(Component.Key.Substring(0,10)),
-                        TorlevikApi.Api.UnquoteSql(Component.Key.Substring(10,10)),
-                        TorlevikApi.Api.UnquoteSql(Component.Key.Substring(20,10)),
+                        MercatorApi.Api.UnquoteSql(Component.Key.Substring(0,10)),
+                        MercatorApi.Api.UnquoteSql(Component.Key.Substring(10,10)),
+                        MercatorApi.Api.UnquoteSql(Component.Key.Substring(20,10)),
                             Component.Value);
                 else
                     sb.AppendFormat("insert into DOCTMP (id_art,id_depot,id_mplace,q_tmp,id_sql,ident_doc) values ('{0}','{1}','{2}',{3},@sql_id,@ident) \r\n",
-                        TorlevikApi.Api.UnquoteSql(Component.Key.Substring(0,10)),
-                        TorlevikApi.Api.UnquoteSql(Component.Key.Substring(10,10)),
-                        TorlevikApi.Api.UnquoteSql(Component.Key.Substring(20,10)),
+                        MercatorApi.Api.UnquoteSql(Component.Key.Substring(0,10)),
+                        MercatorApi.Api.UnquoteSql(Component.Key.Substring(10,10)),
+                        MercatorApi.Api.UnquoteSql(Component.Key.Substring(20,10)),
                             Component.Value);
             }
             using (var sql_cmd = new SqlCommand(sb.ToString())) {
@@ -264,11 +264,11 @@ namespace RennoRio.Engine.Gescom {
                 {
                     sql_cmd.Connection=sql_conn.Connection;
                     sql_cmd.Transaction=sql_tran;
-                    TorlevikApi.Api.SqlExec(sql_cmd);
+                    MercatorApi.Api.SqlExec(sql_cmd);
                 }
                 else
                 {
-                    TorlevikApi.Api.SqlExec(Globals.GetSqlConnection(), sql_cmd);
+                    MercatorApi.Api.SqlExec(Globals.GetSqlConnection(), sql_cmd);
                 }
             }
         }

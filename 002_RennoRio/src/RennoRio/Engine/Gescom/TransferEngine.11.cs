@@ -1,6 +1,5 @@
 using MercatorApi;
 using MercatorController;
-using RennoRio.Exceptions;
 using RennoRio.Forms;
 using RennoRio.Forms.Transfer;
 using System;

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Collections.Generic;
-using TorlevikApi;
+using MercatorApi;
 
 
 namespace RennoRio.Engine.Gescom {

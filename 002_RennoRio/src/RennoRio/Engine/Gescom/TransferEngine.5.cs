@@ -1,4 +1,3 @@
-using EngineInterface;
 using MercatorApi;
 using MercatorController;
 using MercatorTunnel;

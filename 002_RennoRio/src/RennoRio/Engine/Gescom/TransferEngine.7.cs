@@ -378,7 +378,7 @@ namespace RennoRio.Engine.Gescom
             }
             int N_DEC_Q = Globals.N_DEC_Q;
 
-            RennoRio.Sig.Sig oSigStock = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.STOCK);
+            RennoRio.Sig.SigBase oSigStock = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.STOCK);
             bool hasNumericSerials = oSigStock.FieldList.ContainsKey("NSERIE") && oSigStock.FieldList["NSERIE"].IsNumeric;
             using (RennoRio.Forms.Reporting.ReportingDialogs.AskLabel oFrmLabel = new RennoRio.Forms.Reporting.ReportingDialogs.AskLabel(oSigStock, articlesOnly, true, true))
             {

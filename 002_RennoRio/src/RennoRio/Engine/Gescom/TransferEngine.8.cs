@@ -6,8 +6,8 @@ using System.Collections.Generic;
 using System.IO;
 
 
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio.Reporting;
 using RennoRio.Forms.Transfer;
 using RennoRio.ICustomizers;
@@ -257,7 +257,7 @@ namespace RennoRio.Engine.Gescom
 							{
 								if (Globals.ParamsMap[ConstOptions.TorlevikModuleWin32] == ConstOptionValues.True)
 								{
-									archivageDir = ConstSage.SqlFilePrefix + TorlevikApi.Api.SqlFilePathRoots.Documents.ToString() + @"\PDF\";
+									archivageDir = ConstSage.SqlFilePrefix + MercatorApi.Api.SqlFilePathRoots.Documents.ToString() + @"\PDF\";
 								}
 								else
 								{
@@ -491,7 +491,7 @@ namespace RennoRio.Engine.Gescom
 			{
 				string fullPath = RennoRio.Dialogs.GetSqlFile(
 					_Divers.Iif_langue(Globals.Langue, "Veuillez sélectionner un fichier pdf", "Please select a pdf file", "Please select a pdf file"),
-					TorlevikApi.Api.SqlFilePathRoots.All,
+					MercatorApi.Api.SqlFilePathRoots.All,
 					new string[] { reportPath }
 				);
 

@@ -6,17 +6,8 @@ using MercatorApi;
 using System.Windows.Forms;
 using RennoRio.Forms.Transfer;
 using System.Drawing.Imaging;
-using Libs;
 using System.Data.SqlClient;
-using MercatorComponents;
-using RennoRio.Forms.SaveStocks;
-using RennoRio.UIClasses.BaseEntities;
-using RennoRio.UIClasses.BaseTable;
-using RennoRio.UIClasses.Price;
-using RennoRio.UIClasses.Qp;
 using RennoRio.Interfaces;
-using RennoRio.MovableControls.Impl.Gescom;
-using RennoRio.QteParAssortiment;
 using RennoRio.MovableControls.Tools;
 using RennoRio.MovableControls.Interfaces;
 

@@ -1,19 +1,14 @@
 namespace RennoRio.Engine.Gescom
 {
-    using TorlevikApi;
-    using TorlevikController;
-    using TorlevikHtml;
+    using MercatorApi;
+    using MercatorController;
+    using Globals = RennoRio.Globals;
+    using MercatorHtml;
     using RennoRio;
-    using RennoRio.Forms.Correctors;
     using RennoRio.Forms.Transfer;
-    using RennoRio.Helpers;
-    using RennoRio.Helpers.Verification;
     using RennoRio.Interfaces;
     using RennoRio.MovableControls;
     using RennoRio.MovableControls.CommonObjects;
-    using RennoRio.MP;
-    using RennoRio.MP.Engines;
-    using RennoRio.MP.Gescom.Forms.Button;
     using System;
     using System.ComponentModel;
     using System.Data;

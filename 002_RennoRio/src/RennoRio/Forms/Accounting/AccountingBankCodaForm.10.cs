@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using RennoRio._BaseClasses;
-using RennoRio._UserControls;
 
 using System.ComponentModel.Design;
 

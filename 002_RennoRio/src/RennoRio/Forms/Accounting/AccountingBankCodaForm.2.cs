@@ -7,19 +7,13 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.Editors;
-using TorlevikApi;
-using TorlevikComponents;
-using TorlevikHtml;
+using MercatorApi;
+using MercatorHtml;
 using RennoRio._BaseClasses;
-using RennoRio.Common;
-using RennoRio.Grid;
 using RennoRio.GridPro;
 using RennoRio.Interfaces;
-using RennoRio.Other;
 using RennoRio.Reporting;
 using RennoRio.Sig;
-using RennoRio.Ui;
-using Ui;
 using DataTable = System.Data.DataTable;
 
 namespace RennoRio.Forms.Accounting

@@ -3,7 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar.Controls;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.Sig;
 using Dialogs2;

@@ -21,9 +21,9 @@ namespace RennoRio.Forms.Accounting
 		void ComboBoxEx1KeyPress(object sender, KeyPressEventArgs e)
 		{
 		    ComboBoxEx cbx = (ComboBoxEx)sender;
-		    if (cbx.DataSource is List<MercatorComboItem>)
-		        if (((List<MercatorComboItem>)cbx.DataSource).Count == 4)
-		            foreach (MercatorComboItem mci in ((List<MercatorComboItem>)cbx.DataSource))
+		    if (cbx.DataSource is List<TorlevikComboItem>)
+		        if (((List<TorlevikComboItem>)cbx.DataSource).Count == 4)
+		            foreach (TorlevikComboItem mci in ((List<TorlevikComboItem>)cbx.DataSource))
 		        {
 		            // A key selects an item only when the list has exactly four items. It matches
 		            // if it equals the upper-cased description or the item's number, and TAB then

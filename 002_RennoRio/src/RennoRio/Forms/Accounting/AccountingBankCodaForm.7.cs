@@ -1,6 +1,6 @@
 using System;
 using System.Data.SqlClient;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.Wait;
 

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Threading;
 using MercatorApi;
-using MercatorComponents;
 using RennoRio.Sig;
 using MercatorTunnel;
 

@@ -4,11 +4,9 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using _Erreurs;
 using RennoRio._BaseClasses;
 using RennoRio.BoutonsPro;
 using RennoRio.GridPro;
-using _Licence;
 
 namespace RennoRio.Forms.Accounting
 {
@@ -29,13 +27,11 @@ namespace RennoRio.Forms.Accounting
 		ToolStripMenuItem menuItemThree;
 		bool cellEditPending = false;
 		bool isRefreshing = false;
-		public delegate void AfterCodaRecognitionEventHandler(int nbval, int nbfound, int nbnotfound);
 		/// <summary>
 		/// This handler is static, so it is shared by every instance of the form, not kept per
 		/// window.
 		/// </summary>
 		private static AfterCodaRecognitionEventHandler afterCodaRecognitionHandler;
-		public delegate void LineInsertedInLignesCEventHandler(DataRow[] drows);
 		private static LineInsertedInLignesCEventHandler lineInsertedHandler;
 		private IContainer components;
 		private BleuPro bleuProButton;
@@ -48,17 +44,17 @@ namespace RennoRio.Forms.Accounting
 		private BindableTextBox descriptionBox;
 		private BindableTextBox amountBox;
 		private BindableTextBox dateBox;
-		private MercatorLabelX dateLabel;
+		private TorlevikLabelX dateLabel;
 		private BindableTextBox referenceBox;
-		private MercatorLabelX referenceLabel;
+		private TorlevikLabelX referenceLabel;
 		private BindableTextBox balanceBox;
-		private MercatorLabelX amountLabel;
+		private TorlevikLabelX amountLabel;
 		private BindableTextBox currencyBox;
-		private MercatorLabelX balanceLabel;
+		private TorlevikLabelX balanceLabel;
 		private DevComponents.DotNetBar.Controls.TextBoxX debitTextBox;
-		private MercatorLabelX currencyLabel;
+		private TorlevikLabelX currencyLabel;
 		private DevComponents.DotNetBar.Controls.TextBoxX creditTextBox;
-		private MercatorLabelX descriptionLabel;
+		private TorlevikLabelX descriptionLabel;
 
 		public AccountingBankCodaForm(DataSet ds, string champs_cli, string champs_fou, string champs_gen) : base("Bank coda")
 		{

@@ -76,12 +76,12 @@ namespace RennoRio.Forms.Accounting
             detailGrids.GridMaster.Columns[StringPool.GetString(1055450)].DefaultCellStyle.Format = Globals.CptaBasePict.Replace(StringPool.GetString(972138), Globals.PictCpta);
 
             //------>  Filtres
-            var FilterList = new System.Collections.Generic.List<MercatorComboItem>();
+            var FilterList = new System.Collections.Generic.List<TorlevikComboItem>();
             string itemName = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(1055471), StringPool.GetString(1055510), StringPool.GetString(1055569));
             short i = 1;
             foreach (string c in itemName.Split(','))
             {
-                FilterList.Add(new MercatorComboItem(c, i));
+                FilterList.Add(new TorlevikComboItem(c, i));
                 i++;
             }
             var MercatorFilterCol = new DataGridViewComboBoxExColumn

@@ -4,9 +4,8 @@ using System.Data;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Text;
-using TorlevikApi;
-using TorlevikController;
-using TorlevikComponents;
+using MercatorApi;
+using MercatorController;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 using RennoRio.Forms.Accounting.AccountingClasses;
@@ -55,10 +54,10 @@ namespace RennoRio.Forms.Accounting
             // Etape 1 : Sélection de l'entête.
             string zentetSql = " SELECT * FROM _bank_tran_batch_hdr_v ttb INNER JOIN _bankacct_v b ON ttb.invrun_banqcmptcp = b.banq_boost_guid WHERE ttb.invrun_actif=1  AND ttb.invrun_cptagnt IS NOT NULL AND ttb.invrun_cptagnt <>'' ORDER BY banq_cleremesses";
             // Adjusts the query text through pooled replacements before it is sent.
-            zentetSql = zentetSql.Replace(StringTable.StringPool.GetString(113273), StringTable.StringPool.GetString(113282)).Replace(StringTable.StringPool.GetString(5503) + TorlevikApi.Api.Replicate(StringTable.StringPool.GetString(113282), 5), StringTable.StringPool.GetString(5503));
+            zentetSql = zentetSql.Replace(StringTable.StringPool.GetString(113273), StringTable.StringPool.GetString(113282)).Replace(StringTable.StringPool.GetString(5503) + MercatorApi.Api.Replicate(StringTable.StringPool.GetString(113282), 5), StringTable.StringPool.GetString(5503));
             // A null result means no headers could be read. The method then returns an empty list
             // without opening a progress bar.
-            DataSet zentet = TorlevikApi.Api.Zselect(Globals.RepDataValue, zentetSql);
+            DataSet zentet = MercatorApi.Api.Zselect(Globals.RepDataValue, zentetSql);
             if (zentet == null)
                 return filesCreated;
 
@@ -118,7 +117,7 @@ namespace RennoRio.Forms.Accounting
                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1081648));
                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1081663));
                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1081686));
-                strBatchInformation.AppendLine("     <Cd>" + TorlevikApi.Api.NumOnly(Globals.ParamIdentifMap["srt_bk"]) + "</Cd>");
+                strBatchInformation.AppendLine("     <Cd>" + MercatorApi.Api.NumOnly(Globals.ParamIdentifMap["srt_bk"]) + "</Cd>");
                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1081736));
                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1081789));
                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1081820));
@@ -166,12 +165,12 @@ namespace RennoRio.Forms.Accounting
                     strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082429));
                     strBatchInformation.AppendLine(StringTable.StringPool.GetString(1081648));
                     string banqGuid = drEntet["banq_guid"].ToString();
-                    strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082454) + TorlevikController.xFunctions.xIbanFromBban(banqGuid) + "</IBAN>");
+                    strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082454) + MercatorController.xFunctions.xIbanFromBban(banqGuid) + "</IBAN>");
                     strBatchInformation.AppendLine(StringTable.StringPool.GetString(1081845));
                     strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082475));
                     strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082502));
                     strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082525));
-                    strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082556) + TorlevikController.xFunctions.xBicBe(banqGuid) + StringTable.StringPool.GetString(1082575));
+                    strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082556) + MercatorController.xFunctions.xBicBe(banqGuid) + StringTable.StringPool.GetString(1082575));
                     strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082588));
                     strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082621));
                     strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082646));
@@ -212,12 +211,12 @@ namespace RennoRio.Forms.Accounting
                                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1083341));
                                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1083406));
                                 // Only the digits of ADNR are kept for the id.
-                                strBatchInformation.AppendLine("         <Id>" + TorlevikApi.Api.NumOnly(drPrelev["ADNR"].ToString()) + "</Id>");
+                                strBatchInformation.AppendLine("         <Id>" + MercatorApi.Api.NumOnly(drPrelev["ADNR"].ToString()) + "</Id>");
                                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1083525));
                                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1083574));
                                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1083597));
                                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1083630));
-                                strBatchInformation.AppendLine(StringTable.StringPool.GetString(1083665) + TorlevikApi.Api.NumOnly(drEntet[StringTable.StringPool.GetString(1083704)].ToString()) + "</Cd>");
+                                strBatchInformation.AppendLine(StringTable.StringPool.GetString(1083665) + MercatorApi.Api.NumOnly(drEntet[StringTable.StringPool.GetString(1083704)].ToString()) + "</Cd>");
                                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1083719));
                                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1083774));
                                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1083811));
@@ -328,7 +327,7 @@ namespace RennoRio.Forms.Accounting
                 {
                     // A file is listed only when CreateFile reports success, so a failed write is
                     // left out of the result.
-                    filesCreated.Add(new XmlFileDescriptor(fileName, TorlevikController.xFunctions.xIbanFromBban(drEntet["banq_guid"].ToString()), XmlFileDescriptor.XmlFileFormat.XMLDD));
+                    filesCreated.Add(new XmlFileDescriptor(fileName, MercatorController.xFunctions.xIbanFromBban(drEntet["banq_guid"].ToString()), XmlFileDescriptor.XmlFileFormat.XMLDD));
                 }
             }
             // Reached only when the loop has finished. The early returns above leave before any

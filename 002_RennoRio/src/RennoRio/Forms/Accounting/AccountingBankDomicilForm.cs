@@ -38,22 +38,22 @@ namespace RennoRio.Forms.Accounting
         private ButtonXPro newDuplicateDeleteButton;
         private ButtonItemPro fifthActionItem;
         private BindableComboBox bankComboBox;
-        private MercatorLabelX captionLabel;
+        private TorlevikLabelX captionLabel;
         private BindableDateTimeBox startDateBox;
         private BindableDateTimeBox endDateBox;
-        private MercatorLabelX startDateLabel;
-        private MercatorLabelX endDateLabel;
+        private TorlevikLabelX startDateLabel;
+        private TorlevikLabelX endDateLabel;
         private BindableTextBox codeTextBox;
-        private MercatorLabelX statusLabel;
+        private TorlevikLabelX statusLabel;
         private BindableDoubleInput amountBox;
         private BindableTextBox addressBox;
-        private MercatorLabelX addressLabel;
+        private TorlevikLabelX addressLabel;
         private BindableTextBox bankNameTextBox;
         private BindableTextBox ibanTextBox;
         private BindableTextBox bbanTextBox;
-        private MercatorLabelX postalCodeLabel;
+        private TorlevikLabelX postalCodeLabel;
         private BindableTextBox bankCodeBox;
-        private MercatorLabelX bankCodeLabel;
+        private TorlevikLabelX bankCodeLabel;
         private BindableMaskedTextBox accountMaskedTextBox;
         private BindableCheckBox activeCheckBox;
         private ButtonItemPro openPiecesItem;
@@ -61,8 +61,8 @@ namespace RennoRio.Forms.Accounting
         private ButtonItemPro printItem;
         private ButtonItemPro exportItem;
         private ComboBoxEx domicileComboBox;
-        private MercatorLabelX maskedBoxLabel;
-        private MercatorLabelX dateLabel;
+        private TorlevikLabelX maskedBoxLabel;
+        private TorlevikLabelX dateLabel;
         private BindableDateTimeBox dateBox;
         private BindableMaskedTextBox bicMaskedBox;
         private BindableTextBox extraTextBox;
@@ -180,11 +180,11 @@ namespace RennoRio.Forms.Accounting
             // colon added.
             foreach (Control ctl in Controls)
             {
-                if (ctl is MercatorLabelX)
+                if (ctl is TorlevikLabelX)
                 {
                     if (!ctl.Text.EndsWith(":"))
                     {
-                        ((MercatorLabelX) ctl).AddColon = true;
+                        ((TorlevikLabelX) ctl).AddColon = true;
                     }
                 }
             }
@@ -209,11 +209,11 @@ namespace RennoRio.Forms.Accounting
             bankComboBox.SelectedValueChangedAfterValidated +=
                 OnBankCodeCommitted;
 
-            List<MercatorComboItem> lstItems = new List<MercatorComboItem>();
-            lstItems.Add(new MercatorComboItem(
+            List<TorlevikComboItem> lstItems = new List<TorlevikComboItem>();
+            lstItems.Add(new TorlevikComboItem(
                 _SigsStatic.SigCaptionBySmodule(StringPool.GetString(26582), Globals.Langue),
                 StringPool.GetString(26582)));
-            lstItems.Add(new MercatorComboItem("", ""));
+            lstItems.Add(new TorlevikComboItem("", ""));
 
             domicileComboBox.DisplayMember = StringPool.GetString(9685);
             domicileComboBox.ValueMember = StringPool.GetString(9708);
@@ -223,10 +223,10 @@ namespace RennoRio.Forms.Accounting
             domicileComboBox.SelectedValue = "";
             domicileComboBox.SelectedValueChanged += OnModuleSelected;
 
-            List<MercatorComboItem> lstItems2 = new List<MercatorComboItem>();
-            lstItems2.Add(new MercatorComboItem("", ""));
-            lstItems2.Add(new MercatorComboItem("+", "+"));
-            lstItems2.Add(new MercatorComboItem("-", "-"));
+            List<TorlevikComboItem> lstItems2 = new List<TorlevikComboItem>();
+            lstItems2.Add(new TorlevikComboItem("", ""));
+            lstItems2.Add(new TorlevikComboItem("+", "+"));
+            lstItems2.Add(new TorlevikComboItem("-", "-"));
 
             languageComboBox.DisplayMember = StringPool.GetString(9685);
             languageComboBox.ValueMember = StringPool.GetString(9708);

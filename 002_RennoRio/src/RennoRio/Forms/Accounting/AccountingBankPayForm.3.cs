@@ -45,14 +45,14 @@ namespace RennoRio.Forms.Accounting
                     DataGridViewComboBoxExEditingControl d = (DataGridViewComboBoxExEditingControl)e.Control;
                     if (d.ValueMember == "AccountingReference")
                     {
-                        List<MercatorComboItem> l1 = new List<MercatorComboItem>();
+                        List<TorlevikComboItem> l1 = new List<TorlevikComboItem>();
                         // The account's Payment cell holds a comma-separated list. Each entry
                         // becomes one choice, used as both the value and the text.
                         string mdpaiements = detailGrids.GridMaster.CurrentRow.Cells["Payment"].Value.ToString();
 
                         foreach (string s in mdpaiements.Split(','))
                         {
-                            l1.Add(new MercatorComboItem(s, s));
+                            l1.Add(new TorlevikComboItem(s, s));
                         }
                         d.DataSource = l1;
                     }

@@ -77,7 +77,7 @@ namespace RennoRio.Forms.Accounting
                 var keys = libLreb.Split(',');
                 foreach (var key in keys)
                 {
-                    bankAccounts.Add(new MercatorComboItem(key, key));
+                    bankAccounts.Add(new TorlevikComboItem(key, key));
                 }
                 string libLrebfilter = (libLreb.Split(','))[0];
                 

@@ -7,7 +7,6 @@ using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.GridPro;
 using System.Collections.Generic;
-using RennoRio.Html;
 using RennoRio.Interfaces;
 using RennoRio.Reporting;
 
@@ -15,7 +14,6 @@ namespace RennoRio.Forms.Accounting
 {
 	public partial class AccountingBankPayForm : BaseForm, IPrintableForm, IStandardPrintableForm
 	{
-		public delegate void BeforeGenerateEventHandler(AccountingBankPayForm frm);
 
 		/// <summary>
 		/// The payment marks in both tables are cleared before the rollback, so the screen stops

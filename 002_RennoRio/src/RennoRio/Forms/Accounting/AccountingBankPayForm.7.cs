@@ -248,10 +248,10 @@ namespace RennoRio.Forms.Accounting
 
             // The combo items start with each row's code from table 0. The account codes found
             // below are added after them, and duplicates are not removed.
-            BindingList<MercatorComboItem> codes = new BindingList<MercatorComboItem>();
+            BindingList<TorlevikComboItem> codes = new BindingList<TorlevikComboItem>();
             foreach (DataRow dr in dts.Tables[0].Rows)
             {
-                codes.Add(new MercatorComboItem(dr[StringPool.GetString(1055435)].ToString(), dr[StringPool.GetString(1055435)].ToString()));
+                codes.Add(new TorlevikComboItem(dr[StringPool.GetString(1055435)].ToString(), dr[StringPool.GetString(1055435)].ToString()));
             }
 
             foreach (DataRow dr in dts.Tables[0].Rows)
@@ -280,7 +280,7 @@ namespace RennoRio.Forms.Accounting
                     String[] sta = N1.Split(',');
                     foreach (String c in sta)
                     {
-                        codes.Add(new MercatorComboItem(c, c));
+                        codes.Add(new TorlevikComboItem(c, c));
                     }
                 }
 

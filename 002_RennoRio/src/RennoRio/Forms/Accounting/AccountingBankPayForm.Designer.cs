@@ -152,10 +152,5 @@ namespace RennoRio.Forms.Accounting
             this.ResumeLayout(false);
 
         }
-
-        public GridPro.MasterDetailsGrids MasterDetailsGrids
-        {
-            get { return detailGrids; }
-        }
     }
 }

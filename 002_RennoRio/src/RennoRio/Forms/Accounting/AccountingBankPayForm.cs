@@ -4,8 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using LogicNP.FileView;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.BoutonsPro;
 using RennoRio.Interfaces;
 using RennoRio._BaseClasses;
@@ -29,14 +28,6 @@ namespace RennoRio.Forms.Accounting
 		private bool isBulkChecking;
 		private BeforeGenerateEventHandler beforeGenerateHandler;
 		private IContainer components;
-		private BleuPro blueButton;
-		private ButtonXPro saveButton;
-		private ButtonXPro cancelButton;
-		private ButtonXPro addButton;
-		private ButtonXPro exportButton;
-		private DoubleInputReadOnlyPro totalAmount;
-		private TransparentLabel captionLabel;
-		private MasterDetailsGrids detailGrids;
 
 		#endregion
 

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using MercatorApi.Api;
+using static MercatorApi.Api;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 namespace RennoRio.Forms.Accounting

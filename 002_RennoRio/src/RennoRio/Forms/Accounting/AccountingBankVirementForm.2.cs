@@ -3,8 +3,8 @@ using System.Data;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar.Controls;
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 using RennoRio.GridPro;
@@ -437,7 +437,7 @@ namespace RennoRio.Forms.Accounting
 						// stored as the IBAN built from it. Otherwise the raw value is stored.
 						if (Globals.ParamsMap [ "RowSocialForm"] == StringTable.StringPool.GetString(249857) && RennoRio.Validators.ControlValidator.HasValidCheckDigit(templateComboBox.SelectedValue.ToString()))
 						{
-							Api.SmartReplace(row, "RowHeading", TorlevikController.xFunctions.xIbanFromBban(templateComboBox.SelectedValue.ToString()));
+							Api.SmartReplace(row, "RowHeading", MercatorController.xFunctions.xIbanFromBban(templateComboBox.SelectedValue.ToString()));
 						}
 						else
 						{

@@ -8,7 +8,6 @@ using System.Text;
 using MercatorApi;
 using MercatorController;
 using RennoRio;
-using MercatorComponents;
 using RennoRio.BoutonsPro;
 using RennoRio._BaseClasses;
 

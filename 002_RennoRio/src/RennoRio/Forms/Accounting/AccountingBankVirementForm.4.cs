@@ -57,7 +57,7 @@ namespace RennoRio.Forms.Accounting
                 string celibban = this.virementTable.Rows[i]["BBAN"].ToString();
                 if (ControlValidator.HasValidCheckDigit(celibban))
                 {
-                    celibban = TorlevikController.xFunctions.xIbanFromBban(celibban) + ":" + TorlevikController.xFunctions.xBicBe(celibban);
+                    celibban = MercatorController.xFunctions.xIbanFromBban(celibban) + ":" + MercatorController.xFunctions.xBicBe(celibban);
                 }
                 // For internal transfers the destination is the selected account code. Otherwise
                 // it is the typed BBAN_TO.
@@ -70,7 +70,7 @@ namespace RennoRio.Forms.Accounting
                 {
                     if (ControlValidator.HasValidCheckDigit(calibban))
                     {
-                        calibban = TorlevikController.xFunctions.xIbanFromBban(calibban) + ":" + TorlevikController.xFunctions.xBicBe(calibban);
+                        calibban = MercatorController.xFunctions.xIbanFromBban(calibban) + ":" + MercatorController.xFunctions.xBicBe(calibban);
                     }
                 }
                 bool sepa = Convert.ToBoolean(this.virementTable.Rows[i]["SEPA"]);
@@ -140,7 +140,7 @@ namespace RennoRio.Forms.Accounting
         {
             if (this.ownerTextBox.Text.Trim() == "")
             {
-                DataSet ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, Globals.DatabaseNameValue + "bb_doc_type['VIREMENT']");
+                DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, Globals.DatabaseNameValue + "bb_doc_type['VIREMENT']");
                 if (ds == null)
                 {
                     this.ownerTextBox.Text = "00000000";
@@ -152,7 +152,7 @@ namespace RennoRio.Forms.Accounting
             }
             else
             {
-                string result = TorlevikApi.Api.CleanRep(this.ownerTextBox.Text);
+                string result = MercatorApi.Api.CleanRep(this.ownerTextBox.Text);
                 if (this.ownerTextBox.Text != result)
                 {
                     this.ownerTextBox.Text = result;
@@ -172,7 +172,7 @@ namespace RennoRio.Forms.Accounting
                 {
                     // The selected code is passed through UnquoteSql before it goes into the
                     // filter expression.
-                    DataRow[] result = bankDataSet.Tables[1].Select(string.Format("cd_bank_nr = '{0}'", TorlevikApi.Api.UnquoteSql(this.accountComboBox.SelectedValue.ToString())));
+                    DataRow[] result = bankDataSet.Tables[1].Select(string.Format("cd_bank_nr = '{0}'", MercatorApi.Api.UnquoteSql(this.accountComboBox.SelectedValue.ToString())));
                     if (result.Length > 0)
                     {
                         this.nameTextBox.Text = result[0]["name"].ToString();
@@ -194,7 +194,7 @@ namespace RennoRio.Forms.Accounting
                 {
                     // Writes the chosen bank's name into CODE_BANK_FROM of the current row, then
                     // commits the edit so the row holds it.
-                    DataRow[] result = bankDataSet.Tables[3].Select(string.Format("cd_bank_account = '{0}'", TorlevikApi.Api.UnquoteSql(this.bankComboBox.SelectedValue.ToString())));
+                    DataRow[] result = bankDataSet.Tables[3].Select(string.Format("cd_bank_account = '{0}'", MercatorApi.Api.UnquoteSql(this.bankComboBox.SelectedValue.ToString())));
                     if (result.Length > 0)
                     {
                         CurrencyManager cm = (CurrencyManager)this.BindingContext[virementTable];

@@ -7,10 +7,8 @@ using System.Windows.Forms;
 using MercatorApi;
 
 using RennoRio._BaseClasses;
-using RennoRio.Classes;
 using RennoRio.Forms.Accounting.AccountingClasses;
 using RennoRio.Interfaces;
-using RennoRio.Classes.Accounting;
 using System.Management;
 
 

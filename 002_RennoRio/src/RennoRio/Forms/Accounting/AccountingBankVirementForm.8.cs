@@ -9,7 +9,6 @@ using MercatorController;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 using RennoRio.Validators;
-using XMLConvert;
 
 namespace RennoRio.Forms.Accounting
 {

@@ -263,7 +263,7 @@ namespace RennoRio.Forms.Accounting
 			sbFunction.AppendLine();
 			sbFunction.AppendFormat("where "
 				+"(((cknp='ODPARIS' or cknp like 'ODPARIS[-_]%') and (ckvl='1' or ckvl='99')) or (cknp='TGAN-FR-VE-M') or (cknp='GAN_FR_V' or cknp like 'GAN_FR_V$%' or cknp like 'GAN[-_]FR[-_]V%')) and langue='{0}'"
-				,(Globals.Langue == ApiLangues.Italiano ? ApiLangues.Francais : Globals.Langue));
+				,(Globals.Langue == ApiLangues.I ? ApiLangues.F : Globals.Langue));
 
 			sb.AppendLine();
 			sb.AppendLine("SELECT assin FROM #TabIdf");

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using MercatorComponents;
 using MercatorApi;
 using MercatorController;
 using MercatorImporter;

@@ -1,4 +1,3 @@
-using MercatorComponents;
 using RennoRio._BaseClasses;
 using System;
 using System.Collections.Generic;

@@ -8,6 +8,7 @@ namespace RennoRio.Forms.Accounting
     using Dialogs2;
     using MercatorApi;
     using MercatorController;
+    using Globals = RennoRio.Globals;
     using RennoRio._BaseClasses;
 
     public partial class AccountingDtaluForm : BaseForm

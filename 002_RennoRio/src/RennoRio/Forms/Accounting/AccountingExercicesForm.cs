@@ -44,14 +44,14 @@ namespace RennoRio.Forms.Accounting
         private BoutonsPro.ButtonItemPro addRowItem;
         internal new DevComponents.DotNetBar.ButtonX CancelButton;
         private DevComponents.DotNetBar.ButtonX okButton;
-        private _BaseClasses.MercatorLabelX indexLabel;
+        private _BaseClasses.TorlevikLabelX indexLabel;
         private _BaseClasses.BindableIntegerInput indexInput;
-        private _BaseClasses.MercatorLabelX libelleLabel;
+        private _BaseClasses.TorlevikLabelX libelleLabel;
         private _BaseClasses.BindableTextBox libelleTextBox;
-        private _BaseClasses.MercatorLabelX fromLabel;
+        private _BaseClasses.TorlevikLabelX fromLabel;
         private _BaseClasses.BindableDateTimeBox dateDebutBox;
         private _BaseClasses.BindableDateTimeBox dateFinBox;
-        private _BaseClasses.MercatorLabelX toLabel;
+        private _BaseClasses.TorlevikLabelX toLabel;
         private RennoRio.GridPro.DataGridViewXPro grid;
         private BoutonsPro.ButtonItemPro clearItem;
 
@@ -267,7 +267,7 @@ namespace RennoRio.Forms.Accounting
                     else
                     {
                         int periode = Int32.Parse(text);
-                        checkBoxColumn.HeaderText = _Divers.Iif_langue(Globals.Langue, "Passer au " + MercatorController.xFunctions.xLibTypeDoc("Periodes", periode, ApiLangues.C3_Valise), MercatorController.xFunctions.xLibTypeDoc("Periodes", periode, ApiLangues.C2_Gesco) + " to ", MercatorController.xFunctions.xLibTypeDoc("Periodes", periode, ApiLangues.C1_Mercator), MercatorController.xFunctions.xLibTypeDoc("Periodes", periode, ApiLangues.C0_NonTraduit));
+                        checkBoxColumn.HeaderText = _Divers.Iif_langue(Globals.Langue, "Passer au " + MercatorController.xFunctions.xLibTypeDoc("Periodes", periode, ApiLangues.F), MercatorController.xFunctions.xLibTypeDoc("Periodes", periode, ApiLangues.E) + " to ", MercatorController.xFunctions.xLibTypeDoc("Periodes", periode, ApiLangues.D), MercatorController.xFunctions.xLibTypeDoc("Periodes", periode, ApiLangues.N));
                     }
                 }
                 checkBoxColumn.CheckValueChecked = true;
@@ -635,7 +635,7 @@ namespace RennoRio.Forms.Accounting
                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Toutes les dates de fin doivent être postérieures ou égales à la date de début.", "All dates of the end must be posterior or equal to the date of the beginning.", "Toutes les dates de fin doivent etre posterieures ou egales a la date de debut."));
                 return CheckResult.Fatal;
             }
-            MercatorController.CheckResult checkResult = MercatorController.CheckResult.Ok;
+            CheckResult checkResult = CheckResult.Ok;
             bool flag = true;
             System.DateTime dateTime = DateTime.MinValue;
             // Each row after the first must start on the previous row's end date or the day after;
@@ -657,7 +657,7 @@ namespace RennoRio.Forms.Accounting
                             int num2 = num + 1;
                             string text = _Divers.Iif_langue(Globals.Langue, "Toutes les dates de fin doivent être postérieures ou égales à la date de début.", "All dates of the end must be posterior or equal to the date of the beginning.", "Toutes les dates de fin doivent etre posterieures ou egales a la date de debut.") + "\r\n\r\n" + num.ToString() + " - " + num2.ToString();
                             Dialogs.Stop(text);
-                            checkResult = MercatorController.CheckResult.Warning;
+                            checkResult = CheckResult.Warning;
                         }
                     }
                 }
@@ -667,7 +667,7 @@ namespace RennoRio.Forms.Accounting
             if (System.Convert.ToDateTime(this.dataSet.Tables[1].Rows[this.dataSet.Tables[1].Rows.Count - 1]["DateFin"]) != System.Convert.ToDateTime(this.dataSet.Tables[0].Rows[0]["DateFin"]))
             {
                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "La date de fin du dernier exercice est différente de la date de fin de l'exercice courant qui est clos.", "The end date of the last fiscal year is different from the end date of the year current fiscal is closed.", "La date de fin du dernier exercice est differente de la date de fin de lexercice courant qui est clos."));
-                checkResult = MercatorController.CheckResult.Warning;
+                checkResult = CheckResult.Warning;
             }
             return checkResult;
         }
@@ -707,12 +707,12 @@ namespace RennoRio.Forms.Accounting
                 return;
             }
 
-            MercatorController.CheckResult checkResult = this.CheckData();
-            if (checkResult == MercatorController.CheckResult.Fatal)
+            CheckResult checkResult = this.CheckData();
+            if (checkResult == CheckResult.Fatal)
             {
                 return;
             }
-            if (checkResult == MercatorController.CheckResult.Warning && !Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, "Succès, mais voulez-vous réellement sauvegarder et quitter ce formulaire ?", "Success, but do you really want to save and exit this form?", "Succes, mais voulez-vous reellement sauvegarder et quitter ce formulaire ?")))
+            if (checkResult == CheckResult.Warning && !Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, "Succès, mais voulez-vous réellement sauvegarder et quitter ce formulaire ?", "Success, but do you really want to save and exit this form?", "Succes, mais voulez-vous reellement sauvegarder et quitter ce formulaire ?")))
             {
                 return;
             }
@@ -751,12 +751,12 @@ namespace RennoRio.Forms.Accounting
                 return;
             }
             
-            MercatorController.CheckResult checkResult = this.CheckData();
-            if (checkResult == MercatorController.CheckResult.Fatal)
+            CheckResult checkResult = this.CheckData();
+            if (checkResult == CheckResult.Fatal)
             {
                 return;
             }
-            if (checkResult == MercatorController.CheckResult.Warning && !Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, "Succès, mais voulez-vous réellement sauvegarder et quitter ce formulaire ?", "Success, but do you really want to save and exit this form?", "Succes, mais voulez-vous reellement sauvegarder et quitter ce formulaire ?")))
+            if (checkResult == CheckResult.Warning && !Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, "Succès, mais voulez-vous réellement sauvegarder et quitter ce formulaire ?", "Success, but do you really want to save and exit this form?", "Succes, mais voulez-vous reellement sauvegarder et quitter ce formulaire ?")))
             {
                 return;
             }
@@ -882,7 +882,7 @@ namespace RennoRio.Forms.Accounting
             }
             if (Globals.OptionsValue.Contains("CPTA"))
             {
-                Sig.SigImm sigImm = (Sig.SigImm)Sig._SigsStatic.SigByModule(Sig._SigEnum.IMM);
+                RennoRio.Sig.SigImm sigImm = (RennoRio.Sig.SigImm)RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.IMM);
                 sigImm.periodes_imm();
             }
         }
@@ -915,14 +915,14 @@ namespace RennoRio.Forms.Accounting
             this.clearItem = new RennoRio.BoutonsPro.ButtonItemPro();
             this.okButton = new DevComponents.DotNetBar.ButtonX();
             this.CancelButton = new DevComponents.DotNetBar.ButtonX();
-            this.indexLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.indexLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.indexInput = new RennoRio._BaseClasses.BindableIntegerInput();
-            this.libelleLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.libelleLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.libelleTextBox = new RennoRio._BaseClasses.BindableTextBox();
-            this.fromLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.fromLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.dateDebutBox = new RennoRio._BaseClasses.BindableDateTimeBox();
             this.dateFinBox = new RennoRio._BaseClasses.BindableDateTimeBox();
-            this.toLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.toLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.grid = new RennoRio.GridPro.DataGridViewXPro(this.components);
             this.buttonBar.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.indexInput)).BeginInit();

@@ -10,7 +10,6 @@ using RennoRio.Interfaces;
 using RennoRio.Reporting;
 using RennoRio._BaseClasses;
 using RennoRio._Dialogs;
-using Mercator_Components;
 using System.Data;
 using RennoRio.Wait;
 using System.Text;

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using System.Data.OleDb;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 using RennoRio.GridPro;
 using DevComponents.DotNetBar;
@@ -34,8 +34,8 @@ namespace RennoRio.Forms.Accounting
                         // Only a click on the customer id column opens the customer record. The
                         // record is looked up by the row's customer number, not by the id shown in
                         // the clicked cell.
-                        Sig.SigBase UseSig;
-                        UseSig = Sig._SigsStatic.SigByModule(Sig._SigEnum.CLI);
+                        RennoRio.Sig.SigBase UseSig;
+                        UseSig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI);
                         UseSig.Show(masterDetailsGrid.GridMaster.Rows[e.RowIndex].Cells["fldCliNr"].Value.ToString());
                     }
 

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 
-using TorlevikApi;
+using MercatorApi;
 
 using RennoRio._BaseClasses;
 using RennoRio.Forms.Accounting;
@@ -32,7 +32,7 @@ namespace RennoRio.Forms.Accounting
       else
       {
         const string procedureName = "Crm.GetEmployeeRate";
-        DataSet rates = Api.Zselect(Globals.RepDataValue, procedureName, new TorlevikApi.TorlevikSqlParam("n_id_employee", employeeId), new TorlevikApi.TorlevikSqlParam("c_codeCompany", row["c_codeCompany"], System.Data.SqlDbType.Char), new TorlevikApi.TorlevikSqlParam("dec_dev_c", Globals.DEC_DEV_C), new TorlevikApi.TorlevikSqlParam("d_before", serviceDateTo), new TorlevikApi.TorlevikSqlParam("d_after", invoiceDate), new TorlevikApi.TorlevikSqlParam("c_currency", row["c_currency"]));
+        DataSet rates = Api.Zselect(Globals.RepDataValue, procedureName, new MercatorApi.MercatorSqlParam("n_id_employee", employeeId), new MercatorApi.MercatorSqlParam("c_codeCompany", row["c_codeCompany"], System.Data.SqlDbType.Char), new MercatorApi.MercatorSqlParam("dec_dev_c", Globals.DEC_DEV_C), new MercatorApi.MercatorSqlParam("d_before", serviceDateTo), new MercatorApi.MercatorSqlParam("d_after", invoiceDate), new MercatorApi.MercatorSqlParam("c_currency", row["c_currency"]));
         
         if(rates != null)
         {

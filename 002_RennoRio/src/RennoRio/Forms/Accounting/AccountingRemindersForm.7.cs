@@ -1,6 +1,5 @@
 using Dialogs2;
 using MercatorApi;
-using MercatorComponents.MercatorDataGrid;
 using RennoRio.Forms.Param;
 using RennoRio.Wait;
 using System;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Data;
 using DevComponents.DotNetBar;
-using LogicNP.FileView;
 
 namespace RennoRio.Forms.Accounting
 {

@@ -15,12 +15,6 @@ namespace RennoRio.Forms.Accounting
 		private RennoRio.GridPro.MasterDetailsGrids masterDetailsGrid;
 		
 		/// <summary>
-		/// Exposes the header and detail grids so callers can reach them without going through the
-		/// form's controls.
-		/// </summary>
-		public RennoRio.GridPro.MasterDetailsGrids MasterDetailsGrids { get { return masterDetailsGrid; } }
-		
-		/// <summary>
 		/// The grid fills whatever the bottom-docked button panel leaves, so the form's 500 height
 		/// gives the grid 442 above the 58-high panel.
 		/// </summary>

@@ -22,13 +22,6 @@ namespace RennoRio.Forms.Accounting
 
         private System.ComponentModel.IContainer components = null;
 
-        private RennoRio.BoutonsPro.BleuPro blueButton;
-        private RennoRio.BoutonsPro.ButtonXPro centerButton;
-        private RennoRio.BoutonsPro.ButtonXPro saveButton;
-        private RennoRio.BoutonsPro.ButtonXPro cancelButton;
-        private RennoRio._BaseClasses.CheckBoxX reminderCheckBox;
-        private RennoRio.GridPro.MasterDetailsGrids masterDetailsGrid;
-
         #endregion
 
         #region Construction

@@ -32,28 +32,28 @@ namespace RennoRio.Forms.Accounting
             dateBox2.Value = dateBox.Value;
 
             //Sens de la circulation
-            List<MercatorComboItem> list = new List<MercatorComboItem>();
+            List<TorlevikComboItem> list = new List<TorlevikComboItem>();
             // Direction choices depend on the form kind; in every branch the first item added
             // becomes the initial selection below.
             if (formKind == StringPool.GetString(361300))
             {
-                list.Add(new MercatorComboItem("A", "A"));
-                list.Add(new MercatorComboItem("E", "E"));
+                list.Add(new TorlevikComboItem("A", "A"));
+                list.Add(new TorlevikComboItem("E", "E"));
             }
 
             else if (formKind != StringPool.GetString(249857))
             {
-                list.Add(new MercatorComboItem("A", "A"));
+                list.Add(new TorlevikComboItem("A", "A"));
             }
             else if (Globals.ParamsMap["type"] == "E")
             {
-                list.Add(new MercatorComboItem("E", "E"));
-                list.Add(new MercatorComboItem("A", "A"));
+                list.Add(new TorlevikComboItem("E", "E"));
+                list.Add(new TorlevikComboItem("A", "A"));
             }
             else
             {
-                list.Add(new MercatorComboItem("A", "A"));
-                list.Add(new MercatorComboItem("E", "E"));
+                list.Add(new TorlevikComboItem("A", "A"));
+                list.Add(new TorlevikComboItem("E", "E"));
             }
 
 
@@ -205,7 +205,7 @@ namespace RennoRio.Forms.Accounting
             entriesGrid.Columns.Add(montantColumn);
 
             //Régime
-            var BaseComposantColumn = new System.Collections.Generic.List<MercatorComboItem>();
+            var BaseComposantColumn = new System.Collections.Generic.List<TorlevikComboItem>();
 
             // Regime values are the 1-based position of each label in the comma-separated list:
             // the first label is stored as 1, the second as 2.
@@ -217,7 +217,7 @@ namespace RennoRio.Forms.Accounting
 
             foreach (var tvar3 in resLibelle2)
             {
-                BaseComposantColumn.Add(new MercatorComboItem(tvar3, iteration));
+                BaseComposantColumn.Add(new TorlevikComboItem(tvar3, iteration));
                 // A short counter; the cast is needed because short addition yields an int.
                 iteration = (short)(iteration + 1);
             }
@@ -251,11 +251,11 @@ namespace RennoRio.Forms.Accounting
             //Code TVA
             if (formKind == StringPool.GetString(249857))
             {
-                List<MercatorComboItem> listeCleTva = new List<MercatorComboItem>();
+                List<TorlevikComboItem> listeCleTva = new List<TorlevikComboItem>();
                 // Iif_langue takes one text per language here; the item value stays the same
                 // whatever the language, only its display text changes.
-                listeCleTva.Add(new MercatorComboItem(Api.Iif_langue(Globals.Langue, StringPool.GetString(1037060), "E", StringPool.GetString(1037060), StringPool.GetString(1037060)), StringPool.GetString(1037060)));
-                listeCleTva.Add(new MercatorComboItem(Api.Iif_langue(Globals.Langue, "E", StringPool.GetString(811444), "E", StringPool.GetString(811444)), StringPool.GetString(811444)));
+                listeCleTva.Add(new TorlevikComboItem(Api.Iif_langue(Globals.Langue, StringPool.GetString(1037060), "E", StringPool.GetString(1037060), StringPool.GetString(1037060)), StringPool.GetString(1037060)));
+                listeCleTva.Add(new TorlevikComboItem(Api.Iif_langue(Globals.Langue, "E", StringPool.GetString(811444), "E", StringPool.GetString(811444)), StringPool.GetString(811444)));
 
                 //colonne code TVA
                 var cleTvaColumn = new DevComponents.DotNetBar.Controls.DataGridViewComboBoxExColumn();
@@ -274,9 +274,9 @@ namespace RennoRio.Forms.Accounting
             {
 
                 //colonne DEB
-                var pListeDeb = new System.Collections.Generic.List<MercatorComboItem>();
-                pListeDeb.Add(new MercatorComboItem(StringPool.GetString(1280), StringPool.GetString(1280)));
-                pListeDeb.Add(new MercatorComboItem(StringPool.GetString(100433), StringPool.GetString(100433)));
+                var pListeDeb = new System.Collections.Generic.List<TorlevikComboItem>();
+                pListeDeb.Add(new TorlevikComboItem(StringPool.GetString(1280), StringPool.GetString(1280)));
+                pListeDeb.Add(new TorlevikComboItem(StringPool.GetString(100433), StringPool.GetString(100433)));
 
                 var pDEB = new DevComponents.DotNetBar.Controls.DataGridViewComboBoxExColumn();
                 pDEB.DropDownStyle = ComboBoxStyle.DropDownList;

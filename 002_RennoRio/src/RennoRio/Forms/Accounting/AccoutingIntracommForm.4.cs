@@ -141,9 +141,9 @@ namespace RennoRio.Forms.Accounting
                     monthfrom = fourthValueBox.Value == 12 ? 1 : fourthValueBox.Value + 1; // Le mois n+1 tombe l'année n+1
                     yearfrom = periodMonthYearPicker.Value + (monthfrom == 1 ? 1 : 0); // Le mois n+1 tombe l'année n+1
                     if (periodtype == StringPool.GetString(30349))
-                        parameters.Add(StringPool.GetString(1282044), StringPool.GetString(1282224) + Api.Iif_langue(ApiLangues.Fr, 100 + fourthValueBox.Value) + StringPool.GetString(5243) + periodMonthYearPicker.Value.ToString() + StringPool.GetString(1282144));
+                        parameters.Add(StringPool.GetString(1282044), StringPool.GetString(1282224) + Api.Iif_langue(ApiLangues.F, 100 + fourthValueBox.Value) + StringPool.GetString(5243) + periodMonthYearPicker.Value.ToString() + StringPool.GetString(1282144));
                     else
-                        parameters.Add(StringPool.GetString(1282044), StringPool.GetString(1282277) + Api.Iif_langue(ApiLangues.Nl, 100 + fourthValueBox.Value) + StringPool.GetString(5243) + periodMonthYearPicker.Value.ToString());
+                        parameters.Add(StringPool.GetString(1282044), StringPool.GetString(1282277) + Api.Iif_langue(ApiLangues.N, 100 + fourthValueBox.Value) + StringPool.GetString(5243) + periodMonthYearPicker.Value.ToString());
                 }
                 else if (periodBox.Value == 1)
                 {

@@ -4,7 +4,6 @@ using System.Data.OleDb;
 using System.Text;
 using System.Windows.Forms;
 using MercatorApi;
-using MercatorComponents;
 using RennoRio;
 using RennoRio.Forms;
 using RennoRio._BaseClasses;

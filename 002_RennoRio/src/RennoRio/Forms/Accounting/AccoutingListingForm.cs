@@ -48,13 +48,13 @@ namespace RennoRio.Forms.Accounting
         private System.Windows.Forms.TabPage _tabcrtlTVA;
         private System.Windows.Forms.TabPage _uiTab_tableFRZ;
         private BlankZeroIntegerInput _uiNUD_year;
-        private MercatorLabelX _uiLabel_Year;
+        private TorlevikLabelX _uiLabel_Year;
         private BindableDateTimeBox _uiDTP_Date;
         private BindableTextBoxMail _uiTb_LocalTVA;
         private BindableComboBox _uiComboLangue;
-        private MercatorLabelX _uiLabel_LocalTVA;
-        private MercatorLabelX _uiLabel_Langue;
-        private MercatorLabelX _uiLabel_Date;
+        private TorlevikLabelX _uiLabel_LocalTVA;
+        private TorlevikLabelX _uiLabel_Langue;
+        private TorlevikLabelX _uiLabel_Date;
         private System.Windows.Forms.CheckBox _uiChk_UseNewLayoutEditor;
         private ButtonX _uiButtonQ_CreerFichierFRZ;
         private ButtonX _uiButtonQ_CreerFichierXML;
@@ -107,17 +107,17 @@ namespace RennoRio.Forms.Accounting
             _uiNUD_year.Value = DateTime.Today.Year - 1;
             _uiDTP_Date.Value = Globals.MomentFixedValue != DateTime.MinValue ? Globals.MomentFixedValue.Date : DateTime.Today;
 
-            var list = new List<MercatorComboItem>() { };
+            var list = new List<TorlevikComboItem>() { };
             // The configured value is put first because the combo selects list[0] below.
             if (Globals.ParamsMap["DALCO_RS_FROM_CLIENT"] == "10197")
             {
-                list.Add(new MercatorComboItem("10197", "10197"));
-                list.Add(new MercatorComboItem("10194", "10194"));
+                list.Add(new TorlevikComboItem("10197", "10197"));
+                list.Add(new TorlevikComboItem("10194", "10194"));
             }
             else
             {
-                list.Add(new MercatorComboItem("10194", "10194"));
-                list.Add(new MercatorComboItem("10197", "10197"));
+                list.Add(new TorlevikComboItem("10194", "10194"));
+                list.Add(new TorlevikComboItem("10197", "10197"));
             }
 
             _uiComboLangue.DisplayMember = "Name";
@@ -631,11 +631,11 @@ namespace RennoRio.Forms.Accounting
             _uiDTP_Date = new BindableDateTimeBox();
             _uiTb_LocalTVA = new BindableTextBoxMail();
             _uiComboLangue = new BindableComboBox();
-            _uiLabel_LocalTVA = new MercatorLabelX();
-            _uiLabel_Langue = new MercatorLabelX();
-            _uiLabel_Date = new MercatorLabelX();
+            _uiLabel_LocalTVA = new TorlevikLabelX();
+            _uiLabel_Langue = new TorlevikLabelX();
+            _uiLabel_Date = new TorlevikLabelX();
             _uiNUD_year = new BlankZeroIntegerInput();
-            _uiLabel_Year = new MercatorLabelX();
+            _uiLabel_Year = new TorlevikLabelX();
             _uiTab_tableBelgo = new System.Windows.Forms.TabPage();
             _uiTableTVA = new RennoRio.GridPro.DataGridViewXPro(components);
             _uiTab_tableFRZ = new System.Windows.Forms.TabPage();

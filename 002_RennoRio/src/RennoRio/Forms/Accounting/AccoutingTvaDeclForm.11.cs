@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using MercatorController;
-using MercatorComponents;
 using System.IO;
 using MercatorApi;
 using MercatorZipper;

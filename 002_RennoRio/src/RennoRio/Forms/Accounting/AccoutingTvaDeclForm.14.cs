@@ -9,7 +9,7 @@ using RennoRio._BaseClasses;
 
 namespace RennoRio.Forms.Accounting
 {
-	public class AccoutingTvaDeclForm : BaseForm, Dialogs2.IPreviousFiduString
+	public partial class AccoutingTvaDeclForm : BaseForm, Dialogs2.IPreviousFiduString
 	{
 		internal class TvaAmounts
 		{

@@ -254,24 +254,24 @@ namespace RennoRio.Forms.Accounting
 
 			#region Prépare les entrées de combos
 
-			var vPeriodicites = new List<MercatorComboItem>();
+			var vPeriodicites = new List<TorlevikComboItem>();
 			if (currentAction == StringPool.GetString(361300))
 			{
-				vPeriodicites.Add(new MercatorComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
-				vPeriodicites.Add(new MercatorComboItem(StringPool.GetString(30349), StringPool.GetString(30349)));
-				vPeriodicites.Add(new MercatorComboItem(StringPool.GetString(10200), StringPool.GetString(10200)));
+				vPeriodicites.Add(new TorlevikComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
+				vPeriodicites.Add(new TorlevikComboItem(StringPool.GetString(30349), StringPool.GetString(30349)));
+				vPeriodicites.Add(new TorlevikComboItem(StringPool.GetString(10200), StringPool.GetString(10200)));
 			}
 			else if (currentAction != StringPool.GetString(249857))
-				vPeriodicites.Add(new MercatorComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
+				vPeriodicites.Add(new TorlevikComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
 			else if (Globals.ParamsMap[StringPool.GetString(27538)] == StringPool.GetString(10197))
 			{
-				vPeriodicites.Add(new MercatorComboItem(StringPool.GetString(10197), StringPool.GetString(10197)));
-				vPeriodicites.Add(new MercatorComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
+				vPeriodicites.Add(new TorlevikComboItem(StringPool.GetString(10197), StringPool.GetString(10197)));
+				vPeriodicites.Add(new TorlevikComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
 			}
 			else
 			{
-				vPeriodicites.Add(new MercatorComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
-				vPeriodicites.Add(new MercatorComboItem(StringPool.GetString(10197), StringPool.GetString(10197)));
+				vPeriodicites.Add(new TorlevikComboItem(StringPool.GetString(10194), StringPool.GetString(10194)));
+				vPeriodicites.Add(new TorlevikComboItem(StringPool.GetString(10197), StringPool.GetString(10197)));
 			}
 
 			if (currentAction == StringPool.GetString(249857))
@@ -290,23 +290,23 @@ namespace RennoRio.Forms.Accounting
 			}
 			else if (currentAction == StringPool.GetString(424947))
 			{
-				var t = new List<MercatorComboItem>();
+				var t = new List<TorlevikComboItem>();
 				foreach (var vItem in StringPool.GetString(1302863).Split(','))
 				{
-					t.Add(new MercatorComboItem(vItem, vItem));
+					t.Add(new TorlevikComboItem(vItem, vItem));
 				}
 
 				comboBoxStatus.DisplayMember = StringPool.GetString(9685);
 				comboBoxStatus.ValueMember = StringPool.GetString(9708);
 				comboBoxStatus.DataSource = t;
-				var y = new List<MercatorComboItem>();
+				var y = new List<TorlevikComboItem>();
 				// Countries are identified by a 1-based position in the list, stored as short.
 				// Example: the third name gets value 3. The saved country is parsed back to short
 				// so it compares equal to these values.
 				short vIndex = 1;
 				foreach (var vItem in StringPool.GetString(1302912).Split(','))
 				{
-					y.Add(new MercatorComboItem(vItem, vIndex));
+					y.Add(new TorlevikComboItem(vItem, vIndex));
 					vIndex++;
 				}
 

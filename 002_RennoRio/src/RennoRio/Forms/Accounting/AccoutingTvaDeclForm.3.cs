@@ -13,36 +13,6 @@ namespace RennoRio.Forms.Accounting
 	/// </summary>
 	public partial class AccoutingTvaDeclForm : _BaseClasses.BaseForm, IPreviousFiduString
 	{
-		private DataSet dataSet;
-		private string currentAction;
-		private long ownerId;
-		private DateTime declarationDate;
-		private bool isInitialized;
-
-		private string amountFormat;
-		private double adjustmentAmount;
-
-		private DevComponents.AdvTree.AdvTree declarationTree2;
-		private _BaseClasses.BindableTextBoxMail emailTextBox;
-		private DevComponents.DotNetBar.ButtonX buttonValidate;
-		private _BaseClasses.BindableCheckBox checkBoxOptionB;
-		private _BaseClasses.BindableTextBox codeTextBox;
-		private BoutonsPro.ButtonXPro buttonPro1;
-		private BoutonsPro.ButtonXPro buttonPro2;
-		private _BaseClasses.BindableTextBox addressLineTextBox;
-		private _BaseClasses.BindableTextBox lastNameTextBox;
-		private _BaseClasses.BindableComboBox comboBoxStatus;
-		private _BaseClasses.BindableTextBox textBoxAddress;
-		private _BaseClasses.BindableTextBox phoneTextBox;
-		private _BaseClasses.BindableTextBox faxTextBox;
-		private _BaseClasses.BindableTextBox cityTextBox;
-		private _BaseClasses.BindableTextBox companyTextBox;
-		private _BaseClasses.BindableTextBox firstNameTextBox;
-		private _BaseClasses.BindableTextBox textBoxStreet;
-		private _BaseClasses.BindableComboBox comboBoxCountry;
-		private _BaseClasses.BindableIntegerInput employeeCountInput;
-		private DevComponents.DotNetBar.ButtonX buttonDelete;
-
 		private void AdjustToggleButtonWidth(object sender, EventArgs e)
 		{
 			// The validate button is made narrower while the delete button is visible so the two

@@ -12,7 +12,6 @@ using DevComponents.DotNetBar;
 
 using MercatorApi;
 
-using MercatorComponents;
 
 using RennoRio;
 using RennoRio._BaseClasses;

@@ -178,11 +178,11 @@ namespace RennoRio.Forms.Accounting
                     year = Convert.ToInt32(spinPeriodD.Value) + (month == 1 ? 1 : 0);
 
                     if (strLang == "fr")
-                        htDicoParams.Add("LABEL_MOIS", "MOIS DE " + Api.Iif_langue(ApiLangues.Fr, 100 + Convert.ToInt32(periodNumber.Value)) + " " + spinPeriodD.Value.ToString() + StringPool.GetString(1282144));
+                        htDicoParams.Add("LABEL_MOIS", "MOIS DE " + Api.Iif_langue(ApiLangues.F, 100 + Convert.ToInt32(periodNumber.Value)) + " " + spinPeriodD.Value.ToString() + StringPool.GetString(1282144));
                     else if (strLang == "de")
-                        htDicoParams.Add("LABEL_MOIS", "MONAT " + Api.Iif_langue(ApiLangues.De, 100 + Convert.ToInt32(periodNumber.Value)).ToUpper() + StringPool.GetString(1313027) + spinPeriodD.Value.ToString());
+                        htDicoParams.Add("LABEL_MOIS", "MONAT " + Api.Iif_langue(ApiLangues.D, 100 + Convert.ToInt32(periodNumber.Value)).ToUpper() + StringPool.GetString(1313027) + spinPeriodD.Value.ToString());
                     else
-                        htDicoParams.Add("LABEL_MOIS", "MONTH OF " + Api.Iif_langue(ApiLangues.En, 100 + Convert.ToInt32(periodNumber.Value)) + " " + spinPeriodD.Value.ToString());
+                        htDicoParams.Add("LABEL_MOIS", "MONTH OF " + Api.Iif_langue(ApiLangues.E, 100 + Convert.ToInt32(periodNumber.Value)) + " " + spinPeriodD.Value.ToString());
 
 
                 }
@@ -306,7 +306,7 @@ namespace RennoRio.Forms.Accounting
                 if (lastInputA.Value != 0)
                 {
                     dueMonth = (lastInputA.Value == 12 ? 1 : lastInputA.Value + 1);
-                    periodLabel = Api.Iif_langue(ApiLangues.En, 100 + lastInputA.Value).ToUpper();
+                    periodLabel = Api.Iif_langue(ApiLangues.E, 100 + lastInputA.Value).ToUpper();
                 }
                 else if (otherInputA.Value == 1)
                 {

@@ -8,14 +8,8 @@ using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Xml.XPath;
-using Objetmetier = MercatorController.Objetmetier;
-using Singletonmetier = MercatorController.Singletonmetier;
 using MercatorController;
 using MercatorApi;
-using TableDef = MercatorApi.TableDefinition;
-using MercatorComponents;
-using MercatorTunnel.Classes;
-using Dbl = MercatorTunnel.FiltreDouble;
 using Dialogs2;
 
 namespace RennoRio.Forms.Accounting

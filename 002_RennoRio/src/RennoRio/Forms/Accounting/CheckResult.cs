@@ -1,6 +1,3 @@
-using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using DevExpress.XtraPivotGrid;
-using DevExpress.XtraEditors.Controls;
 using System.Data.SqlClient;
 
 using RennoRio.GridPro;

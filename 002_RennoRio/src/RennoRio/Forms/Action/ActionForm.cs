@@ -1047,7 +1047,7 @@ namespace RennoRio.Forms.Action
 				keyword = CurrentEngine.SigInfo.SelectFilter();
 				if (keyword == null) return;
 
-				string caption = (Globals.Langue == ApiLangues.Allemand ? CurrentEngine.SigInfo.Caption[Globals.Langue] : CurrentEngine.SigInfo.Caption[Globals.Langue].ToLower());
+				string caption = (Globals.Langue == ApiLangues.D ? CurrentEngine.SigInfo.Caption[Globals.Langue] : CurrentEngine.SigInfo.Caption[Globals.Langue].ToLower());
 				if (keyword == "")
 				{
 					if (!Dialogs.AnswerYesNo(String.Format(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1382212), StringPool.GetString(1382295), StringPool.GetString(1382380)), caption)))

@@ -10,12 +10,10 @@ using DevComponents.DotNetBar.Schedule;
 using DevComponents.Editors.DateTimeAdv;
 using DevComponents.Schedule.Model;
 using Dialogs2;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Interfaces;
 using DevComponents.Editors;
-using TorlevikApi.Main;
 using RennoRio._BaseClasses;
-using RennoRio._SpecificBaseClasses.Forms;
 using RennoRio.Sig;
 using Padding = System.Windows.Forms.Padding;
 
@@ -89,36 +87,36 @@ namespace RennoRio.Forms.Action
             // The saved preference is one string of delimited fields, and each setting below is
             // cut out of it with StrExtract. An empty result skips every preference and keeps the
             // designer defaults.
-            selectedCalendarName = TorlevikApi.Api.PrefUserOpenButtonsXPro(Globals.RepDataValue, Globals.UserIdValue, StringPool.GetString(1384470));
+            selectedCalendarName = MercatorApi.Api.PrefUserOpenButtonsXPro(Globals.RepDataValue, Globals.UserIdValue, StringPool.GetString(1384470));
 
             if (!string.IsNullOrEmpty(selectedCalendarName))
             {
-                calendarView.StartTime = new DevComponents.Schedule.Model.WorkTime(TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384503), StringPool.GetString(1384526)));
-                calendarView.EndTime = new DevComponents.Schedule.Model.WorkTime(TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384551), StringPool.GetString(1384570)));
+                calendarView.StartTime = new DevComponents.Schedule.Model.WorkTime(MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384503), StringPool.GetString(1384526)));
+                calendarView.EndTime = new DevComponents.Schedule.Model.WorkTime(MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384551), StringPool.GetString(1384570)));
 
                 // The user preference fills a work-day bound only when the parameter map did not
                 // already set it.
                 if (isDataLoaded == false)
                 {
-                    WorkDayStart = new DevComponents.Schedule.Model.WorkTime(TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384591), StringPool.GetString(1384622)));
+                    WorkDayStart = new DevComponents.Schedule.Model.WorkTime(MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384591), StringPool.GetString(1384622)));
                 }
 
                 if (isEditing == false)
                 {
-                    WorkDayEnd = new DevComponents.Schedule.Model.WorkTime(TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384655), StringPool.GetString(1384682)));
+                    WorkDayEnd = new DevComponents.Schedule.Model.WorkTime(MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384655), StringPool.GetString(1384682)));
                 }
 
-                calendarView.ShowOnlyWorkDayHours = TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384711), StringPool.GetString(1384756)) == StringPool.GetString(81429);
+                calendarView.ShowOnlyWorkDayHours = MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384711), StringPool.GetString(1384756)) == StringPool.GetString(81429);
                 // A missing or non-numeric field gives 0, which is mapped to 1. This value later
                 // selects the period picker entry, and those entries are numbered from 1.
-                firstDayOfWeek = Convert.ToInt16(TorlevikApi.Api.ValSafeInt(TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1266549), StringPool.GetString(1266566))));
+                firstDayOfWeek = Convert.ToInt16(MercatorApi.Api.ValSafeInt(MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1266549), StringPool.GetString(1266566))));
 
                 if (firstDayOfWeek == 0)
                 {
                     firstDayOfWeek = 1;
                 }
 
-                var timeSlotDuration = TorlevikApi.Api.ValSafeInt(TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384803), StringPool.GetString(1384840)));
+                var timeSlotDuration = MercatorApi.Api.ValSafeInt(MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384803), StringPool.GetString(1384840)));
 
                 if (timeSlotDuration == 0)
                 {
@@ -130,7 +128,7 @@ namespace RennoRio.Forms.Action
                 calendarView.TimeSlotDuration = timeSlotDuration;
                 commentMenuItem.Checked = calendarView.ShowOnlyWorkDayHours;
 
-                var propallDayHeight = TorlevikApi.Api.ValSafeInt(TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384879), StringPool.GetString(1384928)));
+                var propallDayHeight = MercatorApi.Api.ValSafeInt(MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384879), StringPool.GetString(1384928)));
 
                 if (propallDayHeight == 0)
                 {
@@ -142,9 +140,9 @@ namespace RennoRio.Forms.Action
 
                 if (Globals.VersionNumber >= 850)
                 {
-                    GroupByOwner = TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384979), StringPool.GetString(1385030)) == StringPool.GetString(81429);
+                    GroupByOwner = MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1384979), StringPool.GetString(1385030)) == StringPool.GetString(81429);
 
-                    var timeLineColumnWidth = TorlevikApi.Api.ValSafeInt(TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1385083), StringPool.GetString(1385126)));
+                    var timeLineColumnWidth = MercatorApi.Api.ValSafeInt(MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1385083), StringPool.GetString(1385126)));
 
                     // Only a positive stored width is applied. Otherwise the view keeps its
                     // current column width.
@@ -169,7 +167,7 @@ namespace RennoRio.Forms.Action
             // has the matching column. Entries are separated after the first one.
             foreach (SigBase item in _SigsStatic.SigRegistry)
             {
-                var strModule = TorlevikApi.Api.Left(item.Module.ToString(), 5).ToLower();
+                var strModule = MercatorApi.Api.Left(item.Module.ToString(), 5).ToLower();
                 if (Globals.CurrentUser.Table.Columns.Contains(StringPool.GetString(115922) + strModule + StringPool.GetString(117886)))
                 select.Append((select.Length > 0 ? StringPool.GetString(578408) : "") + StringPool.GetString(1338838) + strModule + StringPool.GetString(1338849));
             }
@@ -185,9 +183,9 @@ namespace RennoRio.Forms.Action
 
             DataSet ds;
 
-            ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, sqlUsers,
-                new TorlevikSqlParam(StringPool.GetString(117803), Globals.CurrentUser[StringPool.GetString(4610)], SqlDbType.Char),
-                new TorlevikSqlParam(StringPool.GetString(1339642), Globals.CurrentUser[StringPool.GetString(121804)], SqlDbType.Char)
+            ds = MercatorApi.Api.Zselect(Globals.RepDataValue, sqlUsers,
+                new MercatorSqlParam(StringPool.GetString(117803), Globals.CurrentUser[StringPool.GetString(4610)], SqlDbType.Char),
+                new MercatorSqlParam(StringPool.GetString(1339642), Globals.CurrentUser[StringPool.GetString(121804)], SqlDbType.Char)
                 );
 
             // A null dataset disables the calendar and its navigation, then stops loading.
@@ -199,7 +197,7 @@ namespace RennoRio.Forms.Action
                 return;
             }
 
-            TorlevikApi.Api.TrimEndDataSet(ds);
+            MercatorApi.Api.TrimEndDataSet(ds);
 
             OwnerTable = ds.Tables[0];
 
@@ -226,7 +224,7 @@ namespace RennoRio.Forms.Action
 
             // Find the current user's row. If it is missing, nothing can be preselected, so the
             // calendar is disabled.
-            var defFinder = OwnerTable.Select(string.Format(StringPool.GetString(72234), TorlevikApi.Api.UnquoteSql(Globals.CurrentUser[StringPool.GetString(4610)].ToString())));
+            var defFinder = OwnerTable.Select(string.Format(StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(Globals.CurrentUser[StringPool.GetString(4610)].ToString())));
 
             if (defFinder.Length == 0)
             {
@@ -246,8 +244,8 @@ namespace RennoRio.Forms.Action
                 if (!string.IsNullOrEmpty(selectedCalendarName))
                 {
                     //overrider la sélection de la combo
-                    var _find = TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1385481), StringPool.GetString(1385510));
-                    var multiUsers = TorlevikApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1385541), StringPool.GetString(1385572));
+                    var _find = MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1385481), StringPool.GetString(1385510));
+                    var multiUsers = MercatorApi.Api.StrExtract(selectedCalendarName, StringPool.GetString(1385541), StringPool.GetString(1385572));
 
                     // For the multi-owner entry, or a value with the given prefix, walk the saved
                     // owner list by increasing index until StrExtract returns empty. Each owner
@@ -259,10 +257,10 @@ namespace RennoRio.Forms.Action
                         {
                             var addedDefaultUser = false;
                             var index = 1;
-                            var removeText = TorlevikApi.Api.StrExtract(multiUsers, StringPool.GetString(1385605), StringPool.GetString(1385622), index);
+                            var removeText = MercatorApi.Api.StrExtract(multiUsers, StringPool.GetString(1385605), StringPool.GetString(1385622), index);
                             while (removeText != "")
                             {
-                                var p = OwnerTable.Select(string.Format(StringPool.GetString(72234), TorlevikApi.Api.UnquoteSql(removeText)));
+                                var p = OwnerTable.Select(string.Format(StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(removeText)));
                                 if (p.Length > 0)
                                 {
                                     p[0][StringPool.GetString(1385641)] = true;
@@ -271,7 +269,7 @@ namespace RennoRio.Forms.Action
                                 }
 
                                 index++;
-                                removeText = TorlevikApi.Api.StrExtract(multiUsers, StringPool.GetString(1385605), StringPool.GetString(1385622), index);
+                                removeText = MercatorApi.Api.StrExtract(multiUsers, StringPool.GetString(1385605), StringPool.GetString(1385622), index);
                             }
 
                             // Copy the temporary flags onto the selection column only if at least
@@ -292,7 +290,7 @@ namespace RennoRio.Forms.Action
                     {
                         // For a single saved owner, move the selection from the current user to
                         // that owner, but only when the owner is still in the table.
-                        var removeTextBackupErr = OwnerTable.Select(string.Format(StringPool.GetString(72234), TorlevikApi.Api.UnquoteSql(_find)));
+                        var removeTextBackupErr = OwnerTable.Select(string.Format(StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(_find)));
 
                         if (removeTextBackupErr.Length > 0)
                         {
@@ -354,11 +352,11 @@ namespace RennoRio.Forms.Action
             // Disabled whenever either working-hour bound came from the parameter map.
             attachMenuItem.Enabled = !isDataLoaded && !isEditing;
             commentMenuItem.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(1386050), StringPool.GetString(1386087), StringPool.GetString(1386116));
-            contactMenuItem.Text = TorlevikApi.Api.Proper(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1386169), StringPool.GetString(1386202), StringPool.GetString(1386239)).Replace(StringPool.GetString(518576), ""));
+            contactMenuItem.Text = MercatorApi.Api.Proper(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1386169), StringPool.GetString(1386202), StringPool.GetString(1386239)).Replace(StringPool.GetString(518576), ""));
 
             if (Globals.VersionNumber >= 850)
             {
-                exitMenuItem.Text = TorlevikApi.Api.Proper(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1386284), StringPool.GetString(1386329), StringPool.GetString(1386374)).Replace(StringPool.GetString(10541), "").TrimEnd());
+                exitMenuItem.Text = MercatorApi.Api.Proper(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1386284), StringPool.GetString(1386329), StringPool.GetString(1386374)).Replace(StringPool.GetString(10541), "").TrimEnd());
                 calendarView.TimeLineViewStartDateChanged += OnDateChanged;
                 calendarView.TimeLineViewEndDateChanged += OnDateChanged;
             }

@@ -131,7 +131,7 @@ namespace RennoRio.Forms.Action
             }
         }
 
-        public void PrintPrev(RennoRio.Reporting.PrintPrevEnum PrintMode)
+        public void PrintPrev(PrintPrevEnum PrintMode)
         {
             // Appointments are reloaded so the report reflects the current view and filter.
             LoadAppointments();

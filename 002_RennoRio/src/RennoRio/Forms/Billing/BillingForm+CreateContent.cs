@@ -12,11 +12,12 @@ using Dialogs2;
 
 using MercatorApi;
 using MercatorConverter;
+using StringConverter = MercatorConverter.StringConverter;
 using MercatorPayTerm;
 
 using RennoRio._BaseClasses;
 using RennoRio.BarcodeTerm;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms.Billing.BillingClasses;
 using RennoRio.Forms.Billing.BillingObjects;
 using RennoRio.GridPro;
@@ -587,10 +588,10 @@ namespace RennoRio.Forms.Billing
 				                bool savedIsModified = engine.IsModified;
 
 				                movableComboBox.SelectedValueChangedAfterValidated += OnSelectedValueChangedAfterValidated;
-				                var tmpDataSource = new BindingList<MercatorComboItem>();
+				                var tmpDataSource = new BindingList<TorlevikComboItem>();
 				                foreach (DataRow dataRow in engine.TARIFS.Rows)
 					                {
-					                MercatorComboItem tmp = new MercatorComboItem(dataRow["PPJCDLIBEL"].ToString(), Convert.ToInt16(dataRow["PPJCDNUME"]));
+					                TorlevikComboItem tmp = new TorlevikComboItem(dataRow["PPJCDLIBEL"].ToString(), Convert.ToInt16(dataRow["PPJCDNUME"]));
 					                if (dataRow["PPJCDINFO"].ToString() != "")
 						                {
 						                // A tariff with PPJCDINFO set is enabled only when that
@@ -727,9 +728,9 @@ namespace RennoRio.Forms.Billing
 
             ResumeLayout(false);
 
-            // In consultation mode the icon is picked again from the engine's VAT type and
+            // In normal mode (a document being consulted) the icon is picked again from the engine's VAT type and
             // document type, and the title is refreshed.
-            if (Mode == MercatorController.EditMode.Consultation)
+            if (Mode == BillingFormMode.Normal)
                 {
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 string resourceName = StringPool.GetString(1344758);
@@ -763,7 +764,7 @@ namespace RennoRio.Forms.Billing
                     }
                 }
 
-            if (Mode == MercatorController.EditMode.Consultation && linesEditor != null)
+            if (Mode == BillingFormMode.Normal && linesEditor != null)
                 {
                 //==========================
                 // Init des infos dependants

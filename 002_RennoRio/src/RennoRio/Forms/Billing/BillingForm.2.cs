@@ -1,6 +1,6 @@
 using Dialogs2;
-using TorlevikApi;
-using TorlevikPos;
+using MercatorApi;
+using MercatorPos;
 using RennoRio._BaseClasses;
 using RennoRio.BoutonsPro;
 using RennoRio.Engine.Gescom;
@@ -77,7 +77,7 @@ namespace RennoRio.Forms.Billing {
 		}
 
 		internal static DataSet LoadBillingData(int billingType, string journal, string selectSql, bool option1, bool option2, bool option3) {
-			using (TorlevikSqlConnection connection = new TorlevikSqlConnection(Globals.RepDataValue, true)) {
+			using (MercatorSqlConnection connection = new MercatorSqlConnection(Globals.RepDataValue, true)) {
 				if (connection.Connection == null) {
 					return null;
 				}
@@ -130,7 +130,7 @@ namespace RennoRio.Forms.Billing {
 
 				// Returns the select result for this journal even after a failed insert. Null is
 				// returned only when there is no connection or no template.
-				return Api.Zselect(connection, selectSql, new TorlevikSqlParam(StringPool.GetString(939842), journal, SqlDbType.Char));
+				return Api.Zselect(connection, selectSql, new MercatorSqlParam(StringPool.GetString(939842), journal, SqlDbType.Char));
 			}
 		}
 
@@ -328,11 +328,11 @@ namespace RennoRio.Forms.Billing {
 						// When two or more POS processes are already counted, the plugin is
 						// invoked instead of starting another POS session. Either way, the global
 						// timer is enabled again afterwards.
-						if (Api.Occurs("TorlevikPos.exe", Globals.ParamPosMap["POS"]) >= 2) {
+						if (Api.Occurs("MercatorPos.exe", Globals.ParamPosMap["POS"]) >= 2) {
 							_Divers.InvokePlugin("");
-						} else if (TorlevikPos.Pos.Start(Globals.ParamPosMap["POS"])) {
-							bool ret = TorlevikPos.Pos.Send(TorlevikPos.Pos.Evaluate(Globals.ParamPosMap["POS_SUICIDE_DELAI"]));
-							TorlevikPos.Pos.Stop();
+						} else if (MercatorPos.Pos.Start(Globals.ParamPosMap["POS"])) {
+							bool ret = MercatorPos.Pos.Send(MercatorPos.Pos.Evaluate(Globals.ParamPosMap["POS_SUICIDE_DELAI"]));
+							MercatorPos.Pos.Stop();
 						}
 
 						if (Globals.TimerInstance != null) {

@@ -4,8 +4,8 @@ using System.Windows.Forms;
 using RennoRio.MovableControls;
 using RennoRio.Engine.Gescom;
 using System.Globalization;
-using TorlevikController;
-using TorlevikApi;
+using MercatorController;
+using MercatorApi;
 
 namespace RennoRio.Forms.Billing
 {

@@ -6,7 +6,7 @@ using System.Data;
 using RennoRio.BoutonsPro;
 using DevComponents.DotNetBar;
 using RennoRio.Engine.Gescom;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Forms.Billing
 {
@@ -111,7 +111,7 @@ namespace RennoRio.Forms.Billing
                                                 {
                                                     journalSwitched = true;
                                                     String journal = cs[BillingEngine.signature.Letter1 + "FLDTOURNEE"].ToString();
-                                                    int fdj_type = TorlevikController.xFunctions.xLookUpInt("GESCOM2",
+                                                    int fdj_type = MercatorController.xFunctions.xLookUpInt("GESCOM2",
                                                                                                             "GP2_TYPEFLUX",
                                                                                                             journal,
                                                                                                             "GP2_CODEJOS",
@@ -316,7 +316,7 @@ namespace RennoRio.Forms.Billing
             // equal to the site. The site value is inserted into the SQL text after UnquoteSql.
             // With no site, the extra clause is removed.
             if (BillingEngine.PIEDS["PEYCLI_FACTURE_SITE"].ToString() != "")
-                mtb.complWhereForTargetSig = String.Format("\nAND ([TYPE_LIVRAISON].[CODELIVRAISON] IN (1, 3) OR [TYPE_LIVRAISON].[CODELIVRAISON] = {0})", TorlevikApi.Api.UnquoteSql(BillingEngine.PIEDS["PEYCLI_FACTURE_SITE"].ToString()));
+                mtb.complWhereForTargetSig = String.Format("\nAND ([TYPE_LIVRAISON].[CODELIVRAISON] IN (1, 3) OR [TYPE_LIVRAISON].[CODELIVRAISON] = {0})", MercatorApi.Api.UnquoteSql(BillingEngine.PIEDS["PEYCLI_FACTURE_SITE"].ToString()));
             else
                 mtb.complWhereForTargetSig = null;
         }

@@ -1,24 +1,17 @@
 namespace RennoRio.Forms.Billing {
     using System;
     using System.Data;
-    using TorlevikApi;
-    using TorlevikComponents;
-    using TorlevikController;
-    using TorlevikController.Log;
-    using TorlevikControllerGeneratedClasses;
-    using TorlevikControllerGeneratedServices;
-    using TorlevikControllerWeb;
-    using RennoRio.DÈlÈgations;
+    using MercatorApi;
+    using MercatorController;
+    using Globals = RennoRio.Globals;
     using RennoRio.Engine.Gescom;
     using RennoRio.Forms.Billing.BillingObjects;
-    using RennoRio.Functions;
     using RennoRio.GridPro;
     using RennoRio.Interfaces;
-    using RennoRio.MenuGescom;
     using RennoRio.MovableControls;
     using RennoRio.MovableControls.Interfaces;
     using RennoRio._BaseClasses;
-    using RennoRio._BaseClasses.ComboBoxExReadOnly;
+    using static RennoRio._BaseClasses.ComboBoxExReadOnly;
     using System.Linq;
     using System.Windows.Forms;
 

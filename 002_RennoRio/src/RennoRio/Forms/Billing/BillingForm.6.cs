@@ -9,8 +9,8 @@ using System.Linq;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 
-using TorlevikApi;
-using TorlevikHtml;
+using MercatorApi;
+using MercatorHtml;
 using RennoRio.GridPro;
 using RennoRio.MovableControls;
 using RennoRio.Engine.Gescom;

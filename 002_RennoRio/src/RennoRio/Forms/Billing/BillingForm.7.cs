@@ -317,7 +317,7 @@ namespace RennoRio.Forms.Billing
                 // positive; with NDec 2, a delta of 0.004 rounds to 0 and shows nothing.
                 if (Math.Round(payments.DeltaValue, engine.NDec) > 0)
                     ToastBalloon.ShowBalloon(
-                        TorlevikApi.Api.Transform(payments.DeltaValue, engine.DisplayFormat),
+                        MercatorApi.Api.Transform(payments.DeltaValue, engine.DisplayFormat),
                         engine.Reference);
             }
             // User mode is restored on every control even when the save failed; OnAfterWrite only
@@ -485,7 +485,7 @@ namespace RennoRio.Forms.Billing
                 if (engine.IsNew == false && !PaymentsConfirmed && !isSilent)
                 {
                     if (!Dialogs.AnswerYesNo(
-                        TorlevikApi.Api.Iif_langue(Globals.Langue, 9)))
+                        MercatorApi.Api.Iif_langue(Globals.Langue, 9)))
                     {
                         return;
                     }

@@ -11,7 +11,7 @@ using RennoRio.Interfaces;
 using RennoRio.MovableControls.Tools;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.Engine.Gescom;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms.Billing.BillingClasses;
 using RennoRio.Forms.Hist;
 using RennoRio.Forms.Sig;
@@ -255,8 +255,8 @@ namespace RennoRio.Forms.Billing
 
         private void LoadLinkedPieces(IPieceFolderView bilCB, string lineValue)
         {
-            List<MercatorComboItem> dataBase = new List<MercatorComboItem>();
-            dataBase.Add(new MercatorComboItem(RennoRio.Sig.Widgets.WidgetSigBillings._N0_RelatedFolders1.ToString(), lineValue));
+            List<TorlevikComboItem> dataBase = new List<TorlevikComboItem>();
+            dataBase.Add(new TorlevikComboItem(RennoRio.Sig.Widgets.WidgetSigBillings._N0_RelatedFolders1.ToString(), lineValue));
             // After the trailing backslash is removed, the last two path levels are cut. For
             // example, "C:\Data\A\B\" becomes "C:\Data". The value needs at least two more
             // backslashes, or LastIndexOf returns -1 and Substring throws.
@@ -283,7 +283,7 @@ namespace RennoRio.Forms.Billing
                 // A linked document is listed only if its folder exists on disk.
                 if (Api.DirectoryExists(targetPath))
                 {
-                    dataBase.Add(new MercatorComboItem(target.Substring(11, 5).TrimEnd() + " - " + target.Substring(16, 10), targetPath));
+                    dataBase.Add(new TorlevikComboItem(target.Substring(11, 5).TrimEnd() + " - " + target.Substring(16, 10), targetPath));
                 }
 
                 target = target.Substring(27);

@@ -1,32 +1,21 @@
 namespace RennoRio.Forms.Billing
 {
-    using Articles;
     using Billing.BillingClasses;
     using Billing.BillingObjects;
     using BoutonsPro;
-    using Caching;
-    using EditForms;
     using Engine.Gescom;
-    using Engine.Gescom.Billing;
+    using static Engine.Gescom.Billing;
     using GridPro;
-    using Logique;
     using MercatorApi;
-    using MercatorComponents.Tools;
     using MercatorHtml;
     using MercatorPayTerm;
     using MovableControls.Interfaces;
     using Properties;
-    using Reglements;
     using System;
     using System.Data;
     using System.Data.SqlClient;
     using System.Text;
     using System.Windows.Forms;
-    using Transformation;
-    using UILib.Tools;
-    using UILib.Toolsquery;
-    using UILib.Toolsquery.TypeArticle;
-    using Utilities;
     using _BaseClasses;
 
     public partial class BillingForm

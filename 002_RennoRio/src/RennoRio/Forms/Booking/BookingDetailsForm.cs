@@ -143,7 +143,7 @@ namespace RennoRio.Forms.Booking
 			}
 			else
 			{
-				this.Text = TorlevikController.xFunctions.xLibTypeDoc(Dialogs2.StringPool.GetString(29574), docType, Globals.Langue);
+				this.Text = MercatorController.xFunctions.xLibTypeDoc(Dialogs2.StringPool.GetString(29574), docType, Globals.Langue);
 			}
 			BookingDetailsForm form = this;
 			string title = form.Text;
@@ -202,13 +202,13 @@ namespace RennoRio.Forms.Booking
 					if (System.Math.Round(amount, decimals) < 0.0 || System.Math.Round(secondAmount, Globals.DEC_DEV_C) < 0.0)
 					{
 						amount = -amount;
-						node.Cells[6].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + TorlevikApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + TorlevikApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
+						node.Cells[6].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + MercatorApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + MercatorApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
 						node.Cells[6].StyleNormal = new DevComponents.DotNetBar.ElementStyle();
 						node.Cells[6].StyleNormal.TextAlignment = DevComponents.DotNetBar.eStyleTextAlignment.Far;
 					}
 					else
 					{
-						node.Cells[7].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + TorlevikApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + TorlevikApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
+						node.Cells[7].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + MercatorApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + MercatorApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
 						node.Cells[7].StyleNormal = new DevComponents.DotNetBar.ElementStyle();
 						node.Cells[7].StyleNormal.TextAlignment = DevComponents.DotNetBar.eStyleTextAlignment.Far;
 					}
@@ -362,13 +362,13 @@ namespace RennoRio.Forms.Booking
 								if (System.Math.Round(amount, decimals) < 0.0)
 								{
 									amount = -amount;
-									lineNode.Cells[6].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + TorlevikApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + TorlevikApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
+									lineNode.Cells[6].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + MercatorApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + MercatorApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
 									lineNode.Cells[6].StyleNormal = new DevComponents.DotNetBar.ElementStyle();
 									lineNode.Cells[6].StyleNormal.TextAlignment = DevComponents.DotNetBar.eStyleTextAlignment.Far;
 								}
 								else
 								{
-									lineNode.Cells[7].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + TorlevikApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + TorlevikApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
+									lineNode.Cells[7].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + MercatorApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + MercatorApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
 									lineNode.Cells[7].StyleNormal = new DevComponents.DotNetBar.ElementStyle();
 									lineNode.Cells[7].StyleNormal.TextAlignment = DevComponents.DotNetBar.eStyleTextAlignment.Far;
 								}
@@ -382,13 +382,13 @@ namespace RennoRio.Forms.Booking
 							if (System.Math.Round(total, decimals) < 0.0)
 							{
 								total = -total;
-								groupNode.Cells[6].Text = total.ToString(Dialogs2.StringPool.GetString(4717) + TorlevikApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + TorlevikApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
+								groupNode.Cells[6].Text = total.ToString(Dialogs2.StringPool.GetString(4717) + MercatorApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + MercatorApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
 								groupNode.Cells[6].StyleNormal = new DevComponents.DotNetBar.ElementStyle();
 								groupNode.Cells[6].StyleNormal.TextAlignment = DevComponents.DotNetBar.eStyleTextAlignment.Far;
 							}
 							else
 							{
-								groupNode.Cells[7].Text = total.ToString(Dialogs2.StringPool.GetString(4717) + TorlevikApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + TorlevikApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
+								groupNode.Cells[7].Text = total.ToString(Dialogs2.StringPool.GetString(4717) + MercatorApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + MercatorApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
 								groupNode.Cells[7].StyleNormal = new DevComponents.DotNetBar.ElementStyle();
 								groupNode.Cells[7].StyleNormal.TextAlignment = DevComponents.DotNetBar.eStyleTextAlignment.Far;
 							}
@@ -495,11 +495,11 @@ namespace RennoRio.Forms.Booking
 				if (System.Math.Round(node.FirstValue, decimals) < 0.0 || System.Math.Round(node.SecondValue, Globals.DEC_DEV_C) < 0.0)
 				{
 					amount = -amount;
-					node.Cells[6].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + TorlevikApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + TorlevikApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
+					node.Cells[6].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + MercatorApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + MercatorApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
 				}
 				else
 				{
-					node.Cells[7].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + TorlevikApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + TorlevikApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
+					node.Cells[7].Text = amount.ToString(Dialogs2.StringPool.GetString(4717) + MercatorApi.Api.Iif(decimals > 0, Dialogs2.StringPool.GetString(4744), "") + MercatorApi.Api.Replicate(Dialogs2.StringPool.GetString(4747), decimals));
 				}
 				if (useSecondValue)
 				{
@@ -585,8 +585,8 @@ namespace RennoRio.Forms.Booking
 		{
 			get
 			{
-				string q = Dialogs2.StringPool.GetString(1398096).Replace(Dialogs2.StringPool.GetString(113273), Dialogs2.StringPool.GetString(113282)).Replace(Dialogs2.StringPool.GetString(5503) + TorlevikApi.Api.Replicate(Dialogs2.StringPool.GetString(113282), 6), Dialogs2.StringPool.GetString(5503)).Replace(Dialogs2.StringPool.GetString(1243874), string.Format(Dialogs2.StringPool.GetString(1243905), Globals.Langue, Globals.ParamsMap[Dialogs2.StringPool.GetString(27538)])).Replace(Dialogs2.StringPool.GetString(1402138), Dialogs2.StringPool.GetString(1402169) + Globals.ParamsMap[Dialogs2.StringPool.GetString(27538)]);
-				System.Data.DataSet dataSet = TorlevikApi.Api.Zselect(Globals.RepDataValue, q, new TorlevikApi.TorlevikSqlParam(Dialogs2.StringPool.GetString(58931), this._exercise, System.Data.SqlDbType.TinyInt), new TorlevikApi.TorlevikSqlParam(Dialogs2.StringPool.GetString(58946), this._journal, System.Data.SqlDbType.Char), new TorlevikApi.TorlevikSqlParam(Dialogs2.StringPool.GetString(58963), this._piece));
+				string q = Dialogs2.StringPool.GetString(1398096).Replace(Dialogs2.StringPool.GetString(113273), Dialogs2.StringPool.GetString(113282)).Replace(Dialogs2.StringPool.GetString(5503) + MercatorApi.Api.Replicate(Dialogs2.StringPool.GetString(113282), 6), Dialogs2.StringPool.GetString(5503)).Replace(Dialogs2.StringPool.GetString(1243874), string.Format(Dialogs2.StringPool.GetString(1243905), Globals.Langue, Globals.ParamsMap[Dialogs2.StringPool.GetString(27538)])).Replace(Dialogs2.StringPool.GetString(1402138), Dialogs2.StringPool.GetString(1402169) + Globals.ParamsMap[Dialogs2.StringPool.GetString(27538)]);
+				System.Data.DataSet dataSet = MercatorApi.Api.Zselect(Globals.RepDataValue, q, new MercatorApi.MercatorSqlParam(Dialogs2.StringPool.GetString(58931), this._exercise, System.Data.SqlDbType.TinyInt), new MercatorApi.MercatorSqlParam(Dialogs2.StringPool.GetString(58946), this._journal, System.Data.SqlDbType.Char), new MercatorApi.MercatorSqlParam(Dialogs2.StringPool.GetString(58963), this._piece));
 				if (dataSet == null)
 				{
 					return null;
@@ -670,7 +670,7 @@ namespace RennoRio.Forms.Booking
 			{
 				text += Dialogs2.StringPool.GetString(1404286);
 			}
-			System.Data.DataSet dataSet = TorlevikApi.Api.Zselect(Globals.RepData, text, new TorlevikApi.TorlevikSqlParam(Dialogs2.StringPool.GetString(1405474), ex, System.Data.SqlDbType.TinyInt), new TorlevikApi.TorlevikSqlParam(Dialogs2.StringPool.GetString(58946), journal, System.Data.SqlDbType.Char), new TorlevikApi.TorlevikSqlParam(Dialogs2.StringPool.GetString(58963), piece));
+			System.Data.DataSet dataSet = MercatorApi.Api.Zselect(Globals.RepData, text, new MercatorApi.MercatorSqlParam(Dialogs2.StringPool.GetString(1405474), ex, System.Data.SqlDbType.TinyInt), new MercatorApi.MercatorSqlParam(Dialogs2.StringPool.GetString(58946), journal, System.Data.SqlDbType.Char), new MercatorApi.MercatorSqlParam(Dialogs2.StringPool.GetString(58963), piece));
 			if (dataSet == null)
 			{
 				return;
@@ -681,10 +681,10 @@ namespace RennoRio.Forms.Booking
 			bool flag = System.Convert.ToInt32(dataSet.Tables[1].Rows[0][Dialogs2.StringPool.GetString(9782)]) == 4 && System.Convert.ToInt32(dataSet.Tables[1].Rows[0][Dialogs2.StringPool.GetString(27682)]) == 3;
 			if ((!flag && dataSet.Tables[0].Rows.Count == 0) || (flag && dataSet.Tables[2].Rows.Count == 0))
 			{
-				Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, 7));
+				Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 7));
 				return;
 			}
-			TorlevikApi.Api.TrimEndDataSet(dataSet);
+			MercatorApi.Api.TrimEndDataSet(dataSet);
 			BookingDetailsForm bookingDetailsForm2 = new BookingDetailsForm(ex, journal, piece, dataSet, flag);
 			bookingDetailsForm2.Show(Globals.iw);
 		}

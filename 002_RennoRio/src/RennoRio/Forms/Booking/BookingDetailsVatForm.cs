@@ -6,14 +6,11 @@ using System.Text;
 using System.Windows.Forms;
 using System.Reflection;
 using MercatorApi;
-using MercatorComponents;
 using MercatorController;
-using RennoRio.Functions.Classes;
 using DevComponents.DotNetBar;
 using DevComponents.AdvTree;
 using System.Globalization;
 using RennoRio._BaseClasses;
-using RennoRio.Classes;
 
 namespace RennoRio.Forms.Booking
 {

@@ -10,14 +10,14 @@ using System.Collections;
 using System.Linq;
 
 using Dialogs2;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.GridPro;
 using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
 using RennoRio.Interfaces;
-using TorlevikConverter;
+using MercatorConverter;
 using RennoRio.Forms.Booking.BookingClasses;
 using RennoRio.Forms.Booking.BookingObjects;
 using RennoRio.Engine.Cpta;
@@ -57,7 +57,7 @@ namespace RennoRio.Forms.Booking
 
             // In New mode the query returns a second result set, and it is copied into
             // assembliesTable below. A null result ends the load with no pages built.
-            DataSet SQL = Api.Zselect(Globals.RepDataValue, sqlQuery, new TorlevikSqlParam("@FD", moduleName, SqlDbType.Char));
+            DataSet SQL = Api.Zselect(Globals.RepDataValue, sqlQuery, new MercatorSqlParam("@FD", moduleName, SqlDbType.Char));
             if (SQL == null)
                 return;
 
@@ -69,7 +69,7 @@ namespace RennoRio.Forms.Booking
             // stored rows.
             if (SQL.Tables[0].Rows.Count == 0)
             {
-                using (TorlevikSqlConnection conn = new TorlevikSqlConnection(Globals.RepDataValue, true))
+                using (MercatorSqlConnection conn = new MercatorSqlConnection(Globals.RepDataValue, true))
                 {
                     if (conn.Connection == null)
                         return;
@@ -118,7 +118,7 @@ namespace RennoRio.Forms.Booking
                             command.Parameters.Clear();
                         }
                     }
-                    SQL = Api.Zselect(conn, sqlQuery, new TorlevikSqlParam("@FD", moduleName, SqlDbType.Char));
+                    SQL = Api.Zselect(conn, sqlQuery, new MercatorSqlParam("@FD", moduleName, SqlDbType.Char));
                     if (SQL == null)
                         return;
                 }
@@ -204,7 +204,7 @@ namespace RennoRio.Forms.Booking
             if (formMode == BookingFormMode.Param)
             {
                 pageTabs.CanReorderTabs = true;
-                Text = TorlevikController.xFunctions.xLibTypeDoc("X005", int.Parse(moduleName.Substring(0, 1)), Globals.Langue) + " --> Edit Colors" + moduleName.Substring(1) + StringPool.GetString(16911);
+                Text = MercatorController.xFunctions.xLibTypeDoc("X005", int.Parse(moduleName.Substring(0, 1)), Globals.Langue) + " --> Edit Colors" + moduleName.Substring(1) + StringPool.GetString(16911);
                 MovableStatic.BeginParam(this);
             }
 

@@ -253,7 +253,7 @@ namespace RennoRio.Forms.Booking
 			}
 		}
 
-		internal void ShowSignatureWait(Sig.SigBase sig, DataRow dataRow)
+		internal void ShowSignatureWait(RennoRio.Sig.SigBase sig, DataRow dataRow)
 		{
 			// The wait window is shown only if at least one of the four name parts is non-empty.
 			// The parts are joined with spaces.

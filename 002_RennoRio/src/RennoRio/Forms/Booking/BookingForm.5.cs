@@ -6,8 +6,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 //imports perso
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 
 using RennoRio._BaseClasses;
 using RennoRio.MovableControls;
@@ -15,7 +15,7 @@ using RennoRio.MovableControls.Interfaces;
 using RennoRio.Forms.Booking.BookingObjects;
 using RennoRio.BoutonsPro;
 
-using TorlevikHtml;
+using MercatorHtml;
 
 using DevComponents.DotNetBar;
 using RennoRio.Interfaces;

@@ -8,19 +8,13 @@ using MercatorController;
 
 using RennoRio._BaseClasses;
 using RennoRio.BoutonsPro;
-using RennoRio.Controls;
 using RennoRio.Engine.Cpta;
-using RennoRio.Engine.Tree;
 using RennoRio.Forms.Booking.BookingObjects;
-using RennoRio.Forms.Commercial;
-using RennoRio.Forms.QualityControl.QcForms;
 using RennoRio.Interfaces;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
-using RennoRio.Tools;
 using T = RennoRio.BaseExe.Tools.T;
 using RennoRio.Reporting;
-using MercatorComponents;
 using Dialogs2;
 namespace RennoRio.Forms.Booking
 {

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using MercatorApi;
-using MercatorApi.Functions;
 
 using RennoRio._BaseClasses;
 using RennoRio.BoutonsPro;
@@ -21,7 +20,6 @@ using RennoRio.Forms.Sig.SigGrids;
 using RennoRio.GridPro;
 using RennoRio.Interfaces;
 using RennoRio.MovableControls.Interfaces;
-using RennoRio.TextBoxPro;
 using RennoRio.Widgets;
 using RennoRio.Widgets.Interfaces;
 

@@ -8,11 +8,7 @@ namespace RennoRio.Forms.Booking
     using RennoRio._BaseClasses;
     using RennoRio.BoutonsPro;
     using RennoRio.Engine.Cpta;
-    using RennoRio.Forms.Tools;
-    using RennoRio.Images;
     using RennoRio.MovableControls.Interfaces;
-    using RennoRio.Ressources;
-    using RennoRio.Classes;
     using RennoRio.Interfaces;
 
 	public partial class BookingForm : BaseForm, IFormForMovableControls, IEditMenuDelete, IEditMenuNewDuplicateDelete, IExchangeEmit
@@ -53,9 +49,9 @@ namespace RennoRio.Forms.Booking
             const string mySql = @"Select * From CASTLOCK where IDENT=@IDENT";
             // Reads the CASTLOCK rows for the current session identifier. A null result leaves the
             // form unchanged.
-            var myData = TorlevikApi.Api.Zselect(Globals.RepDataValue, mySql,
-                new TorlevikApi.TorlevikSqlParam("@IDENT", Globals.SpIdValue),
-                new TorlevikApi.TorlevikSqlParam("@DOCUMENT", this.bookingEngine.DocLockIdent, SqlDbType.VarChar)); // SQL to execute on server
+            var myData = MercatorApi.Api.Zselect(Globals.RepDataValue, mySql,
+                new MercatorApi.MercatorSqlParam("@IDENT", Globals.SpIdValue),
+                new MercatorApi.MercatorSqlParam("@DOCUMENT", this.bookingEngine.DocLockIdent, SqlDbType.VarChar)); // SQL to execute on server
             if (myData == null)
             {
             }

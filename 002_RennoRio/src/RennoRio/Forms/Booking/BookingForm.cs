@@ -5,7 +5,6 @@ using System.Data;
 using System.Text;
 
 using RennoRio.Forms.Other;
-using RennoRio.Documents.Bases;
 using RennoRio.BoutonsPro;
 using RennoRio.Interfaces;
 using RennoRio.MovableControls.Interfaces;

@@ -8,10 +8,10 @@ namespace RennoRio.Forms.Booking
         {
             gridPanel.BackColor = Globals.FormBackColorValue;
             topPanel.BackColor = Globals.FormBackColorValue;
-            var list = new System.Collections.Generic.List<RennoRio._BaseClasses.MercatorComboItem>();
-            list.Add(new RennoRio._BaseClasses.MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Periode in progress", "Current Financial Year", "Periode in progress"), (byte)1));
-            list.Add(new RennoRio._BaseClasses.MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Periodes +(1)", "Last Financial Year", "Periodes +(1)"), (byte)2));
-            list.Add(new RennoRio._BaseClasses.MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Periodes +(2)", "Current Year", "Periodes +(2)"), (byte)3));
+            var list = new System.Collections.Generic.List<RennoRio._BaseClasses.TorlevikComboItem>();
+            list.Add(new RennoRio._BaseClasses.TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Periode in progress", "Current Financial Year", "Periode in progress"), (byte)1));
+            list.Add(new RennoRio._BaseClasses.TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Periodes +(1)", "Last Financial Year", "Periodes +(1)"), (byte)2));
+            list.Add(new RennoRio._BaseClasses.TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Periodes +(2)", "Current Year", "Periodes +(2)"), (byte)3));
             moduleComboBox.DisplayMember = "Item";
             moduleComboBox.ValueMember = "Value";
             moduleComboBox.DataSource = list;

@@ -345,7 +345,7 @@ namespace RennoRio.Forms.Booking
         /// </summary>
         void OnTypeKeyPress(object sender, KeyPressEventArgs e)
         {
-            foreach (MercatorComboItem mercatorComboItem in (List<MercatorComboItem>)moduleComboBox.DataSource)
+            foreach (TorlevikComboItem mercatorComboItem in (List<TorlevikComboItem>)moduleComboBox.DataSource)
             {
                 if (e.KeyChar.ToString().ToUpper() == mercatorComboItem.Description)
                 {

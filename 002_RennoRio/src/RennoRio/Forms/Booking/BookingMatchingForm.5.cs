@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Text;
 using System.Windows.Forms;
 
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using Dialogs2;
 
@@ -29,7 +29,7 @@ namespace RennoRio.Forms.Booking
                 // This counts rows that have no matching number yet but carry a history reference.
                 // Those rows are checked for unbalanced documents below and are unmatched during
                 // the save.
-                if (TorlevikApi.Api.ConvertToInt64(item["CHAMP_CLETTRAGE_N"]) == 0 && TorlevikApi.Api.ConvertToInt64(item["HISTO_O_N"]) != 0) piecesInLetters++;
+                if (MercatorApi.Api.ConvertToInt64(item["CHAMP_CLETTRAGE_N"]) == 0 && MercatorApi.Api.ConvertToInt64(item["HISTO_O_N"]) != 0) piecesInLetters++;
             }
 
         // The negative-amount warning applies only when the AVERTIR_PPOSI setting is "1" and the
@@ -52,7 +52,7 @@ namespace RennoRio.Forms.Booking
                         // Builds the document label from the base picture. When the
                         // PIEDS_C.PIECE_N width is 0 the asterisk is removed; otherwise it becomes
                         // "?" followed by that many asterisks.
-                        string piece=Globals.CptaBasePict.Replace("*", pied==0?"":"?"+TorlevikApi.Api.Replicate("*",pied));
+                        string piece=Globals.CptaBasePict.Replace("*", pied==0?"":"?"+MercatorApi.Api.Replicate("*",pied));
                         sb.AppendFormat("\r\n" + piece + " {0} {1} {2}",
                                 row["PIECE_C"],
                                 row["PIECE_N"],
@@ -81,15 +81,15 @@ namespace RennoRio.Forms.Booking
                         if (Convert.ToInt64(row["CHAMP_CLETTRAGE_N"]) == 0 && Convert.ToInt64(row["HISTO_O_N"]) != 0)
                         {
 
-                            DataSet ds = TorlevikApi.Api.Zselect(Globals.RepData, @"_svpje " +
+                            DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, @"_svpje " +
                                 "@Type" + ",@piece_C" + ",@piece_N" + ",@client_c" +
                                 ",@champClettrage_c" + ",@pied_c",
-                                new TorlevikSqlParam("@Type", row["TYPE"], SqlDbType.TinyInt),
-                                new TorlevikSqlParam("@piece_C", row["PIECE_C"], SqlDbType.Char),
-                                new TorlevikSqlParam("@piece_N", row["PIECE_N"]),
-                                new TorlevikSqlParam("@client_c", row["CLIENT_C"], SqlDbType.Char, 10),
-                                new TorlevikSqlParam("@champClettrage_c",row["CHAMP_CLETTRAGE_C"],SqlDbType.Char,10),
-                                new TorlevikSqlParam("@pied_c", row["PIED_C"], SqlDbType.Char, 10)
+                                new MercatorSqlParam("@Type", row["TYPE"], SqlDbType.TinyInt),
+                                new MercatorSqlParam("@piece_C", row["PIECE_C"], SqlDbType.Char),
+                                new MercatorSqlParam("@piece_N", row["PIECE_N"]),
+                                new MercatorSqlParam("@client_c", row["CLIENT_C"], SqlDbType.Char, 10),
+                                new MercatorSqlParam("@champClettrage_c",row["CHAMP_CLETTRAGE_C"],SqlDbType.Char,10),
+                                new MercatorSqlParam("@pied_c", row["PIED_C"], SqlDbType.Char, 10)
                                                                 );
 
                             // If the stored procedure returns no result, the save stops silently
@@ -102,7 +102,7 @@ namespace RennoRio.Forms.Booking
                             if (Convert.ToBoolean(ds.Tables[0].Rows[0]["DESEQUILIBRE"]))
                             {
                                 int pied = Convert.ToInt32(row["PIEDS_C.PIECE_N"]);
-                                string piece = Globals.CptaBasePict.Replace("*", pied == 0 ? "" : "?" + TorlevikApi.Api.Replicate("*", pied));
+                                string piece = Globals.CptaBasePict.Replace("*", pied == 0 ? "" : "?" + MercatorApi.Api.Replicate("*", pied));
                                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Cette affectation est interdite : il faut d'abord résoudre le déséquilibre de la pièce ",
                                     "Це призначення заборонено: необхідно спочатку вирішити дисбаланс кімнати",
                                     "This allocationp is forbidden: we must solve first the balance of the coin "
@@ -172,7 +172,7 @@ namespace RennoRio.Forms.Booking
             }
             else
             {
-                DataSet ds = TorlevikApi.Api.Zselect(Globals.RepData, @"select max(Currencies.CURRENCY_N) as MAX_NUM from [" + Globals.DatabaseName + @"].Currencies");
+                DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, @"select max(Currencies.CURRENCY_N) as MAX_NUM from [" + Globals.DatabaseName + @"].Currencies");
                 if (ds == null)
                     return;
 
@@ -234,7 +234,7 @@ Update PIECETTES_C
                             cmd.Parameters.AddWithValue("@qDATABASE_B", Globals.SpIdValue);
                             cmd.Parameters.AddWithValue("@CHAMP_CLETTRAGE_N", accountCode).SqlDbType = SqlDbType.VarChar;
 
-                            if (!TorlevikApi.Api.SqlExec(Globals.RepData, cmd)) return;
+                            if (!MercatorApi.Api.SqlExec(Globals.RepData, cmd)) return;
                         }
                 sSQL=@"
 Update PIECTTES_C
@@ -247,7 +247,7 @@ Update PIECTTES_C
       and(TIERS.CLIENT_C=PIECES.CLIENT_C))
 ";
 
-            using (TorlevikSqlConnection cox = new TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (MercatorSqlConnection cox = new MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (cox.Connection == null)
                     return;
@@ -285,9 +285,9 @@ Update PIECTTES_C
                             // Any failed statement rolls back every update already made in this
                             // transaction and leaves the screen open, so no partial matching is
                             // committed.
-                            if (!TorlevikApi.Api.SqlExec(cmd))
+                            if (!MercatorApi.Api.SqlExec(cmd))
                             {
-                                TorlevikApi.Api.SafeRollback(ts);
+                                MercatorApi.Api.SafeRollback(ts);
                                 return;
                             }
                         }
@@ -336,9 +336,9 @@ update [" + Globals.DatabaseName + @"].Pieces_T
                         {
                             cmd.Parameters.AddWithValue("@qDATABASE_B", Globals.SpIdValue);
                             cmd.Parameters.AddWithValue("@CHAMP_CLETTRAGE_N", accountCode);
-                            if (!TorlevikApi.Api.SqlExec(cmd))
+                            if (!MercatorApi.Api.SqlExec(cmd))
                             {
-                                TorlevikApi.Api.SafeRollback(ts);
+                                MercatorApi.Api.SafeRollback(ts);
                                 return;
                             }
                         }

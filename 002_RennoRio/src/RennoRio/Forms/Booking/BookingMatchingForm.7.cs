@@ -2,17 +2,13 @@ using System;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using RennoRio.GridPro;
-using RennoRio.ADK;
-using RennoRio.Forms.SystemAdmin.CodeValue;
 using DevComponents.DotNetBar;
 using RennoRio._BaseClasses;
 using DevComponents.DotNetBar.Controls;
-using RennoRio.GridPro.ObjectModel;
 using System.Drawing;
 using DevComponents.Editors;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using RennoRio.Forms.SystemAdmin;
 
 namespace RennoRio.Forms.Booking
 {
@@ -31,11 +27,11 @@ namespace RennoRio.Forms.Booking
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             this.topPanel = new System.Windows.Forms.Panel();
             this.balanceInput2 = new RennoRio._BaseClasses.DoubleInputReadOnly();
-            this.compteLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.compteLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.infoLabel = new RennoRio._BaseClasses.LabelX();
             this.accountNameBox = new DevComponents.DotNetBar.Controls.TextBoxX();
             this.moduleComboBox = new RennoRio._BaseClasses.ComboBoxExReadOnly();
-            this.headerLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.headerLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.gridPanel = new System.Windows.Forms.Panel();
             this.confirmButton2 = new DevComponents.DotNetBar.ButtonX();
             this.confirmButton = new DevComponents.DotNetBar.ButtonX();
@@ -50,9 +46,9 @@ namespace RennoRio.Forms.Booking
             this.categoryTree = new DevComponents.DotNetBar.Controls.ComboTree();
             this.subjectTree = new DevComponents.DotNetBar.Controls.ComboTree();
             this.flagCheckBox = new RennoRio._BaseClasses.BindableCheckBox();
-            this.amountLabel = new RennoRio._BaseClasses.MercatorLabelX();
-            this.periodLabel = new RennoRio._BaseClasses.MercatorLabelX();
-            this.noteLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.amountLabel = new RennoRio._BaseClasses.TorlevikLabelX();
+            this.periodLabel = new RennoRio._BaseClasses.TorlevikLabelX();
+            this.noteLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.gridView = new RennoRio.GridPro.DataGridViewXPro(this.components);
             this.topPanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.balanceInput2)).BeginInit();

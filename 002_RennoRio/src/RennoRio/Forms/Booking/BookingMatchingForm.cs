@@ -39,17 +39,17 @@ namespace RennoRio.Forms.Booking
 
         private IContainer components;
         private Panel topPanel;
-        private MercatorLabelX compteLabel;
+        private TorlevikLabelX compteLabel;
         private RennoRio._BaseClasses.LabelX infoLabel;
         private DevComponents.DotNetBar.Controls.TextBoxX accountNameBox;
         private ComboBoxExReadOnly moduleComboBox;
-        private MercatorLabelX headerLabel;
+        private TorlevikLabelX headerLabel;
         private Panel gridPanel;
         private RennoRio.GridPro.DataGridViewXPro gridView;
         private BindableCheckBox flagCheckBox;
-        private MercatorLabelX amountLabel;
-        private MercatorLabelX periodLabel;
-        private MercatorLabelX noteLabel;
+        private TorlevikLabelX amountLabel;
+        private TorlevikLabelX periodLabel;
+        private TorlevikLabelX noteLabel;
         internal DevComponents.DotNetBar.Controls.ComboTree categoryTree;
         internal DevComponents.DotNetBar.Controls.ComboTree subjectTree;
         private MercatorDateTimeInput dateLimitInput;

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using DevControls = DevComponents.DotNetBar.Controls;
 
 using RennoRio._BaseClasses;
+using FieldDescriptor = RennoRio.Sig.Tools.FieldDescriptor;
 using RennoRio.Interfaces;
 using RennoRio.ICustomizers;
 using RennoRio.Sig.Tools;
@@ -134,19 +135,19 @@ namespace RennoRio.Forms.Gescom
 
 			// The amount-type list always begins with an empty entry, then percent and unit.
 			// Currency entries and numeric field keys come after them, in that order.
-			ComboItems = new List<MercatorComboItem>();
-			ComboItems.Add(new MercatorComboItem("", ""));
-			ComboItems.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Pourcentage", "Percent", "БЁЗДКш"), "#PERCENT"));
-			ComboItems.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Unit矇", "Unit", "ȠϴȠΠŠ۠"), "#UNIT"));
+			ComboItems = new List<TorlevikComboItem>();
+			ComboItems.Add(new TorlevikComboItem("", ""));
+			ComboItems.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Pourcentage", "Percent", "БЁЗДКш"), "#PERCENT"));
+			ComboItems.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Unit矇", "Unit", "ȠϴȠΠŠ۠"), "#UNIT"));
 			
 			// Currency entries are added only when multi-currency is enabled, and only for
 			// currencies whose termination date is null. Each active currency adds three entries,
 			// so two active currencies add six.
 			if (Globals.ParamsMap["TMultiCurrency"] != "#NO") {
 				foreach (DataRow r in ChangeSet.Tables[5].Select("FCurrency_TerminationDate IS NULL")) {
-					ComboItems.Add(new MercatorComboItem(r["FCurrency_Code"].ToString() + _Divers.Iif_langue(Globals.Langue,StringTable.StringPool.GetString(860817),StringTable.StringPool.GetString(860838),StringTable.StringPool.GetString(860859)), StringTable.StringPool.GetString(860878) + r[StringTable.StringPool.GetString(62046)].ToString()));
-					ComboItems.Add(new MercatorComboItem(r["FCurrency_Code"].ToString() + _Divers.Iif_langue(Globals.Langue,StringTable.StringPool.GetString(860895),StringTable.StringPool.GetString(860916),StringTable.StringPool.GetString(860941)), StringTable.StringPool.GetString(860966) + r[StringTable.StringPool.GetString(62046)].ToString()));
-					ComboItems.Add(new MercatorComboItem(r["FCurrency_Code"].ToString() + _Divers.Iif_langue(Globals.Langue,StringTable.StringPool.GetString(860983),StringTable.StringPool.GetString(861002),StringTable.StringPool.GetString(861019)), StringTable.StringPool.GetString(861034) + r[StringTable.StringPool.GetString(62046)].ToString()));
+					ComboItems.Add(new TorlevikComboItem(r["FCurrency_Code"].ToString() + _Divers.Iif_langue(Globals.Langue,StringTable.StringPool.GetString(860817),StringTable.StringPool.GetString(860838),StringTable.StringPool.GetString(860859)), StringTable.StringPool.GetString(860878) + r[StringTable.StringPool.GetString(62046)].ToString()));
+					ComboItems.Add(new TorlevikComboItem(r["FCurrency_Code"].ToString() + _Divers.Iif_langue(Globals.Langue,StringTable.StringPool.GetString(860895),StringTable.StringPool.GetString(860916),StringTable.StringPool.GetString(860941)), StringTable.StringPool.GetString(860966) + r[StringTable.StringPool.GetString(62046)].ToString()));
+					ComboItems.Add(new TorlevikComboItem(r["FCurrency_Code"].ToString() + _Divers.Iif_langue(Globals.Langue,StringTable.StringPool.GetString(860983),StringTable.StringPool.GetString(861002),StringTable.StringPool.GetString(861019)), StringTable.StringPool.GetString(861034) + r[StringTable.StringPool.GetString(62046)].ToString()));
 				}
 			}
 			
@@ -155,7 +156,7 @@ namespace RennoRio.Forms.Gescom
 			// does not show up twice.
 			foreach (KeyValuePair<string, FieldDescriptor> pair in StockSig.FieldList) {
 				if ((pair.Value.IsNumeric) && (pair.Key != "#PERCENT") && (pair.Key != "#UNIT") && (!pair.Key.StartsWith("#EURO")) && (!pair.Key.StartsWith("#EUR")) && (pair.Key != "#F") && (pair.Key != "#LF") && (pair.Key != "#C") && (pair.Key != StringTable.StringPool.GetString(861115)) && (pair.Key != StringTable.StringPool.GetString(861132)) && (!pair.Key.StartsWith(StringTable.StringPool.GetString(860878))) && (!pair.Key.StartsWith(StringTable.StringPool.GetString(860966))) && (!pair.Key.StartsWith(StringTable.StringPool.GetString(861034))) && (!pair.Key.StartsWith("#C")) && (!pair.Key.StartsWith("#P"))) {
-					ComboItems.Add(new MercatorComboItem(pair.Key, pair.Key));
+					ComboItems.Add(new TorlevikComboItem(pair.Key, pair.Key));
 				}
 			}
 			

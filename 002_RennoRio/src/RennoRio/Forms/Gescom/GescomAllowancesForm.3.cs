@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using RennoRio;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms;
 using RennoRio.GridPro;
 using RennoRio.ICustomizers;
@@ -71,16 +71,16 @@ namespace RennoRio.Forms.Gescom
 			}
 		}
 
-		private List<RennoRio._BaseClasses.MercatorComboItem> BuildComboItems()
+		private List<RennoRio._BaseClasses.TorlevikComboItem> BuildComboItems()
 		{
-			List<RennoRio._BaseClasses.MercatorComboItem> source = new List<RennoRio._BaseClasses.MercatorComboItem>();
+			List<RennoRio._BaseClasses.TorlevikComboItem> source = new List<RennoRio._BaseClasses.TorlevikComboItem>();
 
 			// The leading blank item with value 0 is what lets a cell be left unset; the handlers
 			// below treat 0 or "" as "nothing chosen".
-			source.Add(new RennoRio._BaseClasses.MercatorComboItem("", (short)0));
+			source.Add(new RennoRio._BaseClasses.TorlevikComboItem("", (short)0));
 			foreach (DataRow r in ChangeSet.Tables[5].Rows)
 			{
-				source.Add(new RennoRio._BaseClasses.MercatorComboItem(r["LBTYPP"].ToString(), Convert.ToInt16(r["NUL"])));
+				source.Add(new RennoRio._BaseClasses.TorlevikComboItem(r["LBTYPP"].ToString(), Convert.ToInt16(r["NUL"])));
 			}
 
 			return source;

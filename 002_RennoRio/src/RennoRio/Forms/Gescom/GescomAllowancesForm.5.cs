@@ -4,9 +4,8 @@ namespace RennoRio.Forms.Gescom
     using System.Collections;
     using System.Data;
     using System.Windows.Forms;
-    using TorlevikApi;
+    using MercatorApi;
     using RennoRio._BaseClasses;
-    using Watermark;
     using RennoRio;
     using RennoRio.BoutonsPro;
     using RennoRio.Interfaces;
@@ -198,7 +197,7 @@ namespace RennoRio.Forms.Gescom
 
 		private bool TryFillRowByCode(string id, System.Data.DataRow the12Brule, double Quantity, bool FromUser)
 		{
-			System.Data.DataSet dataSet = Api.Zselect(Globals.RepDataValue, "select * from Items where id = @p1", new TorlevikSqlParam("p1", id, System.Data.SqlDbType.Char));
+			System.Data.DataSet dataSet = Api.Zselect(Globals.RepDataValue, "select * from Items where id = @p1", new MercatorSqlParam("p1", id, System.Data.SqlDbType.Char));
 			if (dataSet == null || dataSet.Tables[0].Rows.Count == 0)
 			{
 				this.ResetRowContent(the12Brule);

@@ -3,10 +3,10 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.ComponentModel;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Interfaces;
 using RennoRio.ICustomizers;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 
 namespace RennoRio.Forms.Gescom
 {
@@ -121,7 +121,7 @@ namespace RennoRio.Forms.Gescom
                 }
 
                 // SQL save
-                using (TorlevikSqlConnection myConnection = new TorlevikSqlConnection(Globals.RepDataValue, true))
+                using (MercatorSqlConnection myConnection = new MercatorSqlConnection(Globals.RepDataValue, true))
                 {
                     if (myConnection.Connection == null) return false;
                     using (SqlTransaction myTransaction = myConnection.Connection.BeginTransaction())

@@ -7,7 +7,7 @@ using Dialogs2;
 using RennoRio._BaseClasses;
 using RennoRio.BarcodeTerm;
 using RennoRio.Engine;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms.Reporting.ReportingClasses;
 using RennoRio.Forms.Reporting.ReportingDialogs;
 using RennoRio.ICustomizers;

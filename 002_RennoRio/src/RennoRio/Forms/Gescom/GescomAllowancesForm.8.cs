@@ -11,7 +11,7 @@ using RennoRio;
 using RennoRio._BaseClasses;
 using RennoRio.BoutonsPro;
 using RennoRio.Engine;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.GridPro;
 using RennoRio.Interfaces;
 using RennoRio.Reporting;
@@ -137,7 +137,7 @@ namespace RennoRio.Forms.Gescom
 						string comboId = row[StringPool.GetString(171147)].ToString();
 						
 						// The first item with a matching id supplies the description.
-						foreach (MercatorComboItem comboItem in ComboItems)
+						foreach (TorlevikComboItem comboItem in ComboItems)
 						{
 							if (comboItem.Id == comboId)
 							{

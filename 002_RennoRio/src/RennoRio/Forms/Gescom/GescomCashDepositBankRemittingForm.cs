@@ -1209,7 +1209,7 @@ namespace RennoRio.Forms.Gescom
 
         public RennoRio.Reporting.StandardPrintableFormEnum StandardPrintableFormType
         {
-            get { return Reporting.StandardPrintableFormEnum.CashDepositBankRemitting; }
+            get { return RennoRio.Reporting.StandardPrintableFormEnum.CashDepositBankRemitting; }
         }
         #endregion
 
@@ -1234,7 +1234,7 @@ namespace RennoRio.Forms.Gescom
                 SyncInputFromTouch();
             }
 
-            Reporting.ReportingStatic.RunStandardReportFromForm(this, PrintMode);
+            RennoRio.Reporting.ReportingStatic.RunStandardReportFromForm(this, PrintMode);
         }
 
         /// <summary>

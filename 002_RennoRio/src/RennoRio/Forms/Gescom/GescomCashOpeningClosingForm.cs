@@ -8,7 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using Dialogs2;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 using RennoRio._BaseClasses;
 using RennoRio.Forms;
@@ -408,7 +408,7 @@ namespace RennoRio.Forms.Gescom
 
         private DataTable Zselect_Div()
         {
-            DataSet res = TorlevikApi.Api.Zselect(Globals.RepDataValue, StringPool.GetString(579071), new TorlevikSqlParam(StringPool.GetString(579239), TorlevikApi.Api.ValSafeInt(Globals.ParamsMap[StringPool.GetString(579262)])), new TorlevikSqlParam(StringPool.GetString(245678), _CashDrawer));
+            DataSet res = MercatorApi.Api.Zselect(Globals.RepDataValue, StringPool.GetString(579071), new MercatorSqlParam(StringPool.GetString(579239), MercatorApi.Api.ValSafeInt(Globals.ParamsMap[StringPool.GetString(579262)])), new MercatorSqlParam(StringPool.GetString(245678), _CashDrawer));
             if (res == null)
                 return null;
             else
@@ -685,7 +685,7 @@ namespace RennoRio.Forms.Gescom
             string sign = _Type == GescomCashOpeningClosingEnum.Closing ? StringPool.GetString(582512) : StringPool.GetString(582523);
             long piece = 0;
 
-            using (TorlevikSqlConnection sqlconn = new TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (MercatorSqlConnection sqlconn = new MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (sqlconn.Connection == null)
                 {
@@ -705,7 +705,7 @@ namespace RennoRio.Forms.Gescom
                     sqlCommand.Parameters.AddWithValue(StringPool.GetString(171083), ReminderDataSet.Tables[StringPool.GetString(579062)].Rows[0][StringPool.GetString(1892)]).SqlDbType = SqlDbType.Char;
                     sqlCommand.Parameters.AddWithValue(StringPool.GetString(245657), ReminderDataSet.Tables[StringPool.GetString(579062)].Rows[0][StringPool.GetString(30407)]).SqlDbType = SqlDbType.Char;
                     sqlCommand.Parameters.AddWithValue(StringPool.GetString(244777), System.Environment.MachineName).SqlDbType = SqlDbType.Char;
-                    SqlParameter ParamCloseQuery = sqlCommand.Parameters.AddWithValue(StringPool.GetString(579239), TorlevikApi.Api.ValSafeInt(Globals.ParamsMap[StringPool.GetString(579262)]));
+                    SqlParameter ParamCloseQuery = sqlCommand.Parameters.AddWithValue(StringPool.GetString(579239), MercatorApi.Api.ValSafeInt(Globals.ParamsMap[StringPool.GetString(579262)]));
                     SqlParameter ParamCashdrawer = sqlCommand.Parameters.AddWithValue(StringPool.GetString(245678), _CashDrawer);
                     SqlParameter ParamOUVERTURECLOTURE = sqlCommand.Parameters.AddWithValue(StringPool.GetString(582532), _Type == GescomCashOpeningClosingEnum.Opening);
 
@@ -718,7 +718,7 @@ namespace RennoRio.Forms.Gescom
 
                     // The whole batch runs inside transaction1. A null result means it failed, so
                     // the transaction is rolled back and the form becomes usable again.
-                    DataSet res = TorlevikApi.Api.Zselect(sqlconn.Connection, sqlCommand);
+                    DataSet res = MercatorApi.Api.Zselect(sqlconn.Connection, sqlCommand);
 
                     if (res == null)
                     {
@@ -742,9 +742,9 @@ namespace RennoRio.Forms.Gescom
                         sqlCommand.CommandText = StringPool.GetString(582588);
                         sqlCommand.Parameters.AddWithValue(StringPool.GetString(1844), piece.ToString()).SqlDbType = SqlDbType.Char;
                         sqlCommand.Parameters.AddWithValue(StringPool.GetString(582822), jpurnal).SqlDbType = SqlDbType.Char;
-                        TorlevikApi.Api.SqlExec(sqlCommand);
+                        MercatorApi.Api.SqlExec(sqlCommand);
                     }
-                    TorlevikApi.Api.SafeCommit(transaction1);
+                    MercatorApi.Api.SafeCommit(transaction1);
                 }
             }
 
@@ -825,7 +825,7 @@ namespace RennoRio.Forms.Gescom
                 instrName += StringPool.GetString(583610);
             instrName += StringPool.GetString(583719);
 
-            DataSet res = TorlevikApi.Api.Zselect(Globals.RepDataValue, instrName, new TorlevikSqlParam(StringPool.GetString(94209), date), new TorlevikSqlParam(StringPool.GetString(584441), Drawer));
+            DataSet res = MercatorApi.Api.Zselect(Globals.RepDataValue, instrName, new MercatorSqlParam(StringPool.GetString(94209), date), new MercatorSqlParam(StringPool.GetString(584441), Drawer));
             if (res == null)
                 return;
 

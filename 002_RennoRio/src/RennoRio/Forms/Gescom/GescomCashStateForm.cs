@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using MercatorController;
-using MercatorController.xFunctions;
+using static MercatorController.xFunctions;
 
 using MercatorApi;
 using RennoRio.Reporting;

@@ -331,8 +331,6 @@ namespace RennoRio.Forms.Gescom
 
 		public partial class AfterInsertItemEventArgs : EventArgs
 		{
-			private System.Data.DataRow itemRow;
-			private System.Data.DataRow linesRow;
 			public bool CancelInsertItem;
 		}
 	}

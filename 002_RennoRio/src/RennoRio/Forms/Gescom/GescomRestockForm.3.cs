@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Sig;
 using RennoRio.GridPro;
 using DevComponents.DotNetBar.Controls;
@@ -116,8 +116,8 @@ namespace RennoRio.Forms.Gescom
 				"and F_ARTSTOCK.DEPOT_ID = @DEPOT_ID " +
 				"where ART.ART_REF = @ART_REF";
 			DataSet ds = Api.Zselect(Globals.RepDataValue, sel
-				, new TorlevikSqlParam("@DEPOT_ID", askRestockResult.IdDepotValue, SqlDbType.Char)
-				, new TorlevikSqlParam("@ART_REF", dr_sig["BarCode"], SqlDbType.Char)
+				, new MercatorSqlParam("@DEPOT_ID", askRestockResult.IdDepotValue, SqlDbType.Char)
+				, new MercatorSqlParam("@ART_REF", dr_sig["BarCode"], SqlDbType.Char)
 				);
 			if (ds == null) return false;
 			Api.TrimEndDataSet(ds);
@@ -192,7 +192,7 @@ namespace RennoRio.Forms.Gescom
 		private bool TryInsertItemByCode(string _strBarCode, DataRow drCapturee, double qdefaut, bool dialoguerSiEchec)
 		{
 			DataSet _ds = Api.Zselect(Globals.RepDataValue, "RESTOCK_SearchArticle",
-				new TorlevikSqlParam("@BarCode", _strBarCode, SqlDbType.Char));
+				new MercatorSqlParam("@BarCode", _strBarCode, SqlDbType.Char));
 			if ((_ds == null) || (_ds.Tables[0].Rows.Count == 0))
 			{
 				ResetRow(drCapturee);
@@ -232,8 +232,8 @@ namespace RennoRio.Forms.Gescom
 				"ART_TAUXREMISE, " +
 				"ART_TYPEP" +
 				" from ART_ART where ART_REF = @BarCode"
-			, new TorlevikSqlParam("@ART_REF", _drToFill["ART_REF"], SqlDbType.Char)
-			, new TorlevikSqlParam("@BarCode", _dr_in_dt["BarCode"], SqlDbType.Char));
+			, new MercatorSqlParam("@ART_REF", _drToFill["ART_REF"], SqlDbType.Char)
+			, new MercatorSqlParam("@BarCode", _dr_in_dt["BarCode"], SqlDbType.Char));
 
 			if (_ds == null) return;
 

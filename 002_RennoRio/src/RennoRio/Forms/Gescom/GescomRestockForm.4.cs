@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using TorlevikComponents;
 using RennoRio.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.GridPro;
-using RennoRio.Forms.Gescom.GescomDialogs.GescomAskRestock;
+using static RennoRio.Forms.Gescom.GescomDialogs.GescomAskRestock;
 using RennoRio.ICustomizers;
 using RennoRio.Interfaces;
 
@@ -19,12 +18,12 @@ namespace RennoRio.Forms.Gescom
             // The title reads header row 0, so the restock table must already hold a row.
             if (string.IsNullOrEmpty(currentFilePath))
             {
-                Text = (Globals.Langue == "F" ? "???" : Globals.Langue == "N" ? "Red." : "Restock ")
+                Text = (Globals.Langue.ToString() == "F" ? "???" : Globals.Langue.ToString() == "N" ? "Red." : "Restock ")
                     + " " + dataSet.Tables[GescomRestock.TABLE_RESTOCK].Rows[0]["RESTOCK_NUMBER"].ToString() + " Status " + jouPrefix;
             }
             else
             {
-                Text = (Globals.Langue == "F" ? "???" : Globals.Langue == "N" ? "Red." : "Restock ")
+                Text = (Globals.Langue.ToString() == "F" ? "???" : Globals.Langue.ToString() == "N" ? "Red." : "Restock ")
                     + " " + dataSet.Tables[GescomRestock.TABLE_RESTOCK].Rows[0]["RESTOCK_NUMBER"].ToString() + " Status " + jouPrefix + " - " + Api.JustStem(currentFilePath);
             }
         }

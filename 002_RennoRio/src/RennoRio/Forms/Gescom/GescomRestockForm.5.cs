@@ -7,9 +7,8 @@ using System.Data.SqlClient;
 using RennoRio._BaseClasses;
 using RennoRio.Wait;
 using MercatorApi;
-using MercatorComponents;
 using RennoRio.Engine.Gescom;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Interfaces;
 
 namespace RennoRio.Forms.Gescom

@@ -9,12 +9,10 @@ using RennoRio.GridPro;
 using RennoRio.Reporting;
 using RennoRio.Internal;
 using RennoRio.Widgets;
-using RennoRio.Widgets._Plugins;
 using RennoRio.BoutonsPro;
 using RennoRio._BaseClasses;
-using RennoRio._Tools;
 using System.Linq;
-using RennoRio.Forms.Gescom.GescomDialogs.GescomAskRestock;
+using static RennoRio.Forms.Gescom.GescomDialogs.GescomAskRestock;
 using RennoRio.Interfaces;
 
 
@@ -391,7 +389,6 @@ namespace RennoRio.Forms.Gescom
 		}
 
 		#region BeforeGenerateEvent
-		public delegate bool BeforeGenerateEventHandler(GescomRestockForm sender);
 
         public event BeforeGenerateEventHandler BeforeGenerate
         {

@@ -1,5 +1,5 @@
 using RennoRio._BaseClasses;
-using RennoRio.Forms.Gescom.GescomDialogs.GescomAskRestock;
+using static RennoRio.Forms.Gescom.GescomDialogs.GescomAskRestock;
 using RennoRio.Interfaces;
 
 namespace RennoRio.Forms.Gescom

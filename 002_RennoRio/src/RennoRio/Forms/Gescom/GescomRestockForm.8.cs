@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Forms.Gescom.GescomDialogs;
 using RennoRio.ICustomizers;
 using RennoRio.Interfaces;
@@ -112,7 +112,7 @@ namespace RennoRio.Forms.Gescom
                 }
             }
 
-            int journalType = TorlevikController.xFunctions.xLookUpInt(StringTable.StringPool.GetString(131163), StringTable.StringPool.GetString(23601), journal, StringTable.StringPool.GetString(9782));
+            int journalType = MercatorController.xFunctions.xLookUpInt(StringTable.StringPool.GetString(131163), StringTable.StringPool.GetString(23601), journal, StringTable.StringPool.GetString(9782));
             // Only a journal of type 4 may receive the reorder lines; any other type stops with
             // the journal code shown to the user.
             if (journalType != 4) {
@@ -181,11 +181,11 @@ namespace RennoRio.Forms.Gescom
 
             StringBuilder sqlHeader = new StringBuilder();
 
-            List<TorlevikSqlParam> sqlParams = new List<TorlevikSqlParam>();
+            List<MercatorSqlParam> sqlParams = new List<MercatorSqlParam>();
             // Depot and journal go to the query as parameters; the text filters below are pasted
             // into the SQL text as they are.
-            sqlParams.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(171083), restockParams.IdDepotValue, SqlDbType.Char));
-            sqlParams.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(926748), journal, SqlDbType.Char));
+            sqlParams.Add(new MercatorSqlParam(StringTable.StringPool.GetString(171083), restockParams.IdDepotValue, SqlDbType.Char));
+            sqlParams.Add(new MercatorSqlParam(StringTable.StringPool.GetString(926748), journal, SqlDbType.Char));
 
             sqlHeader.AppendLine(StringTable.StringPool.GetString(607102));
             sqlHeader.AppendLine(StringTable.StringPool.GetString(926765));
@@ -331,8 +331,8 @@ namespace RennoRio.Forms.Gescom
                         if (Globals.EngineBillingVInstance.FieldListLignes.ContainsKey(StringTable.StringPool.GetString(138604))) { prefix.Append(StringTable.StringPool.GetString(934274)); } else { prefix.Append(StringTable.StringPool.GetString(934474)); }
                         prefix.AppendFormat(StringTable.StringPool.GetString(932211), restockParams.FieldDateValue.ToLower());
 
-                        sqlParams.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(563360), restockParams.StartDateValue));
-                        sqlParams.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(563375), restockParams.EndDateValue));
+                        sqlParams.Add(new MercatorSqlParam(StringTable.StringPool.GetString(563360), restockParams.StartDateValue));
+                        sqlParams.Add(new MercatorSqlParam(StringTable.StringPool.GetString(563375), restockParams.EndDateValue));
 
                         if (!string.IsNullOrEmpty(restockParams.FilterCliValue)) {
                             prefix.AppendFormat(StringTable.StringPool.GetString(934541), restockParams.FilterCliValue);
@@ -372,7 +372,7 @@ namespace RennoRio.Forms.Gescom
 
 
 
-                using (var sqlConnection = Connection == null ? new TorlevikSqlConnection(Globals.RepDataValue, true) : new TorlevikSqlConnection(Connection))
+                using (var sqlConnection = Connection == null ? new MercatorSqlConnection(Globals.RepDataValue, true) : new MercatorSqlConnection(Connection))
                 {
                     if (sqlConnection.Connection != null)
                     {
@@ -468,7 +468,7 @@ namespace RennoRio.Forms.Gescom
                     }
                 }
 
-                var extraTables = Api.Zselect(Globals.RepDataValue, ResolveString(), new TorlevikSqlParam(StringTable.StringPool.GetString(171083), restockParams.IdDepotValue, SqlDbType.Char), new TorlevikSqlParam(StringTable.StringPool.GetString(926748), journal, SqlDbType.Char));
+                var extraTables = Api.Zselect(Globals.RepDataValue, ResolveString(), new MercatorSqlParam(StringTable.StringPool.GetString(171083), restockParams.IdDepotValue, SqlDbType.Char), new MercatorSqlParam(StringTable.StringPool.GetString(926748), journal, SqlDbType.Char));
 
                 if (extraTables == null) { return; }
                 Api.TrimEndDataSet(extraTables);

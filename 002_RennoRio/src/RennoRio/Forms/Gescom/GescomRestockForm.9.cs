@@ -43,7 +43,7 @@ namespace RennoRio.Forms.Gescom
 
 		#region aftergenerate
 
-		public class AfterInsertItemEventArgs : EventArgs
+		public partial class AfterInsertItemEventArgs : EventArgs
 		{
 			/// <summary>
 			/// Both rows are set once by the constructor and exposed read-only, so a handler cannot

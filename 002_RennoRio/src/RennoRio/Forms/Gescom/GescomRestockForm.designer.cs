@@ -1,4 +1,4 @@
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.ICustomizers;
 using RennoRio.GridPro;
 using System;

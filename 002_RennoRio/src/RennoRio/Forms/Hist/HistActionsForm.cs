@@ -6,7 +6,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.ComponentModel;
-using TorlevikApi;
+using MercatorApi;
 using Dialogs2;
 
 namespace RennoRio.Forms.Hist
@@ -48,7 +48,7 @@ namespace RennoRio.Forms.Hist
             mRequested = module;
             // A new id per window. It is passed to OpenAction and into tunnel commands so that
             // callers can address this exact grid.
-            mUniqueId = TorlevikApi.Api.GetGuid();
+            mUniqueId = MercatorApi.Api.GetGuid();
             dataId = id_to_be_selected;
             mDialogConfig = dialogConfig;
             mCustomizer = customizer;
@@ -94,10 +94,10 @@ namespace RennoRio.Forms.Hist
             bool permissionSuppression = true;
             // The permission column name is built from the first 5 characters of the module name.
             // When the user table has no such column, deletion stays allowed by default.
-            if (Globals.CurrentUser.Table.Columns.Contains(StringPool.GetString(115922) + TorlevikApi.Api.Left(mRequested.ToString(), 5) + StringPool.GetString(117886)))
+            if (Globals.CurrentUser.Table.Columns.Contains(StringPool.GetString(115922) + MercatorApi.Api.Left(mRequested.ToString(), 5) + StringPool.GetString(117886)))
             {
                 // Convert.ToBoolean throws on a DBNull value in this user column.
-                permissionSuppression = Convert.ToBoolean(Globals.CurrentUser[StringPool.GetString(115922) + TorlevikApi.Api.Left(mRequested.ToString(), 5) + StringPool.GetString(117886)]);
+                permissionSuppression = Convert.ToBoolean(Globals.CurrentUser[StringPool.GetString(115922) + MercatorApi.Api.Left(mRequested.ToString(), 5) + StringPool.GetString(117886)]);
             }
 
             // supprimer
@@ -147,7 +147,7 @@ namespace RennoRio.Forms.Hist
             idx = ((DataGridView)dataGridView).Columns.Add(StringPool.GetString(121681), _Divers.Iif_langue(Globals.Langue, StringPool.GetString(236936), StringPool.GetString(573469), StringPool.GetString(573484)));
             ((DataGridView)dataGridView).Columns[StringPool.GetString(121681)].Width = 100;
             ((DataGridView)dataGridView).Columns[StringPool.GetString(121681)].DataPropertyName = StringPool.GetString(121681);
-            ((DataGridView)dataGridView).Columns[StringPool.GetString(121681)].DefaultCellStyle.Format = TorlevikApi.Api.Iif(Globals.DateMdyFlag, StringPool.GetString(573672), StringPool.GetString(22736));
+            ((DataGridView)dataGridView).Columns[StringPool.GetString(121681)].DefaultCellStyle.Format = MercatorApi.Api.Iif(Globals.DateMdyFlag, StringPool.GetString(573672), StringPool.GetString(22736));
 
             idx = ((DataGridView)dataGridView).Columns.Add(new RennoRio.GridPro.RupturableDataGridViewTextBoxColumn(StringPool.GetString(573499), _Divers.Iif_langue(Globals.Langue, StringPool.GetString(573516), StringPool.GetString(573531), StringPool.GetString(573548))));
             ((DataGridView)dataGridView).Columns[StringPool.GetString(573499)].Width = 90;
@@ -191,7 +191,7 @@ namespace RennoRio.Forms.Hist
             idx = ((DataGridView)dataGridView).Columns.Add(StringPool.GetString(118435), _Divers.Iif_langue(Globals.Langue, StringPool.GetString(573642), StringPool.GetString(573659), StringPool.GetString(573642)));
             ((DataGridView)dataGridView).Columns[StringPool.GetString(118435)].Width = 100;
             ((DataGridView)dataGridView).Columns[StringPool.GetString(118435)].DataPropertyName = StringPool.GetString(118435);
-            ((DataGridView)dataGridView).Columns[StringPool.GetString(118435)].DefaultCellStyle.Format = TorlevikApi.Api.Iif(Globals.DateMdyFlag, StringPool.GetString(573672), StringPool.GetString(22736));
+            ((DataGridView)dataGridView).Columns[StringPool.GetString(118435)].DefaultCellStyle.Format = MercatorApi.Api.Iif(Globals.DateMdyFlag, StringPool.GetString(573672), StringPool.GetString(22736));
 
             //
             // colonnes cachées
@@ -344,7 +344,7 @@ namespace RennoRio.Forms.Hist
                 string closeCmd;
                 if (Globals.IdFiduBaseValue != "" && Globals.IdFiduBaseValue == Globals.MultiDossiersIdValue)
                 {
-                    closeCmd = StringPool.GetString(1651941) + Module.ToString().PadRight(10) + TorlevikApi.Api.UnquoteFox(((DataGridView)dataGridView).Rows[rowindex].Cells[StringPool.GetString(4610)].Value.ToString().PadRight(10)) + StringPool.GetString(1651964);
+                    closeCmd = StringPool.GetString(1651941) + Module.ToString().PadRight(10) + MercatorApi.Api.UnquoteFox(((DataGridView)dataGridView).Rows[rowindex].Cells[StringPool.GetString(4610)].Value.ToString().PadRight(10)) + StringPool.GetString(1651964);
                 }
                 else
                 {
@@ -353,7 +353,7 @@ namespace RennoRio.Forms.Hist
                 string cmd = arg + string.Format(StringPool.GetString(1651822),
                     ((DataGridView)dataGridView).Rows[rowindex].Cells[StringPool.GetString(4610)].Value.ToString().PadRight(10),
                     Module.ToString().PadRight(10),
-                    TorlevikApi.Api.UnquoteFox(((DataGridView)dataGridView).Rows[rowindex].Cells[StringPool.GetString(114998)].Value.ToString().PadRight(10)),
+                    MercatorApi.Api.UnquoteFox(((DataGridView)dataGridView).Rows[rowindex].Cells[StringPool.GetString(114998)].Value.ToString().PadRight(10)),
                     TyAction,
                     closeCmd,
                     mUniqueId);
@@ -380,7 +380,7 @@ namespace RennoRio.Forms.Hist
             if (dt.Rows.Count == 1)
             {
                 dri = dt.NewRow();
-                TorlevikApi.Api.DataRowMerge(dri, dt.Rows[0]);
+                MercatorApi.Api.DataRowMerge(dri, dt.Rows[0]);
                 dt.Rows.Add(dri);
             }
             // CurrentRow must not be null here. On a row at index 1 or lower that is also the last
@@ -424,7 +424,7 @@ namespace RennoRio.Forms.Hist
             DataRow[] dr = dt.Select(StringPool.GetString(1652274));
             if (dr.Length == 0)
             {
-                Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, 7));
+                Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 7));
                 return;
             }
             if (!Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1652291), StringPool.GetString(1652340), StringPool.GetString(1652389)) + dr.Length.ToString() + StringPool.GetString(77761) + _Divers.Iif_langue(Globals.Langue, StringPool.GetString(31294), StringPool.GetString(31315), StringPool.GetString(31342))))
@@ -438,9 +438,9 @@ namespace RennoRio.Forms.Hist
             foreach (DataRow dri in dr)
             {
                 // Ids are passed through UnquoteSql before they are formatted into the SQL text.
-                sb.AppendFormat(StringPool.GetString(1652434), TorlevikApi.Api.UnquoteSql(dri[StringPool.GetString(4610)].ToString()), mRequested, TorlevikApi.Api.UnquoteSql(dri[StringPool.GetString(114998)].ToString()));
+                sb.AppendFormat(StringPool.GetString(1652434), MercatorApi.Api.UnquoteSql(dri[StringPool.GetString(4610)].ToString()), mRequested, MercatorApi.Api.UnquoteSql(dri[StringPool.GetString(114998)].ToString()));
             }
-            using (TorlevikApi.TorlevikSqlConnection oConn = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (MercatorApi.MercatorSqlConnection oConn = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 // When the connection cannot be opened, nothing is deleted and the grid is not
                 // refreshed.
@@ -451,9 +451,9 @@ namespace RennoRio.Forms.Hist
                 using (SqlTransaction oTran = oConn.Connection.BeginTransaction())
                 using (SqlCommand oCmd = new SqlCommand(sb.ToString(), oConn.Connection, oTran))
                 {
-                    if (!TorlevikApi.Api.SqlExec(oCmd))
+                    if (!MercatorApi.Api.SqlExec(oCmd))
                     {
-                        TorlevikApi.Api.SafeRollback(oTran);
+                        MercatorApi.Api.SafeRollback(oTran);
                         return;
                     }
                     oTran.Commit();
@@ -495,7 +495,7 @@ namespace RennoRio.Forms.Hist
             }
             if (rows.Count == 0)
             {
-                Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, 7));
+                Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 7));
                 return;
             }
             if (!Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1652927), StringPool.GetString(1652966), StringPool.GetString(1653007)) + rows.Count.ToString() + StringPool.GetString(77761) + _Divers.Iif_langue(Globals.Langue, StringPool.GetString(31294), StringPool.GetString(31315), StringPool.GetString(31342))))
@@ -528,7 +528,7 @@ namespace RennoRio.Forms.Hist
                         }
                         else if (!engine.Save())
                         {
-                            Dialogs.Stop(StringPool.GetString(1653082) + dri[StringPool.GetString(119808)].ToString() + StringPool.GetString(1653075) + TorlevikApi.Api.IsNull(engine.LastErrorText, StringPool.GetString(119889)));
+                            Dialogs.Stop(StringPool.GetString(1653082) + dri[StringPool.GetString(119808)].ToString() + StringPool.GetString(1653075) + MercatorApi.Api.IsNull(engine.LastErrorText, StringPool.GetString(119889)));
                         }
                     }
                     continue;
@@ -545,7 +545,7 @@ namespace RennoRio.Forms.Hist
                         + StringPool.GetString(1653710)
                         + StringPool.GetString(1653743)
                         + StringPool.GetString(1467698);
-                    string cmd = string.Format(cmdFormat, dri[StringPool.GetString(4610)].ToString().PadRight(10), mRequested, TorlevikApi.Api.UnquoteFox(dri[StringPool.GetString(114998)].ToString().PadRight(10)), tyAction.PadRight(10));
+                    string cmd = string.Format(cmdFormat, dri[StringPool.GetString(4610)].ToString().PadRight(10), mRequested, MercatorApi.Api.UnquoteFox(dri[StringPool.GetString(114998)].ToString().PadRight(10)), tyAction.PadRight(10));
                     Globals.TunnelInstance.DoCmd(cmd);
                 }
             }
@@ -580,7 +580,7 @@ namespace RennoRio.Forms.Hist
                     {
                         return;
                     }
-                    string query = TorlevikApi.Api.StrExtract(result, StringPool.GetString(762950), StringPool.GetString(762967));
+                    string query = MercatorApi.Api.StrExtract(result, StringPool.GetString(762950), StringPool.GetString(762967));
                     DataTable dt = LoadActionsTable(ref query, mCustomizer);
                     // The stored query and config are replaced only after the grid accepts the new
                     // data, so a failed load keeps the previous filter.
@@ -588,7 +588,7 @@ namespace RennoRio.Forms.Hist
                     {
                         return;
                     }
-                    mDialogConfig = TorlevikApi.Api.StrExtract(result, StringPool.GetString(762986), StringPool.GetString(763003));
+                    mDialogConfig = MercatorApi.Api.StrExtract(result, StringPool.GetString(762986), StringPool.GetString(763003));
                     mReqSql = query;
                 }
             }
@@ -693,18 +693,18 @@ namespace RennoRio.Forms.Hist
                     query = updater.StringUpdate(query);
                 }
             }
-            DataSet ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, StringPool.GetString(937743) + TorlevikApi.Api.Iif(Globals.DateMdyFlag, StringPool.GetString(937774), StringPool.GetString(937781)) + StringPool.GetString(5503) + query);
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, StringPool.GetString(937743) + MercatorApi.Api.Iif(Globals.DateMdyFlag, StringPool.GetString(937774), StringPool.GetString(937781)) + StringPool.GetString(5503) + query);
             if (ds == null)
             {
                 return null;
             }
             if (ds.Tables[0].Rows.Count == 0)
             {
-                Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, 7));
+                Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 7));
                 return null;
             }
             // Trailing spaces are trimmed from the text columns, except the one column named here.
-            TorlevikApi.Api.TrimEndDataTable(ds.Tables[0], false, new string[] { StringPool.GetString(33219) });
+            MercatorApi.Api.TrimEndDataTable(ds.Tables[0], false, new string[] { StringPool.GetString(33219) });
             return ds.Tables[0];
         }
         #endregion

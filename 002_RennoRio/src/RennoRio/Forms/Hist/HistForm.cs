@@ -5,12 +5,11 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using System.Reflection;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 using RennoRio.GridPro;
 using RennoRio._BaseClasses;
-using TorlevikController;
-using TorlevikComponents;
+using MercatorController;
 using RennoRio.Engine.Gescom;
 using RennoRio.Forms.Accounting;
 using RennoRio.Forms.Hist.HistDialogs;
@@ -60,7 +59,7 @@ namespace RennoRio.Forms.Hist
             _reqSql = reqSql;
             formType = type;
             // This identifier is passed along when a document detail is opened from this form.
-            _uniqueId = TorlevikApi.Api.GetGuid();
+            _uniqueId = MercatorApi.Api.GetGuid();
             _dialogConfig = dialogConfig;
             _customizer = customizer;
             InitializeComponent();
@@ -252,7 +251,7 @@ namespace RennoRio.Forms.Hist
                 index = dataGridView.Columns.Add("DatFac", _Divers.Iif_langue(Globals.Langue, "Date", "Date", "Date"));
                 dataGridView.Columns["DatFac"].Width = 68;
                 dataGridView.Columns["DatFac"].DataPropertyName = "DatFac";
-                dataGridView.Columns["DatFac"].DefaultCellStyle.Format = TorlevikApi.Api.Iif(Globals.DateMdyFlag, "dd/MM/yyyy", "dd.MM.yyyy");
+                dataGridView.Columns["DatFac"].DefaultCellStyle.Format = MercatorApi.Api.Iif(Globals.DateMdyFlag, "dd/MM/yyyy", "dd.MM.yyyy");
                 dataGridView.Columns.Add(new RupturableDataGridViewTextBoxColumn("LabPiece", _Divers.Iif_langue(Globals.Langue, "Libellé pièce", "Libellé pièce", "Document label")));
                 dataGridView.Columns["LabPiece"].Width = 149;
                 dataGridView.Columns["LabPiece"].DataPropertyName = "LabPiece";
@@ -407,7 +406,7 @@ namespace RennoRio.Forms.Hist
                 int index_4 = dataGridView.Columns.Add("DatFac", _Divers.Iif_langue(Globals.Langue, "Date", "Date", "Date"));
                 dataGridView.Columns["DatFac"].Width = 68;
                 dataGridView.Columns["DatFac"].DataPropertyName = "DatFac";
-                dataGridView.Columns["DatFac"].DefaultCellStyle.Format = TorlevikApi.Api.Iif(Globals.DateMdyFlag, "dd/MM/yyyy", "dd.MM.yyyy");
+                dataGridView.Columns["DatFac"].DefaultCellStyle.Format = MercatorApi.Api.Iif(Globals.DateMdyFlag, "dd/MM/yyyy", "dd.MM.yyyy");
                 dataGridView.Columns.Add(new RupturableDataGridViewTextBoxColumn("LabPiece",
                     _Divers.Iif_langue(Globals.Langue, "Libellé pièce", "Libellé pièce", "Document label")));
                 dataGridView.Columns["LabPiece"].Width = 149;
@@ -489,7 +488,7 @@ namespace RennoRio.Forms.Hist
                 btDetailCp.Name = "BtDetailCp";
                 btDetailCp.Text = _Divers.Iif_langue(Globals.Langue, "DET." + Environment.NewLine + "CP", "DET." + Environment.NewLine + "CP", "Art.." + Environment.NewLine + "Blatt");
                 // The button text is drawn smaller in English (5 points instead of 6).
-                btDetailCp.DefaultCellStyle.Font = new Font("Arial", Globals.Langue == ApiLangues.English ? 5 : 6);
+                btDetailCp.DefaultCellStyle.Font = new Font("Arial", Globals.Langue == ApiLangues.E ? 5 : 6);
                 btDetailCp.UseColumnTextForButtonValue = true;
                 int index_9 = dataGridView.Columns.Add(btDetailCp);
                 dataGridView.Columns["BtDetailCp"].Width = 34;
@@ -566,11 +565,11 @@ namespace RennoRio.Forms.Hist
             {
                 if (formType != HistFormTypes.C || !dt.Columns.Contains("RefPiece"))
                 {
-                    Text = Text + " " + TorlevikController.xFunctions.xLibTypeDoc(formType.ToString(), Convert.ToInt32(dt.Rows[0]["Format"]), Globals.Langue) + " " + dt.DataSet.Tables[1].Rows[0]["CurFiltreLib"].ToString();
+                    Text = Text + " " + MercatorController.xFunctions.xLibTypeDoc(formType.ToString(), Convert.ToInt32(dt.Rows[0]["Format"]), Globals.Langue) + " " + dt.DataSet.Tables[1].Rows[0]["CurFiltreLib"].ToString();
                 }
                 else
                 {
-                    Text = this.Text + " " + TorlevikController.xFunctions.xLibTypeDoc(formType.ToString(), Convert.ToInt32(dt.Rows[0]["Format"]), Globals.Langue);
+                    Text = this.Text + " " + MercatorController.xFunctions.xLibTypeDoc(formType.ToString(), Convert.ToInt32(dt.Rows[0]["Format"]), Globals.Langue);
                 }
             }
         }
@@ -605,7 +604,7 @@ namespace RennoRio.Forms.Hist
                             // The pattern is "0." plus one extra "0" when dec is above zero, plus
                             // dec zeros. For example, dec 0 gives "0.", dec 1 gives "0.00" and dec
                             // 2 gives "0.000".
-                            e.CellStyle.Format = "0." + TorlevikApi.Api.Iif(dec > 0, "0", "") + TorlevikApi.Api.Replicate("0", dec);
+                            e.CellStyle.Format = "0." + MercatorApi.Api.Iif(dec > 0, "0", "") + MercatorApi.Api.Replicate("0", dec);
                         }
                     }
                 }
@@ -640,7 +639,7 @@ namespace RennoRio.Forms.Hist
                     e.CellStyle.ForeColor = color;
                     // A struck-out entry piece takes precedence over the italic style used when
                     // FormatEd is positive.
-                    if (_bHasEntryPiece && TorlevikApi.Api.ConvertToBoolean(dataGridView.Rows[e.RowIndex].Cells["ViaNote"].Value))
+                    if (_bHasEntryPiece && MercatorApi.Api.ConvertToBoolean(dataGridView.Rows[e.RowIndex].Cells["ViaNote"].Value))
                     {
                         e.CellStyle.Font = new Font(e.CellStyle.Font, FontStyle.Strikeout);
                     }
@@ -737,7 +736,7 @@ namespace RennoRio.Forms.Hist
                             Globals.MainInstance.ShowBillingExistingWithOri(formType == HistFormTypes.V ? "F" : "R",
                                 Convert.ToInt32(dataGridView.Rows[rowIndex].Cells["Format"].Value), dataGridView.Rows[rowIndex].Cells["LabFisc"].Value.ToString(),
                                 dataGridView.Rows[rowIndex].Cells["NomTier"].Value.ToString().Replace(DataGridViewXPro.RuptureChar, "").PadRight(5),
-                                Convert.ToInt64(dataGridView.Rows[rowIndex].Cells["NumFac"].Value), "", _uniqueId, TorlevikApi.Api.ConvertToBoolean(dataGridView.Rows[rowIndex].Cells["ViaNote"].Value));
+                                Convert.ToInt64(dataGridView.Rows[rowIndex].Cells["NumFac"].Value), "", _uniqueId, MercatorApi.Api.ConvertToBoolean(dataGridView.Rows[rowIndex].Cells["ViaNote"].Value));
                         }
                         else
                         {
@@ -958,7 +957,7 @@ namespace RennoRio.Forms.Hist
                 dt.Columns.Remove("btUpRupture");
                 // The cursor name is built from the form type and an identifier; for example, type
                 // V and identifier "AB12" give "filt_v_ab12".
-                cursorName = "filt_" + formType.ToString().ToLower() + "_" + TorlevikApi.Api.Ident().ToLower();
+                cursorName = "filt_" + formType.ToString().ToLower() + "_" + MercatorApi.Api.Ident().ToLower();
                 // If the transfer fails, cursorName is cleared so the next call tries again
                 // instead of pointing at a cursor that was never created.
                 if (!Globals.TunnelInstance.DataTableToNewCursor(dt, cursorName))
@@ -1015,11 +1014,11 @@ namespace RennoRio.Forms.Hist
                     if (formType == HistFormTypes.C)
                     {
                         cmd += string.Format(StringPool.GetString(1668778),
-                            TorlevikApi.Api.UnquoteFox(Text), TorlevikApi.Api.UnquoteFox(dataGridView.Columns["MtFac0"].HeaderText), TorlevikApi.Api.UnquoteFox(dataGridView.Columns["MtFac"].HeaderText));
+                            MercatorApi.Api.UnquoteFox(Text), MercatorApi.Api.UnquoteFox(dataGridView.Columns["MtFac0"].HeaderText), MercatorApi.Api.UnquoteFox(dataGridView.Columns["MtFac"].HeaderText));
                     }
                     cmd += string.Format(StringPool.GetString(1669850),
                         "filt_" + formType.ToString().ToLower() + StringPool.GetString(763917), cursorName, (int)printMode,
-                        TorlevikApi.Api.Icase(formType == HistFormTypes.V, "Vente", formType == HistFormTypes.A, "Avoir", formType == HistFormTypes.P, "Achat", "Doc"));
+                        MercatorApi.Api.Icase(formType == HistFormTypes.V, "Vente", formType == HistFormTypes.A, "Avoir", formType == HistFormTypes.P, "Achat", "Doc"));
                     if (formType == HistFormTypes.C)
                     {
                         cmd += ", vFilt_etat";
@@ -1037,7 +1036,7 @@ namespace RennoRio.Forms.Hist
                         int res = Dialogs.Answer3Buttons(_Divers.Iif_langue(Globals.Langue, "Editer les documents en impression par défaut ?",
                             "Print default printers ?", "Drucker selektieren"), _Divers.Iif_langue(Globals.Langue, "Oui", "Yes", "Ja"),
                             _Divers.Iif_langue(Globals.Langue, "Non (choisir l'imprimante)", "Non (choisir l'imprimante)", "Non (choisir l'imprimante)"),
-                            TorlevikApi.Api.Iif_langue(Globals.Langue, 1));
+                            MercatorApi.Api.Iif_langue(Globals.Langue, 1));
                         // Answer 3 cancels, answer 2 prints directly, and any other answer falls
                         // through to the standard report.
                         if (res == 3)
@@ -1058,7 +1057,7 @@ namespace RennoRio.Forms.Hist
                                 }
                                 string cmd = string.Format(StringPool.GetString(1670376),
                                     "filt_" + formType.ToString().ToLower() + StringPool.GetString(763917), cursorName, (int)printMode,
-                                    TorlevikApi.Api.Icase(formType == HistFormTypes.V, "Vente", formType == HistFormTypes.A, "Avoir", formType == HistFormTypes.P, "Achat", "Doc"));
+                                    MercatorApi.Api.Icase(formType == HistFormTypes.V, "Vente", formType == HistFormTypes.A, "Avoir", formType == HistFormTypes.P, "Achat", "Doc"));
                                 Globals.TunnelInstance.DoCmd(cmd, true);
                                 return;
                             }
@@ -1093,14 +1092,14 @@ namespace RennoRio.Forms.Hist
                                     // hidden by a collapsed rupture are skipped.
                                     if (dgvr.Cells["NumFac"].Value != DBNull.Value && dgvr.Visible)
                                     {
-                                        Billing.TypeVAEnum type;
+                                        RennoRio.Engine.Gescom.Billing.TypeVAEnum type;
                                         if (dgvr.Cells[docTypeColumn].Value.ToString() == "F")
                                         {
-                                            type = Billing.TypeVAEnum.Sale;
+                                            type = RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale;
                                         }
                                         else
                                         {
-                                            type = Billing.TypeVAEnum.Purchase;
+                                            type = RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase;
                                         }
                                         bool Cancelled = ReportingStatic.PrintBillingCore(type, Convert.ToInt32(dgvr.Cells["Format"].Value), dgvr.Cells["LabFisc"].Value.ToString(),
                                             dgvr.Cells["NomTier"].Value.ToString(), Convert.ToInt64(dgvr.Cells["NumFac"].Value), printMode, false, isDetailed, false);
@@ -1214,14 +1213,14 @@ namespace RennoRio.Forms.Hist
                                             {
                                                 if (dgvr.Cells["NumFac"].Value != DBNull.Value && dgvr.Visible)
                                                 {
-                                                    Billing.TypeVAEnum type;
+                                                    RennoRio.Engine.Gescom.Billing.TypeVAEnum type;
                                                     if (dgvr.Cells[docTypeColumn].Value.ToString() == "F")
                                                     {
-                                                        type = Billing.TypeVAEnum.Sale;
+                                                        type = RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale;
                                                     }
                                                     else
                                                     {
-                                                        type = Billing.TypeVAEnum.Purchase;
+                                                        type = RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase;
                                                     }
                                                     using (BillingEngine eng = BillingEngine.OpenEngine(type, Convert.ToInt32(dgvr.Cells["Format"].Value), dgvr.Cells["LabFisc"].Value.ToString(), dgvr.Cells["NomTier"].Value.ToString(), Convert.ToInt64(dgvr.Cells["NumFac"].Value), true, BillingEngine.ContextEnum.ExchangeEmit))
                                                     {
@@ -1301,7 +1300,7 @@ namespace RennoRio.Forms.Hist
             }
             // The date-dependent part of the prefix follows Globals.DateMdyFlag, just as the
             // DatFac column format does.
-            LoadArgs args = new LoadArgs(StringPool.GetString(937743) + TorlevikApi.Api.Iif(Globals.DateMdyFlag, StringPool.GetString(937774), StringPool.GetString(937781)) + StringPool.GetString(5503) + sql, formType);
+            LoadArgs args = new LoadArgs(StringPool.GetString(937743) + MercatorApi.Api.Iif(Globals.DateMdyFlag, StringPool.GetString(937774), StringPool.GetString(937781)) + StringPool.GetString(5503) + sql, formType);
             ExclusiveBackgroundWorker worker = new ExclusiveBackgroundWorker(args, new DoWorkEventHandler(LoadData_DoWork));
             // The result is read straight after the worker is constructed. A null DataSet means
             // the select failed, and null is returned.
@@ -1315,7 +1314,7 @@ namespace RennoRio.Forms.Hist
             {
                 if (!silent)
                 {
-                    Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, 7));
+                    Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 7));
                 }
                 return null;
             }
@@ -1326,11 +1325,11 @@ namespace RennoRio.Forms.Hist
         {
             ExclusiveBackgroundWorker worker = (ExclusiveBackgroundWorker)sender;
             LoadArgs args = (LoadArgs)worker.Argument;
-            worker.TagDataSet = TorlevikApi.Api.Zselect(Globals.RepDataValue, args.Sql);
+            worker.TagDataSet = MercatorApi.Api.Zselect(Globals.RepDataValue, args.Sql);
             if (worker.TagDataSet != null)
             {
                 DataTable dt = worker.TagDataSet.Tables[0];
-                TorlevikApi.Api.TrimEndDataTable(dt, false, new string[] { StringPool.GetString(33219) });
+                MercatorApi.Api.TrimEndDataTable(dt, false, new string[] { StringPool.GetString(33219) });
                 string decDev1 = StringPool.GetString(1667257);
                 string decDev2 = StringPool.GetString(1667276);
                 // These extra columns back the franc and base euro bindings chosen by the currency

@@ -5,22 +5,13 @@ using System.ComponentModel;
 
 using RennoRio.Forms;
 using RennoRio.Forms.Hist;
-using RennoRio.Forms.Hist.HistReports;
 
-using MercatorComponents.FileSystem;
-using MercatorComponents.DataSources;
-using MercatorComponents.Winsock;
 
 using RennoRio.Sig;
 using RennoRio.Forms.Sig;
-using RennoRio.Forms.Sig.SigStats;
-using RennoRio.Forms.Sig.SigStats.Dialogs;
 using RennoRio.Forms.Hist.HistDialogs;
 using RennoRio.Forms.Sig.SigClasses;
 
-using RennoRio.Forms.Options;
-using RennoRio.Forms.Options.OptionsDialogs;
-using RennoRio.Tools;
 
 using Dialogs2;
 

@@ -1,4 +1,4 @@
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.GridPro;
 using System;
 using System.ComponentModel;
@@ -31,7 +31,7 @@ namespace RennoRio.Forms.Hist
         private string _uniqueId = "";
 
         string _reqSql = "";
-        private List<TorlevikApi.TorlevikSqlParam> _sqlParams;
+        private List<MercatorApi.MercatorSqlParam> _sqlParams;
 
 
         #endregion
@@ -58,13 +58,13 @@ namespace RennoRio.Forms.Hist
         /// This passes an empty parameter list, so the query in reqSql is run without parameters on
         /// refresh.
         /// </summary>
-        public HistSearchBooking(DataTable dt, string reqSql, bool from_ecriture) : this(dt, reqSql, from_ecriture, new  List<TorlevikApi.TorlevikSqlParam> ())
+        public HistSearchBooking(DataTable dt, string reqSql, bool from_ecriture) : this(dt, reqSql, from_ecriture, new  List<MercatorApi.MercatorSqlParam> ())
         {
         }
-        public HistSearchBooking(DataTable dt, string reqSql, bool from_ecriture, List<TorlevikApi.TorlevikSqlParam>  lp) : base("HistSearchBooking")
+        public HistSearchBooking(DataTable dt, string reqSql, bool from_ecriture, List<MercatorApi.MercatorSqlParam>  lp) : base("HistSearchBooking")
         {
             // A new id is created for each window instance and exposed through UniqueId.
-            _uniqueId = TorlevikApi.Api.GetGuid();
+            _uniqueId = MercatorApi.Api.GetGuid();
 
             _reqSql = reqSql;
             _sqlParams = lp;
@@ -85,7 +85,7 @@ namespace RennoRio.Forms.Hist
             this.Text = _Divers.Iif_langue(Globals.Langue, "Selection de l'écriture", "Select the booking", "Seleccionar el asiento");
 
             panelButton.BackColor = Globals.FormBackColorValue;
-            ButtonCancel.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, 1); //cancel
+            ButtonCancel.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1); //cancel
 
             // With auto-generation off, only the columns added below appear, whatever else the
             // DataTable holds.

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.GridPro;
 using RennoRio.ICustomizers;
 using RennoRio.Interfaces;
@@ -446,7 +446,7 @@ namespace RennoRio.Forms.Hist
                 }
             }
 
-            DataSet DsHist = TorlevikApi.Api.Zselect(Globals.RepDataValue, " SELECT * FROM (" + reqString + ") as DialogRequest" + TorlevikApi.Api.Iif(Globals.DateMdyFlag, " where chargerefqte > 0", " where chargerefqte >= 1 ") + " ORDER BY 1 DESC");
+            DataSet DsHist = MercatorApi.Api.Zselect(Globals.RepDataValue, " SELECT * FROM (" + reqString + ") as DialogRequest" + MercatorApi.Api.Iif(Globals.DateMdyFlag, " where chargerefqte > 0", " where chargerefqte >= 1 ") + " ORDER BY 1 DESC");
             if (DsHist == null)
             {
                 return null;

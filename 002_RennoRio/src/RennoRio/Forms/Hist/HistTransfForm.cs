@@ -7,7 +7,7 @@ namespace RennoRio.Forms.Hist
     using System.Drawing;
     using System.Windows.Forms;
     using Dialogs2;
-    using TorlevikApi;
+    using MercatorApi;
     using RennoRio;
     using RennoRio.Forms.Hist.HistDialogs;
     using RennoRio.ICustomizers;

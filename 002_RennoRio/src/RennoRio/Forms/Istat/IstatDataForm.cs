@@ -186,7 +186,7 @@ namespace RennoRio.Forms.Istat {
 					StringPool.GetString(1360337)
 				);
 				colDer.DataPropertyName = StringPool.GetString(33287);
-				List<MercatorComboItem> listDER = new List<MercatorComboItem>();
+				List<TorlevikComboItem> listDER = new List<TorlevikComboItem>();
 				String StrDER=BuildInstructionsText();
 				int i=1;
 				// Items are read in pairs by index from the instructions text until no value is
@@ -194,7 +194,7 @@ namespace RennoRio.Forms.Istat {
 				string valueItem = Api.StrExtract(StrDER, StringPool.GetString(758268), StringPool.GetString(1360356), i);
 				string textItem = Api.StrExtract(StrDER, StringPool.GetString(1360373), StringPool.GetString(758314), i);
 				while (valueItem!="") {
-					listDER.Add(new MercatorComboItem(textItem, valueItem));
+					listDER.Add(new TorlevikComboItem(textItem, valueItem));
 					i++;
 					valueItem = Api.StrExtract(StrDER, StringPool.GetString(758268), StringPool.GetString(1360356), i);
 					textItem = Api.StrExtract(StrDER, StringPool.GetString(1360373), StringPool.GetString(758314), i);

@@ -7,8 +7,8 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio.BoutonsPro;
 using RennoRio.Forms.Mcd.McdClasses;
 using RennoRio.McdClient;
@@ -241,7 +241,7 @@ namespace RennoRio.Forms.Mcd
         {
             // In German a 12-hour clock is used, so 15 gives "3hnachm" and 9 gives "9hmorgens".
             // Otherwise 15 gives "15h", or "15hm" in French.
-            return (Globals.Langue != ApiLangues.Allemand) ? h.ToString() + "h" + _Divers.Iif_langue(Globals.Langue, "", "m", "m") :
+            return (Globals.Langue != ApiLangues.D) ? h.ToString() + "h" + _Divers.Iif_langue(Globals.Langue, "", "m", "m") :
                 (h > 12 ? (h - 12).ToString() : h.ToString()) + "h" + (h >= 12 ? "nachm" : "morgens");
         }
 
@@ -354,7 +354,7 @@ namespace RennoRio.Forms.Mcd
                 return;
 
             // on teste que la tranche horaire n'existe pas déjà
-            object existing = TorlevikController.xFunctions.xLookUp("id", "intblasv_code", "id_hcd<>'" + h.ToString().PadLeft(2, '0'), "intblasv_code");
+            object existing = MercatorController.xFunctions.xLookUp("id", "intblasv_code", "id_hcd<>'" + h.ToString().PadLeft(2, '0'), "intblasv_code");
             // A null lookup result aborts without a message.
             if (existing == null)
                 return;

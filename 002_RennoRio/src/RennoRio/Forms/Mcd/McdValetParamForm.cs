@@ -6,7 +6,7 @@ namespace RennoRio.Forms.Mcd {
     using System.Data.SqlClient;
     using System.Drawing;
     using System.Windows.Forms;
-    using global::TorlevikApi;
+    using global::MercatorApi;
     using RennoRio._BaseClasses;
     using RennoRio.BoutonsPro;
     using RennoRio.ICustomizers;
@@ -100,8 +100,8 @@ namespace RennoRio.Forms.Mcd {
         private void HandleLoad(object sender, EventArgs e) {
             // Rows whose nom starts with "Valet " are never loaded. The save deletes the site's
             // rows without that filter, so any such rows are removed when it runs.
-            string strSql = "select * from PA_PARAM_VALET where site=\'xxSITExx\' and not (nom like \'Valet %\')".Replace("\t", " ").Replace("\r\n" + TorlevikApi.Api.Replicate(" ", 4), "\r\n");
-            DataSet ds = TorlevikApi.Api.Zselect(Globals.RepData, strSql, new List<TorlevikSqlParam>(), true);
+            string strSql = "select * from PA_PARAM_VALET where site=\'xxSITExx\' and not (nom like \'Valet %\')".Replace("\t", " ").Replace("\r\n" + MercatorApi.Api.Replicate(" ", 4), "\r\n");
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, strSql, new List<MercatorSqlParam>(), true);
             // If the query fails, the ribbon is disabled and _dataTable stays null. The save and
             // navigation buttons are unreachable from then on.
             if ((ds == null)) {
@@ -124,7 +124,7 @@ namespace RennoRio.Forms.Mcd {
             this.bindableComboBox1.DataSource = items;
             // Trailing characters are trimmed in the loaded data before binding, so the controls
             // show values without padding.
-            TorlevikApi.Api.TrimEndDataSet(ds);
+            MercatorApi.Api.TrimEndDataSet(ds);
             this._dataTable = ds.Tables[0];
             // Loaded rows are marked Unchanged here. Without this they would count as Added in
             // IsDataChanged, and closing would always prompt.
@@ -157,8 +157,8 @@ namespace RennoRio.Forms.Mcd {
                 return;
             }
             DataRow row = this._dataTable.NewRow();
-            TorlevikApi.Api.DataRowResetContent(row);
-            row["id"] = TorlevikApi.Api.GetGuid();
+            MercatorApi.Api.DataRowResetContent(row);
+            row["id"] = MercatorApi.Api.GetGuid();
             // These defaults fall inside those ranges: position 60, and valet_id 3 for the third
             // time slot.
             row["position"] = 60;
@@ -183,15 +183,15 @@ namespace RennoRio.Forms.Mcd {
                 return;
             }
             DataRow row = this._dataTable.NewRow();
-            TorlevikApi.Api.DataRowResetContent(row);
+            MercatorApi.Api.DataRowResetContent(row);
             CurrencyManager cm = ((CurrencyManager)(this.BindingContext[this._dataTable]));
             // The current row's values are copied into the new row, and the copy then gets its own
             // id.
-            TorlevikApi.Api.DataRowMerge(row, this._dataTable.Rows[cm.Position]);
-            row["id"] = TorlevikApi.Api.GetGuid();
+            MercatorApi.Api.DataRowMerge(row, this._dataTable.Rows[cm.Position]);
+            row["id"] = MercatorApi.Api.GetGuid();
             // The source label is cut to MaxLength - 1 characters before the prefix is added. For
             // example, with MaxLength 50 the first 49 characters are kept.
-            row["libelle"] = ("(Copie) " + TorlevikApi.Api.Left(row["libelle"].ToString(), (this._dataTable.Columns["libelle"].MaxLength - 1)));
+            row["libelle"] = ("(Copie) " + MercatorApi.Api.Left(row["libelle"].ToString(), (this._dataTable.Columns["libelle"].MaxLength - 1)));
             this._dataTable.Rows.Add(row);
             cm.Position = (cm.Count - 1);
         }
@@ -354,7 +354,7 @@ namespace RennoRio.Forms.Mcd {
             // Answering no cancels the close and keeps the edits. Answering yes closes without
             // saving.
             if ((this.IsDataChanged() == true)) {
-                if ((Dialogs.AnswerYesNo(TorlevikApi.Api.Iif_langue(Globals.Langue, 8)) == false)) {
+                if ((Dialogs.AnswerYesNo(MercatorApi.Api.Iif_langue(Globals.Langue, 8)) == false)) {
                     e.Cancel = true;
                 }
             }
@@ -372,7 +372,7 @@ namespace RennoRio.Forms.Mcd {
                 this.Close();
                 return;
             }
-            TorlevikSqlConnection cnx = new TorlevikSqlConnection(Globals.RepDataValue, true);
+            MercatorSqlConnection cnx = new MercatorSqlConnection(Globals.RepDataValue, true);
             if ((cnx.Connection == null)) {
                 return;
             }
@@ -424,8 +424,8 @@ namespace RennoRio.Forms.Mcd {
                         transaction.Commit();
                     }
                     catch (SqlException ex) {
-                        TorlevikApi.Api.SafeRollback(transaction);
-                        TorlevikApi.Api.Zstoperror("", cmd, ex);
+                        MercatorApi.Api.SafeRollback(transaction);
+                        MercatorApi.Api.Zstoperror("", cmd, ex);
                         return;
                     }
                     finally {

@@ -230,11 +230,11 @@ namespace RennoRio.Forms.Other
     /// </summary>
     private void FillComboColumn(DevComponents.DotNetBar.Controls.DataGridViewComboBoxExColumn col_port, string strItems)
     {
-      List<RennoRio._BaseClasses.MercatorComboItem> liste = new List<RennoRio._BaseClasses.MercatorComboItem>();
+      List<RennoRio._BaseClasses.TorlevikComboItem> liste = new List<RennoRio._BaseClasses.TorlevikComboItem>();
 
       string[] coms = strItems.Split(',');
       foreach (string com in coms)
-        liste.Add(new RennoRio._BaseClasses.MercatorComboItem(com, com));
+        liste.Add(new RennoRio._BaseClasses.TorlevikComboItem(com, com));
 
       col_port.ValueMember = "ID";
       col_port.DisplayMember = "Text";

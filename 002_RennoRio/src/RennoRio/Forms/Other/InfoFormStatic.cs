@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using RennoRio.Classes.Framework;
 using Dialogs2;
 
 namespace RennoRio.Forms.Other

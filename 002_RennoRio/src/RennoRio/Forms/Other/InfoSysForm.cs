@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using MercatorApi;
-using MercatorComponents;
 using MercatorIni;
 using RennoRio._BaseClasses;
 using RennoRio.Wait;

@@ -4,8 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using DevComponents.DotNetBar.Controls;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
+using TextBoxX = RennoRio._BaseClasses.TextBoxX;
 using System.Data.SqlClient;
 
 namespace RennoRio.Forms.Other
@@ -111,7 +112,7 @@ namespace RennoRio.Forms.Other
             }
             else
             {
-                using (TorlevikSqlConnection conn = new TorlevikSqlConnection(Globals.RepDataValue, true))
+                using (MercatorSqlConnection conn = new MercatorSqlConnection(Globals.RepDataValue, true))
                 {
                     // With no connection, nothing is sent and the form stays open.
                     if (conn.Connection == null)

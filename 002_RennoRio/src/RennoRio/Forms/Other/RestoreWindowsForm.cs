@@ -1,4 +1,3 @@
-using RennoRio._Classes;
 using System;
 using System.Windows.Forms;
 using System.Data.SqlClient;

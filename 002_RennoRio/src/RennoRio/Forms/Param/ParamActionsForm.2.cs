@@ -55,9 +55,9 @@ namespace RennoRio.Forms.Param
         // Accepting changes here keeps the length settings and the trim from showing up as pending
         // edits when the table is saved.
         this.dataTable.AcceptChanges();
-        List<MercatorComboItem> mercatorComboItemList1 = new List<MercatorComboItem>();
+        List<TorlevikComboItem> mercatorComboItemList1 = new List<TorlevikComboItem>();
         // The first entry has an empty value so an action can be left without a module.
-        mercatorComboItemList1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430235), StringPool.GetString(1430246), StringPool.GetString(1430261)), (object) ""));
+        mercatorComboItemList1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430235), StringPool.GetString(1430246), StringPool.GetString(1430261)), (object) ""));
         IEnumerator enumerator = Enum.GetValues(typeof (RennoRio.Sig._SigEnum)).GetEnumerator();
         try
         {
@@ -68,7 +68,7 @@ namespace RennoRio.Forms.Param
             // Only enum members that resolve to a module object are listed, and the enum name is
             // stored as the value.
             if (sigByModule != null)
-              mercatorComboItemList1.Add(new MercatorComboItem(sigByModule.Caption[Globals.Langue], (object) current.ToString()));
+              mercatorComboItemList1.Add(new TorlevikComboItem(sigByModule.Caption[Globals.Langue], (object) current.ToString()));
           }
         }
         finally
@@ -81,13 +81,13 @@ namespace RennoRio.Forms.Param
         this.firstComboBox.DisplayMember = StringPool.GetString(9685);
         this.firstComboBox.DataSource = (object) mercatorComboItemList1;
         string str1 = MercatorApi.Api.Iif_langue(Globals.Langue, StringPool.GetString(1430274), StringPool.GetString(1430321), StringPool.GetString(1430358));
-        List<MercatorComboItem> mercatorComboItemList2 = new List<MercatorComboItem>();
+        List<TorlevikComboItem> mercatorComboItemList2 = new List<TorlevikComboItem>();
         int num1 = 1;
         // The list positions become short values starting at 1, so for a text "a,b,c" the values
         // are 1, 2 and 3. Reordering the localized text changes what the stored numbers mean.
         foreach (string str2 in str1.Split(','))
         {
-          mercatorComboItemList2.Add(new MercatorComboItem(str2, (object) (short) num1));
+          mercatorComboItemList2.Add(new TorlevikComboItem(str2, (object) (short) num1));
           ++num1;
         }
         this.listCombo.ValueMember = StringPool.GetString(10197);
@@ -116,38 +116,38 @@ namespace RennoRio.Forms.Param
         // The second custom button on the file box opens the layout editor.
         this.layoutFileBox.ButtonCustom2Click += new EventHandler(this.EditLayout);
         string str3 = MercatorApi.Api.Iif_langue(Globals.Langue, StringPool.GetString(1430451), StringPool.GetString(1430500), StringPool.GetString(1430555));
-        List<MercatorComboItem> mercatorComboItemList3 = new List<MercatorComboItem>();
+        List<TorlevikComboItem> mercatorComboItemList3 = new List<TorlevikComboItem>();
         int num2 = 1;
         foreach (string str4 in str3.Split(','))
         {
-          mercatorComboItemList3.Add(new MercatorComboItem(str4, (object) (short) num2));
+          mercatorComboItemList3.Add(new TorlevikComboItem(str4, (object) (short) num2));
           ++num2;
         }
         this.fourthComboBox.ValueMember = StringPool.GetString(10197);
         this.fourthComboBox.DisplayMember = StringPool.GetString(9685);
         this.fourthComboBox.DataSource = (object) mercatorComboItemList3;
         string str5 = MercatorApi.Api.Iif_langue(Globals.Langue, StringPool.GetString(1430612), StringPool.GetString(1430669), StringPool.GetString(1430740));
-        List<MercatorComboItem> mercatorComboItemList4 = new List<MercatorComboItem>();
+        List<TorlevikComboItem> mercatorComboItemList4 = new List<TorlevikComboItem>();
         int num3 = 1;
         foreach (string str2 in str5.Split(','))
         {
-          mercatorComboItemList4.Add(new MercatorComboItem(str2, (object) (short) num3));
+          mercatorComboItemList4.Add(new TorlevikComboItem(str2, (object) (short) num3));
           ++num3;
         }
         this.kindCombo.ValueMember = StringPool.GetString(10197);
         this.kindCombo.DisplayMember = StringPool.GetString(9685);
         this.kindCombo.DataSource = (object) mercatorComboItemList4;
-        List<MercatorComboItem> mercatorComboItemList5 = new List<MercatorComboItem>();
+        List<TorlevikComboItem> mercatorComboItemList5 = new List<TorlevikComboItem>();
         // The empty entry lets this setting be left blank.
-        mercatorComboItemList5.Add(new MercatorComboItem("", (object) ""));
-        mercatorComboItemList5.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430809), StringPool.GetString(1430830), StringPool.GetString(1272302)), (object) StringPool.GetString(1430855)));
-        mercatorComboItemList5.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1272481), StringPool.GetString(1272532), StringPool.GetString(1272605)), (object) StringPool.GetString(1430876)));
-        mercatorComboItemList5.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1272333), StringPool.GetString(1272378), StringPool.GetString(1272427)), (object) StringPool.GetString(1430897)));
-        mercatorComboItemList5.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430918), StringPool.GetString(1430959), StringPool.GetString(1431004)), (object) StringPool.GetString(1431047)));
-        mercatorComboItemList5.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1431068), StringPool.GetString(1431105), StringPool.GetString(1431146)), (object) StringPool.GetString(1431183)));
-        mercatorComboItemList5.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1213040), StringPool.GetString(1213101), StringPool.GetString(1213174)), (object) StringPool.GetString(1431204)));
-        mercatorComboItemList5.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1174065), StringPool.GetString(1337052), StringPool.GetString(1337052)), (object) StringPool.GetString(1431225)));
-        mercatorComboItemList5.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1431238), StringPool.GetString(1431249), StringPool.GetString(1167180)), (object) StringPool.GetString(1336761)));
+        mercatorComboItemList5.Add(new TorlevikComboItem("", (object) ""));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430809), StringPool.GetString(1430830), StringPool.GetString(1272302)), (object) StringPool.GetString(1430855)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1272481), StringPool.GetString(1272532), StringPool.GetString(1272605)), (object) StringPool.GetString(1430876)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1272333), StringPool.GetString(1272378), StringPool.GetString(1272427)), (object) StringPool.GetString(1430897)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430918), StringPool.GetString(1430959), StringPool.GetString(1431004)), (object) StringPool.GetString(1431047)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1431068), StringPool.GetString(1431105), StringPool.GetString(1431146)), (object) StringPool.GetString(1431183)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1213040), StringPool.GetString(1213101), StringPool.GetString(1213174)), (object) StringPool.GetString(1431204)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1174065), StringPool.GetString(1337052), StringPool.GetString(1337052)), (object) StringPool.GetString(1431225)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1431238), StringPool.GetString(1431249), StringPool.GetString(1167180)), (object) StringPool.GetString(1336761)));
         this.seventhComboBox.ValueMember = StringPool.GetString(9708);
         this.seventhComboBox.DisplayMember = StringPool.GetString(9685);
         this.seventhComboBox.DataSource = (object) mercatorComboItemList5;

@@ -7,7 +7,6 @@ using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.BoutonsPro;
 using RennoRio.Forms.Action;
-using RennoRio.Forms.Quest;
 using RennoRio.Interfaces;
 using DevComponents.DotNetBar;
 using System.Data.SqlClient;

@@ -7,19 +7,14 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using MercatorApi;
 using RennoRio._BaseClasses;
-using RennoRio.MovableControls.Classes;
 
 using System.IO;
 using RennoRio.MovableControls.Tools;
-using RennoRio.Engine.Commun;
 using RennoRio.Reporting;
 using RennoRio.MovableControls;
-using RennoRio.MovableControls.Controls;
-using RennoRio.MovableControls.Controls.Editors;
 using RennoRio.Forms.Action;
 using RennoRio.Forms.Action.ActionClasses;
 using RennoRio.Interfaces;
-using MercatorComponents.Dialogues;
 using Dialogs2;
 
 namespace RennoRio.Forms.Param

@@ -51,7 +51,7 @@ namespace RennoRio.Forms.Param
                         DataRow row = accountTable.NewRow();
                         // The new row is reset before any field is set, so columns not written
                         // below keep the reset content rather than the table defaults.
-                        TorlevikApi.Api.DataRowResetContent(row);
+                        MercatorApi.Api.DataRowResetContent(row);
                         row["number"] = num;
                         // For a Greek setup with a Greek IBAN, only the first 19 characters go
                         // through the BBAN conversion and anything past them, such as a "|"
@@ -59,7 +59,7 @@ namespace RennoRio.Forms.Param
                         // make Substring throw.
                         if (Globals.ParamsMap["country"] == "GR" && num.StartsWith("GR"))
                         {
-                            row["prvnumber"] = TorlevikController.xFunctions.xIbanToBban(num.Substring(0, 19), true)
+                            row["prvnumber"] = MercatorController.xFunctions.xIbanToBban(num.Substring(0, 19), true)
                                               + (num.Length > 19 ? num.Substring(19) :"");
                         }
                         else
@@ -76,17 +76,17 @@ namespace RennoRio.Forms.Param
                         row["em_etablibanque"] = task.AccountComboBox.Text;
                         // Every text copied from the settings maps is cut to the column's
                         // MaxLength so the row never exceeds the declared width.
-                        row["label"] = TorlevikApi.Api.Left(Globals.ParamsMap["name"], accountTable.Columns["label"].MaxLength);
+                        row["label"] = MercatorApi.Api.Left(Globals.ParamsMap["name"], accountTable.Columns["label"].MaxLength);
                         // The whole address block is written only when "adr" exists; the "ville",
                         // "pays" and "tel" keys are then read without their own check.
                         if (Globals.ParamIdentifMap.ContainsKey("adr"))
                         {
-                            row["cp"] = TorlevikApi.Api.Left(Globals.ParamIdentifMap["adr"], accountTable.Columns["cp"].MaxLength);
-                            row["ville"] = TorlevikApi.Api.Left(Globals.ParamIdentifMap["ville"], accountTable.Columns["ville"].MaxLength);
-                            row["pays"] = TorlevikApi.Api.Left(Globals.ParamIdentifMap["pays"], accountTable.Columns["pays"].MaxLength);
+                            row["cp"] = MercatorApi.Api.Left(Globals.ParamIdentifMap["adr"], accountTable.Columns["cp"].MaxLength);
+                            row["ville"] = MercatorApi.Api.Left(Globals.ParamIdentifMap["ville"], accountTable.Columns["ville"].MaxLength);
+                            row["pays"] = MercatorApi.Api.Left(Globals.ParamIdentifMap["pays"], accountTable.Columns["pays"].MaxLength);
                             // The phone keeps digits only and is left-padded with zeros to 11
                             // characters before truncation, e.g. "21 0555" becomes "00000210555".
-                            row["em_tel"] = TorlevikApi.Api.Left(TorlevikApi.Api.NumOnly(Globals.ParamIdentifMap["tel"]).PadLeft(11, '0'), accountTable.Columns["em_tel"].MaxLength);
+                            row["em_tel"] = MercatorApi.Api.Left(MercatorApi.Api.NumOnly(Globals.ParamIdentifMap["tel"]).PadLeft(11, '0'), accountTable.Columns["em_tel"].MaxLength);
                         }
                         // codeswift is assigned three times; the last unconditional write
                         // overrides this one, and a selected account row overrides both.
@@ -353,7 +353,7 @@ namespace RennoRio.Forms.Param
             if (HasPendingChanges())
             {
                 // Answering no cancels the close and keeps the form open with its changes.
-                if (!RennoRio.Dialogs.AnswerYesNo(TorlevikApi.Api.Iif_langue(Globals.Langue, 8)))
+                if (!RennoRio.Dialogs.AnswerYesNo(MercatorApi.Api.Iif_langue(Globals.Langue, 8)))
                 {
                     e.Cancel = true;
                 }

@@ -3,11 +3,10 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
-using LogicNP.FileView;
 using Microsoft.Win32;
 
 namespace RennoRio.Forms.Param
@@ -32,7 +31,7 @@ namespace RennoRio.Forms.Param
                 return;
             }
 
-            TorlevikSqlConnection xcn = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true);
+            MercatorSqlConnection xcn = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true);
             // With no connection, the method returns and the form stays open.
             if (xcn.Connection == null) return;
 

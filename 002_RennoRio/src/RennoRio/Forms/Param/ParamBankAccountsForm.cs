@@ -6,8 +6,8 @@ using System.ComponentModel;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio.BoutonsPro;
 using RennoRio.ICustomizers;
 using RennoRio.Interfaces;
@@ -150,7 +150,7 @@ namespace RennoRio.Forms.Param
                 }
             // A null result disables saving and stops the load, leaving pickers and bindings
             // unfilled.
-            dataSet = Api.Zselect(Globals.RepData, requete, new List<TorlevikSqlParam>(), true);
+            dataSet = Api.Zselect(Globals.RepData, requete, new List<MercatorSqlParam>(), true);
             if (dataSet == null)
             {
                 saveButton2.Enabled = false;

@@ -191,9 +191,9 @@ namespace RennoRio.Forms.Param{
 			table.PrimaryKey=new DataColumn[]{table.Columns["but"]};
 			// Each criterion is enabled only when the matching field exists in the client,
 			// supplier or general ledger signature with the expected type.
-			var sig_cli=Sig._SigsStatic.SigByModule(Sig._SigEnum.CLI);
-			var sig_fou=Sig._SigsStatic.SigByModule(Sig._SigEnum.FOU);
-			var sig_gen=Sig._SigsStatic.SigByModule(Sig._SigEnum.GEN);
+			var sig_cli=RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI);
+			var sig_fou=RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU);
+			var sig_gen=RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.GEN);
       int index_def=1;
 			AddCodaModeRows(table,ref index_def,"39001001030",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0380E,Globals.Langue.MC0380N,Globals.Langue.MC0380));
 			AddCodaModeRows(table,ref index_def,"39001001040",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0381E,Globals.Langue.MC0381N,Globals.Langue.MC0381));

@@ -6,8 +6,7 @@ using System.Data.OleDb;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 
-using TorlevikApi;
-using Plugins;
+using MercatorApi;
 using RennoRio;
 using RennoRio.Interfaces;
 using RennoRio.Forms.Action.ActionClasses;

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using RennoRio._BaseClasses;
+using LabelX = RennoRio._BaseClasses.LabelX;
 using RennoRio.BoutonsPro;
 using RennoRio.GridPro;
 using DevComponents.DotNetBar;

@@ -97,15 +97,15 @@ namespace RennoRio.Forms.Param
             colDevice.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue, "Type", "Tipo", "Type"); ;
             colDevice.DataPropertyName = "Device";
 
-            List<RennoRio._BaseClasses.MercatorComboItem> items = new List<RennoRio._BaseClasses.MercatorComboItem>();
+            List<RennoRio._BaseClasses.TorlevikComboItem> items = new List<RennoRio._BaseClasses.TorlevikComboItem>();
             // Entry 0 is blank so rows without a type show an empty choice. The other ids are
             // numbered 1, 2, 3 in list order, so changing the order of the names changes which
             // stored value each name means.
-            items.Add(new RennoRio._BaseClasses.MercatorComboItem("", 0));
+            items.Add(new RennoRio._BaseClasses.TorlevikComboItem("", 0));
             byte j = 1;
             foreach (var device in _Divers.Iif_langue(Globals.Langue, "PC fixe,Mobile,Tablette", "PC fixe,Mobile,Tablette", "Desktop,Mobil,Tablet").Split(','))
             {
-                items.Add(new RennoRio._BaseClasses.MercatorComboItem(device, j));
+                items.Add(new RennoRio._BaseClasses.TorlevikComboItem(device, j));
                 j += 1;
             }
 

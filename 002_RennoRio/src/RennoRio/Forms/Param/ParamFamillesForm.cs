@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Data.SqlClient;
 using System.Data;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Forms.Param
 {
@@ -234,7 +234,7 @@ namespace RennoRio.Forms.Param
 
 			DataTable table = ( DataTable ) dgdFamilles.DataSource;
 
-			TorlevikApi.TorlevikSqlConnection mysqlconnection = new TorlevikApi.TorlevikSqlConnection( Globals.RepDataValue, true );
+			MercatorApi.MercatorSqlConnection mysqlconnection = new MercatorApi.MercatorSqlConnection( Globals.RepDataValue, true );
 			// Without a connection nothing is saved and the form stays open.
 			if ( mysqlconnection.Connection == null )
 				return;
@@ -363,7 +363,7 @@ namespace RennoRio.Forms.Param
 			// The confirmation is shown only when there are pending deletions or added or modified
 			// rows.
 			if ( CanWeContinue() )
-				if ( ! Dialogs.AnswerYesNo( TorlevikApi.Api.Iif_langue( Globals.Langue, 8 ) ) )
+				if ( ! Dialogs.AnswerYesNo( MercatorApi.Api.Iif_langue( Globals.Langue, 8 ) ) )
 					e.Cancel = true;
 		}
 

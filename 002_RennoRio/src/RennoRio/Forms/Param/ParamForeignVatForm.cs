@@ -5,7 +5,7 @@ namespace RennoRio.Forms.Param
 	using System.Windows.Forms;
 	using System.Data;
 	using System.Data.SqlClient;
-	using TorlevikApi;
+	using MercatorApi;
 	using RennoRio.BoutonsPro;
 	using RennoRio.GridPro;
 	using RennoRio.ICustomizers;
@@ -194,7 +194,7 @@ namespace RennoRio.Forms.Param
 			//////////////////////
 			// Load Transaction
 			//////////////////////
-			TorlevikApi.TorlevikSqlConnection torlevikSqlConnection = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true);
+			MercatorApi.MercatorSqlConnection torlevikSqlConnection = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true);
 			if (torlevikSqlConnection.Connection == null)
 				return;
 

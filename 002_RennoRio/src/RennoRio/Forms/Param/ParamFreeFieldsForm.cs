@@ -7,7 +7,7 @@ namespace RennoRio.Forms.Param
 
     using MercatorApi;
     using RennoRio._BaseClasses;
-    using RennoRio.Databases;
+    using FieldDescriptor = RennoRio.Engine.Gescom.Tools.FieldDescriptor;
     using RennoRio.Interfaces;
     using System.Collections.Generic;
     using DevComponents.AdvTree;
@@ -17,7 +17,6 @@ namespace RennoRio.Forms.Param
     using RennoRio;
     using DevComponents.DotNetBar;
 
-    using _Divers = RennoRio.Divers;
 
     public partial class ParamFreeFieldsForm : BaseForm, IExternalForm
     {

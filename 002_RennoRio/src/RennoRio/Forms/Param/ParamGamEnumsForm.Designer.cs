@@ -1,5 +1,4 @@
 using RennoRio.MovableControls;
-using GraphEditor;
 using System.Windows.Forms;
 using System.Drawing;
 using RennoRio.ICustomizers;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using Sql = MercatorApi.Api;
-using Lnk = GraphEditor;
 using System.Data;
 using MercatorApi;
 using System.Data.SqlClient;

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.ICustomizers;
 using System.Text;
 using System.Data.SqlClient;
@@ -137,7 +137,7 @@ namespace RennoRio.Forms.Param
           // The table is cleared and all inserts run as one batch in one transaction, so a failure
           // leaves the table as it was. On failure the editing panel and grid are disabled and the
           // constructor stops before loading.
-          using (TorlevikSqlConnection vMsc = new TorlevikSqlConnection(Globals.RepDataValue, true))
+          using (MercatorSqlConnection vMsc = new MercatorSqlConnection(Globals.RepDataValue, true))
           {
             if (vMsc.Connection == null)
             {
@@ -341,7 +341,7 @@ namespace RennoRio.Forms.Param
         }
       }
 
-      using (TorlevikSqlConnection vMsc = new TorlevikSqlConnection(Globals.RepDataValue, true))
+      using (MercatorSqlConnection vMsc = new MercatorSqlConnection(Globals.RepDataValue, true))
       {
         if (vMsc.Connection == null) return;
 

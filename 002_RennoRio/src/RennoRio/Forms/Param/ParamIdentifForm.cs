@@ -6,7 +6,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
-using TorlevikComponents;
 using RennoRio._BaseClasses;
 using RennoRio.BoutonsPro;
 using RennoRio.ICustomizers;
@@ -103,7 +102,7 @@ namespace RennoRio.Forms.Param
          /// </summary>
          void ParamIdentifForm_Load(object sender, EventArgs e)
         {
-            _table = TorlevikApi.Api.DataTableFromDico(Globals.ParamIdentifMap, "AV");
+            _table = MercatorApi.Api.DataTableFromDico(Globals.ParamIdentifMap, "AV");
 
             // With no row or several rows there is nothing to bind or save, so the buttons are
             // disabled. This also makes IsChanged return false, since buttonOk is inside that
@@ -191,7 +190,7 @@ namespace RennoRio.Forms.Param
         {
             if (IsChanged())
             {
-                if (!Dialogs.AnswerYesNo(TorlevikApi.Api.Iif_langue(Globals.Langue, 8)))
+                if (!Dialogs.AnswerYesNo(MercatorApi.Api.Iif_langue(Globals.Langue, 8)))
                 {
                     e.Cancel = true;
                 }
@@ -233,7 +232,7 @@ namespace RennoRio.Forms.Param
 
             using (var command = new SqlCommand(cmd))
             {
-                SqlParameter param1 = command.Parameters.Add(new SqlParameter("@P1", TorlevikApi.Api.DataTableToXmlString(_table)));
+                SqlParameter param1 = command.Parameters.Add(new SqlParameter("@P1", MercatorApi.Api.DataTableToXmlString(_table)));
 
                 if (!_newClient)
                 {
@@ -249,7 +248,7 @@ namespace RennoRio.Forms.Param
 
                 // If execution fails, the method returns before the shared map, the main window
                 // and _valid change. The form stays open and the edits remain.
-                if (!TorlevikApi.Api.SqlExec(Globals.RepDataValue, command)) { return; }
+                if (!MercatorApi.Api.SqlExec(Globals.RepDataValue, command)) { return; }
             }
 
             // The row is copied to the hosting layer only when a tunnel instance exists and the

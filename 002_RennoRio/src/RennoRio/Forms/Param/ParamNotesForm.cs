@@ -72,10 +72,10 @@ namespace RennoRio.Forms.Param
             }
             else
             {
-                List<MercatorComboItem> o_ValueAndDisplay = new List<MercatorComboItem>();
-                o_ValueAndDisplay.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "&!&!msgslK008575 - (&!&!msgsaK008880 - Blanc&!&!msgsbK008880 - Blanc&!&!msgscK008880 - Blanc)", "&!&!msgslA008575 - (&!&!msgsaK008881 - Vide&!&!msgsbK008881 - Vide&!&!msgscK008881 - Vide)", "&!&!msgslA008707 - (&!&!msgsaA008707 - Empty&!&!msgsbA008707 - Empty&!&!msgscA008707 - Empty)"), (short)1));//[Blanc]
-                o_ValueAndDisplay.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "&!&!msgslK008577 - (&!&!msgsaK008893 - Divers&!&!msgsbK008893 - Divers&!&!msgscK008893 - Divers)", "&!&!msgslA008577 - (&!&!msgsaK008885 - Aide&!&!msgsbK008885 - Aide&!&!msgscK008885 - Aide)", "&!&!msgslA008709 - (&!&!msgsaA008709 - Help&!&!msgsbA008709 - Help&!&!msgscA008709 - Help)"), (short)2));//[Aide]
-                o_ValueAndDisplay.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "&!&!msgslP964001 - (&!&!msgsaP964001 - Document&!&!msgsbP964001 - Document&!&!msgscP964001 - Document)", "&!&!msgslA008065 - (&!&!msgsaA008065 - Document&!&!msgsbA008065 - Document&!&!msgscA008065 - Document)", "&!&!msgslP964001 - (&!&!msgsaP964001 - Document&!&!msgsbP964001 - Document&!&!msgscP964001 - Document)"), (short)3));//[Document]
+                List<TorlevikComboItem> o_ValueAndDisplay = new List<TorlevikComboItem>();
+                o_ValueAndDisplay.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "&!&!msgslK008575 - (&!&!msgsaK008880 - Blanc&!&!msgsbK008880 - Blanc&!&!msgscK008880 - Blanc)", "&!&!msgslA008575 - (&!&!msgsaK008881 - Vide&!&!msgsbK008881 - Vide&!&!msgscK008881 - Vide)", "&!&!msgslA008707 - (&!&!msgsaA008707 - Empty&!&!msgsbA008707 - Empty&!&!msgscA008707 - Empty)"), (short)1));//[Blanc]
+                o_ValueAndDisplay.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "&!&!msgslK008577 - (&!&!msgsaK008893 - Divers&!&!msgsbK008893 - Divers&!&!msgscK008893 - Divers)", "&!&!msgslA008577 - (&!&!msgsaK008885 - Aide&!&!msgsbK008885 - Aide&!&!msgscK008885 - Aide)", "&!&!msgslA008709 - (&!&!msgsaA008709 - Help&!&!msgsbA008709 - Help&!&!msgscA008709 - Help)"), (short)2));//[Aide]
+                o_ValueAndDisplay.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "&!&!msgslP964001 - (&!&!msgsaP964001 - Document&!&!msgsbP964001 - Document&!&!msgscP964001 - Document)", "&!&!msgslA008065 - (&!&!msgsaA008065 - Document&!&!msgsbA008065 - Document&!&!msgscA008065 - Document)", "&!&!msgslP964001 - (&!&!msgsaP964001 - Document&!&!msgsbP964001 - Document&!&!msgscP964001 - Document)"), (short)3));//[Document]
 
                 comboNotesGroupes.DisplayMember = "Display";
                 comboNotesGroupes.ValueMember = "Value";

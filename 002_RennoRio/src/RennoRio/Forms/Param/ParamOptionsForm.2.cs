@@ -82,7 +82,7 @@ namespace RennoRio.Forms.Param
                 var configFile = Globals.MainDir + StringPool.GetString(1502869);
                 var theButtonActif = new IniFile(configFile).IniReadValue(StringPool.GetString(361324), StringPool.GetString(1502900)).Trim() == StringPool.GetString(81429);
                 var sqlClause = StringPool.GetString(1502925)
-                                 + (Globals.Langue != ApiLangues.Anglais ? StringPool.GetString(1503095) : "")
+                                 + (Globals.Langue != ApiLangues.E ? StringPool.GetString(1503095) : "")
                                  + StringPool.GetString(1503156)
                                  + (Globals.ApplicationKind == MercatorAppl.MCD || Globals.ApplicationKind == MercatorAppl.MFD ? "" : StringPool.GetString(1503574))
                                  + (theButtonActif ? StringPool.GetString(1503776) : "")
@@ -564,10 +564,10 @@ namespace RennoRio.Forms.Param
                                                 valunit = theFinds[0][StringPool.GetString(1450)].ToString().TrimEnd();
                                             }
                                             sigSql.AppendFormat(StringPool.GetString(1510307), letterSig.Letter1,
-                                                StringPool.GetString(1510779) + letterSig.Caption[ApiLangues.Anglais],
-                                                StringPool.GetString(1510810) + letterSig.Caption[ApiLangues.Espagnol],
-                                                StringPool.GetString(1510841) + letterSig.Caption[ApiLangues.Allemand],
-                                                StringPool.GetString(1510866) + letterSig.Caption[ApiLangues.Italien],
+                                                StringPool.GetString(1510779) + letterSig.Caption[ApiLangues.E],
+                                                StringPool.GetString(1510810) + letterSig.Caption[ApiLangues.S],
+                                                StringPool.GetString(1510841) + letterSig.Caption[ApiLangues.D],
+                                                StringPool.GetString(1510866) + letterSig.Caption[ApiLangues.I],
                                                 valunit
                                             );
                                             valunit = StringPool.GetString(936102);
@@ -577,10 +577,10 @@ namespace RennoRio.Forms.Param
                                                 valunit = theFinds[0][StringPool.GetString(1450)].ToString().TrimEnd();
                                             }
                                             sigSql.AppendFormat(StringPool.GetString(1510934), letterSig.Letter1,
-                                                StringPool.GetString(1511410) + letterSig.Caption[ApiLangues.Anglais],
-                                                StringPool.GetString(1511443) + letterSig.Caption[ApiLangues.Espagnol],
-                                                StringPool.GetString(1511476) + letterSig.Caption[ApiLangues.Allemand],
-                                                StringPool.GetString(1511503) + letterSig.Caption[ApiLangues.Italien],
+                                                StringPool.GetString(1511410) + letterSig.Caption[ApiLangues.E],
+                                                StringPool.GetString(1511443) + letterSig.Caption[ApiLangues.S],
+                                                StringPool.GetString(1511476) + letterSig.Caption[ApiLangues.D],
+                                                StringPool.GetString(1511503) + letterSig.Caption[ApiLangues.I],
                                                 valunit
                                             );
                                         }
@@ -641,7 +641,7 @@ namespace RennoRio.Forms.Param
                     dataSet.Tables.Add(dbfTable);
                     foreach (DataRow row in dbfTable.Rows)
                     {
-                        if (Globals.Langue != ApiLangues.Anglais)
+                        if (Globals.Langue != ApiLangues.E)
                         {
                             string stringxBusinessID = row[StringPool.GetString(9782)].ToString();
                             if (dbfTable.TableName == StringPool.GetString(1509716))

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio._BaseClasses;
 using RennoRio.Forms.Param.ParamClasses;
 using RennoRio.Interfaces;
@@ -113,7 +113,7 @@ namespace RennoRio.Forms.Param
 					return;
 				}
 			}
-			if (key == StringPool.GetString(731795) && Globals.IsMajuroFlag && (Globals.TorlevikAppl == TorlevikAppl.MCD || Globals.TorlevikAppl == TorlevikAppl.MFD))
+			if (key == StringPool.GetString(731795) && Globals.IsMajuroFlag && (Globals.MercatorAppl == MercatorAppl.MCD || Globals.MercatorAppl == MercatorAppl.MFD))
 			{
 				return;
 			}
@@ -145,11 +145,11 @@ namespace RennoRio.Forms.Param
 			{
 				return;
 			}
-			if (key == StringPool.GetString(1513080) && (Globals.VersionNumber < 850 || Globals.TorlevikAppl == TorlevikAppl.MFO))
+			if (key == StringPool.GetString(1513080) && (Globals.VersionNumber < 850 || Globals.MercatorAppl == MercatorAppl.MFO))
 			{
 				return;
 			}
-			if ((key == StringPool.GetString(800903) || key == StringPool.GetString(800916)) && (Globals.VersionNumber < 850 || Globals.TorlevikAppl == TorlevikAppl.MFO))
+			if ((key == StringPool.GetString(800903) || key == StringPool.GetString(800916)) && (Globals.VersionNumber < 850 || Globals.MercatorAppl == MercatorAppl.MFO))
 			{
 				return;
 			}
@@ -163,7 +163,7 @@ namespace RennoRio.Forms.Param
 			}
 			// Applies only outside MCD and MFD, when the option is licensed and an accounting
 			// title is set.
-			if (Globals.ApplicationKind != TorlevikAppl.MCD && Globals.ApplicationKind != TorlevikAppl.MFD && Globals.OptionsValue.Contains(StringPool.GetString(1470182)) && Globals.AccountingTitleValue != null && (key == StringPool.GetString(1513143) || key == StringPool.GetString(1513154) || key.StartsWith(StringPool.GetString(1513169))))
+			if (Globals.ApplicationKind != MercatorAppl.MCD && Globals.ApplicationKind != MercatorAppl.MFD && Globals.OptionsValue.Contains(StringPool.GetString(1470182)) && Globals.AccountingTitleValue != null && (key == StringPool.GetString(1513143) || key == StringPool.GetString(1513154) || key.StartsWith(StringPool.GetString(1513169))))
 			{
 				return;
 			}
@@ -347,7 +347,7 @@ namespace RennoRio.Forms.Param
 			{
 				// For nested rows, a localized caption from the lookup table takes precedence over
 				// the row's own columns.
-				string localCaption = TorlevikController.xFunctions.xLookupLocalString(dataSet.Tables[StringPool.GetString(1508031)], string.Format(StringPool.GetString(727818), row[StringPool.GetString(69816)]), StringPool.GetString(1514891) + Globals.Langue);
+				string localCaption = MercatorController.xFunctions.xLookupLocalString(dataSet.Tables[StringPool.GetString(1508031)], string.Format(StringPool.GetString(727818), row[StringPool.GetString(69816)]), StringPool.GetString(1514891) + Globals.Langue);
 				if (localCaption != "")
 				{
 					caption = localCaption;
@@ -657,7 +657,7 @@ namespace RennoRio.Forms.Param
 			int group = 0;
 			// The group comes from the first child row, except for this key when running as MFO.
 			// That key then drops to the later tests and, unless listed at 597, to group 0.
-			if (childRows != null && childRows.Length > 0 && (key != StringPool.GetString(81408) || Globals.ApplicationKind != TorlevikAppl.MFO))
+			if (childRows != null && childRows.Length > 0 && (key != StringPool.GetString(81408) || Globals.ApplicationKind != MercatorAppl.MFO))
 			{
 				group = Convert.ToInt32(childRows[0][StringPool.GetString(1189068)]);
 			}

@@ -1,6 +1,5 @@
 using DevComponents.AdvTree;
 using Dialogs2;
-using MercatorComponents;
 using RennoRio;
 using RennoRio.Forms.Param.ParamClasses;
 using System;

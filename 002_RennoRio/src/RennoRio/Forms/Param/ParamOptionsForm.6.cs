@@ -17,7 +17,7 @@ namespace RennoRio.Forms.Param {
 
         private string Localize(string itemId, string text)
         {
-            if (Globals.Langue == ApiLangues.Francais)
+            if (Globals.Langue == ApiLangues.F)
             {
                 return text;
             }
@@ -229,7 +229,7 @@ namespace RennoRio.Forms.Param {
                                 this.childNodeItems = new List<ParamOptionsNodeListItem>();
                                 foreach (DataRow row2 in table.Rows)
                                 {
-                                    if (Globals.Langue != ApiLangues.Francais)
+                                    if (Globals.Langue != ApiLangues.F)
                                     {
                                         // Reverses the label localization so the displayed text
                                         // uses the current language's words.

@@ -221,15 +221,15 @@ namespace RennoRio.Forms.Param
                 if (tmpSig.FieldList.ContainsKey(tmpSig.Letter1 + StringPool.GetString(729108)))
                 {
                     otherParams.Add(StringPool.GetString(729127) + tmpSig.Letter1, new RecordBundle(StringPool.GetString(936102),
-                        StringPool.GetString(1510779) + tmpSig.Caption[ApiLangues.Francais],
-                        StringPool.GetString(1510810) + tmpSig.Caption[ApiLangues.Neerlandais],
-                        StringPool.GetString(1510841) + tmpSig.Caption[ApiLangues.Anglais],
-                        StringPool.GetString(1510866) + tmpSig.Caption[ApiLangues.Allemand]));
+                        StringPool.GetString(1510779) + tmpSig.Caption[ApiLangues.F],
+                        StringPool.GetString(1510810) + tmpSig.Caption[ApiLangues.N],
+                        StringPool.GetString(1510841) + tmpSig.Caption[ApiLangues.E],
+                        StringPool.GetString(1510866) + tmpSig.Caption[ApiLangues.D]));
                     otherParams.Add(StringPool.GetString(729142) + tmpSig.Letter1, new RecordBundle(StringPool.GetString(936102),
-                        StringPool.GetString(1511410) + tmpSig.Caption[ApiLangues.Francais],
-                        StringPool.GetString(1511443) + tmpSig.Caption[ApiLangues.Neerlandais],
-                        StringPool.GetString(1511476) + tmpSig.Caption[ApiLangues.Anglais],
-                        StringPool.GetString(1511503) + tmpSig.Caption[ApiLangues.Allemand]));
+                        StringPool.GetString(1511410) + tmpSig.Caption[ApiLangues.F],
+                        StringPool.GetString(1511443) + tmpSig.Caption[ApiLangues.N],
+                        StringPool.GetString(1511476) + tmpSig.Caption[ApiLangues.E],
+                        StringPool.GetString(1511503) + tmpSig.Caption[ApiLangues.D]));
                 }
             }
 

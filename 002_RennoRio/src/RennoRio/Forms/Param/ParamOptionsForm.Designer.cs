@@ -37,8 +37,8 @@ namespace RennoRio.Forms.Param
             this.okButton = new DevComponents.DotNetBar.ButtonX();
             this.filterCombo = new DevComponents.DotNetBar.Controls.ComboBoxEx();
             this.searchBox = new DevComponents.DotNetBar.Controls.TextBoxX();
-            this.firstLabel = new RennoRio._BaseClasses.MercatorLabelX();
-            this.secondLabel = new RennoRio._BaseClasses.MercatorLabelX();
+            this.firstLabel = new RennoRio._BaseClasses.TorlevikLabelX();
+            this.secondLabel = new RennoRio._BaseClasses.TorlevikLabelX();
             this.copyPanel = new RennoRio._BaseClasses.TextPanelWithCopy();
             this.acceptButton.SuspendLayout();
             this.mainSplitter.Panel1.SuspendLayout();

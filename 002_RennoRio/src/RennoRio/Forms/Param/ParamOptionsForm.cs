@@ -2,13 +2,13 @@ using Dialogs2;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using MercatorComponents;
 using RennoRio;
 using RennoRio.BoutonsPro;
 using RennoRio.Forms.Param.ParamClasses;
 using RennoRio.Interfaces;
 using RennoRio.McdClient.McdClientClasses;
 using RennoRio._BaseClasses;
+using TextBoxX = DevComponents.DotNetBar.Controls.TextBoxX;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -84,9 +84,9 @@ namespace RennoRio.Forms.Param
 
 		private TextBoxX searchBox;
 
-		private MercatorLabelX firstLabel;
+		private TorlevikLabelX firstLabel;
 
-		private MercatorLabelX secondLabel;
+		private TorlevikLabelX secondLabel;
 
 		private ButtonX okButton;
 

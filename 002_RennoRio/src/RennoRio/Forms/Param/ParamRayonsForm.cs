@@ -14,7 +14,6 @@ using RennoRio.ICustomizers;
 using RennoRio.Sig;
 using RennoRio.Validators;
 using RennoRio._BaseClasses;
-using RennoRio.Sig._BaseClasses;
 
 namespace RennoRio.Forms.Param
 {

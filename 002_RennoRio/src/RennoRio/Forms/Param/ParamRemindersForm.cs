@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.BoutonsPro;
 
@@ -130,8 +130,8 @@ namespace RennoRio.Forms.Param
             {
                 sql.AppendFormat(Dialogs2.StringPool.GetString(1528359), Globals.Langue);
             }
-            List<TorlevikApi.TorlevikSqlParam> sqlParams = new List<TorlevikApi.TorlevikSqlParam>();
-            sqlParams.Add(new TorlevikApi.TorlevikSqlParam(Dialogs2.StringPool.GetString(1528573), _Divers.IsModuleSelnora(Dialogs2.StringPool.GetString(115011)), SqlDbType.Bit));
+            List<MercatorApi.MercatorSqlParam> sqlParams = new List<MercatorApi.MercatorSqlParam>();
+            sqlParams.Add(new MercatorApi.MercatorSqlParam(Dialogs2.StringPool.GetString(1528573), _Divers.IsModuleSelnora(Dialogs2.StringPool.GetString(115011)), SqlDbType.Bit));
             string query = sql.ToString();
             // The plug-in can rewrite the whole query text, but the table indexes read below still
             // have to match what it returns.
@@ -140,7 +140,7 @@ namespace RennoRio.Forms.Param
                 RennoRio.ICustomizers.IStringUpdater stringUpdater = ((RennoRio.ICustomizers.IStringUpdater)customizer);
                 query = stringUpdater.StringUpdate(query);
             }
-            DataSet dataSet = TorlevikApi.Api.Zselect(Globals.RepData, query, sqlParams, true);
+            DataSet dataSet = MercatorApi.Api.Zselect(Globals.RepData, query, sqlParams, true);
             // A failed select leaves the form open with the button bar disabled, so nothing can be
             // saved or navigated.
             if (dataSet == null)
@@ -148,7 +148,7 @@ namespace RennoRio.Forms.Param
                 buttonBar.Enabled = false;
                 return;
             }
-            TorlevikApi.Api.TrimEndDataSet(dataSet);
+            MercatorApi.Api.TrimEndDataSet(dataSet);
             reminderTable = dataSet.Tables[0];
             // Clearing the key and accepting changes leaves every loaded row Unchanged, so
             // HasChanges and the save loop only see rows edited, added or duplicated after this
@@ -244,7 +244,7 @@ namespace RennoRio.Forms.Param
                 return;
             }
             DataRow row = reminderTable.NewRow();
-            TorlevikApi.Api.DataRowResetContent(row);
+            MercatorApi.Api.DataRowResetContent(row);
             row[Dialogs2.StringPool.GetString(4610)] = "";
             row[Dialogs2.StringPool.GetString(1528726)] = true;
             // Every one of the nine levels is filled, even when fewer tabs are shown, so hidden
@@ -287,7 +287,7 @@ namespace RennoRio.Forms.Param
             }
             CurrencyManager manager = (CurrencyManager)this.BindingContext[reminderTable];
             DataRow row = reminderTable.NewRow();
-            TorlevikApi.Api.DataRowMerge(row, reminderTable.Rows[manager.Position]);
+            MercatorApi.Api.DataRowMerge(row, reminderTable.Rows[manager.Position]);
             row[Dialogs2.StringPool.GetString(17453)] = Dialogs2.StringPool.GetString(703090) + row[Dialogs2.StringPool.GetString(17453)].ToString();
             row[Dialogs2.StringPool.GetString(4610)] = "";
             reminderTable.Rows.Add(row);
@@ -577,7 +577,7 @@ namespace RennoRio.Forms.Param
         {
             if (HasChanges())
             {
-                if (!RennoRio.Dialogs.AnswerYesNo(TorlevikApi.Api.Iif_langue(Globals.Langue, 8)))
+                if (!RennoRio.Dialogs.AnswerYesNo(MercatorApi.Api.Iif_langue(Globals.Langue, 8)))
                 {
                     e.Cancel = true;
                 }
@@ -615,7 +615,7 @@ namespace RennoRio.Forms.Param
                 base.Close();
                 return;
             }
-            TorlevikApi.TorlevikSqlConnection connection = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true);
+            MercatorApi.MercatorSqlConnection connection = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true);
             if (connection.Connection == null)
             {
                 return;
@@ -633,10 +633,10 @@ namespace RennoRio.Forms.Param
                         // The command is reused for each id, so its parameters are cleared after
                         // each run.
                         deleteCommand.Parameters.Add(Dialogs2.StringPool.GetString(30963), System.Data.SqlDbType.Char).Value = id;
-                        TorlevikApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue, Dialogs2.StringPool.GetString(708850), Dialogs2.StringPool.GetString(708917), Dialogs2.StringPool.GetString(708994)) + id;
-                        if (!TorlevikApi.Api.SqlExec(deleteCommand))
+                        MercatorApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue, Dialogs2.StringPool.GetString(708850), Dialogs2.StringPool.GetString(708917), Dialogs2.StringPool.GetString(708994)) + id;
+                        if (!MercatorApi.Api.SqlExec(deleteCommand))
                         {
-                            TorlevikApi.Api.SafeRollback(transaction);
+                            MercatorApi.Api.SafeRollback(transaction);
                             connection.Connection.Close();
                             connection.Connection.Dispose();
                             return;
@@ -657,7 +657,7 @@ namespace RennoRio.Forms.Param
                                 // the statement always receives a non-empty id.
                                 if (row[Dialogs2.StringPool.GetString(4610)] == System.DBNull.Value || row[Dialogs2.StringPool.GetString(4610)].ToString() == "")
                                 {
-                                    row[Dialogs2.StringPool.GetString(4610)] = TorlevikApi.Api.Ident();
+                                    row[Dialogs2.StringPool.GetString(4610)] = MercatorApi.Api.Ident();
                                 }
                                 if (column.ColumnName.ToLower() == Dialogs2.StringPool.GetString(4610))
                                 {
@@ -682,10 +682,10 @@ namespace RennoRio.Forms.Param
                                 RennoRio.ICustomizers.ISqlCommandUpdater commandUpdater = ((RennoRio.ICustomizers.ISqlCommandUpdater)customizer);
                                 commandUpdater.SqlCommandUpdate(updateCommand, this);
                             }
-                            TorlevikApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue, Dialogs2.StringPool.GetString(709814), Dialogs2.StringPool.GetString(709875), Dialogs2.StringPool.GetString(709950)) + row[Dialogs2.StringPool.GetString(17453)].ToString();
-                            if (!TorlevikApi.Api.SqlExec(updateCommand))
+                            MercatorApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue, Dialogs2.StringPool.GetString(709814), Dialogs2.StringPool.GetString(709875), Dialogs2.StringPool.GetString(709950)) + row[Dialogs2.StringPool.GetString(17453)].ToString();
+                            if (!MercatorApi.Api.SqlExec(updateCommand))
                             {
-                                TorlevikApi.Api.SafeRollback(transaction);
+                                MercatorApi.Api.SafeRollback(transaction);
                                 connection.Connection.Close();
                                 connection.Connection.Dispose();
                                 return;

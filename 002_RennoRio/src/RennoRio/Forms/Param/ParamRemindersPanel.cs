@@ -11,7 +11,6 @@ using System.IO;
 using System.Data;
 using System.Reflection;
 using RennoRio.Interfaces;
-using Dialogs = RennoRio._BaseClasses.Dialogs;
 using Api = MercatorApi.Api;
 
 namespace RennoRio.Forms.Param
@@ -43,12 +42,12 @@ namespace RennoRio.Forms.Param
         private static bool dispatching = false;
 
         private IContainer components = null;
-        private MercatorLabelX lblLevel1;
-        private MercatorLabelX lblLevel2;
-        private MercatorLabelX lblExecutionKind;
-        private MercatorLabelX lblSource;
-        private MercatorLabelX lblLayoutFile;
-        private MercatorLabelX lblAmount;
+        private TorlevikLabelX lblLevel1;
+        private TorlevikLabelX lblLevel2;
+        private TorlevikLabelX lblExecutionKind;
+        private TorlevikLabelX lblSource;
+        private TorlevikLabelX lblLayoutFile;
+        private TorlevikLabelX lblAmount;
         private BindableDoubleInput txtInpPercent1;
         private BindableDoubleInput txtInpPercent2;
         private BindableDoubleInput txtInpAmount1;
@@ -63,7 +62,7 @@ namespace RennoRio.Forms.Param
         private ParamRemindersPanel2 paramRemindersPanel21;
         internal BindableCheckBox autoRefreshCheckBox;
         private BindableComboBox cbtLetter;
-        private MercatorLabelX lblLetter;
+        private TorlevikLabelX lblLetter;
         private BindableCheckBox chkLetter;
 
         #endregion
@@ -203,10 +202,10 @@ namespace RennoRio.Forms.Param
         autoRefreshCheckBox.Text = _Divers.Iif_langue(Globals.Langue, " Activate automatic file generation", "Activer la génération automatique des fichiers", "Generación automatica de relevados");
             txtInpAmount1.DisplayFormat = Globals.PictCpta;
             txtInpAmount2.DisplayFormat = Globals.PictCpta;
-            List<MercatorComboItem> ani = new List<MercatorComboItem>();
+            List<TorlevikComboItem> ani = new List<TorlevikComboItem>();
             short i = 1;
             // Combo values start at 1, and the position in the comma list is what gets stored.
-            foreach (string s in _Divers.Iif_langue(Globals.Langue, "S,M,H", "W,M,J", "Semanas,Meses,Días").Split(',')) { ani.Add(new MercatorComboItem(s, i)); i++; }
+            foreach (string s in _Divers.Iif_langue(Globals.Langue, "S,M,H", "W,M,J", "Semanas,Meses,Días").Split(',')) { ani.Add(new TorlevikComboItem(s, i)); i++; }
 
             cbtExecutionKind.DisplayMember = "Text";
             cbtExecutionKind.ValueMember = "Value";
@@ -226,9 +225,9 @@ namespace RennoRio.Forms.Param
                        "S,E3,E2,E1,E1,E2,E3,VISA,MC,AMEX,DINERS,MAESTRO,PAYPAL",
                        "Estado,Efectivo N°3,Efectivo N°2,Efectivo N°1,Efectivo N°1,Efectivo N°2,Efectivo N°3,VISA,MC,AMEX,DINERS,MAESTRO,PAYPAL");
 
-                ani = new List<MercatorComboItem>();
+                ani = new List<TorlevikComboItem>();
                 i = 1;
-                foreach (string ss in s.Split(',')) { ani.Add(new MercatorComboItem(ss, i)); i++; }
+                foreach (string ss in s.Split(',')) { ani.Add(new TorlevikComboItem(ss, i)); i++; }
 
                 cbtSource.DisplayMember = "Text";
                 cbtSource.ValueMember = "Value";
@@ -479,7 +478,7 @@ namespace RennoRio.Forms.Param
         private void InitializeComponent()
         {
             this.cbtLetter = new BindableComboBox();
-            this.lblLetter = new MercatorLabelX();
+            this.lblLetter = new TorlevikLabelX();
             this.tabControlClassic1 = new TabControlClassic();
             this.tabLangue = new System.Windows.Forms.TabPage();
             this.paramRemindersPanel21 = new ParamRemindersPanel2();
@@ -492,12 +491,12 @@ namespace RennoRio.Forms.Param
             this.txtInpAmount1 = new BindableDoubleInput();
             this.txtInpPercent2 = new BindableDoubleInput();
             this.txtInpPercent1 = new BindableDoubleInput();
-            this.lblAmount = new MercatorLabelX();
-            this.lblLayoutFile = new MercatorLabelX();
-            this.lblSource = new MercatorLabelX();
-            this.lblExecutionKind = new MercatorLabelX();
-            this.lblLevel2 = new MercatorLabelX();
-            this.lblLevel1 = new MercatorLabelX();
+            this.lblAmount = new TorlevikLabelX();
+            this.lblLayoutFile = new TorlevikLabelX();
+            this.lblSource = new TorlevikLabelX();
+            this.lblExecutionKind = new TorlevikLabelX();
+            this.lblLevel2 = new TorlevikLabelX();
+            this.lblLevel1 = new TorlevikLabelX();
             this.autoRefreshCheckBox = new BindableCheckBox();
             this.chkLetter = new BindableCheckBox();
             this.tabControlClassic1.SuspendLayout();

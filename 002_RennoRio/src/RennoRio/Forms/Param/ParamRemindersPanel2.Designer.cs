@@ -1,13 +1,10 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
-using RennoRio.Helpers;
 using RennoRio.Interfaces;
-using RennoRio.Interop;
 using RennoRio._BaseClasses;
 using RennoRio.Forms;
 using System.Windows.Forms;
-using TorlevikComponents;
 
 namespace RennoRio.Forms.Param
 {

@@ -12,7 +12,7 @@ using RennoRio.BoutonsPro;
 using RennoRio.GridPro;
 using RennoRio.ICustomizers;
 using RennoRio.Interfaces;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Forms.Param
 {
@@ -31,7 +31,7 @@ namespace RennoRio.Forms.Param
 				this.MinimumSize = new System.Drawing.Size(433, 410);
 			}
 
-			this.Text = Globals.Langue == "F" ? "Répertoires" : Globals.Langue == "E" ? "Directories" : "Verzeichisse";
+			this.Text = Globals.Langue.ToString() == "F" ? "Répertoires" : Globals.Langue.ToString() == "E" ? "Directories" : "Verzeichisse";
 
 			string newSelectStatement = "SELECT * FROM Reps;SELECT CHARACTER_MAXIMUM_LENGTH FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'Reps' AND COLUMN_NAME = 'Nom'";
             if (theVvObject != null && theVvObject is IStringUpdater)
@@ -67,7 +67,7 @@ namespace RennoRio.Forms.Param
 			// colonne nom
 			var theTextColumn = new DataGridViewTextBoxColumn();
 			theTextColumn.Name = "Nom";
-			theTextColumn.HeaderText = Globals.Langue == "F" ? "Nom" : Globals.Langue == "E" ? "Name" : "Name";
+			theTextColumn.HeaderText = Globals.Langue.ToString() == "F" ? "Nom" : Globals.Langue.ToString() == "E" ? "Name" : "Name";
 			theTextColumn.Width = 350;
 			theTextColumn.DataPropertyName = "Nom";
 			// The input limit comes from the second result set, so the grid cannot accept a Nom
@@ -179,7 +179,7 @@ namespace RennoRio.Forms.Param
 
 			DataTable theDataTable = (DataTable)grid.DataSource;
 
-			TorlevikSqlConnection myConn = new TorlevikSqlConnection(Globals.RepDataValue, true);
+			MercatorSqlConnection myConn = new MercatorSqlConnection(Globals.RepDataValue, true);
 			if (myConn.Connection == null) return;
 			using (SqlTransaction myTrans = myConn.Connection.BeginTransaction())
 			{
@@ -190,7 +190,7 @@ namespace RennoRio.Forms.Param
 					{
 						// met a jour la source de donnée
 						myCmd.Parameters.Add("@Cleu", System.Data.SqlDbType.Char, 10).Value = s;
-						Api.ZstoperrorString2 = (Globals.Langue == "F" ? "Élimination de l'enregistrement " : Globals.Langue == "E" ? "Deleting record " : "Eliminazione disco ") + s;
+						Api.ZstoperrorString2 = (Globals.Langue.ToString() == "F" ? "Élimination de l'enregistrement " : Globals.Langue.ToString() == "E" ? "Deleting record " : "Eliminazione disco ") + s;
 						if (!Api.SqlExec(myCmd))
 						{
 							Api.SafeRollback(myTrans);
@@ -239,7 +239,7 @@ namespace RennoRio.Forms.Param
                                     }
 
 									// met a jour la source de donnée
-									Api.ZstoperrorString2 = (Globals.Langue == "F" ? "Ajout ou modification de la ligne clé='" : Globals.Langue == "E" ? "Insert or update key='" : "Ajout ou modification de la ligne clé='") + theRow["Nom"];
+									Api.ZstoperrorString2 = (Globals.Langue.ToString() == "F" ? "Ajout ou modification de la ligne clé='" : Globals.Langue.ToString() == "E" ? "Insert or update key='" : "Ajout ou modification de la ligne clé='") + theRow["Nom"];
 									if (!Api.SqlExec(myCmd))
 									{
 										Api.SafeRollback(myTrans);

@@ -7,6 +7,7 @@ namespace RennoRio.Forms.Param
     using System.Drawing;
     using MercatorApi;
     using MercatorController;
+    using Globals = RennoRio.Globals;
     using RennoRio.BoutonsPro;
     using RennoRio.ICustomizers;
     using RennoRio.Interfaces;
@@ -149,17 +150,17 @@ namespace RennoRio.Forms.Param
             var personne = _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(721221), StringTable.StringPool.GetString(721312), StringTable.StringPool.GetString(721405)) +
                 (Globals.OptionsValue.Contains("FORM") ? StringTable.StringPool.GetString(957909) : "");
 
-            List<MercatorComboItem> itemsAdresser = new List<MercatorComboItem>();
+            List<TorlevikComboItem> itemsAdresser = new List<TorlevikComboItem>();
             // Only the first three comma-separated entries are kept, valued 1 to 3; the FORM entry
             // is then added with value 6, so values 4 and 5 are never offered.
             foreach (var item in personne.Split(','))
             {
-                itemsAdresser.Add(new MercatorComboItem(item, Convert.ToInt16(itemsAdresser.Count + 1)));
+                itemsAdresser.Add(new TorlevikComboItem(item, Convert.ToInt16(itemsAdresser.Count + 1)));
 
                 if (itemsAdresser.Count == 3) break;
             }
 
-            if (Globals.OptionsValue.Contains("FORM")) itemsAdresser.Add(new MercatorComboItem("print($imprime.SEQ_PRINTERDEVICE,$phrase5)", Convert.ToInt16(6)));
+            if (Globals.OptionsValue.Contains("FORM")) itemsAdresser.Add(new TorlevikComboItem("print($imprime.SEQ_PRINTERDEVICE,$phrase5)", Convert.ToInt16(6)));
 
             this.categoryComboBox.ValueMember = "Value";
             this.categoryComboBox.DisplayMember = "Description";

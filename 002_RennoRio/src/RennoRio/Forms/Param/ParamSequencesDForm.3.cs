@@ -13,10 +13,9 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.DotNetBar.Rendering;
 
-using LogicNP.FileView;
 
-using TorlevikApi;
-using TorlevikHtml;
+using MercatorApi;
+using MercatorHtml;
 using RennoRio.Interfaces;
 using RennoRio._BaseClasses;
 
@@ -55,7 +54,7 @@ namespace RennoRio.Forms.Param
                     // Each successful compile gets a fresh guid, and the bytes and guid are
                     // written together; on failure only the bytes are emptied and the previous
                     // guid is left in place.
-                    string guid = TorlevikApi.Api.GetGuidForAssemblies();
+                    string guid = MercatorApi.Api.GetGuidForAssemblies();
                     byte[] assemblyBytes = BuildFormulaAssembly(guid, false, FormulaEnum.FirstFormula, sequenceTable.Rows[position]["c10836c7638867bc0cd24af65f4e0119b"].ToString());
                     // A null result means compilation failed: the bytes are emptied, focus moves
                     // to the matching box and false is returned, so the later formulas are not
@@ -85,7 +84,7 @@ namespace RennoRio.Forms.Param
                 }
                 else
                 {
-                    string guid = TorlevikApi.Api.GetGuidForAssemblies();
+                    string guid = MercatorApi.Api.GetGuidForAssemblies();
                     byte[] assemblyBytes = BuildFormulaAssembly(guid, false, FormulaEnum.SecondFormula, sequenceTable.Rows[position]["c975a51beb0832e68a09da4bdda659201"].ToString());
                     if (assemblyBytes == null)
                     {
@@ -112,7 +111,7 @@ namespace RennoRio.Forms.Param
                 }
                 else
                 {
-                    string guid = TorlevikApi.Api.GetGuidForAssemblies();
+                    string guid = MercatorApi.Api.GetGuidForAssemblies();
                     byte[] assemblyBytes = BuildFormulaAssembly(guid, false, FormulaEnum.ThirdFormula, sequenceTable.Rows[position]["cd02aa03444a3dc470271e1e49c34b843"].ToString());
                     if (assemblyBytes == null)
                     {
@@ -179,14 +178,14 @@ namespace RennoRio.Forms.Param
                 // An empty name means the save dialog was cancelled; nothing is written.
                 if (fileName == "") return;
 
-                TorlevikApi.Api.StrToFile(ReadTemplate(), fileName);
+                MercatorApi.Api.StrToFile(ReadTemplate(), fileName);
 
                 // The prefix check is case-insensitive, so a path under the main directory is
                 // shortened whatever its casing.
                 if (fileName.ToUpper().StartsWith(Globals.MainDirectory.ToUpper()))
                     fileName = fileName.Substring(Globals.MainDirectory.Length, fileName.Length - Globals.MainDirectory.Length);
 
-                fileBox.Text = TorlevikApi.Api.ForceExt(fileName, "c7e543ae29fc85311bf9346aa46ea0a5c");
+                fileBox.Text = MercatorApi.Api.ForceExt(fileName, "c7e543ae29fc85311bf9346aa46ea0a5c");
                 fileCreated = true;
             }
             IPromptEditorForm editor = _Divers.c252dfee25ab0ac5c8e304fe7b2158172();
@@ -194,7 +193,7 @@ namespace RennoRio.Forms.Param
             // does not point at a file the user never opened; the written file itself stays on
             // disk.
             if (editor == null) { if (fileCreated) fileBox.Text = ""; return; }
-            editor.PassFile("c10836c7638867bc0cd24af65f4e0119b", TorlevikApi.Api.ForceExt(fileBox.Text, "c85bab26d90067218f21d37a22a3010f9"));
+            editor.PassFile("c10836c7638867bc0cd24af65f4e0119b", MercatorApi.Api.ForceExt(fileBox.Text, "c85bab26d90067218f21d37a22a3010f9"));
         }
         private void UpdateFileButton(object sender, EventArgs e)
         {
@@ -207,8 +206,8 @@ namespace RennoRio.Forms.Param
             fileBox.ButtonCustom2.Text = _Divers.Iif_langue(Globals.Langue, "c2e1c72ee147cf33fcfa32766e82c4739", "c446915eb4ffff5beaacaebbb2bdb3a85", "c364ac1696b478d5e20d54846ce3334d5");
             // The open button is enabled when the file exists either at the path as given or
             // relative to the main directory, matching how names are stored above.
-            fileBox.ButtonCustom2.Enabled = System.IO.File.Exists(TorlevikApi.Api.ForceExt(fileBox.Text, "c85bab26d90067218f21d37a22a3010f9")) ||
-                                            System.IO.File.Exists(Globals.MainDirectory + TorlevikApi.Api.ForceExt(fileBox.Text, "c85bab26d90067218f21d37a22a3010f9"));
+            fileBox.ButtonCustom2.Enabled = System.IO.File.Exists(MercatorApi.Api.ForceExt(fileBox.Text, "c85bab26d90067218f21d37a22a3010f9")) ||
+                                            System.IO.File.Exists(Globals.MainDirectory + MercatorApi.Api.ForceExt(fileBox.Text, "c85bab26d90067218f21d37a22a3010f9"));
         }
         private void OnDbBrowseClick(object sender, EventArgs e)
         {
@@ -217,9 +216,9 @@ namespace RennoRio.Forms.Param
             // the code-entry dialog below is shown instead.
             if (altPathTextBox.Text != "")
             {
-                DataSet dataSet = TorlevikApi.Api.Zselect(Globals.RepDataValue, string.Format("select t.{0} from pscript t where {0}_soucefilename=@soucefilename",
+                DataSet dataSet = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format("select t.{0} from pscript t where {0}_soucefilename=@soucefilename",
                     CurrentId >= 7 ? "z9f10579c6ba0f0c94ed11190957625d" : "c28f10579c6ba0f0c94ed11190957625d"),
-                    new TorlevikApi.TorlevikSqlParam("soucefilename", altPathTextBox.Text, SqlDbType.Char));
+                    new MercatorApi.MercatorSqlParam("soucefilename", altPathTextBox.Text, SqlDbType.Char));
                 // A null result leaves the name untouched and stops here without opening anything.
                 if (dataSet == null) return;
                 if (dataSet.Tables[0].Rows.Count == 0)
@@ -255,7 +254,7 @@ namespace RennoRio.Forms.Param
         {
             // The id column is 16 or 15 depending on CurrentId, in step with the column name
             // chosen by the same test.
-            DataSet dataSet = TorlevikApi.Api.Zselect(Globals.RepDataValue, string.Format("select {0} id, t.{1} from pscript t", CurrentId >= 7 ? 16 : 15, CurrentId >= 7 ? "z9f10579c6ba0f0c94ed11190957625d" : "c28f10579c6ba0f0c94ed11190957625d"));
+            DataSet dataSet = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format("select {0} id, t.{1} from pscript t", CurrentId >= 7 ? 16 : 15, CurrentId >= 7 ? "z9f10579c6ba0f0c94ed11190957625d" : "c28f10579c6ba0f0c94ed11190957625d"));
             if (dataSet != null)
             {
                 // An empty table shows a message and returns instead of offering an empty list.

@@ -19,7 +19,7 @@ using RennoRio.ICustomizers;
 using RennoRio.Interfaces;
 using RennoRio.MovableControls.Tools;
 using RennoRio._BaseClasses;
-using RennoRio._BaseClasses.ComboBoxExReadOnly;
+using static RennoRio._BaseClasses.ComboBoxExReadOnly;
 
 namespace RennoRio.Forms.Param
 {

@@ -1,7 +1,4 @@
 using System.Windows.Forms;
-using MercatorComponents.AffinityMatrices.Sequences;
-using MercatorComponents.AffinityMatrices.Sequences.ProteinSequences.Formulas;
-using MercatorComponents.BaseClasses;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 

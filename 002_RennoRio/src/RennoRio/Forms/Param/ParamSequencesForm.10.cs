@@ -3,7 +3,7 @@ using DevComponents.DotNetBar;
 using RennoRio.Interfaces;
 using RennoRio._BaseClasses;
 using System.Data;
-using TorlevikApi;
+using MercatorApi;
 using System.Windows.Forms;
 
 namespace RennoRio.Forms.Param
@@ -309,7 +309,7 @@ namespace RennoRio.Forms.Param
                                 from wRtPrivateCatalog
                                 where PRIVATE_CATALOG_ID = @privatecatalogid
                                 {0}", prefix),
-                                new TorlevikSqlParam("@privatecatalogid", attachmentNameTextBox.Text, SqlDbType.Char));
+                                new MercatorSqlParam("@privatecatalogid", attachmentNameTextBox.Text, SqlDbType.Char));
                 // A null result ends the handler and leaves the typed name as it is.
                 if (dsx == null) { return; }
 

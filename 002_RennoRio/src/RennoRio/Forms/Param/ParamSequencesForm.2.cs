@@ -1,6 +1,5 @@
 using DevComponents.DotNetBar.Controls;
 using MercatorApi;
-using MercatorComponents;
 using RennoRio._BaseClasses;
 using RennoRio.GridPro;
 using RennoRio.ICustomizers;
@@ -379,11 +378,11 @@ namespace RennoRio.Forms.Param
                     {
                         this.filterNoteLabel.Visible = true;
                         this.comboBoxExtra.Visible = true;
-                        BindingList<MercatorComboItem> codeItems = new BindingList<MercatorComboItem>();
-                        codeItems.Add(new MercatorComboItem("", ""));
+                        BindingList<TorlevikComboItem> codeItems = new BindingList<TorlevikComboItem>();
+                        codeItems.Add(new TorlevikComboItem("", ""));
                         foreach (DataRow dataRow in this.sequenceTable.Select(StringTable.StringPool.GetString(1540618)))
                         {
-                            codeItems.Add(new MercatorComboItem(dataRow[StringTable.StringPool.GetString(23601)].ToString(), dataRow[StringTable.StringPool.GetString(23601)].ToString()));
+                            codeItems.Add(new TorlevikComboItem(dataRow[StringTable.StringPool.GetString(23601)].ToString(), dataRow[StringTable.StringPool.GetString(23601)].ToString()));
                         }
                         this.comboBoxExtra.ValueMember = StringTable.StringPool.GetString(9708);
                         this.comboBoxExtra.DisplayMember = StringTable.StringPool.GetString(9685);
@@ -405,66 +404,66 @@ namespace RennoRio.Forms.Param
             this.comboBoxSecondary.DataSource = (object)this.lookupTable;
             if (this.sequenceKind == SequencesEnum.C)
             {
-                List<MercatorComboItem> mercatorComboItemList = new List<MercatorComboItem>();
+                List<TorlevikComboItem> mercatorComboItemList = new List<TorlevikComboItem>();
                 foreach (string text in _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1540631), StringTable.StringPool.GetString(1540674), StringTable.StringPool.GetString(1540719)).Split(','))
                 {
                     // Item values start at 1, following the position in the comma-separated
                     // localized list. Reordering that text changes the stored values.
-                    mercatorComboItemList.Add(new MercatorComboItem(text, Convert.ToInt16(mercatorComboItemList.Count + 1)));
+                    mercatorComboItemList.Add(new TorlevikComboItem(text, Convert.ToInt16(mercatorComboItemList.Count + 1)));
                 }
                 this.comboBoxPrimary.DisplayMember = StringTable.StringPool.GetString(9685);
                 this.comboBoxPrimary.ValueMember = StringTable.StringPool.GetString(10197);
                 this.comboBoxPrimary.DataSource = (object)mercatorComboItemList;
-                mercatorComboItemList = new List<MercatorComboItem>();
+                mercatorComboItemList = new List<TorlevikComboItem>();
                 foreach (string text in _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1540768), StringTable.StringPool.GetString(1540825), StringTable.StringPool.GetString(1540888)).Split(','))
                 {
-                    mercatorComboItemList.Add(new MercatorComboItem(text, Convert.ToInt16(mercatorComboItemList.Count + 1)));
+                    mercatorComboItemList.Add(new TorlevikComboItem(text, Convert.ToInt16(mercatorComboItemList.Count + 1)));
                 }
                 // The first character of the localized text is dropped before use. Values 4 and 5
                 // follow the three items from the list above.
-                mercatorComboItemList.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1540941), StringTable.StringPool.GetString(1540998), StringTable.StringPool.GetString(1541055)).Substring(1), (short)4));
-                mercatorComboItemList.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1541098), StringTable.StringPool.GetString(1541127), StringTable.StringPool.GetString(1541168)).Substring(1), (short)5));
+                mercatorComboItemList.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1540941), StringTable.StringPool.GetString(1540998), StringTable.StringPool.GetString(1541055)).Substring(1), (short)4));
+                mercatorComboItemList.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1541098), StringTable.StringPool.GetString(1541127), StringTable.StringPool.GetString(1541168)).Substring(1), (short)5));
                 // Value 6 is only offered from version 850 onward. A stored 6 under an older
                 // version has no matching item.
                 if (Globals.VersionNumber >= 850)
                 {
-                    mercatorComboItemList.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1541193), StringTable.StringPool.GetString(1541232), StringTable.StringPool.GetString(1541269)), (short)6));
+                    mercatorComboItemList.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1541193), StringTable.StringPool.GetString(1541232), StringTable.StringPool.GetString(1541269)), (short)6));
                 }
                 this.typeComboBox.DisplayMember = StringTable.StringPool.GetString(9685);
                 this.typeComboBox.ValueMember = StringTable.StringPool.GetString(10197);
                 this.typeComboBox.DataSource = (object)mercatorComboItemList;
-                mercatorComboItemList = new List<MercatorComboItem>();
+                mercatorComboItemList = new List<TorlevikComboItem>();
                 // The item value type must match the column type, byte or short, so that the combo
                 // recognises the stored value. That is why each combo is built in two variants.
                 if (this.sequenceTable.Columns[StringTable.StringPool.GetString(1541300)].DataType == typeof(byte))
                 {
-                    mercatorComboItemList.Add(new MercatorComboItem("", (byte)0));
-                    mercatorComboItemList.Add(new MercatorComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 1, Globals.Langue), (byte)1));
-                    mercatorComboItemList.Add(new MercatorComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 2, Globals.Langue), (byte)2));
+                    mercatorComboItemList.Add(new TorlevikComboItem("", (byte)0));
+                    mercatorComboItemList.Add(new TorlevikComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 1, Globals.Langue), (byte)1));
+                    mercatorComboItemList.Add(new TorlevikComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 2, Globals.Langue), (byte)2));
                     this.comboBoxHidden.ValueMember = StringTable.StringPool.GetString(703053);
                 }
                 else
                 {
-                    mercatorComboItemList.Add(new MercatorComboItem("", (short)0));
-                    mercatorComboItemList.Add(new MercatorComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 1, Globals.Langue), (short)1));
-                    mercatorComboItemList.Add(new MercatorComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 2, Globals.Langue), (short)2));
+                    mercatorComboItemList.Add(new TorlevikComboItem("", (short)0));
+                    mercatorComboItemList.Add(new TorlevikComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 1, Globals.Langue), (short)1));
+                    mercatorComboItemList.Add(new TorlevikComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 2, Globals.Langue), (short)2));
                     this.comboBoxHidden.ValueMember = StringTable.StringPool.GetString(10197);
                 }
                 this.comboBoxHidden.DisplayMember = StringTable.StringPool.GetString(9685);
                 this.comboBoxHidden.DataSource = (object)mercatorComboItemList;
-                mercatorComboItemList = new List<MercatorComboItem>();
+                mercatorComboItemList = new List<TorlevikComboItem>();
                 if (this.sequenceTable.Columns[StringTable.StringPool.GetString(1541321)].DataType == typeof(byte))
                 {
-                    mercatorComboItemList.Add(new MercatorComboItem("", (byte)0));
-                    mercatorComboItemList.Add(new MercatorComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 1, Globals.Langue), (byte)1));
-                    mercatorComboItemList.Add(new MercatorComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 2, Globals.Langue), (byte)2));
+                    mercatorComboItemList.Add(new TorlevikComboItem("", (byte)0));
+                    mercatorComboItemList.Add(new TorlevikComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 1, Globals.Langue), (byte)1));
+                    mercatorComboItemList.Add(new TorlevikComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 2, Globals.Langue), (byte)2));
                     this.comboBoxAltPrimary.ValueMember = StringTable.StringPool.GetString(703053);
                 }
                 else
                 {
-                    mercatorComboItemList.Add(new MercatorComboItem("", (short)0));
-                    mercatorComboItemList.Add(new MercatorComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 1, Globals.Langue), (short)1));
-                    mercatorComboItemList.Add(new MercatorComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 2, Globals.Langue), (short)2));
+                    mercatorComboItemList.Add(new TorlevikComboItem("", (short)0));
+                    mercatorComboItemList.Add(new TorlevikComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 1, Globals.Langue), (short)1));
+                    mercatorComboItemList.Add(new TorlevikComboItem(MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(29574), 2, Globals.Langue), (short)2));
                     this.comboBoxAltPrimary.ValueMember = StringTable.StringPool.GetString(10197);
                 }
                 this.comboBoxAltPrimary.DisplayMember = StringTable.StringPool.GetString(9685);
@@ -473,13 +472,13 @@ namespace RennoRio.Forms.Param
                 // a time.
                 this.comboBoxAltPrimary.Location = this.comboBoxHidden.Location;
                 string s5 = StringTable.StringPool.GetString(1283) + Api.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1170756), StringTable.StringPool.GetString(1170859), StringTable.StringPool.GetString(1170954), StringTable.StringPool.GetString(1171061));
-                mercatorComboItemList = new List<MercatorComboItem>();
+                mercatorComboItemList = new List<TorlevikComboItem>();
                 if (this.sequenceTable.Columns[StringTable.StringPool.GetString(1541342)].DataType == typeof(byte))
                 {
                     foreach (string text in s5.Split(','))
                     {
                         // These values start at 0, unlike the other lists here, which start at 1.
-                        mercatorComboItemList.Add(new MercatorComboItem(text, (byte)mercatorComboItemList.Count));
+                        mercatorComboItemList.Add(new TorlevikComboItem(text, (byte)mercatorComboItemList.Count));
                     }
                     this.comboBoxLocked.ValueMember = StringTable.StringPool.GetString(703053);
                 }
@@ -487,18 +486,18 @@ namespace RennoRio.Forms.Param
                 {
                     foreach (string text in s5.Split(','))
                     {
-                        mercatorComboItemList.Add(new MercatorComboItem(text, (short)mercatorComboItemList.Count));
+                        mercatorComboItemList.Add(new TorlevikComboItem(text, (short)mercatorComboItemList.Count));
                     }
                     this.comboBoxLocked.ValueMember = StringTable.StringPool.GetString(10197);
                 }
                 this.comboBoxLocked.DisplayMember = StringTable.StringPool.GetString(9685);
                 this.comboBoxLocked.DataSource = (object)mercatorComboItemList;
-                mercatorComboItemList = new List<MercatorComboItem>();
+                mercatorComboItemList = new List<TorlevikComboItem>();
                 if (this.sequenceTable.Columns[StringTable.StringPool.GetString(1541363)].DataType == typeof(byte))
                 {
                     foreach (string text in s5.Split(','))
                     {
-                        mercatorComboItemList.Add(new MercatorComboItem(text, (byte)mercatorComboItemList.Count));
+                        mercatorComboItemList.Add(new TorlevikComboItem(text, (byte)mercatorComboItemList.Count));
                     }
                     this.comboBoxAltEnabled.ValueMember = StringTable.StringPool.GetString(703053);
                 }
@@ -506,17 +505,17 @@ namespace RennoRio.Forms.Param
                 {
                     foreach (string text in s5.Split(','))
                     {
-                        mercatorComboItemList.Add(new MercatorComboItem(text, (short)mercatorComboItemList.Count));
+                        mercatorComboItemList.Add(new TorlevikComboItem(text, (short)mercatorComboItemList.Count));
                     }
                     this.comboBoxAltEnabled.ValueMember = StringTable.StringPool.GetString(10197);
                 }
                 this.comboBoxAltEnabled.DisplayMember = StringTable.StringPool.GetString(9685);
                 this.comboBoxAltEnabled.DataSource = (object)mercatorComboItemList;
                 this.comboBoxAltEnabled.Location = this.comboBoxLocked.Location;
-                mercatorComboItemList = new List<MercatorComboItem>();
+                mercatorComboItemList = new List<TorlevikComboItem>();
                 foreach (string text in _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1541384), StringTable.StringPool.GetString(1541564), StringTable.StringPool.GetString(1541756)).Split(','))
                 {
-                    mercatorComboItemList.Add(new MercatorComboItem(text, Convert.ToInt16(mercatorComboItemList.Count + 1)));
+                    mercatorComboItemList.Add(new TorlevikComboItem(text, Convert.ToInt16(mercatorComboItemList.Count + 1)));
                 }
                 this.alignmentComboBox.DisplayMember = StringTable.StringPool.GetString(9685);
                 this.alignmentComboBox.ValueMember = StringTable.StringPool.GetString(10197);
@@ -564,22 +563,22 @@ namespace RennoRio.Forms.Param
                 // When the option is present, the text gets an extra item appended, giving one
                 // more value at the end of the list.
                 string s1 = _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(721221), StringTable.StringPool.GetString(721312), StringTable.StringPool.GetString(721405)) + (Globals.OptionsValue.Contains(StringTable.StringPool.GetString(215610)) ? StringTable.StringPool.GetString(957909) : "");
-                List<MercatorComboItem> mercatorComboItemList1 = new List<MercatorComboItem>();
+                List<TorlevikComboItem> mercatorComboItemList1 = new List<TorlevikComboItem>();
                 foreach (string text in s1.Split(','))
                 {
-                    mercatorComboItemList1.Add(new MercatorComboItem(text, (short)(mercatorComboItemList1.Count + 1)));
+                    mercatorComboItemList1.Add(new TorlevikComboItem(text, (short)(mercatorComboItemList1.Count + 1)));
                 }
                 this.parentComboBox.ValueMember = StringTable.StringPool.GetString(10197);
                 this.parentComboBox.DisplayMember = StringTable.StringPool.GetString(9685);
                 this.parentComboBox.DataSource = (object)mercatorComboItemList1;
                 string s2 = _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1541921), StringTable.StringPool.GetString(1542018), StringTable.StringPool.GetString(1542143));
-                List<MercatorComboItem> mercatorComboItemList2 = new List<MercatorComboItem>();
+                List<TorlevikComboItem> mercatorComboItemList2 = new List<TorlevikComboItem>();
                 // The value type follows the column type, the same way as the kind C combos.
                 if (this.sequenceTable.Columns[StringTable.StringPool.GetString(265654)].DataType == typeof(byte))
                 {
                     foreach (string text in s2.Split(','))
                     {
-                        mercatorComboItemList2.Add(new MercatorComboItem(text, (byte)(mercatorComboItemList2.Count + 1)));
+                        mercatorComboItemList2.Add(new TorlevikComboItem(text, (byte)(mercatorComboItemList2.Count + 1)));
                     }
                     this.pathComboBox.ValueMember = StringTable.StringPool.GetString(703053);
                 }
@@ -587,7 +586,7 @@ namespace RennoRio.Forms.Param
                 {
                     foreach (string text in s2.Split(','))
                     {
-                        mercatorComboItemList2.Add(new MercatorComboItem(text, (short)(mercatorComboItemList2.Count + 1)));
+                        mercatorComboItemList2.Add(new TorlevikComboItem(text, (short)(mercatorComboItemList2.Count + 1)));
                     }
                     this.pathComboBox.ValueMember = StringTable.StringPool.GetString(10197);
                 }

@@ -129,7 +129,7 @@ namespace RennoRio.Forms.Param
                                         "De volgende steekproef van papier wordt niet geïdentificeerd in het systeem: \r\n{0}\r\n\r\nWilt u een nieuwe steekproef van het papier te creeren?"),
                                     filelayout)))
                             {
-                                Reporting.ReportingStatic.MainReportingInstance.EditLayoutInNewFile(subtitleLabel.Text, filelayout, ds1, dicoparm);
+                                RennoRio.Reporting.ReportingStatic.MainReportingInstance.EditLayoutInNewFile(subtitleLabel.Text, filelayout, ds1, dicoparm);
                             }
                             // Whether or not a new layout was created, the existing-layout editor
                             // is not opened.
@@ -138,7 +138,7 @@ namespace RennoRio.Forms.Param
                     }
                 }
 
-                var filepath = Reporting.ReportingStatic.MainReportingInstance.EditLayout(subtitleLabel.Text, filelayout, ds1, dicoparm);
+                var filepath = RennoRio.Reporting.ReportingStatic.MainReportingInstance.EditLayout(subtitleLabel.Text, filelayout, ds1, dicoparm);
             }
         }
 
@@ -180,7 +180,7 @@ namespace RennoRio.Forms.Param
                         {
                             if (frm.SelectedType == 1)
                             {
-                                ((BindingList<MercatorComboItem>)comboBoxExtra.DataSource).Add(new MercatorComboItem(frm.SelectedCode, frm.SelectedCode));
+                                ((BindingList<TorlevikComboItem>)comboBoxExtra.DataSource).Add(new TorlevikComboItem(frm.SelectedCode, frm.SelectedCode));
                             }
                         }
                     }
@@ -280,7 +280,7 @@ namespace RennoRio.Forms.Param
                             {
                                 if (frm.SelectedType == 1)
                                 {
-                                    ((BindingList<MercatorComboItem>)comboBoxExtra.DataSource).Add(new MercatorComboItem(frm.SelectedCode, frm.SelectedCode));
+                                    ((BindingList<TorlevikComboItem>)comboBoxExtra.DataSource).Add(new TorlevikComboItem(frm.SelectedCode, frm.SelectedCode));
                                 }
                             }
                         }

@@ -9,12 +9,6 @@ namespace RennoRio.Forms.Param
 {
     public partial class ParamSequencesForm : _BaseClasses.BaseForm, Interfaces.IExternalForm, IDisposable, Interfaces.IEditMenuNew, Interfaces.IEditMenuDuplicate, Interfaces.IEditMenuDelete, Interfaces.IEditMenuNewDuplicateDelete, Interfaces.IFileMenuExport, Interfaces.IFileMenuImport
     {
-        private BindingSource bindingSource;
-        private _BaseClasses.TabControlClassic tabControl;
-        private _BaseClasses.LabelX titleLabel;
-        private _BaseClasses.LabelX subtitleLabel;
-        private _BaseClasses.TorlevikLabelX headerLabel;
-
         private void BindTabControls()
         {
             // Both labels bind with DataSourceUpdateMode.Never, so they only display the current

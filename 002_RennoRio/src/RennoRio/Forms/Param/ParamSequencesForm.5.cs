@@ -63,7 +63,7 @@ namespace RennoRio.Forms.Param
                 comboBoxAltEnabled.Visible = iBModeCrea == 4;
                 // The combo's data source is a list of items; entries 2 to 4 are only selectable
                 // in creation modes 1 and 2, so the list must hold at least five items.
-                var C13Consos = ((List<MercatorComboItem>)alignmentComboBox.DataSource);
+                var C13Consos = ((List<TorlevikComboItem>)alignmentComboBox.DataSource);
                 C13Consos[2].Enabled = iBModeCrea <= 2;
                 C13Consos[3].Enabled = iBModeCrea <= 2;
                 C13Consos[4].Enabled = iBModeCrea <= 2;

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using Dialogs2;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 
@@ -197,7 +197,7 @@ namespace RennoRio.Forms.Param
             // the template text after [PARAM_GUID].
             source = source.Replace("[PARAM_GUID]", "public const string PARAM_GUID = \"" + paramGuid);
             source = source.Replace("[CODE]", code);
-            var result = TorlevikCompiler.TorlevikCompiler.CompileToBytes(source, "");
+            var result = MercatorCompiler.MercatorCompiler.CompileToBytes(source, "");
             if (result.IsOk)
             {
                 if (showSuccess)

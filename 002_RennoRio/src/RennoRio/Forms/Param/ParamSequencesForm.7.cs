@@ -1,18 +1,16 @@
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.BoutonsPro;
 using RennoRio.Forms.Billing;
 using RennoRio.Forms.Booking;
 using RennoRio.ICustomizers;
 using RennoRio.Interfaces;
 using RennoRio._BaseClasses;
-using TorlevikUtils.Helpers;
 using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using TorlevikUtils;
 
 namespace RennoRio.Forms.Param
 {
@@ -70,7 +68,7 @@ namespace RennoRio.Forms.Param
                 }
             }
 
-            var vTorlevikSqlConnection = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true);
+            var vTorlevikSqlConnection = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true);
             // A null connection means it could not be opened. The save then ends silently and the
             // form stays open with its edits.
             if (vTorlevikSqlConnection.Connection == null) return;
@@ -339,7 +337,7 @@ namespace RennoRio.Forms.Param
 
                             vSqlCommand.Parameters.AddWithValue(StringTable.StringPool.GetString(93470), xmx);
                             // The parent's text is cut to 20 characters before it is sent as Char.
-                            vSqlCommand.Parameters.AddWithValue(StringTable.StringPool.GetString(1546622), TorlevikApi.Api.Left(xk[0][StringTable.StringPool.GetString(71970)].ToString(), 20)).SqlDbType = SqlDbType.Char;
+                            vSqlCommand.Parameters.AddWithValue(StringTable.StringPool.GetString(1546622), MercatorApi.Api.Left(xk[0][StringTable.StringPool.GetString(71970)].ToString(), 20)).SqlDbType = SqlDbType.Char;
                             vSqlCommand.Parameters.AddWithValue(StringTable.StringPool.GetString(93455), vRow[StringTable.StringPool.GetString(27826)]).SqlDbType = SqlDbType.Char;
                             if (!Api.SqlExec(vSqlCommand))
                             {

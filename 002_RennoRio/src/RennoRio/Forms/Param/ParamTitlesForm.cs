@@ -9,7 +9,6 @@ using System.Data.SqlClient;
 using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.ICustomizers;
-using RennoRio._Strings;
 using RennoRio.Interfaces;
 using RennoRio.GridPro;
 using RennoRio.BoutonsPro;

@@ -5,7 +5,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Interfaces;
 using RennoRio._BaseClasses;
 
@@ -52,7 +52,7 @@ namespace RennoRio.Forms.Param
                 strCommand = stringUpdater.StringUpdate(strCommand);
             }
 
-            var ds = TorlevikApi.Api.Zselect(Globals.RepData, strCommand);
+            var ds = MercatorApi.Api.Zselect(Globals.RepData, strCommand);
 
             // With no data the buttons and grid are disabled. The DataSource then stays null, so
             // Validate returns false and closing never prompts.
@@ -182,7 +182,7 @@ namespace RennoRio.Forms.Param
 
             var dt = (DataTable)gridChoix.DataSource;
 
-            var torlevikSqlConnection = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true);
+            var torlevikSqlConnection = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true);
             // With no connection nothing is written and the dialog stays open with its edits.
             if (torlevikSqlConnection.Connection == null)
                 return;
@@ -200,7 +200,7 @@ namespace RennoRio.Forms.Param
                         cmd.Parameters.Add("@Ident", SqlDbType.Char, 10).Value = strActorCode;
                         // The error text is set before execution so that a failure message names
                         // the unit concerned.
-                        TorlevikApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue,
+                        MercatorApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue,
                             "Erreur à la suppression de l'unité financière dont le code est : ",
                             "Deletion of financial unit, whose code is : ",
                             "Erro na exclusão da Unidade financeira cujo código é : ") + strActorCode;
@@ -248,7 +248,7 @@ namespace RennoRio.Forms.Param
                                             sqlCommandUpdater.SqlCommandUpdate(cmd, this);
                                         }
 
-                                        TorlevikApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue,
+                                        MercatorApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue,
                                             "Erreur à l'enregistrement de l'unité financière dont l'intitulé est : ",
                                             "Recording of financial unit whose title is: ",
                                             "Erro na gravação da unidade financeira cuja denominação é: ") + dr["Libelle"].ToString();

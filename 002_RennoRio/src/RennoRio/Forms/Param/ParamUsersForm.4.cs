@@ -8,7 +8,6 @@ using MercatorApi;
 using RennoRio;
 using RennoRio.BoutonsPro;
 using RennoRio._BaseClasses;
-using MercatorComponents;
 using RennoRio.Forms.Param.ParamClasses;
 using RennoRio.Interfaces;
 

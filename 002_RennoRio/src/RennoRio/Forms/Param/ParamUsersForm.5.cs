@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 using DevComponents.DotNetBar.Controls;
 
-using TorlevikApi;
+using MercatorApi;
 
 using RennoRio;
 using RennoRio._BaseClasses;
@@ -27,7 +27,7 @@ namespace RennoRio.Forms.Param {
 			}
 
 			Rectangle lastPosition;
-			lastPosition = TorlevikWM.WMdll.GetWindowRectangle(Globals.ScreenHandle);
+			lastPosition = MercatorWM.WMdll.GetWindowRectangle(Globals.ScreenHandle);
 			// In Majuro mode, closing an initialized form for an existing user hides it and
 			// reopens the login from the menu instead of going back to the host.
 			if (Globals.IsMajuroFlag && this.IsInitialized && !this.IsNewUser)
@@ -127,7 +127,7 @@ namespace RennoRio.Forms.Param {
 			}
 			// Without a usable connection the save stops and the form stays open, so no partial
 			// write occurs and the user can retry.
-			TorlevikSqlConnection workConnection = new TorlevikSqlConnection(Globals.RepDataValue, true);
+			MercatorSqlConnection workConnection = new MercatorSqlConnection(Globals.RepDataValue, true);
 			if (workConnection.Connection == null) {
 				return;
 			}

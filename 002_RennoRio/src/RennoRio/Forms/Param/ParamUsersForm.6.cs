@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 using Dialogs2;
@@ -22,7 +22,7 @@ if (Globals.IsMajuroFlag)
 {
 // The login is taken from the first column, or from the second when the first is empty.
 String login = ((dataTable.Rows[cm.Position][StringPool.GetString(4610)].ToString().Equals(""))) ? dataTable.Rows[cm.Position][StringPool.GetString(1571251)].ToString() : dataTable.Rows[cm.Position][StringPool.GetString(4610)].ToString();
-dsData = Api.Zselect(Globals.RepData, StringPool.GetString(1574038), new TorlevikApi.TorlevikSqlParam(StringPool.GetString(725009), login, System.Data.SqlDbType.Char));
+dsData = Api.Zselect(Globals.RepData, StringPool.GetString(1574038), new MercatorApi.MercatorSqlParam(StringPool.GetString(725009), login, System.Data.SqlDbType.Char));
 // An empty result is treated like no result, so a user without rights rows falls back to the plain
 // fixed-width format.
 if (dsData != null) if (dsData.Tables[0].Rows.Count == 0) dsData = null;

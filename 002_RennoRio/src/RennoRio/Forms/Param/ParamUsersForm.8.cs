@@ -1,7 +1,6 @@
 using System.Data;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikComponents;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 
@@ -21,16 +20,16 @@ namespace RennoRio.Forms.Param
 
             if (this.TitleComboBox.SelectedValue == null)
             {
-                TorlevikApi.Api.SmartReplace(this.dataTable.Rows[currencyManager.Position], StringTable.StringPool.GetString(60248), "");
+                MercatorApi.Api.SmartReplace(this.dataTable.Rows[currencyManager.Position], StringTable.StringPool.GetString(60248), "");
             }
             else
             {
                 // Only the first matching lookup row is used; with no match the record is left
                 // unchanged and no edit is committed.
-                DataRow[] matches = this.lookupTable.Select(string.Format(StringTable.StringPool.GetString(72234), TorlevikApi.Api.UnquoteSql(this.TitleComboBox.SelectedValue.ToString())));
+                DataRow[] matches = this.lookupTable.Select(string.Format(StringTable.StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(this.TitleComboBox.SelectedValue.ToString())));
                 if (matches.Length > 0)
                 {
-                    TorlevikApi.Api.SmartReplace(this.dataTable.Rows[currencyManager.Position], StringTable.StringPool.GetString(60248), matches[0][StringTable.StringPool.GetString(17453)]);
+                    MercatorApi.Api.SmartReplace(this.dataTable.Rows[currencyManager.Position], StringTable.StringPool.GetString(60248), matches[0][StringTable.StringPool.GetString(17453)]);
                     // Commits the pending edit so the replaced value reaches the row now.
                     this.BindingContext[dataTable].EndCurrentEdit();
                 }

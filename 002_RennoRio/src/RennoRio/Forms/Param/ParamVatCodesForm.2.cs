@@ -117,18 +117,18 @@ namespace RennoRio.Forms.Param
             vatCodesTable = dataSet.Tables[3];
 
             //Remplissage Combo VAT_CODES_TYPE
-            List<MercatorComboItem> items = new List<MercatorComboItem>();
+            List<TorlevikComboItem> items = new List<TorlevikComboItem>();
             string[] list = Api.StrExtract(RennoRio.MovableControls.ComboBoxSatic.QueryForList(StringTable.StringPool.GetString(26589), "AdvCode_1"), "Code_{z}", "IIF").Split(',');
             // The blank entry with value 0 is added only for this module; the loaded entries then
             // take values 1, 2, 3 in list order.
             if (_Divers.IsModuleSelnora("AdvCode"))
             {
-                items.Add(new MercatorComboItem("", (short)0));
+                items.Add(new TorlevikComboItem("", (short)0));
             }
             int i = 1;
             foreach (string element in list)
             {
-                items.Add(new MercatorComboItem(element, (short)i));
+                items.Add(new TorlevikComboItem(element, (short)i));
                 i++;
             }
             comboLegislationSecond.DisplayMember = "text";
@@ -163,10 +163,10 @@ namespace RennoRio.Forms.Param
                 }
 
                 int item_pos = 0;
-                List<MercatorComboItem> items2 = new List<MercatorComboItem>();
+                List<TorlevikComboItem> items2 = new List<TorlevikComboItem>();
                 foreach (string str in lexiqueMultilingue)
                 {
-                    items2.Add(new MercatorComboItem(str, (short)item_pos));
+                    items2.Add(new TorlevikComboItem(str, (short)item_pos));
                     item_pos++;
                 }
                 comboLegislation.DisplayMember = "text";

@@ -58,11 +58,11 @@ namespace RennoRio.Forms.Param
 ;
             this.categoryComboBox = new RennoRio._BaseClasses.BindableComboBox()
 ;
-            this.labelCodeMain = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelCodeMain = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textCodeMain = new RennoRio._BaseClasses.BindableTextBox()
 ;
-            this.labelRateMain = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelRateMain = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.inputRateSecondary = new RennoRio._BaseClasses.BindableDoubleInput()
 ;
@@ -70,13 +70,13 @@ namespace RennoRio.Forms.Param
 ;
             this.checkActive = new RennoRio._BaseClasses.BindableCheckBox()
 ;
-            this.labelActive = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelActive = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
-            this.labelValidFrom = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelValidFrom = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.dateValidFrom = new RennoRio._BaseClasses.BindableDateTimeBox()
 ;
-            this.labelValidTo = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelValidTo = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.dateValidTo = new RennoRio._BaseClasses.BindableDateTimeBox()
 ;
@@ -84,43 +84,43 @@ namespace RennoRio.Forms.Param
 ;
             this.comboLegislationSecond = new RennoRio._BaseClasses.BindableComboBox()
 ;
-            this.labelLegislation = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelLegislation = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textCodeB = new RennoRio._BaseClasses.BindableTextBox()
 ;
-            this.labelCodeA = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelCodeA = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textDescriptionA = new RennoRio._BaseClasses.BindableTextBox()
 ;
-            this.labelDescriptionA = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelDescriptionA = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textDescriptionB = new RennoRio._BaseClasses.BindableTextBox()
 ;
-            this.labelDescriptionB = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelDescriptionB = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textRateA = new RennoRio._BaseClasses.BindableTextBox()
 ;
-            this.labelRateA = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelRateA = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textRateB = new RennoRio._BaseClasses.BindableTextBox()
 ;
-            this.labelRateB = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelRateB = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textAccountA = new RennoRio._BaseClasses.BindableTextBox()
 ;
-            this.labelAccountA = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelAccountA = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textAccountB = new RennoRio._BaseClasses.BindableTextBox()
 ;
-            this.labelAccountB = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelAccountB = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textTargetSource = new RennoRio._BaseClasses.BindableTextBoxTargetSig()
 ;
             this.textCodeA = new RennoRio._BaseClasses.BindableTextBox()
 ;
-            this.labelSource = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelSource = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
-            this.labelTargetSource = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelTargetSource = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.secondTabPage = new System.Windows.Forms.TabPage()
 ;
@@ -128,11 +128,11 @@ namespace RennoRio.Forms.Param
 ;
             this.textTargetFour = new RennoRio._BaseClasses.BindableTextBoxTargetSig()
 ;
-            this.labelTargetFour = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelTargetFour = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textTargetFive = new RennoRio._BaseClasses.BindableTextBoxTargetSig()
 ;
-            this.labelTargetFive = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelTargetFive = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.comboTreeSix = new RennoRio._BaseClasses.BindableComboTree()
 ;
@@ -154,25 +154,25 @@ namespace RennoRio.Forms.Param
 ;
             this.comboPlusMinusTen = new RennoRio._BaseClasses.BindableComboBoxPlusMinus()
 ;
-            this.labelSideOne = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelSideOne = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
-            this.labelSideTwo = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelSideTwo = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
-            this.labelSideThree = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelSideThree = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.groupBoxFirst = new System.Windows.Forms.GroupBox()
 ;
             this.textTargetThree = new RennoRio._BaseClasses.BindableTextBoxTargetSig()
 ;
-            this.labelTargetThree = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelTargetThree = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textTargetOne = new RennoRio._BaseClasses.BindableTextBoxTargetSig()
 ;
-            this.labelTargetOne = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelTargetOne = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.textTargetTwo = new RennoRio._BaseClasses.BindableTextBoxTargetSig()
 ;
-            this.labelTargetTwo = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelTargetTwo = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.comboTreeFour = new RennoRio._BaseClasses.BindableComboTree()
 ;
@@ -194,11 +194,11 @@ namespace RennoRio.Forms.Param
 ;
             this.comboPlusMinusOne = new RennoRio._BaseClasses.BindableComboBoxPlusMinus()
 ;
-            this.labelBoxOne = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelBoxOne = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
-            this.labelBoxTwo = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelBoxTwo = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
-            this.labelBoxThree = new RennoRio._BaseClasses.MercatorLabelX()
+            this.labelBoxThree = new RennoRio._BaseClasses.TorlevikLabelX()
 ;
             this.autoLayout.SuspendLayout();
             this.mainPanel.SuspendLayout();

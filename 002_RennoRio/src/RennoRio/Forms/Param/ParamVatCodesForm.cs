@@ -174,12 +174,12 @@ namespace RennoRio.Forms.Param
             {
                 // Looks for an accounting period whose month is on or after 1 January 2015. If
                 // there is none, the newer version is used without asking the user.
-                DataRow[] drs = Globals.CptaExercicesTable.Select(string.Format("Mois >= #{0}#", TorlevikApi.Api.DateTimeSelectString(new DateTime(2015, 1, 1))));
+                DataRow[] drs = Globals.CptaExercicesTable.Select(string.Format("Mois >= #{0}#", MercatorApi.Api.DateTimeSelectString(new DateTime(2015, 1, 1))));
                 if (drs.Length == 0)
                 {
                     codeVersion = VatCodeVersion.LuFrom2015;
                 }
-                else if (Dialogs.Answer2Buttons(_Divers.Iif_langue(Globals.Langue, "Voulez-vous que la version du 1er janvier 2015 soit active ou voulez-vous (normalement pour des régularisations) continuer avec la version active à la date de vos enregistrements.", "Quiere la versión del 1 de enero de 2015 para ser activado o (normalmente en el caso de regularización) prosiga con la versión activo en la fecha de sus registros?.", "Do you want the version of 1 January 2015 to be active or (normally for regularisation) do you continue with the version active on the date of your records."), TorlevikApi.Api.Iif_langue(Globals.Langue, "Prendre la version du 1 janvier 2015", "Prende la versión del 1 de enero de 2015", "Take the version of 1 January 2015") + StringPool.GetString(1611770), TorlevikApi.Api.Iif_langue(Globals.Langue, "Prendre la version active à la date des enregistrements", "Toma la versión activa a la fecha de los registros", "Take the active version at the date of the records") + StringPool.GetString(1611770)) == 1)
+                else if (Dialogs.Answer2Buttons(_Divers.Iif_langue(Globals.Langue, "Voulez-vous que la version du 1er janvier 2015 soit active ou voulez-vous (normalement pour des régularisations) continuer avec la version active à la date de vos enregistrements.", "Quiere la versión del 1 de enero de 2015 para ser activado o (normalmente en el caso de regularización) prosiga con la versión activo en la fecha de sus registros?.", "Do you want the version of 1 January 2015 to be active or (normally for regularisation) do you continue with the version active on the date of your records."), MercatorApi.Api.Iif_langue(Globals.Langue, "Prendre la version du 1 janvier 2015", "Prende la versión del 1 de enero de 2015", "Take the version of 1 January 2015") + StringPool.GetString(1611770), MercatorApi.Api.Iif_langue(Globals.Langue, "Prendre la version active à la date des enregistrements", "Toma la versión activa a la fecha de los registros", "Take the active version at the date of the records") + StringPool.GetString(1611770)) == 1)
                 {
                     codeVersion = VatCodeVersion.LuBefore2015;
                 }

@@ -5,7 +5,7 @@ namespace RennoRio.Forms.Param {
     using System.Windows.Forms;
     using System.Data;
     using System.Data.SqlClient;
-    using TorlevikApi;
+    using MercatorApi;
     using RennoRio.ICustomizers;
     using RennoRio.GridPro;
     using RennoRio.BoutonsPro;
@@ -179,7 +179,7 @@ namespace RennoRio.Forms.Param {
 
             DataTable tb = (DataTable)this.grid.DataSource;
             // When the connection cannot be opened the form stays open and the edits are kept.
-            TorlevikSqlConnection sqlco = new TorlevikSqlConnection(Globals.RepDataValue, true);
+            MercatorSqlConnection sqlco = new MercatorSqlConnection(Globals.RepDataValue, true);
             if (sqlco.Connection == null) {
                 return;
             }

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using Dialogs2;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.BoutonsPro;
 using RennoRio.GridPro;
@@ -54,7 +54,7 @@ namespace RennoRio.Forms.Param
 					var updater = (IStringUpdater) customizer;
 					SSQL = updater.StringUpdate(SSQL);
 				}
-			var DsParams = TorlevikApi.Api.Zselect(Globals.RepData, SSQL);
+			var DsParams = MercatorApi.Api.Zselect(Globals.RepData, SSQL);
 
 			if (DsParams == null)
 			{
@@ -65,7 +65,7 @@ namespace RennoRio.Forms.Param
 			}
 
 
-			TorlevikApi.Api.TrimEndDataSet(DsParams);
+			MercatorApi.Api.TrimEndDataSet(DsParams);
 			DsParams.Tables[0].AcceptChanges();
 
 
@@ -163,7 +163,7 @@ namespace RennoRio.Forms.Param
 		private void ParamWarehousesForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			if (BeenModified())
-				if (!Dialogs.AnswerYesNo(TorlevikApi.Api.Iif_langue(Globals.Langue, 8)))
+				if (!Dialogs.AnswerYesNo(MercatorApi.Api.Iif_langue(Globals.Langue, 8)))
 					e.Cancel = true;
 		}
 
@@ -206,7 +206,7 @@ namespace RennoRio.Forms.Param
 					}
 			var TableTmp = (DataTable) Gridwarehouse.DataSource;
 
-			var CnnConnection = new TorlevikSqlConnection(Globals.RepData);
+			var CnnConnection = new MercatorSqlConnection(Globals.RepData);
 			if (CnnConnection.Connection == null)
 			{
 				Dialogs.Stop(CnnConnection.LastError);
@@ -221,12 +221,12 @@ namespace RennoRio.Forms.Param
 					foreach (var Code in _deletedCodes)
 					{
 						cmdDelete.Parameters.Add(StringPool.GetString(30963), SqlDbType.Char, 10).Value = Code;
-						TorlevikApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(708850),
+						MercatorApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(708850),
 						                                                       StringPool.GetString(708917),
 						                                                       StringPool.GetString(708994)) + Code;
-						if (TorlevikApi.Api.SqlExec(cmdDelete) == false)
+						if (MercatorApi.Api.SqlExec(cmdDelete) == false)
 						{
-							TorlevikApi.Api.SafeRollback(CmdSqlTransaction);
+							MercatorApi.Api.SafeRollback(CmdSqlTransaction);
 							CnnConnection.Connection.Close();
 							CnnConnection.Connection.Dispose();
 							return;
@@ -246,7 +246,7 @@ namespace RennoRio.Forms.Param
 								{
 									if ((RowTmp[StringPool.GetString(4610)] == DBNull.Value) ||
 									    (RowTmp[StringPool.GetString(4610)].ToString() == ""))
-										RowTmp[StringPool.GetString(4610)] = TorlevikApi.Api.Ident();
+										RowTmp[StringPool.GetString(4610)] = MercatorApi.Api.Ident();
 
 									cmdInsert.Parameters.Add(StringPool.GetString(30963), SqlDbType.Char, 10).Value =
 										RowTmp[StringPool.GetString(4610)];
@@ -267,13 +267,13 @@ namespace RennoRio.Forms.Param
 											var updater = (ISqlCommandUpdater) customizer;
 											updater.SqlCommandUpdate(cmdInsert, this);
 										}
-									TorlevikApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(709814),
+									MercatorApi.Api.ZstoperrorString2 = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(709814),
 									                                                       StringPool.GetString(709875),
 									                                                       StringPool.GetString(709950)) +
 									                                    RowTmp[StringPool.GetString(17453)];
-									if (TorlevikApi.Api.SqlExec(cmdInsert) == false)
+									if (MercatorApi.Api.SqlExec(cmdInsert) == false)
 									{
-										TorlevikApi.Api.SafeRollback(CmdSqlTransaction);
+										MercatorApi.Api.SafeRollback(CmdSqlTransaction);
 										CnnConnection.Connection.Close();
 										CnnConnection.Connection.Dispose();
 										return;
@@ -284,7 +284,7 @@ namespace RennoRio.Forms.Param
 				CmdSqlTransaction.Commit();
 
 
-				var DsRslt = TorlevikApi.Api.Zselect(CnnConnection, StringPool.GetString(1613395));
+				var DsRslt = MercatorApi.Api.Zselect(CnnConnection, StringPool.GetString(1613395));
 				if (DsRslt != null)
 					Globals.MagaCount =
 						Convert.ToInt32(DsRslt.Tables[0].Rows[0][StringPool.GetString(799268)]); //on set le param sans le sauvegarder

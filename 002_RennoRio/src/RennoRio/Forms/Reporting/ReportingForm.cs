@@ -1593,14 +1593,14 @@ namespace RennoRio.Forms.Reporting
     private ButtonItemPro itemNext;
     private ButtonItemPro itemLast;
     private SplitContainer splitMain;
-    private MercatorPropertyGrid spmEditertest;
+    private TorlevikPropertyGrid spmEditertest;
     public ButtonXPro browser;
     private ButtonXPro butFile;
     private ButtonItemPro itemOpenFile;
     private ButtonItemPro itemSaveFile;
     private ButtonItemPro itemRun;
     private ButtonItemPro itemDesigner;
-    private MercatorPropertyGrid spm;
+    private TorlevikPropertyGrid spm;
     private SplitContainer spnGrid;
     internal DataGridViewXPro ResultGrid;
     private SmallClose smallClose;
@@ -1643,8 +1643,8 @@ namespace RennoRio.Forms.Reporting
       this.itemBrowse = new ButtonItemPro();
       this.browser = new ButtonXPro();
       this.splitMain = new SplitContainer();
-      this.spm = new MercatorPropertyGrid();
-      this.spmEditertest = new MercatorPropertyGrid();
+      this.spm = new TorlevikPropertyGrid();
+      this.spmEditertest = new TorlevikPropertyGrid();
       this.spnGrid = new SplitContainer();
       this.smallClose = new SmallClose();
       this.ResultGrid = new DataGridViewXPro(this.components);

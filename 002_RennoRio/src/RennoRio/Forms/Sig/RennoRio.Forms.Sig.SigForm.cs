@@ -1,6 +1,6 @@
 using DevComponents.DotNetBar;
-using TorlevikApi;
-using TorlevikIni;
+using MercatorApi;
+using MercatorIni;
 using RennoRio.BoutonsPro;
 using RennoRio.Forms.Sig.SigClasses;
 using RennoRio.Forms.Sig.SigDialogs;
@@ -11,7 +11,7 @@ using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
 using RennoRio.Sig;
-using TorlevikOutlook;
+using MercatorOutlook;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -345,7 +345,7 @@ namespace RennoRio.Forms.Sig
             else
             {
                 DataSet ds = Api.Zselect(Globals.RepData, string.Format("SELECT {0}.{1}idx AS {1}Aid,{2} FROM [{0}] WITH(NOLOCK) WHERE {1}ref=@ref", SigData.Module, SigData.Letter1, Sig.FieldsListForSelectRtrim),
-                    new TorlevikSqlParam("@ref", DataSourceRow[SigData.Letter1 + "Aref"], SqlDbType.Char));
+                    new MercatorSqlParam("@ref", DataSourceRow[SigData.Letter1 + "Aref"], SqlDbType.Char));
                 if (ds != null)
                 {
                     if (ds.Tables[0].Rows.Count == 1)
@@ -400,7 +400,7 @@ namespace RennoRio.Forms.Sig
         void ExportToOutlook(DefaultFoldersEnum fold)
         {
             DataSet res = Api.Zselect(Globals.RepData, "SELECT AsbPiecej, AsbNared FROM AypAsbtyp WITH(NOLOCK) WHERE AsbNumer=@AsbNumer",
-                new TorlevikSqlParam("@AsbNumer", Sig.Module, SqlDbType.Char));
+                new MercatorSqlParam("@AsbNumer", Sig.Module, SqlDbType.Char));
             if (res == null) return;
             if (res.Tables[0].Rows.Count == 0)
             {

@@ -6,7 +6,7 @@ using System.Data;
 using System.Data.SqlClient;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.DotNetBar;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 
 using RennoRio.Forms.Sig;
@@ -284,7 +284,7 @@ namespace RennoRio.Forms.Sig
 			dataGridView.Columns["LIBELLE_" + Lid].Width = 120;
 			dataGridView.Columns["LIBELLE_" + Lid].DataPropertyName = "LIBELLE_" + Lid;
 
-			foreach (TorlevikApi.ApiLangues l in Enum.GetValues(typeof(TorlevikApi.ApiLangues)))
+			foreach (MercatorApi.ApiLangues l in Enum.GetValues(typeof(MercatorApi.ApiLangues)))
 			{
 				if (l != Globals.Langue)
 				{
@@ -406,7 +406,7 @@ namespace RennoRio.Forms.Sig
 		/// </summary>
 		private void BtOk_Click(object sender, System.EventArgs e)
 		{
-			TorlevikSqlConnection Conn = new TorlevikSqlConnection(Globals.RepDataValue, true);
+			MercatorSqlConnection Conn = new MercatorSqlConnection(Globals.RepDataValue, true);
 			if (Conn.Connection == null)
 			{
 				return;
@@ -459,7 +459,7 @@ namespace RennoRio.Forms.Sig
 									{
 										if (Field == "IDENT")
 										{
-											cmd.Parameters.Add(new SqlParameter("@IDENT", TorlevikApi.Api.Ident()));
+											cmd.Parameters.Add(new SqlParameter("@IDENT", MercatorApi.Api.Ident()));
 										}
 										else if (Field == "USERID")
 										{
@@ -494,8 +494,8 @@ namespace RennoRio.Forms.Sig
 					}
 					catch (System.Data.SqlClient.SqlException x)
 					{
-						TorlevikApi.Api.SafeRollback(Tran);
-						TorlevikApi.Api.Zstoperror("", cmd, x);
+						MercatorApi.Api.SafeRollback(Tran);
+						MercatorApi.Api.Zstoperror("", cmd, x);
 						return;
 					}
 					finally
@@ -558,7 +558,7 @@ namespace RennoRio.Forms.Sig
 			// Closing with pending changes needs a yes answer. Any other answer cancels the close.
 			if (TG_Modifier())
 			{
-				if (!Dialogs.AnswerYesNo(TorlevikApi.Api.Iif_langue(Globals.Langue, 8)))
+				if (!Dialogs.AnswerYesNo(MercatorApi.Api.Iif_langue(Globals.Langue, 8)))
 					e.Cancel = true;
 			}
 		}

@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
 
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 using RennoRio._BaseClasses;
 using RennoRio.Sig;
@@ -14,7 +14,7 @@ using RennoRio.Sig;
 using System.Collections.Generic;
 
 using RennoRio.Forms.Sig.SigClasses;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms.Billing;
 using RennoRio.ICustomizers;
 using Dialogs2;
@@ -30,8 +30,8 @@ namespace RennoRio.Forms.Sig
     private DataTable _dt_Prix;
     private DataSet _ds_tab;
     private bool hideQuantitiesPage;
-    private SigBrowseStockGammesPage1 page1;
-    private SigBrowseStockGammesPage2 page2;
+    private RennoRio.Forms.Quamebex.QuamebexClasses.QuamebexBrowseStockGammesPage1 page1;
+    private RennoRio.Forms.Quamebex.QuamebexClasses.QuamebexBrowseStockGammesPage2 page2;
     private SigBrowseStockGammesPage3 page3;
     private System.ComponentModel.IContainer components;
     private RennoRio._BaseClasses.TabStrip tabStrip1;
@@ -80,12 +80,12 @@ namespace RennoRio.Forms.Sig
 
     #region Properties
 
-    public SigBrowseStockGammesPage1 Page1
+    public RennoRio.Forms.Quamebex.QuamebexClasses.QuamebexBrowseStockGammesPage1 Page1
     {
       get { return page1; }
     }
 
-    public SigBrowseStockGammesPage2 Page2
+    public RennoRio.Forms.Quamebex.QuamebexClasses.QuamebexBrowseStockGammesPage2 Page2
     {
       get { return page2; }
     }
@@ -256,7 +256,7 @@ namespace RennoRio.Forms.Sig
 
 
       // Ajout des pages d
-      page1 = new SigBrowseStockGammesPage1();
+      page1 = new RennoRio.Forms.Quamebex.QuamebexClasses.QuamebexBrowseStockGammesPage1();
       page1.currentRow = _dr_Stock;
       page1.mode = RennoRio.Forms.Sig.SigClasses.SigBrowseStockGammesPage.SigBrowseStockGammesEnum.Stock;
       this.tabItem1.Page = page1;
@@ -273,7 +273,7 @@ namespace RennoRio.Forms.Sig
         , "Stock"
         , "Stock");
 
-      page2 = new SigBrowseStockGammesPage2();
+      page2 = new RennoRio.Forms.Quamebex.QuamebexClasses.QuamebexBrowseStockGammesPage2();
       page2.currentRow = _dr_Stock;
       page2.mode = RennoRio.Forms.Sig.SigClasses.SigBrowseStockGammesPage.SigBrowseStockGammesEnum.Price;
       this.tabItem2.Page = page2;
@@ -334,7 +334,7 @@ namespace RennoRio.Forms.Sig
       this.ResumeLayout(false);
 
       // SELECTION DE L'ONGLET OUVERT (Si stocké dans les préférences de l'utilisateur...)
-      int IndexOngletDefaut = TorlevikApi.Api.ValSafeInt(Globals.ParamsMap["STK_GA_STARTFIRSTPAGE"]);
+      int IndexOngletDefaut = MercatorApi.Api.ValSafeInt(Globals.ParamsMap["STK_GA_STARTFIRSTPAGE"]);
       if ((IndexOngletDefaut > 0) && (IndexOngletDefaut <= tabStrip1.Tabs.Count))
       {
         tabStrip1.SelectedTab = tabStrip1.Tabs[IndexOngletDefaut - 1];

@@ -17,23 +17,13 @@ using MercatorTunnel;
 using RennoRio.BarcodeTerm;
 using MercatorHtml;
 using MercatorConverter;
-using MercatorComponents;
+using StringConverter = MercatorConverter.StringConverter;
 using DevComponents.DotNetBar.Validator;
-using MercatorComponents.MercatorGestures;
-using DevComponents.Commands;
 using RennoRio.BoutonsPro;
 using RennoRio.Interfaces;
 using RennoRio.ICustomizers;
-using RennoRio.Acces;
-using MercatorComponents.MercatorInstalledDevices;
 using System.Management;
-using MercatorComponents.CtrlTools.Customs;
-using LogicNP.FileView;
-using RennoRio.Printers;
-using RennoRio.Agenda;
 using Microsoft.Win32;
-using RennoRio.BarcodeTerm.CodesTerm;
-using RennoRio.CtrlTools;
 using System.ComponentModel;
 using Dialogs2;
 
@@ -280,7 +270,7 @@ namespace RennoRio.Forms.Sig
                 BlueTheme.PrefUserName = "TabIndex" + Sig.Module.ToString();
                 BlueTheme.AutomateLayout();
                 
-                if (Globals.Langue != ApiLangues.France && !browser.IsTextVisible)
+                if (Globals.Langue != ApiLangues.F && !browser.IsTextVisible)
                 {
                     browser.SetText(_Divers.Iif_langue(Globals.Langue, browser.TextE, browser.TextN, browser.Text));
                 }

@@ -345,7 +345,7 @@ namespace RennoRio.Forms.Sig
                         // name.
                         if (V._grid != null && V._grid.PrefUserName != null)
                         {
-                            V._grid.SavePrefUser();
+                            V._grid.SaveColumnLayout();
                         }
                     }
                     else if (C is IControlWithGridPrefUserSave)

@@ -5,11 +5,7 @@ using System.Windows.Forms;
 
 using MercatorApi;
 using RennoRio.Interfaces;
-using RennoRio.Helpers;
 using RennoRio._Dialogs;
-using RennoRio.Resets;
-using LogicNP.FileView;
-using RennoRio.MovableControls.Components.Enums;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.Sig;
 using Dialogs2;

@@ -8,7 +8,7 @@ namespace RennoRio.Forms.Sig
     using RennoRio.MovableControls.Interfaces;
     using RennoRio.MovableControls.Tools;
     using RennoRio.MovableControls;
-    using RennoRio._BaseClasses.DetachableContainer;
+    using static RennoRio._BaseClasses.DetachableContainer;
 
     /// <summary>
     /// Summary description for SigForm.

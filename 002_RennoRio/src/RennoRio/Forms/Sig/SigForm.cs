@@ -8,9 +8,9 @@ namespace RennoRio.Forms.Sig
     using System.Drawing;
     using System.Windows.Forms;
 
-    using TorlevikApi;
+    using MercatorApi;
 
-    using TorlevikFreedelity;
+    using MercatorFreedelity;
 
     using RennoRio.BoutonsPro;
     using RennoRio.Forms.Other;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using PATH = RennoRio.Sig.SigBase;
 
 using RennoRio.BoutonsPro;
-using RennoRio.Forms.Editors;
 using MercatorCompiler;
 using System.IO;
 

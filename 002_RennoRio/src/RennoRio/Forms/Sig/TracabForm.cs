@@ -4,15 +4,14 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using TorlevikApi;
-using TorlevikComponents;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.GridPro;
 using RennoRio.Reporting;
 using RennoRio.Interfaces;
 using RennoRio.Forms.Sig;
 using RennoRio.Sig;
-using TorlevikController;
+using MercatorController;
 
 namespace RennoRio.Forms.Sig
 {

@@ -10,7 +10,7 @@ namespace RennoRio.MovableControls.CommonObjects
     /// <summary>
     /// Read-only order-line column whose cell value comes from the SQL expression in SqlMember.
     /// </summary>
-    public class LinesEditorReadOnlyColumnBinaryImage : DataGridViewBinaryImageColumn, ILinesEditorReadOnlyColumn, RennoRio.MovableControls.Interfaces.ILinesEditorReadOnlyColumn
+    public class LinesEditorReadOnlyColumnBinaryImage : DataGridViewBinaryImageColumn, RennoRio.MovableControls.Interfaces.ILinesEditorReadOnlyColumn
     {
         private Column _column;
         private string _sqlMember;

@@ -11,7 +11,7 @@ namespace RennoRio.MovableControls.CommonObjects
     /// Read-only yes/no column for order lines. Its cell value comes from the SQL expression in
     /// SqlMember.
     /// </summary>
-    public class LinesEditorReadOnlyColumnCheckBox : DataGridViewCheckBoxXColumn, ILinesEditorReadOnlyColumn, RennoRio.MovableControls.Interfaces.ILinesEditorReadOnlyColumn
+    public class LinesEditorReadOnlyColumnCheckBox : DataGridViewCheckBoxXColumn, RennoRio.MovableControls.Interfaces.ILinesEditorReadOnlyColumn
     {
         private Column _column;
         private string _sqlMember;

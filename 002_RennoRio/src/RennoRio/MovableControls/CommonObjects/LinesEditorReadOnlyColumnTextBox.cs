@@ -2,9 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikComponents;
-using TorlevikExporter;
+using MercatorApi;
+using MercatorExporter;
 
 namespace RennoRio.MovableControls.CommonObjects
 {
@@ -12,7 +11,7 @@ namespace RennoRio.MovableControls.CommonObjects
 	/// Read-only grid column whose SQL fragment is derived from Column.SourceReadOnly.
 	/// RefreshWhenDepotChange marks the columns whose value depends on the depot.
 	/// </summary>
-	public class LinesEditorReadOnlyColumnTextBox : DataGridViewTextBoxColumn, ILinesEditorReadOnlyColumn, RennoRio.MovableControls.Interfaces.ILinesEditorReadOnlyColumn
+	public class LinesEditorReadOnlyColumnTextBox : DataGridViewTextBoxColumn, RennoRio.MovableControls.Interfaces.ILinesEditorReadOnlyColumn
 	{
 		private Column _column;
 		private string _sqlMember;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.MovableControls.Interfaces
 {
@@ -53,7 +53,7 @@ namespace RennoRio.MovableControls.Interfaces
         /// <summary>
         /// Loads the list for the given module using the supplied SQL parameters.
         /// </summary>
-        void PopulateList(string Smodule, List<TorlevikSqlParam> listParams);
+        void PopulateList(string Smodule, List<MercatorSqlParam> listParams);
 
         #endregion methods implementation
 

@@ -67,14 +67,14 @@ namespace RennoRio.MovableControls.Tools
                                 {
                                     addButton.Click += new EventHandler(addButton_Click);
 
-                                    List<MercatorComboItem> items = new List<MercatorComboItem>();
+                                    List<TorlevikComboItem> items = new List<TorlevikComboItem>();
 
                                     if (MovableStatic.Form is BookingForm)
                                     {
-                                        items.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Désignation", "Description", "Bezeichnung"), "F_COMPTE_GENERAL"));
+                                        items.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Désignation", "Description", "Bezeichnung"), "F_COMPTE_GENERAL"));
                                         if (MovableStatic.Form.Smodule.StartsWith("GVE"))
                                         {
-                                            items.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Date Jour", "Day date", "Tag datum"), "dtJour"));
+                                            items.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Date Jour", "Day date", "Tag datum"), "dtJour"));
                                         }
 
                                         if (Globals.OptionsValue.Contains("LIG_3_LIBRE"))
@@ -88,7 +88,7 @@ namespace RennoRio.MovableControls.Tools
                                                 // offered.
                                                 if (Globals.ParamsMap["L3L" + i.ToString()] != "")
                                                 {
-                                                    items.Add(new MercatorComboItem("Ligne libre " + Globals.ParamsMap["L3L" + i.ToString()], "LIG_3_LIBRE" + i.ToString()));
+                                                    items.Add(new TorlevikComboItem("Ligne libre " + Globals.ParamsMap["L3L" + i.ToString()], "LIG_3_LIBRE" + i.ToString()));
                                                 }
                                             }
                                         }
@@ -98,7 +98,7 @@ namespace RennoRio.MovableControls.Tools
                                             if (Globals.EngineCptaInstance.FieldListLignes.ContainsKey("F_EN_PROJET"))
                                             {
                                                 Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.PROJ);
-                                                items.Add(new MercatorComboItem(sig.Caption[Globals.Langue], "ProjetFR"));
+                                                items.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], "ProjetFR"));
                                             }
                                         }
 
@@ -107,14 +107,14 @@ namespace RennoRio.MovableControls.Tools
                                             if (Globals.EngineCptaInstance.FieldListLignes.ContainsKey("F_DESTINATION"))
                                             {
                                                 Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.DEST);
-                                                items.Add(new MercatorComboItem(sig.Caption[Globals.Langue], "DestinationFR"));
+                                                items.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], "DestinationFR"));
                                             }
                                         }
 
                                     }
                                     else if (MovableStatic.Form is BillingForm)
                                     {
-                                        items.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Désignation", "Description", "Bezeichnung"), "iDesL_1"));
+                                        items.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Désignation", "Description", "Bezeichnung"), "iDesL_1"));
                                         RennoRio.Engine.Gescom.Billing engineBillingV;
                                         // GPR modules use EngineBillingV. Every other billing
                                         // module uses EngineBillingA, and the fields offered below
@@ -132,7 +132,7 @@ namespace RennoRio.MovableControls.Tools
                                             if (engineBillingV.FieldListLignes.ContainsKey("F_EN_PROJET"))
                                             {
                                                 Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.PROJ);
-                                                items.Add(new MercatorComboItem(sig.Caption[Globals.Langue], "ProjetFR"));
+                                                items.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], "ProjetFR"));
                                             }
                                         }
 
@@ -141,7 +141,7 @@ namespace RennoRio.MovableControls.Tools
                                             if (engineBillingV.FieldListLignes.ContainsKey("F_DESTINATION"))
                                             {
                                                 Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.DEST);
-                                                items.Add(new MercatorComboItem(sig.Caption[Globals.Langue], "DestinationFR"));
+                                                items.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], "DestinationFR"));
                                             }
                                         }
 
@@ -154,7 +154,7 @@ namespace RennoRio.MovableControls.Tools
                                                 if (MovableStatic.Form.Smodule.StartsWith("GPR"))
                                                 {
                                                     Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.YPREST);
-                                                    items.Add(new MercatorComboItem(sig.Caption[Globals.Langue], "AvanceFR"));
+                                                    items.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], "AvanceFR"));
                                                 }
                                             }
                                         }
@@ -162,7 +162,7 @@ namespace RennoRio.MovableControls.Tools
                                         if (engineBillingV.FieldListLignes.ContainsKey("F_TYPE_YFOURNITURE"))
                                         {
                                             Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU);
-                                            items.Add(new MercatorComboItem(sig.Caption[Globals.Langue], "F_TYPE_YFOURNITURE"));
+                                            items.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], "F_TYPE_YFOURNITURE"));
                                         }
 
                                         // The account field name carries the document type as a
@@ -174,20 +174,20 @@ namespace RennoRio.MovableControls.Tools
                                             // available.
                                             if (Globals.MercatorComptaAvailable || Globals.ExternalGenTable != null)
                                             {
-                                                items.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Compte client", "Customer Account", "Kundekonto"), "F_COMPTE_GENERAL" + engineBillingV.DocumentType.ToString()));
+                                                items.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Compte client", "Customer Account", "Kundekonto"), "F_COMPTE_GENERAL" + engineBillingV.DocumentType.ToString()));
                                             }
                                         }
                                     }
                                     else if (MovableStatic.Form is TransferForm)
                                     {
-                                        items.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Désignation", "Description", "Bezeichnung"), "FournitureFR"));
+                                        items.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Désignation", "Description", "Bezeichnung"), "FournitureFR"));
                                         RennoRio.Engine.Gescom.Diverse engineT = Globals.EngineDiverseInstance;
                                         if (Globals.OptionsValue.Contains("ProjetFR"))
                                         {
                                             if (engineT.FieldListLignes.ContainsKey("F_EN_PROJET"))
                                             {
                                                 Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.PROJ);
-                                                items.Add(new MercatorComboItem(sig.Caption[Globals.Langue], "ProjetFR"));
+                                                items.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], "ProjetFR"));
                                             }
                                         }
 
@@ -197,26 +197,26 @@ namespace RennoRio.MovableControls.Tools
                                         if (Globals.OptionsValue.Contains("DestinationFR"))
                                         {
                                             Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.DEST);
-                                            items.Add(new MercatorComboItem(sig.Caption[Globals.Langue], "DestinationFR"));
+                                            items.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], "DestinationFR"));
                                         }
                                     }
                                     else if (MovableStatic.Form is InventoryForm)
                                     {
-                                        items.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Désignation", "Description", "Bezeichnung"), "FournitureFR"));
+                                        items.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Désignation", "Description", "Bezeichnung"), "FournitureFR"));
                                         RennoRio.Engine.Gescom.Diverse engineT = Globals.EngineDiverseInstance;
                                         if (Globals.OptionsValue.Contains("ProjetFR"))
                                         {
                                             if (engineT.FieldListLignes.ContainsKey("F_EN_PROJET"))
                                             {
                                                 Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.PROJ);
-                                                items.Add(new MercatorComboItem(sig.Caption[Globals.Langue], "ProjetFR"));
+                                                items.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], "ProjetFR"));
                                             }
                                         }
 
                                         if (Globals.OptionsValue.Contains("DestinationFR"))
                                         {
                                             Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.DEST);
-                                            items.Add(new MercatorComboItem(sig.Caption[Globals.Langue], "DestinationFR"));
+                                            items.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], "DestinationFR"));
                                         }
                                     }
 
@@ -350,7 +350,7 @@ namespace RennoRio.MovableControls.Tools
                 // If the entity for this group cannot be found, nothing is added and the modified
                 // flag is left as it was.
                 if (sig == null) return;
-                list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "F_EN_PROJET", "", "", sig.Caption[ApiLangues.Français], sig.Caption[ApiLangues.Anglais], sig.Caption[ApiLangues.Allemand], sig.Caption[ApiLangues.Catalan], 90, true));
+                list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "F_EN_PROJET", "", "", sig.Caption[ApiLangues.F], sig.Caption[ApiLangues.E], sig.Caption[ApiLangues.D], sig.Caption[ApiLangues.C], 90, true));
                 list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "PROJET3_LIBRE", "", "", "", "", "", "", 34, false));
                 list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, true, "LIG_2_LIBRE_PROJET", "", "", "Ligne libre 1", "Line free n°1", "Freie Linie 1", "ex: Ceci est la ligne 1", 200, false));
             }
@@ -358,7 +358,7 @@ namespace RennoRio.MovableControls.Tools
             {
                 Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.DEST);
                 if (sig == null) return;
-                list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "F_DESTINATION", "", "", sig.Caption[ApiLangues.Français], sig.Caption[ApiLangues.Anglais], sig.Caption[ApiLangues.Allemand], sig.Caption[ApiLangues.Catalan], 90, true));
+                list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "F_DESTINATION", "", "", sig.Caption[ApiLangues.F], sig.Caption[ApiLangues.E], sig.Caption[ApiLangues.D], sig.Caption[ApiLangues.C], 90, true));
                 list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "DESTINATION3_LIBRE", "", "", "", "", "", "", 34, false));
                 list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, true, "LIG_2_LIBRE_DESTINATION", "", "", "Ligne libre 1", "Line free n°1", "Freie Linie 1", "ex: Ceci est la ligne 1", 200, false));
             }
@@ -366,7 +366,7 @@ namespace RennoRio.MovableControls.Tools
             {
                 Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.YPREST);
                 if (sig == null) return;
-                list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "F_TYPE_YPREST", "", "", sig.Caption[ApiLangues.Français], sig.Caption[ApiLangues.Anglais], sig.Caption[ApiLangues.Allemand], sig.Caption[ApiLangues.Catalan], 90, true));
+                list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "F_TYPE_YPREST", "", "", sig.Caption[ApiLangues.F], sig.Caption[ApiLangues.E], sig.Caption[ApiLangues.D], sig.Caption[ApiLangues.C], 90, true));
                 list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "AVANCE3_LIBRE", "", "", "", "", "", "", 34, false));
                 list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, true, "LIG_2_LIBRE_AVANCE", "", "", "Code source", "Code source", "Code source", "Code source", 200, false));
             }
@@ -374,7 +374,7 @@ namespace RennoRio.MovableControls.Tools
             {
                 Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU);
                 if (sig == null) return;
-                list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "F_TYPE_YFOURNITURE", "", "", sig.Caption[ApiLangues.Français], sig.Caption[ApiLangues.Anglais], sig.Caption[ApiLangues.Allemand], sig.Caption[ApiLangues.Catalan], 90, true));
+                list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "F_TYPE_YFOURNITURE", "", "", sig.Caption[ApiLangues.F], sig.Caption[ApiLangues.E], sig.Caption[ApiLangues.D], sig.Caption[ApiLangues.C], 90, true));
                 list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "FOURNITURE3_LIBRE", "", "", "", "", "", "", 34, false));
                 list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, true, "LIG_2_LIBRE_FOURNITURE", "", "", "Code source", "Code source", "Code source", "Code source", 200, false));
             }

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar.Controls;
 using RennoRio.Forms.Sig;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.MovableControls.Tools
 {

@@ -26,7 +26,7 @@ namespace RennoRio.MovableControls.Tools
         /// Starts at int.MaxValue so any real tab index compares lower and can replace it.
         /// </summary>
         private int _tabIndexFirstControlWithEnterStop = int.MaxValue;
-        internal TorlevikLine deviceVertLine;
+        internal MercatorLine deviceVertLine;
         protected IMovableControlWithEnterStop _firstControlWithEnterStop;
         Control firstControl;
         int _maxTabIndex;
@@ -118,7 +118,7 @@ namespace RennoRio.MovableControls.Tools
                     {
                         if (System.Convert.ToInt32(rows[0]["widthCat"]) > 0)
                         {
-                            deviceVertLine = new TorlevikLine();
+                            deviceVertLine = new MercatorLine();
                             // widthCat is the x position of the marker: a widthCat of 320 puts a
                             // one-pixel line at x = 320.
                             deviceVertLine.Location = new Point(System.Convert.ToInt32(rows[0]["widthCat"]), 0);

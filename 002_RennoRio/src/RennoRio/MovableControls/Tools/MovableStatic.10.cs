@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
-using MercatorComponents;
 using RennoRio.MovableControls.Interfaces;
 using MercatorApi;
 namespace RennoRio.MovableControls.Tools

@@ -3,10 +3,9 @@ using System.Collections.Generic;
 
 using DevComponents.DotNetBar;
 
-using TorlevikApi;
+using MercatorApi;
 
 using RennoRio.MovableControls.Interfaces;
-using RennoRio.Bases;
 
 
 using RennoRio.Forms.Action;
@@ -15,11 +14,10 @@ using RennoRio.Forms.Inventory;
 using RennoRio.Forms.Booking;
 using RennoRio.Forms.Billing;
 using System.Windows.Forms;
-using TorlevikTunnel;
+using MercatorTunnel;
 using RennoRio.Forms.Sig;
 using RennoRio.Sig;
 using System.Drawing;
-using RennoRio.MovableControls.Helper;
 
 namespace RennoRio.MovableControls.Tools
 {

@@ -272,13 +272,13 @@ namespace RennoRio.MovableControls.Tools
                         if (rows.Length == 0)
                             return;
 
-                        List<MercatorComboItem> dataSource = new List<MercatorComboItem>();
+                        List<TorlevikComboItem> dataSource = new List<TorlevikComboItem>();
 
                         // A blank first entry lets the list rest with nothing selected. Choosing
                         // it does not change the note.
-                        dataSource.Add(new MercatorComboItem("", ""));
+                        dataSource.Add(new TorlevikComboItem("", ""));
                         foreach (DataRow row in rows)
-                            dataSource.Add(new MercatorComboItem(row["Code"].ToString(), row["Libelle"].ToString()));
+                            dataSource.Add(new TorlevikComboItem(row["Code"].ToString(), row["Libelle"].ToString()));
 
                         ComboBoxNote comboBoxNote = new ComboBoxNote(controlNote);
                         comboBoxNote.DrawMode = DrawMode.OwnerDrawFixed;
@@ -334,11 +334,11 @@ namespace RennoRio.MovableControls.Tools
                         if (rows.Length == 0)
                             return;
 
-                        List<MercatorComboItem> dataSource = new List<MercatorComboItem>();
+                        List<TorlevikComboItem> dataSource = new List<TorlevikComboItem>();
 
-                        dataSource.Add(new MercatorComboItem("", ""));
+                        dataSource.Add(new TorlevikComboItem("", ""));
                         foreach (DataRow row in rows)
-                            dataSource.Add(new MercatorComboItem(row["Code"].ToString(), row["Libelle"].ToString()));
+                            dataSource.Add(new TorlevikComboItem(row["Code"].ToString(), row["Libelle"].ToString()));
 
                         ComboBoxNote comboBoxNote = new ComboBoxNote(controlNote);
                         comboBoxNote.DrawMode = DrawMode.OwnerDrawFixed;
@@ -377,11 +377,11 @@ namespace RennoRio.MovableControls.Tools
                         if (rows.Length == 0)
                             return;
 
-                        List<MercatorComboItem> dataSource = new List<MercatorComboItem>();
+                        List<TorlevikComboItem> dataSource = new List<TorlevikComboItem>();
 
-                        dataSource.Add(new MercatorComboItem("", ""));
+                        dataSource.Add(new TorlevikComboItem("", ""));
                         foreach (DataRow row in rows)
-                            dataSource.Add(new MercatorComboItem(row["Code"].ToString(), row["Libelle"].ToString()));
+                            dataSource.Add(new TorlevikComboItem(row["Code"].ToString(), row["Libelle"].ToString()));
 
                         ComboBoxNote comboBoxNote = new ComboBoxNote(controlNote);
                         comboBoxNote.DrawMode = DrawMode.OwnerDrawFixed;
@@ -420,11 +420,11 @@ namespace RennoRio.MovableControls.Tools
                         if (rows.Length == 0)
                             return;
 
-                        List<MercatorComboItem> dataSource = new List<MercatorComboItem>();
+                        List<TorlevikComboItem> dataSource = new List<TorlevikComboItem>();
 
-                        dataSource.Add(new MercatorComboItem("", ""));
+                        dataSource.Add(new TorlevikComboItem("", ""));
                         foreach (DataRow row in rows)
-                            dataSource.Add(new MercatorComboItem(row["Code"].ToString(), row["Libelle"].ToString()));
+                            dataSource.Add(new TorlevikComboItem(row["Code"].ToString(), row["Libelle"].ToString()));
 
                         ComboBoxNote comboBoxNote = new ComboBoxNote(controlNote);
                         comboBoxNote.DrawMode = DrawMode.OwnerDrawFixed;

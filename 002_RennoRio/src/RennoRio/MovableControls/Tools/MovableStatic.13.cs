@@ -5,7 +5,7 @@ using RennoRio._BaseClasses;
 using RennoRio.Forms.Billing;
 using RennoRio.Forms.Other;
 using RennoRio.Forms.Sig;
-using RennoRio._BaseClasses.DetachableContainer;
+using static RennoRio._BaseClasses.DetachableContainer;
 using RennoRio.MovableControls.Interfaces;
 using System.Data;
 using DevComponents.DotNetBar;
@@ -16,7 +16,7 @@ using Dialogs2;
 
 namespace RennoRio.MovableControls.Tools
 {
-    internal static class MovableStatic
+    internal static partial class MovableStatic
     {
         internal static void TabAndPageColor(DataRow dr, IMovableTabItem tabItem)
         {
@@ -43,7 +43,6 @@ namespace RennoRio.MovableControls.Tools
                 tabItem.PageColoredAsTab = true;
             }            
         }
-        internal static IFormForMovableControls Form;
 
         internal static void SuperFocus(IMovableControl movableControl)
         {

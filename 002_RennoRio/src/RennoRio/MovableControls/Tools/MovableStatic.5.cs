@@ -12,16 +12,14 @@ using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.Validators;
 
-using TorlevikControls;
-using TorlevikConverter;
-using TorlevikApi;
+using MercatorConverter;
+using StringConverter = MercatorConverter.StringConverter;
+using MercatorApi;
 
 using RennoRio.Forms.Booking;
 using RennoRio.Forms.Billing;
 using RennoRio.Forms.Sig;
 using RennoRio.Forms.Sig.SigObjects;
-using RennoRio.Forms.Call;
-using RennoRio.Forms.Call.CallObjects;
 using RennoRio.Forms.Inventory;
 using RennoRio.Forms.Inventory.InventoryObjects;
 using RennoRio.Sig;
@@ -54,7 +52,7 @@ namespace RennoRio.MovableControls.Tools
                 // Pages of type MovablePageFlow sort by POSI alone, other forms by SMODULE then
                 // POSI. The creation order of controls follows this sort.
                 string wsql = String.Format("SELECT * FROM MOVABLECONTROLLIST (NOLOCK) WHERE SMODULE = @SMODULE and CTLPARAM={0} " + (Form.TabStrip.Tabs.Cast<TabItem>().Any(f => f.AttachedControl is MovablePageFlow) ? "ORDER BY POSI" : "ORDER BY SMODULE,POSI"), Globals.HelperInstance["NOLOCK"]);
-                DataSet wds = Api.Zselect(dbConn, wsql, new TorlevikApi.TorlevikSqlParam("@SMODULE", Form.Smodule, SqlDbType.Char));
+                DataSet wds = Api.Zselect(dbConn, wsql, new MercatorApi.MercatorSqlParam("@SMODULE", Form.Smodule, SqlDbType.Char));
                 // A failed select leaves the form untouched, with no SuspendLayout and no
                 // controls.
                 if (wds == null) return;
@@ -170,7 +168,7 @@ namespace RennoRio.MovableControls.Tools
                             {
                                 // Only a SOURCE with a non-empty /USTATION= parameter produces the
                                 // combo box.
-                                if (TorlevikApi.Api.StrExtract(row["SOURCE"].ToString(), "/USTATION=", "&") != "")
+                                if (MercatorApi.Api.StrExtract(row["SOURCE"].ToString(), "/USTATION=", "&") != "")
                                 {
                                     wControlTypeName = typeof(MovableShellComboBox2).FullName;
                                 }

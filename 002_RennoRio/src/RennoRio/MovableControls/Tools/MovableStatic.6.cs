@@ -3,7 +3,6 @@ using System.Linq;
 using System.Media;
 using System.Windows.Forms;
 
-using MercatorComponents.Common;
 using RennoRio.MovableControls.Interfaces;
 
 using RennoRio.Forms.Sig;

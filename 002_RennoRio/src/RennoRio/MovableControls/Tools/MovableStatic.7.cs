@@ -6,12 +6,6 @@ namespace RennoRio.MovableControls.Tools
     static partial class MovableStatic
     {
         /// <summary>
-        /// Shared by every caller; GetContainer dereferences it without a check, so it must be set
-        /// before any lookup.
-        /// </summary>
-        internal static IFormForMovableControls Form;
-
-        /// <summary>
         /// dending on our application, containers can be within containers or can be only on form,
         /// i used form as a container for every "resizableControl" in this application!
         /// </summary>

@@ -152,7 +152,7 @@ namespace RennoRio.MovableControls.Tools
                 }
                 else if (propertyName == "UserDepartment")
                 {
-                    if (!(TorlevikController.General.IsDeptVisible(Globals.CurrentUser["pse_pkdpt"].ToString(), propertyValue.ToString())))
+                    if (!(MercatorController.General.IsDeptVisible(Globals.CurrentUser["pse_pkdpt"].ToString(), propertyValue.ToString())))
                         return false;
                     continue;
                 }
@@ -161,7 +161,7 @@ namespace RennoRio.MovableControls.Tools
                     targetDepartment = propertyValue.ToString();
                     // Same as Level2: an out-of-department user gets a locked field rather than a
                     // hidden one, and otherwise Department2 is copied to the target.
-                    if ((!(TorlevikController.General.IsDeptVisible(Globals.CurrentUser["pse_pkdpt"].ToString(), targetDepartment)) && (!ExposeProtection)))
+                    if ((!(MercatorController.General.IsDeptVisible(Globals.CurrentUser["pse_pkdpt"].ToString(), targetDepartment)) && (!ExposeProtection)))
                     {
                         ReadOnly = true;
                         continue;

@@ -7,7 +7,6 @@ using System.Resources;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Validator;
-using LogicNP.FileView;
 using MercatorApi;
 using RennoRio.Forms;
 using RennoRio.Forms.Action;

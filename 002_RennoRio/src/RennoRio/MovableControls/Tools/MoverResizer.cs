@@ -1,13 +1,11 @@
 using RennoRio.MovableControls.Interfaces;
 using System;
-using TorlevikComponents;
 using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Drawing.Design;
 using RennoRio.Widgets;
-using RennoRio.Widgets.WidgetPersists;
 using RennoRio.MovableControls;
 using System.ComponentModel.Design;
 

@@ -1,17 +1,8 @@
 using System.Windows.Forms;
 using System.ComponentModel;
 using DevComponents.DotNetBar;
-using DevComponents.DotNetBar.SuperGrid;
-using RennoRio.DevDesigner;
-using RennoRio.Forms.Controls.Dev;
-using RennoRio.Forms.MercatorPopup;
-using RennoRio.Forms.ExpertFilters;
-using RennoRio.Forms.Controls.User;
-using RennoRio.DataBindings;
 using RennoRio.MovableControls.Interfaces;
-using RennoRio.Forms.Tools.Editors;
 using RennoRio._BaseClasses;
-using RennoRio.Reports;
 using MercatorApi;
 using MercatorTunnel;
 using RennoRio.Forms.Inventory.InventoryClasses;

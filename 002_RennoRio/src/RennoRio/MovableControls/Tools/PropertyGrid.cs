@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using TorlevikApi;
+using MercatorApi;
 using DevComponents.DotNetBar;
 using RennoRio.MovableControls.Interfaces;
 using System.Windows.Forms;
@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Drawing;
 using System.Reflection;
-using TorlevikObjects;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 

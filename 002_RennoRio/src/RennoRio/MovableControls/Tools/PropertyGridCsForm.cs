@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
-using TorlevikApi;
-using TorlevikCompiler;
+using MercatorApi;
+using MercatorCompiler;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 using Dialogs2;
@@ -236,13 +236,13 @@ namespace RennoRio.MovableControls.Tools
 
             // The guid is the first 36 characters of Xsha1, lowercased, taken before the code is
             // altered, so identical user code always gets the same guid.
-            guid = TorlevikApi.Api.Xsha1(code).Substring(0, 36).ToLower();
+            guid = MercatorApi.Api.Xsha1(code).Substring(0, 36).ToLower();
             // Every occurrence of the marker gets an opening brace and an unfinished mixedGuid
             // string assignment. The result compiles only if the text after the marker closes
             // them.
             code = code.Replace("override Exposer()", "override Exposer() { mixedGuid=\"" + guid);
 
-            TorlevikCompilerResult cresult = TorlevikCompiler.TorlevikCompiler.CompileToBytes(code, "");
+            MercatorCompilerResult cresult = MercatorCompiler.MercatorCompiler.CompileToBytes(code, "");
 
             if (cresult.IsOk)
             {

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using RennoRio.MovableControls.Tools;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.Interfaces;
 

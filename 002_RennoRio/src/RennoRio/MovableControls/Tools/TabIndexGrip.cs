@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio._BaseClasses;
 
-using TorlevikApi;
+using MercatorApi;
 using Dialogs2;
 
 namespace RennoRio.MovableControls.Tools

@@ -156,7 +156,7 @@ namespace RennoRio.MovableControls.Tools
             }
             // One identifier is shared by the page name and the tab name, which ties the pair
             // together.
-            string id = TorlevikApi.Api.Ident();
+            string id = MercatorApi.Api.Ident();
 
             // Location and Size are provisional; Dock.Fill below replaces them once the page is in
             // the form.
@@ -178,7 +178,7 @@ namespace RennoRio.MovableControls.Tools
             movableTab._textN = "Neuer Register";
             movableTab._textE = "New Tab";
             movableTab._textD = "Nouvelle Page";
-            movableTab.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, movableTab._textD, movableTab._textE, movableTab._textN, movableTab._textF);
+            movableTab.Text = MercatorApi.Api.Iif_langue(Globals.Langue, movableTab._textD, movableTab._textE, movableTab._textN, movableTab._textF);
             Int32 nombre_de_pages = MovableStatic.Form.TabStrip.Tabs.Add(movableTab);
             // The strip does not resize or repaint on its own when a tab is added.
             MovableStatic.Form.TabStrip.RecalcSize();

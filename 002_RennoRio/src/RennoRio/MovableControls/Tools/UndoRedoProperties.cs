@@ -3,8 +3,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Drawing.Design;
 using RennoRio.MovableControls.Interfaces;
-using RennoRio.MovableControls.MovableConstants;
-using TorlevikApi;
+using MercatorApi;
 using Dialogs2;
 
 namespace RennoRio.MovableControls.Tools

@@ -1,6 +1,5 @@
 using MercatorApi;
 using RennoRio._BaseClasses;
-using RennoRio.Forms.Quamebex.QuamebexGrids;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

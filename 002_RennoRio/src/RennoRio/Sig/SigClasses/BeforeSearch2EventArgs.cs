@@ -1,6 +1,5 @@
-using RennoRio.Forms.PickUp;
 using RennoRio;
-using TorlevikExporter;
+using MercatorExporter;
 using System.Windows.Forms;
 
 namespace RennoRio.Sig.SigClasses

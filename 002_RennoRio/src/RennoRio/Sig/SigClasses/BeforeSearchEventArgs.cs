@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Sig.SigClasses {
 	/// <summary>

@@ -1,4 +1,4 @@
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Sig.SigClasses
 {

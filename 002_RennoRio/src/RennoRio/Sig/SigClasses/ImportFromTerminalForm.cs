@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using RennoRio;
 using RennoRio._BaseClasses;
 using System.Windows.Forms;
-using TorlevikComponents;
 using System.Data;
 
 namespace RennoRio.Sig.SigClasses

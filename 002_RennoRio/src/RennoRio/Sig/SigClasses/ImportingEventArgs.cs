@@ -1,4 +1,3 @@
-using RennoRio.Forms.PickUp;
 using RennoRio;
 using RennoRio.Forms.Sig;
 using System.Data;

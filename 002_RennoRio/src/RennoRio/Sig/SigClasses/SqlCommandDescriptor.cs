@@ -1,17 +1,17 @@
 using System.Collections.Generic;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Sig.SigClasses
 {
     internal class SqlCommandDescriptor
     {
         internal string Sql;
-        internal List<TorlevikSqlParam> Params;
+        internal List<MercatorSqlParam> Params;
 
         /// <summary>
         /// Keeps the query text and its parameter list together; the list is stored by reference.
         /// </summary>
-        public SqlCommandDescriptor(string sql, List<TorlevikSqlParam> sqlParams)
+        public SqlCommandDescriptor(string sql, List<MercatorSqlParam> sqlParams)
         {
             Sql = sql;
             Params = sqlParams;

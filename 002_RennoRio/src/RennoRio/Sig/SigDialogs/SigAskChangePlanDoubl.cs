@@ -18,7 +18,7 @@ namespace RennoRio.Sig.SigDialogs
             _Divers.ChangeForeColor(panelMessage);
             // Formats the message text with an anomaly count.
             panelMessage.Text = _Divers.Iif_langue(Globals.Langue, "By changing the plan, you could have features conflicting with layers rules.\r\n{0} anomalies will be created.\r\n\r\nDo you want to continue?", "En changeant le plan, vous pouvez avoir des entités qui ne respecte pas les\r\nrègles des couches. Les entités vont être mise en anomalie.\r\nL'opération créera {0} anomalies.\r\n\r\nVoulez-vous continuer?", "Mer de mezhdu planes, vy mozhete imet'obekty, kotoryye ne sootvetstvuyut pravilam sloya.\r\nL'opération créera {0} anomalies.\r\n\r\nVy khotite, chtoby prodolzhit'?");
-            ButtonCancel.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, 1);
+            ButtonCancel.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);
         }
         /// <summary>
         /// Builds one parent node per plan, with one checkable table-&gt;layer child per row. The

@@ -6,7 +6,6 @@ using RennoRio;
 using RennoRio.Sig;
 using RennoRio.Forms.Booking;
 
-using MercatorComponents;
 
 namespace RennoRio.Sig.Tools
 {

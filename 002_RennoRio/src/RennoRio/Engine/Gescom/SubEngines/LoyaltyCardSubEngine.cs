@@ -5,7 +5,6 @@ using PelnoVik;
 using MercatorApi;
 using System.Runtime.CompilerServices;
 using System.Transactions;
-using Mercator.Chart.Series;
 using IneoSmtp;
 using System.Windows.Controls;
 

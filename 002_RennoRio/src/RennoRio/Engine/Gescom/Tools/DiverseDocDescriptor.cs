@@ -1,5 +1,5 @@
-using TorlevikApi;
-using TorlevikTunnel;
+using MercatorApi;
+using MercatorTunnel;
 
 namespace RennoRio.Engine.Gescom.Tools {
     /// <summary>

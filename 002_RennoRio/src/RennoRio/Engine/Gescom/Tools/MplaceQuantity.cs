@@ -3,7 +3,7 @@ using System.Data;
 using System.Data.Common;
 
 using Microsoft.Data.SqlClient;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Engine.Gescom.Tools {
     internal class MplaceQuantity {

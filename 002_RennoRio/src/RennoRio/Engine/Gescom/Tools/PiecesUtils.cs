@@ -1,6 +1,4 @@
 using Mercator;
-using Mercator.Chart.Gantt;
-using static Mercator.signe;
 using PelnoVik;
 
 namespace RennoRio.Engine.Gescom.Tools

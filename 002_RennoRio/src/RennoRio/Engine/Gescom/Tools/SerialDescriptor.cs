@@ -15,7 +15,7 @@ namespace RennoRio.Engine.Gescom.Tools
         /// Evaluated once per instance before the constructor body runs, so two descriptors with
         /// the same serial and direction still carry different identifiers.
         /// </summary>
-        internal string Identifier = TorlevikApi.Api.Ident();
+        internal string Identifier = MercatorApi.Api.Ident();
 
         /// <summary>
         /// Contructeur avec les informations d'un numéro de série

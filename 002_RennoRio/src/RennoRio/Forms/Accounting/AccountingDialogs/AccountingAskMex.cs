@@ -2,8 +2,7 @@ namespace RennoRio.Forms.Accounting.AccountingDialogs
 {
     using Dialogs2;
     using DevComponents.DotNetBar;
-    using TorlevikApi;
-    using TorlevikComponents;
+    using MercatorApi;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using TorlevikComponents;
 
 namespace RennoRio.Forms.Accounting.AccountingDialogs
 {
@@ -145,7 +144,7 @@ namespace RennoRio.Forms.Accounting.AccountingDialogs
             // an external Close, asks for confirmation; answering no keeps the form open.
             if (Annuler == false)
             {
-                if (!(Dialogs.AnswerYesNo(TorlevikApi.Api.Iif_langue(Globals.Langue, 8))))
+                if (!(Dialogs.AnswerYesNo(MercatorApi.Api.Iif_langue(Globals.Langue, 8))))
                 {
                     e.Cancel = true;
                 }

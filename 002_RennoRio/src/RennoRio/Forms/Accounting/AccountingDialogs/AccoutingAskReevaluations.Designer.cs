@@ -9,12 +9,10 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using TorlevikApi;
+using MercatorApi;
 using DevComponents.DotNetBar;
 using RennoRio._BaseClasses;
 
-using TorlevikTypes;
-using TorlevikControlsForm;
 #endregion
 
 namespace RennoRio.Forms.Accounting.AccountingDialogs
@@ -63,7 +61,7 @@ public AccoutingAskReevaluations(string defaultPeriod)
 	DataSet dsBud=Api.Zselect(Globals.RepDataValue,
 		"Select DISTINCT Activite from ANOUVAC2 "
 		+ "where Annee=@annee order by Activite",
-		new TorlevikApi.TorlevikSqlParam("@annee",Globals.ParamsMap["AcctCurPeriod"],System.Data.SqlDbType.Char));
+		new MercatorApi.MercatorSqlParam("@annee",Globals.ParamsMap["AcctCurPeriod"],System.Data.SqlDbType.Char));
 	if(dsBud==null)
 	{
 		this.ButtonOk.Enabled=false;

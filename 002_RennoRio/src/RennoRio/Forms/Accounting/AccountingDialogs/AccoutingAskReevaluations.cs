@@ -5,9 +5,7 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 
-using TorlevikControlsForm;
-using TorlevikApi;
-using TorlevikTypes;
+using MercatorApi;
 #endregion
 
 namespace RennoRio.Forms.Accounting.AccountingDialogs

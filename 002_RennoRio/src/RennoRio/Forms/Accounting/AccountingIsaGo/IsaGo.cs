@@ -1385,11 +1385,11 @@ namespace RennoRio.Forms.Accounting.AccountingIsaGo
 
                 // The language line follows the interface language, and any language not listed
                 // falls back to the last line.
-                if (Globals.Langue == ApiLangues.francais)
+                if (Globals.Langue == ApiLangues.F)
                     batch.AppendLine(StringPool.GetString(1033664));
-                else if (Globals.Langue == ApiLangues.deutsch)
+                else if (Globals.Langue == ApiLangues.D)
                     batch.AppendLine(StringPool.GetString(1033717));
-                else if (Globals.Langue == ApiLangues.neerlands)
+                else if (Globals.Langue == ApiLangues.N)
                     batch.AppendLine(StringPool.GetString(1033770));
                 else
                     batch.AppendLine(StringPool.GetString(1033823));

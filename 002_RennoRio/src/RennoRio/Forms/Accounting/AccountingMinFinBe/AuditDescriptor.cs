@@ -147,7 +147,7 @@ namespace RennoRio.Forms.Accounting.AccountingMinFinBe
             Guid = Guid.NewGuid();
             // The hash is taken over the new Guid wrapped in fixed markers, and the first nine
             // characters are cut off; the rest is what gets sent.
-            Hash = TorlevikApi.Api.Xsha256("/*" + Guid.ToString() + "#&", System.Text.Encoding.UTF8).Substring( 9 );
+            Hash = MercatorApi.Api.Xsha256("/*" + Guid.ToString() + "#&", System.Text.Encoding.UTF8).Substring( 9 );
             UserName = Globals.CurrentUser["nom"].ToString();
             UserId = Globals.CurrentUserId;
             UserIdApiMinFinBe = Globals.UserIdApiMinFinBe;
@@ -163,7 +163,7 @@ namespace RennoRio.Forms.Accounting.AccountingMinFinBe
             
             // The reply of the audit service is not used; a failed call surfaces only through
             // whatever xCallWebServiceSync throws.
-            String response = TorlevikController.xFunctions.xCallWebServiceSync<String>( "https://restapi.sample.example/api/MinFinApiAudit", this );
+            String response = MercatorController.xFunctions.xCallWebServiceSync<String>( "https://restapi.sample.example/api/MinFinApiAudit", this );
         }
         
         internal async Task SendAsync()
@@ -173,7 +173,7 @@ namespace RennoRio.Forms.Accounting.AccountingMinFinBe
             if ( LicenceId == null )
                 throw new ApplicationException( "LicenceId is null in SendAsync" );
             
-            String response = await TorlevikController.xFunctions.xCallWebService<String>( "https://restapi.sample.example/api/MinFinApiAudit", this );
+            String response = await MercatorController.xFunctions.xCallWebService<String>( "https://restapi.sample.example/api/MinFinApiAudit", this );
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace RennoRio.Forms.Accounting.AccountingMinFinBe
             String[] keys = new[]{ "access_token", "refresh_token", "id_token" };
             foreach ( String key in keys )
             {
-                String token = TorlevikApi.Api.StrExtract( json, "\"" + key + "\":\"", "\"" );
+                String token = MercatorApi.Api.StrExtract( json, "\"" + key + "\":\"", "\"" );
                 // An empty or whitespace token is skipped, since replacing an empty string would
                 // fail and a blank one would mangle the text.
                 if ( !String.IsNullOrWhiteSpace( token ) )

@@ -9,7 +9,6 @@ using RennoRio.Forms.Booking;
 using RennoRio.Sig;
 using RennoRio.Wait;
 using System.Data.Common;
-using MercatorComponents;
 using RennoRio.MovableControls.Tools;
 using Dialogs2;
 namespace RennoRio.Forms.Accounting.AccountingProcedures

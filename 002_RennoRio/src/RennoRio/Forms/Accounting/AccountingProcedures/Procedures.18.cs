@@ -5,10 +5,9 @@ using System.Data.SqlClient;
 using System.Text;
 using MercatorApi;
 using RennoRio.Engine.Cpta;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Sig;
 using RennoRio.Wait;
-using StringPool = global::StringTable.StringPool;
 
 namespace RennoRio.Forms.Accounting.AccountingProcedures
 {

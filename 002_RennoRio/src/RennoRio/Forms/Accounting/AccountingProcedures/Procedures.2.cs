@@ -1,4 +1,4 @@
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Wait;
 using System;
 using System.Data;
@@ -48,7 +48,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             DateTime ddebut = Convert.ToDateTime(rws[0]["DateDebutEx"]);
 
             // An open fiscal year can still be exported, but only after the user confirms.
-            if (!TorlevikController.xFunctions.xLookUpBool("cptexercice", "Cloture", ex.NumericId, "NumExercice"))
+            if (!MercatorController.xFunctions.xLookUpBool("cptexercice", "Cloture", ex.NumericId, "NumExercice"))
             {
                 if (!Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, "Clôture de l'exercice {0} non est pas effectuée !!!\nvoulez vous quand même ?","Clotura do has not been concluded. Do you want continue the entry transfer ?","Abschluss der Buchhaltung noch aus.\nTrotzdem fortfahren?"),"'"+ex.Lib+"'")+
                                            "\n"+_Divers.Iif_langue(Globals.Langue, "(peut prendre plus de 2 minutes suivant le nombre d'écritures" ,"it may takes more than 2 minutes","es kann länger als 2 minuten dauern")))
@@ -77,7 +77,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             WaitStatic.WaitWindow(_Divers.Iif_langue(Globals.Langue, "Récupération des données en cours ...", "Waiting data collection in progress ...",
                                                 "Warte auf den Empfang der Daten ..."));
 
-            DataSet ds = Api.Zselect(Globals.ConnectionKey, requete, new TorlevikSqlParam("Exercice", ex.NumericId, SqlDbType.TinyInt));
+            DataSet ds = Api.Zselect(Globals.ConnectionKey, requete, new MercatorSqlParam("Exercice", ex.NumericId, SqlDbType.TinyInt));
 
             // The wait window must be cleared on this early return too, or it stays on screen.
             if (ds == null)

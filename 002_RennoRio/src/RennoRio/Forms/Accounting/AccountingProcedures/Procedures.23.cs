@@ -3,13 +3,9 @@ using System.Data;
 using System.Text;
 
 using MercatorApi;
-using MercatorComponents;
-using RennoRio.Forms.SigsForms;
-using RennoRio.Tracking;
 using RennoRio.Wait;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using RennoRio.Archive;
 using System.Collections;
 using System.Data.SqlTypes;
 using RennoRio.ICustomizers;
@@ -20,7 +16,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 	/// Static helpers for the client-balance transfer to accounting. The nested types below hold
 	/// posting parameters, results and per-batch worker state.
 	/// </summary>
-	public static class Procedures
+	public static partial class Procedures
 	{
 		/// <summary>
 		/// Récupère les soldes de clients dans la tabde CLIENTS et les reporte
@@ -30,7 +26,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 		{
 			// Every open client form must close first, so no form holds stale balances while
 			// ARCHIVECLIENTS is rewritten; the transfer stops if any form refuses to close.
-			Sig.SigBase sigCli = Sig._SigsStatic.SigByModule(Sig._SigEnum.CLI);
+			RennoRio.Sig.SigBase sigCli = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI);
 
 			if (sigCli.CloseAllSigForms() == false)
 				return;
@@ -325,7 +321,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			internal DateTime StartDate;
 			internal DateTime EndDate;
 			internal StringBuilder Log;
-			internal Sig.SigBase SigInstance;
+			internal RennoRio.Sig.SigBase SigInstance;
 			internal string Journal;
 			internal string Society;
 			internal string Suffix;
@@ -334,7 +330,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			internal int FirstRow;
 			internal int RowCount;
 
-			public AccountingPostingWorker(DataSet data, string label, IDictionary<string, string> parameters, DateTime startDate, DateTime endDate, StringBuilder log, Sig.SigBase sigInstance, string journal, string society, string suffix, MercatorSqlConnection connection, bool includeTags)
+			public AccountingPostingWorker(DataSet data, string label, IDictionary<string, string> parameters, DateTime startDate, DateTime endDate, StringBuilder log, RennoRio.Sig.SigBase sigInstance, string journal, string society, string suffix, MercatorSqlConnection connection, bool includeTags)
 			{
 				Data = data;
 				Label = label;
@@ -363,7 +359,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			internal DateTime StartDate;
 			internal DateTime EndDate;
 			internal StringBuilder Log;
-			internal Sig.SigBase SigInstance;
+			internal RennoRio.Sig.SigBase SigInstance;
 			internal string Journal;
 			internal MercatorSqlConnection Connection;
 			internal bool PostPayments2;
@@ -374,7 +370,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			internal int Counter;
 			internal bool Failed;
 
-			public PaymentPostingWorker(DataSet data, string label, IDictionary<string, string> parameters, DateTime startDate, DateTime endDate, StringBuilder log, Sig.SigBase sigInstance, string journal, MercatorSqlConnection connection, bool postPayments2, bool performMatching2, string query, SqlCommand command, List<BookingOutcome> entries)
+			public PaymentPostingWorker(DataSet data, string label, IDictionary<string, string> parameters, DateTime startDate, DateTime endDate, StringBuilder log, RennoRio.Sig.SigBase sigInstance, string journal, MercatorSqlConnection connection, bool postPayments2, bool performMatching2, string query, SqlCommand command, List<BookingOutcome> entries)
 			{
 				Data = data;
 				Label = label;

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Text;
 using System.Windows.Forms;
 using MercatorApi;
-using MercatorComponents;
 using RennoRio.Engine.Cpta;
 using RennoRio.Forms.Accounting.AccountingDialogs;
 using RennoRio.Forms.Booking;

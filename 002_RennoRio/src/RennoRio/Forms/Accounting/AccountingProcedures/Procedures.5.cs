@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using MercatorApi;
-using RennoRio.Misc;
 using RennoRio.Engine.Cpta;
 using RennoRio.Sig;
 using System.Windows.Forms;

@@ -10,7 +10,7 @@ using RennoRio.Sig;
 
 namespace RennoRio.Forms.Accounting.AccountingProcedures
 {
-    public static class Procedures
+    public static partial class Procedures
     {
         /// <summary>
         /// Prepares the year-end allocation of the result for a chosen period and opens it in the

@@ -21,7 +21,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             // Only these three tables are filtered against a signature field list; for any other
             // table sig stays null and every column passes that test.
             if (tableName == StringTable.StringPool.GetString(104453) || tableName == StringTable.StringPool.GetString(26582) || tableName == StringTable.StringPool.GetString(26589))
-                sig = Sig._SigsStatic.SigByModule((Sig._SigEnum)Enum.Parse(typeof(Sig._SigEnum), tableName));
+                sig = RennoRio.Sig._SigsStatic.SigByModule((RennoRio.Sig._SigEnum)Enum.Parse(typeof(RennoRio.Sig._SigEnum), tableName));
 
             StringBuilder builder = new StringBuilder();
             builder.AppendFormat(StringTable.StringPool.GetString(534466), tableName);
@@ -70,7 +70,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 
             // Same signature filter as in BuildSelectColumns.
             if (tableName == StringTable.StringPool.GetString(104453) || tableName == StringTable.StringPool.GetString(26582) || tableName == StringTable.StringPool.GetString(26589))
-                sig = Sig._SigsStatic.SigByModule((Sig._SigEnum)Enum.Parse(typeof(Sig._SigEnum), tableName));
+                sig = RennoRio.Sig._SigsStatic.SigByModule((RennoRio.Sig._SigEnum)Enum.Parse(typeof(RennoRio.Sig._SigEnum), tableName));
 
             StringBuilder builder = new StringBuilder();
             builder.AppendFormat(StringTable.StringPool.GetString(534557), tableName);

@@ -1,5 +1,5 @@
-using TorlevikApi;
-using TorlevikTunnel;
+using MercatorApi;
+using MercatorTunnel;
 using RennoRio;
 using RennoRio.Sig;
 using RennoRio.Wait;
@@ -7,7 +7,6 @@ using System;
 using System.Data;
 using System.IO;
 using System.Text;
-using StringPool = StringTable.StringPool;
 
 namespace RennoRio.Forms.Accounting.AccountingProcedures
 {
@@ -47,7 +46,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
         if (!sig.FieldList.ContainsKey("DC_Nature")) ERR48_sql = ERR48_sql.Replace(StringPool.GetString(355218), StringPool.GetString(355237)).Replace(StringPool.GetString(355288), "");
         else ERR48_sql = ERR48_sql.Replace(StringPool.GetString(355288), StringPool.GetString(355315));
         WaitStatic.WaitWindow(Api.Iif_langue(Globals.Langue, 4));
-        DataSet DataSetRet = Api.Zselect(Globals.RepDataValue, ERR48_sql, new TorlevikSqlParam(StringPool.GetString(355336), DialogAskComboRet.NumericId, SqlDbType.TinyInt));
+        DataSet DataSetRet = Api.Zselect(Globals.RepDataValue, ERR48_sql, new MercatorSqlParam(StringPool.GetString(355336), DialogAskComboRet.NumericId, SqlDbType.TinyInt));
         // The wait window must be cleared on this early return too, or it stays on screen.
         if (DataSetRet == null)
         {
@@ -86,10 +85,10 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                 // field patched the query; otherwise, or when the value is empty, CompteGen is
                 // used.
                 string primarySelector = (DataSetRet.Tables[0].Columns.Contains("DecompteVariabilité") && stUp[StringPool.GetString(356542)].ToString() != "") ? stUp[StringPool.GetString(356542)].ToString() : stUp["CompteGen"].ToString();
-                files.AppendLine("      <PrimarySelector>" + TorlevikApi.Api.TransfXml(primarySelector, 100) + "</PrimarySelector>");
+                files.AppendLine("      <PrimarySelector>" + MercatorApi.Api.TransfXml(primarySelector, 100) + "</PrimarySelector>");
 
                 string alternativeSelector = (DataSetRet.Tables[0].Columns.Contains("DecompteValeur") && stUp[StringPool.GetString(356640)].ToString() != "") ? stUp[StringPool.GetString(356640)].ToString() : stUp["CompteGen"].ToString();
-                files.AppendLine("      <AlternativeSelector>" + TorlevikApi.Api.TransfXml(alternativeSelector, 100) + "</AlternativeSelector>");
+                files.AppendLine("      <AlternativeSelector>" + MercatorApi.Api.TransfXml(alternativeSelector, 100) + "</AlternativeSelector>");
 
 				// Pads the reference to four digits, so 12 becomes 0012.
 				string presentationRef = string.Format("{0:0000}", stUp["LiasseRnr"]);

@@ -36,7 +36,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			{
 				s_format_sql = s_format_sql.Replace(StringPool.GetString(360823), StringPool.GetString(114952) + type_mode.ToLower());
 			}
-			P.Sig.SigBase oSig = P.Sig._SigsStatic.SigByModule(Sig._SigEnum.GEN);
+			P.Sig.SigBase oSig = P.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.GEN);
 			// The extra column substitution applies only when the mode differs from the configured
 			// parameter and the signature module defines a field for that mode.
 			if (type_mode != Globals.ParamsMap[StringPool.GetString(27538)])

@@ -1,4 +1,4 @@
-using TorlevikApi;
+using MercatorApi;
 using System.Data;
 
 namespace RennoRio.Forms.Accounting.AccountingProcedures {
@@ -6,7 +6,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
     /// Writes debit and credit totals into summary account rows of a balance table that has AccID,
     /// Debet, Credit and Grp columns.
     /// </summary>
-    public static class Procedures {
+    public static partial class Procedures {
         private static void UpdateRowValues(
             DataTable balances,
             string accId,

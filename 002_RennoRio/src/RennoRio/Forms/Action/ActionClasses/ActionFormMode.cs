@@ -1,5 +1,4 @@
 namespace RennoRio.Forms.Action.ActionClasses {
-	using DevExpress.XtraTreeList;
 
 	/// <summary>
 	/// Default and Param open the action form on settings data rather than on a normal record.

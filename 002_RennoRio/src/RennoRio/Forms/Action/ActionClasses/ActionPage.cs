@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using RennoRio.Forms.Action.ActionClasses;
 using DevComponents.DotNetBar;
-using RennoRio.PublicClasses;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
 using RennoRio.MovableControls;

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Collections.Generic;
 
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.MovableControls.Tools;
 using RennoRio.MovableControls;
 

@@ -167,8 +167,8 @@ namespace RennoRio.Forms.Action.ActionObjects
 				// The customer or supplier from the second reference is applied only when the
 				// document side matches the screen's module: sales with a customer, purchase with
 				// a supplier.
-				if (((typeVA == TypeVAEnum.V) && (Form_.CurrentEngine.Module == Sig._SigEnum.CLI)) ||
-					((typeVA == TypeVAEnum.Purchase) && (Form_.CurrentEngine.Module == Sig._SigEnum.FOU)))
+				if (((typeVA == TypeVAEnum.V) && (Form_.CurrentEngine.Module == RennoRio.Sig._SigEnum.CLI)) ||
+					((typeVA == TypeVAEnum.Purchase) && (Form_.CurrentEngine.Module == RennoRio.Sig._SigEnum.FOU)))
 				{
 					oBillingEngine.ApplyCustomerSupplier(Form_.CurrentEngine.ACTIONS[Globals.ACTIONS_ACC_REFERENCE2].ToString());
 					if (typeVA == TypeVAEnum.V)
@@ -179,7 +179,7 @@ namespace RennoRio.Forms.Action.ActionObjects
 							oBillingEngine.ApplyCliLiv(Form_.CurrentEngine.ACTIONS[Globals.ACTIONS_ACC_REFERENCE2].ToString());
 					}
 				}
-				if (Form_.CurrentEngine.Module == Sig._SigEnum.XLEAD)
+				if (Form_.CurrentEngine.Module == RennoRio.Sig._SigEnum.XLEAD)
 				{
 					if(oBillingEngine.PIEDS.Table.Columns.Contains(Globals.EDL_EDL_NUM_I))
 						oBillingEngine.PIEDS[Globals.EDL_EDL_NUM_I] = Form_.CurrentEngine.ACTIONS[Globals.ACTIONS_ACC_REFERENCE2].ToString();

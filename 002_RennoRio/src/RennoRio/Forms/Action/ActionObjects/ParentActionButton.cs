@@ -182,13 +182,13 @@ namespace RennoRio.Forms.Action.ActionObjects
             // opens.
             base.OnClick(e);
 
-            Sig._SigEnum sgEnum;
+            RennoRio.Sig._SigEnum sgEnum;
             // An empty type_sig is mapped to _none. Any other value must match a Sig._SigEnum name
             // or number exactly, or Enum.Parse throws.
             if (_ActionForm.CurrentEngine.ACTIONS["type_sig"].ToString() == "")
-                sgEnum = Sig._SigEnum._none;
+                sgEnum = RennoRio.Sig._SigEnum._none;
             else
-                sgEnum = (Sig._SigEnum)Enum.Parse(typeof(Sig._SigEnum), _ActionForm.CurrentEngine.ACTIONS["type_sig"].ToString());
+                sgEnum = (RennoRio.Sig._SigEnum)Enum.Parse(typeof(RennoRio.Sig._SigEnum), _ActionForm.CurrentEngine.ACTIONS["type_sig"].ToString());
 
             // Opens the parent action, passing its linked record type and text as read from the
             // current action's row.

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikConverter;
+using MercatorApi;
+using MercatorConverter;
 using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
-using TorlevikController;
+using MercatorController;
 using RennoRio;
-using StringConverter=TorlevikConverter.StringConverter;
+using StringConverter=MercatorConverter.StringConverter;
 
 namespace RennoRio.Forms.Action.ActionObjects {
     public class Periodicity : System.Windows.Forms.UserControl,IMovableControl,IMovableControlReadOnlyReadOnlyOri {
@@ -48,8 +48,8 @@ namespace RennoRio.Forms.Action.ActionObjects {
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.GroupBox groupBoxDates;
         private RennoRio._BaseClasses.TransferValue transferValue1;
-        public RennoRio._BaseClasses.TorlevikDateTimeInput dateTimeInput1;
-        public RennoRio._BaseClasses.TorlevikDateTimeInput dateTimeInput2;
+        public RennoRio._BaseClasses.MercatorDateTimeInput dateTimeInput1;
+        public RennoRio._BaseClasses.MercatorDateTimeInput dateTimeInput2;
         private RennoRio._BaseClasses.ListDates listDates;
         protected System.Windows.Forms.GroupBox groupBox2;
         protected System.Windows.Forms.GroupBox groupBox1;
@@ -268,8 +268,8 @@ namespace RennoRio.Forms.Action.ActionObjects {
             this.radioButtonQuotidien = new System.Windows.Forms.RadioButton();
             this.labelNihil = new RennoRio._BaseClasses.LabelX();
             this.transferValue1 = new RennoRio._BaseClasses.TransferValue();
-            this.dateTimeInput1 = new RennoRio._BaseClasses.TorlevikDateTimeInput();
-            this.dateTimeInput2 = new RennoRio._BaseClasses.TorlevikDateTimeInput();
+            this.dateTimeInput1 = new RennoRio._BaseClasses.MercatorDateTimeInput();
+            this.dateTimeInput2 = new RennoRio._BaseClasses.MercatorDateTimeInput();
             this.listDates = new RennoRio._BaseClasses.ListDates();
             this.groupBoxDates.SuspendLayout();
             this.groupBox1.SuspendLayout();

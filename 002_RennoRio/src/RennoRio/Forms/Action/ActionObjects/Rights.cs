@@ -391,11 +391,11 @@ namespace RennoRio.Forms.Action.ActionObjects
         /// </summary>
         private System.ComponentModel.IContainer components = null;
 
-        private RennoRio._BaseClasses.MercatorLabelX mercatorLabelX3;
+        private RennoRio._BaseClasses.TorlevikLabelX mercatorLabelX3;
         private RennoRio._BaseClasses.BindableDroitsBox bfoForUsersModify;
-        private RennoRio._BaseClasses.MercatorLabelX mercatorLabelX2;
+        private RennoRio._BaseClasses.TorlevikLabelX mercatorLabelX2;
         private RennoRio._BaseClasses.BindableDroitsBox bfoForUsersView;
-        private RennoRio._BaseClasses.MercatorLabelX mercatorLabelX4;
+        private RennoRio._BaseClasses.TorlevikLabelX mercatorLabelX4;
         private RennoRio._BaseClasses.BindableDroitsBox ibfoForUsers;
 
 
@@ -405,11 +405,11 @@ namespace RennoRio.Forms.Action.ActionObjects
         /// </summary>
         private void InitializeComponent()
         {
-            mercatorLabelX4 = new RennoRio._BaseClasses.MercatorLabelX();
+            mercatorLabelX4 = new RennoRio._BaseClasses.TorlevikLabelX();
             ibfoForUsers = new RennoRio._BaseClasses.BindableDroitsBox();
-            mercatorLabelX3 = new RennoRio._BaseClasses.MercatorLabelX();
+            mercatorLabelX3 = new RennoRio._BaseClasses.TorlevikLabelX();
             bfoForUsersModify = new RennoRio._BaseClasses.BindableDroitsBox();
-            mercatorLabelX2 = new RennoRio._BaseClasses.MercatorLabelX();
+            mercatorLabelX2 = new RennoRio._BaseClasses.TorlevikLabelX();
             bfoForUsersView = new RennoRio._BaseClasses.BindableDroitsBox();
             SuspendLayout();
             // 

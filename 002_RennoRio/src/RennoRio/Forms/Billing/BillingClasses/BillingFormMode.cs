@@ -1,5 +1,4 @@
 namespace RennoRio.Forms.Billing.BillingClasses {
-	using DevExpress.XtraTreeList;
 
 	/// <summary>
 	/// Param opens the billing form on settings rather than on a document.

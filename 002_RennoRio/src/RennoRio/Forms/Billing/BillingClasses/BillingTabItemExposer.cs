@@ -9,6 +9,7 @@ namespace RennoRio.Forms.Billing.BillingClasses
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
+    using FlowDirection = RennoRio.FlowDirection;
 
     /// <summary>
     /// Shows a billing tab's settings in the designer property grid and writes every change

@@ -111,10 +111,10 @@ namespace RennoRio.Forms.Billing.BillingClasses {
         /// </summary>
         private void InitializeComponent() {
             cheque = new BindableDoubleInput();
-            mercatorLabelX4 = new MercatorLabelX();
-            mercatorLabelX1 = new MercatorLabelX();
+            mercatorLabelX4 = new TorlevikLabelX();
+            mercatorLabelX1 = new TorlevikLabelX();
             quantity = new BindableIntegerInput();
-            mercatorLabelX3 = new MercatorLabelX();
+            mercatorLabelX3 = new TorlevikLabelX();
             reel = new BindableDoubleInput();
             buttonOk = new ButtonX();
             mercatorRectangle1 = new MercatorRectangle();
@@ -314,10 +314,10 @@ namespace RennoRio.Forms.Billing.BillingClasses {
         /// </summary>
 
         protected BindableDoubleInput cheque;
-        private MercatorLabelX mercatorLabelX4;
-        private MercatorLabelX mercatorLabelX1;
+        private TorlevikLabelX mercatorLabelX4;
+        private TorlevikLabelX mercatorLabelX1;
         protected BindableIntegerInput quantity;
-        private MercatorLabelX mercatorLabelX3;
+        private TorlevikLabelX mercatorLabelX3;
         private BindableDoubleInput reel;
         private BindableDoubleInput multiply_2;
         protected ButtonX buttonOk;

@@ -263,7 +263,7 @@ namespace RennoRio.Forms.Billing.BillingClasses{
 			this.criterion3Input = new RennoRio._BaseClasses.BindableDoubleInput();
 			this.totalLabel = new DevComponents.DotNetBar.LabelX();
 			this.totalInput = new RennoRio._BaseClasses.BindableDoubleInput();
-			this.separatorLine = new RennoRio._BaseClasses.TorlevikLine();
+			this.separatorLine = new RennoRio._BaseClasses.MercatorLine();
 			this.cancelButton = new DevComponents.DotNetBar.ButtonX();
 			this.okButton = new DevComponents.DotNetBar.ButtonX();
 			((System.ComponentModel.ISupportInitialize)(this.countInput)).BeginInit();
@@ -449,7 +449,7 @@ namespace RennoRio.Forms.Billing.BillingClasses{
 		private LabelX criterion2Label;
 		private LabelX criterion3Label;
 		private LabelX totalLabel;
-		private RennoRio._BaseClasses.TorlevikLine separatorLine;
+		private RennoRio._BaseClasses.MercatorLine separatorLine;
 		internal ButtonX cancelButton;
         private RennoRio._BaseClasses.BindableDoubleInput countInput;
         private RennoRio._BaseClasses.BindableDoubleInput criterion1Input;

@@ -26,10 +26,10 @@ namespace RennoRio.Forms.Billing.BillingClasses
         private global::RennoRio._BaseClasses.MercatorLine mercatorLineLabelSuppliers;
         internal global::RennoRio._BaseClasses.HourMinTextBox hourMinEndBox;
         internal global::RennoRio._BaseClasses.HourMinTextBox hourMinInterruptionBox;
-        private global::RennoRio._BaseClasses.MercatorLabelX mercatorLabelXDate;
-        private global::RennoRio._BaseClasses.MercatorLabelX mercatorLabelXBegin;
-        private global::RennoRio._BaseClasses.MercatorLabelX mercatorLabelXEnd;
-        private global::RennoRio._BaseClasses.MercatorLabelX mercatorLabelXIntermittence;
+        private global::RennoRio._BaseClasses.TorlevikLabelX mercatorLabelXDate;
+        private global::RennoRio._BaseClasses.TorlevikLabelX mercatorLabelXBegin;
+        private global::RennoRio._BaseClasses.TorlevikLabelX mercatorLabelXEnd;
+        private global::RennoRio._BaseClasses.TorlevikLabelX mercatorLabelXIntermittence;
         private global::DevComponents.DotNetBar.Controls.TextBoxX textBoxXWorked;
         protected override void Dispose(bool disposing)
         {
@@ -50,10 +50,10 @@ namespace RennoRio.Forms.Billing.BillingClasses
             this.hourMinBeginBox = new global::RennoRio._BaseClasses.HourMinTextBox();
             this.dateTimeBox = new global::RennoRio._BaseClasses.BindableDateTimeBox();
             this.mercatorLineLabelSuppliers = new global::RennoRio._BaseClasses.MercatorLine();
-            this.mercatorLabelXIntermittence = new global::RennoRio._BaseClasses.MercatorLabelX();
-            this.mercatorLabelXEnd = new global::RennoRio._BaseClasses.MercatorLabelX();
-            this.mercatorLabelXBegin = new global::RennoRio._BaseClasses.MercatorLabelX();
-            this.mercatorLabelXDate = new global::RennoRio._BaseClasses.MercatorLabelX();
+            this.mercatorLabelXIntermittence = new global::RennoRio._BaseClasses.TorlevikLabelX();
+            this.mercatorLabelXEnd = new global::RennoRio._BaseClasses.TorlevikLabelX();
+            this.mercatorLabelXBegin = new global::RennoRio._BaseClasses.TorlevikLabelX();
+            this.mercatorLabelXDate = new global::RennoRio._BaseClasses.TorlevikLabelX();
             this.labelSuppliers = new global::DevComponents.DotNetBar.LabelX();
             ((global::System.ComponentModel.ISupportInitialize)(this.dateTimeBox)).BeginInit();
             this.SuspendLayout();

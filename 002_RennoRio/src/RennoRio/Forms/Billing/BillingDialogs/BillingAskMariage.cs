@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using RennoRio.Engine.Gescom;
 using MercatorApi;
-using MercatorComponents;
 
 namespace RennoRio.Forms.Billing.BillingDialogs
 {
@@ -85,12 +84,12 @@ namespace RennoRio.Forms.Billing.BillingDialogs
                 nli[_bille.ART_Q] = dr[_bille.ART_Q];
 
                 // For other document kinds no price is written and PU keeps its previous value.
-                if (_billingEngine.TypeVA == Billing.TypeVAEnum.V)
+                if (_billingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V)
                 {
                     BillingEngine.PricingInfosV pi = _billingEngine.GetPricingInfosV(nli);
                     dr[_bille.PU] = pi.prix;
                 }
-                else if (_billingEngine.TypeVA == Billing.TypeVAEnum.Purchase)
+                else if (_billingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase)
                 {
                     BillingEngine.PricingInfosA pi = _billingEngine.GetPricingInfosA(nli);
                     dr[_bille.PU] = pi.prix;

@@ -3,10 +3,9 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
-using TorlevikPos;
-using TorlevikApi;
-using TorlevikComponents;
-using TorlevikTunnel;
+using MercatorPos;
+using MercatorApi;
+using MercatorTunnel;
 using RennoRio._BaseClasses;
 
 namespace RennoRio.Forms.Billing.BillingDialogs

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.BarcodeTerm;
 using RennoRio.Forms.Billing.BillingClasses;
 using RennoRio._BaseClasses;

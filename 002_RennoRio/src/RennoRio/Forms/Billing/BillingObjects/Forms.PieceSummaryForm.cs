@@ -3,8 +3,8 @@ using System;
 using System.Windows.Forms;
 using RennoRio;
 using RennoRio.Forms;
-using TorlevikController;
-using TorlevikApi;
+using MercatorController;
+using MercatorApi;
 
 namespace RennoRio.Forms.Billing.BillingObjects
 {
@@ -33,7 +33,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 				return;
 			// The key is the journal padded right to 5 characters followed by the piece number
 			// padded left to 10, matching a fixed-width lookup key.
-			string label = TorlevikController.xFunctions.xLookUpString("GS_ENTETE" + type.ToString(), "RS_LIBELLE", Convert.ToString(dialog.Journal.PadRight(5)) + dialog.Piece.ToString().PadLeft(10), "DO_DOMAINE=4 AND RS_REF='0000000000'");
+			string label = MercatorController.xFunctions.xLookUpString("GS_ENTETE" + type.ToString(), "RS_LIBELLE", Convert.ToString(dialog.Journal.PadRight(5)) + dialog.Piece.ToString().PadLeft(10), "DO_DOMAINE=4 AND RS_REF='0000000000'");
 			// An empty label means the piece has no lot header, so nothing is imported.
 			if (label == string.Empty)
 			{
@@ -162,16 +162,16 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									formatSql = ((RennoRio.ICustomizers.IStringUpdater)Engine.Customizer).StringUpdate(formatSql);
 							}
 							
-							DataSet ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, formatSql, 
-							new TorlevikApi.TorlevikSqlParam("@PIECES", grid.CurrentRow.Cells["DL_DESIGN"].Value, SqlDbType.Char), 
-							new TorlevikApi.TorlevikSqlParam("@NUMERO", Engine.PIEDS[Engine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? "GP_NUMEROFACTURE" : "GP_NUMEROSOUCHE" ], SqlDbType.Char), 
-							new TorlevikApi.TorlevikSqlParam("@DATE", fromDate), 
-							new TorlevikApi.TorlevikSqlParam("@NUMERO2", Engine.Id, SqlDbType.Char), 
-							new TorlevikApi.TorlevikSqlParam("@NUMERO3", Engine.Journal, SqlDbType.Char), 
-							new TorlevikApi.TorlevikSqlParam("@CODEARTICLE", Engine.Piece), 
-							new TorlevikApi.TorlevikSqlParam("@ARTICLE2", ((Engine.PIEDS2 == null) ? 0 : ((Engine.PIEDS2.Count > 0) ? Engine.PIEDS2[0]["GP_SOUCHE"] : 0))), 
-							new TorlevikApi.TorlevikSqlParam("@ARTICLE3", Engine.PIEDS["GP_NUMLIAISONPIED"], SqlDbType.Char),
-							new TorlevikApi.TorlevikSqlParam("@REP", Globals.CurrentUser["US_REP"].ToString())
+							DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, formatSql, 
+							new MercatorApi.MercatorSqlParam("@PIECES", grid.CurrentRow.Cells["DL_DESIGN"].Value, SqlDbType.Char), 
+							new MercatorApi.MercatorSqlParam("@NUMERO", Engine.PIEDS[Engine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? "GP_NUMEROFACTURE" : "GP_NUMEROSOUCHE" ], SqlDbType.Char), 
+							new MercatorApi.MercatorSqlParam("@DATE", fromDate), 
+							new MercatorApi.MercatorSqlParam("@NUMERO2", Engine.Id, SqlDbType.Char), 
+							new MercatorApi.MercatorSqlParam("@NUMERO3", Engine.Journal, SqlDbType.Char), 
+							new MercatorApi.MercatorSqlParam("@CODEARTICLE", Engine.Piece), 
+							new MercatorApi.MercatorSqlParam("@ARTICLE2", ((Engine.PIEDS2 == null) ? 0 : ((Engine.PIEDS2.Count > 0) ? Engine.PIEDS2[0]["GP_SOUCHE"] : 0))), 
+							new MercatorApi.MercatorSqlParam("@ARTICLE3", Engine.PIEDS["GP_NUMLIAISONPIED"], SqlDbType.Char),
+							new MercatorApi.MercatorSqlParam("@REP", Globals.CurrentUser["US_REP"].ToString())
 							);
 							if ((ds == null))
 								return;
@@ -179,11 +179,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 							// history window.
 							if (ds.Tables[0].Rows.Count == 0)
 							{
-								Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, 7));
+								Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 7));
 								return;
 							}
 
-							TorlevikApi.Api.TrimEndDataTable(ds.Tables[0]);
+							MercatorApi.Api.TrimEndDataTable(ds.Tables[0]);
 							ds.Tables[0].Columns.Add("PUMP_REVIENT", typeof(System.Double));
 							DataRow dr;
 							System.Double qte;

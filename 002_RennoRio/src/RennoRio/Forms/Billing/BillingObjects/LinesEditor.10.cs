@@ -5,7 +5,7 @@ using System.Data;
 using RennoRio;
 using RennoRio.Engine.Gescom;
 using RennoRio.GridPro;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.MovableControls.Interfaces;
 
 using MercatorApi;

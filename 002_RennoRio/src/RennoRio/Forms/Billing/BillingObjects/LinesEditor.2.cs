@@ -4,7 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar.Controls;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.GridPro;
 using RennoRio.MovableControls;
@@ -105,7 +105,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 					if (niveau>=c.Niveau)
 					{
 						String _login = Globals.CurrentUser[17].ToString();
-						if ( TorlevikController.General.IsDeptVisible(_login,c.Dept) )
+						if ( MercatorController.General.IsDeptVisible(_login,c.Dept) )
 						{
 							// Read-only source columns are created only when ForceRecalc is off.
 							// With ForceRecalc on, such a column adds nothing to the grid.
@@ -147,7 +147,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 								{
 									// Rows are matched on the padded module code and on the lines
 									// table code, with quotes doubled for the filter expression.
-									DataRow[] rows = MovableControls.Tools.MovableStatic.Form.Assemblies.Select(String.Format("lmodule={0} and scode='{1}'", TorlevikApi.Api.UnquoteSql(MovableControls.Tools.MovableStatic.Form.Smodule.PadRight(6)),tabLignes.Replace("'", "''")));
+									DataRow[] rows = MovableControls.Tools.MovableStatic.Form.Assemblies.Select(String.Format("lmodule={0} and scode='{1}'", MercatorApi.Api.UnquoteSql(MovableControls.Tools.MovableStatic.Form.Smodule.PadRight(6)),tabLignes.Replace("'", "''")));
 									
 									// If no compiled code is stored, the formula column is dropped
 									// without any message. The assembly stays null, so the next
@@ -180,10 +180,10 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									// try replaces each "ç" with CRLF, so a formula stored either
 									// way still finds its method. Any change to the formula text
 									// changes the name and loses the compiled method.
-									mi = t.GetMethod("K" + TorlevikApi.Api.Xsha1(c.Formula));
+									mi = t.GetMethod("K" + MercatorApi.Api.Xsha1(c.Formula));
 
 									if (mi == null)
-										mi = t.GetMethod("K" + TorlevikApi.Api.Xsha1(c.Formula.Replace("ç","\r\n")));
+										mi = t.GetMethod("K" + MercatorApi.Api.Xsha1(c.Formula.Replace("ç","\r\n")));
 
 									if (mi==null)
 									{
@@ -200,8 +200,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
 								// Formula columns are always read-only. They get a data binding
 								// only when their source exists in LinesTable.
 								FormulaColumn col = new FormulaColumn(c.Formula, mi);
-								col.Name = TorlevikApi.Api.Ident();
-								col.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+								col.Name = MercatorApi.Api.Ident();
+								col.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 								col.Width=c.Width;
 
 								col.NumericFormat = c.InputMask;
@@ -222,7 +222,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 							{
 								DataGridViewUpperCaseTextBoxColumn designation = new DataGridViewUpperCaseTextBoxColumn();
 								designation.Name="designation";
-								designation.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+								designation.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 								designation.Width=c.Width;
 								designation.DataPropertyName="designation";
 								designation.DefaultCellStyle.Alignment=c.Alignment;
@@ -230,7 +230,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 								// Visibility depends on Niveau and Dept. Editing depends on
 								// Niveau2 and Dept2. A user can see the designation but be unable
 								// to change it.
-								designation.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login,c.Dept2);
+								designation.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2);
 								
 								grid.Columns.Add(designation);
 							}
@@ -247,11 +247,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 										
 										DataGridViewUpperCaseTextBoxColumn complement = new DataGridViewUpperCaseTextBoxColumn();
 										complement.Name="complement";
-										complement.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+										complement.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 										complement.Width=c.Width;
 										complement.DataPropertyName="ob_complement";
 										complement.DefaultCellStyle.Alignment=c.Alignment;
-										complement.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login,c.Dept2);										
+										complement.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2);										
 										grid.Columns.Add(complement);
 										continue;
 									}
@@ -265,11 +265,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 										
 										DataGridViewUpperCaseTextBoxColumn complement2 = new DataGridViewUpperCaseTextBoxColumn();
 										complement2.Name="complement2";
-										complement2.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+										complement2.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 										complement2.Width=c.Width;
 										complement2.DataPropertyName="ob_complement2";
 										complement2.DefaultCellStyle.Alignment=c.Alignment;
-										complement2.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login,c.Dept2);										
+										complement2.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2);										
 										grid.Columns.Add(complement2);
 										continue;
 									}
@@ -283,11 +283,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 										DataGridViewUpperCaseTextBoxColumn complement4 = new DataGridViewUpperCaseTextBoxColumn();
 										complement4.Name="complement4";
-										complement4.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+										complement4.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 										complement4.Width=c.Width;
 										complement4.DataPropertyName="ob_complement4";
 										complement4.DefaultCellStyle.Alignment=c.Alignment;
-										complement4.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login,c.Dept2);
+										complement4.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2);
 										grid.Columns.Add(complement4);
 										continue;
 									}
@@ -297,11 +297,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 								{
 									DataGridViewUpperCaseTextBoxColumn complement3 = new DataGridViewUpperCaseTextBoxColumn();
 									complement3.Name="complement3";
-									complement3.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+									complement3.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 									complement3.Width=c.Width;
 									complement3.DataPropertyName="complement3";
 									complement3.DefaultCellStyle.Alignment=c.Alignment;
-									complement3.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login,c.Dept2);										
+									complement3.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2);										
 									grid.Columns.Add(complement3);
 									continue;
 								}
@@ -316,11 +316,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 										
 										DataGridViewUpperCaseTextBoxColumn tva = new DataGridViewUpperCaseTextBoxColumn();
 										tva.Name=source;
-										tva.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+										tva.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 										tva.Width=c.Width;
 										tva.DataPropertyName=source;
 										tva.DefaultCellStyle.Alignment=c.Alignment;
-										tva.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login,c.Dept2);										
+										tva.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2);										
 										grid.Columns.Add(tva);
 										continue;
 									}
@@ -328,7 +328,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 								// Matches "no_cpt" or "no_cpt" plus one digit, such as "no_cpt2"
 								// (length 7).
-								if (source == "no_cpt" || ((source.StartsWith("no_cpt")) && (source.Length == 7) && (TorlevikApi.Api.IsNumeric(TorlevikApi.Api.Right(source,1)))))
+								if (source == "no_cpt" || ((source.StartsWith("no_cpt")) && (source.Length == 7) && (MercatorApi.Api.IsNumeric(MercatorApi.Api.Right(source,1)))))
 								{
 									if (LinesTable.Columns.Contains(source))
 									{
@@ -340,11 +340,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 										DataGridViewUpperCaseTextBoxColumn no_cpt = new DataGridViewUpperCaseTextBoxColumn();
 										no_cpt.Name=source;
-										no_cpt.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+										no_cpt.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 										no_cpt.Width=c.Width;
 										no_cpt.DataPropertyName=source;
 										no_cpt.DefaultCellStyle.Alignment=c.Alignment;
-										no_cpt.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login,c.Dept2);										
+										no_cpt.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2);										
 										grid.Columns.Add(no_cpt);
 										continue;
 									}
@@ -355,7 +355,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									DataGridViewHidableButtonXColumn defileIcon = new DataGridViewHidableButtonXColumn();
 
 									defileIcon.Name="famille";
-									defileIcon.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+									defileIcon.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 									defileIcon.Image = (Image)Resources2._catch;
 									defileIcon.Width=c.Width;
 
@@ -377,7 +377,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 											DataGridViewHidableButtonXColumn defileIcon = new DataGridViewHidableButtonXColumn();
 
 											defileIcon.Name="defile_complement";
-											defileIcon.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+											defileIcon.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 											defileIcon.Image = (Image)Resources2._catch;
 											defileIcon.Width=c.Width;
 
@@ -399,7 +399,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 											DataGridViewHidableButtonXColumn defileIcon = new DataGridViewHidableButtonXColumn();
 
 											defileIcon.Name="defile_complement2";
-											defileIcon.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+											defileIcon.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 											defileIcon.Image = (Image)Resources2._catch;
 											defileIcon.Width=c.Width;
 
@@ -421,7 +421,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 											DataGridViewHidableButtonXColumn defileIcon = new DataGridViewHidableButtonXColumn();
 
 											defileIcon.Name="defile_complement4";
-											defileIcon.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+											defileIcon.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 											defileIcon.Image = (Image)Resources2._catch;
 											defileIcon.Width=c.Width;
 											grid.Columns.Add(defileIcon);
@@ -440,7 +440,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 										DataGridViewHidableButtonXColumn defileIcon = new DataGridViewHidableButtonXColumn();
 
 										defileIcon.Name="defile_complement3";
-										defileIcon.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+										defileIcon.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 										defileIcon.Image = (Image)Resources2._catch;
 										defileIcon.Width=c.Width;
 										grid.Columns.Add(defileIcon);
@@ -462,7 +462,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 											DataGridViewHidableButtonXColumn defileIcon = new DataGridViewHidableButtonXColumn();
 
 											defileIcon.Name=source;
-											defileIcon.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+											defileIcon.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 											defileIcon.Image = (Image)Resources2._catch;
 											defileIcon.Width=c.Width;
 											grid.Columns.Add(defileIcon);
@@ -480,7 +480,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									{
 										if (LinesTable.Columns.Contains(source))
 										{
-											grid.Columns.Add("lib_complement", TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF));
+											grid.Columns.Add("lib_complement", MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF));
 											grid.Columns["lib_complement"].Width=c.Width;
 											grid.Columns["lib_complement"].DataPropertyName="lib_complement";
 											grid.Columns["lib_complement"].ReadOnly=true;
@@ -497,7 +497,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									{
 										if (LinesTable.Columns.Contains(source))
 										{
-											grid.Columns.Add("lib_complement2", TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF));
+											grid.Columns.Add("lib_complement2", MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF));
 											grid.Columns["lib_complement2"].Width=c.Width;
 											grid.Columns["lib_complement2"].DataPropertyName="lib_complement2";
 											grid.Columns["lib_complement2"].ReadOnly=true;
@@ -514,7 +514,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									{
 										if (LinesTable.Columns.Contains(source))
 										{
-											grid.Columns.Add("lib_complement4", TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF));
+											grid.Columns.Add("lib_complement4", MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF));
 											grid.Columns["lib_complement4"].Width=c.Width;
 											grid.Columns["lib_complement4"].DataPropertyName="lib_complement4";
 											grid.Columns["lib_complement4"].ReadOnly=true;
@@ -529,7 +529,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 								{
 									if (LinesTable.Columns.Contains(source))
 									{
-										grid.Columns.Add("no_ligc", TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF));
+										grid.Columns.Add("no_ligc", MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF));
 										grid.Columns["no_ligc"].Width=c.Width;
 										grid.Columns["no_ligc"].DataPropertyName="no_ligc";
 										grid.Columns["no_ligc"].ReadOnly=true;
@@ -545,7 +545,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									{
 										if (LinesTable.Columns.Contains(source))
 										{
-											grid.Columns.Add(source, TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF));
+											grid.Columns.Add(source, MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF));
 											grid.Columns[source].Width=c.Width;
 											grid.Columns[source].DataPropertyName=source;
 											grid.Columns[source].ReadOnly=true;
@@ -562,14 +562,14 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									{
 										DataGridViewComboBoxExColumn colmag = new DataGridViewComboBoxExColumn();
 										colmag.Name = "magasin";
-										colmag.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+										colmag.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 										colmag.DataPropertyName = "magasin";
 										colmag.DisplayMember = "nom_dep";
 										colmag.ValueMember = "no_dep";
 										colmag.DataSource = Engine.MAGASINS;
 										colmag.Width=c.Width;
 										colmag.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList; 
-										colmag.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login,c.Dept2);										
+										colmag.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2);										
 										grid.Columns.Add(colmag);
 										continue;
 									}
@@ -579,7 +579,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 								{
 									RennoRio.GridPro.DataGridViewComboBoxColumn coltarif = new RennoRio.GridPro.DataGridViewComboBoxColumn();
 									coltarif.Name = "tarif";
-									coltarif.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+									coltarif.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 									coltarif.DataPropertyName = "tarif";
 									BindingList<TorlevikComboItem> _List = new BindingList<TorlevikComboItem>();
 									foreach(DataRow row in Engine.TARIFS.Rows)
@@ -599,7 +599,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									coltarif.DataSource = _List;
 									coltarif.Width=c.Width;
 									coltarif.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList; 
-									coltarif.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login,c.Dept2);										
+									coltarif.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2);										
 									grid.Columns.Add(coltarif);
 								}
 								//-----------
@@ -609,13 +609,13 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									{
 										DataGridViewComboBoxExColumn coltvac = new DataGridViewComboBoxExColumn();
 										coltvac.Name = "cod_tva";
-										coltvac.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+										coltvac.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 										coltvac.DataPropertyName="cod_tva";
 										coltvac.DisplayMember="lib";
 										coltvac.ValueMember="livraison";
 										coltvac.Width=c.Width;
 										coltvac.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList; 
-										coltvac.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login,c.Dept2);									
+										coltvac.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2);									
 										grid.Columns.Add(coltvac);
 									}
 								}
@@ -624,14 +624,14 @@ namespace RennoRio.Forms.Billing.BillingObjects
 								{
 									DataGridViewUpperCaseTextBoxColumn no_pmp = new DataGridViewUpperCaseTextBoxColumn();
 									no_pmp.Name=source;
-									no_pmp.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+									no_pmp.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 									no_pmp.Width=c.Width;
 									no_pmp.DataPropertyName=source;
 									no_pmp.DefaultCellStyle.Alignment=c.Alignment;
 									// The average cost is editable only in ONDEMAND display mode,
 									// under the usual rights. In every other mode it is read-only.
 									if (Globals.ParamsMap["PMPDISPLAY"] == "ONDEMAND")
-										no_pmp.ReadOnly=(c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login,c.Dept2));											
+										no_pmp.ReadOnly=(c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2));											
 									else
 										no_pmp.ReadOnly=true;
 									
@@ -641,7 +641,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 								{
 									DataGridViewDoubleTextBoxColumn qtecond = new DataGridViewDoubleTextBoxColumn();
 									qtecond.Name=source;
-									qtecond.HeaderText=TorlevikApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
+									qtecond.HeaderText=MercatorApi.Api.Iif_langue(Globals.Langue,c.TextD,c.TextE,c.TextN,c.TextF);
 									qtecond.Width=c.Width;
 									qtecond.DisplayFormat=Globals.PictBase;
 									qtecond.DataPropertyName=source;
@@ -677,8 +677,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 										if (_CURRENT_COLUMN != null)
 										{
-											_CURRENT_COLUMN.ReadOnly = c.ReadOnly || niveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(_login, c.Dept2);
-											_CURRENT_COLUMN.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
+											_CURRENT_COLUMN.ReadOnly = c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login, c.Dept2);
+											_CURRENT_COLUMN.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
 											_CURRENT_COLUMN.Width = c.Width;
 											_CURRENT_COLUMN.DefaultCellStyle.Alignment = c.Alignment;
 
@@ -909,7 +909,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 			grid.ContextMenuStripGrid.Items.Add(new ToolStripSeparator());
 
-			if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+			if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
 			{
 				// Both items share one handler. Their Tag (false/true) tells the handler which
 				// calculation mode was chosen.
@@ -955,11 +955,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 						ToolStripMenuItem taxItem = new ToolStripMenuItem(_Divers.Iif_langue(Globals.Langue, "Colonnes de taxes ", "Tax columns", "Steuerspalten ") + " " + i.ToString());
 
-						if (Globals.Langue == ApiLangues.English)
+						if (Globals.Langue == ApiLangues.E)
 						{
 							taxItem.Text = string.Format("Tax columns {0}", i);
 						}
-						else if (Globals.Langue == ApiLangues.German)
+						else if (Globals.Langue == ApiLangues.D)
 						{
 							taxItem.Text = string.Format("Steuerspalten {0}", i);
 						}

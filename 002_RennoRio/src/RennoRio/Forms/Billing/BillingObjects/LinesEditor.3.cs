@@ -5,17 +5,14 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikTunnel;
+using MercatorApi;
+using MercatorTunnel;
 using RennoRio.Engine;
 using RennoRio.Engine.Gescom;
 using RennoRio.Forms.Billing.BillingClasses;
 using RennoRio.GridPro;
 using RennoRio.MovableControls;
-using RennoRio.MovableControls.Controls;
-using RennoRio.MovableControls.Controls.Grids;
 using RennoRio.MovableControls.Interfaces;
-using RennoRio.Scripts;
 using DevComponents.DotNetBar;
 using RennoRio._BaseClasses;
 
@@ -194,7 +191,7 @@ Declare @NC1 smallint;SELECT @NC1 = columnproperty(object_id(@Table1 + @Extensio
 
 			sqlQ += StringTable.StringPool.GetString(1357898);
 
-			DataSet ds = Api.Zselect(Globals.RepDataValue, sqlQ, new TorlevikSqlParam("@Champ", letter, SqlDbType.Char), new TorlevikSqlParam("@Collection", Engine.Id, SqlDbType.Char), new TorlevikSqlParam("@DocId", Engine.Journal, SqlDbType.Char), new TorlevikSqlParam("@Piece", Engine.Piece, SqlDbType.Decimal));
+			DataSet ds = Api.Zselect(Globals.RepDataValue, sqlQ, new MercatorSqlParam("@Champ", letter, SqlDbType.Char), new MercatorSqlParam("@Collection", Engine.Id, SqlDbType.Char), new MercatorSqlParam("@DocId", Engine.Journal, SqlDbType.Char), new MercatorSqlParam("@Piece", Engine.Piece, SqlDbType.Decimal));
 
 			// A null result from the query aborts the operation without any message.
 			if (ds == null)

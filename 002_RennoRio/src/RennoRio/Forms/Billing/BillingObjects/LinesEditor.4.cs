@@ -5,9 +5,7 @@ using System.Windows.Forms;
 using RennoRio.Engine.Gescom;
 using RennoRio.GridPro;
 using RennoRio.Sig;
-using RennoRio.MovableControls.Attributes;
 using RennoRio.MovableControls.Interfaces;
-using RennoRio.MovableControls.Misc;
 
 namespace RennoRio.Forms.Billing.BillingObjects
 {

@@ -3,10 +3,10 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Delegates;
 using RennoRio.Engine.Gescom;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms.Billing.BillingClasses;
 using RennoRio.GridPro;
 using RennoRio.MovableControls.Interfaces;
@@ -59,7 +59,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             // the item lookup.
                             if (typed.EndsWith("%") && typed.Length > 1)
                             {
-                                if (TorlevikApi.Api.IsNumericOrDotStartingHyphenAllowed(typed.Substring(0, typed.Length - 1).Trim()) && previousRow != null)
+                                if (MercatorApi.Api.IsNumericOrDotStartingHyphenAllowed(typed.Substring(0, typed.Length - 1).Trim()) && previousRow != null)
                                 {
                                     if (previousRow.Cells["PUHT"].Value.ToString().TrimEnd() != "")
                                     {
@@ -129,7 +129,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                 // refused.
                                                 if (Math.Round(amount - Convert.ToDouble(Globals.CurrentUser["SOFT_REMISE_MONTANT"]), 5) > 0)
                                                 {
-                                                    WaitStatic.WaitWindow(_Divers.Iif_langue(Globals.Langue, "Vous êtes autorisé à appliquer une remise maximale de ", "You are granted to appliance a maximim of", "NT") + " " + TorlevikApi.Api.Transform(Convert.ToDouble(Globals.CurrentUser["SOFT_REMISE_MONTANT"]), "") + "€", 2, true);
+                                                    WaitStatic.WaitWindow(_Divers.Iif_langue(Globals.Langue, "Vous êtes autorisé à appliquer une remise maximale de ", "You are granted to appliance a maximim of", "NT") + " " + MercatorApi.Api.Transform(Convert.ToDouble(Globals.CurrentUser["SOFT_REMISE_MONTANT"]), "") + "€", 2, true);
                                                     // On refusal the typed text is cleared and the row
                                                     // repainted, and nothing is written to the row
                                                     // above.
@@ -190,7 +190,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                             DataRow guidLine = FindParentRow(LinesTable.Rows[rowIndexForPxVente]);
                                                             if (guidLine != null)
                                                             {
-                                                                rowIndexForPxVente = TorlevikApi.Api.DataRowIndexInDataTable(guidLine);
+                                                                rowIndexForPxVente = MercatorApi.Api.DataRowIndexInDataTable(guidLine);
                                                             }
                                                         }
                                                     }
@@ -237,12 +237,12 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 {
                                     if (typed != "")
                                     {
-                                        DataSet gpaoSet = TorlevikApi.Api.Zselect(Globals.RepDataValue, String.Format(StringTable.StringPool.GetString(1358274), Globals.ParamsMap["GPAO"]), new TorlevikApi.TorlevikSqlParam("CODE_GPAO", typed, System.Data.SqlDbType.Char));
+                                        DataSet gpaoSet = MercatorApi.Api.Zselect(Globals.RepDataValue, String.Format(StringTable.StringPool.GetString(1358274), Globals.ParamsMap["GPAO"]), new MercatorApi.MercatorSqlParam("CODE_GPAO", typed, System.Data.SqlDbType.Char));
                                         if (gpaoSet != null)
                                         {
                                             if (gpaoSet.Tables[0].Rows.Count > 0)
                                             {
-                                                TorlevikApi.Api.TrimEndDataTable(gpaoSet.Tables[0]);
+                                                MercatorApi.Api.TrimEndDataTable(gpaoSet.Tables[0]);
                                                 Engine.ApplyCustomerSupplier3(gpaoSet.Tables[0].Rows[0]["CODE_ART0"].ToString(), gpaoSet.Tables[0].Rows[0], null, false);
                                                 OwnerForm.CustomerSupplier.labelTargetSig.UpdateContent();
                                                 // PUHT reverts to its pre-edit value because the
@@ -318,7 +318,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 {
                                     if (SignatureStock.FieldList.ContainsKey(SignatureStock.Letter1 + "REF_GROUP"))
                                     {
-                                        whereClause = String.Concat(new string[] { whereClause, StringTable.StringPool.GetString(938914), TorlevikApi.Api.UnquoteSql(Globals.CurrentUser["SOFT_REF_GROUPE_USE"].ToString()), StringTable.StringPool.GetString(1358390), SignatureStock.Letter1.ToLower(), StringTable.StringPool.GetString(1358395) });
+                                        whereClause = String.Concat(new string[] { whereClause, StringTable.StringPool.GetString(938914), MercatorApi.Api.UnquoteSql(Globals.CurrentUser["SOFT_REF_GROUPE_USE"].ToString()), StringTable.StringPool.GetString(1358390), SignatureStock.Letter1.ToLower(), StringTable.StringPool.GetString(1358395) });
                                     }
                                 }
                                 if (Convert.ToInt32(Globals.CurrentUser["SOFT_NIVEAU_TARIF_USE"]) < 99)
@@ -333,7 +333,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 {
                                     if (SignatureStock.FieldList.ContainsKey(SignatureStock.Letter1 + "MODE_ALIM"))
                                     {
-                                        whereClause += String.Format("{0}MODE_ALIM='{1}' AND ", SignatureStock.Letter1.ToLower(), TorlevikApi.Api.UnquoteSql(piedsCode));
+                                        whereClause += String.Format("{0}MODE_ALIM='{1}' AND ", SignatureStock.Letter1.ToLower(), MercatorApi.Api.UnquoteSql(piedsCode));
                                     }
                                 }
                                 // Both direct code lookups run only when canEdit is false. The
@@ -344,7 +344,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                     if (Globals.ParamsMap[StringTable.StringPool.GetString(1358563)] == StringTable.StringPool.GetString(81429) || Globals.ParamsMap[StringTable.StringPool.GetString(1358563)] == StringTable.StringPool.GetString(10191) || Globals.ParamsMap[StringTable.StringPool.GetString(1358563)] == StringTable.StringPool.GetString(2627))
                                     {
                                         string query = String.Format(StringTable.StringPool.GetString(1358582), Globals.ParamsMap[StringTable.StringPool.GetString(1358563)], whereClause, SignatureStock.FieldsListForSelectRtrimNoBytes);
-                                        DataSet wildcardSet = TorlevikApi.Api.Zselect(Globals.RepDataValue, query, new TorlevikApi.TorlevikSqlParam("CODE_ART", typed, System.Data.SqlDbType.Char));
+                                        DataSet wildcardSet = MercatorApi.Api.Zselect(Globals.RepDataValue, query, new MercatorApi.MercatorSqlParam("CODE_ART", typed, System.Data.SqlDbType.Char));
                                         if (wildcardSet != null)
                                         {
                                             if (wildcardSet.Tables.Count > 0 && wildcardSet.Tables[0].Rows.Count > 0)
@@ -360,7 +360,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                     if (Globals.ParamsMap[StringTable.StringPool.GetString(1358920)] != StringTable.StringPool.GetString(10951))
                                     {
                                         string query = String.Format(StringTable.StringPool.GetString(1358939), whereClause, SignatureStock.FieldsListForSelectRtrimNoBytes);
-                                        DataSet wildcardSet = TorlevikApi.Api.Zselect(Globals.RepDataValue, query, new TorlevikApi.TorlevikSqlParam("CODE_ART", typed, System.Data.SqlDbType.Char));
+                                        DataSet wildcardSet = MercatorApi.Api.Zselect(Globals.RepDataValue, query, new MercatorApi.MercatorSqlParam("CODE_ART", typed, System.Data.SqlDbType.Char));
                                         if (wildcardSet != null)
                                         {
                                             if (wildcardSet.Tables.Count > 0 && wildcardSet.Tables[0].Rows.Count > 0)
@@ -504,15 +504,15 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 DataRow drChan = sigChan.Search(refChan, whereChan, OwnerForm);
                                 if (drChan != null)
                                 {
-                                    TorlevikApi.Api.SmartReplace(lineRow, "CHANTIER_CODE", drChan["REF_CHANTIER"]);
-                                    TorlevikApi.Api.SmartReplace(lineRow, "CHANTIER", drChan["DESIGNATION"]);
+                                    MercatorApi.Api.SmartReplace(lineRow, "CHANTIER_CODE", drChan["REF_CHANTIER"]);
+                                    MercatorApi.Api.SmartReplace(lineRow, "CHANTIER", drChan["DESIGNATION"]);
                                     Engine.Comment = drChan["REF_CHANTIER"].ToString();
                                     Engine.Memo = drChan["DESIGNATION"].ToString();
                                 }
                                 else
                                 {
-                                    TorlevikApi.Api.SmartReplace(lineRow, "CHANTIER_CODE", "");
-                                    TorlevikApi.Api.SmartReplace(lineRow, "CHANTIER", "");
+                                    MercatorApi.Api.SmartReplace(lineRow, "CHANTIER_CODE", "");
+                                    MercatorApi.Api.SmartReplace(lineRow, "CHANTIER", "");
                                     Engine.Comment = null;
                                     Engine.Memo = null;
                                     e.BlockEnterStop = true;
@@ -523,8 +523,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             }
                             else
                             {
-                                TorlevikApi.Api.SmartReplace(lineRow, "CHANTIER_CODE", "");
-                                TorlevikApi.Api.SmartReplace(lineRow, "CHANTIER", "");
+                                MercatorApi.Api.SmartReplace(lineRow, "CHANTIER_CODE", "");
+                                MercatorApi.Api.SmartReplace(lineRow, "CHANTIER", "");
                                 Engine.Comment = null;
                                 Engine.Memo = null;
                                 Engine.RaiseTargetSigValidated(sigChan, null, lineRow);
@@ -546,8 +546,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 DataRow drDepot = sigDepot.Search(refDepot, "", OwnerForm);
                                 if (drDepot != null)
                                 {
-                                    TorlevikApi.Api.SmartReplace(lineRow, "DEPOT_CODE", drDepot["REF_DEPOT"]);
-                                    TorlevikApi.Api.SmartReplace(lineRow, "DESIGN_DEPOT", drDepot["DESIGN_DEPOT"]);
+                                    MercatorApi.Api.SmartReplace(lineRow, "DEPOT_CODE", drDepot["REF_DEPOT"]);
+                                    MercatorApi.Api.SmartReplace(lineRow, "DESIGN_DEPOT", drDepot["DESIGN_DEPOT"]);
                                     // The depot code and label are copied into the engine's
                                     // BankCode and Currency. They are cleared whenever the depot
                                     // is not found or is emptied.
@@ -556,8 +556,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 }
                                 else
                                 {
-                                    TorlevikApi.Api.SmartReplace(lineRow, "DEPOT_CODE", "");
-                                    TorlevikApi.Api.SmartReplace(lineRow, "DESIGN_DEPOT", "");
+                                    MercatorApi.Api.SmartReplace(lineRow, "DEPOT_CODE", "");
+                                    MercatorApi.Api.SmartReplace(lineRow, "DESIGN_DEPOT", "");
                                     Engine.BankCode = null;
                                     Engine.Currency = null;
                                     e.BlockEnterStop = true;
@@ -566,8 +566,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             }
                             else
                             {
-                                TorlevikApi.Api.SmartReplace(lineRow, "DEPOT_CODE", "");
-                                TorlevikApi.Api.SmartReplace(lineRow, "DESIGN_DEPOT", "");
+                                MercatorApi.Api.SmartReplace(lineRow, "DEPOT_CODE", "");
+                                MercatorApi.Api.SmartReplace(lineRow, "DESIGN_DEPOT", "");
                                 Engine.BankCode = null;
                                 Engine.Currency = null;
                                 Engine.RaiseTargetSigValidated(sigDepot, null, lineRow);
@@ -589,21 +589,21 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 DataRow drPres = sigPres.Search(refPrestation, "", OwnerForm);
                                 if (drPres != null)
                                 {
-                                    TorlevikApi.Api.SmartReplace(lineRow, "REF_PRESTA", drPres["CODE_PRESTA"]);
-                                    TorlevikApi.Api.SmartReplace(lineRow, "PRESTATION", drPres["COMMENTAIRE"]);
+                                    MercatorApi.Api.SmartReplace(lineRow, "REF_PRESTA", drPres["CODE_PRESTA"]);
+                                    MercatorApi.Api.SmartReplace(lineRow, "PRESTATION", drPres["COMMENTAIRE"]);
                                 }
                                 else
                                 {
-                                    TorlevikApi.Api.SmartReplace(lineRow, "REF_PRESTA", "");
-                                    TorlevikApi.Api.SmartReplace(lineRow, "PRESTATION", "");
+                                    MercatorApi.Api.SmartReplace(lineRow, "REF_PRESTA", "");
+                                    MercatorApi.Api.SmartReplace(lineRow, "PRESTATION", "");
                                     e.BlockEnterStop = true;
                                 }
                                 Engine.RaiseTargetSigValidated(sigPres, drPres, lineRow);
                             }
                             else
                             {
-                                TorlevikApi.Api.SmartReplace(lineRow, "REF_PRESTA", "");
-                                TorlevikApi.Api.SmartReplace(lineRow, "PRESTATION", "");
+                                MercatorApi.Api.SmartReplace(lineRow, "REF_PRESTA", "");
+                                MercatorApi.Api.SmartReplace(lineRow, "PRESTATION", "");
                                 Engine.RaiseTargetSigValidated(sigPres, null, lineRow);
                             }
                             grid.EndEditCurrentRow();
@@ -623,21 +623,21 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 DataRow drFOU = sigFOU.Search(supplierCode, "", OwnerForm);
                                 if (drFOU != null)
                                 {
-                                    TorlevikApi.Api.SmartReplace(lineRow, "FOURNIS_CODE", drFOU["FOURNIS_CODE"]);
-                                    TorlevikApi.Api.SmartReplace(lineRow, "FOURNIS_LIB", drFOU["FOURNIS_LIB"]);
+                                    MercatorApi.Api.SmartReplace(lineRow, "FOURNIS_CODE", drFOU["FOURNIS_CODE"]);
+                                    MercatorApi.Api.SmartReplace(lineRow, "FOURNIS_LIB", drFOU["FOURNIS_LIB"]);
                                 }
                                 else
                                 {
-                                    TorlevikApi.Api.SmartReplace(lineRow, "FOURNIS_CODE", "");
-                                    TorlevikApi.Api.SmartReplace(lineRow, "FOURNIS_LIB", "");
+                                    MercatorApi.Api.SmartReplace(lineRow, "FOURNIS_CODE", "");
+                                    MercatorApi.Api.SmartReplace(lineRow, "FOURNIS_LIB", "");
                                     e.BlockEnterStop = true;
                                 }
                                 Engine.RaiseTargetSigValidated(sigFOU, drFOU, lineRow);
                             }
                             else
                             {
-                                TorlevikApi.Api.SmartReplace(lineRow, "FOURNIS_CODE", "");
-                                TorlevikApi.Api.SmartReplace(lineRow, "FOURNIS_LIB", "");
+                                MercatorApi.Api.SmartReplace(lineRow, "FOURNIS_CODE", "");
+                                MercatorApi.Api.SmartReplace(lineRow, "FOURNIS_LIB", "");
                                 Engine.RaiseTargetSigValidated(sigFOU, null, lineRow);
                             }
                             grid.EndEditCurrentRow();
@@ -680,7 +680,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                         // With an external account table, exactly one match is
                                         // filled directly. Several matches open a picker, and none
                                         // counts as not found.
-                                        DataRow[] dra = Globals.ExternalGenTable.Select(String.Format("N_COMPTE='{0}'", TorlevikApi.Api.UnquoteSql(accountCode)));
+                                        DataRow[] dra = Globals.ExternalGenTable.Select(String.Format("N_COMPTE='{0}'", MercatorApi.Api.UnquoteSql(accountCode)));
                                         if (dra.Length == 1)
                                         {
                                             grid.Rows[e.RowIndex].Cells["COMPTE" + Engine.TypeVA.ToString().ToLower()].Value = dra[0]["N_COMPTE"];
@@ -748,7 +748,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     {
                         // && binds tighter than ||. The column is accepted either by its exact
                         // name or by a 7-character name made of that prefix plus a trailing digit.
-                        if (grid.Columns[e.ColumnIndex].Name == StringTable.StringPool.GetString(139272) || grid.Columns[e.ColumnIndex].Name.StartsWith(StringTable.StringPool.GetString(139272)) && grid.Columns[e.ColumnIndex].Name.Length == 7 && TorlevikApi.Api.IsNumeric(TorlevikApi.Api.Right(grid.Columns[e.ColumnIndex].Name, 1)))
+                        if (grid.Columns[e.ColumnIndex].Name == StringTable.StringPool.GetString(139272) || grid.Columns[e.ColumnIndex].Name.StartsWith(StringTable.StringPool.GetString(139272)) && grid.Columns[e.ColumnIndex].Name.Length == 7 && MercatorApi.Api.IsNumeric(MercatorApi.Api.Right(grid.Columns[e.ColumnIndex].Name, 1)))
                         {
                             if (ClickedColumn == grid.Columns[e.ColumnIndex])
                             {
@@ -762,7 +762,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                     // A trailing digit of 0 fails the range check below, so such a
                                     // column is marked handled without any lookup. The index is
                                     // 1-based, and ExternalAnaTables is read at analyticIndex - 1.
-                                    analyticIndex = TorlevikApi.Api.ValSafeInt(TorlevikApi.Api.Right(grid.Columns[e.ColumnIndex].Name, 1));
+                                    analyticIndex = MercatorApi.Api.ValSafeInt(MercatorApi.Api.Right(grid.Columns[e.ColumnIndex].Name, 1));
                                 }
                                 if (analyticIndex > 0 && analyticIndex <= 9)
                                 {
@@ -786,7 +786,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                         }
                                         else if (Globals.ExternalAnaTables[analyticIndex - 1] != null)
                                         {
-                                            DataRow[] dra = Globals.ExternalAnaTables[analyticIndex - 1].Select(String.Format("N_COMPTE='{0}'", TorlevikApi.Api.UnquoteSql(vc)));
+                                            DataRow[] dra = Globals.ExternalAnaTables[analyticIndex - 1].Select(String.Format("N_COMPTE='{0}'", MercatorApi.Api.UnquoteSql(vc)));
                                             if (dra.Length == 1)
                                             {
                                                 grid.Rows[e.RowIndex].Cells[columnName].Value = dra[0]["N_COMPTE"];
@@ -966,7 +966,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 // The VAT code is matched in the engine's code table. TYPECODE is
                                 // copied to CODE_TVA01 only when it is below 90. Matched or not,
                                 // the column counts as handled.
-                                DataRow[] dra = Engine.COD_TVA.Select(String.Format("CODE_TVA='{0}'", TorlevikApi.Api.UnquoteSql(grid.Rows[e.RowIndex].Cells["CODE_TVA"].Value.ToString())));
+                                DataRow[] dra = Engine.COD_TVA.Select(String.Format("CODE_TVA='{0}'", MercatorApi.Api.UnquoteSql(grid.Rows[e.RowIndex].Cells["CODE_TVA"].Value.ToString())));
                                 if (dra.Length > 0)
                                 {
                                     if (Convert.ToInt32(dra[0]["TYPECODE"]) < 90)
@@ -988,7 +988,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     {
                         if (LinesTable.Columns.Contains(grid.Columns[e.ColumnIndex].DataPropertyName))
                         {
-                            if (TorlevikApi.Api.TypeIsNumeric(LinesTable.Columns[grid.Columns[e.ColumnIndex].DataPropertyName].DataType))
+                            if (MercatorApi.Api.TypeIsNumeric(LinesTable.Columns[grid.Columns[e.ColumnIndex].DataPropertyName].DataType))
                             {
                                 if (ClickedColumn == grid.Columns[e.ColumnIndex])
                                 {

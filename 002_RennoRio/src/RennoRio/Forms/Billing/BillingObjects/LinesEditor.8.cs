@@ -5,7 +5,6 @@ using DevComponents.DotNetBar;
 using DevComponents.AdvTree;
 
 using RennoRio.GridPro;
-using Odbc = TorlevikHtml.Odbc.TorlevikOdbcEngine;
 using RennoRio.Forms.Billing.BillingObjects;
 using RennoRio.MovableControls.Interfaces;
 
@@ -168,7 +167,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 {
                     dr_commande_from_ligne = FindParentRow(LinesTable.Rows[row_index]);
                     if (dr_commande_from_ligne != null)
-                        row_index = TorlevikApi.Api.DataRowIndexInDataTable(dr_commande_from_ligne);
+                        row_index = MercatorApi.Api.DataRowIndexInDataTable(dr_commande_from_ligne);
                 }
 
             }

@@ -824,7 +824,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
         /// </summary>
         protected void UpdateAmountsInPanel(int n_dec,
                                             double apayer,
-                                            _BaseClasses.MercatorLabelX labelDelta,
+                                            _BaseClasses.TorlevikLabelX labelDelta,
                                             TextBoxX textboxDelta,
                                             TextBoxX textboxDelta2,
                                             _BaseClasses.DoubleInputReadOnlyPro caisse)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Text;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using System.Windows.Forms;
 using RennoRio.Interfaces;
@@ -89,7 +89,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 				foreach (DataRow dr in Engine.PAIEM.Rows)
 					sbLib.Append((sbLib.Length > 0 ? " ; " : "") + dr["DescrPay"]);
 				captionLabel.Text = sbLib.ToString();
-				foreach (string key in TorlevikPayTerm.PayTerm.AllPayTerms)
+				foreach (string key in MercatorPayTerm.PayTerm.AllPayTerms)
 				{
 					if (Engine.PIEDS.Table.Columns.Contains(key))
 					{

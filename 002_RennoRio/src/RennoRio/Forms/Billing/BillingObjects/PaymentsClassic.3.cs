@@ -4,7 +4,6 @@ using System.Data;
 using System.ComponentModel;
 using RennoRio.MovableControls.Interfaces;
 using System.Windows.Forms;
-using MercatorComponents;
 using MercatorController;
 using MercatorApi;
 using MercatorPayTerm;

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using Dialogs2;
 using MercatorApi;
-using MercatorApi.Exceptions;
-using MercatorComponents;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio._BaseClasses;
 

@@ -16,54 +16,6 @@ namespace RennoRio.Forms.Billing.BillingObjects
     {
         private bool isInitialized;
         private IContainer components;
-        private PaymentComboBox firstPaymentLabel;
-        private PaymentComboBox secondPaymentLabel;
-        private PaymentComboBox thirdPaymentLabel;
-        private PaymentComboBox fourthPaymentLabel;
-        private PaymentComboBox fifthPaymentLabel;
-        private PaymentComboBox sixthPaymentLabel;
-        private PaymentComboBox seventhPaymentLabel;
-        private PaymentComboBox eighthPaymentLabel;
-        private PaymentComboBox ninthPaymentLabel;
-        private BindableDoubleInput amountDueInput;
-        private BindableDoubleInput feeInput;
-        private BindableDoubleInput taxInput;
-        private BindableDoubleInput surchargeInput;
-        private BindableDoubleInput roundingInput;
-        private BindableDoubleInput adjustmentInput;
-        private BindableDoubleInput creditInput;
-        private BindableDoubleInput balanceInput;
-        private BindableDoubleInput firstAmountInput;
-        private MercatorLine topLine;
-        private LabelX captionLabel;
-        private DoubleInputReadOnlyPro firstReadOnlyInput;
-        private Panel headerPanel;
-        private MercatorLine leftSeparator;
-        private Panel inputsPanel;
-        private Panel footerPanel;
-        private MercatorLine bottomLine;
-        private BindableComboBox firstCombo;
-        private BindableComboBox secondCombo;
-        private BindableComboBox thirdCombo;
-        private BindableComboBox fourthCombo;
-        private BindableComboBox fifthCombo;
-        private BindableComboBox sixthCombo;
-        private BindableComboBox seventhCombo;
-        private BindableComboBox eighthCombo;
-        private BindableComboBox ninthCombo;
-        private MercatorLabelX totalLabel;
-        private MercatorLine sideLine;
-        private BindableDoubleInput paidAmountInput;
-        private MercatorLine footerSeparator;
-        private DoubleInputReadOnlyPro cashRegisterInput;
-        private MercatorLabelX noteLabel;
-        private BindableDoubleInput changeInput;
-        private MercatorLabelX dueLabel;
-        private MercatorLabelX amountLabel;
-        private TextBoxX amountTextBox;
-        private TextBoxX remarkTextBox;
-        private BindableIntegerInput countInput;
-        private MercatorLabelX countLabel;
 
         public PaymentsClassic(Font font)
         {

@@ -6,13 +6,12 @@ using System.Text;
 using System.Windows.Forms;
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
-using DevComponents.DotNetBar.Editors;
 using DevComponents.DotNetBar.Validator;
 using DevComponents.Editors;
 using Dialogs2;
-using TorlevikApi;
-using TorlevikController;
-using TorlevikPayTerm;
+using MercatorApi;
+using MercatorController;
+using MercatorPayTerm;
 using RennoRio._BaseClasses;
 using RennoRio.MovableControls.Interfaces;
 
@@ -41,7 +40,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
         private RennoRio._BaseClasses.TextBoxX textPayString;
         private RennoRio._BaseClasses.TorlevikLabelX lblCash;
         private RennoRio._BaseClasses.TextBoxX textSumPay;
-        private RennoRio._BaseClasses.TorlevikLine torlevikLine1;
+        private RennoRio._BaseClasses.MercatorLine torlevikLine1;
         private RennoRio._BaseClasses.DoubleInputReadOnlyPro doubleInput1;
         private RennoRio._BaseClasses.TorlevikLabelX lblPayReceived;
         private RennoRio._BaseClasses.TorlevikLabelX lblDiff;
@@ -770,7 +769,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             this.textPayString = new RennoRio._BaseClasses.TextBoxX();
             this.lblCash = new RennoRio._BaseClasses.TorlevikLabelX();
             this.textSumPay = new RennoRio._BaseClasses.TextBoxX();
-            this.torlevikLine1 = new RennoRio._BaseClasses.TorlevikLine();
+            this.torlevikLine1 = new RennoRio._BaseClasses.MercatorLine();
             this.doubleInput1 = new RennoRio._BaseClasses.DoubleInputReadOnlyPro();
             this.lblPayReceived = new RennoRio._BaseClasses.TorlevikLabelX();
             this.secondInput = new RennoRio._BaseClasses.BindableDoubleInput();

@@ -209,7 +209,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
         /// </summary>
 		private void AfficheItems()
 		{
-			var sigStock = Sig._SigsStatic.SigByModule(Sig._SigEnum.STOCK);
+			var sigStock = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.STOCK);
 			if (_Items == null || _Items.Length == 0)
 				return;
 

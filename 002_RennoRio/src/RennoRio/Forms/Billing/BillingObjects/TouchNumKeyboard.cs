@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevComponents.DotNetBar.Keyboard;
-using TorlevikComponents;
 using RennoRio;
 using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;

@@ -1,6 +1,6 @@
 using Dialogs2;
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio;
 using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;
@@ -62,12 +62,12 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         // leaves the tooltip without a price.
                         if (rTarif != null && Globals.ParamsMap[StringPool.GetString(203914)] == StringPool.GetString(203931))
                         {
-                            Tooltip = TorlevikApi.Api.Transform(rTarif.PrixTi, Globals.PictBase) + StringPool.GetString(5243) + Globals.ParamsMap[StringPool.GetString(182119)];
+                            Tooltip = MercatorApi.Api.Transform(rTarif.PrixTi, Globals.PictBase) + StringPool.GetString(5243) + Globals.ParamsMap[StringPool.GetString(182119)];
                         }
                         // tarif HT
                         else if (rTarif != null && Globals.ParamsMap[StringPool.GetString(203914)] == StringPool.GetString(203936))
                         {
-                            Tooltip = TorlevikApi.Api.Transform(rTarif.PrixHt, Globals.PictBase) + StringPool.GetString(5243) + Globals.ParamsMap[StringPool.GetString(182119)];
+                            Tooltip = MercatorApi.Api.Transform(rTarif.PrixHt, Globals.PictBase) + StringPool.GetString(5243) + Globals.ParamsMap[StringPool.GetString(182119)];
                         }
                     }
                 }
@@ -82,7 +82,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         // An empty configured folder falls back to the default folder under
                         // RepDataValue, same as a missing key; AddBS is applied only to the
                         // configured path.
-                        cheminAbsolu = (Globals.ParamsMap[StringPool.GetString(672886)] != "") ? TorlevikApi.Api.AddBS(Globals.ParamsMap[StringPool.GetString(672886)]) : Globals.RepDataValue + StringPool.GetString(672901);
+                        cheminAbsolu = (Globals.ParamsMap[StringPool.GetString(672886)] != "") ? MercatorApi.Api.AddBS(Globals.ParamsMap[StringPool.GetString(672886)]) : Globals.RepDataValue + StringPool.GetString(672901);
                     }
                     else
                     {
@@ -102,7 +102,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         // on essaye de lire le fichier comme image du bouton
                         try
                         {
-                            this.Image = RennoRio._BaseClasses.TorlevikPictureBox.LoadImageFile(fichierAbsolu);
+                            this.Image = RennoRio._BaseClasses.MercatorPictureBox.LoadImageFile(fichierAbsolu);
                         }
                         // en cas d'échec, on remet le texte du bouton
                         catch
@@ -295,7 +295,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // construction; later instances reuse it without rechecking the field.
             if (TouchSelector._stockFilterState == CheckState.Indeterminate)
             {
-                if (TorlevikApi.Api.ZfieldExists(StringPool.GetString(628509), StringPool.GetString(860236)))
+                if (MercatorApi.Api.ZfieldExists(StringPool.GetString(628509), StringPool.GetString(860236)))
                 {
                     TouchSelector._stockFilterState = CheckState.Checked;
                 } else
@@ -527,7 +527,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // The clause is passed twice, once with a substitution applied, so the query can use
             // it in two places with different wording.
             string strSql = string.Format(StringPool.GetString(855292), Globals.Langue, strWhere.Replace(StringPool.GetString(716892), StringPool.GetString(368463)), strWhere);
-            DataSet _ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, strSql);
+            DataSet _ds = MercatorApi.Api.Zselect(Globals.RepDataValue, strSql);
             // A failed query leaves the current buttons on screen unchanged.
             if (_ds == null)
                 return;
@@ -707,7 +707,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 return;
             }
 
-            DataSet _ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, strSql, new TorlevikApi.TorlevikSqlParam(StringPool.GetString(30963), sId, SqlDbType.Char));
+            DataSet _ds = MercatorApi.Api.Zselect(Globals.RepDataValue, strSql, new MercatorApi.MercatorSqlParam(StringPool.GetString(30963), sId, SqlDbType.Char));
             if (_ds == null)
                 return;
 

@@ -1,5 +1,4 @@
 namespace RennoRio.Forms.Booking.BookingClasses {
-	using DevExpress.XtraTreeList;
 
 	/// <summary>
 	/// Param opens the booking form on settings rather than on an entry.

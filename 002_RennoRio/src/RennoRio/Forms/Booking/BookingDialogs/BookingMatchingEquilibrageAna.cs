@@ -11,7 +11,6 @@ using System.ComponentModel;
 using RennoRio._BaseClasses;
 using System.Drawing;
 
-using _Divers = RennoRio.Divers;
 using Dialogs2;
 
 #endregion

@@ -264,14 +264,14 @@ namespace RennoRio.Forms.Booking.BookingObjects
         private void HandleComboKeyPress(object sender, KeyPressEventArgs e)
         {
             var Cbo = (DevComponents.DotNetBar.Controls.ComboBoxEx)sender;
-            if(Cbo.DataSource is System.Collections.Generic.List<_BaseClasses.MercatorComboItem>)
+            if(Cbo.DataSource is System.Collections.Generic.List<_BaseClasses.TorlevikComboItem>)
             {
                 // The quick pick by letter or number applies only to a three-item list. A key
                 // matching an item's description, uppercased, or its ByteNumber sets the account
                 // number and jumps to DESCRIPTION.
-                if(((System.Collections.Generic.List<_BaseClasses.MercatorComboItem>)Cbo.DataSource).Count == 3)
+                if(((System.Collections.Generic.List<_BaseClasses.TorlevikComboItem>)Cbo.DataSource).Count == 3)
                 {
-                    foreach(_BaseClasses.MercatorComboItem Item in (System.Collections.Generic.List<_BaseClasses.MercatorComboItem>)Cbo.DataSource)
+                    foreach(_BaseClasses.TorlevikComboItem Item in (System.Collections.Generic.List<_BaseClasses.TorlevikComboItem>)Cbo.DataSource)
                     {
                         if(e.KeyChar.ToString().ToUpper() == Item.Description || e.KeyChar.ToString() == Item.ByteNumber.ToString())
                         {

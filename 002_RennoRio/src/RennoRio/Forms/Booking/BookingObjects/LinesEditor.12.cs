@@ -6,8 +6,8 @@ using System;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio.MovableControls.Interfaces;
 
 #endregion

@@ -5,22 +5,9 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using RennoRio.Engine.Cpta;
-using RennoRio.Forms.Financial.ThirdPartyRegister;
-using RennoRio.Forms.Financial;
 using RennoRio.GridPro;
 using RennoRio.MovableControls.Interfaces;
-using RennoRio.Printing.Cpta;
-using RennoRio.Printing;
-using RennoRio.SpreadSheets;
-using RennoRio.Dal.Objects.Cpta.Booking;
-using RennoRio.Popup;
-using RennoRio.GridGen.Interfaces;
 using RennoRio.MovableControls;
-using RennoRio.Dal.Objects.Cpta;
-using RennoRio.Forms.Settings.Graphic;
-using RennoRio.Extensions;
-using RennoRio.GridGen;
-using RennoRio.Dal;
 
 
 namespace RennoRio.Forms.Booking.BookingObjects

@@ -9,9 +9,10 @@ using System.Drawing;
 using System.Drawing.Text;
 using RennoRio.MovableControls;
 using RennoRio._BaseClasses;
-using TorlevikApi;
+using FieldDescriptor = RennoRio.Engine.Cpta.Tools.FieldDescriptor;
+using MercatorApi;
 using RennoRio.MovableControls.Tools;
-using TorlevikController;
+using MercatorController;
 using RennoRio.GridPro;
 using RennoRio.Engine.Cpta.Tools;
 
@@ -434,7 +435,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 									// localized labels, so reordering the label string changes the
 									// stored values.
 									short i = 1;
-									string[] itemsString = TorlevikApi.Api.Iif_langue(Globals.Langue, "A moi,A lui,A eux", "My self,Him,Them", "Aan mij,Aan hem,Aan ze").Split(',');
+									string[] itemsString = MercatorApi.Api.Iif_langue(Globals.Langue, "A moi,A lui,A eux", "My self,Him,Them", "Aan mij,Aan hem,Aan ze").Split(',');
 									foreach (string currItemString in itemsString)
 									{
 										comboItemList.Add(new TorlevikComboItem(currItemString, i));

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Text;
 using System.ComponentModel;
 using System.Windows.Forms;
-using MercatorDal;
 using MercatorController;
 using RennoRio.Sig;
 using Serveur;

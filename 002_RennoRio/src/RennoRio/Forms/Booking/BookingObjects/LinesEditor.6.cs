@@ -1,9 +1,9 @@
 namespace RennoRio.Forms.Booking.BookingObjects
 {
-    using TorlevikApi;
-    using TorlevikComponents;
-    using TorlevikController;
-    using TorlevikTunnel;
+    using MercatorApi;
+    using MercatorController;
+    using Globals = RennoRio.Globals;
+    using MercatorTunnel;
     using RennoRio;
     using RennoRio.Engine.Cpta;
     using RennoRio.Forms.Hist;
@@ -38,20 +38,20 @@ namespace RennoRio.Forms.Booking.BookingObjects
                     {
                         if (booking.ShowDialog(Globals.iw) == DialogResult.OK)
                         {
-                            DataSet data = TorlevikApi.Api.Zselect(Globals.RepData, booking.whereClause);
+                            DataSet data = MercatorApi.Api.Zselect(Globals.RepData, booking.whereClause);
                             if (data != null)
                             {
                                 // An empty result stops with a message instead of opening an empty
                                 // picker.
                                 if (data.Tables[0].Rows.Count == 0)
                                 {
-                                    Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, 7));
+                                    Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 7));
                                 }
                                 else
                                 {
                                     // Trailing spaces are trimmed before display so that
                                     // fixed-width char values compare and show correctly.
-                                    TorlevikApi.Api.TrimEndDataTable(data.Tables[0]);
+                                    MercatorApi.Api.TrimEndDataTable(data.Tables[0]);
                                     using (HistSearchBooking booking2 = new HistSearchBooking(data.Tables[0], booking.whereClause, true))
                                     {
                                         // The marker-replacement choice made in the first dialog
@@ -99,7 +99,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
             dictionary.Add(StringTable.StringPool.GetString(26547), this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(26547)]);
             dictionary.Add(StringTable.StringPool.GetString(23601), this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(23601)]);
             dictionary.Add(StringTable.StringPool.GetString(26560), this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(26560)]);
-            dictionary.Add(StringTable.StringPool.GetString(27911), TorlevikApi.Api.Ident());
+            dictionary.Add(StringTable.StringPool.GetString(27911), MercatorApi.Api.Ident());
             dictionary.Add(StringTable.StringPool.GetString(30311), false);
             if ((this.bookingEngine.AccountCode != null) && (this.bookingEngine.ReportTitle != null))
             {
@@ -107,7 +107,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 dictionary.Add(StringTable.StringPool.GetString(71970), this.bookingEngine.ReportTitle);
                 if (Globals.OptionsValue.Contains(StringTable.StringPool.GetString(46543)) && !string.IsNullOrEmpty(this.bookingEngine.AccountCode))
                 {
-                    DataSet data = TorlevikApi.Api.Zselect(Globals.RepDataValue, StringTable.StringPool.GetString(1440145), new TorlevikApi.TorlevikSqlParam[] { new TorlevikApi.TorlevikSqlParam(StringTable.StringPool.GetString(27559), this.bookingEngine.AccountCode, SqlDbType.Char) });
+                    DataSet data = MercatorApi.Api.Zselect(Globals.RepDataValue, StringTable.StringPool.GetString(1440145), new MercatorApi.MercatorSqlParam[] { new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(27559), this.bookingEngine.AccountCode, SqlDbType.Char) });
                     if (data != null)
                     {
                         if (data.Tables[0].Rows.Count > 0)
@@ -153,7 +153,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
             }
             // The client code is passed on only when it exists among the tax codes, which the
             // amount split below relies on.
-            if (((this.bookingEngine.ClientCode != null) && (this.bookingEngine.TVACODES != null)) && (this.bookingEngine.TVACODES.Select(string.Format(StringTable.StringPool.GetString(72234), TorlevikApi.Api.UnquoteSql(this.bookingEngine.ClientCode))).Length > 0))
+            if (((this.bookingEngine.ClientCode != null) && (this.bookingEngine.TVACODES != null)) && (this.bookingEngine.TVACODES.Select(string.Format(StringTable.StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(this.bookingEngine.ClientCode))).Length > 0))
             {
                 dictionary.Add(StringTable.StringPool.GetString(61836), this.bookingEngine.ClientCode);
             }
@@ -213,7 +213,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 // otherwise the rate stays 0 and the whole amount becomes net with zero tax.
                 if (dictionary.ContainsKey(StringTable.StringPool.GetString(61836)))
                 {
-                    DataRow[] rowArray = this.bookingEngine.TVACODES.Select(string.Format(StringTable.StringPool.GetString(72234), TorlevikApi.Api.UnquoteSql(this.bookingEngine.ClientCode)));
+                    DataRow[] rowArray = this.bookingEngine.TVACODES.Select(string.Format(StringTable.StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(this.bookingEngine.ClientCode)));
                     if (rowArray.Length > 0)
                     {
                         num3 = Convert.ToDouble(rowArray[0][StringTable.StringPool.GetString(72325)]);
@@ -266,33 +266,33 @@ namespace RennoRio.Forms.Booking.BookingObjects
             int num6 = Convert.ToInt32(this.bookingEngine.SEQUENC[StringTable.StringPool.GetString(30371)]);
             if (num6 == 2)
             {
-                dictionary.Add(StringTable.StringPool.GetString(30386), TorlevikApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
             }
             else
             {
                 if (((num6 == 3) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), TorlevikApi.Api.Left(this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
                 }
                 else if (((num6 == 3) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), TorlevikApi.Api.Left(this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
                 }
                 else if (((num6 == 4) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), TorlevikApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
                 }
                 else if (((num6 == 4) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), TorlevikApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
                 }
                 else if (((num6 == 5) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), TorlevikApi.Api.Left(this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
                 }
                 else if (((num6 == 5) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), TorlevikApi.Api.Left(this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
                 }
             }
             if (this.grid.Columns.Contains(StringTable.StringPool.GetString(33195)))

@@ -31,7 +31,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 {
                     // Mode 2 or lower always looks up general accounts; higher modes pick the
                     // lookup from the row's TYPECOMPT.
-                    SigBase _ = Mode <= 2 ? _SigsStatic.SigByModule(Sig._SigEnum.GEN) : _SigsStatic.SigByAccountType(Convert.ToInt32(this.grid.Rows[e.RowIndex].Cells["TYPECOMPT"].Value));
+                    SigBase _ = Mode <= 2 ? _SigsStatic.SigByModule(RennoRio.Sig._SigEnum.GEN) : _SigsStatic.SigByAccountType(Convert.ToInt32(this.grid.Rows[e.RowIndex].Cells["TYPECOMPT"].Value));
                     if (this.grid.Rows[e.RowIndex].Cells["AUXILIAIRE"].Value.ToString().Trim() == "")
                     {
                         // The lookup runs only when both the grid and the AUXILIAIRE cell are
@@ -52,7 +52,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
             {
                 if (this.grid.Columns.Contains(this.grid.Columns[e.ColumnIndex].Name.Replace("CODECOMPT", "AUX")))
                 {
-                    SigBase _ = _SigsStatic.SigByModule(Sig._SigEnum.ANA);
+                    SigBase _ = _SigsStatic.SigByModule(RennoRio.Sig._SigEnum.ANA);
                     string auxcol = this.grid.Columns[e.ColumnIndex].Name.Replace("CODECOMPT", "AUX");
                     // The axis number is the last character of the column name, so this holds only
                     // for axes 1 to 9. CODECOMPT_3 pairs with AUX3 and ENABLE3.
@@ -80,7 +80,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
             {
                 if (this.grid.Columns.Contains("AFFAIRE"))
                 {
-                    SigBase _ = RennoRio.Sig._SigsStatic.SigByModule(Sig._SigEnum.PROJ);
+                    SigBase _ = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.PROJ);
                     if (this.grid.Rows[e.RowIndex].Cells["AFFAIRE"].Value.ToString().Trim() == "")
                     {
                         if (this.grid.ReadOnly)
@@ -115,7 +115,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
             {
                 if (this.grid.Columns.Contains("DESTID"))
                 {
-                    SigBase _ = RennoRio.Sig._SigsStatic.SigByModule(Sig._SigEnum.DEST);
+                    SigBase _ = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.DEST);
                     if (this.grid.Rows[e.RowIndex].Cells["DESTID"].Value.ToString().Trim() == "")
                     {
                         if (this.grid.ReadOnly)

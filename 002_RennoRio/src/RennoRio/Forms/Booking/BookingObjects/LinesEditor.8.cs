@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 
-using TorlevikApi;
+using MercatorApi;
 
-using TorlevikComponents;
 
-using RennoRio.Engine.Banqb;
 
 using RennoRio.Engine.Cpta;
 
@@ -231,7 +229,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 
             // Without unsaved changes, only the working copies are dropped and LIGNES_C_ANA keeps
             // its earlier rows.
-            if (!anaControl.hasUnsavedChanges)
+            if (!anaControl.IsModified)
             {
                 // On efface les données dans lignes_ANA créées au premier affichage coté client.                    
                 for (var i = 1; i <= 9; i++)

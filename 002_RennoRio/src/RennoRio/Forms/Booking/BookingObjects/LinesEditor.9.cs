@@ -8,18 +8,8 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar.Controls;
 using Dialogs2;
 using MercatorApi;
-using MercatorComponents;
-using MercatorComponents.Objects;
-using MercatorComponents.Objects.Rates;
-using MercatorComponents.WebObjects;
 using MercatorTunnel;
-using RennoRio.Forms.BookingQuoteGenerator;
-using RennoRio.Forms.BookingQuoteGenerator.Objects;
-using RennoRio.Forms.FlightBooking;
-using RennoRio.Forms.Settings;
 using RennoRio.GridPro;
-using RennoRio.GridPro.CustomControls;
-using RennoRio.GridPro.CustomControls.Interfaces;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Text;
-using StringPool = Dialogs2.StringPool;
 
 namespace RennoRio.Forms.Booking.BookingObjects
 {

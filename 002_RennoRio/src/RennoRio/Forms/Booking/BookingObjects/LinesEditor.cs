@@ -1,7 +1,5 @@
 namespace RennoRio.Forms.Booking.BookingObjects
 {
-    using RennoRio._BaseClasses.Button;
-    using RennoRio.Drawing.Charms;
     using RennoRio.Forms.Booking.BookingClasses;
     using RennoRio.GridPro;
     using System;
@@ -9,7 +7,6 @@ namespace RennoRio.Forms.Booking.BookingObjects
     using System.ComponentModel;
     using System.Data;
     using System.Drawing;
-    using System.MercatorFunctions;
     using System.Reflection;
     using System.Resources;
     using System.Windows.Forms;
@@ -17,7 +14,6 @@ namespace RennoRio.Forms.Booking.BookingObjects
     using RennoRio._BaseClasses;
     using RennoRio.Engine;
     using RennoRio.Engine.Cpta;
-    using RennoRio.Forms.Booking.BookingObjects._BaseClasses;
     using RennoRio.MovableControls;
     using RennoRio.MovableControls.Interfaces;
     using RennoRio.MovableControls.Tools;

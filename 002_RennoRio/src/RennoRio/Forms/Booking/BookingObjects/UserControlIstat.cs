@@ -2,7 +2,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 {
     using DevComponents.DotNetBar;
     using DevComponents.DotNetBar.Controls;
-    using TorlevikApi;
+    using MercatorApi;
     using RennoRio;
     using RennoRio._BaseClasses;
     using RennoRio.Engine.Cpta;
@@ -198,7 +198,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                                 // The typed text goes in as a LIKE pattern, so wildcard characters
                                 // in the code can match several rows and lead to the pick list
                                 // below; an exact code matches one row and is copied directly.
-                                DataSet set = Api.Zselect(Globals.RepData, "SELECT dbo.codk_cols_verbose.c_code, dbo.codk_cols_verbose.c_libelle, dbo.codk_cols_verbose.f_col1 FROM dbo.codk_cols_verbose WHERE dbo.codk_cols_verbose.c_langue = @c_langue AND (dbo.codk_cols_verbose.c_code LIKE @c_code)", new TorlevikSqlParam[] { new TorlevikSqlParam("@c_langue", Globals.Langue), new TorlevikSqlParam("@c_code", str) });
+                                DataSet set = Api.Zselect(Globals.RepData, "SELECT dbo.codk_cols_verbose.c_code, dbo.codk_cols_verbose.c_libelle, dbo.codk_cols_verbose.f_col1 FROM dbo.codk_cols_verbose WHERE dbo.codk_cols_verbose.c_langue = @c_langue AND (dbo.codk_cols_verbose.c_code LIKE @c_code)", new MercatorSqlParam[] { new MercatorSqlParam("@c_langue", Globals.Langue), new MercatorSqlParam("@c_code", str) });
                                 if (set == null)
                                 {
                                     this.copyXcodeContentToRow(e.RowIndex, null);

@@ -26,7 +26,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
 		private RennoRio._BaseClasses.MercatorLine separatorLine;
 		internal System.Windows.Forms.Panel BottomPanel;
 		internal RennoRio._BaseClasses.BindableDoubleInput TotalInput;
-		internal RennoRio._BaseClasses.MercatorLabelX TitleLabel;
+		internal RennoRio._BaseClasses.TorlevikLabelX TitleLabel;
 		public CoupuresPanel()
 		{
 			InitializeComponent();
@@ -301,7 +301,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
 			BottomPanel = new System.Windows.Forms.Panel();
 			separatorLine = new RennoRio._BaseClasses.MercatorLine();
 			TotalInput = new RennoRio._BaseClasses.BindableDoubleInput();
-			TitleLabel = new RennoRio._BaseClasses.MercatorLabelX();
+			TitleLabel = new RennoRio._BaseClasses.TorlevikLabelX();
 			OkButton = new DevComponents.DotNetBar.ButtonX();
 			cutsGrid = new RennoRio.GridPro.DataGridViewXPro(components);
 			BottomPanel.SuspendLayout();

@@ -1,13 +1,5 @@
 using System;
 using System.Windows.Forms;
-using StdPlatform;
-using StdSql;
-using StdData;
-using StdMessages;
-using StdExe;
-using RennoRio.Princ;
-using StdExtensions;
-using StdIExtensions;
 
 namespace RennoRio.Forms.Gescom.GescomClasses
 {

@@ -1,14 +1,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using StdPlatform;
-using StdSql;
-using StdData;
-using StdMessages;
-using StdExe;
-using RennoRio.Princ;
-using StdExtensions;
-using StdIExtensions;
 
 namespace RennoRio.Forms.Gescom.GescomClasses
 {

@@ -20,7 +20,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
         private System.Windows.Forms.SplitContainer splitContainer1;
         private RennoRio._BaseClasses.LabelX labelX1;
         internal RennoRio.GridPro.DataGridViewXPro linesGrid;
-        private RennoRio._BaseClasses.MercatorLabelX labelX2;
+        private RennoRio._BaseClasses.TorlevikLabelX labelX2;
         internal RennoRio._BaseClasses.BindableIntegerInput countInput;
 
         public GescomCashDepositBankRemittingLignes()
@@ -362,7 +362,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.linesGrid = new RennoRio.GridPro.DataGridViewXPro(this.components);
-            this.labelX2 = new RennoRio._BaseClasses.MercatorLabelX();
+            this.labelX2 = new RennoRio._BaseClasses.TorlevikLabelX();
             this.countInput = new RennoRio._BaseClasses.BindableIntegerInput();
             this.labelX1 = new RennoRio._BaseClasses.LabelX();
             this.splitContainer1.Panel1.SuspendLayout();

@@ -6,7 +6,8 @@ namespace RennoRio.Forms.Gescom.GescomClasses
     using System.Drawing;
     using System.Windows.Forms;
     using Dialogs2;
-    using TorlevikController;
+    using MercatorController;
+    using Globals = RennoRio.Globals;
     using RennoRio._BaseClasses;
 
     [ToolboxItem(false)]
@@ -52,12 +53,12 @@ namespace RennoRio.Forms.Gescom.GescomClasses
             remittanceData = ds;
             // Takes the first category whose code matches the till parameter; if none matches,
             // results is empty and results[0] throws.
-            DataRow[] results = remittanceData.Tables["cashCategories"].Select(string.Format("code = {0}", TorlevikApi.Api.UnquoteSql(Globals.ParamsMap["caisse"])));
+            DataRow[] results = remittanceData.Tables["cashCategories"].Select(string.Format("code = {0}", MercatorApi.Api.UnquoteSql(Globals.ParamsMap["caisse"])));
             this.lineCount = Convert.ToInt32(results[0]["decimales"]);
             // Display mask derived from the till's decimal count: 2 gives "1." + "0" + "00" =
             // "1.000", and 0 gives "1.".
-            this.lineCountText = "1." + TorlevikApi.Api.Iif(lineCount > 0, "0", "") +
-                                 TorlevikApi.Api.Replicate("0", this.lineCount);
+            this.lineCountText = "1." + MercatorApi.Api.Iif(lineCount > 0, "0", "") +
+                                 MercatorApi.Api.Replicate("0", this.lineCount);
             int iToDateDefaultTemplate = 1;
             // Template 1 is the default; the parameter can override it only from version 860 on,
             // and a value that fails to parse leaves 0 in place of 1.
@@ -464,7 +465,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
             {
                 lineCode = i;
                 lineSign = dec;
-                lineDisplay = "1." + TorlevikApi.Api.Iif(dec > 0, "0", "") + TorlevikApi.Api.Replicate("0", dec);
+                lineDisplay = "1." + MercatorApi.Api.Iif(dec > 0, "0", "") + MercatorApi.Api.Replicate("0", dec);
             }
         }
 

@@ -4,7 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.ComponentModel;
 using DevComponents.DotNetBar.Controls;
-using TorlevikController;
+using MercatorController;
 
 namespace RennoRio.Forms.Gescom.GescomClasses
 {
@@ -52,8 +52,8 @@ namespace RennoRio.Forms.Gescom.GescomClasses
             InitializeComponent();
             // An empty DEPOT_ID drops the WHERE clause and lists every register. Otherwise single
             // quotes are doubled so the store id stays inside the SQL literal.
-            string cmd = "SELECT * FROM GESCAISSES " + TorlevikApi.Api.Iif(Globals.CurrentUser["DEPOT_ID"].ToString() != "", "WHERE MAGASIN='" + Globals.CurrentUser["DEPOT_ID"].ToString().Replace("'", "''") + "'", "") + " ORDER BY NO_CAISSE";
-            DataSet ddDepot = TorlevikApi.Api.Zselect(Globals.RepDataValue, cmd);
+            string cmd = "SELECT * FROM GESCAISSES " + MercatorApi.Api.Iif(Globals.CurrentUser["DEPOT_ID"].ToString() != "", "WHERE MAGASIN='" + Globals.CurrentUser["DEPOT_ID"].ToString().Replace("'", "''") + "'", "") + " ORDER BY NO_CAISSE";
+            DataSet ddDepot = MercatorApi.Api.Zselect(Globals.RepDataValue, cmd);
             DataTable cashTable;
 
             // When the query returns null, a one-row fallback table is built with the same
@@ -63,12 +63,12 @@ namespace RennoRio.Forms.Gescom.GescomClasses
                 cashTable = new DataTable();
                 var valueColumn = cashTable.Columns.Add("Value", typeof(string));
                 cashTable.Columns.Add("Text", typeof(string));
-                var defaultRow = cashTable.Rows.Add(new string[] { Globals.DepotDefault, (Globals.DepotDefCustom != Globals.DepotDefault ? TorlevikController.xFunctions.xLookUpString("LIBELLE", "GESDEPOTS", Globals.DepotDefCustom, "CODE_DEPOT") : Globals.DepotDefaultName)});
+                var defaultRow = cashTable.Rows.Add(new string[] { Globals.DepotDefault, (Globals.DepotDefCustom != Globals.DepotDefault ? MercatorController.xFunctions.xLookUpString("LIBELLE", "GESDEPOTS", Globals.DepotDefCustom, "CODE_DEPOT") : Globals.DepotDefaultName)});
             }
             else
             {
                 cashTable = ddDepot.Tables[0];
-                TorlevikApi.Api.TrimEndDataTable(cashTable);
+                MercatorApi.Api.TrimEndDataTable(cashTable);
             }
 
             // DisplayMember and ValueMember are set before DataSource, so the combo box is bound

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 
 using System.Data;
 using System.Drawing.Printing;
@@ -11,17 +11,15 @@ using System.Drawing.Printing;
 using RennoRio._BaseClasses;
 using RennoRio.Forms.Gescom;
 using RennoRio.Engine.Gescom;
-using RennoRio.Forms.Prog;
 
 
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms.Hist;
 using RennoRio.Forms.Hist.HistDialogs;
 
 using RennoRio.ICustomizers;
-using RennoRio.Customizers;
 
 namespace RennoRio.Forms.Gescom.GescomDialogs
 {
@@ -60,8 +58,8 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         protected RennoRio._BaseClasses.LabelX labelSequencDest;
         internal BindableComboTree OrigSequenceTree;
         internal BindableComboTree DestSequenceTree;
-        internal TorlevikDateTimeInput DateEndPicker;
-        internal TorlevikDateTimeInput DateStartPicker;
+        internal MercatorDateTimeInput DateEndPicker;
+        internal MercatorDateTimeInput DateStartPicker;
         internal Integer64InputReadOnlyPro DocMinInput;
         internal Integer64InputReadOnlyPro DocMaxInput;
 
@@ -217,11 +215,11 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         {
             get { return DestSequenceTree; }
         }
-        public TorlevikDateTimeInput DateTimeInput1
+        public MercatorDateTimeInput DateTimeInput1
         {
             get { return DateStartPicker; }
         }
-        public TorlevikDateTimeInput DateTimeInput2
+        public MercatorDateTimeInput DateTimeInput2
         {
             get { return DateEndPicker; }
         }
@@ -244,7 +242,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             AdjustHeightForVfp();
             OrigSequenceTree.ValueMember = "R_CODEOLD";
             OrigSequenceTree.DisplayMembers = "NAME;R_TIERS";
-            OrigSequenceTree.DataSource = TorlevikApi.Api.DataTableFilter(dt_sequenc, "[INDEX]=" + (_typeVAorig == TypeVAEnum.ttVente ? 1 : 2) + " AND R_CODEOLD=" + _typeSequencOrig.ToString());
+            OrigSequenceTree.DataSource = MercatorApi.Api.DataTableFilter(dt_sequenc, "[INDEX]=" + (_typeVAorig == TypeVAEnum.ttVente ? 1 : 2) + " AND R_CODEOLD=" + _typeSequencOrig.ToString());
             OrigSequenceTree.AdvTree.Columns[0].Width.Absolute = 50;
             // The second column takes the rest of the width, leaving 35 px for the drop-down
             // button and border. For example, a 291-wide tree gets 291-50-35 = 206.
@@ -254,7 +252,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 
             DestSequenceTree.ValueMember = "R_CODEOLD";
             DestSequenceTree.DisplayMembers = "NAME;R_TIERS";
-            DestSequenceTree.DataSource = TorlevikApi.Api.DataTableFilter(dt_sequenc, "[INDEX]=" + (_typeVAdest == TypeVAEnum.ttVente ? 1 : 2) + " AND R_CODEOLD=" + _typeSequencDest.ToString());
+            DestSequenceTree.DataSource = MercatorApi.Api.DataTableFilter(dt_sequenc, "[INDEX]=" + (_typeVAdest == TypeVAEnum.ttVente ? 1 : 2) + " AND R_CODEOLD=" + _typeSequencDest.ToString());
             DestSequenceTree.AdvTree.Columns[0].Width.Absolute = 50;
             DestSequenceTree.AdvTree.Columns[1].Width.Absolute = DestSequenceTree.Width - DestSequenceTree.AdvTree.Columns[0].Width.Absolute - 35;
             DestSequenceTree.AdvTree.Columns[0].Text = _Divers.Iif_langue(Globals.Langue, Dialogs2.StringPool.GetString(694317), Dialogs2.StringPool.GetString(694330), Dialogs2.StringPool.GetString(694330));
@@ -455,8 +453,8 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             this.ButtonOk = new DevComponents.DotNetBar.ButtonX();
             this.labelDocuments = new RennoRio._BaseClasses.LabelX();
             this.labelDates = new RennoRio._BaseClasses.LabelX();
-            this.DateEndPicker = new RennoRio._BaseClasses.TorlevikDateTimeInput();
-            this.DateStartPicker = new RennoRio._BaseClasses.TorlevikDateTimeInput();
+            this.DateEndPicker = new RennoRio._BaseClasses.MercatorDateTimeInput();
+            this.DateStartPicker = new RennoRio._BaseClasses.MercatorDateTimeInput();
             this.listDates = new RennoRio._BaseClasses.ListDates();
             this.labelSequencOrig = new RennoRio._BaseClasses.LabelX();
             this.DocMinInput = new RennoRio._BaseClasses.Integer64InputReadOnlyPro();

@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using RennoRio._BaseClasses;
-using RennoRio.Enumerations;
+using LabelX = RennoRio._BaseClasses.LabelX;
 
 namespace RennoRio.Forms.Gescom.GescomDialogs
 {

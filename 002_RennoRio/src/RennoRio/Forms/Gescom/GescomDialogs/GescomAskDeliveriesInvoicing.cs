@@ -59,7 +59,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 		/// Result is set only when OK succeeds and stays null after a cancel.
 		/// </summary>
 		internal GescomAskDeliveriesInvoicingRet Result;
-		Billing.TypeVAEnum _typeVA;
+		RennoRio.Engine.Gescom.Billing.TypeVAEnum _typeVA;
 		private System.ComponentModel.IContainer components = null;
 		private GescomAskDeliveriesInvoicingPanel _gescomAskDeliveriesInvoicingPanel1;
 
@@ -85,9 +85,9 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 		public RennoRio._BaseClasses.BindableCheckBox CheckBoxNoComment { get { return this._gescomAskDeliveriesInvoicingPanel1.SubordinateDatesCheckBox; } }
 		public RennoRio.Engine.Gescom.Billing.TypeVAEnum TypeVA { get { return this._typeVA; } }
 
-		private static string getTitle(Billing.TypeVAEnum typeVA)
+		private static string getTitle(RennoRio.Engine.Gescom.Billing.TypeVAEnum typeVA)
 		{
-			if (typeVA == Billing.TypeVAEnum.Purchase)
+			if (typeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase)
 				return _Divers.Iif_langue(Globals.Langue, "Sélection des Bons d'achat à facturer", "Select purchase delivery notes to be invoiced", "Selección de albaranes a facturar");
 			else
 				return _Divers.Iif_langue(Globals.Langue, "Sélection des Bons de livraison à facturer",
@@ -103,7 +103,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 
 			Engine.Gescom.Billing engineBilling;
 
-			if (_typeVA == Billing.TypeVAEnum.VENTE)
+			if (_typeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.VENTE)
 				engineBilling = Globals.EngineBillingV;
 			else
 				engineBilling = Globals.EngineBillingA;

@@ -1,15 +1,10 @@
 using System.Text;
 using System.Windows.Forms;
-using Torlevik;
-using CycleMenu;
-using TorlevikComponents;
 using System.Data;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
-using TorlevikComponents.Ws_Api;
-using LogicNP.FileView;
 
 using System.Xml.Serialization;
 using System.Management;

@@ -6,8 +6,7 @@ using System.Windows.Forms;
 using MercatorApi;
 using MercatorTunnel;
 using DevComponents.DotNetBar;
-using RennoRio.Engine.Gescom.Billing;
-using RennoRio.ExtensionMethods;
+using static RennoRio.Engine.Gescom.Billing;
 
 namespace RennoRio.Forms.Gescom.GescomDialogs
 {

@@ -45,7 +45,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             this.textBoxX3 = new DevComponents.DotNetBar.Controls.TextBoxX();
             this.BtnCopieQteTotale = new DevComponents.DotNetBar.ButtonX();
             this.textBoxWithDoubleValue1 = new GescomAskLot.TextBoxWithDoubleValue();
-            this.torlevikLine1 = new RennoRio._BaseClasses.TorlevikLine();
+            this.torlevikLine1 = new RennoRio._BaseClasses.MercatorLine();
             ((System.ComponentModel.ISupportInitialize)(this.quantityInput)).BeginInit();
             this.groupBoxEx1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewXPro1)).BeginInit();
@@ -316,7 +316,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         private DevComponents.DotNetBar.Controls.TextBoxX textBoxX3;
         private DevComponents.DotNetBar.ButtonX BtnCopieQteTotale;
         private GescomAskLot.TextBoxWithDoubleValue textBoxWithDoubleValue1;
-        private RennoRio._BaseClasses.TorlevikLine torlevikLine1;
+        private RennoRio._BaseClasses.MercatorLine torlevikLine1;
         private DevComponents.DotNetBar.ButtonX BtnCancel;
         private DevComponents.DotNetBar.ButtonX BtnOk;
         private DevComponents.DotNetBar.ButtonX BtnSuppr;

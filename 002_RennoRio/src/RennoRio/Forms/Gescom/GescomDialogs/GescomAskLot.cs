@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Engine.Gescom;
 using RennoRio.Sig;
 using System.Reflection;
@@ -11,7 +11,6 @@ using RennoRio.Forms.Billing.BillingClasses;
 using RennoRio.Forms.Sig.SigGrids;
 using RennoRio.GridPro;
 using RennoRio._BaseClasses;
-using StringPool = StringTable.StringPool;
 using LotTypeEnumVADI = RennoRio.Engine.Gescom.LotSubEngine.LotTypeEnumVADI;
 using QtyChangedMode = RennoRio.Engine.Gescom.LotSubEngine.QtyChangedMode;
 using AskLotBeforeOkEventArgs = RennoRio.Engine.Gescom.LotSubEngine.AskLotBeforeOkEventArgs;
@@ -119,7 +118,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 
             Optquestion.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(913249), StringPool.GetString(913249), StringPool.GetString(913256));
             Opttirage.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(913271), StringPool.GetString(913280), StringPool.GetString(913289));
-            BtnCancel.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, 1);
+            BtnCancel.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);
             BtnSuppr.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(973945), StringPool.GetString(973958), StringPool.GetString(21499));
 
             quantityInput.DisplayFormat = Globals.PictQ;
@@ -327,7 +326,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                 dataGridViewXPro1.Columns[StringPool.GetString(300221)].Visible = false;
             }
 
-            if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+            if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
             {
                 if (Globals.ParamsMap.ContainsKey(StringPool.GetString(972241)))
                 {
@@ -1136,7 +1135,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                     // The highest existing id is read before the transaction. New rows get ids
                     // counting up from it. An empty result starts at 1, and a null result keeps
                     // the dialog open.
-                    DataSet dSet = Api.Zselect(Globals.RepDataValue, StringPool.GetString(973536), new TorlevikSqlParam(StringPool.GetString(153641), m_dr_stock[StringPool.GetString(4670)], SqlDbType.Char));
+                    DataSet dSet = Api.Zselect(Globals.RepDataValue, StringPool.GetString(973536), new MercatorSqlParam(StringPool.GetString(153641), m_dr_stock[StringPool.GetString(4670)], SqlDbType.Char));
                     if (dSet == null)
                         return;
                     int maxIdmck = dSet.Tables[0].Rows.Count == 0 ? 0 : Convert.ToInt32(dSet.Tables[0].Rows[0][StringPool.GetString(973710)]);
@@ -1159,7 +1158,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                                                         c_column_list.Append((c_column_list.Length > 0 ? StringPool.GetString(1283) : "") + StringPool.GetString(84286) + upper);
                     }
 
-                    using (TorlevikSqlConnection cmd_conn = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true))
+                    using (MercatorSqlConnection cmd_conn = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true))
                     {
                         if (cmd_conn.Connection != null)
                         {

@@ -1,9 +1,7 @@
 using DevComponents.DotNetBar.Controls;
 using MercatorApi;
-using MercatorComponents;
 using RennoRio._BaseClasses;
-using RennoRio.Engine.Gescom.Billing;
-using RennoRio.ICustomizer_Shared2;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.ICustomizers;
 using System;
 using System.ComponentModel;

@@ -12,8 +12,8 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         internal DoubleInputReadOnlyPro AmountInput;
         internal BindableCheckBox FirstCheckBox;
         internal BindableCheckBox SecondCheckBox;
-        private MercatorLabelX lblSource;
-        private MercatorLabelX lblState;
+        private TorlevikLabelX lblSource;
+        private TorlevikLabelX lblState;
         internal DevComponents.DotNetBar.Controls.ComboBoxEx DeliveryModeCombo;
         internal DevComponents.DotNetBar.Controls.ComboBoxEx DeliveryDetailCombo;
 
@@ -32,8 +32,8 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             this.lblIdStart = new LabelX();
             this.SecondCheckBox = new BindableCheckBox();
             this.FirstCheckBox = new BindableCheckBox();
-            this.lblSource = new MercatorLabelX();
-            this.lblState = new MercatorLabelX();
+            this.lblSource = new TorlevikLabelX();
+            this.lblState = new TorlevikLabelX();
             this.DeliveryModeCombo = new DevComponents.DotNetBar.Controls.ComboBoxEx();
             this.DeliveryDetailCombo = new DevComponents.DotNetBar.Controls.ComboBoxEx();
             ((ISupportInitialize)(this.AmountInput)).BeginInit();

@@ -42,7 +42,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                 source += _Divers.Iif_langue(Globals.Langue, "Livraisons non résolues", "Unresolved deliveries", "Livraisons non résolues");
             }
 
-            List<MercatorComboItem> sourceDataSource = new List<MercatorComboItem>();
+            List<TorlevikComboItem> sourceDataSource = new List<TorlevikComboItem>();
             // Keys start at 1 and follow list order, so they must stay in step with the literal 4
             // and 5 used for the default choice and in cmbSource_SelectedValueChanged. Reordering
             // the labels changes which source each key means.
@@ -52,7 +52,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             string[] sources = source.Split(',');
             foreach (string currentSource in sources)
             {
-                sourceDataSource.Add(new MercatorComboItem(currentSource, sourceKey));
+                sourceDataSource.Add(new TorlevikComboItem(currentSource, sourceKey));
                 sourceKey++;
             }
             DeliveryModeCombo.DisplayMember = "Display";
@@ -74,21 +74,21 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             }
 
             //== Etat
-            List<MercatorComboItem> stateDataSource = new List<MercatorComboItem>();
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Non confirmée", "Unconfirmed", "Não confirmada"), "A"));
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Confirmée", "Confirmed", "Confirmada"), "C"));
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Commencée", "Started", "Iniciada"), "E"));
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Partiellement expédiée", "Partially shipped", "Parcialmente enviado"), "P"));
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Partiellement prête", "Partially ready", "Parcialmente pronto"), "Q"));
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Prête à être préparée", "Ready", "Pronta a ser preparada"), "R"));
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Abandonnée", "Abandoned", "Abandonado"), "X"));
+            List<TorlevikComboItem> stateDataSource = new List<TorlevikComboItem>();
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Non confirmée", "Unconfirmed", "Não confirmada"), "A"));
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Confirmée", "Confirmed", "Confirmada"), "C"));
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Commencée", "Started", "Iniciada"), "E"));
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Partiellement expédiée", "Partially shipped", "Parcialmente enviado"), "P"));
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Partiellement prête", "Partially ready", "Parcialmente pronto"), "Q"));
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Prête à être préparée", "Ready", "Pronta a ser preparada"), "R"));
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Abandonnée", "Abandoned", "Abandonado"), "X"));
             // This item reuses code "E", which "Commencée" also has. Setting SelectedValue to "E"
             // selects whichever of the two is found first.
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Résolue, Envoyée", "Sent", "Enviada"), "E"));
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "En cours de préparation", "In preparation", "Em fase de preparação"), "L"));
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Expédiée", "Shipped", "Enviada"), "S"));
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Reçue", "Received", "Recebida"), "D"));
-            stateDataSource.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Reçue partiellement", "Partially received", "Recebida parcialmente"), "T"));
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Résolue, Envoyée", "Sent", "Enviada"), "E"));
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "En cours de préparation", "In preparation", "Em fase de preparação"), "L"));
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Expédiée", "Shipped", "Enviada"), "S"));
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Reçue", "Received", "Recebida"), "D"));
+            stateDataSource.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Reçue partiellement", "Partially received", "Recebida parcialmente"), "T"));
             DeliveryDetailCombo.DisplayMember = "Display";
             DeliveryDetailCombo.ValueMember = "Value";
             DeliveryDetailCombo.DataSource = stateDataSource;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 
-using _Divers = TorlevikApi.Api.Api_divers;
 
 using RennoRio._BaseClasses;
 
@@ -100,7 +99,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             {
                 // Only the first row with a matching id_Number is read; if none match, groupe
                 // stays null and the origin list falls back to the single default sequence below.
-                DataRow[] rows = dt_sequenc.Select(String.Format("id_Number={0}", TorlevikApi.Api.UnquoteSql(DestSequenceTree.SelectedValue.ToString())));
+                DataRow[] rows = dt_sequenc.Select(String.Format("id_Number={0}", MercatorApi.Api.UnquoteSql(DestSequenceTree.SelectedValue.ToString())));
 
                 if (rows.Length > 0)
                 {
@@ -138,13 +137,13 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                             buf.Append(" OR ");
                         }
 
-                        buf.AppendFormat(" id_Number={0}", TorlevikApi.Api.UnquoteSql(items[i]).Trim());
+                        buf.AppendFormat(" id_Number={0}", MercatorApi.Api.UnquoteSql(items[i]).Trim());
                     }
 
                     buf.Append(" ");
                 }
 
-                OrigSequenceTree.DataSource = TorlevikApi.Api.DataTableFilter(dt_sequenc, buf.ToString());
+                OrigSequenceTree.DataSource = MercatorApi.Api.DataTableFilter(dt_sequenc, buf.ToString());
 
                 // Records that the origin list was widened, so a later destination without a group
                 // restores the single-sequence filter only once.
@@ -163,7 +162,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                 // left untouched.
                 if (flag_first_nav)
                 {
-                    OrigSequenceTree.DataSource = TorlevikApi.Api.DataTableFilter(dt_sequenc, " id_Number=" + _typeSequencOrig);
+                    OrigSequenceTree.DataSource = MercatorApi.Api.DataTableFilter(dt_sequenc, " id_Number=" + _typeSequencOrig);
 
                     flag_first_nav = false;
 
@@ -197,10 +196,10 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 
             //construction result
 
-            DataRow sequencOrig = dt_sequenc.Select(String.Format("id_Number={0}", TorlevikApi.Api.UnquoteSql(OrigSequenceTree.SelectedValue.ToString())))[0];
+            DataRow sequencOrig = dt_sequenc.Select(String.Format("id_Number={0}", MercatorApi.Api.UnquoteSql(OrigSequenceTree.SelectedValue.ToString())))[0];
             // Select(...)[0] assumes the chosen id is still present in dt_sequenc; no match throws
             // IndexOutOfRangeException.
-            DataRow sequencDest = dt_sequenc.Select(String.Format("id_Number={0}", TorlevikApi.Api.UnquoteSql(DestSequenceTree.SelectedValue.ToString())))[0];
+            DataRow sequencDest = dt_sequenc.Select(String.Format("id_Number={0}", MercatorApi.Api.UnquoteSql(DestSequenceTree.SelectedValue.ToString())))[0];
 
             // Checkbox states are copied into the result at click time, so later changes to the
             // panel do not affect it.

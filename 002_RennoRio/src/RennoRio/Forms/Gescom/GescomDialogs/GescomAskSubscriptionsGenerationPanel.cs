@@ -7,10 +7,10 @@ using System.Drawing.Drawing2D;
 using System.Text;
 using System.Windows.Forms;
 
-using TorlevikController;
+using MercatorController;
 using RennoRio._BaseClasses;
-using RennoRio.Engine.Gescom.Billing;
-using TorlevikApi;
+using static RennoRio.Engine.Gescom.Billing;
+using MercatorApi;
 
 
 

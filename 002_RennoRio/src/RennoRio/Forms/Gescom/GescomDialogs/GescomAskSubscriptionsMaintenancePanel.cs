@@ -98,12 +98,12 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 			this.SuspendLayout();
 			//ValueToggleCheckBox
 			//
-			((DevComponents.DotNetBar.BaseItemControl)this.ValueToggleCheckBox).BackgroundStyle.Class = "";
-			((DevComponents.DotNetBar.BaseItemControl)this.ValueToggleCheckBox).BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
+			this.ValueToggleCheckBox.BackgroundStyle.Class = "";
+			this.ValueToggleCheckBox.BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
 			this.ValueToggleCheckBox.Location = new System.Drawing.Point(27, 111);
 			this.ValueToggleCheckBox.Name = StringTable.StringPool.GetString(700114);
 			this.ValueToggleCheckBox.Size = new System.Drawing.Size(96, 23);
-			((DevComponents.DotNetBar.BaseItemControl)this.ValueToggleCheckBox).Style = ((DevComponents.DotNetBar.eDotNetBarStyle)(8));
+			this.ValueToggleCheckBox.Style = ((DevComponents.DotNetBar.eDotNetBarStyle)(8));
 			this.ValueToggleCheckBox.TabIndex = 7;
 			this.ValueToggleCheckBox.Text = StringTable.StringPool.GetString(700155);
 			this.ValueToggleCheckBox.TextE = StringTable.StringPool.GetString(700182);
@@ -123,13 +123,13 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 			//
 			//DependentCheckBox
 			//
-			((DevComponents.DotNetBar.BaseItemControl)this.DependentCheckBox).BackgroundStyle.Class = "";
-			((DevComponents.DotNetBar.BaseItemControl)this.DependentCheckBox).BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
+			this.DependentCheckBox.BackgroundStyle.Class = "";
+			this.DependentCheckBox.BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
 			this.DependentCheckBox.Enabled = false;
 			this.DependentCheckBox.Location = new System.Drawing.Point(216, 114);
 			this.DependentCheckBox.Name = StringTable.StringPool.GetString(700275);
 			this.DependentCheckBox.Size = new System.Drawing.Size(127, 23);
-			((DevComponents.DotNetBar.BaseItemControl)this.DependentCheckBox).Style = ((DevComponents.DotNetBar.eDotNetBarStyle)(8));
+			this.DependentCheckBox.Style = ((DevComponents.DotNetBar.eDotNetBarStyle)(8));
 			this.DependentCheckBox.TabIndex = 9;
 			this.DependentCheckBox.Text = StringTable.StringPool.GetString(700312);
 			this.DependentCheckBox.TextE = StringTable.StringPool.GetString(700355);
@@ -137,12 +137,12 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 			//
 			//OptionCheckBox
 			//
-			((DevComponents.DotNetBar.BaseItemControl)this.OptionCheckBox).BackgroundStyle.Class = "";
-			((DevComponents.DotNetBar.BaseItemControl)this.OptionCheckBox).BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
+			this.OptionCheckBox.BackgroundStyle.Class = "";
+			this.OptionCheckBox.BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
 			this.OptionCheckBox.Location = new System.Drawing.Point(27, 140);
 			this.OptionCheckBox.Name = StringTable.StringPool.GetString(700411);
 			this.OptionCheckBox.Size = new System.Drawing.Size(202, 23);
-			((DevComponents.DotNetBar.BaseItemControl)this.OptionCheckBox).Style = ((DevComponents.DotNetBar.eDotNetBarStyle)(8));
+			this.OptionCheckBox.Style = ((DevComponents.DotNetBar.eDotNetBarStyle)(8));
 			this.OptionCheckBox.TabIndex = 10;
 			this.OptionCheckBox.Text = StringTable.StringPool.GetString(700464);
 			this.OptionCheckBox.TextE = StringTable.StringPool.GetString(700511);
@@ -150,12 +150,12 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 			//
 			//IntegerToggleCheckBox
 			//
-			((DevComponents.DotNetBar.BaseItemControl)this.IntegerToggleCheckBox).BackgroundStyle.Class = "";
-			((DevComponents.DotNetBar.BaseItemControl)this.IntegerToggleCheckBox).BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
+			this.IntegerToggleCheckBox.BackgroundStyle.Class = "";
+			this.IntegerToggleCheckBox.BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
 			this.IntegerToggleCheckBox.Location = new System.Drawing.Point(27, 169);
 			this.IntegerToggleCheckBox.Name = StringTable.StringPool.GetString(700611);
 			this.IntegerToggleCheckBox.Size = new System.Drawing.Size(96, 23);
-			((DevComponents.DotNetBar.BaseItemControl)this.IntegerToggleCheckBox).Style = ((DevComponents.DotNetBar.eDotNetBarStyle)(8));
+			this.IntegerToggleCheckBox.Style = ((DevComponents.DotNetBar.eDotNetBarStyle)(8));
 			this.IntegerToggleCheckBox.TabIndex = 11;
 			this.IntegerToggleCheckBox.Text = StringTable.StringPool.GetString(700638);
 			this.IntegerToggleCheckBox.TextE = StringTable.StringPool.GetString(700659);

@@ -16,7 +16,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
     /// </summary>
     public class GescomAutomaticProceduresSelectDocs : _BaseClasses.BaseForm2007, Dialogs2.IUniqueGridContent, Dialogs2.INextPrevProvider, RennoRio.GridPro.IRefreshContent
     {
-        private readonly string _uniqueId = TorlevikApi.Api.GetGuid();
+        private readonly string _uniqueId = MercatorApi.Api.GetGuid();
         private AutomaticProceduresEnum _automaticProceduresEnum;
         private RennoRio.Engine.Gescom.Billing.TypeVAEnum _typeVA;
         private DataTable _dt;
@@ -70,7 +70,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         private void GescomAutomaticProceduresSelectDocs_Load(object sender, EventArgs e)
         {
             _panelButtons.BackColor = this.BackColor;
-            ButtonCancel.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, 1);
+            ButtonCancel.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);
             _labelTotalSelectedHT.Text = _Divers.Iif_langue(Globals.Langue, "Total HT", "Net total", "Total líq.") + " : " + Globals.ParamsMap[Dialogs2.StringPool.GetString(182119)] + Dialogs2.StringPool.GetString(518576);
             _labelTotalSelectedTTC.Text = _Divers.Iif_langue(Globals.Langue, "Total TTC", "Total", "Total") + " : " + Globals.ParamsMap[Dialogs2.StringPool.GetString(182119)] + Dialogs2.StringPool.GetString(518576);
             _doubleInputTotalSelectedHT.DisplayFormat = Globals.PictBase;
@@ -93,7 +93,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             _grid.Columns.Add("NUMERO_PIECE", _Divers.Iif_langue(Globals.Langue, "N° pièce", "No. doc", "N° pièce"));
             _grid.Columns["NUMERO_PIECE"].Width = 68;
             _grid.Columns["NUMERO_PIECE"].DataPropertyName = "NUMERO_PIECE";
-            _grid.Columns["NUMERO_PIECE"].DefaultCellStyle.Format = TorlevikApi.Api.Iif(Globals.DateMdyFlag, "d8", "N0");
+            _grid.Columns["NUMERO_PIECE"].DefaultCellStyle.Format = MercatorApi.Api.Iif(Globals.DateMdyFlag, "d8", "N0");
 
             _grid.Columns.Add("ABR_TIERS", _Divers.Iif_langue(Globals.Langue, "Abrégé client", "Abrégé client", "Cliente abrev."));
             _grid.Columns["ABR_TIERS"].Width = 149;
@@ -223,7 +223,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                 if (_grid.Rows[e.RowIndex].Cells["SEL_ID_GENERATED"].Value != DBNull.Value)
                 {
                     var len = Convert.ToInt32(_grid.Rows[e.RowIndex].Cells["SEL_ID_GENERATED"].Value);
-                    e.CellStyle.Format = "'N'" + TorlevikApi.Api.Iif(len > 0, "','", "") + TorlevikApi.Api.Replicate("0", len);
+                    e.CellStyle.Format = "'N'" + MercatorApi.Api.Iif(len > 0, "','", "") + MercatorApi.Api.Replicate("0", len);
                 }
             }
             // A flagged row overrides the colours of every one of its cells, not just the totals.
@@ -294,7 +294,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                 // TEMPLINE is numbered by row_number over the DATE_PIECE value, so line numbers
                 // follow date order rather than grid order. Because the selects are joined with
                 // union rather than union all, identical unticked rows collapse into one line.
-                sb.Append(@"select '" + TorlevikApi.Api.UnquoteSql(_temp_ident) + @"', row_number() over (order by hidden) as hidden, hidden2, hidden3 from (");
+                sb.Append(@"select '" + MercatorApi.Api.UnquoteSql(_temp_ident) + @"', row_number() over (order by hidden) as hidden, hidden2, hidden3 from (");
                 var first = true;
                 foreach (DataRow dataRow in uncheckedRows)
                 {
@@ -304,7 +304,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                     // Column mapping: DOCUMENT goes to TEXTE, PIECE to NENTIER1, and DATE_PIECE
                     // drives the ordering. DATE_PIECE is inlined without quotes, so it must hold a
                     // numeric value.
-                    sb.AppendFormat("select N'{1}' as hidden2, N'{0}' as hidden3, {2} as hidden", TorlevikApi.Api.UnquoteSql(dataRow["PIECE"].ToString()), TorlevikApi.Api.UnquoteSql(dataRow["DOCUMENT"].ToString()), dataRow["DATE_PIECE"]);
+                    sb.AppendFormat("select N'{1}' as hidden2, N'{0}' as hidden3, {2} as hidden", MercatorApi.Api.UnquoteSql(dataRow["PIECE"].ToString()), MercatorApi.Api.UnquoteSql(dataRow["DOCUMENT"].ToString()), dataRow["DATE_PIECE"]);
                 }
                 sb.AppendLine(") _T");
             }
@@ -314,16 +314,16 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             if (!_fromLegacy)
                 sb.AppendLine(Dialogs2.StringPool.GetString(910049));
 
-            sb.AppendFormat(Dialogs2.StringPool.GetString(910070), TorlevikApi.Api.UnquoteSql(_temp_ident));
+            sb.AppendFormat(Dialogs2.StringPool.GetString(910070), MercatorApi.Api.UnquoteSql(_temp_ident));
 
             if (!_fromLegacy)
-                sb.AppendFormat(Dialogs2.StringPool.GetString(910518), TorlevikApi.Api.UnquoteSql(_temp_ident), Globals.SpIdValue);
+                sb.AppendFormat(Dialogs2.StringPool.GetString(910518), MercatorApi.Api.UnquoteSql(_temp_ident), Globals.SpIdValue);
 
             _cmd.CommandText = sb.ToString();
             _cmd.Parameters.Clear();
             // Every value is inlined in the text, so the parameters are cleared and stale ones
             // from the caller's command are not sent.
-            var ds = TorlevikApi.Api.Zselect(_cmd.Connection, _cmd);
+            var ds = MercatorApi.Api.Zselect(_cmd.Connection, _cmd);
             // A null result leaves the dialog open and not accepted.
             if (ds == null)
                 return;
@@ -331,12 +331,12 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             // can untick those documents and retry.
             if (ds.Tables[0].Rows.Count > 0)
             {
-                TorlevikApi.Api.TrimEndDataTable(ds.Tables[0]);
+                MercatorApi.Api.TrimEndDataTable(ds.Tables[0]);
                 foreach (DataRow dataRowToReplaceByError in ds.Tables[0].Rows)
                 {
                     // Only the first matching row is flagged, and returned rows with no match in
                     // _dt are ignored.
-                    var selectedRows = _dt.Select(string.Format("PIECE = '{0}' and DOCUMENT = {1} and FILE_TYPE = {2}", TorlevikApi.Api.UnquoteSql(dataRowToReplaceByError["PIECE"].ToString()), TorlevikApi.Api.UnquoteSql(dataRowToReplaceByError["DOCUMENT"].ToString()), dataRowToReplaceByError["DATE_PIECE"]));
+                    var selectedRows = _dt.Select(string.Format("PIECE = '{0}' and DOCUMENT = {1} and FILE_TYPE = {2}", MercatorApi.Api.UnquoteSql(dataRowToReplaceByError["PIECE"].ToString()), MercatorApi.Api.UnquoteSql(dataRowToReplaceByError["DOCUMENT"].ToString()), dataRowToReplaceByError["DATE_PIECE"]));
                     if (selectedRows.Length > 0)
                         selectedRows[0]["HIGHLIGHT"] = true;
                 }

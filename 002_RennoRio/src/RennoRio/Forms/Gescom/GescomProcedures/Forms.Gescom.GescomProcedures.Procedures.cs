@@ -5,7 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using MercatorApi;
 using RennoRio.Engine.Gescom;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms.Billing;
 using RennoRio.Forms.Gescom.GescomDialogs;
 using RennoRio.ICustomizers;

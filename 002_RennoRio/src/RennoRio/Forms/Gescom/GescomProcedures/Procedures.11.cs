@@ -1,6 +1,6 @@
 using System;
-using RennoRio.Engine.Gescom.Billing;
-using RennoRio.Forms.Gescom.GescomDialogs.GescomAskPreparationsOrdering;
+using static RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Forms.Gescom.GescomDialogs.GescomAskPreparationsOrdering;
 
 namespace RennoRio.Forms.Gescom.GescomProcedures
 {

@@ -4,28 +4,16 @@ using System.Data;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 
-using MercatorComponents.DataSources;
 
 using RennoRio.Forms;
 using RennoRio.Forms.Hist;
 using RennoRio.Forms.Hist.HistDialogs;
-using RennoRio.Forms.HistReports;
-using RennoRio.Forms.Options;
-using RennoRio.Forms.Options.OptionsDialogs;
 using RennoRio.Forms.Gescom;
-using RennoRio.Forms.Gescom.GescomTools;
-using RennoRio.Forms.Gescom.GescomTools.GescomToolsDialogs;
-using RennoRio.Forms.Gescom.GescomReports;
 using RennoRio.Forms.Gescom.GescomDialogs;
 
-using MercatorTunnel.Tunnel;
 
 using RennoRio.Sig;
-using RennoRio.Sig.SigFields;
 using RennoRio.Forms.Sig;
-using RennoRio.Forms.Sig.SigStats;
-using MercatorComponents.Winsock;
-using RennoRio.Sig.SigTasks;
 
 namespace RennoRio.Forms.Gescom.GescomProcedures
     {

@@ -4,7 +4,6 @@ using MercatorApi;
 using RennoRio.Forms.Gescom.GescomDialogs;
 using RennoRio.Engine.Gescom;
 using RennoRio.Forms.Billing;
-using RennoRio.Forms.Gescom.GescomDialogs.GescomAbonnements;
 
 namespace RennoRio.Forms.Gescom.GescomProcedures
 {

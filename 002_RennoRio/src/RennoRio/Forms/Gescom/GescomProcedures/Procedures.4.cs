@@ -4,9 +4,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikComponents;
-using TorlevikTunnel;
+using MercatorApi;
+using MercatorTunnel;
 using RennoRio.Reporting;
 using RennoRio.Sig;
 using RennoRio.Wait;
@@ -40,8 +39,8 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             StringBuilder Sql;
             Sql = new StringBuilder();
 
-            List<TorlevikApi.TorlevikSqlParam> SqlParams;
-            SqlParams = new List<TorlevikApi.TorlevikSqlParam>();
+            List<MercatorApi.MercatorSqlParam> SqlParams;
+            SqlParams = new List<MercatorApi.MercatorSqlParam>();
 
             Sql.AppendLine(StringTable.StringPool.GetString(607102));
 
@@ -59,14 +58,14 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             {
                 StringBuilder _SbAddSql_19;
                 _SbAddSql_19 = Sql.AppendFormat(StringTable.StringPool.GetString(607766), typeVA.ToString().ToLower());
-                SqlParams.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(563360), Dates[0]));
-                SqlParams.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(563375), Dates[1]));
+                SqlParams.Add(new MercatorSqlParam(StringTable.StringPool.GetString(563360), Dates[0]));
+                SqlParams.Add(new MercatorSqlParam(StringTable.StringPool.GetString(563375), Dates[1]));
             }
             else
             {
                 StringBuilder _SbAddSql_22;
                 _SbAddSql_22 = Sql.AppendFormat(StringTable.StringPool.GetString(607891), typeVA.ToString().ToLower());
-                SqlParams.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(563360), Dates[0]));
+                SqlParams.Add(new MercatorSqlParam(StringTable.StringPool.GetString(563360), Dates[0]));
             }
 
             if (stock)
@@ -96,7 +95,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 {
                     StringBuilder _SbAddSql_28;
                     _SbAddSql_28 = Sql.AppendFormat(StringTable.StringPool.GetString(608178), typeVA.ToString().ToLower());
-                    SqlParams.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(171083), Depot.Id, SqlDbType.Char));
+                    SqlParams.Add(new MercatorSqlParam(StringTable.StringPool.GetString(171083), Depot.Id, SqlDbType.Char));
                     DepotId = Depot.Id;
                     DepotLib = Depot.Lib;
                 }
@@ -111,7 +110,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 {
                     StringBuilder _SbAddSql_29;
                     _SbAddSql_29 = Sql.AppendFormat(StringTable.StringPool.GetString(608383), typeVA.ToString().ToLower());
-                    SqlParams.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(117803), Depeur.Id, SqlDbType.Char));
+                    SqlParams.Add(new MercatorSqlParam(StringTable.StringPool.GetString(117803), Depeur.Id, SqlDbType.Char));
                     DepeurId = Depeur.Id;
                     DepeurLib = Depeur.Lib;
                 }
@@ -139,11 +138,11 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             // between the two markers and removes the type-specific fragment. Because it reads
             // Sql.ToString() at this point, every clause above has to be appended before this
             // line.
-            _SbAddSql_34 = Sql.AppendFormat(StringTable.StringPool.GetString(608605), Sig.Module, Sig.Letter1.ToLower(), Sig.Module.ToString().ToLower(), TorlevikApi.Api.StrExtract(Sql.ToString(), StringTable.StringPool.GetString(608722), StringTable.StringPool.GetString(608469)).Replace(string.Format(StringTable.StringPool.GetString(608733), typeVA.ToString().ToLower()), ""));
+            _SbAddSql_34 = Sql.AppendFormat(StringTable.StringPool.GetString(608605), Sig.Module, Sig.Letter1.ToLower(), Sig.Module.ToString().ToLower(), MercatorApi.Api.StrExtract(Sql.ToString(), StringTable.StringPool.GetString(608722), StringTable.StringPool.GetString(608469)).Replace(string.Format(StringTable.StringPool.GetString(608733), typeVA.ToString().ToLower()), ""));
 
             DataSet DataSet;
             DataSet = null;
-            using (TorlevikApi.TorlevikSqlConnection Conn = new TorlevikApi.TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (MercatorApi.MercatorSqlConnection Conn = new MercatorApi.MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (Conn.Connection == null)
                     return null;
@@ -156,14 +155,14 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 // text before it is run.
                 Sql2 = (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IStringUpdater) ? ((IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(Sql2) : Sql2;
 
-                WaitStatic.WaitWindow(TorlevikApi.Api.Iif_langue(Globals.Langue, 4));
-                DataSet = TorlevikApi.Api.Zselect(Conn, Sql2, SqlParams);
+                WaitStatic.WaitWindow(MercatorApi.Api.Iif_langue(Globals.Langue, 4));
+                DataSet = MercatorApi.Api.Zselect(Conn, Sql2, SqlParams);
 
                 // This cleanup statement runs on the same connection right after the select,
                 // whatever the select returned. Its result is ignored.
                 using (SqlCommand DropCommand = new SqlCommand(StringTable.StringPool.GetString(609099)))
                 {
-                    bool ret = TorlevikApi.Api.SqlExec(Conn, DropCommand);
+                    bool ret = MercatorApi.Api.SqlExec(Conn, DropCommand);
                 }
             }
 
@@ -175,7 +174,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 WaitStatic.WaitClear();
                 return null;
             }
-            TorlevikApi.Api.TrimEndDataSet(DataSet);
+            MercatorApi.Api.TrimEndDataSet(DataSet);
 
             ReportingStatic.FillDataset(DataSet);
 
@@ -199,7 +198,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             // These two applications get a title that depends on both type and stock. All other
             // applications get a title that depends on stock only. Each title is a common prefix,
             // a separator and a suffix, all three chosen by language.
-            if (Globals.TorlevikAppl == TorlevikAppl.MFACT || Globals.TorlevikAppl == TorlevikAppl.MFD)
+            if (Globals.MercatorAppl == MercatorAppl.MFACT || Globals.MercatorAppl == MercatorAppl.MFD)
             {
                 if (typeVA == DailyOperationsTypeVA.V && stock)
                     Fields.Add(StringTable.StringPool.GetString(609416), _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(609461), StringTable.StringPool.GetString(609494), StringTable.StringPool.GetString(609543)) + StringTable.StringPool.GetString(9625) + _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(609588), StringTable.StringPool.GetString(609619), StringTable.StringPool.GetString(609648)));
@@ -231,7 +230,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
             if (DataSet.Tables[0].Rows.Count == 0)
             {
-                Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, 7));
+                Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 7));
                 return null;
             }
 
@@ -245,7 +244,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             else
                 ReportingFileName = Globals.MainDirectory + string.Format(StringTable.StringPool.GetString(610327), typeVA);
 
-            if (!TorlevikApi.Api.FileExists(ReportingFileName))
+            if (!MercatorApi.Api.FileExists(ReportingFileName))
                 if (!ReportingStatic.MainReportingInstance.InstallReadWriteReport(string.Format(StringTable.StringPool.GetString(610327), typeVA)))
                     return null;
 

@@ -3,11 +3,11 @@ using MercatorApi;
 using System.Collections.Generic;
 using System.Data;
 using System.Text;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.ICustomizers;
 using RennoRio.Reporting;
 using RennoRio.Wait;
-using RennoRio.Forms.Gescom.GescomDialogs.GescomAskDeliveriesInvoicing;
+using static RennoRio.Forms.Gescom.GescomDialogs.GescomAskDeliveriesInvoicing;
 
 namespace RennoRio.Forms.Gescom.GescomProcedures
 {

@@ -9,11 +9,9 @@ using System.ComponentModel;
 
 using MercatorApi;
 using MercatorController;
-using MercatorComponents;
 using RennoRio.Wait;
 using RennoRio.Sig;
 using RennoRio.Forms.Gescom.GescomDialogs;
-using RennoRio.Forms.InventorySearch.SearchDialogs;
 using RennoRio.Engine.Gescom;
 using TypeVAEnum = RennoRio.Engine.Gescom.Billing.TypeVAEnum;
 

@@ -18,7 +18,6 @@ using System.Xml.Serialization;
 using RennoRio.Forms.Gescom.GescomDialogs;
 using RennoRio.Forms.Gescom;
 using RennoRio.Engine.Gescom;
-using StringPool = StringTable.StringPool;
 using TypeVAEnum = RennoRio.Engine.Gescom.Billing.TypeVAEnum;
 
 namespace RennoRio.Forms.Gescom.GescomProcedures

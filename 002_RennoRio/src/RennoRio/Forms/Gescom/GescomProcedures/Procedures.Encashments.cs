@@ -6,9 +6,8 @@ using System.Data;
 using System.Data.SqlClient;
 
 
-using TorlevikApi;
-using TorlevikComponents;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio.Engine.Gescom;
 using RennoRio;
 using RennoRio._Dialogs;
@@ -27,7 +26,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
         /// read as a flag and then inverted. Returns false without a message when the query gives
         /// no data set.
         /// </summary>
-        private static Boolean AcquireSessionLock(TorlevikSqlConnection SqlConnection, String id_caisse)
+        private static Boolean AcquireSessionLock(MercatorSqlConnection SqlConnection, String id_caisse)
         {
             Boolean ret;
             String sqlstr = StringTable.StringPool.GetString(618933);
@@ -38,7 +37,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 SqlCommand mcom = new SqlCommand(sqlstr, SqlConnection.Connection, t);
                 try
                 {
-                    DataSet ds = Api.Zselect(SqlConnection.Connection, mcom, new TorlevikSqlParam(StringTable.StringPool.GetString(26502), Globals.SpIdValue), new TorlevikSqlParam(StringTable.StringPool.GetString(619401), id_caisse, SqlDbType.Char) );
+                    DataSet ds = Api.Zselect(SqlConnection.Connection, mcom, new MercatorSqlParam(StringTable.StringPool.GetString(26502), Globals.SpIdValue), new MercatorSqlParam(StringTable.StringPool.GetString(619401), id_caisse, SqlDbType.Char) );
                     if (ds == null)
                     {
                         Api.SafeRollback(t);
@@ -62,7 +61,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             // cleanup twice on dispose.
             SqlConnection.Disposing += new EventHandler(OnSessionDisposing);
             if (!ret)
-                Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, IifLangueEnum.SessionLocked));
+                Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, IifLangueEnum.SessionLocked));
             return ret;
         }
 
@@ -72,7 +71,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
         /// </summary>
         private static void OnSessionDisposing(object sender, EventArgs e)
         {
-            TorlevikSqlConnection con = (TorlevikSqlConnection)sender;
+            MercatorSqlConnection con = (MercatorSqlConnection)sender;
             if (con.Connection == null)
                 return;
             String sqlstr = String.Format(StringTable.StringPool.GetString(619451), con.TempIdent, Globals.SpIdValue);
@@ -195,27 +194,27 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             }
                 
             StringBuilder sql = new StringBuilder();
-            List<TorlevikSqlParam> param = new List<TorlevikSqlParam>();
+            List<MercatorSqlParam> param = new List<MercatorSqlParam>();
             sql.AppendLine(StringTable.StringPool.GetString(607102));
-            sql.AppendFormat(StringTable.StringPool.GetString(621156), _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(621680), StringTable.StringPool.GetString(621697), StringTable.StringPool.GetString(621716)), Globals.Langue, (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD ? StringTable.StringPool.GetString(621772) : StringTable.StringPool.GetString(621727)));
+            sql.AppendFormat(StringTable.StringPool.GetString(621156), _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(621680), StringTable.StringPool.GetString(621697), StringTable.StringPool.GetString(621716)), Globals.Langue, (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD ? StringTable.StringPool.GetString(621772) : StringTable.StringPool.GetString(621727)));
             sql.AppendLine(StringTable.StringPool.GetString(621996));
-            if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+            if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
                 sql.AppendLine(StringTable.StringPool.GetString(622156));
             // Equal dates use a single-date filter with one parameter. Otherwise a range filter
             // binds both dates.
             if (date1 != date2)
             {
                 sql.Append(StringTable.StringPool.GetString(622316));
-                param.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(563360), date1));
-                param.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(563375), date2));
+                param.Add(new MercatorSqlParam(StringTable.StringPool.GetString(563360), date1));
+                param.Add(new MercatorSqlParam(StringTable.StringPool.GetString(563375), date2));
             }
             else
             {
                 sql.Append(StringTable.StringPool.GetString(622437));
-                param.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(563360), date1));
+                param.Add(new MercatorSqlParam(StringTable.StringPool.GetString(563360), date1));
             }
             sql.Append(StringTable.StringPool.GetString(622498));
-            param.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(245678), tiroir));
+            param.Add(new MercatorSqlParam(StringTable.StringPool.GetString(245678), tiroir));
             String depot = "";
             String depotlib = "";
             String id_user = "";
@@ -230,7 +229,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 if (theRet != null && theRet.Id_depot != null)
                 {
                     depot = theRet.Id_depot;
-                    depotlib = TorlevikController.xFunctions.xDepot(theRet.Id_depot);
+                    depotlib = MercatorController.xFunctions.xDepot(theRet.Id_depot);
                 }
                 else
                 {
@@ -248,7 +247,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 if (!String.IsNullOrEmpty(depot))
                 {
                     sql.Append(StringTable.StringPool.GetString(622580)); 
-                    param.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(171083), depot, SqlDbType.Char));
+                    param.Add(new MercatorSqlParam(StringTable.StringPool.GetString(171083), depot, SqlDbType.Char));
                 }
             }
             else if (Globals.ParamsMap[StringTable.StringPool.GetString(622559)] == StringTable.StringPool.GetString(608249))
@@ -256,7 +255,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 if (theRet != null && theRet.Id_user != null)
                 {
                     id_user = theRet.Id_user;
-                    userlib = TorlevikController.xFunctions.xUser(theRet.Id_user);
+                    userlib = MercatorController.xFunctions.xUser(theRet.Id_user);
                 }
                 else
                 {
@@ -272,7 +271,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 if (!String.IsNullOrEmpty(id_user))
                 {
                     sql.Append(StringTable.StringPool.GetString(622649));
-                    param.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(117803), id_user, SqlDbType.Char));
+                    param.Add(new MercatorSqlParam(StringTable.StringPool.GetString(117803), id_user, SqlDbType.Char));
                 }
             }
             else if (Globals.ParamsMap[StringTable.StringPool.GetString(622559)] == StringTable.StringPool.GetString(622714))
@@ -294,13 +293,13 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 if (!String.IsNullOrEmpty(pc))
                 {
                     sql.Append(StringTable.StringPool.GetString(622820));
-                    param.Add(new TorlevikSqlParam(StringTable.StringPool.GetString(622875), pc, SqlDbType.Char));
+                    param.Add(new MercatorSqlParam(StringTable.StringPool.GetString(622875), pc, SqlDbType.Char));
                 }
             }
             sql.Append(StringTable.StringPool.GetString(622882));
 
             DataSet ds = null;
-            using (TorlevikSqlConnection SqlConnection = new TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (MercatorSqlConnection SqlConnection = new MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (SqlConnection.Connection == null)
                     return null;
@@ -309,13 +308,13 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 String sqlstr = sql.ToString() + StringTable.StringPool.GetString(623068);
                 if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IStringUpdater)
                     sqlstr = ((RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(sqlstr);
-                WaitStatic.WaitWindow(TorlevikApi.Api.Iif_langue(Globals.Langue, 4));
-                ds = TorlevikApi.Api.Zselect(SqlConnection, sqlstr, param);
+                WaitStatic.WaitWindow(MercatorApi.Api.Iif_langue(Globals.Langue, 4));
+                ds = MercatorApi.Api.Zselect(SqlConnection, sqlstr, param);
                 // This statement runs on the same connection right after the select, before the
                 // connection is disposed.
                 SqlCommand com = new System.Data.SqlClient.SqlCommand(StringTable.StringPool.GetString(609099));
                 try { 
-                    TorlevikApi.Api.SqlExec(SqlConnection, com);
+                    MercatorApi.Api.SqlExec(SqlConnection, com);
                 }
                 finally
                 {
@@ -333,7 +332,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             // Values are trimmed and the table is renamed before FillDataset, which may depend on
             // the table name. The column is removed only if present, because the query may not
             // return it.
-            TorlevikApi.Api.TrimEndDataSet(ds);
+            MercatorApi.Api.TrimEndDataSet(ds);
             ds.Tables[0].TableName = StringTable.StringPool.GetString(609192);
 
             if (ds.Tables[0].Columns.Contains(StringTable.StringPool.GetString(138305)))
@@ -364,7 +363,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 // when the report would be run.
                 if (ds.Tables[0].Rows.Count == 0)
                 {
-                    Dialogs.Stop(TorlevikApi.Api.Iif_langue(Globals.Langue, 7));
+                    Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 7));
                     return null;
                 }
 
@@ -377,7 +376,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                     reportFilename = Globals.MainDirectory + StringTable.StringPool.GetString(623749);
 
 
-                if (!TorlevikApi.Api.FileExists(reportFilename))
+                if (!MercatorApi.Api.FileExists(reportFilename))
                 {
                     if (!RennoRio.Reporting.ReportingStatic.MainReportingInstance.InstallReadWriteReport(StringTable.StringPool.GetString(623749)))
                         return null;

@@ -5,13 +5,11 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using TorlevikApi;
-using TorlevikController;
+using MercatorApi;
+using MercatorController;
 using RennoRio._Dialogs;
-using RennoRio.Automation;
-using RennoRio.Calendar;
 using RennoRio.Engine.Gescom;
-using RennoRio.Engine.Gescom.Billing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms.Gescom.GescomDialogs;
 using RennoRio.ICustomizers;
 using RennoRio.Sig;
@@ -97,7 +95,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
         {
             Int64 ID1, ID2;
             int nSaves, pos;
-            List<TorlevikSqlParam> sqlParams;
+            List<MercatorSqlParam> sqlParams;
             string req;
 
             // The site and option checks and the closing of open sales forms are only done here
@@ -126,16 +124,16 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
             req = QUE._QPrestat.GenPrest;
 
-            sqlParams = new List<TorlevikSqlParam>();
-            sqlParams.Add(new TorlevikSqlParam("@ANN1", date1));
+            sqlParams = new List<MercatorSqlParam>();
+            sqlParams.Add(new MercatorSqlParam("@ANN1", date1));
             // The upper bound is pushed one day past date2 so the whole end date is included, e.g.
             // date2 = 31/03 gives @ANN2 = 01/04.
-            sqlParams.Add(new TorlevikSqlParam("@ANN2", date2.AddDays(1)));
+            sqlParams.Add(new MercatorSqlParam("@ANN2", date2.AddDays(1)));
 
             if (!string.IsNullOrEmpty(idPrestat))
             {
                 req += QUE._QPrestat.GenPrestIDPrestat;
-                sqlParams.Add(new TorlevikSqlParam("@IDPRESTAT", idPrestat, SqlDbType.Char, 10));
+                sqlParams.Add(new MercatorSqlParam("@IDPRESTAT", idPrestat, SqlDbType.Char, 10));
             }
 
             req += QUE._QPrestat.GenPrestWhere;
@@ -186,13 +184,13 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 heringege = _Divers.Iif_langue(Globals.Langue, "Génération pour l'abonnement ", "Generation for the subscription ", "Génération pour l'abonnement ") + drPrestat["IDPRESTAT"] + "-" + Convert.ToDateTime(drPrestat["IDDATEBEG"]).ToShortDateString() + "...";
                 WaitStatic.WaitWindow(heringege);
 
-                sqlParams = new List<TorlevikSqlParam>();
-                sqlParams.Add(new TorlevikSqlParam("@IDPRESTAT", drPrestat["IDPRESTAT"], SqlDbType.Char));
-                sqlParams.Add(new TorlevikSqlParam("@IDCLI", drPrestat["IDCLI"], SqlDbType.Char));
-                sqlParams.Add(new TorlevikSqlParam("@IDDATEBEG", drPrestat["IDDATEBEG"]));
+                sqlParams = new List<MercatorSqlParam>();
+                sqlParams.Add(new MercatorSqlParam("@IDPRESTAT", drPrestat["IDPRESTAT"], SqlDbType.Char));
+                sqlParams.Add(new MercatorSqlParam("@IDCLI", drPrestat["IDCLI"], SqlDbType.Char));
+                sqlParams.Add(new MercatorSqlParam("@IDDATEBEG", drPrestat["IDDATEBEG"]));
                 // The usage records of one subscription are read for the single day starting at
                 // IDDATEBEG, the end bound being the next day.
-                sqlParams.Add(new TorlevikSqlParam("@IDDATEEND", Convert.ToDateTime(drPrestat["IDDATEBEG"]).AddDays(1)));
+                sqlParams.Add(new MercatorSqlParam("@IDDATEEND", Convert.ToDateTime(drPrestat["IDDATEBEG"]).AddDays(1)));
                 dsConsos = Api.Zselect(Globals.RepDataValue, QUE._QPrestat.GenPrestConso, sqlParams);
 
                 if (dsConsos != null)

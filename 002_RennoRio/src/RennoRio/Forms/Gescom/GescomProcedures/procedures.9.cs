@@ -2,33 +2,11 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using MercatorHtml;
-using RennoRio.Engine.Gescom.Objects;
-using RennoRio.Engine.Gescom.Billing;
-using RennoRio.Engine.Gescom.Objects.Purchasing;
+using static RennoRio.Engine.Gescom.Billing;
 using RennoRio.Forms.Gescom.GescomDialogs;
 using RennoRio.Reporting;
 using MercatorTunnel;
-using MercatorComponents.StdComponents;
-using MercatorComponents.Core.Config;
-using MercatorComponents.Core.Acl;
-using MercatorComponents.Controls.Xml;
-using MercatorComponents.Helpers;
-using MercatorComponents.ObjectsMapper;
-using MercatorComponents.Controls;
-using MercatorComponents.Core;
-using MercatorComponents.Core.ObjectsHelper;
-using MercatorComponents.Controls.ObjectsMapper;
-using MercatorComponents.System;
-using MercatorComponents.Controls.Multitype;
 using System.Data;
-using MercatorComponents.PatternCreatorHelper.LogicNP;
-using MercatorComponents.Renderer;
-using MercatorComponents.IO.FileSystems;
-using MercatorComponents.IO;
-using MercatorComponents.Controls.List;
-using RennoRio.Forms.Config;
-using RennoRio.Forms.Gescom.GescomDialogs.Report;
-using RennoRio.Forms.Gescom.GescomDialogs.Detail;
 
 namespace RennoRio.Forms.Gescom.GescomProcedures
 {

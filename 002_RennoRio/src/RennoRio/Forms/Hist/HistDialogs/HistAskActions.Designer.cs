@@ -52,8 +52,8 @@ namespace RennoRio.Forms.Hist.HistDialogs
             this.comboBoxEtat = new _BaseClasses.ComboBoxExReadOnly();
             this.checkBoxFiltre = new _BaseClasses.CheckBoxXReadOnly();
             this.LabelXDate = new RennoRio._BaseClasses.LabelX();
-            this.dateTimeInput2 = new _BaseClasses.TorlevikDateTimeInput();
-            this.dateTimeInput1 = new _BaseClasses.TorlevikDateTimeInput();
+            this.dateTimeInput2 = new _BaseClasses.MercatorDateTimeInput();
+            this.dateTimeInput1 = new _BaseClasses.MercatorDateTimeInput();
             this.listDates1 = new _BaseClasses.ListDates();
             this.transferValue1 = new _BaseClasses.TransferValue();
             this.checkBoxTree = new _BaseClasses.CheckBoxXReadOnly();
@@ -485,8 +485,8 @@ namespace RennoRio.Forms.Hist.HistDialogs
         public ComboBoxExReadOnly comboBoxUtilisateur;
         public ComboBoxExReadOnly comboBoxEtat;
         public CheckBoxXReadOnly checkBoxFiltre;
-        public TorlevikDateTimeInput dateTimeInput2;
-        public TorlevikDateTimeInput dateTimeInput1;
+        public MercatorDateTimeInput dateTimeInput2;
+        public MercatorDateTimeInput dateTimeInput1;
         private TransferValue transferValue1;
         public CheckBoxXReadOnly checkBoxTree;
 

@@ -47,7 +47,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             //Changement des fore colors
             _Divers.ChangeForeColor( panelEx1 );
 
-            ButtonCancel.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, 1);
+            ButtonCancel.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);
             panelEx1.Text = _Divers.Iif_langue(Globals.Langue, "Afficher les informations de", "Show information of", "Informatie tonen van");
 
             //Attributs
@@ -83,7 +83,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             string inst="";
             if(Globals.IsMajuroFlag) inst = "Horizon";
             string nameProc = string.Format(@"select name from pllistdefinition where name!='' and Is_Obsolete=0 and langue='{0}' and module='{1}' {2}{3} order by text COLLATE French_CI_AI", Globals.Langue, module, sqlInst, inst );
-            DataSet ds = TorlevikApi.Api.Zselect(Globals.RepData, nameProc);
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, nameProc);
 
             // When the query fails, OK is disabled and every combo stays unbound. ButtonOk_Click
             // would otherwise read null SelectedValue.
@@ -95,7 +95,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
 
             // Trailing blanks are trimmed so names compare exactly, including the "aca_" test and
             // the SelectedValue matches.
-            TorlevikApi.Api.TrimEndDataSet(ds);
+            MercatorApi.Api.TrimEndDataSet(ds);
 
             #region ACTION
 
@@ -262,7 +262,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
                 // The tree view is offered only for an action whose row has short type 0 or 1. The
                 // value is passed through UnquoteSql before it goes into the DataTable filter.
                 checkBoxTree.Enabled = tableAction.Select(string.Format("(name='{0}') and (inst_short_type=0 or (inst_short_type=1))",
-                    TorlevikApi.Api.UnquoteSql(comboBoxAction.SelectedValue.ToString()))).Length > 0;
+                    MercatorApi.Api.UnquoteSql(comboBoxAction.SelectedValue.ToString()))).Length > 0;
             }
             // A disabled box must not stay checked, or callers reading checkBoxTree.Checked would
             // get a tree view the action does not allow.
@@ -321,7 +321,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             // Dates at or below 1900-01-01 act as "no lower bound" and add no clause.
             if (dateTimeInput1.Value > new DateTime(1900, 1, 1))
             { //Borne Min
-                query = query + string.Format(" and ([date]>='{0}')", TorlevikApi.Api.DateTimeSqlString(dateTimeInput1.Value));
+                query = query + string.Format(" and ([date]>='{0}')", MercatorApi.Api.DateTimeSqlString(dateTimeInput1.Value));
             }
 
             // Dates at or beyond 2999-12-31 act as "no upper bound" and add no clause.
@@ -329,7 +329,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             { //Borne Max
                 // The upper bound is exclusive and moved one day forward, so every time of the
                 // chosen last day is kept. A picked day D gives [date] < D+1 at midnight.
-                query = query + string.Format(" and ([date]<'{0}')", TorlevikApi.Api.DateTimeSqlString(dateTimeInput2.Value.AddDays(1)));
+                query = query + string.Format(" and ([date]<'{0}')", MercatorApi.Api.DateTimeSqlString(dateTimeInput2.Value.AddDays(1)));
             }
 
             if (comboBoxUtilisateur.SelectedValue.ToString() != "")

@@ -14,6 +14,7 @@ using MercatorController;
 using RennoRio;
 using RennoRio.ICustomizers;
 using RennoRio._BaseClasses;
+using TextBoxX = RennoRio._BaseClasses.TextBoxX;
 
 namespace RennoRio.Forms.Hist.HistDialogs
 {
@@ -47,13 +48,13 @@ namespace RennoRio.Forms.Hist.HistDialogs
 		public MercatorDateTimeInput dateTimeInput1;
 		private ColumnHeader columnHeader1;
 		private RennoRio._BaseClasses.LabelX labelX3;
-		public MercatorListViewEx listViewType;
+		public TorlevikListViewEx listViewType;
 		public Integer64InputReadOnlyPro integerInputDocMin;
 		public Integer64InputReadOnlyPro integerInputDocMax;
 		private RennoRio._BaseClasses.LabelX labelX5;
 		private RennoRio._BaseClasses.LabelX labelX2;
 		public TextBoxX textBoxTiers;
-		public MercatorListViewEx listViewJournaux;
+		public TorlevikListViewEx listViewJournaux;
 		public ComboBoxExReadOnly comboBoxTousLettres;
 		public ComboTree comboBoxPer2;
 		public ComboTree comboBoxPer1;
@@ -96,13 +97,13 @@ namespace RennoRio.Forms.Hist.HistDialogs
 			_Divers.InitDateInputs(dateTimeInput1, dateTimeInput2);
 
 			string s = _Divers.Iif_langue(Globals.Langue, "Sans restriction sur les lettrages,Exclusivement les journaux dont au moins un lettrage non entièrement apuré,Exclusivement les journaux dont tous les lettrages sont entièrement apurés,Exclusivement les journaux dont tous les lettrages ne sont pas apurés", "No hurdle,Journals that have closed items,Journals that have entirely reconciled items,Journals that have not been reconciled", "Sin restricción sobre los letraajes,Exlusivamente los diarios que al menos tienen un letraje parcial,Exclusivamente los diarios cuyos letrajes estan completamente cobrados,Exclusivamente los diarios cuyos letrajes no estan cobrados");
-			List<MercatorComboItem> list = new List<MercatorComboItem>();
+			List<TorlevikComboItem> list = new List<TorlevikComboItem>();
 			string[] ls = s.Split(new char[] { ',' });
 			foreach (string ss in ls)
 			{
 				// Ids run 1..n in display order. The filter later reads SelectedIndex (0-based),
 				// not this Id.
-				list.Add(new MercatorComboItem(ss, (short)(list.Count + 1)));
+				list.Add(new TorlevikComboItem(ss, (short)(list.Count + 1)));
 			}
 			comboBoxTousLettres.DisplayMember = "Text";
 			comboBoxTousLettres.ValueMember = "Id";
@@ -565,7 +566,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
       this.dateTimeInput2 = new MercatorDateTimeInput();
       this.dateTimeInput1 = new MercatorDateTimeInput();
       this.listDates1 = new ListDates();
-      this.listViewType = new MercatorListViewEx();
+      this.listViewType = new TorlevikListViewEx();
       this.columnHeader1 = new ColumnHeader();
       this.labelX3 = new RennoRio._BaseClasses.LabelX();
       this.integerInputDocMin = new Integer64InputReadOnlyPro();
@@ -576,7 +577,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
       this.labelX5 = new RennoRio._BaseClasses.LabelX();
       this.labelX2 = new RennoRio._BaseClasses.LabelX();
       this.textBoxTiers = new TextBoxX();
-      this.listViewJournaux = new MercatorListViewEx();
+      this.listViewJournaux = new TorlevikListViewEx();
       this.comboBoxTousLettres = new ComboBoxExReadOnly();
       this.transferValue1 = new TransferValue();
       this.transferValue2 = new TransferValue();

@@ -47,12 +47,12 @@ namespace RennoRio.Forms.Hist.HistDialogs
         public _BaseClasses.MercatorDateTimeInput dateTimeInput1;
         private System.Windows.Forms.ColumnHeader columnHeader1;
         private _BaseClasses.LabelX labelX1;
-        public _BaseClasses.MercatorListViewEx listViewType;
+        public _BaseClasses.TorlevikListViewEx listViewType;
         public _BaseClasses.Integer64InputReadOnlyPro integerInputDocMin;
         public _BaseClasses.Integer64InputReadOnlyPro integerInputDocMax;
         private _BaseClasses.LabelX labelX4;
         public DevComponents.DotNetBar.Controls.TextBoxX textBoxTiers;
-        public _BaseClasses.MercatorListViewEx listViewJournaux;
+        public _BaseClasses.TorlevikListViewEx listViewJournaux;
         public _BaseClasses.CheckBoxXReadOnly checkBoxLies;
         public _BaseClasses.CheckBoxXReadOnly checkBoxPdf;
         public DevComponents.DotNetBar.ButtonX buttonMaximise;
@@ -695,7 +695,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             {//437886
                 // In linked-documents mode, only the journal code and the minimum number are sent.
                 // The number is left-padded to 10 characters.
-                sbCreate.Replace(MercatorApi.selectName, string.Format("usp_FacturationLie_Create @AppNum=@appNum, @init=1, @UserNum=@userNum, @UserName=@userName, @Operation={0}, @Langue='{1}', @rep=@rep", this.formType, Globals.Langue));
+                sbCreate.Replace(sbCreate.ToString(), string.Format("usp_FacturationLie_Create @AppNum=@appNum, @init=1, @UserNum=@userNum, @UserName=@userName, @Operation={0}, @Langue='{1}', @rep=@rep", this.formType, Globals.Langue));
                 StringBuilder sbTemp = sbCreate.AppendFormat(", @Coderes=N'{0}', @Numdoc={1} ", MercatorApi.Api.UnquoteSql(this.listViewJournaux.SelectedItems[0].Text.PadRight(5)), this.integerInputDocMin.Value.ToString().PadLeft(10));
             }//438747
 
@@ -764,14 +764,14 @@ namespace RennoRio.Forms.Hist.HistDialogs
             this.dateTimeInput2 = new _BaseClasses.MercatorDateTimeInput();
             this.dateTimeInput1 = new _BaseClasses.MercatorDateTimeInput();
             this.listDates1 = new _BaseClasses.ListDates();
-            this.listViewType = new _BaseClasses.MercatorListViewEx();
+            this.listViewType = new _BaseClasses.TorlevikListViewEx();
             this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
             this.labelX1 = new _BaseClasses.LabelX();
             this.integerInputDocMin = new _BaseClasses.Integer64InputReadOnlyPro();
             this.integerInputDocMax = new _BaseClasses.Integer64InputReadOnlyPro();
             this.labelX4 = new _BaseClasses.LabelX();
             this.textBoxTiers = new DevComponents.DotNetBar.Controls.TextBoxX();
-            this.listViewJournaux = new _BaseClasses.MercatorListViewEx();
+            this.listViewJournaux = new _BaseClasses.TorlevikListViewEx();
             this.checkBoxLies = new _BaseClasses.CheckBoxXReadOnly();
             this.checkBoxPdf = new _BaseClasses.CheckBoxXReadOnly();
             this.buttonMaximise = new DevComponents.DotNetBar.ButtonX();

@@ -7,8 +7,9 @@ using DevComponents.DotNetBar;
 using DevComponents.Editors;
 using RennoRio;
 using RennoRio._BaseClasses;
-using TorlevikApi;
-using TorlevikController;
+using LabelX = RennoRio._BaseClasses.LabelX;
+using MercatorApi;
+using MercatorController;
 using RennoRio.ICustomizers;
 using Dialogs2;
 
@@ -32,8 +33,8 @@ namespace RennoRio.Forms.Hist.HistDialogs
 		private ListDates listDates1;
 		public ButtonX ButtonCancel;
 		public ButtonX ButtonOk;
-		public TorlevikDateTimeInput dateTimeInput2;
-		public TorlevikDateTimeInput dateTimeInput1;
+		public MercatorDateTimeInput dateTimeInput2;
+		public MercatorDateTimeInput dateTimeInput1;
 		private ColumnHeader columnHeader1;
 		public ComboBoxExReadOnly comboBoxDepot;
 		private LabelX labelDep;
@@ -202,8 +203,8 @@ namespace RennoRio.Forms.Hist.HistDialogs
 			labelXType = new LabelX();
 			labelXSelDoc = new LabelX();
 			labelXSelDate = new LabelX();
-			dateTimeInput2 = new TorlevikDateTimeInput();
-			dateTimeInput1 = new TorlevikDateTimeInput();
+			dateTimeInput2 = new MercatorDateTimeInput();
+			dateTimeInput1 = new MercatorDateTimeInput();
 			listDates1 = new ListDates();
 			listViewType = new TorlevikListViewEx();
 			columnHeader1 = new ColumnHeader();

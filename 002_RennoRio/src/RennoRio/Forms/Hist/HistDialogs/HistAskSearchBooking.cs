@@ -206,12 +206,12 @@ namespace RennoRio.Forms.Hist.HistDialogs
          comboBoxDev.DataSource = ds.Tables[0];
          comboBoxDev.SelectedValue = "";
 
-         System.Collections.Generic.List<RennoRio._BaseClasses.MercatorComboItem> comboSgn = new System.Collections.Generic.List<RennoRio._BaseClasses.MercatorComboItem>();
-         comboSgn.Add(new RennoRio._BaseClasses.MercatorComboItem(Globals.DebitSign, "D"));
-         comboSgn.Add(new RennoRio._BaseClasses.MercatorComboItem(Globals.CreditSign, "C"));
+         System.Collections.Generic.List<RennoRio._BaseClasses.TorlevikComboItem> comboSgn = new System.Collections.Generic.List<RennoRio._BaseClasses.TorlevikComboItem>();
+         comboSgn.Add(new RennoRio._BaseClasses.TorlevikComboItem(Globals.DebitSign, "D"));
+         comboSgn.Add(new RennoRio._BaseClasses.TorlevikComboItem(Globals.CreditSign, "C"));
          // The blank item means no debit/credit filter. "D" and "C" are the only values
          // ButtonOk_Click tests for.
-         comboSgn.Add(new RennoRio._BaseClasses.MercatorComboItem("", ""));
+         comboSgn.Add(new RennoRio._BaseClasses.TorlevikComboItem("", ""));
          comboBoxSigne.DisplayMember = "des";
          comboBoxSigne.ValueMember = "cle";
          comboBoxSigne.DataSource = comboSgn;

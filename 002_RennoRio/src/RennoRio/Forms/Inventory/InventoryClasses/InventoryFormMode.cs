@@ -1,5 +1,4 @@
 namespace RennoRio.Forms.Inventory.InventoryClasses {
-	using DevExpress.XtraTreeList;
 
 	/// <summary>
 	/// Param opens the inventory form on settings rather than on a count.

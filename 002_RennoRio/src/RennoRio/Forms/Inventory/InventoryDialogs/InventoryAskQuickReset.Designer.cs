@@ -10,7 +10,7 @@ namespace RennoRio.Forms.Inventory.InventoryDialogs
         private DevComponents.DotNetBar.ButtonX btnAnnuler;
         private DevComponents.DotNetBar.ButtonX btnValider;
         internal DevComponents.DotNetBar.Controls.ComboBoxEx DepotCombo;
-        internal RennoRio._BaseClasses.TorlevikDateTimeInput DateInput;
+        internal RennoRio._BaseClasses.MercatorDateTimeInput DateInput;
         private _BaseClasses.LabelX mylabel6;
         private _BaseClasses.LabelX mylabel4;
         private _BaseClasses.LabelX mylabel12;
@@ -31,7 +31,7 @@ namespace RennoRio.Forms.Inventory.InventoryDialogs
         private void InitializeComponent()
         {
             this.DepotCombo = new DevComponents.DotNetBar.Controls.ComboBoxEx();
-            this.DateInput = new RennoRio._BaseClasses.TorlevikDateTimeInput();
+            this.DateInput = new RennoRio._BaseClasses.MercatorDateTimeInput();
             this.TextPanel = new DevComponents.DotNetBar.PanelEx();
             this.pbxPictoInfo = new System.Windows.Forms.PictureBox();
             this.btnAnnuler = new DevComponents.DotNetBar.ButtonX();

@@ -12,7 +12,7 @@ namespace RennoRio.Forms.Inventory.InventoryDialogs
             pbxPictoInfo.Image = _Divers.GetSystemImageQuestion();
             _Divers.ChangeForeColor(TextPanel);
             TextPanel.Text = _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(938436), StringTable.StringPool.GetString(938576), StringTable.StringPool.GetString(938732));
-            btnAnnuler.Text = TorlevikApi.Api.Iif_langue(Globals.Langue, 1);
+            btnAnnuler.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);
             // This replaces the designer's far-future placeholder date, so the cut-off starts at
             // today.
             DateInput.Value = DateTime.Today;
@@ -31,11 +31,11 @@ namespace RennoRio.Forms.Inventory.InventoryDialogs
             // listed.
             string userField = StringTable.StringPool.GetString(24301);
             string sql = StringTable.StringPool.GetString(885683)
-                + TorlevikApi.Api.Iif(Globals.CurrentUser[userField].ToString() != "",
+                + MercatorApi.Api.Iif(Globals.CurrentUser[userField].ToString() != "",
                     StringTable.StringPool.GetString(873187) + Globals.CurrentUser[userField].ToString() + StringTable.StringPool.GetString(873230),
                     "")
                 + StringTable.StringPool.GetString(284293);
-            DataSet ds = TorlevikApi.Api.Zselect(Globals.RepDataValue, sql);
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, sql);
             // With no reachable depot the dialog stays open but cannot be confirmed; only Cancel
             // can close it.
             if (ds == null || ds.Tables[0].Rows.Count == 0)
@@ -43,7 +43,7 @@ namespace RennoRio.Forms.Inventory.InventoryDialogs
                 btnValider.Enabled = false;
                 return;
             }
-            TorlevikApi.Api.TrimEndDataTable(ds.Tables[0]);
+            MercatorApi.Api.TrimEndDataTable(ds.Tables[0]);
             string idColumn = StringTable.StringPool.GetString(4610);
             DepotCombo.DisplayMember = StringTable.StringPool.GetString(17453);
             DepotCombo.ValueMember = idColumn;
@@ -51,7 +51,7 @@ namespace RennoRio.Forms.Inventory.InventoryDialogs
             // The default depot is preselected only if it is among the rows returned, since
             // setting SelectedValue to an absent value would leave no selection. Otherwise the
             // first row is used.
-            if (ds.Tables[0].Select(string.Format(StringTable.StringPool.GetString(72234), TorlevikApi.Api.UnquoteSql(Globals.DepotDefCustom))).Length > 0)
+            if (ds.Tables[0].Select(string.Format(StringTable.StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(Globals.DepotDefCustom))).Length > 0)
             {
                 DepotCombo.SelectedValue = Globals.DepotDefCustom;
                 return;

@@ -11,7 +11,8 @@ using System.Windows.Forms;
 
 using Dialogs2;
 using RennoRio._BaseClasses;
-using RennoRio._BaseClasses.DetachableContainer;
+using FieldDescriptor = RennoRio.Engine.Gescom.Tools.FieldDescriptor;
+using static RennoRio._BaseClasses.DetachableContainer;
 using RennoRio.Engine.Gescom;
 using RennoRio.Engine.Gescom.Tools;
 using RennoRio.Forms.Inventory.InventoryClasses;
@@ -221,7 +222,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
         internal void AddLine(object sender, EventArgs e)
         {
             DataRow row = linesTable.NewRow();
-            TorlevikApi.Api.DataRowResetContent(row);
+            MercatorApi.Api.DataRowResetContent(row);
 
             // -1 means there is no source row, so GetPasteValues skips copying the project and
             // destination.
@@ -266,7 +267,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
             if (DataGridViewXPro.CurrentRow.Index >= linesTable.Rows.Count) return;
             {
                 DataRow row = linesTable.NewRow();
-                TorlevikApi.Api.DataRowResetContent(row);
+                MercatorApi.Api.DataRowResetContent(row);
 
                 // Values are copied from the row above the insertion point. On the first row this
                 // passes -1, so nothing is copied.
@@ -491,7 +492,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
 
                 string locUserDpt = Globals.CurrentUser[StringPool.GetString(571266)].ToString();
 
-                if (!TorlevikController.General.IsDeptVisible(locUserDpt, c.Dept)) continue;
+                if (!MercatorController.General.IsDeptVisible(locUserDpt, c.Dept)) continue;
 
                 // A read-only source produces a display-only column. It is a check box for boolean
                 // stock fields, an image for binary fields, and text otherwise.
@@ -534,7 +535,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                     // skipped.
                     if (formulaAssembly == null)
                     {
-                        DataRow[] r = MovableStatic.Form.Assemblies.Select(string.Format(StringPool.GetString(948814), TorlevikApi.Api.UnquoteSql(MovableStatic.Form.Smodule.PadRight(6)), id));
+                        DataRow[] r = MovableStatic.Form.Assemblies.Select(string.Format(StringPool.GetString(948814), MercatorApi.Api.UnquoteSql(MovableStatic.Form.Smodule.PadRight(6)), id));
                         if (r.Length == 0 || r[0][StringPool.GetString(716787)] == DBNull.Value) continue;
 
                         formulaClassName = r[0][StringPool.GetString(716804)].ToString();
@@ -552,13 +553,13 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                         Type t = formulaAssembly.GetType(StringPool.GetString(948845) + formulaClassName, true, false);
                         // The method name is a fixed prefix plus a hash of the formula text.
                         // Changing the formula text therefore changes the method looked up.
-                        mi = t.GetMethod(StringPool.GetString(948940) + TorlevikApi.Api.Xsha1(c.Formula));
+                        mi = t.GetMethod(StringPool.GetString(948940) + MercatorApi.Api.Xsha1(c.Formula));
                     }
                     catch (Exception exception) { Dialogs.Stop(strInfo + exception.Message + (exception.InnerException != null ? StringPool.GetString(5503) + exception.InnerException.Message : "")); continue; }
                     FormulaColumn cu = new FormulaColumn(c.Formula, mi);
 
-                    cu.Name = TorlevikApi.Api.Ident();
-                    cu.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
+                    cu.Name = MercatorApi.Api.Ident();
+                    cu.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
                     cu.Width = c.Width;
                     cu.NumericFormat = c.InputMask;
                     if (!string.IsNullOrEmpty(src))
@@ -577,13 +578,13 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                 {
                     DataGridViewUpperCaseTextBoxColumn cu = new DataGridViewUpperCaseTextBoxColumn();
                     cu.Name = StringPool.GetString(4567);
-                    cu.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
+                    cu.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
                     cu.Width = c.Width;
                     cu.DataPropertyName = StringPool.GetString(4567);
                     cu.DefaultCellStyle.Alignment = c.Alignment;
                     // The column is read-only if the layout says so, if the user's level is below
                     // Niveau2, or if Dept2 is not visible to the user's department.
-                    cu.ReadOnly = c.ReadOnly || lNiveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(locUserDpt, c.Dept2);
+                    cu.ReadOnly = c.ReadOnly || lNiveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(locUserDpt, c.Dept2);
                     int colIndex = ((DataGridView)DataGridViewXPro).Columns.Add((DataGridViewColumn)cu);
                     continue;
                 }
@@ -596,11 +597,11 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
 
                     DataGridViewUpperCaseTextBoxColumn cu = new DataGridViewUpperCaseTextBoxColumn();
                     cu.Name = StringPool.GetString(948955);
-                    cu.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
+                    cu.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
                     cu.Width = c.Width;
                     cu.DataPropertyName = StringPool.GetString(139967);
                     cu.DefaultCellStyle.Alignment = c.Alignment;
-                    cu.ReadOnly = c.ReadOnly || lNiveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(locUserDpt, c.Dept2);
+                    cu.ReadOnly = c.ReadOnly || lNiveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(locUserDpt, c.Dept2);
                     int colIndex = ((DataGridView)DataGridViewXPro).Columns.Add((DataGridViewColumn)cu);
                     continue;
                 }
@@ -611,11 +612,11 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
 
                     DataGridViewUpperCaseTextBoxColumn cu = new DataGridViewUpperCaseTextBoxColumn();
                     cu.Name = StringPool.GetString(948970);
-                    cu.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
+                    cu.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
                     cu.Width = c.Width;
                     cu.DataPropertyName = StringPool.GetString(139948);
                     cu.DefaultCellStyle.Alignment = c.Alignment;
-                    cu.ReadOnly = c.ReadOnly || lNiveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(locUserDpt, c.Dept2);
+                    cu.ReadOnly = c.ReadOnly || lNiveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(locUserDpt, c.Dept2);
                     int colIndex = ((DataGridView)DataGridViewXPro).Columns.Add((DataGridViewColumn)cu);
                     continue;
                 }
@@ -624,7 +625,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                 {
                     DataGridViewHidableButtonXColumn bc = new DataGridViewHidableButtonXColumn();
                     bc.Name = StringPool.GetString(573633);
-                    bc.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
+                    bc.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
                     bc.Image = Resources2._catch;
                     bc.Width = c.Width;
                     int colIndex = ((DataGridView)DataGridViewXPro).Columns.Add((DataGridViewColumn)bc);
@@ -638,7 +639,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                 {
                     DataGridViewHidableButtonXColumn bc = new DataGridViewHidableButtonXColumn();
                     bc.Name = StringPool.GetString(948985);
-                    bc.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
+                    bc.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
                     bc.Image = Resources2._catch;
                     bc.Width = c.Width;
                     int colIndex = ((DataGridView)DataGridViewXPro).Columns.Add((DataGridViewColumn)bc);
@@ -651,7 +652,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                 {
                     DataGridViewHidableButtonXColumn bc = new DataGridViewHidableButtonXColumn();
                     bc.Name = StringPool.GetString(949004);
-                    bc.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
+                    bc.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
                     bc.Image = Resources2._catch;
                     bc.Width = c.Width;
                     ((DataGridView)DataGridViewXPro).Columns.Add((DataGridViewColumn)bc);
@@ -664,7 +665,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                 // from lookups, not typed in.
                 if (Globals.OptionsValue.Contains(StringPool.GetString(58306)) && src == StringPool.GetString(213623) && linesTable.Columns.Contains(src))
                 {
-                    int colIndex = DataGridViewXPro.Columns.Add(StringPool.GetString(213623), TorlevikApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF));
+                    int colIndex = DataGridViewXPro.Columns.Add(StringPool.GetString(213623), MercatorApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF));
                     DataGridViewXPro.Columns[StringPool.GetString(213623)].Width = c.Width;
                     DataGridViewXPro.Columns[StringPool.GetString(213623)].DataPropertyName = StringPool.GetString(213623);
                     DataGridViewXPro.Columns[StringPool.GetString(213623)].ReadOnly = true;
@@ -675,7 +676,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
 
                 if (Globals.OptionsValue.Contains(StringPool.GetString(58649)) && src == StringPool.GetString(213640) && linesTable.Columns.Contains(src))
                 {
-                    DataGridViewXPro.Columns.Add(StringPool.GetString(213640), TorlevikApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF));
+                    DataGridViewXPro.Columns.Add(StringPool.GetString(213640), MercatorApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF));
                     DataGridViewXPro.Columns[StringPool.GetString(213640)].Width = c.Width;
                     DataGridViewXPro.Columns[StringPool.GetString(213640)].DataPropertyName = StringPool.GetString(213640);
                     DataGridViewXPro.Columns[StringPool.GetString(213640)].ReadOnly = true;
@@ -718,8 +719,8 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
 
                             if (column != null)
                             {
-                                column.ReadOnly = (c.ReadOnly || lNiveau < c.Niveau2 || !TorlevikController.General.IsDeptVisible(locUserDpt, c.Dept2) || src == StringPool.GetString(214581)) || (src == StringPool.GetString(4646));
-                                column.HeaderText = TorlevikApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
+                                column.ReadOnly = (c.ReadOnly || lNiveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(locUserDpt, c.Dept2) || src == StringPool.GetString(214581)) || (src == StringPool.GetString(4646));
+                                column.HeaderText = MercatorApi.Api.Iif_langue(Globals.Langue, c.TextD, c.TextE, c.TextN, c.TextF);
                                 column.Width = c.Width;
                                 column.DefaultCellStyle.Alignment = c.Alignment;
                             }
@@ -1074,7 +1075,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
             result.Add(StringPool.GetString(281134), engine.PIEDS_D[StringPool.GetString(281134)]);
             result.Add(StringPool.GetString(26560), engine.PIEDS_D[StringPool.GetString(26560)]);
 
-            result.Add(StringPool.GetString(4610), TorlevikApi.Api.Ident());
+            result.Add(StringPool.GetString(4610), MercatorApi.Api.Ident());
 
             if (Globals.OptionsValue.Contains(StringPool.GetString(58306)))
                 if (linesTable.Columns.Contains(StringPool.GetString(139967)))
@@ -1162,13 +1163,13 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                                 DataRow dr = linesTable.Rows[e.RowIndex];
                                 if (dLinesEditor != null)
                                 {
-                                    TorlevikApi.Api.SmartReplace(dr, StringPool.GetString(139967), dLinesEditor[StringPool.GetString(949205)]);
-                                    TorlevikApi.Api.SmartReplace(dr, StringPool.GetString(213623), dLinesEditor[StringPool.GetString(949214)]);
+                                    MercatorApi.Api.SmartReplace(dr, StringPool.GetString(139967), dLinesEditor[StringPool.GetString(949205)]);
+                                    MercatorApi.Api.SmartReplace(dr, StringPool.GetString(213623), dLinesEditor[StringPool.GetString(949214)]);
                                 }
                                 else
                                 {
-                                    TorlevikApi.Api.SmartReplace(dr, StringPool.GetString(139967), "");
-                                    TorlevikApi.Api.SmartReplace(dr, StringPool.GetString(213623), "");
+                                    MercatorApi.Api.SmartReplace(dr, StringPool.GetString(139967), "");
+                                    MercatorApi.Api.SmartReplace(dr, StringPool.GetString(213623), "");
                                 }
                                 DataGridViewXPro.InvalidateRow(e.RowIndex);
                                 return;
@@ -1188,13 +1189,13 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                                 DataRow dr = linesTable.Rows[e.RowIndex];
                                 if (l_dest != null)
                                 {
-                                    TorlevikApi.Api.SmartReplace(dr, StringPool.GetString(139948), l_dest[StringPool.GetString(949225)]);
-                                    TorlevikApi.Api.SmartReplace(dr, StringPool.GetString(213640), l_dest[StringPool.GetString(949234)]);
+                                    MercatorApi.Api.SmartReplace(dr, StringPool.GetString(139948), l_dest[StringPool.GetString(949225)]);
+                                    MercatorApi.Api.SmartReplace(dr, StringPool.GetString(213640), l_dest[StringPool.GetString(949234)]);
                                 }
                                 else
                                 {
-                                    TorlevikApi.Api.SmartReplace(dr, StringPool.GetString(139948), "");
-                                    TorlevikApi.Api.SmartReplace(dr, StringPool.GetString(213640), "");
+                                    MercatorApi.Api.SmartReplace(dr, StringPool.GetString(139948), "");
+                                    MercatorApi.Api.SmartReplace(dr, StringPool.GetString(213640), "");
                                 }
                                 DataGridViewXPro.InvalidateRow(e.RowIndex);
                                 return;
@@ -1250,7 +1251,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                         {
                             if (originalProductCode.Length > 1)
                             {
-                                if ((TorlevikApi.Api.IsNumericOrDotStartingHyphenAllowed(originalProductCode.Substring(0, originalProductCode.Length - 1).Trim())) && e.RowIndex > 0)
+                                if ((MercatorApi.Api.IsNumericOrDotStartingHyphenAllowed(originalProductCode.Substring(0, originalProductCode.Length - 1).Trim())) && e.RowIndex > 0)
                                 {
                                     if (((DataGridView)DataGridViewXPro).Rows[e.RowIndex - 1].Cells[StringPool.GetString(4567)].Value.ToString().TrimEnd() != "")
                                     {
@@ -1428,20 +1429,20 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                             DataRow projRow = projSig.Search(oldProductLabel, "", m_inventoryForm);
                             if (projRow != null)
                             {
-                                TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(139967), projRow[StringPool.GetString(949205)]);
-                                TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(213623), projRow[StringPool.GetString(949214)]);
+                                MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(139967), projRow[StringPool.GetString(949205)]);
+                                MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(213623), projRow[StringPool.GetString(949214)]);
                             }
                             else
                             {
-                                TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(139967), "");
-                                TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(213623), "");
+                                MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(139967), "");
+                                MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(213623), "");
                                 e.BlockEnterStop = true;
                             }
                         }
                         else
                         {
-                            TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(139967), "");
-                            TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(213623), "");
+                            MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(139967), "");
+                            MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(213623), "");
                         }
                         DataGridViewXPro.EndEditCurrentRow();
                         RefreshAmounts();
@@ -1457,20 +1458,20 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                             DataRow destRow = destSig.Search(oldDest, "", m_inventoryForm);
                             if (destRow != null)
                             {
-                                TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(139948), destRow[StringPool.GetString(949225)]);
-                                TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(213640), destRow[StringPool.GetString(949234)]);
+                                MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(139948), destRow[StringPool.GetString(949225)]);
+                                MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(213640), destRow[StringPool.GetString(949234)]);
                             }
                             else
                             {
-                                TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(139948), "");
-                                TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(213640), "");
+                                MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(139948), "");
+                                MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(213640), "");
                                 e.BlockEnterStop = true;
                             }
                         }
                         else
                         {
-                            TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(139948), "");
-                            TorlevikApi.Api.SmartReplace(lignesRow, StringPool.GetString(213640), "");
+                            MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(139948), "");
+                            MercatorApi.Api.SmartReplace(lignesRow, StringPool.GetString(213640), "");
                         }
                         DataGridViewXPro.EndEditCurrentRow();
                         RefreshAmounts();
@@ -1491,7 +1492,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                     }
                     else if (!string.IsNullOrEmpty(validatedColumn.DataPropertyName)
                         && linesTable.Columns.Contains(validatedColumn.DataPropertyName)
-                        && TorlevikApi.Api.TypeIsNumeric(linesTable.Columns[validatedColumn.DataPropertyName].DataType)
+                        && MercatorApi.Api.TypeIsNumeric(linesTable.Columns[validatedColumn.DataPropertyName].DataType)
                         && validatedColumn == stockDataGridViewColumn)
                     {
                         DataGridViewXPro.EndEditCurrentRow();

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Sig;
 using RennoRio._BaseClasses;
 using RennoRio.GridPro;
@@ -38,7 +38,7 @@ namespace RennoRio.Forms.Istat.IstatDialogs
             radioButtonAchats.ForeColor = labelX1.ForeColor;
             radioButtonLesDeux.ForeColor = labelX1.ForeColor;
 
-            if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+            if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
                 radioButtonLesDeux.Checked = true;
             else
             {
@@ -107,7 +107,7 @@ namespace RennoRio.Forms.Istat.IstatDialogs
                 return true;
 
             DataSet ds = Api.Zselect(Globals.RepData, string.Format("SELECT CN8, LIBELLENC8 FROM STOCK WHERE [UTILISE] = 1 AND [LANGUE] = '{0}' AND CN8=@CN8 ORDER BY CN8", Globals.Langue),
-                new TorlevikSqlParam("CN8", code));
+                new MercatorSqlParam("CN8", code));
 
             if (ds == null)
                 return false;
@@ -220,8 +220,8 @@ namespace RennoRio.Forms.Istat.IstatDialogs
         /// </summary>
         void buttonX3_Click(object sender, EventArgs e)
         {
-            TorlevikImporter.ImporterFormats formOut = TorlevikImporter.ImporterFormats.Excel;
-            _Divers.ImportTableWithTorlevikImporterRet ret = _Divers.ImportTableWithTorlevikImporter(ref formOut);
+            MercatorImporter.ImporterFormats formOut = MercatorImporter.ImporterFormats.Excel;
+            _Divers.ImportTableWithMercatorImporterRet ret = _Divers.ImportTableWithMercatorImporter(ref formOut);
 
             if (ret == null)
                 return;
@@ -265,8 +265,8 @@ namespace RennoRio.Forms.Istat.IstatDialogs
                 string nclib = "--";
 
                 DataSet ds = Api.Zselect(Globals.RepData, string.Format("SELECT LIBELLENC8 FROM STOCK WHERE [UTILISE] = 1 AND [LANGUE] = '{0}' AND CN8=@CN8 ORDER BY CN8", Globals.Langue),
-                    new TorlevikSqlParam("CN8", nc8old, SqlDbType.Char),
-                    new TorlevikSqlParam("CN8_", nc8new, SqlDbType.Char));
+                    new MercatorSqlParam("CN8", nc8old, SqlDbType.Char),
+                    new MercatorSqlParam("CN8_", nc8new, SqlDbType.Char));
 
                 if (ds != null)
                 {
@@ -361,7 +361,7 @@ namespace RennoRio.Forms.Istat.IstatDialogs
 
             int nbUpd = 0;
 
-            using (TorlevikSqlConnection cnx = new TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (MercatorSqlConnection cnx = new MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (cnx.Connection != null)
                 {

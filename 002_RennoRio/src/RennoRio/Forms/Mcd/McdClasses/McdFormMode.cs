@@ -1,5 +1,4 @@
 namespace RennoRio.Forms.Mcd.McdClasses {
-	using DevExpress.XtraTreeList;
 
 	/// <summary>
 	/// Param opens the form on settings rather than on a record.

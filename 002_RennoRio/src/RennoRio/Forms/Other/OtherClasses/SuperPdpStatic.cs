@@ -2,9 +2,9 @@ using System;
 using System.Data;
 using System.Security.Cryptography;
 using System.Text;
-using TorlevikApi;
-using TorlevikCryptorEngine;
-using Microsoft.Data.SqlClient;
+using MercatorApi;
+using MercatorCryptorEngine;
+using System.Data.SqlClient;
 using TorlevikHttpClient;
 using TorlevikPeppol.SuperPdp;
 using System.Threading.Tasks;
@@ -42,7 +42,7 @@ namespace RennoRio.Forms.Other.OtherClasses
             
             // The request key is a SHA-256 over RequestId, an environment-specific secret, Util
             // and Site, so changing any of these fields after this line invalidates Key.
-            p.Key = TorlevikApi.Api.Xsha256("?$" + p.RequestId+"@-"+(p.SandBox? "SANDBOX_KEY_PLACEHOLDER" : "PRODUCTION_KEY_PLACEHOLDER")+"*"+p.Util + "-" + p.Site + ".");
+            p.Key = MercatorApi.Api.Xsha256("?$" + p.RequestId+"@-"+(p.SandBox? "SANDBOX_KEY_PLACEHOLDER" : "PRODUCTION_KEY_PLACEHOLDER")+"*"+p.Util + "-" + p.Site + ".");
             
             
             
@@ -53,14 +53,14 @@ namespace RennoRio.Forms.Other.OtherClasses
         {
             var param1 = CreateSuperPdpCredentialsDescriptor();
               var retCredentials =
-                 TorlevikController.xFunctions.xCallWebServiceSync<GetSuperPdpCredentialsResponse>(
+                 MercatorController.xFunctions.xCallWebServiceSync<GetSuperPdpCredentialsResponse>(
                     "https://restapi.erpvendor.example/api/GetSuperPdpCredentials", param1);
              // A null reply is turned into a response carrying the last web-service error, so the
              // single Error check below covers both transport and server failures.
              if (retCredentials == null)
                 retCredentials = new GetSuperPdpCredentialsResponse
                 {
-                    Error = TorlevikController.xFunctions.xCallWebServiceLastError
+                    Error = MercatorController.xFunctions.xCallWebServiceLastError
                 };
             if (retCredentials.Error != null)
             {
@@ -97,12 +97,12 @@ namespace RennoRio.Forms.Other.OtherClasses
         {
             var param1 = CreateSuperPdpCredentialsDescriptor();
             var retCredentials =
-                await TorlevikController.xFunctions.xCallWebService<GetSuperPdpCredentialsResponse>(
+                await MercatorController.xFunctions.xCallWebService<GetSuperPdpCredentialsResponse>(
                     "https://restapi.erpvendor.example/api/GetSuperPdpCredentials", param1);
             if (retCredentials == null)
                 retCredentials = new GetSuperPdpCredentialsResponse
                 {
-                    Error = TorlevikController.xFunctions.xCallWebServiceLastError
+                    Error = MercatorController.xFunctions.xCallWebServiceLastError
                 };
             if (retCredentials.Error != null)
             {
@@ -133,7 +133,7 @@ namespace RennoRio.Forms.Other.OtherClasses
         /// </summary>
         public static string GetCustomerToken(out string error)
         {
-            using (var cnx = new TorlevikSqlConnection(Globals.GetLocalDatabase()))
+            using (var cnx = new MercatorSqlConnection(Globals.GetLocalDatabase()))
             {
                 if (cnx.Connection == null)
                 {
@@ -204,7 +204,7 @@ else
                     // The token JSON is encrypted before storage; the select above hands the
                     // stored value straight to the deserializer.
                     cmd.Parameters.AddWithValue("@valeur",
-                            CryptorEngine.TorlevikEncryptRsaAes(Api.JsonConvertSerializeObject(kk, true)))
+                            CryptorEngine.MercatorEncryptRsaAes(Api.JsonConvertSerializeObject(kk, true)))
                         .SqlDbType = SqlDbType.VarChar;
                     // Commit only after a successful write; on failure roll back and return
                     // Api.LastError without a prefix.
@@ -225,7 +225,7 @@ else
         // on va en refresher un nouveau 
         public static async Task<(string accessToken,string error)> GetCustomerTokenAsync()
         {
-            using var cnx = new TorlevikSqlConnectionAsync(Globals.GetLocalDatabase());
+            using var cnx = new MercatorSqlConnectionAsync(Globals.GetLocalDatabase());
             {
                 var conRet = await cnx.ConnectAsync();
                 if (!conRet.Result)
@@ -287,7 +287,7 @@ else
     insert into PARAMSENCRYPTED (type,valeur) values ('SUPRPDPTOK',@valeur)";
 
                     cmd.Parameters.AddWithValue("@valeur",
-                            CryptorEngine.TorlevikEncryptRsaAes(Api.JsonConvertSerializeObject(kk.Item1, true)))
+                            CryptorEngine.MercatorEncryptRsaAes(Api.JsonConvertSerializeObject(kk.Item1, true)))
                         .SqlDbType = SqlDbType.VarChar;
                     // Commit only after the upsert succeeds; on failure the old stored token is
                     // kept.

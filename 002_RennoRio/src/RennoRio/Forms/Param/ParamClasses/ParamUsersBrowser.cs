@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;

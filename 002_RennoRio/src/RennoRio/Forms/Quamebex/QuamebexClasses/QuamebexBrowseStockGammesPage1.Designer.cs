@@ -10,7 +10,7 @@ using _Divers = RennoRio._Divers;
 namespace RennoRio.Forms.Quamebex.QuamebexClasses
 {
     [ToolboxItem(false)]
-    public class QuamebexBrowseStockGammesPage1 : QuamebexBrowseStockGammesPage
+    public class QuamebexBrowseStockGammesPage1 : RennoRio.Forms.Sig.SigClasses.SigBrowseStockGammesPage
     {
         public QuamebexBrowseStockGammesPage1()
         {
@@ -47,17 +47,17 @@ namespace RennoRio.Forms.Quamebex.QuamebexClasses
             }
             
             // On remplit la combobox des disponibilités
-            var items = new List<_BaseClasses.MercatorComboItem>();
-            items.Add(new _BaseClasses.MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "Date", "Date", "Date"), "0"));
-            items.Add(new _BaseClasses.MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "d-5", "d-5", "d-5"), "1"));
-            items.Add(new _BaseClasses.MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "d-4", "d-4", "d-4"), "2"));
-            items.Add(new _BaseClasses.MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "d-3", "d-3", "d-3"), "3"));
-            items.Add(new _BaseClasses.MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "d-2", "d-2", "d-2"), "4"));
+            var items = new List<_BaseClasses.TorlevikComboItem>();
+            items.Add(new _BaseClasses.TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Date", "Date", "Date"), "0"));
+            items.Add(new _BaseClasses.TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "d-5", "d-5", "d-5"), "1"));
+            items.Add(new _BaseClasses.TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "d-4", "d-4", "d-4"), "2"));
+            items.Add(new _BaseClasses.TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "d-3", "d-3", "d-3"), "3"));
+            items.Add(new _BaseClasses.TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "d-2", "d-2", "d-2"), "4"));
             if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
             {
-                items.Add(new _BaseClasses.MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "d-5=", "d-5=", "d-5="), "6"));
-                items.Add(new _BaseClasses.MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "d-4=", "d-4=", "d-4="), "7"));
-                items.Add(new _BaseClasses.MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "d-3=", "d-3=", "d-3="), "8"));
+                items.Add(new _BaseClasses.TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "d-5=", "d-5=", "d-5="), "6"));
+                items.Add(new _BaseClasses.TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "d-4=", "d-4=", "d-4="), "7"));
+                items.Add(new _BaseClasses.TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "d-3=", "d-3=", "d-3="), "8"));
             }
             comboBoxDispo.DisplayMember = "Text";
             comboBoxDispo.ValueMember = "Value";
@@ -72,9 +72,9 @@ namespace RennoRio.Forms.Quamebex.QuamebexClasses
             FillWithData();
         }
 
-        protected QuamebexBrowseStockGammesEnum quamebexBrowseStockGammesEnum
+        protected SigBrowseStockGammesEnum quamebexBrowseStockGammesEnum
         {
-            get { return QuamebexBrowseStockGammesEnum.Stock; }
+            get { return SigBrowseStockGammesEnum.Stock; }
         }
 
         internal string GetDispoValue()
@@ -134,7 +134,7 @@ namespace RennoRio.Forms.Quamebex.QuamebexClasses
         /// </summary>
         private void InitializeComponent()
         {
-            this.quamebexLabelX1 = new RennoRio._BaseClasses.MercatorLabelX();
+            this.quamebexLabelX1 = new RennoRio._BaseClasses.TorlevikLabelX();
             this.comboBoxDepots = new DevComponents.DotNetBar.Controls.ComboBoxEx();
             this.comboBoxDispo = new DevComponents.DotNetBar.Controls.ComboBoxEx();
             this.gamBottomPanel.SuspendLayout();
@@ -202,7 +202,7 @@ namespace RennoRio.Forms.Quamebex.QuamebexClasses
 
         }
 
-        private RennoRio._BaseClasses.MercatorLabelX quamebexLabelX1;
+        private RennoRio._BaseClasses.TorlevikLabelX quamebexLabelX1;
         internal DevComponents.DotNetBar.Controls.ComboBoxEx comboBoxDepots;
         internal DevComponents.DotNetBar.Controls.ComboBoxEx comboBoxDispo;
         #endregion

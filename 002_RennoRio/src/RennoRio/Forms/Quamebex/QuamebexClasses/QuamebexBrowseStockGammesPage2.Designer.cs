@@ -8,7 +8,7 @@ using System.Windows.Forms;
 namespace RennoRio.Forms.Quamebex.QuamebexClasses
 {
     [ToolboxItem(false)]
-    public class QuamebexBrowseStockGammesPage2 : QuamebexBrowseStockGammesPage
+    public class QuamebexBrowseStockGammesPage2 : RennoRio.Forms.Sig.SigClasses.SigBrowseStockGammesPage
     {
         public QuamebexBrowseStockGammesPage2()
         {
@@ -74,7 +74,7 @@ namespace RennoRio.Forms.Quamebex.QuamebexClasses
         /// </summary>
         private void InitializeComponent()
         {
-            this.quamebexLabelX1 = new RennoRio._BaseClasses.MercatorLabelX();
+            this.quamebexLabelX1 = new RennoRio._BaseClasses.TorlevikLabelX();
             this.comboBoxPrix = new DevComponents.DotNetBar.Controls.ComboBoxEx();
             this.gamBottomPanel.SuspendLayout();
             this.SuspendLayout();
@@ -125,7 +125,7 @@ namespace RennoRio.Forms.Quamebex.QuamebexClasses
 
         }
 
-        private RennoRio._BaseClasses.MercatorLabelX quamebexLabelX1;
+        private RennoRio._BaseClasses.TorlevikLabelX quamebexLabelX1;
         internal DevComponents.DotNetBar.Controls.ComboBoxEx comboBoxPrix;
 
         #endregion

@@ -17,7 +17,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
         {
             string cote_str;
             // Only French gets its own texts; every other language uses the English ones.
-            if (Globals.Langue == MercatorApi.ApiLangues.Fr)
+            if (Globals.Langue == MercatorApi.ApiLangues.F)
                 cote_str = "Fichier|Clipboard|Mapdesk|Tab|Fusion";
             else
                 cote_str = "File|Clipboard|Mapdesk|Tab|Merge";

@@ -97,13 +97,13 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             // different statuses in the two.
             if (!_isV8)
             {
-                if (Globals.Langue == MercatorApi.ApiLangues.En)
+                if (Globals.Langue == MercatorApi.ApiLangues.E)
                     _standardValue = "En attente de validation|En-attente d'étude|En cours d'étude|A planifier|Planifié|A faire|En cours|Interrompu|En attente des travaux|Terminé|Programmé pour facturation|Facturé|Reporté|Annulé";
                 else
-                    if (Globals.Langue == MercatorApi.ApiLangues.it)
+                    if (Globals.Langue == MercatorApi.ApiLangues.I)
                         _standardValue = "Accettata|In uno studio|Attendere|Programmato|Fatto|Programmato per la fattura|Fatturato";
                     else
-                        if (Globals.Langue == MercatorApi.ApiLangues.es)
+                        if (Globals.Langue == MercatorApi.ApiLangues.S)
                             _standardValue = "Aceptada|A estudiar|Provisto de un estudio|En espera|Programado|En carga de un trabajo|Ejecutado|Transcrito en factura|Facturado";
                         else
                             _standardValue = "Accepté|En attente d'étude|En cours d'étude|En attente|Planifié|En charge de travaux|Exécuté|Programmé pour facturation|Facturé";
@@ -112,13 +112,13 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             {
                 // The V8 lists for each language have different lengths, so one index can name
                 // different statuses depending on the language.
-                if (Globals.Langue == MercatorApi.ApiLangues.En)
+                if (Globals.Langue == MercatorApi.ApiLangues.E)
                     _standardValue = "Cancelled|Accepted|Not Accepted|Estimate in progress|In Planning|Planned|In Progess|Suspended|Waiting for stock|Done|Programmed for Billing|Billed|Postponed|Being Validated|Waiting Equipment";
                 else
-                    if (Globals.Langue == MercatorApi.ApiLangues.it)
+                    if (Globals.Langue == MercatorApi.ApiLangues.I)
                         _standardValue = "Annullata|In uno studio|Attendere|Programmato|Fatto|Programmato per la fattura|Fatturato";
                     else
-                        if (Globals.Langue == MercatorApi.ApiLangues.es)
+                        if (Globals.Langue == MercatorApi.ApiLangues.S)
                             _standardValue = "Suprimido|Aceptada|No Aceptada|En estimación|En programación|Programado|En carga de un trabajo|Suspendido|Esperando existencias|Ejecutado|Programado para Facturación|Facturado|Aplazado|En biligación|En espera Material";
                         else
                             _standardValue = "Annulé|Accepté|Non Accepté|En cours d'étude|En programmation|Planifié|En cours|Interrompu|En attente de stock|Exécuté|Programmé pour facturation|Facturé|Reporté|En validation|En attente de Matériel";

@@ -16,11 +16,11 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
         private _BaseClasses.TorlevikPropertyGrid propertyGrid1;
         private _BaseClasses.TorlevikPropertyGrid propertyGrid2;
 
-        internal Sig._SigEnum defaultModule;
+        internal RennoRio.Sig._SigEnum defaultModule;
         internal DataRow Record;
         internal ReportingForm reportingForm;
 
-        public ReportingExposer(Sig._SigEnum DefaultModule, ReportingForm ReportingForm, _BaseClasses.TorlevikPropertyGrid PropertyGrid1, _BaseClasses.TorlevikPropertyGrid PropertyGrid2)
+        public ReportingExposer(RennoRio.Sig._SigEnum DefaultModule, ReportingForm ReportingForm, _BaseClasses.TorlevikPropertyGrid PropertyGrid1, _BaseClasses.TorlevikPropertyGrid PropertyGrid2)
         {
             defaultModule = DefaultModule;
             reportingForm = ReportingForm;
@@ -31,8 +31,8 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             // grids, so the grid switch in the V8 setter cannot be reached from the UI.
             if (Globals.OptionsValue.IndexOf("Windows") == -1)
             {
-                propertyGrid1.IgnoredProperties = TorlevikApi.Api.StringArrayAdd(propertyGrid1.IgnoredProperties, "V8");
-                propertyGrid2.IgnoredProperties = TorlevikApi.Api.StringArrayAdd(propertyGrid2.IgnoredProperties, "V8");
+                propertyGrid1.IgnoredProperties = MercatorApi.Api.StringArrayAdd(propertyGrid1.IgnoredProperties, "V8");
+                propertyGrid2.IgnoredProperties = MercatorApi.Api.StringArrayAdd(propertyGrid2.IgnoredProperties, "V8");
             }
 
             // Both grids edit this same instance. Record can be assigned later, and until then the
@@ -63,8 +63,8 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
                     // The title matching the UI language is also copied to Title, so Title always
                     // follows the current language's variant. Titles in other languages leave
                     // Title untouched.
-                    Record["TitleF"] = TorlevikApi.Api.IsNull(value, "");
-                    if(Globals.Langue == TorlevikApi.ApiLangues.Fr)
+                    Record["TitleF"] = MercatorApi.Api.IsNull(value, "");
+                    if(Globals.Langue == MercatorApi.ApiLangues.F)
                         Record["Title"] = Record["TitleF"];
                 }
             }
@@ -83,9 +83,9 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             {
                 if (Record != null)
                 {
-                    Record["TitleN"] = TorlevikApi.Api.IsNull(value, "");
+                    Record["TitleN"] = MercatorApi.Api.IsNull(value, "");
 
-                    if(Globals.Langue == TorlevikApi.ApiLangues.Nl)
+                    if(Globals.Langue == MercatorApi.ApiLangues.N)
                         Record["Title"] = Record["TitleN"];
 
                 }
@@ -105,9 +105,9 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             {
                 if (Record != null)
                 {
-                    Record["TitleE"] = TorlevikApi.Api.IsNull(value, "");
+                    Record["TitleE"] = MercatorApi.Api.IsNull(value, "");
 
-                    if(Globals.Langue == TorlevikApi.ApiLangues.En)
+                    if(Globals.Langue == MercatorApi.ApiLangues.E)
                         Record["Title"] = Record["TitleE"];
 
                 }
@@ -127,9 +127,9 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             {
                 if (Record != null)
                 {
-                    Record["TitleD"] = TorlevikApi.Api.IsNull(value, "");
+                    Record["TitleD"] = MercatorApi.Api.IsNull(value, "");
 
-                    if(Globals.Langue == TorlevikApi.ApiLangues.De)
+                    if(Globals.Langue == MercatorApi.ApiLangues.D)
                         Record["Title"] = Record["TitleD"];
 
                 }
@@ -173,7 +173,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             {
                 if (Record != null)
                 {
-                    Record["Dept"] = TorlevikApi.Api.IsNull(value, "");
+                    Record["Dept"] = MercatorApi.Api.IsNull(value, "");
                 }
             }
         }
@@ -187,7 +187,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
 
                 // Module is stored as a code in the row but shown as a caption. The converter's
                 // captions must match SigModuleBycaption for a round trip to work.
-                return Sig._SigsStatic.SigCaptionBySmodule(Record["Module"].ToString(), Globals.Langue);
+                return RennoRio.Sig._SigsStatic.SigCaptionBySmodule(Record["Module"].ToString(), Globals.Langue);
             }
             set
             {
@@ -196,15 +196,15 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
                     // With a fixed defaultModule, the chosen caption is ignored and Module is
                     // forced to that module. Modulec stores the caption for the stored module in
                     // the current language.
-                    if (defaultModule == Sig._SigEnum.Null)
+                    if (defaultModule == RennoRio.Sig._SigEnum.Null)
                     {
-                        Sig._SigEnum l = Sig._SigsStatic.SigModuleBycaption(value, Globals.Langue);
+                        RennoRio.Sig._SigEnum l = RennoRio.Sig._SigsStatic.SigModuleBycaption(value, Globals.Langue);
                         Record["Module"] = l.ToString();
                     }
                     else
                         Record["Module"] = defaultModule.ToString();
 
-                    Record["Modulec"] = Sig._SigsStatic.SigCaptionBySmodule(Record["Module"].ToString(), Globals.Langue);
+                    Record["Modulec"] = RennoRio.Sig._SigsStatic.SigCaptionBySmodule(Record["Module"].ToString(), Globals.Langue);
                 }
             }
         }
@@ -238,7 +238,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             {
                 if (Record != null)
                 {
-                    Record["Tri1"] = TorlevikApi.Api.IsNull(value, "");
+                    Record["Tri1"] = MercatorApi.Api.IsNull(value, "");
                 }
             }
         }
@@ -256,7 +256,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             {
                 if (Record != null)
                 {
-                    Record["Tri2"] = TorlevikApi.Api.IsNull(value, "");
+                    Record["Tri2"] = MercatorApi.Api.IsNull(value, "");
                 }
             }
         }
@@ -274,7 +274,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             {
                 if (Record != null)
                 {
-                    Record["Tri3"] = TorlevikApi.Api.IsNull(value, "");
+                    Record["Tri3"] = MercatorApi.Api.IsNull(value, "");
                 }
             }
         }
@@ -292,7 +292,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             {
                 if (Record != null)
                 {
-                    Record["Tri4"] = TorlevikApi.Api.IsNull(value, "");
+                    Record["Tri4"] = MercatorApi.Api.IsNull(value, "");
                 }
             }
         }
@@ -310,7 +310,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             {
                 if (Record != null)
                 {
-                    Record["Tri5"] = TorlevikApi.Api.IsNull(value, "");
+                    Record["Tri5"] = MercatorApi.Api.IsNull(value, "");
                 }
             }
         }
@@ -577,7 +577,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             set
             {
                 // The trimming runs even when Record is null, but the result is then discarded.
-                string s = TorlevikApi.Api.IsNull(value, "");
+                string s = MercatorApi.Api.IsNull(value, "");
 
                 // A path under MainDirectory is stored relative to it, with a case-insensitive
                 // match. For example, with MainDirectory "C:\App\", "c:\app\rep\x.frx" becomes
@@ -606,7 +606,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             set
             {
                 if (Record != null)
-                    Record["TextConst"] = TorlevikApi.Api.IsNull(value, "");
+                    Record["TextConst"] = MercatorApi.Api.IsNull(value, "");
             }
         }
 
@@ -629,7 +629,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
                 {
                     // Only an empty value does anything: after a Yes confirmation it clears the
                     // stored layout. Any non-empty value is ignored here.
-                    if (TorlevikApi.Api.IsNull(value) == "")
+                    if (MercatorApi.Api.IsNull(value) == "")
                     {
                         if (Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue,
                             "Effacer les éditions faites\n(pour remettre à défaut le formulaire) ?",
@@ -726,7 +726,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
                 {
                     // The value is trimmed before it is stored. An empty customizer also clears
                     // Customizer1 to DBNull, so the two columns do not go out of step.
-                    string s = TorlevikApi.Api.IsNull(value, "").Trim();
+                    string s = MercatorApi.Api.IsNull(value, "").Trim();
                     Record["Customizer"] = s;
                     if (s == "")
                     {
@@ -795,7 +795,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
 
                         bool b = int.TryParse(s, out argb);
 
-                        l[i] = System.Drawing.Color.FromArgb(TorlevikApi.Api.RgbToArgb(argb));
+                        l[i] = System.Drawing.Color.FromArgb(MercatorApi.Api.RgbToArgb(argb));
                         i++;
                     }
                 }
@@ -816,7 +816,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
                     string s = "";
                     foreach (System.Drawing.Color c in value)
                     {
-                        int argb = TorlevikApi.Api.ArgbToRgb(c.ToArgb());
+                        int argb = MercatorApi.Api.ArgbToRgb(c.ToArgb());
                         s += (s == "" ? "" : "|") + argb.ToString();
                     }
 

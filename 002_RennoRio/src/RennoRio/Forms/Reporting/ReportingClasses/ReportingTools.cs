@@ -230,7 +230,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
 						if (DicoSigForm.Value.FilterCriteria != "")
 						{
 							string value2 = DicoSigForm.Value.Sig.Caption[Globals.Langue];
-							if (Globals.Langue != ApiLangues.German)
+							if (Globals.Langue != ApiLangues.D)
 							{
 								value2 = value2.ToLower();
 							}

@@ -185,7 +185,7 @@ namespace RennoRio.Forms.Reporting.ReportingDialogs
             get { return this.DepotCombo; }
         }
 
-        public _BaseClasses.MercatorListViewEx ListView
+        public _BaseClasses.TorlevikListViewEx ListView
         {
             get { return this.listView1; }
         }
@@ -260,7 +260,7 @@ namespace RennoRio.Forms.Reporting.ReportingDialogs
             this.EncoursCheck = new RennoRio._BaseClasses.CheckBoxX();
             this.buttonChoix = new DevComponents.DotNetBar.ButtonX();
             this.DepotCombo = new DevComponents.DotNetBar.Controls.ComboBoxEx();
-            this.listView1 = new RennoRio._BaseClasses.MercatorListViewEx();
+            this.listView1 = new RennoRio._BaseClasses.TorlevikListViewEx();
             this.labelDepots = new RennoRio._BaseClasses.LabelX();
             this.labelLine = new RennoRio._BaseClasses.LabelX();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
@@ -432,7 +432,7 @@ namespace RennoRio.Forms.Reporting.ReportingDialogs
         internal DevComponents.Editors.IntegerInput QuantityInput;
         private DevComponents.DotNetBar.ButtonX buttonChoix;
         internal DevComponents.DotNetBar.Controls.ComboBoxEx DepotCombo;
-        private _BaseClasses.MercatorListViewEx listView1;
+        private _BaseClasses.TorlevikListViewEx listView1;
         private _BaseClasses.LabelX labelDepots;
         private _BaseClasses.LabelX labelLine;
 

@@ -1,6 +1,6 @@
 using DevComponents.AdvTree;
 using DevComponents.DotNetBar;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio;
 using System;
@@ -316,9 +316,9 @@ namespace RennoRio.Forms.Sig.SigClasses
                     // The three key fields are passed as parameters taken from the expanding row,
                     // so the query selects only that row's history.
                     DataSet dsHist =
-                        Api.Zselect(Globals.RepDataValue, sql, new TorlevikApi.TorlevikSqlParam("@Action_Number", drHist["Action_Number"], SqlDbType.Char),
-                            new TorlevikApi.TorlevikSqlParam("@Fun_Type", drHist["Fun_Type"], SqlDbType.Char),
-                            new TorlevikApi.TorlevikSqlParam("@Task_Number", drHist["Task_Number"], SqlDbType.Char));
+                        Api.Zselect(Globals.RepDataValue, sql, new MercatorApi.MercatorSqlParam("@Action_Number", drHist["Action_Number"], SqlDbType.Char),
+                            new MercatorApi.MercatorSqlParam("@Fun_Type", drHist["Fun_Type"], SqlDbType.Char),
+                            new MercatorApi.MercatorSqlParam("@Task_Number", drHist["Task_Number"], SqlDbType.Char));
 
                     if (dsHist == null || dsHist.Tables.Count < 1) return;
 

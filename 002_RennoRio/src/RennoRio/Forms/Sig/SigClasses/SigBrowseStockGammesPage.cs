@@ -212,11 +212,11 @@ namespace RennoRio.Forms.Sig.SigClasses
 		        // subclass throws InvalidCastException here.
 		        if(mode == SigBrowseStockGammesEnum.Stock)
 		        {
-			        filtreModeBrowsed = ((SigBrowseStockGammesPage1)this).GetDispoValue();
+			        filtreModeBrowsed = ((RennoRio.Forms.Quamebex.QuamebexClasses.QuamebexBrowseStockGammesPage1)this).GetDispoValue();
 		        }
 		        else if(mode == SigBrowseStockGammesEnum.Price)
 		        {
-			        filtreModeBrowsed = ((SigBrowseStockGammesPage2)this).GetPrixValue();
+			        filtreModeBrowsed = ((RennoRio.Forms.Quamebex.QuamebexClasses.QuamebexBrowseStockGammesPage2)this).GetPrixValue();
 		        }
 		        else if(mode == SigBrowseStockGammesEnum.Quantity)
 		        {
@@ -240,7 +240,7 @@ namespace RennoRio.Forms.Sig.SigClasses
 		        if(mode == SigBrowseStockGammesEnum.Stock)
 		        {
 			        sb1.Append(" ");
-			        string filtresStocks = ((SigBrowseStockGammesPage1)this).GetDepotsValue();
+			        string filtresStocks = ((RennoRio.Forms.Quamebex.QuamebexClasses.QuamebexBrowseStockGammesPage1)this).GetDepotsValue();
 			        if(filtresStocks != "")
 				        sb1.Append(" and " + Api.UnquoteSql(filtresStocks) + " ");
 			        sb1.Append(" ");
@@ -485,7 +485,7 @@ namespace RennoRio.Forms.Sig.SigClasses
 
                     if (mode == SigBrowseStockGammesEnum.Price)
                     {
-                        SigBrowseStockGammesPage2 sigBrPage2 = (SigBrowseStockGammesPage2)this;
+                        RennoRio.Forms.Quamebex.QuamebexClasses.QuamebexBrowseStockGammesPage2 sigBrPage2 = (RennoRio.Forms.Quamebex.QuamebexClasses.QuamebexBrowseStockGammesPage2)this;
 
                         if (sigBrPage2.comboBoxPrix.Enabled && sigBrPage2.comboBoxPrix.DataSource != null)
                         {

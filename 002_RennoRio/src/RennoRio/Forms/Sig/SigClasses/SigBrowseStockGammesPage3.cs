@@ -7,7 +7,6 @@ using System.Drawing;
 
 using DevComponents.DotNetBar;
 using MercatorApi;
-using MercatorComponents;
 using RennoRio;
 using RennoRio.GridPro;
 

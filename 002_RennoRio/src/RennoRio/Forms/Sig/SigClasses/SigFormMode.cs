@@ -1,5 +1,4 @@
 namespace RennoRio.Forms.Sig.SigClasses {
-	using DevExpress.XtraTreeList;
 
 	/// <summary>
 	/// Adds Search to the usual modes, so the form can be opened as a picker.

@@ -4,7 +4,7 @@ using RennoRio.MovableControls.Interfaces;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using RennoRio.MovableControls.Tools;
-using TorlevikApi;
+using MercatorApi;
 using PelnoVik;
 
 namespace RennoRio.Forms.Sig.SigClasses

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
 using DevComponents.DotNetBar;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Forms;
 
 namespace RennoRio.Forms.Sig.SigClasses

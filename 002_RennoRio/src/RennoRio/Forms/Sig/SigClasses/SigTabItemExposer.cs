@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 
 namespace RennoRio.Forms.Sig.SigClasses

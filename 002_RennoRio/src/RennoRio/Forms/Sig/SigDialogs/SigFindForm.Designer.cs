@@ -8,7 +8,8 @@ namespace RennoRio.Forms.Sig.SigDialogs
     using DevComponents.DotNetBar;
     using DevComponents.DotNetBar.Controls;
     using RennoRio._BaseClasses;
-    using TorlevikApi;
+    using TextBoxX = RennoRio._BaseClasses.TextBoxX;
+    using MercatorApi;
     using System.Drawing;
     using LabelX = RennoRio._BaseClasses.LabelX;
     using CheckBoxX = RennoRio._BaseClasses.CheckBoxX;
@@ -63,7 +64,7 @@ namespace RennoRio.Forms.Sig.SigDialogs
             {
                 TextBox1.MaxLength = sig.FieldList["CL_CODE"].Length;
                 Label1.Text = "    " + _Divers.Iif_langue(Globals.Langue, "Code", "Code", "Code");
-                if (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)
+                if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
                 {
                     textBoxStock.MaxLength = ((SigStock)sig).ArtfouFields["EAN"].Length;
                 }
@@ -113,7 +114,7 @@ namespace RennoRio.Forms.Sig.SigDialogs
             }
 
             label5.Text = StringTable.StringPool.GetString(1744693);
-            if (!(sig.Module == _SigEnum.STOCK && (Globals.ApplicationKind == TorlevikAppl.MFACT || Globals.ApplicationKind == TorlevikAppl.MFD)))
+            if (!(sig.Module == _SigEnum.STOCK && (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)))
             {
                 Label6.Visible = false;
                 textBoxStock.Visible = false;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using RennoRio.MovableControls;
 using RennoRio._Dialogs;
 using RennoRio.GridPro;
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Forms.Sig.SigGrids
 {
@@ -62,9 +62,9 @@ namespace RennoRio.Forms.Sig.SigGrids
                 if (sigForm.FieldList.ContainsKey(sigForm.Letter1 + "Accueil"))
                 {
                     // Si l'utilisateur est autorisé à lire les actions depuis son compte
-                    if (!Convert.ToBoolean(Globals.CurrentUser["LibreAction" + TorlevikApi.Api.Left(sigForm.Module.ToString(), 5) + "Lecture"]))
+                    if (!Convert.ToBoolean(Globals.CurrentUser["LibreAction" + MercatorApi.Api.Left(sigForm.Module.ToString(), 5) + "Lecture"]))
                     {
-                        return Convert.ToBoolean(Globals.CurrentUser["LibreAction" + TorlevikApi.Api.Left(sigForm.Module.ToString(), 5) + "Admin"]);
+                        return Convert.ToBoolean(Globals.CurrentUser["LibreAction" + MercatorApi.Api.Left(sigForm.Module.ToString(), 5) + "Admin"]);
                     }
                     return true;
                 }

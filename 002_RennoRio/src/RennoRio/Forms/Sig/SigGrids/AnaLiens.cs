@@ -9,7 +9,7 @@ using System.Text;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 
-using TorlevikApi;
+using MercatorApi;
 
 using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;
@@ -58,7 +58,7 @@ namespace RennoRio.Forms.Sig.SigGrids
                     stm = ((ICustomizers.IStringUpdater)sig_form.Sig.customizer).StringUpdate(stm);
                 }
             }
-            DataSet ds = Api.Zselect(Globals.RepData, stm, new List<TorlevikApi.TorlevikSqlParam>(), true);
+            DataSet ds = Api.Zselect(Globals.RepData, stm, new List<MercatorApi.MercatorSqlParam>(), true);
 
             // With no data the grid keeps its previous content and the total is not recomputed.
             if (ds == null || ds.Tables.Count < 1) return;
@@ -163,15 +163,15 @@ namespace RennoRio.Forms.Sig.SigGrids
 
                 OnAssociatedPanelCreated(buttons as GridButtons);
 
-                (_grid as RennoRio.GridPro.DataGridViewTorlevikStd).ButtonGridAddClick = new EventHandler((buttons as GridButtons).buttonXAdd_Click);
-                (_grid as RennoRio.GridPro.DataGridViewTorlevikStd).ButtonGridDeleteClick = new EventHandler((buttons as GridButtons).buttonXDelete_Click);
-                (_grid as RennoRio.GridPro.DataGridViewTorlevikStd).ButtonGridInsertClick = new EventHandler((buttons as GridButtons).buttonXInsert_Click);
-                (_grid as RennoRio.GridPro.DataGridViewTorlevikStd).ButtonClearClick = new EventHandler((buttons as GridButtons).buttonXDelete_Click);
+                _grid.ButtonAddClickHandler = new EventHandler((buttons as GridButtons).buttonXAdd_Click);
+                _grid.ButtonDeleteClickHandler = new EventHandler((buttons as GridButtons).buttonXDelete_Click);
+                _grid.ButtonInsertClickHandler = new EventHandler((buttons as GridButtons).buttonXInsert_Click);
+                _grid.ButtonDeleteAllClickHandler = new EventHandler((buttons as GridButtons).buttonXDelete_Click);
             }
 
             if (b_changed)
             {
-                (_grid as RennoRio.GridPro.DataGridViewTorlevikStd).CellSuperClick += new RennoRio.GridPro.CellSuperClickHandler(Grid_CellSuperClick);
+                _grid.CellSuperClick += new RennoRio.GridPro.CellSuperClickHandler(Grid_CellSuperClick);
                 _grid.CellValidated += new DataGridViewCellEventHandler(Grid_CellValidated);
                 _grid.CellValueChanged += new DataGridViewCellEventHandler(Grid_CellValueChanged);
             }

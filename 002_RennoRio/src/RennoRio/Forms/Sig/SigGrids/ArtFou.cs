@@ -375,9 +375,9 @@ namespace RennoRio.Forms.Sig.SigGrids
 				OnAssociatedPanelCreated(this.buttons);
 
 				// Ajout des cliques au niveau de la grille
-				_grid.NewClick = new EventHandler(this.buttons.buttonXAdd_Click);
-				_grid.DeleteClick = new EventHandler(this.buttons.buttonXDelete_Click);
-				_grid.DeleteAllClick = new EventHandler(this.buttons.buttonXDelete_Click);
+				_grid.ButtonAddClickHandler = new EventHandler(this.buttons.buttonXAdd_Click);
+				_grid.ButtonDeleteClickHandler = new EventHandler(this.buttons.buttonXDelete_Click);
+				_grid.ButtonDeleteAllClickHandler = new EventHandler(this.buttons.buttonXDelete_Click);
 			}
 
 			if (dataSourceNull)

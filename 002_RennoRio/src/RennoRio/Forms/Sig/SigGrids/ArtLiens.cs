@@ -18,7 +18,6 @@ namespace RennoRio.Forms.Sig.SigGrids
     using RennoRio.MovableControls.Interfaces;
     using RennoRio.MovableControls.Tools;
     using RennoRio.Sig;
-    using RennoRio.Tools;
 
     [ToolboxItem(false)]
     public class ArtLiens : MovableGrid, IMovableGridWithNewRecordSupport, IMovableControlReadOnlyReadOnlyOri
@@ -218,17 +217,17 @@ namespace RennoRio.Forms.Sig.SigGrids
                 colCheck.Name = item.ToLower();
                 if (item == SigGridsResources.ArtLiensArtSelectAluTempLienInclus)
                     colCheck.HeaderText = SigGridsResources.ArtLiensIncluded;
-                else if (Globals.Langue == ApiLangues.EN && item == SigGridsResources.ArtLiensArtSelectAluTempLien)
+                else if (Globals.Langue == ApiLangues.E && item == SigGridsResources.ArtLiensArtSelectAluTempLien)
                     colCheck.HeaderText = SigGridsResources.ArtLiensOptional;
-                else if (Globals.Langue == ApiLangues.EN && item == SigGridsResources.ArtLiensArtSelectAluTempLienModifQte)
+                else if (Globals.Langue == ApiLangues.E && item == SigGridsResources.ArtLiensArtSelectAluTempLienModifQte)
                     colCheck.HeaderText = SigGridsResources.ArtLiensModifQty;
-                else if (Globals.Langue == ApiLangues.EN && item == SigGridsResources.ArtLiensArtSelectAluTempLienSuppr)
+                else if (Globals.Langue == ApiLangues.E && item == SigGridsResources.ArtLiensArtSelectAluTempLienSuppr)
                     colCheck.HeaderText = SigGridsResources.ArtLiensDeleted;
-                else if (Globals.Langue == ApiLangues.EN && item == SigGridsResources.ArtLiensArtSelectAluTempLienAnnule)
+                else if (Globals.Langue == ApiLangues.E && item == SigGridsResources.ArtLiensArtSelectAluTempLienAnnule)
                     colCheck.HeaderText = SigGridsResources.ArtLiensCancelled;
-                else if (Globals.Langue == ApiLangues.EN && item == SigGridsResources.ArtLiensArtSelectAluTempLienModifPrix)
+                else if (Globals.Langue == ApiLangues.E && item == SigGridsResources.ArtLiensArtSelectAluTempLienModifPrix)
                     colCheck.HeaderText = SigGridsResources.ArtLiensModifPrice;
-                else if (Globals.Langue == ApiLangues.EN && item == SigGridsResources.ArtLiensArtSelectAluTempLienInsert)
+                else if (Globals.Langue == ApiLangues.E && item == SigGridsResources.ArtLiensArtSelectAluTempLienInsert)
                     colCheck.HeaderText = SigGridsResources.ArtLiensInserted;
                 else if (item == SigGridsResources.ArtLiensModuleOptAdv)
                     colCheck.HeaderText = SigGridsResources.ArtLiensOptAdvHeader;

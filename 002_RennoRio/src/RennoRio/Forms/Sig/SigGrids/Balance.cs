@@ -58,8 +58,8 @@ namespace RennoRio.Forms.Sig.SigGrids
 
             SigForm f = (SigForm)Form;
 
-            // Captured before rebinding so CreateOurColumns can restore the user's column layout.
-            string oldSaveContextual = _grid.GetCurrentControlInfos();
+            // Captured before rebinding so ApplyColumnLayout can restore the user's column layout.
+            string oldSaveContextual = _grid.BuildColumnLayoutString();
 
             #region Add right panel if necessary
             // The panel holds the journal selector the query depends on, so it must exist before
@@ -191,7 +191,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 
             _grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 
-            // Columns are re-added on every fill; CreateOurColumns below is expected to reconcile
+            // Columns are re-added on every fill; ApplyColumnLayout below is expected to reconcile
             // them with the saved layout.
             int nCol = _grid.Columns.Add("_IntituléCompte",
                 _Divers.Iif_langue(Globals.Langue, "Caption",
@@ -305,7 +305,7 @@ namespace RennoRio.Forms.Sig.SigGrids
             _grid.Columns["IsRupt"].Visible = false;
             _grid.Columns["IsRupt"].DataPropertyName = "IsRupt";
 
-            _grid.CreateOurColumns(oldSaveContextual);
+            _grid.ApplyColumnLayout(oldSaveContextual);
             this.OnAfterColumnsCreated();
             #endregion
 

@@ -190,7 +190,7 @@ order by littletri
 "
 , Globals.DatabaseNameValue, sigForm.SigData.Module.ToString()
 , _panelRight.ItemCombo.SelectedValue == null ? (object)0 : _panelRight.ItemCombo.SelectedValue
-, TorlevikApi.Api.UnquoteSql(sigForm.DataSourceRow[sigForm.SigData.Letter1 + "Num"].ToString().PadRight(10))
+, MercatorApi.Api.UnquoteSql(sigForm.DataSourceRow[sigForm.SigData.Letter1 + "Num"].ToString().PadRight(10))
 , sensBudget ? "< 0" : ">= 0", sigForm.Sig.Module
                 );
 
@@ -203,13 +203,13 @@ order by littletri
                         sqlCommand2 = ((RennoRio.ICustomizers.IStringUpdater)sigForm.Sig.customizer).StringUpdate(sqlCommand2);
                 }
 
-                DataSet DsPP = TorlevikApi.Api.Zselect(Globals.RepData, sqlCommand2);
+                DataSet DsPP = MercatorApi.Api.Zselect(Globals.RepData, sqlCommand2);
                 // The batch must return three result sets: the lines, the source flag and the
                 // direction; with fewer, the panel keeps its previous grid.
                 if (DsPP == null || DsPP.Tables.Count < 3)
                     return;
 
-                TorlevikApi.Api.TrimEndDataTable(DsPP.Tables[0]);
+                MercatorApi.Api.TrimEndDataTable(DsPP.Tables[0]);
 
                 if (!ReadOnly)
                     _panelRight.FlagCheckBox.Enabled = !Convert.ToBoolean(DsPP.Tables[1].Rows[0]["Provenance"]); // le budget défini dans le catalogue ne peut pas être modifier
@@ -283,7 +283,7 @@ order by littletri
                 _grid.Columns.Add(col2);
             }
 
-            _grid.Columns.Add("Clef", TorlevikApi.Api.Iif_langue(Globals.Langue, "Prix de Referance", "Prix de Referance", "Prix de Referance")
+            _grid.Columns.Add("Clef", MercatorApi.Api.Iif_langue(Globals.Langue, "Prix de Referance", "Prix de Referance", "Prix de Referance")
                 + " " + (_versionSens == "D" ? Globals.DebitSign : Globals.CreditSign));
             _grid.Columns["Clef"].Width = 100;
             _grid.Columns["Clef"].DataPropertyName = "Clef";
@@ -302,7 +302,7 @@ order by littletri
             if (isFirstTime)
             {
                 // The grid layout is saved per module under this key.
-                _grid.PrefUserName = @"pref\budget\" + TorlevikApi.Api.Proper(sigForm.SigData.Module.ToString()); // pour sauver la pref
+                _grid.PrefUserName = @"pref\budget\" + MercatorApi.Api.Proper(sigForm.SigData.Module.ToString()); // pour sauver la pref
 
                 _grid.CellFormatting += new DataGridViewCellFormattingEventHandler(_grid_CellFormatting);
                 _grid.RowEnter += new DataGridViewCellEventHandler(_grid_RowEnter);
@@ -496,7 +496,7 @@ order by littletri
                         command1.Parameters.AddWithValue("@p2", pair.Key);
                         // Any failed statement stops the write and returns false, leaving the
                         // transaction to the caller.
-                        if (!TorlevikApi.Api.SqlExec(command1)) return false;
+                        if (!MercatorApi.Api.SqlExec(command1)) return false;
                     }
 
                     string baseSql = string.Format(@"INSERT {0}_budget(
@@ -538,7 +538,7 @@ values (@p1, @p2, @p3, @p4, @p5, @p6,
                                 // total is kept then.
                                 command.Parameters.AddWithValue("@p5", _panelRight.FlagCheckBox.Checked ? 0 : dr["mtratio"]);
                               
-                                if (!TorlevikApi.Api.SqlExec(command))
+                                if (!MercatorApi.Api.SqlExec(command))
                                     return false;
                             }
                         }

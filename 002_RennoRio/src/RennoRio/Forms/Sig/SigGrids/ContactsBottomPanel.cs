@@ -6,7 +6,7 @@ namespace RennoRio.Forms.Sig.SigGrids
     using System.Drawing;
     using System.Windows.Forms;
 
-    using TorlevikApi;
+    using MercatorApi;
     using RennoRio.Delegates;
     using RennoRio.Forms.Sig.SigClasses;
     using RennoRio.Sig;
@@ -164,7 +164,7 @@ namespace RennoRio.Forms.Sig.SigGrids
             // module. Here @id is the chosen contact's key and @new is this record's key, which
             // matches old_id and new_id in the deletes below.
             String sql = "Insert Into pmtact Values(@id, @new, @module)";
-            using (var cnx = new TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (var cnx = new MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (cnx.Connection == null)
                 {
@@ -223,7 +223,7 @@ namespace RennoRio.Forms.Sig.SigGrids
                 return;
             }
             String sql = "Delete From pmtact Where old_id = @oldId And new_id = @newId And module = @module";
-            using (var cnx = new TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (var cnx = new MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (cnx.Connection == null)
                 {
@@ -272,7 +272,7 @@ namespace RennoRio.Forms.Sig.SigGrids
             // not loaded in the grid. The row count above only decides whether the user is asked
             // for confirmation.
             String sql = "Delete From pmtact Where new_id = @newId And module = @module";
-            using (var cnx = new TorlevikSqlConnection(Globals.RepDataValue, true))
+            using (var cnx = new MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (cnx.Connection == null)
                 {

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using RennoRio._BaseClasses;
+using CheckBoxX = RennoRio._BaseClasses.CheckBoxX;
 using DevComponents.DotNetBar.Controls;
 
 namespace RennoRio.Forms.Sig.SigGrids

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using MercatorApi;
-using MercatorComponents;
 using MercatorController;
 using RennoRio.Forms.Booking;
 using RennoRio.GridPro;

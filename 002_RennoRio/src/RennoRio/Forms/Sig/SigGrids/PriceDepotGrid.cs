@@ -86,17 +86,17 @@ namespace RennoRio.Forms.Sig.SigGrids
         if (Mode == GridGamEnum.Depots)
         {
           _BottomPanel.ThirdCombo.Visible = false;
-          List<MercatorComboItem> dataSource1 = new List<MercatorComboItem>();
-          dataSource1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_PORT_SEUL", "MONTANT_PORT_SEUL", "MONTANT_PORT_SEUL"), "1"));
-          dataSource1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_LOYER_SEUL", "MONTANT_LOYER_SEUL", "MONTANT_LOYER_SEUL"), "2"));
-          dataSource1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_COMMISSIONS_SEUL", "MONTANT_COMMISSIONS_SEUL", "MONTANT_COMMISSIONS_SEUL"), "3"));
-          dataSource1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_TAXES_SEUL", "MONTANT_TAXES_SEUL", "MONTANT_TAXES_SEUL"), "4"));
-          dataSource1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_EXCEDENTS_SEUL", "MONTANT_EXCEDENTS_SEUL", "MONTANT_EXCEDENTS_SEUL"), "5"));
+          List<TorlevikComboItem> dataSource1 = new List<TorlevikComboItem>();
+          dataSource1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_PORT_SEUL", "MONTANT_PORT_SEUL", "MONTANT_PORT_SEUL"), "1"));
+          dataSource1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_LOYER_SEUL", "MONTANT_LOYER_SEUL", "MONTANT_LOYER_SEUL"), "2"));
+          dataSource1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_COMMISSIONS_SEUL", "MONTANT_COMMISSIONS_SEUL", "MONTANT_COMMISSIONS_SEUL"), "3"));
+          dataSource1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_TAXES_SEUL", "MONTANT_TAXES_SEUL", "MONTANT_TAXES_SEUL"), "4"));
+          dataSource1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_EXCEDENTS_SEUL", "MONTANT_EXCEDENTS_SEUL", "MONTANT_EXCEDENTS_SEUL"), "5"));
           if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
           {
-            dataSource1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_A_FACTURER", "MONTANT_A_FACTURER", "MONTANT_A_FACTURER"), "7"));
-            dataSource1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_D_A", "MONTANT_D_A", "MONTANT_D_A"), "8"));
-            dataSource1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_S_A", "MONTANT_S_A", "MONTANT_S_A"), "9"));
+            dataSource1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_A_FACTURER", "MONTANT_A_FACTURER", "MONTANT_A_FACTURER"), "7"));
+            dataSource1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_D_A", "MONTANT_D_A", "MONTANT_D_A"), "8"));
+            dataSource1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "MONTANT_S_A", "MONTANT_S_A", "MONTANT_S_A"), "9"));
           }
           _BottomPanel.SecondCombo.DisplayMember = "DISPLAY";
           _BottomPanel.SecondCombo.ValueMember = "VALUE";

@@ -1,5 +1,4 @@
 using System;
-using RennoRio.Tools;
 using RennoRio.ICustomizers;
 using System.ComponentModel;
 using System.Collections.Generic;
@@ -7,7 +6,7 @@ using System.Windows.Forms;
 using RennoRio.GridPro;
 using RennoRio.MovableControls;
 using RennoRio.MovableControls.Tools;
-using TorlevikApi;
+using MercatorApi;
 using System.Data.SqlClient;
 using System.Data;
 using RennoRio.Sig;

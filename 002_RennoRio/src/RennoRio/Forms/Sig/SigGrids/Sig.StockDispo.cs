@@ -23,7 +23,7 @@ namespace RennoRio.Forms.Sig.SigGrids
     {
         private bool _resultIsFiltreActif;
         private DataTable _cmbEmplacementDt;
-        private List<MercatorComboItem> _cmbPEuroVente;
+        private List<TorlevikComboItem> _cmbPEuroVente;
 
         public StockDispo()
         {
@@ -40,7 +40,7 @@ namespace RennoRio.Forms.Sig.SigGrids
             DataTable dt = PreFillWithData();
 
             var f = (SigForm)Form;
-            String cols = _grid.GetActualColumnsList();
+            String cols = _grid.BuildColumnLayoutString();
 
             String sel = "";
             {
@@ -181,7 +181,7 @@ namespace RennoRio.Forms.Sig.SigGrids
             _grid.Columns["ArRef"].DataPropertyName = "ArRef";
             _grid.Columns["ArRef"].Visible = false;
 
-            _grid.RestoreActualColumnsList(cols);
+            _grid.ApplyColumnLayout(cols);
 
             OnAfterColumnsCreated();
            
@@ -412,12 +412,12 @@ namespace RennoRio.Forms.Sig.SigGrids
 
                     if (_cmbPEuroVente == null)
                     {
-                        _cmbPEuroVente = new List<MercatorComboItem>();
-                        _cmbPEuroVente.Add(new MercatorComboItem("=", (short)1));
-                        _cmbPEuroVente.Add(new MercatorComboItem(">", (short)2));
-                        _cmbPEuroVente.Add(new MercatorComboItem("<", (short)3));
-                        _cmbPEuroVente.Add(new MercatorComboItem("≥", (short)4));
-                        _cmbPEuroVente.Add(new MercatorComboItem("≤", (short)5));
+                        _cmbPEuroVente = new List<TorlevikComboItem>();
+                        _cmbPEuroVente.Add(new TorlevikComboItem("=", (short)1));
+                        _cmbPEuroVente.Add(new TorlevikComboItem(">", (short)2));
+                        _cmbPEuroVente.Add(new TorlevikComboItem("<", (short)3));
+                        _cmbPEuroVente.Add(new TorlevikComboItem("≥", (short)4));
+                        _cmbPEuroVente.Add(new TorlevikComboItem("≤", (short)5));
                     }
 
                     var cmbPulv = new DataGridViewComboBoxExColumn();

@@ -4,13 +4,11 @@ using System.Data;
 using System.Data.SqlClient;
 using MercatorApi;
 using RennoRio.GridPro;
-using Mercator.Sql;
 using RennoRio.Sig;
 using DevComponents.DotNetBar.Controls;
 using RennoRio._BaseClasses;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
-using RennoRio.Sig._BaseSigs;
 using System.ComponentModel;
 using System.Text;
 using System.Drawing;
@@ -66,14 +64,14 @@ namespace RennoRio.Forms.Sig.SigGrids
 
 
 
-            List<MercatorComboItem> items = new List<MercatorComboItem>();
+            List<TorlevikComboItem> items = new List<TorlevikComboItem>();
             // Only modules whose field list has a letter + "cod" field are offered, because a
             // linked record is looked up by that code.
             foreach (SigBase sig in _SigsStatic.Sigs)
             {
                 if (sig.FieldList.ContainsKey(sig.Letter1 + "cod"))
                 {
-                    items.Add(new MercatorComboItem(sig.Caption[Globals.Langue], sig.Module.ToString()));
+                    items.Add(new TorlevikComboItem(sig.Caption[Globals.Langue], sig.Module.ToString()));
                 }
             }
 

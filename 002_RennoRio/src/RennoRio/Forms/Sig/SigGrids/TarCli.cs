@@ -3,7 +3,6 @@ using DevComponents.DotNetBar.Controls;
 using Dialogs2;
 using MercatorApi;
 using MercatorController;
-using RennoRio.Favoris;
 using RennoRio.GridPro;
 using RennoRio.ICustomizers;
 using RennoRio.MovableControls;
@@ -518,9 +517,9 @@ internal static bool IsEditAllowed(SigBase f)
 
                 OnAssociatedPanelCreated(buttons);
 
-                _grid.insertButtonCallback = buttons.buttonXAdd_Click;
-                _grid.deleteButtonCallback = buttons.buttonXDelete_Click;
-                _grid.deleteButtonCallback2 = buttons.buttonXDelete_Click;
+                _grid.ButtonAddClickHandler = buttons.buttonXAdd_Click;
+                _grid.ButtonDeleteClickHandler = buttons.buttonXDelete_Click;
+                _grid.ButtonDeleteAllClickHandler = buttons.buttonXDelete_Click;
             }
 
             // Les evenements spécifiques pour le controle de saisie CLik&Play

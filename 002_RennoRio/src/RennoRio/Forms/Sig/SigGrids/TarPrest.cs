@@ -191,9 +191,9 @@ namespace RennoRio.Forms.Sig.SigGrids
                 this.Controls.Add(buttons);
                 OnAssociatedPanelCreated(buttons);
 
-                _grid._AddNewRow = new EventHandler(buttons.buttonXAdd_Click);
-                _grid._deleteRow = new EventHandler(buttons.buttonXDelete_Click);
-                _grid._deleteSeveralRows = new EventHandler(buttons.buttonXDelete_Click);
+                _grid.ButtonAddClickHandler = new EventHandler(buttons.buttonXAdd_Click);
+                _grid.ButtonDeleteClickHandler = new EventHandler(buttons.buttonXDelete_Click);
+                _grid.ButtonDeleteAllClickHandler = new EventHandler(buttons.buttonXDelete_Click);
             }
 
             if (isFirstFill)

@@ -398,15 +398,15 @@ namespace RennoRio.Forms.Sig.SigGrids
 			// Cas listes déroulantes
 			if (!string.IsNullOrEmpty(cols_list))
 			{	
-				BindingList <MercatorComboItem> bcem = new BindingList<MercatorComboItem>();
+				BindingList <TorlevikComboItem> bcem = new BindingList<TorlevikComboItem>();
 
 				// We start with an empty element matching the xtype
 				if (xtype == 175)
-					bcem.Add(new MercatorComboItem("", ""));
+					bcem.Add(new TorlevikComboItem("", ""));
 				else if (xtype == 52)
-					bcem.Add(new MercatorComboItem("", (short)0));
+					bcem.Add(new TorlevikComboItem("", (short)0));
 				else if (xtype == 48)
-					bcem.Add(new MercatorComboItem("", (byte)0));
+					bcem.Add(new TorlevikComboItem("", (byte)0));
 
 				string fixlist = Api.StrExtract(cols_list, "/FIXLIST[", "]/FIXLIST");
 
@@ -423,11 +423,11 @@ namespace RennoRio.Forms.Sig.SigGrids
 						{
 							if (Api.IsXtypeNumeric(xtype))
 							{
-								bcem.Add(new MercatorComboItem(fixlistitem, theIlist));
+								bcem.Add(new TorlevikComboItem(fixlistitem, theIlist));
 								theIlist++;
 							}
 							else 
-								bcem.Add(new MercatorComboItem(fixlistitem, fixlistitem));
+								bcem.Add(new TorlevikComboItem(fixlistitem, fixlistitem));
 						}
 					}
 					else
@@ -437,7 +437,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 						var leLib = Api.StrExtract(fixlist, "[lib]=", "[id]=", theIlist);
 						while (leId != "")
 						{
-							bcem.Add(new MercatorComboItem(leLib, leId));
+							bcem.Add(new TorlevikComboItem(leLib, leId));
 							theIlist++;
 							leId = Api.StrExtract(fixlist, "[id]=", "[lib]=", theIlist);
 							leLib = Api.StrExtract(fixlist, "[lib]=", "[id]=", theIlist);
@@ -459,30 +459,30 @@ namespace RennoRio.Forms.Sig.SigGrids
 							if	(xtype == 48)
 							{
 								if (ds.Tables[0].Columns.Count >= 2 && Api.TypeIsNumeric(ds.Tables[0].Columns[1].DataType))
-								{	bcem.Add(new MercatorComboItem(dr[0].ToString(), Convert.ToByte(dr[1])));
+								{	bcem.Add(new TorlevikComboItem(dr[0].ToString(), Convert.ToByte(dr[1])));
 									theIlist++;
 									continue;
 								}
 							}
 							if	(xtype == 48)	// Cas où l'id de la colonne récupérée n'est pas une valeur numérique : on numérote les éléments
-								bcem.Add(new MercatorComboItem(dr[0].ToString(), (byte)theIlist));
+								bcem.Add(new TorlevikComboItem(dr[0].ToString(), (byte)theIlist));
 							else
 							{
 								if (Api.IsXtypeNumeric(xtype))
 								{
 									if (ds.Tables[0].Columns.Count >= 2 && Api.TypeIsNumeric(ds.Tables[0].Columns[1].DataType))
-									{	bcem.Add(new MercatorComboItem(dr[0].ToString(), Convert.ToInt16(dr[1])));
+									{	bcem.Add(new TorlevikComboItem(dr[0].ToString(), Convert.ToInt16(dr[1])));
 										theIlist++;
 										continue;
 									}
 								}
 								if (Api.IsXtypeNumeric(xtype))
-									bcem.Add(new MercatorComboItem(dr[0].ToString(), theIlist));
+									bcem.Add(new TorlevikComboItem(dr[0].ToString(), theIlist));
 								else
 									if (ds.Tables[0].Columns.Count >= 2)
-									bcem.Add(new MercatorComboItem(dr[0].ToString(), dr[1].ToString()));
+									bcem.Add(new TorlevikComboItem(dr[0].ToString(), dr[1].ToString()));
 									else
-           							bcem.Add(new MercatorComboItem(dr[0].ToString(), dr[0].ToString()));
+           							bcem.Add(new TorlevikComboItem(dr[0].ToString(), dr[0].ToString()));
  							}
 							theIlist++;
 						}

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using MercatorApi;
-using RennoRio.ExceptionSending;
 using RennoRio._BaseClasses;
 using RennoRio.Forms.Sig.SigClasses;
 using RennoRio.MovableControls;

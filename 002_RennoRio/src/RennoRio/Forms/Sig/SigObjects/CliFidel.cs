@@ -14,9 +14,9 @@ using DevComponents.DotNetBar;
 using System.IO;
 using System.Diagnostics;
 using System.Drawing;
-using TorlevikPos;
+using MercatorPos;
 using RennoRio.GridPro;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Reporting;
 
 namespace RennoRio.Forms.Sig.SigObjects
@@ -482,13 +482,13 @@ namespace RennoRio.Forms.Sig.SigObjects
                                                   dt.Rows[0]["Date"].ToString(), null, dt, false, true).Trim();
                 if (filePath.ToLower().EndsWith(".fid"))
                 {
-                    bool ok1 = TorlevikPos.Pos.SendToPort(Globals.ParamPosMap["fidposport"], Api.FileToStr(filePath), Globals.ParamPosMap["fidposmodel"]);
+                    bool ok1 = MercatorPos.Pos.SendToPort(Globals.ParamPosMap["fidposport"], Api.FileToStr(filePath), Globals.ParamPosMap["fidposmodel"]);
                     return;
                 }
                 else if (filePath.ToLower().EndsWith(".cp"))
                 {
                     string tmpFile = null;
-                    if (TorlevikApi.Api.IsPathForSqlFileView(filePath))
+                    if (MercatorApi.Api.IsPathForSqlFileView(filePath))
                     {
                         tmpFile = Api.TmpFilename("cp");
                         if (!Api.FileCopy(filePath, tmpFile)) return;

@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using DevComponents.DotNetBar;
 using DevComponents.AdvTree;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
@@ -57,15 +57,15 @@ namespace RennoRio.Forms.Sig.SigObjects
 
             BackColor = Globals.FormBackColorValue;
 
-            node_Tout.Text = TorlevikApi._Divers.Iif_langue(Globals.Langue, "All", "Tout", "Alle");
+            node_Tout.Text = _Divers.Iif_langue(Globals.Langue, "All", "Tout", "Alle");
 
 
-            DataSet lo_Translations = TorlevikApi.Api.Zselect(MovableStatic.dbConn, "SELECT  DEP_LIBELLE, ref_dep FROM depots order by dep_libelle");
+            DataSet lo_Translations = MercatorApi.Api.Zselect(MovableStatic.dbConn, "SELECT  DEP_LIBELLE, ref_dep FROM depots order by dep_libelle");
             // If the query fails, nodeArray stays empty and the AfterCheck handler is never
             // attached, so the control shows only the "all" node.
             if (lo_Translations == null) return;
 
-            TorlevikApi.Api.TrimEndDataTable(lo_Translations.Tables[0]);
+            MercatorApi.Api.TrimEndDataTable(lo_Translations.Tables[0]);
 
             adv_Liste.BeginUpdate();
             nodeArray = new DevComponents.AdvTree.Node[lo_Translations.Tables[0].Rows.Count];

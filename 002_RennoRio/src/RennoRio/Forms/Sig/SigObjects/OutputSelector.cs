@@ -50,13 +50,13 @@ public partial class OutputSelector : System.Windows.Forms.UserControl, IMovable
         mdgDataGridViewXPlus1.AllowFilter = false;
 
         // Methode item de la colonnne
-        var Columns = new List<MercatorComboItem>();
+        var Columns = new List<TorlevikComboItem>();
         for (short i = 1; i <= 6; (i)++)
         {
             if ((i == 5))
                 continue;
             ;
-            Columns.Add(new MercatorComboItem(MercatorController.xFunctions.xLibTypeDoc(((sgfrm.SigData.Module == _SigEnum.CLI) ? StringTable.StringPool.GetString(113909) : StringTable.StringPool.GetString(12802)), ((int)i), Globals.Langue), i));
+            Columns.Add(new TorlevikComboItem(MercatorController.xFunctions.xLibTypeDoc(((sgfrm.SigData.Module == _SigEnum.CLI) ? StringTable.StringPool.GetString(113909) : StringTable.StringPool.GetString(12802)), ((int)i), Globals.Langue), i));
         }
         var fieldColumnCombo = new DevComponents.DotNetBar.Controls.DataGridViewComboBoxExColumn();
         fieldColumnCombo.DisplayMember = StringTable.StringPool.GetString(9685);
@@ -81,10 +81,10 @@ public partial class OutputSelector : System.Windows.Forms.UserControl, IMovable
         int subfieldColumnTbIndex = mdgDataGridViewXPlus1.Columns.Add(subfieldColumnTb);
 
         // Mode
-        var Columns1 = new System.Collections.Generic.List<MercatorComboItem>();
-        Columns1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(575943), StringTable.StringPool.GetString(610039), StringTable.StringPool.GetString(610050)), ((short)(1))));
-        Columns1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(720975), StringTable.StringPool.GetString(721004), StringTable.StringPool.GetString(721037)), ((short)(2))));
-        Columns1.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(721072), StringTable.StringPool.GetString(721111), StringTable.StringPool.GetString(721156)), ((short)(3))));
+        var Columns1 = new System.Collections.Generic.List<TorlevikComboItem>();
+        Columns1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(575943), StringTable.StringPool.GetString(610039), StringTable.StringPool.GetString(610050)), ((short)(1))));
+        Columns1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(720975), StringTable.StringPool.GetString(721004), StringTable.StringPool.GetString(721037)), ((short)(2))));
+        Columns1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(721072), StringTable.StringPool.GetString(721111), StringTable.StringPool.GetString(721156)), ((short)(3))));
         var methodColumnCombo = new DevComponents.DotNetBar.Controls.DataGridViewComboBoxExColumn();
         methodColumnCombo.DisplayMember = StringTable.StringPool.GetString(9685);
         methodColumnCombo.ValueMember = StringTable.StringPool.GetString(10197);
@@ -106,16 +106,16 @@ public partial class OutputSelector : System.Windows.Forms.UserControl, IMovable
         mdgDataGridViewXPlus1.Columns[StringTable.StringPool.GetString(720783)].DefaultCellStyle.Font = new System.Drawing.Font(StringTable.StringPool.GetString(721208), ((float)(8.25)), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(2)));
 
         // Code codage ent
-        var Columns2 = new System.Collections.Generic.List<MercatorComboItem>();
+        var Columns2 = new System.Collections.Generic.List<TorlevikComboItem>();
         short i_2 = 1;
         foreach (string s in _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(721221), StringTable.StringPool.GetString(721312), StringTable.StringPool.GetString(721405)).Split(new char[] {','}))
         {
-            Columns2.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(721504), StringTable.StringPool.GetString(721523), StringTable.StringPool.GetString(721546)) + StringTable.StringPool.GetString(721569) + s, i_2));
+            Columns2.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(721504), StringTable.StringPool.GetString(721523), StringTable.StringPool.GetString(721546)) + StringTable.StringPool.GetString(721569) + s, i_2));
             i_2 = ((short)((i_2 + 1)));
         }
 
         //add
-        Columns2.Add(new MercatorComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(721574), StringTable.StringPool.GetString(721574), StringTable.StringPool.GetString(721574)), ((short)(90))));
+        Columns2.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(721574), StringTable.StringPool.GetString(721574), StringTable.StringPool.GetString(721574)), ((short)(90))));
         Columns2[Columns2.Count - 1].Enabled = Globals.OptionsValue.Contains(StringTable.StringPool.GetString(215610));
         int i_75;
         {

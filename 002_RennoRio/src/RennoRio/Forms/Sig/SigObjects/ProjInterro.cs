@@ -3,13 +3,14 @@ namespace RennoRio.Forms.Sig.SigObjects
     using RennoRio;
     using RennoRio.GridPro;
     using RennoRio._BaseClasses;
+    using CheckBoxX = RennoRio._BaseClasses.CheckBoxX;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System;
     using System.Drawing;
     using System.Windows.Forms;
     using System.Data;
-    using TorlevikApi;
+    using MercatorApi;
     using System.Linq;
     using DevComponents.DotNetBar;
     using DevComponents.DotNetBar.Controls;
@@ -28,8 +29,8 @@ namespace RennoRio.Forms.Sig.SigObjects
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Panel _Panel1;
         private RennoRio.GridPro.DataGridViewXPro _Grid;
-        internal TorlevikDateTimeInput endDateInput;
-        internal TorlevikDateTimeInput startDateInput;
+        internal MercatorDateTimeInput endDateInput;
+        internal MercatorDateTimeInput startDateInput;
         private DevComponents.DotNetBar.ButtonX _ButtonX1;
         private DevComponents.DotNetBar.Controls.ComboBoxEx _ComboDepot;
         #endregion
@@ -71,10 +72,10 @@ namespace RennoRio.Forms.Sig.SigObjects
         public ComboBoxEx ComboDepot { get { return _ComboDepot; } }
         #endregion
         #region DateTimeInput1
-        public TorlevikDateTimeInput DateTimeInput1 { get { return startDateInput; } }
+        public MercatorDateTimeInput DateTimeInput1 { get { return startDateInput; } }
         #endregion
         #region DateTimeInpu2
-        public TorlevikDateTimeInput DateTimeInpu2 { get { return endDateInput; } }
+        public MercatorDateTimeInput DateTimeInpu2 { get { return endDateInput; } }
         #endregion
         #endregion
         #region Constructors
@@ -89,19 +90,19 @@ namespace RennoRio.Forms.Sig.SigObjects
             _Panel1.BackColor = Globals.FormBackColorValue;
             bool _ModProject = false;
             bool _ModServi = false;
-            foreach (string _Car in new string[] { TorlevikApi.SqlTables.Mods.MOD_PROJECTS, TorlevikApi.SqlTables.Mods.MOD_CESA_PLUS })
+            foreach (string _Car in new string[] { MercatorApi.SqlTables.Mods.MOD_PROJECTS, MercatorApi.SqlTables.Mods.MOD_CESA_PLUS })
             {
                 #region constructeur case à cocher pour choix des modules
                 // The project module is skipped in the MTIMEEG application and when its schema
                 // lacks the field. _ModProject records whether it was added, for the layout of the
                 // accounting boxes.
-                if (_Car == TorlevikApi.SqlTables.Mods.MOD_PROJECTS)
+                if (_Car == MercatorApi.SqlTables.Mods.MOD_PROJECTS)
                 {
-                    if (Globals.ApplicationKind == TorlevikAppl.MTIMEEG)
+                    if (Globals.ApplicationKind == MercatorAppl.MTIMEEG)
                     {
                         continue;
                     }
-                    if (TorlevikApi.Api.ZfieldExists(TorlevikApi.SqlTables.Schemas.TIMEEG, TorlevikApi.SqlTables.SavedObjs.CHOMA) == false)
+                    if (MercatorApi.Api.ZfieldExists(MercatorApi.SqlTables.Schemas.TIMEEG, MercatorApi.SqlTables.SavedObjs.CHOMA) == false)
                     {
                         continue;
                     }
@@ -111,11 +112,11 @@ namespace RennoRio.Forms.Sig.SigObjects
                 {
                     // The service module is the last item in the loop, so break here only skips
                     // that module. It is offered only in MFACT and MFD.
-                    if (Globals.ApplicationKind != TorlevikAppl.MFACT && Globals.ApplicationKind != TorlevikAppl.MFD)
+                    if (Globals.ApplicationKind != MercatorAppl.MFACT && Globals.ApplicationKind != MercatorAppl.MFD)
                     {
                         break;
                     }
-                    if (TorlevikApi.Api.ZfieldExists(TorlevikApi.SqlTables.Schemas.TORLEVIK_GMAO, TorlevikApi.SqlTables.SavedObjs.CHOMA) == false)
+                    if (MercatorApi.Api.ZfieldExists(MercatorApi.SqlTables.Schemas.TORLEVIK_GMAO, MercatorApi.SqlTables.SavedObjs.CHOMA) == false)
                     {
                         break;
                     }
@@ -125,12 +126,12 @@ namespace RennoRio.Forms.Sig.SigObjects
                 {
                     // Service boxes are placed 6 slots after the project boxes, so both modules
                     // share one array.
-                    int _Index = _Car == TorlevikApi.SqlTables.Mods.MOD_PROJECTS ? _X : _X + 6;
+                    int _Index = _Car == MercatorApi.SqlTables.Mods.MOD_PROJECTS ? _X : _X + 6;
                     // The sixth type of each module is created only for members of the
                     // administrator group. For everyone else the slot is set to null.
                     if (_X == 5)
                     {
-                        if (Globals.OptionsValue.IndexOf(TorlevikApi.SqlTables.UserGroup.ADMINISTRATEUR) <= -1)
+                        if (Globals.OptionsValue.IndexOf(MercatorApi.SqlTables.UserGroup.ADMINISTRATEUR) <= -1)
                         {
                             _CheckBoxes[_Index] = null;
                             continue;
@@ -141,14 +142,14 @@ namespace RennoRio.Forms.Sig.SigObjects
                     this._CheckBoxes[_Index].Style = DevComponents.DotNetBar.eDotNetBarStyle.Office2007;
                     this._CheckBoxes[_Index].BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
                     this._CheckBoxes[_Index].Name = "_CheckBox_" + _Car + _X.ToString();
-                    this._CheckBoxes[_Index].Text = TorlevikController.xFunctions.xLibTypeDoc(_Car, _X + 1, Globals.Langue);
+                    this._CheckBoxes[_Index].Text = MercatorController.xFunctions.xLibTypeDoc(_Car, _X + 1, Globals.Langue);
                     // All boxes start ticked when the saved option equals "1", and unticked
                     // otherwise, including when the option is missing.
-                    this._CheckBoxes[_Index].Checked = (Globals.ParamsMap.ContainsKey(TorlevikApi.SqlTables.UserOptions.PROJECTS_INTERRO_SAVE_OPTIONS)) ? Globals.ParamsMap[TorlevikApi.SqlTables.UserOptions.PROJECTS_INTERRO_SAVE_OPTIONS] == "1" : false;
-                    this._CheckBoxes[_Index].Enabled = System.Convert.ToBoolean(Globals.CurrentUser[_Car == TorlevikApi.SqlTables.Mods.MOD_PROJECTS ? TorlevikApi.SqlTables.UsersWithCabc.M_INTERCAPROJ : TorlevikApi.SqlTables.UsersWithCabc.M_INTERCASERV]);
+                    this._CheckBoxes[_Index].Checked = (Globals.ParamsMap.ContainsKey(MercatorApi.SqlTables.UserOptions.PROJECTS_INTERRO_SAVE_OPTIONS)) ? Globals.ParamsMap[MercatorApi.SqlTables.UserOptions.PROJECTS_INTERRO_SAVE_OPTIONS] == "1" : false;
+                    this._CheckBoxes[_Index].Enabled = System.Convert.ToBoolean(Globals.CurrentUser[_Car == MercatorApi.SqlTables.Mods.MOD_PROJECTS ? MercatorApi.SqlTables.UsersWithCabc.M_INTERCAPROJ : MercatorApi.SqlTables.UsersWithCabc.M_INTERCASERV]);
                     // Y = slot × 20 + 6, plus 10 for service boxes to leave a gap between the
                     // groups. For example, slot 6 sits at 136.
-                    this._CheckBoxes[_Index].Location = new System.Drawing.Point(3, _Index * 20 + 6 + (_Car == TorlevikApi.SqlTables.Mods.MOD_CESA_PLUS ? 10 : 0));
+                    this._CheckBoxes[_Index].Location = new System.Drawing.Point(3, _Index * 20 + 6 + (_Car == MercatorApi.SqlTables.Mods.MOD_CESA_PLUS ? 10 : 0));
                     this._CheckBoxes[_Index].Size = new System.Drawing.Size(110, 20);
                     this._CheckBoxes[_Index].TabIndex = _Index;
                     this._CheckBoxes[_Index].Tag = _X + 1;
@@ -157,7 +158,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             }
             if (Globals.TorlevikComptaAvailable)
             {
-                if (TorlevikApi.Api.ZfieldExists(TorlevikApi.SqlTables.Facility.FACTURES, TorlevikApi.SqlTables.SavedObjs.CHOMA))
+                if (MercatorApi.Api.ZfieldExists(MercatorApi.SqlTables.Facility.FACTURES, MercatorApi.SqlTables.SavedObjs.CHOMA))
                 {
                     for (int _X = 0; _X <= 3; _X++)
                     {
@@ -167,12 +168,12 @@ namespace RennoRio.Forms.Sig.SigObjects
                         this._CheckBoxes[_Index].Style = DevComponents.DotNetBar.eDotNetBarStyle.Office2007;
                         this._CheckBoxes[_Index].BackgroundStyle.CornerType = DevComponents.DotNetBar.eCornerType.Square;
                         this._CheckBoxes[_Index].Name = "_CheckBox_F" + _X.ToString();
-                        this._CheckBoxes[_Index].Text = TorlevikController.xFunctions.xLibTypeDoc(TorlevikApi.SqlTables.Mods.MOD_TORLEVIK_COMPTA, _X + 1, Globals.Langue);
-                        this._CheckBoxes[_Index].Checked = (Globals.ParamsMap.ContainsKey(TorlevikApi.SqlTables.UserOptions.PROJECTS_INTERRO_SAVE_OPTIONS)) ? Globals.ParamsMap[TorlevikApi.SqlTables.UserOptions.PROJECTS_INTERRO_SAVE_OPTIONS] == "1" : false;
+                        this._CheckBoxes[_Index].Text = MercatorController.xFunctions.xLibTypeDoc(MercatorApi.SqlTables.Mods.MOD_TORLEVIK_COMPTA, _X + 1, Globals.Langue);
+                        this._CheckBoxes[_Index].Checked = (Globals.ParamsMap.ContainsKey(MercatorApi.SqlTables.UserOptions.PROJECTS_INTERRO_SAVE_OPTIONS)) ? Globals.ParamsMap[MercatorApi.SqlTables.UserOptions.PROJECTS_INTERRO_SAVE_OPTIONS] == "1" : false;
                         this._CheckBoxes[_Index].Tag = _X + 1;
                         // The right to read an accounting type is looked up per type, with a user
                         // column name built from the type number in Tag.
-                        this._CheckBoxes[_Index].Enabled = System.Convert.ToBoolean(Globals.CurrentUser[TorlevikApi.SqlTables.UsersWithCabc.M_INTERCAF + this._CheckBoxes[_Index].Tag.ToString() + TorlevikApi.SqlTables.UsersWithCabc.C]);
+                        this._CheckBoxes[_Index].Enabled = System.Convert.ToBoolean(Globals.CurrentUser[MercatorApi.SqlTables.UsersWithCabc.M_INTERCAF + this._CheckBoxes[_Index].Tag.ToString() + MercatorApi.SqlTables.UsersWithCabc.C]);
                         // Accounting boxes move up 120 pixels, six rows, for each module group
                         // that is absent. For example, slot 12 with both groups present is at 12 ×
                         // 20 + 26 = 266, and with only the service group it is at 146.
@@ -186,14 +187,14 @@ namespace RennoRio.Forms.Sig.SigObjects
             #endregion
             // This lists the saved queries. The _Val column is selected only when the user has an
             // e-mail address.
-            string _SqlQuery = "SELECT " + TorlevikApi.Api.Iif(Globals.CurrentUser[TorlevikApi.SqlTables.UsersWithCabc.E_MAIL].ToString() != "", "[" + Globals.CurrentUser[TorlevikApi.SqlTables.UsersWithCabc.E_MAIL].ToString() + "] as _Val, ", "") +
+            string _SqlQuery = "SELECT " + MercatorApi.Api.Iif(Globals.CurrentUser[MercatorApi.SqlTables.UsersWithCabc.E_MAIL].ToString() != "", "[" + Globals.CurrentUser[MercatorApi.SqlTables.UsersWithCabc.E_MAIL].ToString() + "] as _Val, ", "") +
                                             "[" + SqlTables.Params_Users.INTITULE + "] as _Key from " + _TorlevikUtil.NomTableUsers(RennoRio.MovableControls.Tools.MovableStatic.dbConn) + " WHERE NOT " + SqlTables.Params_Users.INTITULE + " IS NULL";
             DataSet _DataSet = Api.Zselect(RennoRio.MovableControls.Tools.MovableStatic.dbConn, _SqlQuery);
             if (_DataSet != null)
             {
                 if (_DataSet.Tables.Count == 1)
                 {
-                    TorlevikApi.Api.TrimEndDataTable(_DataSet.Tables[0]);
+                    MercatorApi.Api.TrimEndDataTable(_DataSet.Tables[0]);
                     // A "no query" entry is added with an empty value and selected by default. The
                     // click handler treats an empty value as "do not filter by saved query".
                     DataRow _NewRow = _DataSet.Tables[0].NewRow();
@@ -224,11 +225,11 @@ namespace RennoRio.Forms.Sig.SigObjects
             // The start date defaults to 1900-01-01 unless the DATE_1 option holds a parseable
             // date. A failed parse leaves DateTime.MinValue.
             DateTime _Dd = new DateTime(1900, 1, 1);
-            if (Globals.ParamsMap.ContainsKey(TorlevikApi.SqlTables.UserOptions.DATE_1))
+            if (Globals.ParamsMap.ContainsKey(MercatorApi.SqlTables.UserOptions.DATE_1))
             {
-                if (Globals.ParamsMap[TorlevikApi.SqlTables.UserOptions.DATE_1] != "")
+                if (Globals.ParamsMap[MercatorApi.SqlTables.UserOptions.DATE_1] != "")
                 {
-                    DateTime.TryParse(Globals.ParamsMap[TorlevikApi.SqlTables.UserOptions.DATE_1], out _Dd);
+                    DateTime.TryParse(Globals.ParamsMap[MercatorApi.SqlTables.UserOptions.DATE_1], out _Dd);
                 }
             }
 
@@ -389,7 +390,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             {
                 if (_CheckBoxes[_X] != null && _CheckBoxes[_X].Visible && _CheckBoxes[_X].Checked)
                 {
-                    _Chk = _Chk + TorlevikApi.Api.Iif(_Chk != "", ",", "") + "'" + _CheckBoxes[_X].Tag.ToString() + "'";
+                    _Chk = _Chk + MercatorApi.Api.Iif(_Chk != "", ",", "") + "'" + _CheckBoxes[_X].Tag.ToString() + "'";
                 }
             }
             string _Met = "";
@@ -403,7 +404,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                     {
                         if (_CheckBoxes[_X].Checked)
                         {
-                            _Met = _Met + TorlevikApi.Api.Iif(_Met != "", ",", "") + "'" + _CheckBoxes[_X].Tag.ToString() + "'";
+                            _Met = _Met + MercatorApi.Api.Iif(_Met != "", ",", "") + "'" + _CheckBoxes[_X].Tag.ToString() + "'";
                         }
                     }
                 }
@@ -420,7 +421,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                     {
                         if (_CheckBoxes[_X].Checked)
                         {
-                            _Fac = _Fac + TorlevikApi.Api.Iif(_Fac != "", ",", "") + "'" + _CheckBoxes[_X].Tag.ToString() + "'";
+                            _Fac = _Fac + MercatorApi.Api.Iif(_Fac != "", ",", "") + "'" + _CheckBoxes[_X].Tag.ToString() + "'";
                         }
                     }
                 }
@@ -433,8 +434,8 @@ namespace RennoRio.Forms.Sig.SigObjects
             if (_Chk != "")
             {
                 _SqlModuleProjets = StringPool.GetString(1761544) +
-                    TorlevikApi.Api.Iif(_ComboDepot.SelectedValue.ToString() != "", StringPool.GetString(1760873) + _ComboDepot.SelectedValue.ToString() + StringPool.GetString(69811), "") +
-                    TorlevikApi.Api.Iif(Globals.CurrentUser[TorlevikApi.SqlTables.UsersWithCabc.E_MAIL].ToString() != "", StringPool.GetString(849004) + Globals.CurrentUser[TorlevikApi.SqlTables.UsersWithCabc.E_MAIL].ToString() + "] as _Val, ", "") +
+                    MercatorApi.Api.Iif(_ComboDepot.SelectedValue.ToString() != "", StringPool.GetString(1760873) + _ComboDepot.SelectedValue.ToString() + StringPool.GetString(69811), "") +
+                    MercatorApi.Api.Iif(Globals.CurrentUser[MercatorApi.SqlTables.UsersWithCabc.E_MAIL].ToString() != "", StringPool.GetString(849004) + Globals.CurrentUser[MercatorApi.SqlTables.UsersWithCabc.E_MAIL].ToString() + "] as _Val, ", "") +
                     StringPool.GetString(256766) + _Chk + StringPool.GetString(1760922);
             }
 
@@ -442,8 +443,8 @@ namespace RennoRio.Forms.Sig.SigObjects
             if (_Met != "")
             {
                 _SqlModuleAchats = StringPool.GetString(1762720) +
-                    TorlevikApi.Api.Iif(_ComboDepot.SelectedValue.ToString() != "", StringPool.GetString(1763894) + _ComboDepot.SelectedValue.ToString() + StringPool.GetString(69811), "") +
-                    TorlevikApi.Api.Iif(Globals.CurrentUser[TorlevikApi.SqlTables.UsersWithCabc.E_MAIL].ToString() != "", StringPool.GetString(1704196) + Globals.CurrentUser[TorlevikApi.SqlTables.UsersWithCabc.E_MAIL].ToString() + "] as _Val, ", "") +
+                    MercatorApi.Api.Iif(_ComboDepot.SelectedValue.ToString() != "", StringPool.GetString(1763894) + _ComboDepot.SelectedValue.ToString() + StringPool.GetString(69811), "") +
+                    MercatorApi.Api.Iif(Globals.CurrentUser[MercatorApi.SqlTables.UsersWithCabc.E_MAIL].ToString() != "", StringPool.GetString(1704196) + Globals.CurrentUser[MercatorApi.SqlTables.UsersWithCabc.E_MAIL].ToString() + "] as _Val, ", "") +
                     StringPool.GetString(256766) + _Met + StringPool.GetString(1763943);
             }
 
@@ -451,14 +452,14 @@ namespace RennoRio.Forms.Sig.SigObjects
             if (_Fac != "")
             {
                 _SqlModuleFacturation = StringPool.GetString(1764000) +
-                    TorlevikApi.Api.Iif(_ComboDepot.SelectedValue.ToString() != "", StringPool.GetString(1765218) + _ComboDepot.SelectedValue.ToString() + StringPool.GetString(69811), "") +
-                    TorlevikApi.Api.Iif(Globals.CurrentUser[TorlevikApi.SqlTables.UsersWithCabc.E_MAIL].ToString() != "", StringPool.GetString(1713647) + Globals.CurrentUser[TorlevikApi.SqlTables.UsersWithCabc.E_MAIL].ToString() + "] as _Val, ", "") +
+                    MercatorApi.Api.Iif(_ComboDepot.SelectedValue.ToString() != "", StringPool.GetString(1765218) + _ComboDepot.SelectedValue.ToString() + StringPool.GetString(69811), "") +
+                    MercatorApi.Api.Iif(Globals.CurrentUser[MercatorApi.SqlTables.UsersWithCabc.E_MAIL].ToString() != "", StringPool.GetString(1713647) + Globals.CurrentUser[MercatorApi.SqlTables.UsersWithCabc.E_MAIL].ToString() + "] as _Val, ", "") +
                     StringPool.GetString(256766) + _Fac + StringPool.GetString(1765267);
             }
 
             // This outer SELECT wraps all module sub-queries and adds a TYPE_MODULE column ahead
             // of every other column.
-            string _SqlEnd = "SELECT [TYPE_MODULE]=" + TorlevikApi.Api.Iif(Globals.DateMdyFlag, "\'II\'", "_Module") + ", * FROM (";
+            string _SqlEnd = "SELECT [TYPE_MODULE]=" + MercatorApi.Api.Iif(Globals.DateMdyFlag, "\'II\'", "_Module") + ", * FROM (";
 
             // With no box ticked in any module, the grid is hidden rather than left showing
             // results from an earlier selection.
@@ -525,7 +526,7 @@ namespace RennoRio.Forms.Sig.SigObjects
 
             // The date range is always sent as the parameters @Dat_Debut and @Dat_Fin, never
             // pasted into the SQL text, and both ends are inclusive.
-            _SqlEnd = _SqlEnd + SqlTables.Registre.COD_START + " >= @" + TorlevikApi.SqlParams.Dat_Debut + " AND " + SqlTables.Registre.COD_START + " <= @" + TorlevikApi.SqlParams.Dat_Fin;
+            _SqlEnd = _SqlEnd + SqlTables.Registre.COD_START + " >= @" + MercatorApi.SqlParams.Dat_Debut + " AND " + SqlTables.Registre.COD_START + " <= @" + MercatorApi.SqlParams.Dat_Fin;
             // A customizer that implements IStringUpdater gets the final SQL text, date filter
             // included, and may rewrite it before it runs.
             if (_PF.Sig.Customizer != null)
@@ -536,13 +537,13 @@ namespace RennoRio.Forms.Sig.SigObjects
             // Every parameter is passed on every run, even those a given module's sub-query may
             // not reference. The reference key comes from the same record field that was checked
             // for blank above.
-            TorlevikSqlParam[] _Params = new TorlevikSqlParam[]
+            MercatorSqlParam[] _Params = new MercatorSqlParam[]
             {
-                new TorlevikSqlParam(SqlParams.Ref_Affaire, _PF.DataSourceRow[StringPool.GetString(1761535)], System.Data.SqlDbType.Char), 
-                new TorlevikSqlParam(SqlParams.Dat_Debut, this.startDateInput.Value, System.Data.SqlDbType.DateTime), 
-                new TorlevikSqlParam(SqlParams.Dat_Fin, this.endDateInput.Value, System.Data.SqlDbType.DateTime), 
-                new TorlevikSqlParam(SqlParams.Codlangue, Globals.Langue, System.Data.SqlDbType.Char), 
-                new TorlevikSqlParam(SqlParams.DecimalesDev, Globals.DEC_DEV_B, System.Data.SqlDbType.Int)
+                new MercatorSqlParam(SqlParams.Ref_Affaire, _PF.DataSourceRow[StringPool.GetString(1761535)], System.Data.SqlDbType.Char), 
+                new MercatorSqlParam(SqlParams.Dat_Debut, this.startDateInput.Value, System.Data.SqlDbType.DateTime), 
+                new MercatorSqlParam(SqlParams.Dat_Fin, this.endDateInput.Value, System.Data.SqlDbType.DateTime), 
+                new MercatorSqlParam(SqlParams.Codlangue, Globals.Langue, System.Data.SqlDbType.Char), 
+                new MercatorSqlParam(SqlParams.DecimalesDev, Globals.DEC_DEV_B, System.Data.SqlDbType.Int)
             };
 
             DataSet _dataset = Api.Zselect(Globals.RepData, _SqlEnd, _Params);
@@ -574,7 +575,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             this._Grid.Columns.Add(SqlTables.Registre.DAT_MATRIX, _Divers.Iif_langue(Globals.Langue, "Date Livrée", "Delivered Date", "Date Livrée"));
             this._Grid.Columns[SqlTables.Registre.DAT_MATRIX].Width = 68;
             this._Grid.Columns[SqlTables.Registre.DAT_MATRIX].DataPropertyName = SqlTables.Registre.DAT_MATRIX;
-            this._Grid.Columns[SqlTables.Registre.DAT_MATRIX].DefaultCellStyle.Format = TorlevikApi.Api.Iif(Globals.DateMdyFlag, "MM/dd/yyyy", "dd/MM/yyyy");
+            this._Grid.Columns[SqlTables.Registre.DAT_MATRIX].DefaultCellStyle.Format = MercatorApi.Api.Iif(Globals.DateMdyFlag, "MM/dd/yyyy", "dd/MM/yyyy");
             int _ColOntime = this._Grid.Columns.Add(new RennoRio.GridPro.RupturableDataGridViewTextBoxColumn("Valeur_Ecart", _Divers.Iif_langue(Globals.Langue, "Ecart à date de référence", "Gap to due time", "Ecart à date de référence")));
             this._Grid.Columns["Valeur_Ecart"].Width = 85;
             this._Grid.Columns["Valeur_Ecart"].DataPropertyName = "Valeur_Ecart";
@@ -606,7 +607,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             // Applications other than MTIMEEG get a status code column plus a status label whose
             // header comes from the OIT_LIB_STA option for the current language. MTIMEEG gets the
             // code column only.
-            if(Globals.ApplicationKind != TorlevikAppl.MTIMEEG)
+            if(Globals.ApplicationKind != MercatorAppl.MTIMEEG)
             {
                 this._Grid.Columns.Add(new RennoRio.GridPro.RupturableDataGridViewTextBoxColumn(SqlTables.Registre.COD_STATE, _Divers.Iif_langue(Globals.Langue, "Statut", "Status", "Status")));
                 this._Grid.Columns[SqlTables.Registre.COD_STATE].Width = 65;
@@ -693,7 +694,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                                             string _Com = null;
                                             // Accounting rows use the booking path further down.
                                             // Every other module uses the billing path.
-                                            if (_Grid.Rows[e.RowIndex].Cells[SqlTables.Registre.TYPE_MODULE].Value.ToString() != TorlevikApi.SqlTables.Mods.MOD_TORLEVIK_COMPTA)
+                                            if (_Grid.Rows[e.RowIndex].Cells[SqlTables.Registre.TYPE_MODULE].Value.ToString() != MercatorApi.SqlTables.Mods.MOD_TORLEVIK_COMPTA)
                                             {
                                                 if(_Divers.IsModuleSelnora(StringPool.GetString(811452)))
                                                 { 
@@ -765,7 +766,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                     // For example, a count of 2 gives "### ### ### ##0.00", and a count of 0 gives
                     // "### ### ### ##0" with no decimal point. A DBNull count leaves the column's
                     // default format in place.
-                    e.CellStyle.Format = "### ### ### ##0" + TorlevikApi.Api.Iif(_Decimales > 0, ".", "") + TorlevikApi.Api.Replicate("0", _Decimales);
+                    e.CellStyle.Format = "### ### ### ##0" + MercatorApi.Api.Iif(_Decimales > 0, ".", "") + MercatorApi.Api.Replicate("0", _Decimales);
                 }
             }
             if (_Grid.Columns[e.ColumnIndex].Name == "QuantLiv")
@@ -773,7 +774,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                 if (_Grid.Rows[e.RowIndex].Cells[SqlTables.Registre.NUM_COMMANDE].Value != System.DBNull.Value)
                 {
                     int _Decimales = Convert.ToInt32(_Grid.Rows[e.RowIndex].Cells[SqlTables.Registre.NUM_COMMANDE].Value);
-                    e.CellStyle.Format = "### ### ### ##0" + TorlevikApi.Api.Iif(_Decimales > 0, ".", "") + TorlevikApi.Api.Replicate("0", _Decimales);
+                    e.CellStyle.Format = "### ### ### ##0" + MercatorApi.Api.Iif(_Decimales > 0, ".", "") + MercatorApi.Api.Replicate("0", _Decimales);
                 }
             }
         }
@@ -850,8 +851,8 @@ namespace RennoRio.Forms.Sig.SigObjects
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             this._Panel1 = new System.Windows.Forms.Panel();
-            this.endDateInput = new TorlevikDateTimeInput();
-            this.startDateInput = new TorlevikDateTimeInput();
+            this.endDateInput = new MercatorDateTimeInput();
+            this.startDateInput = new MercatorDateTimeInput();
             this._ButtonX1 = new DevComponents.DotNetBar.ButtonX();
             this._ComboDepot = new DevComponents.DotNetBar.Controls.ComboBoxEx();
             this._Grid = new RennoRio.GridPro.DataGridViewXPro(this.components);

@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using Dialogs2;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio._BaseClasses;
 using RennoRio.GridPro;
 using RennoRio.ICustomizers;
@@ -43,8 +43,8 @@ namespace RennoRio.Forms.Sig.SigObjects
         private ButtonX btnDel;
         private ButtonX btnMagic;
         private DataGridViewXPro DataGridViewXPro1;
-        private TorlevikRectangle torlevikRectangle1;
-        private TorlevikRectangle torlevikRectangle2;
+        private MercatorRectangle torlevikRectangle1;
+        private MercatorRectangle torlevikRectangle2;
 
         private IFormForMovableControls _form;
         internal bool afterDoneFlag;
@@ -849,8 +849,8 @@ namespace RennoRio.Forms.Sig.SigObjects
             tabPage3 = new TabPage();
             DataGridViewXPro1 = new DataGridViewXPro(components);
             comboBoxExReadOnly1 = new ComboBoxExReadOnly();
-            torlevikRectangle1 = new TorlevikRectangle();
-            torlevikRectangle2 = new TorlevikRectangle();
+            torlevikRectangle1 = new MercatorRectangle();
+            torlevikRectangle2 = new MercatorRectangle();
             tabControlClassic1.SuspendLayout();
             tabPage1.SuspendLayout();
             tabPage2.SuspendLayout();

@@ -354,14 +354,14 @@ namespace RennoRio.Forms.Sig.SigObjects
 			lTtc.Text = _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(880597), StringTable.StringPool.GetString(880614), StringTable.StringPool.GetString(880627));
 			lTaux.Text = _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1779470), StringTable.StringPool.GetString(1779483), StringTable.StringPool.GetString(267499));
 			string sql = StringTable.StringPool.GetString(1779498);
-			DataSet dataSet = TorlevikApi.Api.Zselect(MovableStatic.dbConn, sql);
+			DataSet dataSet = MercatorApi.Api.Zselect(MovableStatic.dbConn, sql);
 			// Without both the tier table and the rate table, no tier rows are built and the dt
 			// fields stay null.
 			if (dataSet == null || dataSet.Tables.Count < 2)
 			{
 				return;
 			}
-			TorlevikApi.Api.TrimEndDataSet(dataSet);
+			MercatorApi.Api.TrimEndDataSet(dataSet);
 			dtNumbers = dataSet.Tables[0];
 			dtTva = dataSet.Tables[1];
 			bool flag = false;
@@ -543,7 +543,7 @@ namespace RennoRio.Forms.Sig.SigObjects
 							doubleInputReadOnlyPro.DataBindings.Clear();
 							// The binding has just been cleared, so the typed value is written
 							// into the row by hand before it is read back.
-							TorlevikApi.Api.SmartReplace(Form.DataSource.Rows[0], doubleInputReadOnlyPro.Name, doubleInputReadOnlyPro.Value, TorlevikApi.Api.DecFromDisplayFormat(doubleInputReadOnlyPro.DisplayFormat));
+							MercatorApi.Api.SmartReplace(Form.DataSource.Rows[0], doubleInputReadOnlyPro.Name, doubleInputReadOnlyPro.Value, MercatorApi.Api.DecFromDisplayFormat(doubleInputReadOnlyPro.DisplayFormat));
 							double num2 = Convert.ToDouble(Form.DataSource.Rows[0][doubleInputReadOnlyPro.Name]);
 							// Values that round to 0 at 5 decimals count as empty and fall back to
 							// another price column.
@@ -560,13 +560,13 @@ namespace RennoRio.Forms.Sig.SigObjects
 							// Applies the discount percentage. For example, 100 with a discount of
 							// 10 gives 90, rounded to the input's decimal count. The input is then
 							// locked because it no longer reflects the row.
-							doubleInputReadOnlyPro.Value = Math.Round(num2 * (100.0 - doubleInputReadOnlyPro3.Value) / 100.0, TorlevikApi.Api.DecFromDisplayFormat(doubleInputReadOnlyPro.DisplayFormat));
+							doubleInputReadOnlyPro.Value = Math.Round(num2 * (100.0 - doubleInputReadOnlyPro3.Value) / 100.0, MercatorApi.Api.DecFromDisplayFormat(doubleInputReadOnlyPro.DisplayFormat));
 							doubleInputReadOnlyPro.ReadOnly = true;
 						}
 						if (doubleInputReadOnlyPro2 != null)
 						{
 							doubleInputReadOnlyPro2.DataBindings.Clear();
-							TorlevikApi.Api.SmartReplace(Form.DataSource.Rows[0], doubleInputReadOnlyPro2.Name, doubleInputReadOnlyPro2.Value, TorlevikApi.Api.DecFromDisplayFormat(doubleInputReadOnlyPro2.DisplayFormat));
+							MercatorApi.Api.SmartReplace(Form.DataSource.Rows[0], doubleInputReadOnlyPro2.Name, doubleInputReadOnlyPro2.Value, MercatorApi.Api.DecFromDisplayFormat(doubleInputReadOnlyPro2.DisplayFormat));
 							double num2 = Convert.ToDouble(Form.DataSource.Rows[0][doubleInputReadOnlyPro2.Name]);
 							if (Math.Round(num2, 5) == 0.0)
 							{
@@ -578,7 +578,7 @@ namespace RennoRio.Forms.Sig.SigObjects
 								// 100 with a rate of 20 gives 120.
 								num2 = Convert.ToDouble(Form.DataSource.Rows[0][StringTable.StringPool.GetString(971792)]) * (1.0 + Convert.ToDouble(Form.DataSource.Rows[0][StringTable.StringPool.GetString(184038)]) / 100.0);
 							}
-							doubleInputReadOnlyPro2.Value = Math.Round(num2 * (100.0 - doubleInputReadOnlyPro3.Value) / 100.0, TorlevikApi.Api.DecFromDisplayFormat(doubleInputReadOnlyPro2.DisplayFormat));
+							doubleInputReadOnlyPro2.Value = Math.Round(num2 * (100.0 - doubleInputReadOnlyPro3.Value) / 100.0, MercatorApi.Api.DecFromDisplayFormat(doubleInputReadOnlyPro2.DisplayFormat));
 							doubleInputReadOnlyPro2.ReadOnly = true;
 						}
 						doubleInputReadOnlyPro3.Visible = false;
@@ -722,7 +722,7 @@ namespace RennoRio.Forms.Sig.SigObjects
 					// The rate row's decimal count sets the price format. With 0, no decimal part
 					// is added.
 					int num = Convert.ToInt32(array[0][StringTable.StringPool.GetString(266976)]);
-					string text = StringTable.StringPool.GetString(4717) + TorlevikApi.Api.Iif(num > 0, StringTable.StringPool.GetString(4744), "") + TorlevikApi.Api.Replicate(StringTable.StringPool.GetString(4747), num);
+					string text = StringTable.StringPool.GetString(4717) + MercatorApi.Api.Iif(num > 0, StringTable.StringPool.GetString(4744), "") + MercatorApi.Api.Replicate(StringTable.StringPool.GetString(4747), num);
 					if (Controls.ContainsKey(StringTable.StringPool.GetString(1779197) + value))
 					{
 						((DoubleInputReadOnlyPro)Controls[StringTable.StringPool.GetString(1779197) + value]).DisplayFormat = text;
@@ -797,7 +797,7 @@ namespace RennoRio.Forms.Sig.SigObjects
 					{
 						// The selected value passes through UnquoteSql before it is put into the
 						// text.
-						filter += string.Format(StringTable.StringPool.GetString(1734699), comboName, TorlevikApi.Api.UnquoteSql(comboBoxExReadOnly.SelectedValue.ToString()));
+						filter += string.Format(StringTable.StringPool.GetString(1734699), comboName, MercatorApi.Api.UnquoteSql(comboBoxExReadOnly.SelectedValue.ToString()));
 					}
 				}
 			}
@@ -827,7 +827,7 @@ namespace RennoRio.Forms.Sig.SigObjects
 			{
 				if (control.Name.StartsWith(StringTable.StringPool.GetString(1779301)))
 				{
-					num = TorlevikApi.Api.Max(num, control.Width);
+					num = MercatorApi.Api.Max(num, control.Width);
 				}
 			}
 			if (num > 75)

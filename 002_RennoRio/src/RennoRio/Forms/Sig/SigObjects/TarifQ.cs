@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.Editors;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio;
 using RennoRio._BaseClasses;
 using RennoRio.GridPro;
@@ -22,7 +22,7 @@ namespace RennoRio.Forms.Sig.SigObjects
         #region Declaration
         private string _Dept2Ori = "";
         DoubleInputReadOnlyPro[] _OregonRate = new DoubleInputReadOnlyPro[32];
-        TorlevikRectangle[] _OregonRectangle = new TorlevikRectangle[32];
+        MercatorRectangle[] _OregonRectangle = new MercatorRectangle[32];
         private bool _valueFromDataSource = false;
         private DataTable _regions;
         private DataTable _regionsCursor;
@@ -133,7 +133,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                 _OregonRate[i - 1].ReadOnly = _ReadOnly2;
                 _OregonRate[i - 1].Increment = 0;
 
-                _OregonRectangle[i - 1] = new TorlevikRectangle();
+                _OregonRectangle[i - 1] = new MercatorRectangle();
                 _OregonRectangle[i - 1].BackColor = System.Drawing.Color.White;
                 _OregonRectangle[i - 1].Location = new Point(118, 25);
                 _OregonRectangle[i - 1].Name = "OregonRectangle" + numFct;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.DotNetBar.Validator;
 using RennoRio;
-using RennoRio.Forms.Sig.Tables;
 using RennoRio.MovableControls;
 using RennoRio.MovableControls.Interfaces;
 

@@ -9,11 +9,12 @@ using System.Reflection;
 using RennoRio.GridPro;
 using RennoRio.MovableControls;
 using RennoRio._BaseClasses;
+using FieldDescriptor = RennoRio.Engine.Gescom.Tools.FieldDescriptor;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
 using RennoRio.MovableControls.CommonObjects;
 using RennoRio.Forms.Sig.SigGrids;
-using TorlevikApi;
+using MercatorApi;
 using RennoRio.Engine.Gescom;
 using RennoRio.Engine.Gescom.Tools;
 using RennoRio.Forms.Transfer.TransferClasses;
@@ -242,7 +243,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 		internal void AddLine(object sender, EventArgs e)
 		{
 			DataRow lRow = LIGNES.NewRow();
-			TorlevikApi.Api.DataRowResetContent(lRow);
+			MercatorApi.Api.DataRowResetContent(lRow);
 
 			// The defaults are taken from the current row, or from the footer only when no row is
 			// current.
@@ -276,7 +277,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 			if (_lineControl.CurrentRow.Index < LIGNES.Rows.Count)
 			{
 				DataRow lRow = LIGNES.NewRow();
-				TorlevikApi.Api.DataRowResetContent(lRow);
+				MercatorApi.Api.DataRowResetContent(lRow);
 
 				// The reference line for defaults is the one above the insertion point. Inserting
 				// at row 0 passes -1, so defaults come from the footer only.
@@ -514,7 +515,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 				if (intNiveauUser >= column.Niveau)
 				{
 					string strUser = Globals.CurrentUser[StringPool.GetString(571266)].ToString();
-					if (TorlevikController.General.IsDeptVisible(strUser, column.Dept))
+					if (MercatorController.General.IsDeptVisible(strUser, column.Dept))
 					{
 						if (!string.IsNullOrEmpty(column.SourceReadOnly))
 						{
@@ -559,7 +560,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 							// the column without a message.
 							if (_privateAssembly == null)
 							{
-								DataRow[] dataRows = MovableStatic.Form.Assemblies.Select(string.Format(StringPool.GetString(948814), TorlevikApi.Api.UnquoteSql(MovableStatic.Form.Smodule.PadRight(6)), gridId));
+								DataRow[] dataRows = MovableStatic.Form.Assemblies.Select(string.Format(StringPool.GetString(948814), MercatorApi.Api.UnquoteSql(MovableStatic.Form.Smodule.PadRight(6)), gridId));
 								if (dataRows.Length == 0)
 									continue;
 								if (dataRows[0][StringPool.GetString(716787)] == DBNull.Value)
@@ -615,7 +616,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 							dataGridViewTextBoxColumnA.Width = column.Width;
 							dataGridViewTextBoxColumnA.DataPropertyName = StringPool.GetString(4567);
 							dataGridViewTextBoxColumnA.DefaultCellStyle.Alignment = column.Alignment;
-							dataGridViewTextBoxColumnA.ReadOnly = column.ReadOnly || intNiveauUser < column.Niveau2 || !TorlevikController.General.IsDeptVisible(strUser, column.Dept2);
+							dataGridViewTextBoxColumnA.ReadOnly = column.ReadOnly || intNiveauUser < column.Niveau2 || !MercatorController.General.IsDeptVisible(strUser, column.Dept2);
 							_lineControl.Columns.Add(dataGridViewTextBoxColumnA);
 						}
 						else
@@ -633,7 +634,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 								dataGridViewTextBoxColumnA.Width = column.Width;
 								dataGridViewTextBoxColumnA.DataPropertyName = StringPool.GetString(139967);
 								dataGridViewTextBoxColumnA.DefaultCellStyle.Alignment = column.Alignment;
-								dataGridViewTextBoxColumnA.ReadOnly = column.ReadOnly || intNiveauUser < column.Niveau2 || !TorlevikController.General.IsDeptVisible(strUser, column.Dept2);
+								dataGridViewTextBoxColumnA.ReadOnly = column.ReadOnly || intNiveauUser < column.Niveau2 || !MercatorController.General.IsDeptVisible(strUser, column.Dept2);
 								_lineControl.Columns.Add(dataGridViewTextBoxColumnA);
 								continue;
 							}
@@ -647,7 +648,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 								dataGridViewTextBoxColumnA.Width = column.Width;
 								dataGridViewTextBoxColumnA.DataPropertyName = StringPool.GetString(139948);
 								dataGridViewTextBoxColumnA.DefaultCellStyle.Alignment = column.Alignment;
-								dataGridViewTextBoxColumnA.ReadOnly = column.ReadOnly || intNiveauUser < column.Niveau2 || !TorlevikController.General.IsDeptVisible(strUser, column.Dept2);
+								dataGridViewTextBoxColumnA.ReadOnly = column.ReadOnly || intNiveauUser < column.Niveau2 || !MercatorController.General.IsDeptVisible(strUser, column.Dept2);
 								_lineControl.Columns.Add(dataGridViewTextBoxColumnA);
 								continue;
 							}
@@ -725,7 +726,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 									dataGridViewComboBoxExColumnA.DataSource = transferEngine.MAGASINS.Copy();
 									dataGridViewComboBoxExColumnA.Width = column.Width;
 									dataGridViewComboBoxExColumnA.DropDownStyle = ComboBoxStyle.DropDownList;
-									dataGridViewComboBoxExColumnA.ReadOnly = column.ReadOnly || intNiveauUser < column.Niveau2 || !TorlevikController.General.IsDeptVisible(strUser, column.Dept2);
+									dataGridViewComboBoxExColumnA.ReadOnly = column.ReadOnly || intNiveauUser < column.Niveau2 || !MercatorController.General.IsDeptVisible(strUser, column.Dept2);
 									_lineControl.Columns.Add(dataGridViewComboBoxExColumnA);
 								}
 								else if (source != "")
@@ -756,7 +757,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 										}
 										if (dataGridViewC != null)
 										{
-											dataGridViewC.ReadOnly = column.ReadOnly || intNiveauUser < column.Niveau2 || !TorlevikController.General.IsDeptVisible(strUser, column.Dept2);
+											dataGridViewC.ReadOnly = column.ReadOnly || intNiveauUser < column.Niveau2 || !MercatorController.General.IsDeptVisible(strUser, column.Dept2);
 											dataGridViewC.HeaderText = Api.Iif_langue(Globals.Langue, column.TextD, column.TextE, column.TextN, column.TextF);
 											dataGridViewC.Width = column.Width;
 											dataGridViewC.DefaultCellStyle.Alignment = column.Alignment;
@@ -1137,7 +1138,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 					copiedRow[StringPool.GetString(25986)] = false;
 				}
 				DataRow newRow = LIGNES.NewRow();
-				TorlevikApi.Api.DataRowMerge(newRow, copiedRow);
+				MercatorApi.Api.DataRowMerge(newRow, copiedRow);
 				if (currentRowIndex == -1)
 				{
 					LIGNES.Rows.Add(newRow);
@@ -1197,7 +1198,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 			newDico.Add(StringPool.GetString(26560), transferEngine.PIEDS_D[StringPool.GetString(26560)]);
 			// Each new line gets a fresh identifier. The paste code relies on this: it copies the
 			// dictionary over each pasted row, so pasted rows never keep the source identifier.
-			newDico.Add(StringPool.GetString(4610), TorlevikApi.Api.Ident());
+			newDico.Add(StringPool.GetString(4610), MercatorApi.Api.Ident());
 
 			string depotColumn = StringPool.GetString(1909);
 			string depot2Column = StringPool.GetString(1928);
@@ -1752,7 +1753,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 						{
 							if (LIGNES.Columns.Contains(_lineControl.Columns[e.ColumnIndex].DataPropertyName))
 							{
-								if (TorlevikApi.Api.TypeIsNumeric(LIGNES.Columns[_lineControl.Columns[e.ColumnIndex].DataPropertyName].DataType))
+								if (MercatorApi.Api.TypeIsNumeric(LIGNES.Columns[_lineControl.Columns[e.ColumnIndex].DataPropertyName].DataType))
 								{
 									if (dataGridViewColumnEnteredInText == _lineControl.Columns[e.ColumnIndex])
 									{
@@ -1775,7 +1776,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 		{
 			// The third column-building mode clears the serial value taken from the source line
 			// instead of copying it.
-			int multiViewMode = TorlevikApi.Api.ValSafeInt(Globals.ParamsMap[StringPool.GetString(2608)]);
+			int multiViewMode = MercatorApi.Api.ValSafeInt(Globals.ParamsMap[StringPool.GetString(2608)]);
 			int highestInsertedNewRowIndex = -1;
 			DataRow dataRowMax = null;
 			foreach (DataRow dataRow in lineTable.Rows)

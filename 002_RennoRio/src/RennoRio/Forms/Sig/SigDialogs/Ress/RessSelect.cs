@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
-using TorlevikApi;
+using MercatorApi;
 
 namespace RennoRio.Forms.Sig.SigDialogs.Ress
 {
@@ -38,14 +38,14 @@ namespace RennoRio.Forms.Sig.SigDialogs.Ress
 
             // Recupération du type de l'objet (P.., G.. ou B..)
 
-            object Obj = TorlevikController.xFunctions.xLookUp(
+            object Obj = MercatorController.xFunctions.xLookUp(
                 this.Module.ToString(), this.Module.ToString()[0] + "_nat", id_sig, this.Module.ToString()[0] + "_" + this.Module.ToString()[0] + "_Sig");
 
             // A lookup error ends the constructor early, leaving the dialog without title or
             // charts.
-            if (TorlevikController.xFunctions.LastErrorXLookUp != "")
+            if (MercatorController.xFunctions.LastErrorXLookUp != "")
             {
-                Dialogs.Stop(TorlevikController.xFunctions.LastErrorXLookUp);
+                Dialogs.Stop(MercatorController.xFunctions.LastErrorXLookUp);
                 return;
             }
 
@@ -55,7 +55,7 @@ namespace RennoRio.Forms.Sig.SigDialogs.Ress
 
             string ObjNat = Obj.ToString().Substring(1, Obj.ToString().Length - 1); // Nature
 
-            this.Text = id_sig.Trim() + " " + ObjNat.Trim() + " " + TorlevikController.xFunctions.xDesign(id_sig);
+            this.Text = id_sig.Trim() + " " + ObjNat.Trim() + " " + MercatorController.xFunctions.xDesign(id_sig);
 
             // -------------------------------------------
             // Arrondi des bornes
@@ -158,9 +158,9 @@ namespace RennoRio.Forms.Sig.SigDialogs.Ress
             this.ButtonOk = new DevComponents.DotNetBar.ButtonX();
             this.base_tabControl = new RennoRio._BaseClasses.TabControlClassic();
             this.tabPage1 = new System.Windows.Forms.TabPage();
-            this.t1_TorlevikRectangle = new RennoRio._BaseClasses.TorlevikRectangle();
+            this.t1_TorlevikRectangle = new RennoRio._BaseClasses.MercatorRectangle();
             this.tabPage2 = new System.Windows.Forms.TabPage();
-            this.tabPage2_TorlevikRectangle = new RennoRio._BaseClasses.TorlevikRectangle();
+            this.tabPage2_TorlevikRectangle = new RennoRio._BaseClasses.MercatorRectangle();
             this.textBoxFourchette = new DevComponents.DotNetBar.Controls.TextBoxX();
             this.base_tabControl.SuspendLayout();
             this.tabPage1.SuspendLayout();
@@ -297,8 +297,8 @@ namespace RennoRio.Forms.Sig.SigDialogs.Ress
         private _BaseClasses.TabControlClassic base_tabControl;
         private System.Windows.Forms.TabPage tabPage1;
         private System.Windows.Forms.TabPage tabPage2;
-        private _BaseClasses.TorlevikRectangle t1_TorlevikRectangle;
-        private _BaseClasses.TorlevikRectangle tabPage2_TorlevikRectangle;
+        private _BaseClasses.MercatorRectangle t1_TorlevikRectangle;
+        private _BaseClasses.MercatorRectangle tabPage2_TorlevikRectangle;
         public DevComponents.DotNetBar.Controls.TextBoxX textBoxFourchette;
     }
 }

@@ -1,0 +1,14 @@
+namespace RennoRio
+{
+    /// <summary>Kind of database the data lives in.</summary>
+    public enum TypeDbEnum { SQL }
+
+    /// <summary>Which part of the product is running.</summary>
+    public enum RunningPartEnum { Mercator, Multi, Starter, Full, Light }
+
+    /// <summary>Intrastat declaration file format: the ITX text file, or XML standard / extended.</summary>
+    public enum IstatFormatEnum { Itx, XmlStandard, XmlExtended }
+
+    /// <summary>How an accounting document is opened: as the context decides, read-only or for editing.</summary>
+    public enum OpenModeEnum { Undefined, ReadOnly, ReadWrite }
+}

@@ -1,7 +1,7 @@
 using System.Reflection;
 
 using MercatorBlazorComponents;
-using MercatorPelican;
+using RennoRio;
 
 namespace MercatorPelican.Win;
 
@@ -13,6 +13,6 @@ internal static class Program
     [STAThread]
     private static void Main(string[] args)
     {
-        MercatorBlazorComponents.Program.Main(args, typeof(Globals).Assembly, typeof(Program).Assembly, Divers.MainFormCreated, Divers.ChangeCulture, Divers.DisposeAll, null);
+        MercatorBlazorComponents.Program.Main(args, typeof(Globals).Assembly, typeof(Program).Assembly, _Divers.MainFormCreated, _Divers.ChangeCulture, _Divers.DisposeAll, null);
     }
 }

@@ -41,7 +41,7 @@ namespace RennoRio. Engine.Gescom
 			}
 			// The && binds tighter than ||. Each document kind is tested only against its own user
 			// right.
-			if (pTypeVA == Billing.TypeVAEnum.V && !Convert.ToBoolean(Globals.CurrentUser[Resources2.StringTable.GetString(171412)]) || pTypeVA == Billing.TypeVAEnum.Purchase && !Convert.ToBoolean(Globals.CurrentUser[Resources2.StringTable.GetString(171429)]))
+			if (pTypeVA == Billing.TypeVAEnum.Sale && !Convert.ToBoolean(Globals.CurrentUser[Resources2.StringTable.GetString(171412)]) || pTypeVA == Billing.TypeVAEnum.Purchase && !Convert.ToBoolean(Globals.CurrentUser[Resources2.StringTable.GetString(171429)]))
 			{
 				retour.SetStopMessage(Resources2.StringTable.GetString(33584));
 				return retour;
@@ -84,26 +84,26 @@ namespace RennoRio. Engine.Gescom
 			// Ori field list). The two branches must stay parallel.
 			if (!pExchange)
 			{
-				if (pTypeVA == Billing.TypeVAEnum.V && retour.billing.InsertPiedsSql.Contains(Resources2.StringTable.GetString(121846)))
+				if (pTypeVA == Billing.TypeVAEnum.Sale && retour.billing.InsertPiedsSql.Contains(Resources2.StringTable.GetString(121846)))
 				{
 					sb.AppendLine(Resources2.StringTable.GetString(171605));
-					sb.AppendFormat(Resources2.StringTable.GetString(171662), pTypeVA, ((pTypeVA == Billing.TypeVAEnum.V) ? Resources2.StringTable.GetString(171931) : Resources2.StringTable.GetString(171924)));
+					sb.AppendFormat(Resources2.StringTable.GetString(171662), pTypeVA, ((pTypeVA == Billing.TypeVAEnum.Sale) ? Resources2.StringTable.GetString(171931) : Resources2.StringTable.GetString(171924)));
 				}
 				else
 				{
-					sb.AppendFormat(Resources2.StringTable.GetString(171938), pTypeVA, ((pTypeVA == Billing.TypeVAEnum.V) ? Resources2.StringTable.GetString(171931) : Resources2.StringTable.GetString(171924)));
+					sb.AppendFormat(Resources2.StringTable.GetString(171938), pTypeVA, ((pTypeVA == Billing.TypeVAEnum.Sale) ? Resources2.StringTable.GetString(171931) : Resources2.StringTable.GetString(171924)));
 				}
 			}
 			else
 			{
-				if (pTypeVA == Billing.TypeVAEnum.V && retour.billing.InsertPiedsOriSql.Contains(Resources2.StringTable.GetString(121846)))
+				if (pTypeVA == Billing.TypeVAEnum.Sale && retour.billing.InsertPiedsOriSql.Contains(Resources2.StringTable.GetString(121846)))
 				{
 					sb.AppendLine(Resources2.StringTable.GetString(171605));
-					sb.AppendFormat(Resources2.StringTable.GetString(172154), pTypeVA, ((pTypeVA == Billing.TypeVAEnum.V) ? Resources2.StringTable.GetString(171931) : Resources2.StringTable.GetString(171924)));
+					sb.AppendFormat(Resources2.StringTable.GetString(172154), pTypeVA, ((pTypeVA == Billing.TypeVAEnum.Sale) ? Resources2.StringTable.GetString(171931) : Resources2.StringTable.GetString(171924)));
 				}
 				else
 				{
-					sb.AppendFormat(Resources2.StringTable.GetString(172424), pTypeVA, ((pTypeVA == Billing.TypeVAEnum.V) ? Resources2.StringTable.GetString(171931) : Resources2.StringTable.GetString(171924)));
+					sb.AppendFormat(Resources2.StringTable.GetString(172424), pTypeVA, ((pTypeVA == Billing.TypeVAEnum.Sale) ? Resources2.StringTable.GetString(171931) : Resources2.StringTable.GetString(171924)));
 				}
 			}
 
@@ -128,7 +128,7 @@ namespace RennoRio. Engine.Gescom
 				sb.AppendLine(string.Concat(Resources2.StringTable.GetString(34756), Globals.HelperInstance[Resources2.StringTable.GetString(26678)], Resources2.StringTable.GetString(175366)));
 			}
 
-			if (pTypeVA == Billing.TypeVAEnum.V)
+			if (pTypeVA == Billing.TypeVAEnum.Sale)
 			{
 				sb.AppendLine(string.Concat(Resources2.StringTable.GetString(34756), RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI).FieldsListForSelectRtrimNoBytes, Resources2.StringTable.GetString(176696)));
 			}
@@ -141,7 +141,7 @@ namespace RennoRio. Engine.Gescom
 			// set.
 			sb.AppendFormat(Resources2.StringTable.GetString(176854), Globals.Langue, ((Globals.OptionsValue.Contains(Resources2.StringTable.GetString(177122)) && !Globals.HostedInVfpFlag) ? Resources2.StringTable.GetString(177135) : ""));
 
-			if (pTypeVA == Billing.TypeVAEnum.V && Globals.MercatorComptaAvailable && Globals.EngineBillingVInstance.FieldListLignes.ContainsKey(Resources2.StringTable.GetString(142654)))
+			if (pTypeVA == Billing.TypeVAEnum.Sale && Globals.MercatorComptaAvailable && Globals.EngineBillingVInstance.FieldListLignes.ContainsKey(Resources2.StringTable.GetString(142654)))
 			{
 				sb.AppendFormat(Resources2.StringTable.GetString(177150), Globals.Langue);
 			}
@@ -154,7 +154,7 @@ namespace RennoRio. Engine.Gescom
 				sb.AppendLine(Resources2.StringTable.GetString(177666));
 			}
 
-			if (pTypeVA == Billing.TypeVAEnum.V && retour.billing.InsertPiedsSql.Contains(Resources2.StringTable.GetString(121846)))
+			if (pTypeVA == Billing.TypeVAEnum.Sale && retour.billing.InsertPiedsSql.Contains(Resources2.StringTable.GetString(121846)))
 			{
 				sb.AppendLine(string.Concat(Resources2.StringTable.GetString(34756), RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI).FieldsListForSelectRtrimNoBytes, Resources2.StringTable.GetString(177733)));
 			}
@@ -172,7 +172,7 @@ namespace RennoRio. Engine.Gescom
 				sb.AppendLine(Resources2.StringTable.GetString(178012));
 			}
 
-			if (pTypeVA == Billing.TypeVAEnum.V)
+			if (pTypeVA == Billing.TypeVAEnum.Sale)
 			{
 				sb.AppendLine(Resources2.StringTable.GetString(178107));
 			}
@@ -209,12 +209,12 @@ namespace RennoRio. Engine.Gescom
 				sb.Replace(Resources2.StringTable.GetString(178444), Resources2.StringTable.GetString(178831));
 				sb.Replace(string.Format(Resources2.StringTable.GetString(178612), pTypeVA), string.Format(Resources2.StringTable.GetString(178956), pTypeVA));
 			}
-			if (pTypeVA == Billing.TypeVAEnum.V && Globals.OptionsValue.Contains(Resources2.StringTable.GetString(179126)) && retour.billing.FieldListLignes.ContainsKey(Resources2.StringTable.GetString(179137)))
+			if (pTypeVA == Billing.TypeVAEnum.Sale && Globals.OptionsValue.Contains(Resources2.StringTable.GetString(179126)) && retour.billing.FieldListLignes.ContainsKey(Resources2.StringTable.GetString(179137)))
 			{
 				sb.Replace(Resources2.StringTable.GetString(178444), Resources2.StringTable.GetString(179158));
 				sb.Replace(string.Format(Resources2.StringTable.GetString(178612), pTypeVA), string.Format(Resources2.StringTable.GetString(179290), pTypeVA));
 			}
-			if (pTypeVA == Billing.TypeVAEnum.V && retour.billing.FieldListLignes.ContainsKey(Resources2.StringTable.GetString(131735)))
+			if (pTypeVA == Billing.TypeVAEnum.Sale && retour.billing.FieldListLignes.ContainsKey(Resources2.StringTable.GetString(131735)))
 			{
 				sb.Replace(Resources2.StringTable.GetString(178444), Resources2.StringTable.GetString(179470));
 				sb.Replace(string.Format(Resources2.StringTable.GetString(178612), pTypeVA), string.Format(Resources2.StringTable.GetString(179600), pTypeVA));
@@ -237,7 +237,7 @@ namespace RennoRio. Engine.Gescom
 			DataSet myDs = Api.Zselect(Globals.RepData, sb.ToString(), new MercatorSqlParam(Resources2.StringTable.GetString(1439), pType, SqlDbType.Int), new MercatorSqlParam(Resources2.StringTable.GetString(30963), pTable, SqlDbType.Char),
 																							 new MercatorSqlParam(Resources2.StringTable.GetString(58946), pNum, SqlDbType.Char),
 																							 new MercatorSqlParam(Resources2.StringTable.GetString(58963), pSequenc),
-																							 new MercatorSqlParam(Resources2.StringTable.GetString(115690), pTypeVA == Billing.TypeVAEnum.V ? 1 : 2, SqlDbType.Int));
+																							 new MercatorSqlParam(Resources2.StringTable.GetString(115690), pTypeVA == Billing.TypeVAEnum.Sale ? 1 : 2, SqlDbType.Int));
 			// A null DataSet means the query itself failed. The API error is kept and no stop
 			// message is set.
 			if (myDs == null)
@@ -265,7 +265,7 @@ namespace RennoRio. Engine.Gescom
 			myDs.Tables[0].TableName = string.Concat(Resources2.StringTable.GetString(122198), pTypeVA.ToString());
 			myDs.Tables[1].TableName = string.Concat(Resources2.StringTable.GetString(122413), pTypeVA.ToString());
 			myDs.Tables[2].TableName = Resources2.StringTable.GetString(26678);
-			myDs.Tables[3].TableName = (pTypeVA == Billing.TypeVAEnum.V) ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589);
+			myDs.Tables[3].TableName = (pTypeVA == Billing.TypeVAEnum.Sale) ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589);
 			myDs.Tables[4].TableName = Resources2.StringTable.GetString(142669);
 			// Optional tables are checked from index 10 down to 5. Removing a higher index never
 			// shifts a lower one. A table that carries the marker column stands for "absent" and
@@ -369,7 +369,7 @@ namespace RennoRio. Engine.Gescom
 				}
 			}
 
-			retour.signature = (pTypeVA == Billing.TypeVAEnum.V) ? RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI) : RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU);
+			retour.signature = (pTypeVA == Billing.TypeVAEnum.Sale) ? RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI) : RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU);
 			// Assumes table 3 has at least one row.
 			retour.ApplyCustomerSupplier3(null, null, myDs.Tables[3].Rows[0], true);
 			// Table 1 exists only when it holds a row (see its removal above), so Rows[0] is
@@ -384,7 +384,7 @@ namespace RennoRio. Engine.Gescom
 			bool isvalid = !pForceSavePrt;
 			if (isvalid)
 			{
-				if (!Convert.ToBoolean(Globals.CurrentUser[string.Concat((pTypeVA == Billing.TypeVAEnum.V) ? Resources2.StringTable.GetString(180811) : Resources2.StringTable.GetString(180804), Resources2.StringTable.GetString(60814))]) || Convert.ToInt32(Globals.CurrentUser[Resources2.StringTable.GetString(60823)]) < Convert.ToInt32(retour.SEQUENC[Resources2.StringTable.GetString(60836)]))
+				if (!Convert.ToBoolean(Globals.CurrentUser[string.Concat((pTypeVA == Billing.TypeVAEnum.Sale) ? Resources2.StringTable.GetString(180811) : Resources2.StringTable.GetString(180804), Resources2.StringTable.GetString(60814))]) || Convert.ToInt32(Globals.CurrentUser[Resources2.StringTable.GetString(60823)]) < Convert.ToInt32(retour.SEQUENC[Resources2.StringTable.GetString(60836)]))
 				{
 					isvalid = false;
 				}
@@ -469,7 +469,7 @@ namespace RennoRio. Engine.Gescom
 					retour.AutoNumbering = Convert.ToInt32(retour.PIEDS[Resources2.StringTable.GetString(135828)]) == 0;
 				}
 			}
-			if (retour.AutoNumbering && pTypeVA == Billing.TypeVAEnum.V)
+			if (retour.AutoNumbering && pTypeVA == Billing.TypeVAEnum.Sale)
 			{
 				if (retour.PIEDS.Table.Columns.Contains(Resources2.StringTable.GetString(151525)))
 				{

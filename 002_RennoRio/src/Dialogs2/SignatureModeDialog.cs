@@ -124,7 +124,7 @@ namespace Dialogs2 {
             }
             // IndexOf returning -1 means the option text appears nowhere in the licence options
             // string. A substring match anywhere in that string counts as present.
-            if ((-1 == RennoRio.Globals.TorlevikOptions.IndexOf(StringPool.GetString(753504)))) {
+            if ((-1 == RennoRio.Globals.MercatorOptions.IndexOf(StringPool.GetString(753504)))) {
                 this.publisherYesRadio.Checked = false;
                 this.publisherNoRadio.Checked = true;
                 this.publisherYesRadio.Enabled = false;
@@ -133,7 +133,7 @@ namespace Dialogs2 {
             // The secondary file option stays open only when all three hold: the licence string
             // contains the option, the database type is SQL, and the project defines the needed
             // fields. If any one fails, the option is forced to No and locked.
-            if ((((-1 == RennoRio.Globals.TorlevikOptions.IndexOf(StringPool.GetString(58306))) 
+            if ((((-1 == RennoRio.Globals.MercatorOptions.IndexOf(StringPool.GetString(58306))) 
                         || (RennoRio.TypeDbEnum.SQL != RennoRio.Globals.TypeDbValue)) 
                         || (false == this.HasProjectFields()))) {
                 this.secondaryFileYesRadio.Checked = false;

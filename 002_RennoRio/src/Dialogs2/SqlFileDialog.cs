@@ -134,7 +134,7 @@ namespace Dialogs2
             roots.Add(new TorlevikComboItem(Iif_langue(Langue, "Répertoire de l'application", "Répertoire de l'application", "Anwendungsverzeichnis"), "app"));
             roots.Add(new TorlevikComboItem(Iif_langue(Langue, "Répertoire de l'application\\mercatorense", "Application folder\\mercatorense", "Anwendungsverzeichnis\\Mercatorense"), "torlevikense"));
 
-            if (Globals.TorlevikVersion >= 830)
+            if (Globals.MercatorVersion >= 830)
             {
                 roots.Add(new TorlevikComboItem(Iif_langue(Langue, "Répertoire 'sqlN' de l'application", "Répertoire 'sqlN' de l'application", "Répertoire 'sqlN' de l'application"), "@sqlN"));
             }

@@ -292,7 +292,7 @@ namespace RennoRio {
             if (Globals.Params.ContainsKey(StringPool.GetString(764033)) && Globals.Params[StringPool.GetString(764033)] != ""
                 && (Globals.ApplicationKind == MercatorAppl.MFD || Globals.ApplicationKind == MercatorAppl.MCD)) {
                 detailsOrNoDetails = StringPool.GetString(764054);
-            } else if (Globals.Params.ContainsKey(StringPool.GetString(731795)) && Globals.Params[StringPool.GetString(731795)] != "" || Globals.TorlevikComptaAvailable) {
+            } else if (Globals.Params.ContainsKey(StringPool.GetString(731795)) && Globals.Params[StringPool.GetString(731795)] != "" || Globals.MercatorComptaAvailable) {
                 detailsOrNoDetails = StringPool.GetString(764091);
             } else {
                 detailsOrNoDetails = StringPool.GetString(4747);
@@ -331,7 +331,7 @@ namespace RennoRio {
                 if (Globals.Params.ContainsKey(StringPool.GetString(764033)) && Globals.Params[StringPool.GetString(764033)] != ""
                     && (Globals.ApplicationKind == MercatorAppl.MFD || Globals.ApplicationKind == MercatorAppl.MCD)) {
                     detailsOrNoDetails = StringPool.GetString(764054);
-                } else if (Globals.Params.ContainsKey(StringPool.GetString(731795)) && Globals.Params[StringPool.GetString(731795)] != "" || Globals.TorlevikComptaAvailable) {
+                } else if (Globals.Params.ContainsKey(StringPool.GetString(731795)) && Globals.Params[StringPool.GetString(731795)] != "" || Globals.MercatorComptaAvailable) {
                     detailsOrNoDetails = StringPool.GetString(764091);
                 } else {
                     detailsOrNoDetails = StringPool.GetString(4747);

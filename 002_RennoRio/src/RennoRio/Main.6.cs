@@ -245,7 +245,7 @@ namespace RennoRio
 				{
 					return false;
 				}
-				if (frm.BillingEngine.TypeVA != TypeVAEnum.V)
+				if (frm.BillingEngine.TypeVA != TypeVAEnum.Sale)
 				{
 					return false;
 				}

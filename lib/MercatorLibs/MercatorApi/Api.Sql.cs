@@ -9,13 +9,40 @@ using System.Threading.Tasks;
 
 namespace MercatorApi
 {
-    /// <summary>The error a SQL helper met: where, the command and the exception.</summary>
+    /// <summary>
+    /// The error a SQL helper met: what was being done (Title), the command, the exception and
+    /// its text, and the texts the caller gave beforehand (SmartMsg, LocalMsg). Handled: shown.
+    /// </summary>
     public class ZstoperrorEventArgs : EventArgs
     {
-        public string Context { get; set; }
+        public string Title { get; set; }
         public SqlCommand Command { get; set; }
         public Exception Exception { get; set; }
-        public override string ToString() => (string.IsNullOrEmpty(Context) ? "" : Context + " : ") + Exception?.Message;
+        public string ExceptionMsg => Exception?.Message ?? "";
+        public string SmartMsg { get; set; }
+        public string LocalMsg { get; set; }
+        public bool Handled { get; set; }
+        public override string ToString() => (string.IsNullOrEmpty(Title) ? "" : Title + " : ") + ExceptionMsg;
+    }
+
+    /// <summary>A message to show as a stop message; Handled once shown.</summary>
+    public class StopEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+        public bool Handled { get; set; }
+    }
+
+    /// <summary>A text for the wait window; Handled once shown.</summary>
+    public class WaitMessageEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+        public bool Handled { get; set; }
+    }
+
+    /// <summary>The wait window is to be closed; Handled once done.</summary>
+    public class WaitClearEventArgs : EventArgs
+    {
+        public bool Handled { get; set; }
     }
 
     public static partial class Api
@@ -40,22 +67,23 @@ namespace MercatorApi
         /// <summary>Records a SQL error and shows it (or keeps it, when IsWeb).</summary>
         public static void Zstoperror(string context, SqlCommand command, Exception ex)
         {
-            Zstoperror(new ZstoperrorEventArgs { Context = context, Command = command, Exception = ex });
+            Zstoperror(new ZstoperrorEventArgs { Title = context, Command = command, Exception = ex, SmartMsg = ZstoperrorString1, LocalMsg = ZstoperrorString2 });
+            ZstoperrorString1 = "";
+            ZstoperrorString2 = "";
         }
 
         public static void Zstoperror(ZstoperrorEventArgs e)
         {
             if (e == null) return;
             LastZstoperrorEventArgs = e;
-            LastError = e.Exception?.Message ?? "";
+            LastError = e.ExceptionMsg;
             LastSqlErrorNo = (e.Exception as SqlException)?.Number ?? 0;
             var message = new StringBuilder();
-            foreach (string s in new[] { ZstoperrorString1, ZstoperrorString2, e.ToString() })
+            foreach (string s in new[] { e.SmartMsg, e.LocalMsg, e.ToString() })
                 if (!string.IsNullOrEmpty(s)) message.AppendLine(s);
             if (e.Command != null) message.AppendLine(e.Command.CommandText);
-            ZstoperrorString1 = "";
-            ZstoperrorString2 = "";
             Stop(message.ToString().TrimEnd());
+            e.Handled = true;
         }
 
         #endregion
@@ -72,7 +100,7 @@ namespace MercatorApi
             string text = sql.Trim();
             if (!isSelectFormat)
             {
-                if (text.Length > 0 && text.IndexOfAny(new[] { ' ', '\t', '\r', '\n', ';' }) < 0 && !text.Equals("select", StringComparison.OrdinalIgnoreCase))
+                if (System.Text.RegularExpressions.Regex.IsMatch(text, @"^[\w.\[\]#@$]+$") && !text.Equals("select", StringComparison.OrdinalIgnoreCase))
                     command.CommandType = CommandType.StoredProcedure;
                 else if (text.StartsWith("*"))
                     command.CommandText = "select " + sql;
@@ -136,6 +164,7 @@ namespace MercatorApi
 
         public static DataSet Zselect(string source, string sql, List<MercatorSqlParam> sqlParams, bool isSelectFormat = false, bool TracingZselect = true) => Zselect(source, sql, (IEnumerable<MercatorSqlParam>)sqlParams, isSelectFormat, TracingZselect);
 
+        /// <summary>Runs a prepared command on a connection of its own.</summary>
         public static DataSet Zselect(string source, SqlCommand command)
         {
             using (var connection = new MercatorSqlConnection(source, !IsWeb))
@@ -150,11 +179,7 @@ namespace MercatorApi
 
         public static DataSet Zselect(MercatorSqlConnection connection, string sql, List<MercatorSqlParam> sqlParams) => Zselect(connection.Connection, sql, sqlParams, null);
 
-        public static DataSet Zselect(MercatorSqlConnection connection, string sql, IEnumerable<MercatorSqlParam> sqlParams, SqlTransaction transaction) => Zselect(connection.Connection, sql, sqlParams, transaction);
-
         public static DataSet Zselect(SqlConnection connection, string sql, params MercatorSqlParam[] sqlParams) => Zselect(connection, sql, sqlParams, null);
-
-        public static DataSet Zselect(SqlConnection connection, string sql, SqlTransaction transaction) => Zselect(connection, sql, null, transaction);
 
         public static DataSet Zselect(SqlConnection connection, string sql, IEnumerable<MercatorSqlParam> sqlParams, SqlTransaction transaction, bool isSelectFormat = false)
         {
@@ -168,11 +193,7 @@ namespace MercatorApi
             return Fill(command);
         }
 
-        public static DataSet Zselect(MercatorSqlConnection connection, SqlCommand command) => Zselect(connection.Connection, command);
-
         public static DataSet Zselect(SqlConnection connection, SqlCommand command, params MercatorSqlParam[] sqlParams) => Zselect(connection, command, sqlParams, null);
-
-        public static DataSet Zselect(SqlCommand command) => Fill(command);
 
         /// <summary>Runs a prepared command with more parameters (in the transaction, when one is given).</summary>
         public static DataSet Zselect(SqlConnection connection, SqlCommand command, IEnumerable<MercatorSqlParam> sqlParams, SqlTransaction transaction = null, bool isSelectFormat = false)
@@ -280,7 +301,7 @@ namespace MercatorApi
             }
         }
 
-        /// <summary>Runs a command on its own connection; true when it went through.</summary>
+        /// <summary>Runs the command on its connection; true when it went through.</summary>
         public static bool SqlExec(this SqlCommand command)
         {
             try
@@ -327,26 +348,6 @@ namespace MercatorApi
             if (connection.Connection == null) return false;
             command.Connection = connection.Connection;
             return SqlExec(command);
-        }
-
-        public static bool SqlExec(SqlConnection connection, SqlCommand command)
-        {
-            command.Connection = connection;
-            return SqlExec(command);
-        }
-
-        public static bool SqlExec(string repData, string sql, params MercatorSqlParam[] parameters)
-        {
-            using (var connection = new MercatorSqlConnection(repData, !IsWeb))
-            {
-                if (connection.Connection == null) return false;
-                using (SqlCommand command = Command(sql, connection.Connection, null, parameters)) return SqlExec(command);
-            }
-        }
-
-        public static bool SqlExec(SqlConnection connection, string sql, SqlTransaction transaction, params MercatorSqlParam[] parameters)
-        {
-            using (SqlCommand command = Command(sql, connection, transaction, parameters)) return SqlExec(command);
         }
 
         public static async Task<RetAsync<bool>> SqlExecAsync(SqlCommand command)

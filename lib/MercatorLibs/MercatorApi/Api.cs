@@ -163,7 +163,8 @@ namespace MercatorApi
         public static T IsNull<T>(this object value, T defaultValue)
         {
             if (value == null || value == DBNull.Value) return defaultValue;
-            return (T)value;
+            if (value is T t) return t;
+            return typeof(T) == typeof(string) ? (T)(object)Convert.ToString(value, CultureInfo.InvariantCulture) : (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
         }
 
         /// <summary>The value as text, "" for null or DBNull.</summary>
@@ -180,9 +181,7 @@ namespace MercatorApi
         }
 
         public static double Max(double a, double b) => Math.Max(a, b);
-        public static decimal Max(decimal a, decimal b) => Math.Max(a, b);
         public static int Max(int a, int b) => Math.Max(a, b);
-        public static DateTime Max(DateTime a, DateTime b) => a > b ? a : b;
         public static double Min(double a, double b) => Math.Min(a, b);
         public static int Min(int a, int b) => Math.Min(a, b);
 
@@ -397,7 +396,6 @@ namespace MercatorApi
         public static double ConvertToDouble(this object value) => value == null || value == DBNull.Value ? 0d : Convert.ToDouble(value);
         public static decimal ConvertToDecimal(object value) => value == null || value == DBNull.Value ? 0m : Convert.ToDecimal(value);
         public static int ConvertToInt32(object value) => value == null || value == DBNull.Value ? 0 : Convert.ToInt32(value);
-        public static int ConvertToInt(object value) => ConvertToInt32(value);
         public static long ConvertToInt64(object value) => value == null || value == DBNull.Value ? 0L : Convert.ToInt64(value);
         public static bool ConvertToBoolean(object value) => value != null && value != DBNull.Value && Convert.ToBoolean(value);
         public static DateTime ConvertToDateTime(object value) => value == null || value == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(value);
@@ -549,13 +547,14 @@ namespace MercatorApi
         #region identifiers and hashes
 
         static long lastIdent;
+        static readonly object identLock = new object();
 
         /// <summary>A new identifier of 10 characters, different at every call.</summary>
         public static string Ident()
         {
             long ticks = DateTime.UtcNow.Ticks;
             long value;
-            lock (stockTexts)
+            lock (identLock)
             {
                 value = Math.Max(ticks, lastIdent + 1);
                 lastIdent = value;

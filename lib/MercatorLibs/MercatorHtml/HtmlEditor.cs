@@ -64,10 +64,26 @@ namespace MercatorHtml
             return b;
         }
 
+        /// <summary>Applies the formatting to the selection: through the browser, or by tags around the selected source.</summary>
         void Exec(string command, object value)
         {
-            if (browser?.Document != null && !readOnly && designMode)
+            if (readOnly || !designMode) return;
+            if (browser?.Document != null)
                 browser.Document.ExecCommand(command, false, value);
+            else if (source != null)
+            {
+                string sel = source.SelectedText;
+                switch (command)
+                {
+                    case "Bold": sel = "<b>" + sel + "</b>"; break;
+                    case "Italic": sel = "<i>" + sel + "</i>"; break;
+                    case "Underline": sel = "<u>" + sel + "</u>"; break;
+                    case "InsertUnorderedList": sel = "<ul><li>" + sel + "</li></ul>"; break;
+                    case "InsertOrderedList": sel = "<ol><li>" + sel + "</li></ol>"; break;
+                    case "FontName": sel = "<span style=\"font-family:" + value + "\">" + sel + "</span>"; break;
+                }
+                source.SelectedText = sel;
+            }
         }
 
         void ApplyDesignMode()

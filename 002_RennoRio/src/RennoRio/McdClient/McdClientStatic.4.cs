@@ -324,7 +324,7 @@ namespace RennoRio.McdClient
                                         }
                                     }
                                 }
-                                else if (item.Key == McdBaseDicoKeyEnum.OutMisc && Globals.TorlevikVersion < 830)
+                                else if (item.Key == McdBaseDicoKeyEnum.OutMisc && Globals.MercatorVersion < 830)
                                 {
                                     // stat
                                     if (!FetchPagedItems(item.Key, options, new[] { StringTable.StringPool.GetString(267723) }, item.Value, messages, worker, connector, sqlConnection, StringTable.StringPool.GetString(825861), StringTable.StringPool.GetString(825944)))
@@ -348,7 +348,7 @@ namespace RennoRio.McdClient
                                         }
                                     }
                                 }
-                                else if (item.Key == McdBaseDicoKeyEnum.OutMisc && Globals.TorlevikVersion >= 830)
+                                else if (item.Key == McdBaseDicoKeyEnum.OutMisc && Globals.MercatorVersion >= 830)
                                 {
                                     if (!FetchPagedItems(item.Key, options, new[] { StringTable.StringPool.GetString(267723), StringTable.StringPool.GetString(267708) }, item.Value, messages, worker, connector, sqlConnection, StringTable.StringPool.GetString(826525), StringTable.StringPool.GetString(826999)))
                                         continue;

@@ -19,7 +19,7 @@ namespace RennoRio.Sig
     {
         internal void RunSigAssembly(SigForm calledForm)
         {
-            if (Globals.IsTorlevik64bits)
+            if (Globals.IsMercator64bits)
             {
                 if (!Globals.ParamPosMap.ContainsKey("CPUArch") ||
                     Globals.ParamPosMap["CPUArch"].ToUpper() != "x64")
@@ -128,7 +128,7 @@ namespace RennoRio.Sig
         {
             string idGesCom = Globals.ParamPosMap.ContainsKey("CPUArch") ? Globals.ParamPosMap["CPUArch"] : "";
 
-            if (Globals.IsTorlevik64bits)
+            if (Globals.IsMercator64bits)
             {
                 if (idGesCom != "x64")
                 {

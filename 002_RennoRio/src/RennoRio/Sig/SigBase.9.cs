@@ -277,7 +277,7 @@ namespace RennoRio.Sig
                                     BillingForm b = (BillingForm)formContext;
                                     if (b.BillingEngine != null)
                                     {
-                                        if (b.BillingEngine.TypeVA == TypeVAEnum.V)
+                                        if (b.BillingEngine.TypeVA == TypeVAEnum.Sale)
                                         {
                                             if (b.BillingEngine.CLI != null)
                                             {

@@ -82,17 +82,17 @@ namespace RennoRio.Sig
             // Each option code is looked up as a substring of the options string, so the clause is
             // added whenever those two letters appear anywhere in it. The caller must bind @INV_N
             // whenever this clause is present.
-            if (Globals.TorlevikOptions.IndexOf("AE") > -1)
+            if (Globals.MercatorOptions.IndexOf("AE") > -1)
             {
                 retVal = retVal + " Delete ORDINVLED from ORDINVLED inner join SIG on SIG.MON_F_N = ORDINVLED.MON_F where SIG.MON_N = @MON_N and ORDINVLED.INV_F = @INV_N" + Environment.NewLine;
             }
             // This clause needs @BUI_N to be bound as well as @MON_N.
-            if (Globals.TorlevikOptions.IndexOf("BJ") > -1)
+            if (Globals.MercatorOptions.IndexOf("BJ") > -1)
             {
                 retVal = retVal + " Delete BUILLED from BUILLED inner join SIG on SIG.MON_F_N = BUILLED.MON_F where SIG.MON_N = @MON_N and BUILLED.BUI_F = @BUI_N" + Environment.NewLine;
             }
             // This clause needs @SERBATCH_N to be bound as well as @MON_N.
-            if (Globals.TorlevikOptions.IndexOf("BZ") > -1)
+            if (Globals.MercatorOptions.IndexOf("BZ") > -1)
             {
                 retVal = retVal + " Delete SERLED from SERLED inner join SIG on SIG.MON_F_N = SERLED.MON_F where SIG.MON_N = @MON_N and SERLED.SERBATCH_F = @SERBATCH_N" + Environment.NewLine;
             }
@@ -110,7 +110,7 @@ namespace RennoRio.Sig
         {
             StringBuilder retVal = new StringBuilder();
 
-            if (Globals.TorlevikComptaAvailable)
+            if (Globals.MercatorComptaAvailable)
             {
                 // Emitted before the base script so the column is present before anything that
                 // follows refers to it.
@@ -135,7 +135,7 @@ namespace RennoRio.Sig
                     retVal.AppendLine("  create index SIGIMMID on SIG(IMM_F_N);");
                 }
             }
-            if (Globals.TorlevikComptaAvailable)
+            if (Globals.MercatorComptaAvailable)
             {
                 if (Api.ZfieldExists("CBS_F_N", "SIG") == true)
                 {

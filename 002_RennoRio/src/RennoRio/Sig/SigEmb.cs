@@ -76,15 +76,15 @@ namespace RennoRio.Sig
             string retVal = "";
             // The match is a substring test on the options string, so any occurrence of the code
             // enables the statement.
-            if (Globals.TorlevikOptions.IndexOf("AE") > -1)
+            if (Globals.MercatorOptions.IndexOf("AE") > -1)
             {
                 retVal = retVal + StringTable.StringPool.GetString(1961821);
             }
-            if (Globals.TorlevikOptions.IndexOf("BJ") > -1)
+            if (Globals.MercatorOptions.IndexOf("BJ") > -1)
             {
                 retVal = retVal + StringTable.StringPool.GetString(1961957);
             }
-            if (Globals.TorlevikOptions.IndexOf("BZ") > -1)
+            if (Globals.MercatorOptions.IndexOf("BZ") > -1)
             {
                 retVal = retVal + StringTable.StringPool.GetString(1962093);
             }

@@ -70,15 +70,15 @@ namespace RennoRio.Sig
             string retVal = "";
             // Enabled by a substring match on the options string. The clause also needs @INV_N to
             // be bound.
-            if (Globals.TorlevikOptions.IndexOf("AE") > -1)
+            if (Globals.MercatorOptions.IndexOf("AE") > -1)
             {
                 retVal = retVal + " Delete ORDINVLED from ORDINVLED inner join SIG on SIG.MON_F_N = ORDINVLED.MON_F where SIG.MON_N = @MON_N and ORDINVLED.INV_F = @INV_N" + Environment.NewLine ;
             }
-            if (Globals.TorlevikOptions.IndexOf("BJ") > -1)
+            if (Globals.MercatorOptions.IndexOf("BJ") > -1)
             {
                 retVal = retVal + " Delete BUILLED from BUILLED inner join SIG on SIG.MON_F_N = BUILLED.MON_F where SIG.MON_N = @MON_N and BUILLED.BUI_F = @BUI_N" + Environment.NewLine;
             }
-            if (Globals.TorlevikOptions.IndexOf("BZ") > -1)
+            if (Globals.MercatorOptions.IndexOf("BZ") > -1)
             {
                 retVal = retVal + " Delete SERLED from SERLED inner join SIG on SIG.MON_F_N = SERLED.MON_F where SIG.MON_N = @MON_N and SERLED.SERBATCH_F = @SERBATCH_N" + Environment.NewLine;
             }
@@ -152,7 +152,7 @@ namespace RennoRio.Sig
         {
             StringBuilder retVal = new StringBuilder();
 
-            if (Globals.TorlevikComptaAvailable)
+            if (Globals.MercatorComptaAvailable)
             {
                 // Emitted before the base script, so the column is added ahead of anything that
                 // follows.
@@ -160,7 +160,7 @@ namespace RennoRio.Sig
             }
             retVal.AppendLine(base.BuildScript(createment));
 
-            if (Globals.TorlevikComptaAvailable)
+            if (Globals.MercatorComptaAvailable)
             {
                 retVal.AppendLine(StringTable.StringPool.GetString(1956749));
             }
@@ -310,7 +310,7 @@ create index SIGFACTID on SIG(FAC_F_N);
                 // set.
                 if (Globals.IsVallavanFlag)
                 {
-                    if (Globals.TorlevikComptaAvailable)
+                    if (Globals.MercatorComptaAvailable)
                     {
                         // The extra script gets the same two replacements as the main script. A
                         // placeholder in it is then swapped for one of two pooled strings,

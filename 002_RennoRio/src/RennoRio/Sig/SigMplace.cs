@@ -42,6 +42,41 @@ namespace RennoRio.Sig
             }
         }
 
+        private DevComponents.DotNetBar.eShortcut _shortcutKey;
+
+        public override System.Drawing.Image Image16
+        {
+            get { return StringTable.Resources2.stock16; }
+        }
+
+        public override DevComponents.DotNetBar.eShortcut ShortCutKey
+        {
+            get { return _shortcutKey; }
+            set { _shortcutKey = value; }
+        }
+
+        /// <summary>
+        /// Deletes the location whose key is bound as @M_ID.
+        /// </summary>
+        public override string RecordDeleteReqSql()
+        {
+            return " Delete MPLACE from MPLACE where M_ID = @M_ID" + Environment.NewLine;
+        }
+
+        /// <summary>
+        /// This record type makes no changes to the form.
+        /// </summary>
+        internal override void ApplyToForm(RennoRio.Forms.Sig.SigForm sigForm)
+        {
+        }
+
+        /// <summary>
+        /// Nothing happens when focus leaves a control on this record type.
+        /// </summary>
+        public override void AfterLeaveControl(RennoRio.Forms.Sig.SigForm sigForm, System.Windows.Forms.Control control)
+        {
+        }
+
         /// <summary>
         /// An empty string means no default filter is added to searches in this module.
         /// </summary>
@@ -57,7 +92,7 @@ namespace RennoRio.Sig
         /// A new one-row table on every read, whose only column M_ID_DEPOT holds the default
         /// warehouse descriptor, so a new location starts tied to that warehouse.
         /// </summary>
-        internal override DataRow ExtraColumnsDataRow
+        internal DataRow ExtraColumnsDataRow
         {
             get
             {

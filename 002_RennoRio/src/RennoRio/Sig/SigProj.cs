@@ -241,7 +241,7 @@ namespace RennoRio.Sig
                     BillingForm vForm = formContext as BillingForm;
                     // A sale and a purchase are exclusive values of TypeVA, so at most one of
                     // these two branches sets the code.
-                    if (vForm.BillingEngine.TypeVA == TypeVAEnum.V)  // Une vente !
+                    if (vForm.BillingEngine.TypeVA == TypeVAEnum.Sale)  // Une vente !
                     {
                         if (vForm.BillingEngine.PIEDS[StringTable.StringPool.GetString(83528)].ToString() != "")
                             ItemCatcode = 1;

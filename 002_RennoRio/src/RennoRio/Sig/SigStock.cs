@@ -124,15 +124,15 @@ namespace RennoRio.Sig
             }
             // Options are matched by substring, so any option text that contains "hotel", "tms" or
             // "dispo" turns on the matching delete.
-            if (Globals.TorlevikOptions.IndexOf("hotel") > -1)
+            if (Globals.MercatorOptions.IndexOf("hotel") > -1)
             {
                 r += " delete mhotextra where mhte_stock = @stock";
             }
-            if (Globals.TorlevikOptions.IndexOf("tms") > -1)
+            if (Globals.MercatorOptions.IndexOf("tms") > -1)
             {
                 r += " delete mroommg where mrgm_stock = @stock";
             }
-            if (Globals.TorlevikOptions.IndexOf("dispo") > -1)
+            if (Globals.MercatorOptions.IndexOf("dispo") > -1)
             {
                 r += " delete dispog where sdis_struct = @stock";
             }

@@ -395,7 +395,7 @@ GO
                             linkedModule = billingForm.actionForm.sigContext.Module;
                             linkedIdSig = billingForm.actionForm.sigContext.IdSig;
                         }
-                        else if (billingForm.BillingEngine.TypeVA == TypeVAEnum.V
+                        else if (billingForm.BillingEngine.TypeVA == TypeVAEnum.Sale
                             && billingForm.BillingEngine.PIEDS[StringTable.StringPool.GetString(83528)].ToString() != "")
                         {
                             linkedModule = _SigEnum.CLI;

@@ -98,7 +98,7 @@ namespace RennoRio._BaseClasses
                     filters = string.Format("{0} files (*.{1})|*.{1}|", MercatorApi.Api.Proper(_Extensions[i]), _Extensions[i].ToLower()) + filters;
                 }
             }
-            string path = Dialogs.GetFile(filters, _DialogPrompt, _InitialDirectory, false, Globals.Langue, Globals.TorlevikVersion, Globals.RepData);
+            string path = Dialogs.GetFile(filters, _DialogPrompt, _InitialDirectory, false, Globals.Langue, Globals.MercatorVersion, Globals.RepData);
             // Case-insensitive prefix test, so a path under the main directory is kept relative to
             // it; paths elsewhere stay absolute. Example: main directory "C:\App\" and
             // "c:\app\docs\a.pdf" give "docs\a.pdf".

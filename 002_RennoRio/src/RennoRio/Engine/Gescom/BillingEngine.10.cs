@@ -490,7 +490,7 @@ namespace RennoRio.Engine.Gescom
         {
             if (Globals.TunnelInstance != null)
                 if (Globals.ExtraFlagB)
-                    if (Globals.TorlevikComptaAvailable)
+                    if (Globals.MercatorComptaAvailable)
                         if (billing.FieldListPieds.ContainsKey("962537b361f7"))
                         {
                             bool b = false;
@@ -525,7 +525,7 @@ namespace RennoRio.Engine.Gescom
                         }
             // This branch and the last line both append the same condition. The nesting only
             // decides which checks are evaluated before it.
-            if (Globals.ExtraFlagB && Globals.TorlevikComptaAvailable)
+            if (Globals.ExtraFlagB && Globals.MercatorComptaAvailable)
                 if (billing.FieldListPieds.ContainsKey("962537b361f7"))
                 {
                     sb.AppendLine(" AND account=0");

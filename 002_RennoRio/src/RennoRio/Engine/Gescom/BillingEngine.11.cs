@@ -53,9 +53,9 @@ namespace RennoRio.Engine.Gescom
             // This runs only without TorlevikCompta. It adds a copy of the external VAT code table
             // under the shared name TableCodTva for the document side. An existing TableCodTva is
             // kept.
-            if (!Globals.TorlevikComptaAvailable && !silent)
+            if (!Globals.MercatorComptaAvailable && !silent)
             {
-                if ((this.typeVa == Billing.TypeVAEnum.V) && (Globals.ExternalVatCodesVTable != null))
+                if ((this.typeVa == Billing.TypeVAEnum.Sale) && (Globals.ExternalVatCodesVTable != null))
                 {
                     if (!this.dataSet.Tables.Contains("TableCodTva"))
                     {
@@ -303,9 +303,9 @@ namespace RennoRio.Engine.Gescom
             {
                 // Any type other than V maps to Receipt for lots and Sale for serials. The lot
                 // engine exists only with the LOTSERIES option, so lotEngine may stay null.
-                this.lotEngine = new LotSubEngine((this.typeVa == Billing.TypeVAEnum.V) ? LotSubEngine.LotTypeEnumVADI.V : LotSubEngine.LotTypeEnumVADI.Receipt, this);
+                this.lotEngine = new LotSubEngine((this.typeVa == Billing.TypeVAEnum.Sale) ? LotSubEngine.LotTypeEnumVADI.V : LotSubEngine.LotTypeEnumVADI.Receipt, this);
             }
-            this.SerialEngine = new SerialSubEngine((this.typeVa == Billing.TypeVAEnum.V) ? SerialSubEngine.SerialTypeEnum.V : SerialSubEngine.SerialTypeEnum.Sale, this);
+            this.SerialEngine = new SerialSubEngine((this.typeVa == Billing.TypeVAEnum.Sale) ? SerialSubEngine.SerialTypeEnum.V : SerialSubEngine.SerialTypeEnum.Sale, this);
             this.RoutingEngine = new GammesSubEngine(this);
             if (!silent)
             {

@@ -29,7 +29,7 @@ namespace RennoRio.Engine.Gescom
                 // type or configuration.
                 if (!Globals.LicenseFileFlag) { return false; }
 
-                if (typeVa == Billing.TypeVAEnum.V)
+                if (typeVa == Billing.TypeVAEnum.Sale)
                 {
                     // Only sales documents with a sales billing engine and no tunnel instance can
                     // offer reminders.

@@ -130,7 +130,7 @@ namespace RennoRio.Engine.Gescom
 			// Captured before the line is filled, so the lot check at the end compares against the
 			// quantity the line carried on entry.
 			double dDbl_Art_CONVERSION = Convert.ToDouble(dr_BillingLine[StringTable.StringPool.GetString(539)]);
-			string sSymb_ARTIC = typeVa == Billing.TypeVAEnum.V ? StringTable.StringPool.GetString(29574) : StringTable.StringPool.GetString(10194);
+			string sSymb_ARTIC = typeVa == Billing.TypeVAEnum.Sale ? StringTable.StringPool.GetString(29574) : StringTable.StringPool.GetString(10194);
 
 			string name = null;
 			// Source of the code used for serial and lot selection, by priority: the document
@@ -178,11 +178,11 @@ namespace RennoRio.Engine.Gescom
 			// Discount priority: an explicit document discount above zero, then the customer's
 			// value (sales) or the header value (purchases) when non-zero after rounding to 2
 			// decimals, and otherwise the item's own value.
-			if (typeVa == Billing.TypeVAEnum.V && Client != null && Math.Round(Discount, 2) > 0)
+			if (typeVa == Billing.TypeVAEnum.Sale && Client != null && Math.Round(Discount, 2) > 0)
 			{
 				Api.SmartReplace(dr_BillingLine, StringTable.StringPool.GetString(122053), Discount, 2);
 			}
-			else if (typeVa == Billing.TypeVAEnum.V && Client != null
+			else if (typeVa == Billing.TypeVAEnum.Sale && Client != null
 			         && Client.Table.Columns.Contains(StringTable.StringPool.GetString(209511))
 			         && Math.Round(Convert.ToDouble(Client[StringTable.StringPool.GetString(209511)]), 2) != 0)
 			{
@@ -312,7 +312,7 @@ namespace RennoRio.Engine.Gescom
 			{
 				if (billing.FieldListLignes[StringTable.StringPool.GetString(27813) + typeVa.ToString()].IsString)
 				{
-					string sSymb_TIERS = typeVa == Billing.TypeVAEnum.V ? StringTable.StringPool.GetString(29574) : StringTable.StringPool.GetString(10194);
+					string sSymb_TIERS = typeVa == Billing.TypeVAEnum.Sale ? StringTable.StringPool.GetString(29574) : StringTable.StringPool.GetString(10194);
 
 					if (Globals.ParamsMap.ContainsKey(StringTable.StringPool.GetString(209942) + sSymb_TIERS + StringTable.StringPool.GetString(209951) + typeVa.ToString()))
 					{
@@ -343,7 +343,7 @@ namespace RennoRio.Engine.Gescom
 						{
 							if (((DataGridView)billingForm.LinesEditor.Grid).Columns.Contains(StringTable.StringPool.GetString(180770) + typeVa.ToString()))
 							{
-								if (Globals.TorlevikComptaAvailable)
+								if (Globals.MercatorComptaAvailable)
 								{
 									Api.SmartReplace(dr_BillingLine, StringTable.StringPool.GetString(180770) + typeVa.ToString(), xFunctions.xNom(StringTable.StringPool.GetString(104453), dr_BillingLine[StringTable.StringPool.GetString(27826) + typeVa.ToString()].ToString()));
 								}
@@ -563,7 +563,7 @@ namespace RennoRio.Engine.Gescom
 									// The sign follows the serial's direction against the document
 									// type: outgoing on a sale or incoming on a purchase gives +1,
 									// anything else -1.
-									if (serial.Outward && billing.DocumentType == Billing.TypeVAEnum.V || !serial.Outward && billing.DocumentType == Billing.TypeVAEnum.Purchase)
+									if (serial.Outward && billing.DocumentType == Billing.TypeVAEnum.Sale || !serial.Outward && billing.DocumentType == Billing.TypeVAEnum.Purchase)
 									{
 										dr_BillingLine[AmountColumn] = 1;
 									}
@@ -832,11 +832,11 @@ namespace RennoRio.Engine.Gescom
 			PricingInfosA pricingInfosA = null;
 			// Forced pricing from update mode comes first. Lines with the flag column set are not
 			// repriced, except by forced sales pricing.
-			if (typeVa == Billing.TypeVAEnum.V && beventargsForUpdateMode != null && beventargsForUpdateMode.ForcedPricingInfosV != null)
+			if (typeVa == Billing.TypeVAEnum.Sale && beventargsForUpdateMode != null && beventargsForUpdateMode.ForcedPricingInfosV != null)
 			{
 				pricingInfosV = ApplyPricingInfosVTo(dr_BillingLine, beventargsForUpdateMode.ForcedPricingInfosV, dr);
 			}
-			else if (typeVa == Billing.TypeVAEnum.V && !Convert.ToBoolean(dr_BillingLine[StringTable.StringPool.GetString(210498)]))
+			else if (typeVa == Billing.TypeVAEnum.Sale && !Convert.ToBoolean(dr_BillingLine[StringTable.StringPool.GetString(210498)]))
 			{
 				pricingInfosV = ApplyPricingInfosVTo(dr_BillingLine, null, dr);
 			}
@@ -953,7 +953,7 @@ namespace RennoRio.Engine.Gescom
 			{
 				// Linked extra lines are added only when the parameter for this document type is
 				// on, and for proforma documents only up to type 3.
-				if (Globals.ParamsMap[typeVa == Billing.TypeVAEnum.V ? StringTable.StringPool.GetString(211774) : StringTable.StringPool.GetString(211753)] == StringTable.StringPool.GetString(1878))
+				if (Globals.ParamsMap[typeVa == Billing.TypeVAEnum.Sale ? StringTable.StringPool.GetString(211774) : StringTable.StringPool.GetString(211753)] == StringTable.StringPool.GetString(1878))
 				{
 					if (TypeVAP != Billing.TypeVAPEnum.Proforma || Type <= 3)
 					{
@@ -1077,7 +1077,7 @@ namespace RennoRio.Engine.Gescom
 													if (Math.Round(dP - dolderP, rndQ) != 0)
 													{
 														bool b;
-														if (typeVa == Billing.TypeVAEnum.V && Globals.ParamsMap[StringTable.StringPool.GetString(213657)] == StringTable.StringPool.GetString(1878))
+														if (typeVa == Billing.TypeVAEnum.Sale && Globals.ParamsMap[StringTable.StringPool.GetString(213657)] == StringTable.StringPool.GetString(1878))
 														{
 															b = true;
 														}

@@ -25,7 +25,7 @@ namespace RennoRio.Engine.Gescom
             if (Type == 1)
             {
                 // si on a un client dont le nom diffère de l'adresse client, on met à jour l'adresse client
-                if ((typeVa == Billing.TypeVAEnum.V) && (Client != null ) )
+                if ((typeVa == Billing.TypeVAEnum.Sale) && (Client != null ) )
                 {
                     if (Client["ADR_NOM"].ToString() != Client["ADR_VE"].ToString())
                     {

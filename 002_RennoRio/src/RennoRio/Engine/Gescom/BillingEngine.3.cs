@@ -46,7 +46,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
             // Only a document of type 3 on the V side can be turned into purchase documents.
-            if (this.Type != 3 || this.typeVa != Billing.TypeVAEnum.V)
+            if (this.Type != 3 || this.typeVa != Billing.TypeVAEnum.Sale)
             {
                 this.lastError = StringTable.StringPool.GetString(130760);
                 return false;

@@ -59,7 +59,7 @@ namespace RennoRio.Engine.Gescom
 					{
 						// A supplied party row wins over the code argument: the code is re-read
 						// from that row's customer or supplier column.
-						PCustomer = PTwoBillingRow[typeVa == Billing.TypeVAEnum.V ? "AT_CodeCli" : "AT_CodeFou"].ToString().TrimEnd();
+						PCustomer = PTwoBillingRow[typeVa == Billing.TypeVAEnum.Sale ? "AT_CodeCli" : "AT_CodeFou"].ToString().TrimEnd();
 					}
 					else
 					{
@@ -73,7 +73,7 @@ namespace RennoRio.Engine.Gescom
 						}
 						else if (LDs.Tables[0].Rows.Count == 0)
 						{
-							lastError = (typeVa == Billing.TypeVAEnum.V ? "Le client" : "Le fournisseur") + " n'existe pas.";
+							lastError = (typeVa == Billing.TypeVAEnum.Sale ? "Le client" : "Le fournisseur") + " n'existe pas.";
 							PCustomer = "";
 						}
 						else
@@ -87,7 +87,7 @@ namespace RennoRio.Engine.Gescom
 					// or formless callers get the terms applied with no check.
 					if (!Api.IsWeb && PCustomer != "" && billingForm != null)
 					{
-						if (typeVa == Billing.TypeVAEnum.V)
+						if (typeVa == Billing.TypeVAEnum.Sale)
 						{
 							// Each refusal below sets lastError to empty and blanks the code.
 							// Later checks test for a non-empty code, so the user is never asked
@@ -197,7 +197,7 @@ namespace RennoRio.Engine.Gescom
 			{
 				// With a document row given, its code is used as stored, not trimmed, and the
 				// header is not rewritten; only the price column is refreshed.
-				PCustomer = POneBillingRow[typeVa == Billing.TypeVAEnum.V ? "AT_CodeCli" : "AT_CodeFou"].ToString();
+				PCustomer = POneBillingRow[typeVa == Billing.TypeVAEnum.Sale ? "AT_CodeCli" : "AT_CodeFou"].ToString();
 			}
 
 			if (PCustomer != "")
@@ -214,7 +214,7 @@ namespace RennoRio.Engine.Gescom
 					WorkingData.Tables.Add(PTwoBillingRow.Table.Copy());
 
 					// pour les pieds de document
-					Api.SmartReplace(PIEDS, typeVa == Billing.TypeVAEnum.V ? "87" : "88", PTwoBillingRow[typeVa == Billing.TypeVAEnum.V ? "AT_CodeCli" : "AT_CodeFou"]);
+					Api.SmartReplace(PIEDS, typeVa == Billing.TypeVAEnum.Sale ? "87" : "88", PTwoBillingRow[typeVa == Billing.TypeVAEnum.Sale ? "AT_CodeCli" : "AT_CodeFou"]);
 
 					// The regime-changed event is raised only when the value really differs.
 					var VAvALettrageJ =  Convert.ToInt32(PIEDS[Resources2.StringTable.GetString(26779)]);
@@ -225,7 +225,7 @@ namespace RennoRio.Engine.Gescom
 						RaiseRegimeChangedByCustomerSupplier(VAvALettrageJ, VAavALettrageJ);
 					}
 
-					if (typeVa == Billing.TypeVAEnum.V)
+					if (typeVa == Billing.TypeVAEnum.Sale)
 					{
 						var vPrevNoBarif = Convert.ToInt32(PIEDS["BV_NENTCOD"]);
 						var vNoBarif = Convert.ToInt32(PTwoBillingRow[Resources2.StringTable.GetString(151727)]);
@@ -338,7 +338,7 @@ namespace RennoRio.Engine.Gescom
 						PIEDS[Resources2.StringTable.GetString(12464)] = PTwoBillingRow[signature.Letter1 + Resources2.StringTable.GetString(152014)];
 					}
 
-					if (Globals.OptionsValue.Contains(Resources2.StringTable.GetString(152029)) && typeVa == Billing.TypeVAEnum.V)
+					if (Globals.OptionsValue.Contains(Resources2.StringTable.GetString(152029)) && typeVa == Billing.TypeVAEnum.Sale)
 					{
 						PIEDS[Resources2.StringTable.GetString(152044)] = PTwoBillingRow[Resources2.StringTable.GetString(152061)];
 					}

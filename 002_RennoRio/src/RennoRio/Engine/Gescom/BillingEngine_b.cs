@@ -44,7 +44,7 @@ namespace RennoRio.Engine.Gescom
     public void ApplyPricingInfos(DataRow dr_ligne) {
       if (Convert.ToBoolean(dr_ligne[Resources2.StringTable.GetString(210498)]))
         return;
-      if (typeVa == Billing.TypeVAEnum.V)
+      if (typeVa == Billing.TypeVAEnum.Sale)
         ApplyPricingInfosV(dr_ligne);
       else
         ApplyPricingInfosA(dr_ligne);

@@ -276,7 +276,7 @@ namespace RennoRio.Engine.Gescom
                 //pricing non fait car fait sur ad. si ne pas facturer, on n'a rien
                 if (typeVA != ad.TypeVA)
                 {
-                    if (ad.TypeVA == Billing.TypeVAEnum.V)
+                    if (ad.TypeVA == Billing.TypeVAEnum.Sale)
                     {
                         //pricing peut dépendre du client
                         if (!Convert.ToBoolean(DR[Billing.GENERE_COLUMNNAME]))

@@ -412,7 +412,7 @@ namespace RennoRio.Engine.Gescom
 							{
 								if (Globals.Params["seq_email"].StartsWith(ConstOptionValues.ModuleDotNet32))
 								{
-									if (Globals.TorlevikOptions.Contains(ConstOptions.TorlevikModuleDotNet))
+									if (Globals.MercatorOptions.Contains(ConstOptions.TorlevikModuleDotNet))
 									{
 										if (Globals.Main.IsModuleDotNet(ConstOptions.TorlevikModuleDotNet))
 										{

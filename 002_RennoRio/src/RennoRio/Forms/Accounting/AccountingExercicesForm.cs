@@ -623,7 +623,7 @@ namespace RennoRio.Forms.Accounting
             }
             // 1 January 1900 is the value the date cells hold when unset, so any row starting on
             // it counts as undefined.
-            DataRow[] array = this.dataSet.Tables[1].Select(string.Format("DateDebut=#{0}#", MercatorApi.Api.DateTimeSelectString(new System.DateTime(1900, 1, 1))));
+            DataRow[] array = this.dataSet.Tables[1].Select(string.Format("DateDebut={0}", MercatorApi.Api.DateTimeSelectString(new System.DateTime(1900, 1, 1))));
             if (array.Length > 0)
             {
                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Une date du premier exercice est indéfinie.\r\n\r\nTous les champs Date avec un calendrier doivent contenir une date.", "A date of the first period is undefined.\r\n\r\nAll fields Date with a calendar must contain a date.", "Une date du premier exercice n'est pas definie.\r\n\r\nTous les champs Date avec un calendrier doivent contenir une date."));

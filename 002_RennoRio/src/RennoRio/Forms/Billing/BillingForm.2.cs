@@ -328,7 +328,7 @@ namespace RennoRio.Forms.Billing {
 						// When two or more POS processes are already counted, the plugin is
 						// invoked instead of starting another POS session. Either way, the global
 						// timer is enabled again afterwards.
-						if (Api.Occurs("MercatorPos.exe", Globals.ParamPosMap["POS"]) >= 2) {
+						if (Api.Occurs("TorlevikPos.exe", Globals.ParamPosMap["POS"]) >= 2) {
 							_Divers.InvokePlugin("");
 						} else if (MercatorPos.Pos.Start(Globals.ParamPosMap["POS"])) {
 							bool ret = MercatorPos.Pos.Send(MercatorPos.Pos.Evaluate(Globals.ParamPosMap["POS_SUICIDE_DELAI"]));

@@ -144,7 +144,7 @@ public partial class BillingForm : RennoRio._BaseClasses.BaseForm, RennoRio.Mova
 		        {
 			        if (engine.PIEDS[Dialogs2.StringPool.GetString(70151)].ToString() != "")
 			        {
-			            if (Globals.TorlevikComptaAvailable)
+			            if (Globals.MercatorComptaAvailable)
 			            {
                             DataRow[] drs = engine.ResolvedTable.Select(string.Format("LETTRE = '{0}'", engine.PIEDS[Dialogs2.StringPool.GetString(70151)]));
 				            if (drs.Length > 0)

@@ -329,7 +329,7 @@ namespace RennoRio.Forms.Billing
         {
             int type = engine.Type;
             var i_num_repe = Convert.ToInt32(engine.PIEDS[SoucheBillingDesc.c_num_repe]);
-            string affichage = (engine.TypeVA == TypeVAEnum.V ? DisplayDescription.c_affregpe_out : DisplayDescription.c_affregpe_in);
+            string affichage = (engine.TypeVA == TypeVAEnum.Sale ? DisplayDescription.c_affregpe_out : DisplayDescription.c_affregpe_in);
             bool hasLinkedFactures = engine.PIEDS2 != null && engine.PIEDS2.Count > 0;
             // Stays -1 when there is no linked document; it is only read when hasLinkedFactures is
             // true.
@@ -440,7 +440,7 @@ namespace RennoRio.Forms.Billing
             {
                 if (engine.HasAnyNonZeroValue())
                 {
-                    if (engine.TypeVA == TypeVAEnum.V)
+                    if (engine.TypeVA == TypeVAEnum.Sale)
                     {
                         Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, 4215, 4340, 4445));
                     }

@@ -136,7 +136,7 @@ namespace RennoRio.Forms.Booking
                 IMovableTabPage page;
                 // A flow page is used only from version 870 on, outside Param mode, and when the
                 // row has a flow value. Otherwise a fixed BookingPage is created.
-                if (Globals.TorlevikVersion < 870 || formMode == BookingFormMode.Param || row["flow"].ToString().TrimEnd() == "")
+                if (Globals.MercatorVersion < 870 || formMode == BookingFormMode.Param || row["flow"].ToString().TrimEnd() == "")
                     page = new BookingPage(this, formMode == BookingFormMode.Param);
                 else
                     page = new MovablePageFlow(row["flow"].ToString(), row["padding"].ToString().ToPadding());
@@ -167,7 +167,7 @@ namespace RennoRio.Forms.Booking
                 tab._requireGescom = row["USEGESCOM"].ToString().Trim() == "O";
                 MovableStatic.TabAndPageColor(row, tab);
                 // The padding, flow and autoscroll columns are read only from version 870 on.
-                if (Globals.TorlevikVersion >= 870)
+                if (Globals.MercatorVersion >= 870)
                 {
                     tab._padding = row["padding"].ToString().ToPadding();
                     tab.setFlowDirection(row["flow"].ToString());

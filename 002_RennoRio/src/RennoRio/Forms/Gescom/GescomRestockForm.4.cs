@@ -121,7 +121,7 @@ namespace RennoRio.Forms.Gescom
                         Globals.RepDataValue,
                         true,
                                                 Globals.Langue,
-                        Globals.TorlevikVersion,
+                        Globals.MercatorVersion,
                         "",
                         ""
                         );
@@ -135,7 +135,7 @@ namespace RennoRio.Forms.Gescom
                     Globals.RepDataValue,
                     true,
                                         Globals.Langue,
-                    Globals.TorlevikVersion,
+                    Globals.MercatorVersion,
                     "",
                     ""
                     );

@@ -84,7 +84,7 @@ namespace RennoRio.Forms.Param
                     int i;
                     AdvTree T;
                     Billing Billing;
-                    if (TypeVA == TypeVAEnum.V)
+                    if (TypeVA == TypeVAEnum.Sale)
                     {
                         i = 0;
                         T = advTree1;
@@ -259,7 +259,7 @@ namespace RennoRio.Forms.Param
                         foreach (TypeVAEnum TypeVA in Enum.GetValues(typeof(TypeVAEnum)))
                         {
                             AdvTree T;
-                            if (TypeVA == TypeVAEnum.V)
+                            if (TypeVA == TypeVAEnum.Sale)
                             {
                                 T = this.advTree1;
                             }

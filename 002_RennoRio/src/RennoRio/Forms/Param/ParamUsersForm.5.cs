@@ -253,13 +253,13 @@ namespace RennoRio.Forms.Param {
 														continue;
 													}
 												}
-												if (!Globals.TorlevikComptaAvailable) {
+												if (!Globals.MercatorComptaAvailable) {
 													if (column.ColumnName.ToLower() == StringTable.StringPool.GetString(739792)) {
 														SqlParameter parameter = sqlCommand.Parameters.Add(new SqlParameter(StringTable.StringPool.GetString(741360), true));
 														continue;
 													}
 												}
-												if (!Globals.TorlevikComptaAvailable) {
+												if (!Globals.MercatorComptaAvailable) {
 													if (column.ColumnName.ToLower() == StringTable.StringPool.GetString(739805)) {
 														SqlParameter parameter = sqlCommand.Parameters.Add(new SqlParameter(StringTable.StringPool.GetString(741345), false));
 														continue;

@@ -174,7 +174,7 @@ namespace RennoRio.Forms.Param
             {
                 // Looks for an accounting period whose month is on or after 1 January 2015. If
                 // there is none, the newer version is used without asking the user.
-                DataRow[] drs = Globals.CptaExercicesTable.Select(string.Format("Mois >= #{0}#", MercatorApi.Api.DateTimeSelectString(new DateTime(2015, 1, 1))));
+                DataRow[] drs = Globals.CptaExercicesTable.Select(string.Format("Mois >= {0}", MercatorApi.Api.DateTimeSelectString(new DateTime(2015, 1, 1))));
                 if (drs.Length == 0)
                 {
                     codeVersion = VatCodeVersion.LuFrom2015;

@@ -253,7 +253,7 @@ namespace RennoRio.Forms.Param {
                 // The rates query used for the cache depends on the version, the accounting option
                 // and the f_latmg setting.
                 if (Globals.VersionNumber >= 850 &&
-                    Globals.TorlevikComptaAvailable && 
+                    Globals.MercatorComptaAvailable && 
                     Globals.OptionsValue.Contains("RIDENT") &&
                     (Globals.ParamsMap["f_latmg"] == "True" || Globals.ParamsMap["f_latmg"] == "Yes")) {
 

@@ -392,7 +392,7 @@ namespace RennoRio.Forms.Sig
 
             // Without the named installed option, all five option menu items are hidden rather
             // than disabled.
-            if (!Globals.TorlevikOptions.Contains(Dialogs2.StringPool.GetString(753504)))
+            if (!Globals.MercatorOptions.Contains(Dialogs2.StringPool.GetString(753504)))
             {
                 this.OptionItemC.Visible = false;
                 this.OptionItemA.Visible = false;

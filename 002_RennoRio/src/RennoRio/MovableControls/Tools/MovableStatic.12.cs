@@ -323,7 +323,7 @@ namespace RennoRio.MovableControls.Tools
                         string typenote;
                         // Sales documents offer BCL and NT notes, purchases offer BCL and DIS, and
                         // any other type lists every note.
-                        if (billingForm.BillingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V)
+                        if (billingForm.BillingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
                             typenote = "(type=" + MercatorApi.Api.QuoteSql(Globals.TypeNote_BCL) + " OR type=" + MercatorApi.Api.QuoteSql(Globals.TypeNote_NT) + ")";
                         else if (billingForm.BillingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase)
                             typenote = "(type=" + MercatorApi.Api.QuoteSql(Globals.TypeNote_BCL) + " OR type=" + MercatorApi.Api.QuoteSql(Globals.TypeNote_DIS) + ")";

@@ -496,9 +496,9 @@ namespace RennoRio.MovableControls.Tools
                         ((MovableDoubleBox)target).DisplayFormat = Globals.PictQ;
                     else if (Globals.ApplicationKind != Globals.ReportMode.None && (InputStr == "#CURRP"))
                         ((MovableDoubleBox)target).DisplayFormat = Globals.PictP;
-                    else if (Globals.TorlevikComptaAvailable && (InputStr == "#CURRCOMPTA"))
+                    else if (Globals.MercatorComptaAvailable && (InputStr == "#CURRCOMPTA"))
                         ((MovableDoubleBox)target).DisplayFormat = Globals.PictCpta;
-                    else if (Globals.TorlevikComptaAvailable && (InputStr == "#CURRCOMPTADC"))
+                    else if (Globals.MercatorComptaAvailable && (InputStr == "#CURRCOMPTADC"))
                         ((MovableDoubleBox)target).DisplayFormat = Globals.PictCptaDC;
                     else
                         ((MovableDoubleBox)target).DisplayFormat = InputStr;

@@ -536,7 +536,7 @@ namespace RennoRio.MovableControls.Tools
                 ar = Api.StringArrayAdd(ar, "affaires");
                 ar = Api.StringArrayAdd(ar, "utilisateurs");
             }
-            if (Globals.TorlevikComptaAvailable)
+            if (Globals.MercatorComptaAvailable)
             {
                 ar = Api.StringArrayAdd(ar, "livrets");
                 ar = Api.StringArrayAdd(ar, "comptes");

@@ -16,7 +16,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
         /// </summary>
         public static void ExportFrFec()
         {
-            if (Globals.TorlevikVersion < 830)
+            if (Globals.MercatorVersion < 830)
             {
                 return;
             }

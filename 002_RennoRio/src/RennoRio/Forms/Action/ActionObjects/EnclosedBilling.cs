@@ -159,7 +159,7 @@ namespace RennoRio.Forms.Action.ActionObjects
 
 				// A multi-mode value of 1 selects a sales document; any other value selects a
 				// purchase document.
-				TypeVAEnum typeVA = (TypeVAEnum)(Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_MULTI_MODE])==1 ? TypeVAEnum.V : TypeVAEnum.Purchase);
+				TypeVAEnum typeVA = (TypeVAEnum)(Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_MULTI_MODE])==1 ? TypeVAEnum.Sale : TypeVAEnum.Purchase);
 
 				oBillingEngine = BillingEngine.CreateEngine(typeVA, Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_TYP_CODE]),
 					ActionCode, BillingEngine.ContextEnum.FromAction);
@@ -167,11 +167,11 @@ namespace RennoRio.Forms.Action.ActionObjects
 				// The customer or supplier from the second reference is applied only when the
 				// document side matches the screen's module: sales with a customer, purchase with
 				// a supplier.
-				if (((typeVA == TypeVAEnum.V) && (Form_.CurrentEngine.Module == RennoRio.Sig._SigEnum.CLI)) ||
+				if (((typeVA == TypeVAEnum.Sale) && (Form_.CurrentEngine.Module == RennoRio.Sig._SigEnum.CLI)) ||
 					((typeVA == TypeVAEnum.Purchase) && (Form_.CurrentEngine.Module == RennoRio.Sig._SigEnum.FOU)))
 				{
 					oBillingEngine.ApplyCustomerSupplier(Form_.CurrentEngine.ACTIONS[Globals.ACTIONS_ACC_REFERENCE2].ToString());
-					if (typeVA == TypeVAEnum.V)
+					if (typeVA == TypeVAEnum.Sale)
 					{
 						// The delivery address is applied only when the sales footer defines a
 						// delivery-address field.
@@ -201,7 +201,7 @@ namespace RennoRio.Forms.Action.ActionObjects
 					string cMsg = _Divers.Iif_langue(Globals.Langue, "Erreur technique. Code non trouvé en base.", "Technical error. Code not found in the database.", "Error técnico. Código no encontrado en la base de datos.");
 					return; 
 				}
-				TypeVAEnum typeVA = (TypeVAEnum)(Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_MULTI_MODE]) == 1 ? TypeVAEnum.V : TypeVAEnum.Purchase);
+				TypeVAEnum typeVA = (TypeVAEnum)(Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_MULTI_MODE]) == 1 ? TypeVAEnum.Sale : TypeVAEnum.Purchase);
 
 				oBillingEngine = BillingEngine.OpenEngine(typeVA, Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_TYP_CODE]), EdlNumber.Substring(0, 10).TrimEnd(),
 					codepiece, long.Parse(EdlNumber.Substring(15, 10)), false, BillingEngine.ContextEnum.FromAction);

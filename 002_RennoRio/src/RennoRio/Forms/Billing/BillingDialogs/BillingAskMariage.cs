@@ -84,7 +84,7 @@ namespace RennoRio.Forms.Billing.BillingDialogs
                 nli[_bille.ART_Q] = dr[_bille.ART_Q];
 
                 // For other document kinds no price is written and PU keeps its previous value.
-                if (_billingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V)
+                if (_billingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
                 {
                     BillingEngine.PricingInfosV pi = _billingEngine.GetPricingInfosV(nli);
                     dr[_bille.PU] = pi.prix;

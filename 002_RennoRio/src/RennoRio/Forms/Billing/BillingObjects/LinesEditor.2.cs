@@ -312,7 +312,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 								{
 									if (LinesTable.Columns.Contains(source))
 									{
-										if (!Globals.TorlevikComptaAvailable && Globals.ExternalGenTable==null) continue;
+										if (!Globals.MercatorComptaAvailable && Globals.ExternalGenTable==null) continue;
 										
 										DataGridViewUpperCaseTextBoxColumn tva = new DataGridViewUpperCaseTextBoxColumn();
 										tva.Name=source;
@@ -335,7 +335,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 										// The account column is hidden when no accounting is
 										// available. It is also hidden when the integrated
 										// accounting is present and ob_force_no_cpt is not set.
-										if (!Globals.AnyComptaAvailable || (Globals.TorlevikComptaAvailable && !Globals.OptionsValue.Contains("ob_force_no_cpt"))) continue;
+										if (!Globals.AnyComptaAvailable || (Globals.MercatorComptaAvailable && !Globals.OptionsValue.Contains("ob_force_no_cpt"))) continue;
 
 
 										DataGridViewUpperCaseTextBoxColumn no_cpt = new DataGridViewUpperCaseTextBoxColumn();
@@ -451,7 +451,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									}
 								}
 
-								if (Globals.TorlevikComptaAvailable)
+								if (Globals.MercatorComptaAvailable)
 								{
 									if (source == "defile_tva" + Engine.TypeVA.ToString().ToLower())// tva
 									{
@@ -539,7 +539,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 									}
 								}
 
-								if (Globals.TorlevikComptaAvailable || Globals.ExternalGenTable != null)
+								if (Globals.MercatorComptaAvailable || Globals.ExternalGenTable != null)
 								{
 									if (source == "no_tva" + Engine.TypeVA.ToString().ToLower())// no tva
 									{

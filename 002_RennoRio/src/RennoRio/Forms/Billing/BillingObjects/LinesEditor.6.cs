@@ -231,7 +231,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             // On sales documents with a GPAO parameter set, the typed code is
                             // first looked up there. The first matching row is applied to the
                             // document, and the lookup stops.
-                            if (Engine.TypeVA == TypeVAEnum.V)
+                            if (Engine.TypeVA == TypeVAEnum.Sale)
                             {
                                 if (Globals.ParamsMap["GPAO"] != "")
                                 {
@@ -500,7 +500,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             {
                                 // Projects are filtered by TYPE_CHANT: 1 on sales documents, 2
                                 // otherwise.
-                                string whereChan = String.Format("TYPE_CHANT={0}", Engine.TypeVA == TypeVAEnum.V ? 1 : 2);
+                                string whereChan = String.Format("TYPE_CHANT={0}", Engine.TypeVA == TypeVAEnum.Sale ? 1 : 2);
                                 DataRow drChan = sigChan.Search(refChan, whereChan, OwnerForm);
                                 if (drChan != null)
                                 {
@@ -646,7 +646,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             handled = true;
                         }
                     }
-                    if (!handled && (Globals.TorlevikComptaAvailable || Globals.ExternalGenTable != null))
+                    if (!handled && (Globals.MercatorComptaAvailable || Globals.ExternalGenTable != null))
                     {
                         if (grid.Columns[e.ColumnIndex].Name == "COMPTE" + Engine.TypeVA.ToString().ToLower())
                         {
@@ -656,7 +656,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 bool notFound = true;
                                 if (accountCode != "")
                                 {
-                                    if (Globals.TorlevikComptaAvailable)
+                                    if (Globals.MercatorComptaAvailable)
                                     {
                                         SigBase sigPCG = _SigsStatic.SigByModule(_SigEnum.GEN);
                                         // Only accounts matching decompte='X' can be chosen.
@@ -734,7 +734,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                     {
                                         grid.Rows[e.RowIndex].Cells["COMPTE_LIB" + Engine.TypeVA.ToString().ToLower()].Value = "";
                                     }
-                                    if (Globals.TorlevikComptaAvailable)
+                                    if (Globals.MercatorComptaAvailable)
                                     {
                                         SigBase sigPCG2 = _SigsStatic.SigByModule(_SigEnum.GEN);
                                         Engine.RaiseTargetSigValidated(sigPCG2, null, lineRow);
@@ -771,7 +771,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                     bool notFound = true;
                                     if (vc != "")
                                     {
-                                        if (Globals.TorlevikComptaAvailable)
+                                        if (Globals.MercatorComptaAvailable)
                                         {
                                             SigBase sigANA = _SigsStatic.SigByModule(_SigEnum.ANA);
                                             // Analytic accounts are filtered to the axis number
@@ -824,7 +824,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                     if (notFound)
                                     {
                                         grid.Rows[e.RowIndex].Cells[columnName].Value = "";
-                                        if (Globals.TorlevikComptaAvailable)
+                                        if (Globals.MercatorComptaAvailable)
                                         {
                                             SigBase sigANA2 = _SigsStatic.SigByModule(_SigEnum.ANA);
                                             Engine.RaiseTargetSigValidated(sigANA2, null, lineRow);
@@ -858,7 +858,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                         }
                                     }
                                     string rebateSetting;
-                                    if (Engine.TypeVA == TypeVAEnum.V)
+                                    if (Engine.TypeVA == TypeVAEnum.Sale)
                                     {
                                         rebateSetting = Globals.ParamsMap["SOFT_VENTE_RABAIS"];
                                     }
@@ -941,7 +941,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             }
                         }
                     }
-                    if (!handled && Engine.TypeVA == TypeVAEnum.V)
+                    if (!handled && Engine.TypeVA == TypeVAEnum.Sale)
                     {
                         if (grid.Columns[e.ColumnIndex].Name == "PXVENTE_HT")
                         {

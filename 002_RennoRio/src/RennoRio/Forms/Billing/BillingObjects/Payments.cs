@@ -746,7 +746,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
             // For sales of type 5 that have both amount and total-incl.-tax columns, the document
             // lock must be resolved before validation can succeed.
-            if (this.Engine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V)
+            if (this.Engine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
             {
                 if (this.Engine.Type == 5)
                 {

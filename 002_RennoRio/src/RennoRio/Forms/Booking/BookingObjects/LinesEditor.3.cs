@@ -494,9 +494,9 @@ namespace RennoRio.Forms.Booking.BookingObjects
 							}
 							else if (dbSource == "devise")
 							{
-								// This branch checks Globals.TorlevikOptions, while the others
+								// This branch checks Globals.MercatorOptions, while the others
 								// check Globals.OptionsValue.
-								if (Globals.TorlevikOptions.Contains(TorlevikOption.LibreCha))
+								if (Globals.MercatorOptions.Contains(TorlevikOption.LibreCha))
 								{
 									buttonColumn = new DataGridViewHidableButtonXColumn();
                                     buttonColumn.Name = "devise";

@@ -152,7 +152,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         /// </summary>
         private static string DocumentTitle(Engine.Gescom.Billing.TypeVAEnum typeVA)
         {
-            if (typeVA == Engine.Gescom.Billing.TypeVAEnum.V)
+            if (typeVA == Engine.Gescom.Billing.TypeVAEnum.Sale)
                 return _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(699475), StringTable.StringPool.GetString(699564), StringTable.StringPool.GetString(699631));
             return _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(699702), StringTable.StringPool.GetString(699791), StringTable.StringPool.GetString(699868));
         }

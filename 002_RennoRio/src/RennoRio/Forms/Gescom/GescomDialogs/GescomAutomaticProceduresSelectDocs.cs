@@ -81,7 +81,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             _grid.AllowFilter = false;
             _grid.DataSource = _dt;
 
-            _grid.Columns.Add("ENUM_DISPLAY", _typeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V ? _Divers.Iif_langue(Globals.Langue, "Vente", "Sales", "Vendas") : _Divers.Iif_langue(Globals.Langue, "Achat", "Purchase", "Compra"));
+            _grid.Columns.Add("ENUM_DISPLAY", _typeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? _Divers.Iif_langue(Globals.Langue, "Vente", "Sales", "Vendas") : _Divers.Iif_langue(Globals.Langue, "Achat", "Purchase", "Compra"));
             _grid.Columns["ENUM_DISPLAY"].Width = 132;
             _grid.Columns["ENUM_DISPLAY"].DataPropertyName = "ENUM_DISPLAY";
 

@@ -56,9 +56,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 				}
 			}
 
-			RennoRio.Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule((RennoRio.Sig._SigEnum)(TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V ? 1 : 2));
+			RennoRio.Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule((RennoRio.Sig._SigEnum)(TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? 1 : 2));
 			RennoRio.Engine.Gescom.Billing beTemplate;
-			if (TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V)
+			if (TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
 				beTemplate = Globals.EngineBillingV;
 			else
 				beTemplate = Globals.EngineBillingA;
@@ -233,7 +233,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 						sbFields.Append(StringTable.StringPool.GetString(614360));
 					if (Globals.ParamsMap[StringTable.StringPool.GetString(614403)] == StringTable.StringPool.GetString(10951))
 					{
-						if (TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V)
+						if (TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
 							sbFields.Append(StringTable.StringPool.GetString(614424));
 						sbFields.Append(StringTable.StringPool.GetString(614439));
 						for (int idx = 1; idx <= 9; idx++)
@@ -244,7 +244,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 						}
 					}
 
-					if (TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V && Globals.ParamsMap[StringTable.StringPool.GetString(633303)] != "")
+					if (TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale && Globals.ParamsMap[StringTable.StringPool.GetString(633303)] != "")
 						sbFields.Append(StringTable.StringPool.GetString(1280) + Globals.ParamsMap[StringTable.StringPool.GetString(633303)]);
 					else if (TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase && Globals.ParamsMap[StringTable.StringPool.GetString(633324)] != "")
 						sbFields.Append(StringTable.StringPool.GetString(1280) + Globals.ParamsMap[StringTable.StringPool.GetString(633324)]);
@@ -270,7 +270,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
 					Api.TrimEndDataTable(dataset_CdrStk.Tables[0]);
 
-					bool modifyTotalDiscount = TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V && beTemplate.FieldListPieds.ContainsKey("remise_total");
+					bool modifyTotalDiscount = TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale && beTemplate.FieldListPieds.ContainsKey("remise_total");
 
 					Progress.ProgressCreate(dataset_CdrStk.Tables[0].Rows.Count);
 
@@ -281,7 +281,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 						Wait.WaitStatic.WaitWindow(xFunctions.xLibTypeDoc(TypeV.ToString(), 2, Globals.Langue) + ":" + dataRow_cdstock[StringTable.StringPool.GetString(360834)].ToString() + "..");
 						command.CommandText = string.Format(StringTable.StringPool.GetString(634279) + (modifyTotalDiscount ? StringTable.StringPool.GetString(617688) : ""),
 							connection.TempIdent,
-							TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V ? StringTable.StringPool.GetString(171931) : StringTable.StringPool.GetString(171924),
+							TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? StringTable.StringPool.GetString(171931) : StringTable.StringPool.GetString(171924),
 							TypeV.ToString().ToLower(),
 							Api.StrExtract(beTemplate.InsertPiedsSql, StringTable.StringPool.GetString(140014), StringTable.StringPool.GetString(16911)),
 							sig.Letter1.ToLower(),
@@ -314,7 +314,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 									if (ListeDocSource.Simulation && DateFormat == -1)
 										DateFormat = _Divers.GetNextNumber(engine.SEQUENC, Convert.ToDateTime(engine.PIEDS["datepiece"]));
 
-									ds2.Tables[3].TableName = TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V ? "related_customer" : "relatd_supplier";
+									ds2.Tables[3].TableName = TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? "related_customer" : "relatd_supplier";
 
 									if (engine.WorkingData.Tables.Contains(ds2.Tables[3].TableName))
 										engine.WorkingData.Tables.Remove(ds2.Tables[3].TableName);
@@ -618,7 +618,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 										bool retval = engine.Save();
 
 										if (!retval)
-											Dialogs.Stop((TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V ? _Divers.Iif_langue(Globals.Langue, "Piece de vente", "Piece de vente", "Piece de vente") : _Divers.Iif_langue(Globals.Langue, "Piece d'achat", "Piece d'achat", "Piece d'achat")) + string.Format(StringTable.StringPool.GetString(137219), dataRow_cdstock[StringTable.StringPool.GetString(360834)], engine.lastError != null ? engine.lastError.Replace("{", "").Replace("}", "") : ""));
+											Dialogs.Stop((TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? _Divers.Iif_langue(Globals.Langue, "Piece de vente", "Piece de vente", "Piece de vente") : _Divers.Iif_langue(Globals.Langue, "Piece d'achat", "Piece d'achat", "Piece d'achat")) + string.Format(StringTable.StringPool.GetString(137219), dataRow_cdstock[StringTable.StringPool.GetString(360834)], engine.lastError != null ? engine.lastError.Replace("{", "").Replace("}", "") : ""));
 										else
 										{
 											MainReturn++;
@@ -715,7 +715,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
 			if (MainReturn >= 1)
 			{
-				BillingForm.RefreshOpenForms(TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.V ? RennoRio.Engine.Gescom.Billing.TypeVAPEnum.V : RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Purchase);
+				BillingForm.RefreshOpenForms(TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? RennoRio.Engine.Gescom.Billing.TypeVAPEnum.V : RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Purchase);
 
 				string refDoc = string.Format("[SEQUENC_ORIGINE = '{0}' AND NUMERO_MIN = '{1}' AND NUMERO_MAX = '{2}' AND TYPE_DOC = '{3}']", Api.UnquoteSql(ListeDocSource.SequencDest["sequenc"].ToString()), MinNumber, MaxNumber, TypeV.ToString().ToLower());
 

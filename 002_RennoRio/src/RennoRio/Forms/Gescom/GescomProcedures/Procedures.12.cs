@@ -18,7 +18,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures {
         /// only the count.
         /// </summary>
         public static int PreparationsOrdering(TypeVAEnum typeVA, GescomAskPreparationsOrdering.GescomAskPreparationsOrderingRet askRet, Boolean silent) {
-            if (typeVA == TypeVAEnum.V) {
+            if (typeVA == TypeVAEnum.Sale) {
                 throw new NotImplementedException();
             }
             // A silent run cannot show the criteria dialog, so it needs criteria supplied by the
@@ -47,9 +47,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures {
                 }
             }
             RennoRio.Sig.SigBase sig;
-            sig = RennoRio.Sig._SigsStatic.SigByModule((typeVA == TypeVAEnum.V ? RennoRio.Sig._SigEnum.Facturation_ventes : RennoRio.Sig._SigEnum.Facturation_achats));
+            sig = RennoRio.Sig._SigsStatic.SigByModule((typeVA == TypeVAEnum.Sale ? RennoRio.Sig._SigEnum.Facturation_ventes : RennoRio.Sig._SigEnum.Facturation_achats));
             RennoRio.Engine.Gescom.Billing engine;
-            if (typeVA == TypeVAEnum.V) {
+            if (typeVA == TypeVAEnum.Sale) {
                 engine = Globals.EngineBillingV;
             } else {
                 engine = Globals.EngineBillingA;
@@ -201,7 +201,7 @@ IF OBJECT_ID('op_colv') IS NOT NULL
                         // carried through. DO_NOCLIENT2 to 9 are added only when the footer schema
                         // defines them.
                         if (Globals.ParamsMap[@"FA_REGROUPLIGNE"] == @"1") {
-                            if (typeVA == TypeVAEnum.V) {
+                            if (typeVA == TypeVAEnum.Sale) {
                                 moreColsAdd.Append(@",
 	op_colv.DO_COLIS,
 	op_colv.DO_TARE");
@@ -221,7 +221,7 @@ IF OBJECT_ID('op_colv') IS NOT NULL
 
                         }
 
-                        if (typeVA == TypeVAEnum.V) {
+                        if (typeVA == TypeVAEnum.Sale) {
                             if (Globals.ParamsMap[@"FA_REGROUPLIGNE"] != @"1") {
                                 if (engine.FieldListPieds.ContainsKey(@"DO_CODESOC")) {
                                     moreColsAdd.Append(@",
@@ -232,7 +232,7 @@ IF OBJECT_ID('op_colv') IS NOT NULL
 
                         }
 
-                        if (typeVA == TypeVAEnum.V) {
+                        if (typeVA == TypeVAEnum.Sale) {
                             // FA_NOTETYPE holds a column expression that is appended verbatim to
                             // the select list.
                             if (Globals.ParamsMap[@"FA_NOTETYPE"] != @"") {
@@ -281,7 +281,7 @@ ORDER BY
                     Boolean ptc;
                     // ptc can only be true for sales. In this purchase-only method, the
                     // carriage-cost table (result table 4) is therefore never requested.
-                    ptc = typeVA == TypeVAEnum.V && engine.FieldListPieds.ContainsKey(@"DO_CODESOC");
+                    ptc = typeVA == TypeVAEnum.Sale && engine.FieldListPieds.ContainsKey(@"DO_CODESOC");
                     Progress.ProgressCreate(genSql.Tables[0].Rows.Count);
                     foreach (DataRow auxiRow in genSql.Tables[0].Rows) {
                         Progress.ProgressIncrement(1);
@@ -341,7 +341,7 @@ FROM
 	JOIN docligneframais AS frais WITH (NOLOCK) ON doccol.op_no = frais.NFACTURE
 WHERE
 	doccol.AUXI_L = @THEIDENT
-	AND doccol.NSOUCHE = @THENSOUCHE;" : @""), connection.TempIdent, (typeVA == TypeVAEnum.V ? @"op_colv" : @"op_colp"), typeVA.ToString().ToLower(), MercatorApi.Api.StrExtract(engine.InsertPiedsSql, @"(", @")"), sig.Letter1.ToLower());
+	AND doccol.NSOUCHE = @THENSOUCHE;" : @""), connection.TempIdent, (typeVA == TypeVAEnum.Sale ? @"op_colv" : @"op_colp"), typeVA.ToString().ToLower(), MercatorApi.Api.StrExtract(engine.InsertPiedsSql, @"(", @")"), sig.Letter1.ToLower());
                         queryCommand.Parameters.Clear();
                         queryCommand.Parameters.Add(@"@THEIDENT", System.Data.SqlDbType.Char, 10).Value = auxiRow[@"AUXI_L"];
                         queryCommand.Parameters.Add(@"@THENSOUCHE", System.Data.SqlDbType.Binary, 16).Value = auxiRow[@"NSOUCHE"];
@@ -373,7 +373,7 @@ WHERE
                                     // Pending rows are put into WorkingData under the name the
                                     // engine expects, replacing any earlier table, because DataSet
                                     // table names must be unique.
-                                    docSet.Tables[3].TableName = (typeVA == TypeVAEnum.V ? @"attente" : @"attcalc$");
+                                    docSet.Tables[3].TableName = (typeVA == TypeVAEnum.Sale ? @"attente" : @"attcalc$");
                                     if (engineBilling.WorkingData.Tables.Contains(docSet.Tables[3].TableName)) {
                                         engineBilling.WorkingData.Tables.Remove(docSet.Tables[3].TableName);
                                     }
@@ -605,7 +605,7 @@ WHERE
                                     // its line breaks removed, then moves on to the next batch. It
                                     // does not count in the result.
                                     if (engineBilling.Save() == false) {
-                                        Dialogs.Stop((typeVA == TypeVAEnum.V ? _Divers.Iif_langue(Globals.Langue, @"Impossible de générer la facture, la facture n'a pas été enregistrée.", @"Billing impossible, billing not saved.", @"Imposible de generar factura, factura no guardada.") : _Divers.Iif_langue(Globals.Langue, @"Impossible de générer l'achat, l'achat n'a pas été enregistré.", @"Purchase impossible, purchase not saved.", @"Imposible de generar compra, compra no guardada.")) + String.Format(@"
+                                        Dialogs.Stop((typeVA == TypeVAEnum.Sale ? _Divers.Iif_langue(Globals.Langue, @"Impossible de générer la facture, la facture n'a pas été enregistrée.", @"Billing impossible, billing not saved.", @"Imposible de generar factura, factura no guardada.") : _Divers.Iif_langue(Globals.Langue, @"Impossible de générer l'achat, l'achat n'a pas été enregistré.", @"Purchase impossible, purchase not saved.", @"Imposible de generar compra, compra no guardada.")) + String.Format(@"
 Client : {0}
 
 {1}", auxiRow[@"AUXI_L"], (engineBilling.lastError != null ? engineBilling.lastError.Replace("\r", @"").Replace("\n", @"") : @"")));
@@ -658,7 +658,7 @@ Client : {0}
             // The history request spans the lowest to highest saved number. Numbers in that range
             // may also include documents that other sessions saved.
             if (nbOk >= 1) {
-                RennoRio.Forms.Billing.BillingForm.RefreshOpenForms((typeVA == TypeVAEnum.V ? RennoRio.Engine.Gescom.Billing.TypeVAPEnum.V : RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Purchase));
+                RennoRio.Forms.Billing.BillingForm.RefreshOpenForms((typeVA == TypeVAEnum.Sale ? RennoRio.Engine.Gescom.Billing.TypeVAPEnum.V : RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Purchase));
                 String reqName;
                 reqName = String.Format(@"Documents générés depuis le placedliv N°{0} (de {1} à {2} inclus) de type : {3}", MercatorApi.Api.UnquoteSql(askRet.SequencDest[@"AUXI_L"].ToString()), minSavedNumber, maxSavedNumber, typeVA.ToString().ToLower());
                 Globals.MainInstance.ShowHistAfterAutomaticProcedure(typeVA.ToString(), reqName, Convert.ToInt32(askRet.SequencDest[@"DO_DOCTYPE"]) != 1 || sig.FieldList.ContainsKey(sig.Letter1 + @"_RESSOURCE"), askRet.SequencDest[@"AUXI_L"].ToString());

@@ -55,7 +55,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 {
                     // The lookup table and column depend on the ledger, sales or purchase; the
                     // result is trimmed so a value of only spaces counts as blank.
-                    if (typeVA == TypeVAEnum.V ? xFunctions.xLookUpString(StringTable.StringPool.GetString(26582), StringTable.StringPool.GetString(31964), askRet.SequencOrig[StringTable.StringPool.GetString(611468)], StringTable.StringPool.GetString(31964)).TrimEnd((char[])null) == "" : xFunctions.xLookUpString(StringTable.StringPool.GetString(26589), StringTable.StringPool.GetString(31955), askRet.SequencOrig[StringTable.StringPool.GetString(611468)], StringTable.StringPool.GetString(31955)).TrimEnd((char[])null) == "")
+                    if (typeVA == TypeVAEnum.Sale ? xFunctions.xLookUpString(StringTable.StringPool.GetString(26582), StringTable.StringPool.GetString(31964), askRet.SequencOrig[StringTable.StringPool.GetString(611468)], StringTable.StringPool.GetString(31964)).TrimEnd((char[])null) == "" : xFunctions.xLookUpString(StringTable.StringPool.GetString(26589), StringTable.StringPool.GetString(31955), askRet.SequencOrig[StringTable.StringPool.GetString(611468)], StringTable.StringPool.GetString(31955)).TrimEnd((char[])null) == "")
                     {
                         Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(611487), StringTable.StringPool.GetString(611546), StringTable.StringPool.GetString(611623)));
                         return 0;
@@ -64,8 +64,8 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             }
             // The signaletic module follows the ledger: customers for sales, suppliers for
             // purchases.
-            SigBase sig = _SigsStatic.SigByModule(typeVA == TypeVAEnum.V ? _SigEnum.CLI : _SigEnum.FOU);
-            RennoRio.Engine.Gescom.Billing engine = typeVA == TypeVAEnum.V ? Globals.EngineBillingV : Globals.EngineBillingA;
+            SigBase sig = _SigsStatic.SigByModule(typeVA == TypeVAEnum.Sale ? _SigEnum.CLI : _SigEnum.FOU);
+            RennoRio.Engine.Gescom.Billing engine = typeVA == TypeVAEnum.Sale ? Globals.EngineBillingV : Globals.EngineBillingA;
             // Line amount handling applies only when both columns exist in the line structure;
             // otherwise lines are copied as they are.
             bool columnAmountLine = engine.FieldListLignes.ContainsKey(StringTable.StringPool.GetString(209553)) && engine.FieldListLignes.ContainsKey(StringTable.StringPool.GetString(611682));
@@ -90,7 +90,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 // With no common field left, updateBillingHeaderString stays null and no lock
                 // command is attached later.
                 if (stringbuilderActiveFields.Length > 0)
-                    updateBillingHeaderString = string.Format(StringTable.StringPool.GetString(611803), typeVA, stringbuilderActiveFields, typeVA == TypeVAEnum.V ? StringTable.StringPool.GetString(171931) : StringTable.StringPool.GetString(171924));
+                    updateBillingHeaderString = string.Format(StringTable.StringPool.GetString(611803), typeVA, stringbuilderActiveFields, typeVA == TypeVAEnum.Sale ? StringTable.StringPool.GetString(171931) : StringTable.StringPool.GetString(171924));
             }
             // The destination sequence filter is added only when the header has that column.
             if (engine.FieldListPieds.ContainsKey(StringTable.StringPool.GetString(151878)))
@@ -186,7 +186,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                         libelle.Append(StringTable.StringPool.GetString(614360));
                     if (Globals.ParamsMap[StringTable.StringPool.GetString(614403)] == StringTable.StringPool.GetString(10951))
                     {
-                        if (typeVA == TypeVAEnum.V)
+                        if (typeVA == TypeVAEnum.Sale)
                             libelle.Append(StringTable.StringPool.GetString(614424));
                         libelle.Append(StringTable.StringPool.GetString(614439));
                         // Up to nine indexed columns are added, each only when it exists in the
@@ -198,11 +198,11 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                                 libelle.Append(StringTable.StringPool.GetString(614483) + sIndex);
                         }
                     }
-                    if (typeVA == TypeVAEnum.V)
+                    if (typeVA == TypeVAEnum.Sale)
                         if (Globals.ParamsMap[StringTable.StringPool.GetString(614500)] != StringTable.StringPool.GetString(1878))
                             if (engine.FieldListPieds.ContainsKey(StringTable.StringPool.GetString(121846)))
                                 libelle.Append(StringTable.StringPool.GetString(614521));
-                    if (typeVA == TypeVAEnum.V && Globals.ParamsMap[StringTable.StringPool.GetString(614544)] != "")
+                    if (typeVA == TypeVAEnum.Sale && Globals.ParamsMap[StringTable.StringPool.GetString(614544)] != "")
                         libelle.Append(StringTable.StringPool.GetString(1280) + Globals.ParamsMap[StringTable.StringPool.GetString(614544)]);
                     else if (typeVA == TypeVAEnum.Purchase && Globals.ParamsMap[StringTable.StringPool.GetString(614565)] != "")
                         libelle.Append(StringTable.StringPool.GetString(1280) + Globals.ParamsMap[StringTable.StringPool.GetString(614565)]);
@@ -226,7 +226,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                     Api.TrimEndDataTable(ds1.Tables[0]);
                     // isPattern applies only to sales with that header column and decides whether
                     // a fifth result table is expected.
-                    bool isPattern = (typeVA == TypeVAEnum.V) && engine.FieldListPieds.ContainsKey(StringTable.StringPool.GetString(121846));
+                    bool isPattern = (typeVA == TypeVAEnum.Sale) && engine.FieldListPieds.ContainsKey(StringTable.StringPool.GetString(121846));
                     Progress.ProgressCreate(ds1.Tables[0].Rows.Count);
                     foreach (DataRow delivery in ds1.Tables[0].Rows)
                     {
@@ -239,7 +239,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                             StringTable.StringPool.GetString(616122) +
                             (isPattern ? StringTable.StringPool.GetString(617688) : "");
                         command.CommandText =
-                            string.Format(command.CommandText, connection.TempIdent, (typeVA == TypeVAEnum.V ? StringTable.StringPool.GetString(171931) : StringTable.StringPool.GetString(171924)), typeVA.ToString().ToLower(), Api.StrExtract(engine.InsertPiedsSql, StringTable.StringPool.GetString(140014), StringTable.StringPool.GetString(16911)), sig.Letter1.ToLower(), sig.FieldList.ContainsKey(sig.Letter1 + StringTable.StringPool.GetString(615132)) ? sig.Module.ToString().ToLower() + StringTable.StringPool.GetString(4744) + sig.Letter1.ToLower() + StringTable.StringPool.GetString(618082) : StringTable.StringPool.GetString(4747));
+                            string.Format(command.CommandText, connection.TempIdent, (typeVA == TypeVAEnum.Sale ? StringTable.StringPool.GetString(171931) : StringTable.StringPool.GetString(171924)), typeVA.ToString().ToLower(), Api.StrExtract(engine.InsertPiedsSql, StringTable.StringPool.GetString(140014), StringTable.StringPool.GetString(16911)), sig.Letter1.ToLower(), sig.FieldList.ContainsKey(sig.Letter1 + StringTable.StringPool.GetString(615132)) ? sig.Module.ToString().ToLower() + StringTable.StringPool.GetString(4744) + sig.Letter1.ToLower() + StringTable.StringPool.GetString(618082) : StringTable.StringPool.GetString(4747));
                         command.Parameters.Clear();
                         command.Parameters.Add(StringTable.StringPool.GetString(618101), SqlDbType.Char, 10).Value = delivery[StringTable.StringPool.GetString(360834)];
                         // The group key is binary(16) and picks the deliveries belonging to this
@@ -267,7 +267,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                                         continue;
                                     // The related record is renamed to the table name the engine
                                     // expects, replacing any copy already loaded.
-                                    delivd.Tables[3].TableName = typeVA == TypeVAEnum.V ? StringTable.StringPool.GetString(26582) : StringTable.StringPool.GetString(26589);
+                                    delivd.Tables[3].TableName = typeVA == TypeVAEnum.Sale ? StringTable.StringPool.GetString(26582) : StringTable.StringPool.GetString(26589);
                                     if (engine2.WorkingData.Tables.Contains(delivd.Tables[3].TableName))
                                         engine2.WorkingData.Tables.Remove(delivd.Tables[3].TableName);
                                     engine2.WorkingData.Tables.Add(delivd.Tables[3].Copy());
@@ -399,7 +399,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                                             if (!askRet.NoComment)
                                             {
                                                 int nIndex = engine2.AppendLine();
-                                                engine2.LIGNES.Rows[nIndex][StringTable.StringPool.GetString(4546)] = Api.Left(string.Format(StringTable.StringPool.GetString(618337), drwDeliv[StringTable.StringPool.GetString(23601)], drwDeliv[StringTable.StringPool.GetString(26560)], Convert.ToDateTime(drwDeliv[StringTable.StringPool.GetString(33195)]).ToShortDateString(), typeVA == TypeVAEnum.V ? (Globals.ParamsMap[StringTable.StringPool.GetString(618374)] == StringTable.StringPool.GetString(1878) ? StringTable.StringPool.GetString(5243) + drwDeliv[StringTable.StringPool.GetString(70131)].ToString() : "") : "", drwDeliv[StringTable.StringPool.GetString(30407)]), engine.FieldListLignes[StringTable.StringPool.GetString(136311)].Length);
+                                                engine2.LIGNES.Rows[nIndex][StringTable.StringPool.GetString(4546)] = Api.Left(string.Format(StringTable.StringPool.GetString(618337), drwDeliv[StringTable.StringPool.GetString(23601)], drwDeliv[StringTable.StringPool.GetString(26560)], Convert.ToDateTime(drwDeliv[StringTable.StringPool.GetString(33195)]).ToShortDateString(), typeVA == TypeVAEnum.Sale ? (Globals.ParamsMap[StringTable.StringPool.GetString(618374)] == StringTable.StringPool.GetString(1878) ? StringTable.StringPool.GetString(5243) + drwDeliv[StringTable.StringPool.GetString(70131)].ToString() : "") : "", drwDeliv[StringTable.StringPool.GetString(30407)]), engine.FieldListLignes[StringTable.StringPool.GetString(136311)].Length);
                                                 if (engine.FieldListLignes.ContainsKey(StringTable.StringPool.GetString(618395)))
                                                     engine2.LIGNES.Rows[nIndex][StringTable.StringPool.GetString(139253)] = drwDeliv[StringTable.StringPool.GetString(23601)].ToString().PadRight(5) + drwDeliv[StringTable.StringPool.GetString(26560)].ToString().PadLeft(10);
                                             }
@@ -521,7 +521,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                                     // invoice; that invoice is not counted.
                                     if (!engine2.Save())
                                     {
-                                        Dialogs.Stop((typeVA == TypeVAEnum.V ? _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(30987), StringTable.StringPool.GetString(603242), StringTable.StringPool.GetString(603253)) : _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(30970), StringTable.StringPool.GetString(137173), StringTable.StringPool.GetString(137196))) + string.Format(StringTable.StringPool.GetString(137219), delivery[StringTable.StringPool.GetString(360834)], engine2.lastError != null ? engine2.lastError.Replace(StringTable.StringPool.GetString(29929), "").Replace(StringTable.StringPool.GetString(29950), "") : ""));
+                                        Dialogs.Stop((typeVA == TypeVAEnum.Sale ? _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(30987), StringTable.StringPool.GetString(603242), StringTable.StringPool.GetString(603253)) : _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(30970), StringTable.StringPool.GetString(137173), StringTable.StringPool.GetString(137196))) + string.Format(StringTable.StringPool.GetString(137219), delivery[StringTable.StringPool.GetString(360834)], engine2.lastError != null ? engine2.lastError.Replace(StringTable.StringPool.GetString(29929), "").Replace(StringTable.StringPool.GetString(29950), "") : ""));
                                         continue;
                                     }
                                     nb++;
@@ -548,7 +548,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             // real numbers.
             if (nb >= 1)
             {
-                RennoRio.Forms.Billing.BillingForm.RefreshOpenForms(typeVA == TypeVAEnum.V ? RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Sale : RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Purchase);
+                RennoRio.Forms.Billing.BillingForm.RefreshOpenForms(typeVA == TypeVAEnum.Sale ? RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Sale : RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Purchase);
                 string selectString = string.Format(StringTable.StringPool.GetString(603266), Api.UnquoteSql(askRet.SequencDest[StringTable.StringPool.GetString(23601)].ToString()), idMin, idMax, typeVA.ToString().ToLower());
                 Globals.MainInstance.ShowHistAfterAutomaticProcedure(typeVA.ToString(), selectString, Convert.ToInt32(askRet.SequencDest[StringTable.StringPool.GetString(114931)]) != 1 || sig.FieldList.ContainsKey(sig.Letter1 + StringTable.StringPool.GetString(603426)), askRet.SequencDest[StringTable.StringPool.GetString(23601)].ToString());
             }

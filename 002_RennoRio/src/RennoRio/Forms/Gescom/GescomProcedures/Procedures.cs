@@ -26,7 +26,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
         {
             int i;
 
-            if (Globals.TorlevikNomSite == "CORDON 4.0" || !Globals.TorlevikOptions.Contains("/OPGEPRE"))
+            if (Globals.MercatorNomSite == "CORDON 4.0" || !Globals.MercatorOptions.Contains("/OPGEPRE"))
                 return;
 
             if (!_Divers.CloseAllFormsByType(typeof (Billing.BillingForm), "Ventes_FP")) return;
@@ -102,7 +102,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             // when the caller has not done them already.
             if (!AutomationOrEmbeddedSql)
             {
-                if (Globals.TorlevikNomSite == "CORDON 4.0" || !Globals.TorlevikOptions.Contains("/OPGEPRE"))
+                if (Globals.MercatorNomSite == "CORDON 4.0" || !Globals.MercatorOptions.Contains("/OPGEPRE"))
                     return 0;
 
                 if (!_Divers.CloseAllFormsByType(typeof(Billing.BillingForm), "Ventes_FP")) return 0;

@@ -216,7 +216,7 @@ namespace RennoRio.Forms.Sig.SigClasses
 			get { return sigTabItem.FlowDirection; }
 			set 
 			{
-				if (Globals.TorlevikVersion < 870)
+				if (Globals.MercatorVersion < 870)
 				{
 					sigTabItem.FlowDirection = FlowDirection.Inactive;
 				}

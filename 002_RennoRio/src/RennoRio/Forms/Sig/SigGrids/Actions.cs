@@ -57,7 +57,7 @@ namespace RennoRio.Forms.Sig.SigGrids
         internal static bool HasSigAccess(RennoRio.Sig.SigBase sigForm)
         {
             // Si le module des actions est activé
-            if (Globals.TorlevikOptions.IndexOf("ACTIONS") > -1)
+            if (Globals.MercatorOptions.IndexOf("ACTIONS") > -1)
             {
                 if (sigForm.FieldList.ContainsKey(sigForm.Letter1 + "Accueil"))
                 {

@@ -32,7 +32,7 @@ namespace RennoRio.Forms.Sig.SigGrids
         {
             // The panel requires the VR option and the G right, and is refused to users who also
             // hold VR.
-            if (Globals.TorlevikOptions.IndexOf("VR") > -1)
+            if (Globals.MercatorOptions.IndexOf("VR") > -1)
             {
                 if (Convert.ToBoolean(Globals.CurrentUser["G"]))
                     return !Convert.ToBoolean(Globals.CurrentUser["VR"]);

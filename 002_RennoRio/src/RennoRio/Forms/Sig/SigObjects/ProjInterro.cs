@@ -156,7 +156,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                     _Panel1.Controls.Add(_CheckBoxes[_Index]);
                 }
             }
-            if (Globals.TorlevikComptaAvailable)
+            if (Globals.MercatorComptaAvailable)
             {
                 if (MercatorApi.Api.ZfieldExists(MercatorApi.SqlTables.Facility.FACTURES, MercatorApi.SqlTables.SavedObjs.CHOMA))
                 {

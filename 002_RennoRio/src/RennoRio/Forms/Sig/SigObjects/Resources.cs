@@ -199,7 +199,7 @@ namespace RennoRio.Forms.Sig.SigObjects
         internal static bool HasLetterField(SigBase sig)
         {
             // True only when the option is enabled and the module has a RES_TYPE field.
-            return Globals.TorlevikOptions.IndexOf("[KEY_MILESTONE]") > -1 && sig.FieldList.ContainsKey(sig.Letter1 + "RES_TYPE");
+            return Globals.MercatorOptions.IndexOf("[KEY_MILESTONE]") > -1 && sig.FieldList.ContainsKey(sig.Letter1 + "RES_TYPE");
         }
 
         #region Ecriture du SIG

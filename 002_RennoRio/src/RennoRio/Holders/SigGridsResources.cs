@@ -1,0 +1,117 @@
+namespace RennoRio.Forms.Sig.SigGrids
+{
+    /// <summary>
+    /// Names and texts of the linked-articles grid (ArtLiens): a column, parameter or key name is its own
+    /// name; a header, SQL or format piece comes from the holder's text resource (absent, so null).
+    /// </summary>
+    internal static class SigGridsResources
+    {
+        internal const string ArtDecolle = nameof(ArtDecolle);
+        internal const string ArtEtoile = nameof(ArtEtoile);
+        internal const string ArtLiensArtSelectAluTempLien = nameof(ArtLiensArtSelectAluTempLien);
+        internal const string ArtLiensArtSelectAluTempLienAnnule = nameof(ArtLiensArtSelectAluTempLienAnnule);
+        internal const string ArtLiensArtSelectAluTempLienAsSelect = nameof(ArtLiensArtSelectAluTempLienAsSelect);
+        internal const string ArtLiensArtSelectAluTempLienInclus = nameof(ArtLiensArtSelectAluTempLienInclus);
+        internal const string ArtLiensArtSelectAluTempLienInsert = nameof(ArtLiensArtSelectAluTempLienInsert);
+        internal const string ArtLiensArtSelectAluTempLienModifPrix = nameof(ArtLiensArtSelectAluTempLienModifPrix);
+        internal const string ArtLiensArtSelectAluTempLienModifQte = nameof(ArtLiensArtSelectAluTempLienModifQte);
+        internal const string ArtLiensArtSelectAluTempLienSuppr = nameof(ArtLiensArtSelectAluTempLienSuppr);
+        internal const string ArtLiensArtTempLienAsSelect = nameof(ArtLiensArtTempLienAsSelect);
+        internal const string ArtLiensBloqueModifPrix = nameof(ArtLiensBloqueModifPrix);
+        internal const string ArtLiensBloqueModifQte = nameof(ArtLiensBloqueModifQte);
+        internal const string ArtLiensButtonOpenName = nameof(ArtLiensButtonOpenName);
+        internal const string ArtLiensCode = nameof(ArtLiensCode);
+        internal const string ArtLiensCodeUpper = nameof(ArtLiensCodeUpper);
+        internal const string ArtLiensColAnnule = nameof(ArtLiensColAnnule);
+        internal const string ArtLiensColAnnuleDecolle = nameof(ArtLiensColAnnuleDecolle);
+        internal const string ArtLiensColAnnuleEtoile = nameof(ArtLiensColAnnuleEtoile);
+        internal const string ArtLiensColLink = nameof(ArtLiensColLink);
+        internal const string ArtLiensColOptAdv = nameof(ArtLiensColOptAdv);
+        internal const string ArtLiensColOptAdvDecolle = nameof(ArtLiensColOptAdvDecolle);
+        internal const string ArtLiensColOptAdvEtoile = nameof(ArtLiensColOptAdvEtoile);
+        internal const string ArtLiensColTempLien = nameof(ArtLiensColTempLien);
+        internal const string ArtLiensColTempLienDecolle = nameof(ArtLiensColTempLienDecolle);
+        internal const string ArtLiensColTempLienEtoile = nameof(ArtLiensColTempLienEtoile);
+        internal const string ArtLiensDecMonnaieNum = nameof(ArtLiensDecMonnaieNum);
+        internal const string ArtLiensDes = nameof(ArtLiensDes);
+        internal const string ArtLiensDesHeader = nameof(ArtLiensDesHeader);
+        internal const string ArtLiensDesc = nameof(ArtLiensDesc);
+        internal const string ArtLiensId = nameof(ArtLiensId);
+        internal const string ArtLiensIsDeleted = nameof(ArtLiensIsDeleted);
+        internal const string ArtLiensKeyFor2digit = nameof(ArtLiensKeyFor2digit);
+        internal const string ArtLiensKeyPrixNum = nameof(ArtLiensKeyPrixNum);
+        internal const string ArtLiensMethodCost = nameof(ArtLiensMethodCost);
+        internal const string ArtLiensModuleId = nameof(ArtLiensModuleId);
+        internal const string ArtLiensModuleIdM = nameof(ArtLiensModuleIdM);
+        internal const string ArtLiensModuleOptAdv = nameof(ArtLiensModuleOptAdv);
+        internal const string ArtLiensParamTarif = nameof(ArtLiensParamTarif);
+        internal const string ArtLiensPoidsC = nameof(ArtLiensPoidsC);
+        internal const string ArtLiensPrixTTC = nameof(ArtLiensPrixTTC);
+        internal const string ArtLiensPrixTTCUpper = nameof(ArtLiensPrixTTCUpper);
+        internal const string ArtLiensPrixXArt = nameof(ArtLiensPrixXArt);
+        internal const string ArtLiensQStd = nameof(ArtLiensQStd);
+        internal const string ArtLiensSelectPrixTarifValNum = nameof(ArtLiensSelectPrixTarifValNum);
+        internal const string ArtLiensStockCode = nameof(ArtLiensStockCode);
+        internal const string ArtLiensTypeModule = nameof(ArtLiensTypeModule);
+        internal const string ArtLiensWording = nameof(ArtLiensWording);
+        internal const string ArtsArtMod = nameof(ArtsArtMod);
+        internal const string ArtsArtModAnn = nameof(ArtsArtModAnn);
+        internal const string ArtsArtModArt = nameof(ArtsArtModArt);
+        internal const string ArtsArtModModPrix = nameof(ArtsArtModModPrix);
+        internal const string ArtsArtModModQte = nameof(ArtsArtModModQte);
+        internal const string ArtsArtPModInsert = nameof(ArtsArtPModInsert);
+        internal const string ArtsArtStock = nameof(ArtsArtStock);
+        internal static string _0 => HolderTexts.Get(typeof(SigGridsResources), nameof(_0));
+        internal static string ArtLiensA_at => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensA_at));
+        internal static string ArtLiensBasePrix => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensBasePrix));
+        internal static string ArtLiensCancelled => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensCancelled));
+        internal static string ArtLiensCodeQuote_Art_code => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensCodeQuote_Art_code));
+        internal static string ArtLiensCodeQuote_Code => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensCodeQuote_Code));
+        internal static string ArtLiensCommaSpace => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensCommaSpace));
+        internal static string ArtLiensDeleted => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensDeleted));
+        internal static string ArtLiensDesQteStdFr => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensDesQteStdFr));
+        internal static string ArtLiensDesStdQteEn => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensDesStdQteEn));
+        internal static string ArtLiensDisplayCho => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensDisplayCho));
+        internal static string ArtLiensDisplayDefault => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensDisplayDefault));
+        internal static string ArtLiensFrom => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensFrom));
+        internal static string ArtLiensFromProduitPrix => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensFromProduitPrix));
+        internal static string ArtLiensHeaderPriceVATEn => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensHeaderPriceVATEn));
+        internal static string ArtLiensHeaderPrixTTCDe => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensHeaderPrixTTCDe));
+        internal static string ArtLiensHeaderPrixTTCFr => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensHeaderPrixTTCFr));
+        internal static string ArtLiensIncluded => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensIncluded));
+        internal static string ArtLiensInserted => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensInserted));
+        internal static string ArtLiensLibPrixBbp => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensLibPrixBbp));
+        internal static string ArtLiensLibPrixMin => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensLibPrixMin));
+        internal static string ArtLiensMinValueString => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensMinValueString));
+        internal static string ArtLiensModifPrice => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensModifPrice));
+        internal static string ArtLiensModifQty => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensModifQty));
+        internal static string ArtLiensNoMarkup => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensNoMarkup));
+        internal static string ArtLiensOptAdvHeader => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensOptAdvHeader));
+        internal static string ArtLiensOptional => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensOptional));
+        internal static string ArtLiensOrderByEnum => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensOrderByEnum));
+        internal static string ArtLiensParamOn => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensParamOn));
+        internal static string ArtLiensPriceTierMin => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensPriceTierMin));
+        internal static string ArtLiensPrixFlag => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensPrixFlag));
+        internal static string ArtLiensQ_question => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensQ_question));
+        internal static string ArtLiensRef => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensRef));
+        internal static string ArtLiensSelectFromProduit_Art_code => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensSelectFromProduit_Art_code));
+        internal static string ArtLiensSelectMntTtcprixPrxTarifMonnaieNum => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensSelectMntTtcprixPrxTarifMonnaieNum));
+        internal static string ArtLiensSelectPrixArt => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensSelectPrixArt));
+        internal static string ArtLiensSepSql => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensSepSql));
+        internal static string ArtLiensSpaceAndOpenParenth => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensSpaceAndOpenParenth));
+        internal static string ArtLiensSpaceCloseParenth => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensSpaceCloseParenth));
+        internal static string ArtLiensSpaceOrSpace => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensSpaceOrSpace));
+        internal static string ArtLiensSpacePSpace => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensSpacePSpace));
+        internal static string ArtLiensUnionSelectFromProduit_LibTichesLiensProduit => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensUnionSelectFromProduit_LibTichesLiensProduit));
+        internal static string ArtLiensWhereModuleLigne => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensWhereModuleLigne));
+        internal static string ArtLiensWordingEn => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensWordingEn));
+        internal static string ArtLiensWordingFr => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensWordingFr));
+        internal static string ArtLiensWriteArtLienClose => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensWriteArtLienClose));
+        internal static string ArtLiensWriteDeleteArtLien => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensWriteDeleteArtLien));
+        internal static string ArtLiensWriteInsertIntoArtLien => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensWriteInsertIntoArtLien));
+        internal static string ArtLiensWriteProfValueQ => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensWriteProfValueQ));
+        internal static string ArtLiensWxc_BC => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensWxc_BC));
+        internal static string ArtLiensZeroPrix => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensZeroPrix));
+        internal static string ArtLiensZeroValueString => HolderTexts.Get(typeof(SigGridsResources), nameof(ArtLiensZeroValueString));
+    }
+}

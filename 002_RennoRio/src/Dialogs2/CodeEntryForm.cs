@@ -52,7 +52,7 @@ namespace Dialogs2
 			InitializeComponent();
 
 			cancelButton.Text = Api.Iif_langue(Globals.Langue, 1) ;
-			iconPictureBox.Image = _Divers.c57d747b2d38fd7b4e9f3561af7434a67(MessageBoxIcon.Question) ;
+			iconPictureBox.Image = _Divers.GetSystemImage(MessageBoxIcon.Question) ;
 
 			PromptPanel.Text = _Divers.Iif_langue(Globals.Langue, "Veuillez entrer le [N°INSEE]", "Enter the [INSEE N°]", "Por favor entre el [N°INSEE]") ;
 			codeLabel.Text = "["+_Divers.Iif_langue(Globals.Langue, "N°INSEE", "INSEE N°", "N°INSEE") + "]" ;

@@ -31,7 +31,7 @@ namespace Dialogs2 {
 				InitializeComponent();
 				
 				cancelButton.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);//Annuler
-				iconPictureBox.Image = _Divers.c57d747b2d38fd7b4e9f3561af7434a67(MessageBoxIcon.Question); 
+				iconPictureBox.Image = _Divers.GetSystemImage(MessageBoxIcon.Question); 
 				messagePanel.Text = _Divers.Iif_langue(Globals.Langue, @"Saisissez la valeur de la dénomination de l'état de santé de la personne ainsi que l'élément de santé associé à cette dénomination si cela vous paraît nécessaire.", @"Enter the value of the designation of the state of health of the person as well as the element of health associated with this designation if it seems necessary.", @"");
 				valueLabel.Text = " * " + _Divers.Iif_langue(Globals.Langue, @"Dénomination", @"Designation", @"").Replace("*I", Globals.Langue+"");
 				moduleLabel.Text = " * " + _Divers.Iif_langue(Globals.Langue, @"Elément de santé", @"Element of health", @"")+"";

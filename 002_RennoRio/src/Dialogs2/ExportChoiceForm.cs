@@ -142,7 +142,7 @@ namespace Dialogs2
             this.Text = caption;
             this.headerPanel.Text = message;
             if ((icon != System.Windows.Forms.MessageBoxIcon.None)) {
-                this.iconPictureBox.Image = RennoRio._Divers.GetIconImage(icon);
+                this.iconPictureBox.Image = RennoRio._Divers.GetSystemImage(icon);
             }
             else {
                 // With no icon the picture box is hidden as well as cleared, so no empty square is

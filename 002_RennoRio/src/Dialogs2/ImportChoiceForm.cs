@@ -222,7 +222,7 @@ namespace Dialogs2
 			// With no icon, the picture box is hidden rather than left as an empty square.
 			if (icon != System.Windows.Forms.MessageBoxIcon.None)
 			{
-				IconPictureBox.Image = RennoRio._Divers.c57d747b2d38fd7b4e9f3561af7434a67(icon);
+				IconPictureBox.Image = RennoRio._Divers.GetSystemImage(icon);
 			}
 			else
 			{

@@ -26,7 +26,7 @@ namespace Dialogs2
 			InitializeComponent();
 
 			buttonX1.Text = Api.Iif_langue(Globals.Langue, 1);
-			pic.Image = _Divers.GetMessageBoxIcon(MessageBoxIcon.Question);
+			pic.Image = _Divers.GetSystemImage(MessageBoxIcon.Question);
 
 			panelExCaption.Text = _Divers.Iif_langue(Globals.Langue, Php.S_BACKUP_PASSWORD, Php.S_BACKUP_PASSWORD_SAVE, Php.S_BACKUP_PASSWORD_LOAD);
 			labelXPassword.Text = Php.S_WALLET + _Divers.Iif_langue(Globals.Langue, Php.S_MASTERPASSWORD, Php.S_MASTERPASSWORD, Php.S_MASTERPASSWORD);

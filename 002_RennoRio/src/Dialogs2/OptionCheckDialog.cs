@@ -73,13 +73,13 @@ namespace Dialogs2
                 OptionCheckBox.Checked = Globals.OptionsValue.Contains("Affichages");
             }
             
-            // Add-ins are called only if Customizer2 implements the load interface. This runs
+            // Add-ins are called only if Customizer implements the load interface. This runs
             // after the checkbox state is set, so an add-in can override it.
-            if (Globals.MainInstance.Customizer2 != null)
-                if (Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IDialogLoadCustomizer)
+            if (Globals.MainInstance.Customizer != null)
+                if (Globals.MainInstance.Customizer is RennoRio.ICustomizers.IDialogLoadCustomizer)
                 {
                     RennoRio.ICustomizers.IDialogLoadCustomizer iglod = (RennoRio.ICustomizers.IDialogLoadCustomizer)
-                            Globals.MainInstance.Customizer2;
+                            Globals.MainInstance.Customizer;
                     iglod.DialogLoadCustomize(this);
                 }
         }
@@ -94,11 +94,11 @@ namespace Dialogs2
         void FormulaireDialogerOuvert_FormClosed(object sender, FormClosedEventArgs e)
         {
             // Closing notifies only a customizer that implements the closed interface.
-            if (Globals.MainInstance.Customizer2 != null)
-                if (Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IDialogClosedCustomizer)
+            if (Globals.MainInstance.Customizer != null)
+                if (Globals.MainInstance.Customizer is RennoRio.ICustomizers.IDialogClosedCustomizer)
                 {
                     RennoRio.ICustomizers.IDialogClosedCustomizer iglod = (RennoRio.ICustomizers.IDialogClosedCustomizer)
-                            Globals.MainInstance.Customizer2;
+                            Globals.MainInstance.Customizer;
                     iglod.DialogClosedCustomize(this);
                 }
 

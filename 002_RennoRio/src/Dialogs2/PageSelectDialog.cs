@@ -73,7 +73,7 @@ namespace Dialogs2 {
         private void PageSelectDialog_Load(object sender, EventArgs e) {
             this.Top = 80;
             // Height fills the screen minus 80 pixels top and bottom, matching Top = 80.
-            this.Height = (RennoRio._Divers.c28cb7fe462ec39a771d312716929a065().Height - 160);
+            this.Height = (RennoRio._Divers.GetWorkingArea().Height - 160);
             // Traite la modif de taille des colonnes en charge pour Win7
             this.pageList.Columns[0].Width = 80;
             this.pageList.Columns[1].Width = (this.pageList.Width - 10) - 80;

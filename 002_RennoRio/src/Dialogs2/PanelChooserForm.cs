@@ -120,7 +120,7 @@ namespace Dialogs2 {
 			this.cancelButton.Text = Api.Iif_langue(Globals.Langue, 1);
 			// This button closes with DialogResult.No, which callers can tell apart from Cancel.
 			this.noButton.Text = _Divers.Iif_langue(Globals.Langue, "A&nnuler", "A&nnuler", "N&uevo");
-			this.iconPictureBox.Image = _Divers.GetMessageBoxIconImage(System.Windows.Forms.MessageBoxIcon.Question);
+			this.iconPictureBox.Image = _Divers.GetSystemImage(System.Windows.Forms.MessageBoxIcon.Question);
 			this.messagePanel.Text = _Divers.Iif_langue(Globals.Langue, "Veuillez choisir dans quelle catégorie ou dans quel regroupement calculer les indicateurs.",
 																						    "Please choose in what category or merger calculate the indicators.",
 																						    "Seleccione en que categoria o agrupamiento calcular los indicadores.");

@@ -24,7 +24,7 @@ namespace Dialogs2
             this.optionsByNumber = definitions;
             this.InitializeComponent();
             this.btnCancel.Text = Api.Iif_langue(Globals.Langue, 1);
-            this.pbxIcon.Image = _Divers.GetIconImage(MessageBoxIcon.Question);
+            this.pbxIcon.Image = _Divers.GetSystemImage(MessageBoxIcon.Question);
             this.pnlTitle.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(1436823), StringPool.GetString(1436823), StringPool.GetString(1436866));
             this.btnDelete.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(21518), StringPool.GetString(21531), StringPool.GetString(21499));
         }

@@ -38,7 +38,7 @@ namespace Dialogs2 {
 			this.pimType = type;
 			this.InitializeComponent();
 			((Control)this.buttonLocalConfig).Text = Api.Iif_langue(Globals.Langue, 1);
-			this.PictureBox1.Image = RennoRio._Divers.GetMessageBoxIconImage(MessageBoxIcon.Question);
+			this.PictureBox1.Image = RennoRio._Divers.GetSystemImage(MessageBoxIcon.Question);
 			((Control)this.m_MainPanel).Text = RennoRio._Divers.Iif_langue(Globals.Langue, StringPool.GetString(120329), StringPool.GetString(120358), StringPool.GetString(120385));
 		}
 		

@@ -67,7 +67,7 @@ namespace Dialogs2
 			InitializeComponent();
 
             cancelButton.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);
-            iconPicture.Image = _Divers.GetIconImage(MessageBoxIcon.Question);
+            iconPicture.Image = _Divers.GetSystemImage(MessageBoxIcon.Question);
             titlePanel.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(1648632), StringPool.GetString(1648673), StringPool.GetString(1648716));
             frequencyGroup.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(578317), StringPool.GetString(578336), StringPool.GetString(577974));
             detailsGroup.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(578294), StringPool.GetString(578357), StringPool.GetString(577932));

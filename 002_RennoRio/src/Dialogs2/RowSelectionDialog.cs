@@ -37,7 +37,7 @@ namespace Dialogs2
 			//---
 			buttonCancel.Text = Api.Iif_langue( Globals.Langue, 1 );
 
-			pictureBox.Image = _Divers._MessageBoxIcon2Bitmap( MessageBoxIcon.Question );
+			pictureBox.Image = _Divers.GetSystemImage( MessageBoxIcon.Question );
 			panelEx.Text = _Divers.Iif_langue( Globals.Langue, "Veuillez sélectionner ci-dessous les années incluses dans l'opération que vous envisagez d'effectuer.", "Please select below the years included in the operation you are considering performing.", "Por favor, seleccione a continuación, los años incluidos en la operación que estás a punto de realizar.");
 		}
 

@@ -23,7 +23,7 @@ namespace Dialogs2
             InitializeComponent();
 
             cmdMakeAFilterClose.Text = MercatorApi.Api.Iif_langue(RennoRio.Globals.Langue, 1);
-            pctIcon.Image = RennoRio._Divers.GetIconImage(MessageBoxIcon.Question);
+            pctIcon.Image = RennoRio._Divers.GetSystemImage(MessageBoxIcon.Question);
             paMakeAFilter.Text = RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(1488235), StringPool.GetString(1488270), StringPool.GetString(1488307));
             lblQuery.Text = "д" + RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(876874), StringPool.GetString(876897), StringPool.GetString(876859));
             lblFilter.Text = "д" + RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(1178627), StringPool.GetString(1178640), StringPool.GetString(1178616));

@@ -5,6 +5,7 @@ using System.IO;
 using System.Data;
 using MercatorApi;
 using MercatorTunnel;
+using Global = Microsoft.VisualBasic.Constants;
 using System.Data.SqlClient;
 
 namespace RennoRio

@@ -21,7 +21,7 @@ namespace RennoRio
    /// code in this assembly; callers outside read them through the get-only properties, so a value
    /// only changes when this assembly changes it.
    /// </summary>
-   public static class Globals {
+   public static partial class Globals {
       static internal Main MainInstance = null;
       static internal RunningPartEnum RunningPartValue = RunningPartEnum.Starter;
       static internal IntPtr ScreenHandle = IntPtr.Zero;

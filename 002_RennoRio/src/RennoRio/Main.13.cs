@@ -309,7 +309,7 @@ namespace RennoRio
                             using (Dialogs2.CountdownForm facTrainingInfo =
                                 new Dialogs2.CountdownForm(failedAttempts))
                             {
-                                DialogResult dr = facTrainingInfo.ShowDialog(Globals.topForm);
+                                DialogResult dr = facTrainingInfo.ShowDialog(Globals.iw);
                             }
                         }
                         b = false;

@@ -96,7 +96,7 @@ namespace RennoRio {
 			InventoryForm frm = new InventoryForm(type, RennoRio.Forms.Inventory.InventoryClasses.InventoryFormMode.Param, null, null);
 			// Param-mode forms hide their bottom bar.
 			frm.bottomBar.Visible = false;
-			frm.Show(Globals.MainWindow);
+			frm.Show(Globals.iw);
 		}
 		#endregion ShowInventoryParam
 		
@@ -168,7 +168,7 @@ namespace RennoRio {
 			}
 			
 			TransferForm frm = new TransferForm(type, RennoRio.Forms.Transfer.TransferClasses.TransferFormMode.Normal, engine, uniqueIdForNextPrev);
-			frm.Show(Globals.MainWindow);
+			frm.Show(Globals.iw);
 			// AcceptChanges runs after the form is shown, so the "select" flags set above, and any
 			// changes the form makes while loading, are not seen as pending edits of the document.
 			engine.DocumentData.AcceptChanges();
@@ -270,7 +270,7 @@ namespace RennoRio {
 		internal void OpenTransferParamForm(int type) {
 			TransferForm frm = new TransferForm(type, RennoRio.Forms.Transfer.TransferClasses.TransferFormMode.Param, null, null);
 			frm.bottomBar.Visible = false;
-			frm.Show(Globals.MainWindow);
+			frm.Show(Globals.iw);
 		}
 		#endregion ShowTransferParam
 		
@@ -318,7 +318,7 @@ namespace RennoRio {
 		private TransferForm OpenTransferForm(int type, TransferEngine engine, bool supplierDelivery) {
 			
 			TransferForm frm = new TransferForm(type, RennoRio.Forms.Transfer.TransferClasses.TransferFormMode.Normal, engine, null);
-			frm.Show(Globals.MainWindow);
+			frm.Show(Globals.iw);
 			return frm;
 		}
 
@@ -519,7 +519,7 @@ namespace RennoRio {
 			// Substring(1) drops the first character of the template id and throws if the id is
 			// empty.
 			ActionForm frm = new ActionForm(id_actempl.Substring(1), RennoRio.Forms.Action.ActionClasses.ActionFormMode.Normal, engine, null);
-			frm.Show(Globals.MainWindow);
+			frm.Show(Globals.iw);
 			return frm;
 			
 		}
@@ -623,7 +623,7 @@ namespace RennoRio {
 			ActionEngine engine = ActionEngine.CreateFromTemplate(module, null, id_actempl, null, ActionEngine.ContextEnum.UserInterface);
 			if(engine.DataContent == null) return;
 			ActionForm frm = new ActionForm(id_actempl.Substring(1), RennoRio.Forms.Action.ActionClasses.ActionFormMode.Normal, engine, null);
-			frm.Show(Globals.MainWindow);
+			frm.Show(Globals.iw);
 		}
 		#endregion ShowActionForGenerate
 

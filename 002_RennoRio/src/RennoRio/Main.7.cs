@@ -273,7 +273,7 @@ namespace RennoRio {
 			}
 			if(LoginMode != LoginModeEnum.InSequenceV && LoginMode != LoginModeEnum.InSequenceA && LoginMode != LoginModeEnum.OpenCashDrawer) {
 				if (Globals.FlagTwelve == true) {
-					string stmd5 = Api.Xsha1(Globals.UserIdValue.PadRight(10) + StrTab.id_dept + Globals.PosteIdValue + (Globals.FlagSixtyOne ? StrTab.id_cisoc : "") + StrTab.UMD5_salt + Globals.LegacyVersionValue);
+					string stmd5 = Api.Xsha1(Globals.UserIdValue.PadRight(10) + StrTab.id_dept + Globals.MultiOptions + (Globals.FlagSixtyOne ? StrTab.id_cisoc : "") + StrTab.UMD5_salt + Globals.LegacyVersionValue);
 					PleaseLoginAutoLogUser = stmd5;
 				} else {
 					string stmd5 = Api.Xsha1(Globals.UserIdValue.PadRight(10) + StrTab.id_dept + Globals.OptionsValue + ((int)Globals.ApplicationKind == 0 ? StrTab.id_cisoc : "") + StrTab.UMD5_salt + Globals.LegacyVersionValue);

@@ -39,6 +39,7 @@ namespace RennoRio
             Globals.FlagEighteen = commonDev;
 
             Globals.MultiOptions = multiOptions;
+            Globals.FiduVersionValue = multiVersionString;
 
             Globals.IsSqlAzureFlag = sqlAzure;
             if (sqlAzure)

@@ -79,28 +79,26 @@ namespace MercatorController
             return o == DBNull.Value ? null : o;
         }
 
-        public static string xLookUpString(string table, string field, object value, string keyField)
+        public static string xLookUpString(string table, string field, object value, string keyField, string filter = "")
         {
-            return Convert.ToString(xLookUp(table, field, value, keyField), CultureInfo.InvariantCulture) ?? "";
+            return Convert.ToString(xLookUp(table, field, value, keyField, filter), CultureInfo.InvariantCulture) ?? "";
         }
 
-        /// <param name="notFoundMessage">put in LastErrorXLookUp when no row is found</param>
-        public static int xLookUpInt(string table, string field, object value, string keyField, string notFoundMessage = "")
+        public static int xLookUpInt(string table, string field, object value, string keyField, string filter = "")
         {
-            object o = xLookUp(table, field, value, keyField);
-            if (o == null && LastErrorXLookUp == "" && !string.IsNullOrEmpty(notFoundMessage)) LastErrorXLookUp = notFoundMessage;
+            object o = xLookUp(table, field, value, keyField, filter);
             return o == null ? 0 : Convert.ToInt32(o, CultureInfo.InvariantCulture);
         }
 
-        public static bool xLookUpBool(string table, string field, object value, string keyField)
+        public static bool xLookUpBool(string table, string field, object value, string keyField, string filter = "")
         {
-            object o = xLookUp(table, field, value, keyField);
+            object o = xLookUp(table, field, value, keyField, filter);
             return o != null && Convert.ToBoolean(o, CultureInfo.InvariantCulture);
         }
 
-        public static double xLookUpDouble(string table, string field, object value, string keyField)
+        public static double xLookUpDouble(string table, string field, object value, string keyField, string filter = "")
         {
-            object o = xLookUp(table, field, value, keyField);
+            object o = xLookUp(table, field, value, keyField, filter);
             return o == null ? 0 : Convert.ToDouble(o, CultureInfo.InvariantCulture);
         }
         #endregion
@@ -160,8 +158,12 @@ namespace MercatorController
             return xLookUpString(table, l + "_NOM", id, l + "_ID");
         }
 
-        /// <summary>Designation of an article.</summary>
-        public static string xDesign(string id) { return xLookUpString("STOCK", "S_MODELE", id, "S_ID"); }
+        /// <summary>Designation of an article, in the given language (S_MODELE + language) when it has one.</summary>
+        public static string xDesign(string id, string langue = "")
+        {
+            string s = langue == "" ? "" : xLookUpString("STOCK", "S_MODELE" + langue, id, "S_ID");
+            return s.Trim() != "" ? s : xLookUpString("STOCK", "S_MODELE", id, "S_ID");
+        }
 
         public static string xUser(string id) { return xLookUpString("USERS", "NOM", id, "ID"); }
 

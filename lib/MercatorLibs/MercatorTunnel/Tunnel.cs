@@ -29,7 +29,7 @@ namespace MercatorTunnel
         public Tunnel(object host, bool createThreadForm, IntPtr uiThreadId) : this(host)
         {
             UiThreadId = uiThreadId;
-            if (createThreadForm) ThreadForm.ToString();
+            if (createThreadForm) _ = ThreadForm;
         }
 
         public IntPtr UiThreadId { get; }
@@ -63,19 +63,28 @@ namespace MercatorTunnel
 
         public void DoCmd(string command)
         {
-            if (UseBeginInvoke)
-            {
-                UseBeginInvoke = false;
-                ThreadForm.BeginInvoke(new Action<string>(DoCmd), command);
-                return;
-            }
-            Call("DoCmd", command);
+            DoCmd(command, UseBeginInvoke);
         }
 
-        public void DoCmd(string command, bool useBeginInvoke)
+        /// <param name="useBeginInvoke">queue the command on the UI thread instead of running it at once</param>
+        /// <param name="ignoreErrors">an error of the host while running the command is not raised</param>
+        public void DoCmd(string command, bool useBeginInvoke, bool ignoreErrors = false)
         {
-            UseBeginInvoke = useBeginInvoke;
-            DoCmd(command);
+            UseBeginInvoke = false;
+            Action run = () =>
+            {
+                try
+                {
+                    Call("DoCmd", command);
+                }
+                catch (Exception) when (ignoreErrors)
+                {
+                }
+            };
+            if (useBeginInvoke)
+                ThreadForm.BeginInvoke(run);
+            else
+                run();
         }
 
         /// <summary>
@@ -90,8 +99,7 @@ namespace MercatorTunnel
                 DoCmd(timerName + ".Enabled = .T.");
                 return;
             }
-            UseBeginInvoke = true;
-            DoCmd(command);
+            DoCmd(command, true);
         }
 
         public object Eval(string expression)

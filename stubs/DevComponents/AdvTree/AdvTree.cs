@@ -207,7 +207,7 @@ namespace DevComponents.AdvTree
             }
             AutoScrollMinSize = new Size(ColumnLeft(Columns.Count), y);
             // Hosted controls of collapsed or removed nodes are hidden.
-            foreach (Control c in Controls) if (!placed.Contains(c) && c.Visible) c.Visible = false;
+            foreach (Control c in Controls) if (!placed.Contains(c) && c.Visible && c != _editor) c.Visible = false;
         }
 
         private Node NodeAt(Point p, out bool onExpand, out bool onCheck)
@@ -258,6 +258,37 @@ namespace DevComponents.AdvTree
         {
             base.OnKeyDown(e);
             if (_selectedNode != null) _selectedNode.OnKeyDown(e);
+            if (e.KeyCode == Keys.F2 && !e.Handled && _selectedNode != null) BeginCellEdit(_selectedNode.Cells[0]);
+        }
+
+        // In-place editing (F2) of an editable cell in a text box laid over it; Enter or leaving keeps the text, Escape drops it.
+        private TextBox _editor;
+
+        private void BeginCellEdit(Cell cell)
+        {
+            Node n = cell.Parent;
+            int row = _rows.IndexOf(n);
+            if (!CellEdit || !cell.Editable || !n.Editable || row < 0) return;
+            int i = n.Cells.IndexOf(cell);
+            int left = i == 0 ? n.Level * Indent + ExpandWidth + (n.CheckBoxVisible ? 14 : 0) : ColumnLeft(i);
+            int width = Columns.Count > i ? ColumnLeft(i + 1) - left : Width - left;
+            var box = new TextBox { Text = cell.Text, Bounds = new Rectangle(left + AutoScrollPosition.X, HeaderHeight + row * RowHeight + AutoScrollPosition.Y, Math.Max(width, 40), RowHeight) };
+            OnPrepareCellEditorControl(new PrepareCellEditorEventArgs(cell, box));
+            Action<bool> end = keep =>
+            {
+                if (_editor != box) return;
+                _editor = null;
+                if (keep) cell.Text = box.Text;
+                Controls.Remove(box);
+                box.Dispose();
+                Focus();
+            };
+            box.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape) { e.Handled = e.SuppressKeyPress = true; end(e.KeyCode == Keys.Enter); } };
+            box.Leave += (s, e) => end(true);
+            _editor = box;
+            Controls.Add(box);
+            box.Focus();
+            box.SelectAll();
         }
 
         // Node drag and drop inside the tree: a dragged node is dropped as the last child of the node under the mouse

@@ -9,6 +9,7 @@ namespace DevComponents.DotNetBar.Controls
     {
         void System.ComponentModel.ISupportInitialize.BeginInit() { }
         void System.ComponentModel.ISupportInitialize.EndInit() { }
+
         private string _displayMembers = "";
 
         public eDotNetBarStyle Style { get; set; }

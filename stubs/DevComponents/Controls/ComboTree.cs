@@ -13,6 +13,7 @@ namespace DevComponents.DotNetBar.Controls
     {
         void System.ComponentModel.ISupportInitialize.BeginInit() { }
         void System.ComponentModel.ISupportInitialize.EndInit() { }
+
         private object _dataSource;
         private string _displayMembers = "";
         private string _valueMember = "";

@@ -10,6 +10,7 @@ namespace DevComponents.DotNetBar.Controls
     {
         void System.ComponentModel.ISupportInitialize.BeginInit() { }
         void System.ComponentModel.ISupportInitialize.EndInit() { }
+
         public TextBoxX()
         {
             Border = new ElementStyle();

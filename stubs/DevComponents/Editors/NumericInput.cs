@@ -9,8 +9,6 @@ namespace DevComponents.Editors
 {
     public abstract class NumericInputBase : TextBox, ISupportInitialize
     {
-        public void BeginInit() { }
-        public void EndInit() { }
         private bool _showingValue;
 
         protected NumericInputBase()
@@ -36,6 +34,8 @@ namespace DevComponents.Editors
         private string _displayFormat = "";
         public abstract object ValueObject { get; set; }
         public bool IsEmpty { get { return ValueObject == null; } }
+        public void BeginInit() { }
+        public void EndInit() { }
 
         public event EventHandler ValueChanged;
         public event EventHandler ButtonClearClick;
@@ -45,6 +45,7 @@ namespace DevComponents.Editors
         protected virtual void OnValueChanged(EventArgs e) { ValueChanged?.Invoke(this, e); }
         protected virtual void OnButtonClearClick(EventArgs e) { ButtonClearClick?.Invoke(this, e); }
         protected virtual void OnButtonCustomClick(EventArgs e) { ButtonCustomClick?.Invoke(this, e); }
+        protected virtual void OnButtonCustom2Click(EventArgs e) { ButtonCustom2Click?.Invoke(this, e); }
 
         // The inner buttons have no drawing here: their shortcuts still raise the click events.
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
@@ -53,7 +54,6 @@ namespace DevComponents.Editors
             if (ButtonCustom2.IsShortcut(keyData)) { OnButtonCustom2Click(EventArgs.Empty); return true; }
             return base.ProcessCmdKey(ref msg, keyData);
         }
-        protected virtual void OnButtonCustom2Click(EventArgs e) { ButtonCustom2Click?.Invoke(this, e); }
 
         protected abstract string FormatValue(string format);
         protected abstract void ParseText(string text);
@@ -67,7 +67,7 @@ namespace DevComponents.Editors
 
         protected override void OnTextChanged(EventArgs e)
         {
-            if (!_showingValue && Focused) ParseText(base.Text);
+            if (!_showingValue) ParseText(base.Text);
             base.OnTextChanged(e);
         }
 

@@ -1129,11 +1129,11 @@ namespace RennoRio.BarcodeTerm
                                 {
                                     if (billingForm.activeLinesEditor == 0)
                                     {
-                                        fromCopy = billingForm.LinesEditor.CopyDstX2Src(ds.Tables[0], fromCopy, true);
+                                        fromCopy = billingForm.LinesEditor.ImportRows(ds.Tables[0], fromCopy, true);
                                     }
                                     else
                                     {
-                                        fromCopy = billingForm.comparison.LinesEditor.CopyDstX2Src(ds.Tables[0], fromCopy, true);
+                                        fromCopy = billingForm.comparison.LinesEditor.ImportRows(ds.Tables[0], fromCopy, true);
                                     }
                                 }
                                 else
@@ -1179,7 +1179,7 @@ namespace RennoRio.BarcodeTerm
                             {
                                 if (ds.Tables[0].Columns.Contains("de_nomart_d"))
                                 {
-                                    fromCopy = transferForm.LinesEditor.CopyDstX2Src(ds.Tables[0], fromCopy, true);
+                                    fromCopy = transferForm.LinesEditor.AppendRowsFromTable(ds.Tables[0], fromCopy, true);
                                 }
                                 else
                                 {
@@ -1309,20 +1309,20 @@ namespace RennoRio.BarcodeTerm
                 {
                     if (billingForm.activeLinesEditor == 0)
                     {
-                        billingForm.LinesEditor.m_SelectRow(fromCopy);
+                        billingForm.LinesEditor.ScheduleFocus(fromCopy);
                     }
                     else
                     {
-                        billingForm.comparison.LinesEditor.m_SelectRow(fromCopy);
+                        billingForm.comparison.LinesEditor.ScheduleFocus(fromCopy);
                     }
                 }
                 else if (transferForm != null)
                 {
-                    transferForm.LinesEditor.m_SelectRow(fromCopy);
+                    transferForm.LinesEditor.SelectRowLater(fromCopy);
                 }
                 else if (inventoryForm != null)
                 {
-                    inventoryForm.LinesEditor.m_SelectRow(fromCopy);
+                    inventoryForm.LinesEditor.ScheduleCellSelect(fromCopy);
                 }
                 else if (gescomRestockForm != null)
                 {

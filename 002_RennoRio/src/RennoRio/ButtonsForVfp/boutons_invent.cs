@@ -55,10 +55,10 @@ namespace RennoRio.ButtonsForVfp
             {
                 // The "GUN" placeholder is replaced in every language variant, so whichever
                 // language set_langue picks shows the scanner label.
-                gun.Text0 = gun.Text.Replace("GUN", _Divers.tooltip_lng(x_gun, langue));
-                gun.Text = gun.Text.Replace("GUN", _Divers.tooltip_lng(x_gun, langue));
-                gun.TextE = gun.TextE.Replace("GUN", _Divers.tooltip_lng(x_gun, langue));
-                gun.TextN = gun.TextN.Replace("GUN", _Divers.tooltip_lng(x_gun, langue));
+                gun.Text0 = gun.Text.Replace("GUN", _Divers.clean_Hotkey(x_gun, langue));
+                gun.Text = gun.Text.Replace("GUN", _Divers.clean_Hotkey(x_gun, langue));
+                gun.TextE = gun.TextE.Replace("GUN", _Divers.clean_Hotkey(x_gun, langue));
+                gun.TextN = gun.TextN.Replace("GUN", _Divers.clean_Hotkey(x_gun, langue));
             }
             else
             {

@@ -38,10 +38,10 @@ namespace RennoRio.ButtonsForVfp
 			{
 				// The same placeholder is replaced in all four caption variants, so the scanner
 				// label appears in every language.
-				ScannerButton.Text0 = this.ScannerButton.Text.Replace(StringPool.GetString(2244603), _Divers.GetLabel(x_gun, langue));
-				this.ScannerButton.Text = this.ScannerButton.Text.Replace(StringPool.GetString(2244603), _Divers.GetLabel(x_gun, langue));
-				this.ScannerButton.TextE = this.ScannerButton.TextE.Replace(StringPool.GetString(2244603), _Divers.GetLabel(x_gun, langue));
-				this.ScannerButton.TextN = this.ScannerButton.TextN.Replace(StringPool.GetString(2244603), _Divers.GetLabel(x_gun, langue));
+				ScannerButton.Text0 = this.ScannerButton.Text.Replace(StringPool.GetString(2244603), _Divers.clean_Hotkey(x_gun, langue));
+				this.ScannerButton.Text = this.ScannerButton.Text.Replace(StringPool.GetString(2244603), _Divers.clean_Hotkey(x_gun, langue));
+				this.ScannerButton.TextE = this.ScannerButton.TextE.Replace(StringPool.GetString(2244603), _Divers.clean_Hotkey(x_gun, langue));
+				this.ScannerButton.TextN = this.ScannerButton.TextN.Replace(StringPool.GetString(2244603), _Divers.clean_Hotkey(x_gun, langue));
 			}
 			else
 			{

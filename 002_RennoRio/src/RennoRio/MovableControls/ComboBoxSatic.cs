@@ -1084,7 +1084,7 @@ namespace RennoRio.MovableControls
             {
                 if (Dialogs.AnswerOkCancel(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1804136), StringPool.GetString(1804239), StringPool.GetString(1804340))))
                 {
-                    RennoRio.Interfaces.IPromptEditorForm frm = _Divers.CreateIPromptEditorForm();
+                    RennoRio.Interfaces.IPromptEditorForm frm = _Divers.GetPromptEditorForm();
                     // If the editor cannot be created, the statements are simply dropped without
                     // any message.
                     if (frm != null)

@@ -469,7 +469,7 @@ namespace RennoRio.Internal
         		return null;
         	}
         	string folder = lookup.ToString().Trim();
-        	var databases = RennoRio.Globals.FileStorageSettings;
+        	var databases = RennoRio.Globals.Params;
         	// The journal's own rep_pdf value is always replaced or the method throws, so the
         	// lookup only serves to check that the sequence exists. Only the "SQL" and "ONEDRIVE"
         	// storage modes give a folder. Any other mode, or a missing FSQL_DUPDF key, throws

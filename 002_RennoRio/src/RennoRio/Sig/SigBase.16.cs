@@ -191,7 +191,7 @@ namespace RennoRio.Sig
                  //Actions
                 using (HistAskActions dlgAsk = new HistAskActions(moduleKind, customizer, sigForm))
                         {
-                            DialogResult result = dlgAsk.ShowDialog(Globals.mainForm);
+                            DialogResult result = dlgAsk.ShowDialog(Globals.iw);
 
                             if (dlgAsk.DialogResult == DialogResult.OK)
                             {

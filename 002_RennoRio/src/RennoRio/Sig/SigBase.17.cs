@@ -13,6 +13,7 @@ using RennoRio.Sig.Tools;
 using RennoRio.GridPro;
 using MercatorHtml;
 using Dialogs2;
+using Localizer = Dialogs2.StringPool;
 
 namespace RennoRio.Sig
 {

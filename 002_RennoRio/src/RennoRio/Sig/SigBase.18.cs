@@ -155,7 +155,7 @@ namespace RennoRio.Sig
             using (Dialogs2.SignaturePageForm m = new Dialogs2.SignaturePageForm(_appendedItems))
             {
                 // Cancelling the chooser, or any result other than OK, returns null.
-                if (m.ShowDialog(Globals._MainForm) == DialogResult.OK)
+                if (m.ShowDialog(Globals.iw) == DialogResult.OK)
                 {
                     return m.selectedSigForm;
                 }

@@ -356,7 +356,7 @@ FROM Cpts where Pe_Id = @Pe_Id";
                     Api.TrimEndDataTable(dataSet.Tables[0]);
                     using (RuptureGridForm formCptsExtr = new RuptureGridForm(dataSet.Tables[0]))
                     {
-                        formCptsExtr.ShowDialog(Globals.rootForm);
+                        formCptsExtr.ShowDialog(Globals.iw);
                     }
                 }
                 else
@@ -397,7 +397,7 @@ FROM Cpts where Pe_Id = @Pe_Id";
                                 Api.NullAllowDataTable(dataTable);
                                 using (RuptureGridForm formCptsExtr = new RuptureGridForm(dataTable))
                                 {
-                                    DialogResult dialogResult = formCptsExtr.ShowDialog(Globals.rootForm);
+                                    DialogResult dialogResult = formCptsExtr.ShowDialog(Globals.iw);
                                 }
                             }
                             
@@ -424,7 +424,7 @@ FROM Cpts where Pe_Id = @Pe_Id";
                             Api.NullAllowDataTable(dataTable2);
                             using (RuptureGridForm formCptsExtr2 = new RuptureGridForm(dataTable2))
                             {
-                                formCptsExtr2.ShowDialog(Globals.rootForm);
+                                formCptsExtr2.ShowDialog(Globals.iw);
                             }
                             return;
                         }

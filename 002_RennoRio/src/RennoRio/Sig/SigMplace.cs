@@ -101,7 +101,7 @@ namespace RennoRio.Sig
                 dtMAGASINS.Columns.Add("M_ID_DEPOT", typeof(string));
                 // The value must match an ID in MAGASINS, or the FK_MPLACE_MAGA foreign key
                 // rejects the row when it is saved.
-                dtMAGASINS.Rows.Add(Globals.m_drDescripteurs["DEPOT_DEF"]);
+                dtMAGASINS.Rows.Add(Globals.DepotDefault);
                 return dtMAGASINS.Rows[0];
             }
         }

@@ -235,8 +235,8 @@ namespace RennoRio._BaseClasses {
                     // A non-empty owner turns the first node into the creator node, with key
                     // "CREATOR_" + id.
                     _nodeAll.Text =
-                        value == Globals.LoggedUserId
-                            ? Globals.LoggedUserRow["nom"].ToString()
+                        value == Globals.UserId
+                            ? Globals.CurrentUser["nom"].ToString()
                             : xFunctions.xUser(value);
                     _nodeAll.DataKeyString = "CREATOR_" + value;
                     DataRow dr = null;
@@ -249,16 +249,16 @@ namespace RennoRio._BaseClasses {
                     }
                     else
                     {
-                        DataSet ds = Api.Zselect(Globals.GetConnectionString(),
+                        DataSet ds = Api.Zselect(Globals.RepDataValue,
                             "select id_droitsm from USERS where id=@id",
                             new MercatorSqlParam("@id", CurrentUserId, SqlDbType.Char));
                         if (ds == null)
-                            Globals.LogError?.Invoke("DroitsStandAlone : select user \"" + CurrentUserId + "\" : " +
+                            Globals.ApiLogDelegate?.Invoke("DroitsStandAlone : select user \"" + CurrentUserId + "\" : " +
                                                                                 Api.LastError);
                         else
                         {
                             if (ds.Tables[0].Rows.Count == 0)
-                                Globals.LogError?.Invoke("DroitsStandAlone : select user \"" + CurrentUserId +
+                                Globals.ApiLogDelegate?.Invoke("DroitsStandAlone : select user \"" + CurrentUserId +
                                                                                     "\" : not found!");
                             else
                             {
@@ -307,7 +307,7 @@ namespace RennoRio._BaseClasses {
                 select id,libelle from groupes (NOLOCK) order by libelle 
                 select id,nom,cast(0 as bit) as sel,id_groupes,dept from users (NOLOCK) where (id not like 'TMPL-%') and (sommeil = 0) order by nom
                 """;
-            DataSet ds = Api.Zselect(Globals.GetConnectionString(), Q1, (List<MercatorSqlParam>)null);
+            DataSet ds = Api.Zselect(Globals.RepDataValue, Q1, (List<MercatorSqlParam>)null);
             if (ds == null)
                 return;
             Api.TrimEndDataSet(ds);

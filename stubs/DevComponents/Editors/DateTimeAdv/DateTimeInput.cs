@@ -11,6 +11,7 @@ namespace DevComponents.Editors.DateTimeAdv
     {
         void System.ComponentModel.ISupportInitialize.BeginInit() { }
         void System.ComponentModel.ISupportInitialize.EndInit() { }
+
         private DateTime _value;
         private bool _setting;
         private eDateTimePickerFormat _format = eDateTimePickerFormat.Long;

@@ -61,7 +61,7 @@ namespace RennoRio.Engine.Gescom
             DataRow line;
             // The line to adjust is the first one whose net amount is zero. If none exists, a
             // service line is appended; a zero request with no such line changes nothing.
-            DataRow[] rows = LIGNES.Select(TorlevikConstants.MONTANT_HT + " = 0");
+            DataRow[] rows = LIGNES.Select(MercatorConstants.MONTANT_HT + " = 0");
             if (rows.Length == 0)
             {
                 if (Math.Round(amount, NDec) == 0D)
@@ -69,7 +69,7 @@ namespace RennoRio.Engine.Gescom
                 int index = this.AppendLine();
                 // The service item code is read from the parameter map; if it cannot be inserted,
                 // no amount is set and the caller gets false.
-                if (!this.InsertItem(Globals.ParamsMap[TorlevikConstants.SERVICE], index, -1, true))
+                if (!this.InsertItem(Globals.ParamsMap[MercatorConstants.SERVICE], index, -1, true))
                     return false;
                 line = LIGNES.Rows[index];
             }
@@ -84,29 +84,29 @@ namespace RennoRio.Engine.Gescom
                     return true;
                 }
                 line = rows[0];
-                previousPrice = Convert.ToDouble(line[TorlevikConstants.PRIXUNITAIRE]);
+                previousPrice = Convert.ToDouble(line[MercatorConstants.PRIXUNITAIRE]);
             }
             // TCD equal to 1 means the requested amount includes VAT, so the line's VAT rate is
             // removed before the TAUX1 discount is undone; any other value treats the amount as
             // net of VAT. Example with NDec 2: amount 120, VAT 20 and TAUX1 0 gives 100.00; with
             // TCD 0, amount 90 and TAUX1 10 gives 100.00.
-            short tcd = Convert.ToInt16(PIEDS[TorlevikConstants.TCD]);
+            short tcd = Convert.ToInt16(PIEDS[MercatorConstants.TCD]);
             double unitPrice;
             if (tcd == 1)
-                unitPrice = Math.Round(amount / (1D + (Convert.ToDouble(line[TorlevikConstants.TAUXTVA]) / 100D)) / (1D - (Convert.ToDouble(PIEDS[TorlevikConstants.TAUX1]) / 100D)), NDec);
+                unitPrice = Math.Round(amount / (1D + (Convert.ToDouble(line[MercatorConstants.TAUXTVA]) / 100D)) / (1D - (Convert.ToDouble(PIEDS[MercatorConstants.TAUX1]) / 100D)), NDec);
             else
-                unitPrice = Math.Round(amount / (1D - (Convert.ToDouble(PIEDS[TorlevikConstants.TAUX1]) / 100D)), NDec);
+                unitPrice = Math.Round(amount / (1D - (Convert.ToDouble(PIEDS[MercatorConstants.TAUX1]) / 100D)), NDec);
             // An unchanged price returns before the line is rewritten, so totals are not
             // recalculated needlessly. A newly inserted line keeps previousPrice at
             // Double.MinValue, so it always gets a price.
             if (Math.Round(unitPrice - previousPrice, NDec) == 0D)
                 return true;
-            line[TorlevikConstants.PRIXUNITAIRE] = unitPrice;
+            line[MercatorConstants.PRIXUNITAIRE] = unitPrice;
             FillLineAmounts(this, line, -1, false);
             bool amountsUpdated = UpdateAmounts();
             // The conditioned total is refreshed only when the footer table has that column.
-            if (PIEDS.Table.Columns.Contains(TorlevikConstants.TOTAL_CND_T))
-                PIEDS[TorlevikConstants.TOTAL_CND_T] = Globals.MainInstance.CalculateConditionedAmount(PIEDS, typeVa);
+            if (PIEDS.Table.Columns.Contains(MercatorConstants.TOTAL_CND_T))
+                PIEDS[MercatorConstants.TOTAL_CND_T] = Globals.MainInstance.CalculateConditionedAmount(PIEDS, typeVa);
             return true;
         }
         //-------------------------------------------------------------------------
@@ -197,10 +197,10 @@ namespace RennoRio.Engine.Gescom
                     // The R_Q option chooses which procedure is called; the rest of the command is
                     // built the same way for both.
                     string procName = (Globals.OptionsValue.Contains("R_Q_GESCOM_SAISIE_DEVIS") ? "R_Q_GESCOM_SAISIE_DEVIS" : "PRO_GESCOM_SAISIE_DEVIS");
-                    string cmdText = String.Format("EXEC dbo.{1} 0, '{0}', @Var, '{2}'", Globals.Langue, AmountColumn, procName).Replace(TorlevikConstants.NEWLINESQL, TorlevikConstants.SPACE).Replace(TorlevikConstants.SPACE + Api.Replicate(TorlevikConstants.SPACE, 6), TorlevikConstants.SPACE);
+                    string cmdText = String.Format("EXEC dbo.{1} 0, '{0}', @Var, '{2}'", Globals.Langue, AmountColumn, procName).Replace(MercatorConstants.NEWLINESQL, MercatorConstants.SPACE).Replace(MercatorConstants.SPACE + Api.Replicate(MercatorConstants.SPACE, 6), MercatorConstants.SPACE);
                     if (Globals.OptionsValue.Contains("R_Q_GESCOM_SAISIE_DEVIS"))
-                        cmdText += "".Replace(TorlevikConstants.NEWLINESQL, TorlevikConstants.SPACE).Replace(TorlevikConstants.SPACE + Api.Replicate(TorlevikConstants.SPACE, 7), TorlevikConstants.SPACE);
-                    cmdText += "".Replace(TorlevikConstants.NEWLINESQL, TorlevikConstants.SPACE).Replace(TorlevikConstants.SPACE + Api.Replicate(TorlevikConstants.SPACE, 6), TorlevikConstants.SPACE).Replace("@N_DEC_Q", Globals.N_DEC_Q.ToString());
+                        cmdText += "".Replace(MercatorConstants.NEWLINESQL, MercatorConstants.SPACE).Replace(MercatorConstants.SPACE + Api.Replicate(MercatorConstants.SPACE, 7), MercatorConstants.SPACE);
+                    cmdText += "".Replace(MercatorConstants.NEWLINESQL, MercatorConstants.SPACE).Replace(MercatorConstants.SPACE + Api.Replicate(MercatorConstants.SPACE, 6), MercatorConstants.SPACE).Replace("@N_DEC_Q", Globals.N_DEC_Q.ToString());
 
                     using (SqlCommand cmd = new SqlCommand(cmdText, cnTemp.Connection, sqlTrans))
                         DsQ = Api.Zselect(cnTemp.Connection, cmd);
@@ -254,10 +254,10 @@ namespace RennoRio.Engine.Gescom
                 // When the third-party parameter is "..", differences on lines whose original
                 // article type starts with the service type code are flagged as hidden; all others
                 // are shown.
-                string tiers = Globals.ParamsMap[TorlevikConstants.N_TIERS];
+                string tiers = Globals.ParamsMap[MercatorConstants.N_TIERS];
                 DataColumn dc = DsQ.Tables[0].Columns.Add(Billing.LineOfInvoice.CatalogDifferenceIsDisplayed, typeof(bool));
                 foreach (DataRow drDifference in DsQ.Tables[0].Rows)
-                    drDifference[Billing.LineOfInvoice.CatalogDifferenceIsDisplayed] = (tiers != ".." || !drDifference[TorlevikConstants.TYPE_ARTICLE_ORIGINE].ToString().StartsWith(Billing.ArticleType.Service.ToS()));
+                    drDifference[Billing.LineOfInvoice.CatalogDifferenceIsDisplayed] = (tiers != ".." || !drDifference[MercatorConstants.TYPE_ARTICLE_ORIGINE].ToString().StartsWith(Billing.ArticleType.Service.ToS()));
 
                 // Closing the dialog with anything other than OK cancels the comparison, so
                 // AfterCompare is not raised.

@@ -347,7 +347,7 @@ namespace RennoRio.Engine.Gescom
 
             // After the import the target's lines display, amounts and bound document controls are
             // refreshed, and serial and lot completion runs on the merged content.
-            if (b.LinesEditor != null) b.LinesEditor.RefreshLines(null, null);
+            if (b.LinesEditor != null) b.LinesEditor.RefreshGridData(null, null);
             var abg = b.BillingEngine.UpdateAmounts();
             foreach (var control in b.FindMovableControlsByType(typeof(BoundDocuments)))
             {

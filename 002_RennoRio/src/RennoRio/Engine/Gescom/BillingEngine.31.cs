@@ -550,19 +550,19 @@ namespace RennoRio.Engine.Gescom
 			if (PIED == PIEDS && billingForm != null && billingForm.LinesEditor != null &&
 				billingForm.LinesEditor.Grid.Columns.Contains(Resources2.StringTable.GetString(151504)) && MODE >= 2 && MODE <= 4)
 			{
-				if (billingForm.LinesEditor.IsFiltered)
-					billingForm.LinesEditor.RemoveFilter();
+				if (billingForm.LinesEditor.Grid.GetColumnsFilter() != "")
+					billingForm.LinesEditor.Grid.SetColumnsTotalizeBehaviors("");
 				else
 					foreach (DataGridViewRow GRID_ROW in billingForm.LinesEditor.Grid.Rows)
 						if (!GRID_ROW.Visible) GRID_ROW.Visible = true;
 			}
-			if (PIED == PIEDS_COMPARE && billingForm != null && billingForm.ComparePanel != null && billingForm.ComparePanel.CompareLinesEditor != null &&
-				billingForm.ComparePanel.CompareLinesEditor.Grid.Columns.Contains(Resources2.StringTable.GetString(151504)) && MODE >= 2 && MODE <= 4)
+			if (PIED == PIEDS_COMPARE && billingForm != null && billingForm.Comparison != null && billingForm.Comparison.LinesEditor != null &&
+				billingForm.Comparison.LinesEditor.Grid.Columns.Contains(Resources2.StringTable.GetString(151504)) && MODE >= 2 && MODE <= 4)
 			{
-				if (billingForm.ComparePanel.CompareLinesEditor.IsFiltered)
-					billingForm.ComparePanel.CompareLinesEditor.RemoveFilter();
+				if (billingForm.Comparison.LinesEditor.Grid.GetColumnsFilter() != "")
+					billingForm.Comparison.LinesEditor.Grid.SetColumnsTotalizeBehaviors("");
 				else
-					foreach (DataGridViewRow GRID_ROW in billingForm.ComparePanel.CompareLinesEditor.Grid.Rows)
+					foreach (DataGridViewRow GRID_ROW in billingForm.Comparison.LinesEditor.Grid.Rows)
 						if (!GRID_ROW.Visible) GRID_ROW.Visible = true;
 			}
 

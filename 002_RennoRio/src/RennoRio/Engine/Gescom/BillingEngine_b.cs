@@ -142,10 +142,10 @@ namespace RennoRio.Engine.Gescom
       dr_ligne[Resources2.StringTable.GetString(27911)] = referencedoc;
       if (cf_21_origine_ligne != null)
         dr_ligne[Resources2.StringTable.GetString(1892)] = cf_21_origine_ligne;
-      // In a read-only editor the grid cells for the reset line are also refreshed.
+      // With read-only columns in the editor the grid cells for the reset line are also refreshed.
       if (this.billingForm != null)
         if (this.billingForm.LinesEditor != null)
-          if (this.billingForm.LinesEditor.isReadOnly)
+          if (this.billingForm.LinesEditor.canInsert)
             LinesEditorReadOnlyColumnStatic.reset_ligne(this.billingForm.LinesEditor.Grid, dr_ligne);
     }
 

@@ -295,7 +295,7 @@ namespace RennoRio.Engine.Gescom
 			if (printDataSet.Tables.Contains(Resources2.StringTable.GetString(142680))) {
 				printDataSet.Tables.Remove(Resources2.StringTable.GetString(142680));
 			}
-			if (Form != null && Form.LinesEditor != null && Form.LinesEditor.HasReadOnlyColumns) {
+			if (Form != null && Form.LinesEditor != null && Form.LinesEditor.hasReadOnlyColumns) {
 				RennoRio.MovableControls.CommonObjects.LinesEditorReadOnlyColumnStatic.addColumnsToDataTable(printDataSet.Tables[Resources2.StringTable.GetString(267723)], this, Form.LinesEditor.Grid);
 			}
 			RennoRio.Reporting.ReportingStatic.FillDataset(printDataSet, Resources2.StringTable.GetString(281147));

@@ -650,11 +650,11 @@ namespace RennoRio.Engine.Gescom
         }
         // The read-only column pass runs only when the lines editor exists and declares read-only
         // columns.
-        if (this.Form.LinesEditor == null || !this.Form.LinesEditor.HasReadOnlyColumns)
+        if (this.Form.LinesEditor == null || !this.Form.LinesEditor.hasReadOnlyColumns)
         {
             return;
         }
-        LinesEditorReadOnlyColumnStatic.afterAfterInsertItem(args.DataRowStock, args.DataRowLignes, this.Form.LinesEditor.Grid, this, this.Form.LinesEditor.ReadOnlyColumns);
+        LinesEditorReadOnlyColumnStatic.afterAfterInsertItem(args.DataRowStock, args.DataRowLignes, this.Form.LinesEditor.Grid, this, this.Form.LinesEditor.lineKey);
     }
 
     public event NotManagedInStockRejectItemEventHandler NotManagedInStockRejectItem

@@ -130,7 +130,7 @@ namespace RennoRio.Engine.Gescom {
                 if (sql_tran != null) sql_cmd.Transaction = sql_tran;
                 sql_cmd.Parameters.AddWithValue("@ident1", ident1).SqlDbType=SqlDbType.Char;
                 sql_cmd.Parameters.AddWithValue("@ident2", ident2).SqlDbType=SqlDbType.Char;
-                sql_cmd.Parameters.AddWithValue("@sql_id", Globals.IdSql).SqlDbType=SqlDbType.Char;
+                sql_cmd.Parameters.AddWithValue("@sql_id", Globals.SessionIdValue).SqlDbType=SqlDbType.Char;
                 // Without a connection the command runs on the global connection; the transaction
                 // is only attached when it is passed in.
                 if (sql_conn==null) return MercatorApi.Api.SqlExec(Globals.GetSqlConnection(), sql_cmd);
@@ -152,9 +152,9 @@ namespace RennoRio.Engine.Gescom {
         internal void ReplaceInsert(DataTable ComponentSourceDataTable, string ComponentSourceElement, DataTable ComponentSourceDataTable2, string ComponentSourceElement2, int QuantityCount, int DefaultFilter, MercatorApi.MercatorSqlConnection sql_conn = null,SqlTransaction sql_tran=null) {
             // Past the WARNING_Q threshold for its type nothing is written and DOCTMP is left
             // untouched; transfer documents use a fixed limit of 2 instead of a parameter.
-            if (TypeVAPDI==MplaceTypeEnumVAPDI.V && QuantityCount>MercatorApi.Api.ValSafeInt(Globals.Parameters["WARNING_Q"])) return;
-            if (TypeVAPDI==MplaceTypeEnumVAPDI.A && QuantityCount > MercatorApi.Api.ValSafeInt(Globals.Parameters["WARNING_QA"])) return;
-            if (TypeVAPDI==MplaceTypeEnumVAPDI.P && QuantityCount > MercatorApi.Api.ValSafeInt(Globals.Parameters["WARNING_QP"])) return;
+            if (TypeVAPDI==MplaceTypeEnumVAPDI.V && QuantityCount>MercatorApi.Api.ValSafeInt(Globals.Params["WARNING_Q"])) return;
+            if (TypeVAPDI==MplaceTypeEnumVAPDI.A && QuantityCount > MercatorApi.Api.ValSafeInt(Globals.Params["WARNING_QA"])) return;
+            if (TypeVAPDI==MplaceTypeEnumVAPDI.P && QuantityCount > MercatorApi.Api.ValSafeInt(Globals.Params["WARNING_QP"])) return;
             if (TypeVAPDI==MplaceTypeEnumVAPDI.D && QuantityCount > 2) return;
 
             // Quantities are compared after rounding to N_DEC_Q decimals, so a value such as
@@ -195,8 +195,8 @@ namespace RennoRio.Engine.Gescom {
                 bool SendMode3=true;
                 // DefaultFilter over the warning threshold drops the second table entirely while
                 // keeping the totals of the first.
-                if (TypeVADI==typectx.V && DefaultFilter>MercatorApi.Api.ValSafeInt(Globals.Parameters["WARNING_Q"])) SendMode3=false;
-                if (TypeVADI==typectx.A && DefaultFilter>MercatorApi.Api.ValSafeInt(Globals.Parameters["WARNING_QA"])) SendMode3=false;
+                if (TypeVADI==typectx.V && DefaultFilter>MercatorApi.Api.ValSafeInt(Globals.Params["WARNING_Q"])) SendMode3=false;
+                if (TypeVADI==typectx.A && DefaultFilter>MercatorApi.Api.ValSafeInt(Globals.Params["WARNING_QA"])) SendMode3=false;
 
                 if (SendMode3 && !(ComponentSourceDataTable2 is null)) {
                     foreach (DataRow rw in ComponentSourceDataTable2.Rows) {
@@ -257,7 +257,7 @@ namespace RennoRio.Engine.Gescom {
             }
             using (var sql_cmd = new SqlCommand(sb.ToString())) {
                 sql_cmd.Parameters.AddWithValue("@ident", parentGescomEngine.DocLockIdent).SqlDbType=SqlDbType.Char;
-                sql_cmd.Parameters.AddWithValue("@sql_id", Globals.IdSql).SqlDbType=SqlDbType.Char;
+                sql_cmd.Parameters.AddWithValue("@sql_id", Globals.SessionIdValue).SqlDbType=SqlDbType.Char;
                 // The transaction is used only when both the connection and the transaction are
                 // given; otherwise the batch runs outside it on the global connection.
                 if (sql_conn!=null && sql_tran!=null)

@@ -348,7 +348,7 @@ namespace RennoRio.Engine.Gescom
             if (Form != null)
             {
                 // Read-only grid columns are reset as well so the editor matches the cleared row.
-                if (Form.LinesEditor != null && Form.LinesEditor.HasReadOnlyColumns)
+                if (Form.LinesEditor != null && Form.LinesEditor.hasReadOnlyColumns)
                 {
                     RennoRio.MovableControls.CommonObjects.LinesEditorReadOnlyColumnStatic.reset_ligne(Form.LinesEditor.Grid, LineRow);
                 }

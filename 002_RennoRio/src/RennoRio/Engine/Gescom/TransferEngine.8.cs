@@ -563,7 +563,7 @@ namespace RennoRio.Engine.Gescom
 			{
 				if (Form.LinesEditor != null)
 				{
-					if (Form.LinesEditor.IsUsed == true)
+					if (Form.LinesEditor.hasReadOnlyColumns == true)
 					{
 						LinesEditorReadOnlyColumnStatic.addColumnsToDataTable(printDataSet.Tables["Lignes"], this, Form.LinesEditor.Grid);
 					}

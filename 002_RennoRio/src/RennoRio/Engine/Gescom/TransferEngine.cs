@@ -337,9 +337,9 @@ namespace RennoRio.Engine.Gescom
             {
                 if (this.Form.LinesEditor != null)
                 {
-                    if (this.Form.LinesEditor.ReadOnlyColumnsActive)
+                    if (this.Form.LinesEditor.hasReadOnlyColumns)
                     {
-                        LinesEditorReadOnlyColumnStatic.afterAfterInsertItem(e.DataRowStock, e.DataRowLignes, this.Form.LinesEditor.Grid, this, this.Form.LinesEditor.ReadOnlyColumns);
+                        LinesEditorReadOnlyColumnStatic.afterAfterInsertItem(e.DataRowStock, e.DataRowLignes, this.Form.LinesEditor.Grid, this, this.Form.LinesEditor.lineSourceName);
                     }
                 }
             }

@@ -143,7 +143,7 @@ namespace RennoRio.Forms.Accounting
 
             // The error viewer is created by reflection; if it cannot be instantiated the errors
             // are not shown, yet the row still fails validation.
-            object o = _Divers.InstanciateObjectWithReflection(Globals.AssemblyBase, "RennoRio.Forms.Editors.CreationEditResult");
+            object o = _Divers.InstanciateObjectWithReflection(Globals.AppName, "RennoRio.Forms.Editors.CreationEditResult");
 
             if (o != null)
                 {

@@ -420,11 +420,11 @@ namespace RennoRio.Forms.Billing
         {
             if (ActiveLinesEditor2 == BillingFormActiveLinesEditor.Standard)
             {
-                linesEditor.OnExecuteFirst(sender, e);
+                linesEditor.AddRowAtEnd(sender, e);
             }
             else
             {
-                comparison.gridHelperBillings.OnExecuteFirst(sender, e);
+                comparison.Editor.AddRowAtEnd(sender, e);
             }
         }
 
@@ -432,11 +432,11 @@ namespace RennoRio.Forms.Billing
         {
             if (ActiveLinesEditor2 == BillingFormActiveLinesEditor.Standard)
             {
-                linesEditor.OnExecuteSecond(sender, e);
+                linesEditor.InsertRowAbove(sender, e);
             }
             else
             {
-                comparison.gridHelperBillings.OnExecuteSecond(sender, e);
+                comparison.Editor.InsertRowAbove(sender, e);
             }
         }
 
@@ -444,11 +444,11 @@ namespace RennoRio.Forms.Billing
         {
             if (ActiveLinesEditor2 == BillingFormActiveLinesEditor.Standard)
             {
-                linesEditor.OnExecuteThird(sender, e);
+                linesEditor.DeleteSelectedRow(sender, e);
             }
             else
             {
-                comparison.gridHelperBillings.OnExecuteThird(sender, e);
+                comparison.Editor.DeleteSelectedRow(sender, e);
             }
         }
 
@@ -456,11 +456,11 @@ namespace RennoRio.Forms.Billing
         {
             if (ActiveLinesEditor2 == BillingFormActiveLinesEditor.Standard)
             {
-                linesEditor.OnExecuteFourth(sender, e);
+                linesEditor.DeleteRows(sender, e);
             }
             else
             {
-                comparison.gridHelperBillings.OnExecuteFourth(sender, e);
+                comparison.Editor.DeleteRows(sender, e);
             }
         }
 

@@ -373,8 +373,8 @@ namespace RennoRio.Forms.Gescom
 			ChangeSet.AcceptChanges();
 			// The customizer runs after the grid and data are ready, so it can adjust the finished
 			// form.
-			if  ((Globals.MainInstance.Customizer2!=null)&&(Globals.MainInstance.Customizer2 is IFormLoadCustomizer)) {
-				IFormLoadCustomizer matchsdetails = (IFormLoadCustomizer)Globals.MainInstance.Customizer2;
+			if  ((Globals.MainInstance.Customizer!=null)&&(Globals.MainInstance.Customizer is IFormLoadCustomizer)) {
+				IFormLoadCustomizer matchsdetails = (IFormLoadCustomizer)Globals.MainInstance.Customizer;
 				matchsdetails.FormLoadCustomize(this);
 			}
 			

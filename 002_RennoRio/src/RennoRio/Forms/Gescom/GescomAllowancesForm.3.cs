@@ -39,10 +39,10 @@ namespace RennoRio.Forms.Gescom
 		private void CleanUpOnClosed(Object sender, FormClosedEventArgs e)
 		{
 			grid.SaveColumnLayout();
-			if (Globals.MainInstance.Customizer2 != null)
+			if (Globals.MainInstance.Customizer != null)
 			{
-				if (Globals.MainInstance.Customizer2 is IFormClosedCustomizer) {
-					IFormClosedCustomizer formClosedHandler = (IFormClosedCustomizer)Globals.MainInstance.Customizer2;
+				if (Globals.MainInstance.Customizer is IFormClosedCustomizer) {
+					IFormClosedCustomizer formClosedHandler = (IFormClosedCustomizer)Globals.MainInstance.Customizer;
 					formClosedHandler.FormClosedCustomize(this);
 				}
 			}

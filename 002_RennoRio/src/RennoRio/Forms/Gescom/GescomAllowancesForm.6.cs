@@ -185,11 +185,11 @@ namespace RennoRio.Forms.Gescom
                             myCommand.CommandText = string.Format(StringTable.StringPool.GetString(864698), strWhere, (vaType == TypeVAEnum.Purchase ? "" : StringTable.StringPool.GetString(12802)));
                             // An optional customizer may rewrite the footer command just before it
                             // runs, inside the same transaction.
-                            if (Globals.MainInstance.Customizer2 != null)
+                            if (Globals.MainInstance.Customizer != null)
                             {
-                                if (Globals.MainInstance.Customizer2 is ISqlCommandUpdater)
+                                if (Globals.MainInstance.Customizer is ISqlCommandUpdater)
                                 {
-                                    var scu = (ISqlCommandUpdater)Globals.MainInstance.Customizer2;
+                                    var scu = (ISqlCommandUpdater)Globals.MainInstance.Customizer;
                                     scu.SqlCommandUpdate(myCommand, this);
                                 }
                             }

@@ -121,8 +121,8 @@ namespace RennoRio.Forms.Gescom
                     object objRotine;
                     // A customizer implementing IStringUpdater may rewrite the whole generated
                     // script before it is run; otherwise the text is used unchanged.
-                    if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IStringUpdater)
-                        objRotine = ((IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(strAux.ToString());
+                    if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IStringUpdater)
+                        objRotine = ((IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(strAux.ToString());
                     else
                         objRotine = strAux.ToString();
                     // The last argument is true only when the user chose Yes and left the quantity

@@ -290,8 +290,8 @@ namespace RennoRio.Forms.Gescom
 			
 			// A customizer implementing IStringUpdater may rewrite the final query text before it
 			// runs.
-			if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is ICustomizers.IStringUpdater) {
-				query_sql = ((ICustomizers.IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(query_sql);
+			if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is ICustomizers.IStringUpdater) {
+				query_sql = ((ICustomizers.IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(query_sql);
 			}
 			
 			DataSet ds = null;

@@ -561,11 +561,11 @@ namespace RennoRio.Forms.Gescom
                 tabStrip.SelectedTab.AttachedControl.Visible = true;
             }
 
-            if (Globals.MainInstance.Customizer2 != null)
+            if (Globals.MainInstance.Customizer != null)
             {
-                if (Globals.MainInstance.Customizer2 is ICustomizers.IFormLoadCustomizer)
+                if (Globals.MainInstance.Customizer is ICustomizers.IFormLoadCustomizer)
                 {
-                    ICustomizers.IFormLoadCustomizer customizer = (ICustomizers.IFormLoadCustomizer) Globals.MainInstance.Customizer2;
+                    ICustomizers.IFormLoadCustomizer customizer = (ICustomizers.IFormLoadCustomizer) Globals.MainInstance.Customizer;
                     customizer.FormLoadCustomize(this);
                 }
             }
@@ -890,11 +890,11 @@ namespace RennoRio.Forms.Gescom
         private void GescomCashDepositBankRemittingForm_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e)
         {
             // personnalisation du formulaire
-            if (Globals.MainInstance.Customizer2 != null)
+            if (Globals.MainInstance.Customizer != null)
             {
-                if (Globals.MainInstance.Customizer2 is ICustomizers.IFormClosedCustomizer)
+                if (Globals.MainInstance.Customizer is ICustomizers.IFormClosedCustomizer)
                 {
-                    ICustomizers.IFormClosedCustomizer customizer = (ICustomizers.IFormClosedCustomizer)Globals.MainInstance.Customizer2;
+                    ICustomizers.IFormClosedCustomizer customizer = (ICustomizers.IFormClosedCustomizer)Globals.MainInstance.Customizer;
                     customizer.FormClosedCustomize(this);
                 }
             }
@@ -1050,9 +1050,9 @@ namespace RennoRio.Forms.Gescom
                         cmd.Parameters.AddWithValue(StringTable.StringPool.GetString(244777), Environment.MachineName).SqlDbType = SqlDbType.Char;
 
                         // permettre au customizer de compléter la commande
-                        if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is ICustomizers.ISqlCommandUpdater)
+                        if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is ICustomizers.ISqlCommandUpdater)
                         {
-                            ICustomizers.ISqlCommandUpdater updater = (ICustomizers.ISqlCommandUpdater)Globals.MainInstance.Customizer2;
+                            ICustomizers.ISqlCommandUpdater updater = (ICustomizers.ISqlCommandUpdater)Globals.MainInstance.Customizer;
                             updater.SqlCommandUpdate(cmd, this);
                         }
 

@@ -398,10 +398,10 @@ namespace RennoRio.Forms.Gescom
             // visible explicitly.
             TabStrip.SelectedTab.AttachedControl.Visible = true;
 
-            if (Globals.MainInstance.Customizer2 != null)
-                if (Globals.MainInstance.Customizer2 is ICustomizers.IFormLoadCustomizer)
+            if (Globals.MainInstance.Customizer != null)
+                if (Globals.MainInstance.Customizer is ICustomizers.IFormLoadCustomizer)
                 {
-                    ICustomizers.IFormLoadCustomizer myCustomizer = (ICustomizers.IFormLoadCustomizer)Globals.MainInstance.Customizer2;
+                    ICustomizers.IFormLoadCustomizer myCustomizer = (ICustomizers.IFormLoadCustomizer)Globals.MainInstance.Customizer;
                     myCustomizer.FormLoadCustomize(this);
                 }
         }
@@ -505,10 +505,10 @@ namespace RennoRio.Forms.Gescom
 
         private void GescomCashOpeningClosingForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (Globals.MainInstance.Customizer2 != null)
-                if (Globals.MainInstance.Customizer2 is ICustomizers.IFormClosedCustomizer)
+            if (Globals.MainInstance.Customizer != null)
+                if (Globals.MainInstance.Customizer is ICustomizers.IFormClosedCustomizer)
                 {
-                    ICustomizers.IFormClosedCustomizer myCustomizer = (ICustomizers.IFormClosedCustomizer)Globals.MainInstance.Customizer2;
+                    ICustomizers.IFormClosedCustomizer myCustomizer = (ICustomizers.IFormClosedCustomizer)Globals.MainInstance.Customizer;
                     myCustomizer.FormClosedCustomize(this);
                 }
         }
@@ -709,10 +709,10 @@ namespace RennoRio.Forms.Gescom
                     SqlParameter ParamCashdrawer = sqlCommand.Parameters.AddWithValue(StringPool.GetString(245678), _CashDrawer);
                     SqlParameter ParamOUVERTURECLOTURE = sqlCommand.Parameters.AddWithValue(StringPool.GetString(582532), _Type == GescomCashOpeningClosingEnum.Opening);
 
-                    if (Globals.MainInstance.Customizer2 != null)
-                        if (Globals.MainInstance.Customizer2 is ICustomizers.ISqlCommandUpdater)
+                    if (Globals.MainInstance.Customizer != null)
+                        if (Globals.MainInstance.Customizer is ICustomizers.ISqlCommandUpdater)
                         {
-                            ICustomizers.ISqlCommandUpdater myCustomizer = (ICustomizers.ISqlCommandUpdater)Globals.MainInstance.Customizer2;
+                            ICustomizers.ISqlCommandUpdater myCustomizer = (ICustomizers.ISqlCommandUpdater)Globals.MainInstance.Customizer;
                             myCustomizer.SqlCommandUpdate(sqlCommand, this);
                         }
 

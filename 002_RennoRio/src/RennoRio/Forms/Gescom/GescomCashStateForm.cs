@@ -158,14 +158,14 @@ namespace RennoRio.Forms.Gescom
 
             // Add-ins run last, once the grid is built, so they can change the finished columns
             // and total.
-            if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IFormLoadCustomizer)
-                ((IFormLoadCustomizer)Globals.MainInstance.Customizer2).FormLoadCustomize(this);
+            if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IFormLoadCustomizer)
+                ((IFormLoadCustomizer)Globals.MainInstance.Customizer).FormLoadCustomize(this);
         }
 
         private void GescomCashStateForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IFormClosedCustomizer)
-                ((IFormClosedCustomizer)Globals.MainInstance.Customizer2).FormClosedCustomize(this);
+            if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IFormClosedCustomizer)
+                ((IFormClosedCustomizer)Globals.MainInstance.Customizer).FormClosedCustomize(this);
         }
 
         /// <summary>
@@ -276,8 +276,8 @@ namespace RennoRio.Forms.Gescom
 
             // An add-in may rewrite the finished SQL before it runs, so it sees the access clause
             // already in place.
-            if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IStringUpdater)
-                TempSql = ((IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(TempSql);
+            if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IStringUpdater)
+                TempSql = ((IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(TempSql);
 
             DataSet ds = Api.Zselect(Globals.RepDataValue, TempSql);
 

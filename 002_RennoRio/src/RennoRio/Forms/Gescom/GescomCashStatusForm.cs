@@ -77,11 +77,11 @@ namespace RennoRio.Forms.Gescom
             // added.
             advTree1.BeforeExpand += advTreDepart_BeforeExpand;
 
-            if (Globals.MainInstance.Customizer2 != null)
+            if (Globals.MainInstance.Customizer != null)
             {
-                if (Globals.MainInstance.Customizer2 is IFormLoadCustomizer)
+                if (Globals.MainInstance.Customizer is IFormLoadCustomizer)
                 {
-                    var c = (IFormLoadCustomizer)Globals.MainInstance.Customizer2;
+                    var c = (IFormLoadCustomizer)Globals.MainInstance.Customizer;
                     c.FormLoadCustomize(this);
                 }
             }
@@ -134,11 +134,11 @@ namespace RennoRio.Forms.Gescom
 
         void GescomCashStatusForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (Globals.MainInstance.Customizer2 != null)
+            if (Globals.MainInstance.Customizer != null)
             {
-                if (Globals.MainInstance.Customizer2 is IFormClosedCustomizer)
+                if (Globals.MainInstance.Customizer is IFormClosedCustomizer)
                 {
-                    var c = (IFormClosedCustomizer)Globals.MainInstance.Customizer2;
+                    var c = (IFormClosedCustomizer)Globals.MainInstance.Customizer;
                     c.FormClosedCustomize(this);
                 }
             }
@@ -163,9 +163,9 @@ namespace RennoRio.Forms.Gescom
 
             string cSqlStatement = "mercator_EtatCaisses_Select";
             // A customizer may replace the statement name before the query runs.
-            if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IStringUpdater)
+            if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IStringUpdater)
             {
-                cSqlStatement = ((IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(cSqlStatement);
+                cSqlStatement = ((IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(cSqlStatement);
             }
             DataSet dsRes = Api.Zselect(Globals.RepDataValue, cSqlStatement, new MercatorSqlParam("date", dateDebut));
             // A null result means the query failed, so nothing is shown; an empty table gets a

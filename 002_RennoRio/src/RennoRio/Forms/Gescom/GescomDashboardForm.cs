@@ -195,9 +195,9 @@ namespace RennoRio.Forms.Gescom
 
 
 			/*************************************************************************************/
-			if (Globals.CustomizerHost.Customizer2 != null && Globals.CustomizerHost.Customizer2 is IFormLoadCustomizer)
+			if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IFormLoadCustomizer)
 			{
-				IFormLoadCustomizer	customizer = (IFormLoadCustomizer)Globals.CustomizerHost.Customizer2;
+				IFormLoadCustomizer	customizer = (IFormLoadCustomizer)Globals.MainInstance.Customizer;
 				customizer.FormLoadCustomize(this);
 			}
 			/*************************************************************************************/
@@ -205,11 +205,11 @@ namespace RennoRio.Forms.Gescom
 
 		private	void	onClosed(object o , FormClosedEventArgs ea)
 		{
-			if (Globals.CustomizerHost.Customizer2 != null)
+			if (Globals.MainInstance.Customizer != null)
 			{ 
-				if (Globals.CustomizerHost.Customizer2 is IFormClosedCustomizer)
+				if (Globals.MainInstance.Customizer is IFormClosedCustomizer)
 				{
-					IFormClosedCustomizer	customizer = (IFormClosedCustomizer)Globals.CustomizerHost.Customizer2;
+					IFormClosedCustomizer	customizer = (IFormClosedCustomizer)Globals.MainInstance.Customizer;
 
 					customizer.FormClosedCustomize(this);
 				}
@@ -370,9 +370,9 @@ namespace RennoRio.Forms.Gescom
 				string	query = sb.ToString() + string.Format(" select -11 AS Depot , '{1}' AS Nom ,  {0} AS Code , sum(ventes_totalHt) AS Montant , sum(Qte_vendue) as Qte , sum(Marges_HT) / sum(Qte_vendue)   as Marge , sum(Marges_HT) / nullif(sum(Ventes_totalHT),0) as Taux_marge , sum(Ventes_totalTTC) / nullif(sum(Ventes_totalHT),0)  as Coef , sum(Marges_HT) / nullif(sum(Qte_vendue),0) * 100 / nullif(sum(Ventes_totalTTC),0)  as Taux_marque ,    12 as Type , '' AS Depot from stats_Ventes_Gescom " , typeVA , this.type);
 
 				// The customizer sees the query last, after the TTC and purchase rewrites.
-				if (Globals.CustomizerHost.Customizer2 != null && Globals.CustomizerHost.Customizer2 is IStringUpdater)
+				if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IStringUpdater)
 				{
-					query = ((IStringUpdater)Globals.CustomizerHost.Customizer2).StringUpdate(query);
+					query = ((IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(query);
 				}
 
 				DataSet	ds = Api.Zselect(Globals.RepDataValue , query , sql_params);
@@ -642,9 +642,9 @@ namespace RennoRio.Forms.Gescom
 			string	query = sb.ToString() + string.Format("select * from {0} ", typeVA , type);
 
 
-			if (Globals.CustomizerHost.Customizer2 != null && Globals.CustomizerHost.Customizer2 is IStringUpdater)
+			if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IStringUpdater)
 			{
-				query = ((IStringUpdater)Globals.CustomizerHost.Customizer2).StringUpdate(query);
+				query = ((IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(query);
 			}
 
 

@@ -118,7 +118,7 @@ namespace RennoRio.Forms.Gescom
                             // May strip a trailing price-change marker from text and return its
                             // coefficient; double.MinValue is the value passed in when no marker
                             // is found.
-                            _Divers.ExtractNegSymbChangePrix(ref text, StringPool.GetString(5728), out dCoefPrixChange);
+                            _Divers.SplitSuffixValue(ref text, StringPool.GetString(5728), out dCoefPrixChange);
 
                             // The grid row index is used directly as the table row index, so the
                             // grid must not be sorted or filtered apart from RestockTable.

@@ -196,9 +196,9 @@ namespace RennoRio.Forms.Gescom
         {
             // Only a customizer that implements IFormClosedCustomizer is notified. Any other
             // customizer is skipped.
-            if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IFormClosedCustomizer)
+            if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IFormClosedCustomizer)
             {
-                var c = (IFormClosedCustomizer)Globals.MainInstance.Customizer2;
+                var c = (IFormClosedCustomizer)Globals.MainInstance.Customizer;
                 c.FormClosedCustomize(this);
             }
         }

@@ -385,8 +385,8 @@ namespace RennoRio.Forms.Gescom
                         // A customizer, then the caller's own delegate, may rewrite the finished
                         // query; they run in this order, so the delegate sees the customizer's
                         // output.
-                        if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IStringUpdater) {
-                            query = ((IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(query);
+                        if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IStringUpdater) {
+                            query = ((IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(query);
                         }
 
 

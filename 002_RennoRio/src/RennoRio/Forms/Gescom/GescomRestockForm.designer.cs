@@ -249,9 +249,9 @@ namespace RennoRio.Forms.Gescom {
             }
 
             // CUSTOMIZER INTERFACE
-            if (Globals.MainInstance.Customizer2 != null) {
-                if (Globals.MainInstance.Customizer2 is IFormLoadCustomizer) {
-                    var formLoadCustomizer = (IFormLoadCustomizer)Globals.MainInstance.Customizer2;
+            if (Globals.MainInstance.Customizer != null) {
+                if (Globals.MainInstance.Customizer is IFormLoadCustomizer) {
+                    var formLoadCustomizer = (IFormLoadCustomizer)Globals.MainInstance.Customizer;
                     formLoadCustomizer.FormLoadCustomize(this);
                 }
             }

@@ -250,7 +250,7 @@ namespace RennoRio.Forms.Param
                     iFormClosedCustomizer.FormClosedCustomize(this);
                 }
             }
-            if (Globals.TunnelInstance != null && Globals.ApplicationKind != default(Globals.ReportMode))
+            if (Globals.TunnelInstance != null && Globals.ApplicationKind != default(MercatorAppl))
             { 
                 if (Convert.ToBoolean(Globals.CurrentUser["admin"]))
                 {

@@ -216,7 +216,7 @@ namespace RennoRio.Forms.Param
                 isTemp = true;
             }
 
-            IPromptEditorForm ipe = _Divers.getReportEditor();
+            IPromptEditorForm ipe = _Divers.GetPromptEditorForm();
             if (ipe == null)
             {
                 // If no editor is available, a name just filled in by this call is cleared again;
@@ -281,7 +281,7 @@ namespace RennoRio.Forms.Param
                         // cancelling or having no editor leaves it empty.
                         if (boi.result != null)
                         {
-                            IPromptEditorForm ipes = _Divers.getReportEditor();
+                            IPromptEditorForm ipes = _Divers.GetPromptEditorForm();
                             if(ipes == null)
                             {
                                 return; 
@@ -297,7 +297,7 @@ namespace RennoRio.Forms.Param
             }
             else
             {
-                IPromptEditorForm ipe = _Divers.getReportEditor();
+                IPromptEditorForm ipe = _Divers.GetPromptEditorForm();
                 if (ipe == null)
                 {
                     return;

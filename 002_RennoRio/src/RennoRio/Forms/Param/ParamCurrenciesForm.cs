@@ -219,7 +219,7 @@ namespace RennoRio.Forms.Param
             // widened by the column's width so existing columns keep their size.
             if (Globals.VersionNumber >= 860)
             {
-                if (Globals.ApplicationKind != default(Globals.ReportMode) || Globals.RunningPartValue == RunningPartEnum.Multi)
+                if (Globals.ApplicationKind != default(MercatorAppl) || Globals.RunningPartValue == RunningPartEnum.Multi)
                 {
                     DataGridViewDoubleTextBoxColumn dcDEVCOU = new DataGridViewDoubleTextBoxColumn();
                     dcDEVCOU.Name = "DEVK_DEVCOU";

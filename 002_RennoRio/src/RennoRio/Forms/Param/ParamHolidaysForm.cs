@@ -391,7 +391,7 @@ namespace RennoRio.Forms.Param
       // Answering No cancels the close, so the user stays on the form.
       if (this.DataHasChanged())
       {
-        if (!Dialogs.AnswerYesNo(Api.Iif_langue(Globals.Langue, TorlevikDefs.DialogMessage.SaveChanges)))
+        if (!Dialogs.AnswerYesNo(Api.Iif_langue(Globals.Langue, MercatorDefs.DialogMessage.SaveChanges)))
         {
           e.Cancel = true;
         }

@@ -188,7 +188,7 @@ namespace RennoRio.Forms.Param
                 fileBox.Text = MercatorApi.Api.ForceExt(fileName, "c7e543ae29fc85311bf9346aa46ea0a5c");
                 fileCreated = true;
             }
-            IPromptEditorForm editor = _Divers.c252dfee25ab0ac5c8e304fe7b2158172();
+            IPromptEditorForm editor = _Divers.GetPromptEditorForm();
             // If no editor is available, a name set by this click is cleared again, so the box
             // does not point at a file the user never opened; the written file itself stays on
             // disk.
@@ -234,7 +234,7 @@ namespace RennoRio.Forms.Param
                     // flag is set.
                     if (form.DialogResult == System.Windows.Forms.DialogResult.OK && form.result != null)
                     {
-                        IPromptEditorForm editor = _Divers.c252dfee25ab0ac5c8e304fe7b2158172();
+                        IPromptEditorForm editor = _Divers.GetPromptEditorForm();
                         if (editor == null) return;
                         altPathTextBox.Text = form.result.cb5c690cdbd17648d5edb45c15d5b939e;
                         editor.PassDbContent("c10836c7638867bc0cd24af65f4e0119b", (CurrentId >= 7 ? "z9f10579c6ba0f0c94ed11190957625d" : "c28f10579c6ba0f0c94ed11190957625d") + form.result.cb5c690cdbd17648d5edb45c15d5b939e, form.result.c185856ebb11d31eead3eaaa1f400acb4 ? ReadTemplate() : "");
@@ -243,7 +243,7 @@ namespace RennoRio.Forms.Param
             }
             else
             {
-                IPromptEditorForm editor = _Divers.c252dfee25ab0ac5c8e304fe7b2158172();
+                IPromptEditorForm editor = _Divers.GetPromptEditorForm();
                 if (editor == null) return;
                 editor.PassDbContent("c10836c7638867bc0cd24af65f4e0119b", (
                     CurrentId >= 7 ? "z9f10579c6ba0f0c94ed11190957625d" : "c28f10579c6ba0f0c94ed11190957625d")

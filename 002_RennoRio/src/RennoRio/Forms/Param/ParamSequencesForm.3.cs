@@ -79,7 +79,7 @@ namespace RennoRio.Forms.Param
                                 // message instead of looking at other forms.
                                 if (frmBill.BillingEngine.TIERS == null)
                                 {
-                                    if (frmBill.BillingEngine.TypeVA == Globals.Clibdoc.V)
+                                    if (frmBill.BillingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
                                     {
                                         Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "ouvrez la facture en premier", "Open invoice first", "voorop brengen factuur"));
                                     }

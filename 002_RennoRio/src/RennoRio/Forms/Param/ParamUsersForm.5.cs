@@ -235,19 +235,19 @@ namespace RennoRio.Forms.Param {
 												// values whatever the row holds. The checks below
 												// for an unavailable accounting module only apply to
 												// columns not already handled here.
-												if (Globals.ApplicationKind == Globals.ReportMode.Standard) {
+												if (Globals.ApplicationKind == default(MercatorAppl)) {
 													if (column.ColumnName.ToLower() == StringTable.StringPool.GetString(1431568)) {
 														SqlParameter parameter = sqlCommand.Parameters.Add(new SqlParameter(StringTable.StringPool.GetString(1573807), false));
 														continue;
 													}
 												}
-												if (Globals.ApplicationKind == Globals.ReportMode.Standard) {
+												if (Globals.ApplicationKind == default(MercatorAppl)) {
 													if (column.ColumnName.ToLower() == StringTable.StringPool.GetString(739792)) {
 														SqlParameter parameter = sqlCommand.Parameters.Add(new SqlParameter(StringTable.StringPool.GetString(741360), false));
 														continue;
 													}
 												}
-												if (Globals.ApplicationKind == Globals.ReportMode.Standard) {
+												if (Globals.ApplicationKind == default(MercatorAppl)) {
 													if (column.ColumnName.ToLower() == StringTable.StringPool.GetString(739805)) {
 														SqlParameter parameter = sqlCommand.Parameters.Add(new SqlParameter(StringTable.StringPool.GetString(741345), true));
 														continue;

@@ -492,9 +492,9 @@ namespace RennoRio.MovableControls.Tools
                     var InputStr = ((MovableTextBoxParam)source0).InputMask;
                     if (InputStr == "#ENM")
                         ((MovableDoubleBox)target).DisplayFormat = Globals.PictBase;
-                    else if (Globals.ApplicationKind != Globals.ReportMode.None && (InputStr == "#CURRQT"))
+                    else if (Globals.ApplicationKind != MercatorAppl.MNONE && (InputStr == "#CURRQT"))
                         ((MovableDoubleBox)target).DisplayFormat = Globals.PictQ;
-                    else if (Globals.ApplicationKind != Globals.ReportMode.None && (InputStr == "#CURRP"))
+                    else if (Globals.ApplicationKind != MercatorAppl.MNONE && (InputStr == "#CURRP"))
                         ((MovableDoubleBox)target).DisplayFormat = Globals.PictP;
                     else if (Globals.MercatorComptaAvailable && (InputStr == "#CURRCOMPTA"))
                         ((MovableDoubleBox)target).DisplayFormat = Globals.PictCpta;

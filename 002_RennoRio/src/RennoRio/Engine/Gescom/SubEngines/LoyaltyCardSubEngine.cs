@@ -48,8 +48,8 @@ namespace RennoRio.Engine.Gescom.SubEngines
         public LoyaltyCardSubEngine(BillingEngine billingEngine)
         {
             // Throws when FIDEL_ASK is not OUI, NON or ASK, so a bad setting stops construction.
-            this.OptionFidelAsk = OptionFidelAskEnumFromString(Globals.CashRegisterParams["FIDEL_ASK"]);
-            this.OptionPrintFide = OptionPrintFideEnumFromString(Globals.CashRegisterParams["PRINT_FIDE"]);
+            this.OptionFidelAsk = OptionFidelAskEnumFromString(Globals.ParamPos["FIDEL_ASK"]);
+            this.OptionPrintFide = OptionPrintFideEnumFromString(Globals.ParamPos["PRINT_FIDE"]);
             // MAILACTION is kept only when it starts with ".A-"; otherwise an empty string.
             this.TemplateActionForSend = Globals.Params.ContainsKey("MAILACTION") && Globals.Params["MAILACTION"].StartsWith(".A-") ? Globals.Params["MAILACTION"] : "";
             this.MailHidden = false;

@@ -27,7 +27,7 @@ namespace RennoRio.Engine.Gescom.Tools
             {
                 // A zero amount at the document's decimals is not recorded, nor is anything
                 // recorded on databases older than 10.10.
-                if (MercatorExtensionsClass.CompareTo(amountPaidInDocumentCurrency, 0.0, Convert.ToInt32(dr["n_dec"])) != 0 && Globals.DatabaseVersion >= Globals.MercatorVersion_010_010)
+                if (MercatorExtensionsClass.CompareTo(amountPaidInDocumentCurrency, 0.0, Convert.ToInt32(dr["n_dec"])) != 0 && Globals.MercatorVersion >= Globals.MercatorVersion_010_010)
                 {
                     // An empty or whitespace field gives an empty list, so the first payment
                     // starts a new JSON array.
@@ -50,7 +50,7 @@ namespace RennoRio.Engine.Gescom.Tools
         {
             // The document row is the source of the tracing to take over; the customer payment row
             // only receives what is left of it.
-            if (dr.Table.Columns.Contains("payments_tracing") && Globals.DatabaseVersion >= Globals.MercatorVersion_010_010)
+            if (dr.Table.Columns.Contains("payments_tracing") && Globals.MercatorVersion >= Globals.MercatorVersion_010_010)
             {
                 int nDec = Convert.ToInt32(dr["n_dec"]);
 

@@ -149,7 +149,7 @@ namespace RennoRio.Forms.Accounting.AccountingMinFinBe
             // characters are cut off; the rest is what gets sent.
             Hash = MercatorApi.Api.Xsha256("/*" + Guid.ToString() + "#&", System.Text.Encoding.UTF8).Substring( 9 );
             UserName = Globals.CurrentUser["nom"].ToString();
-            UserId = Globals.CurrentUserId;
+            UserId = Globals.UserId;
             UserIdApiMinFinBe = Globals.UserIdApiMinFinBe;
         }
         internal void Send()

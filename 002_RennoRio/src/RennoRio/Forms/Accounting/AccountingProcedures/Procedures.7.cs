@@ -238,7 +238,7 @@ SELECT dbo.RSGetBalance(@DbName, @PIID, @CpteDebiteur, @CpteCrediteur, @DebitG) 
             // The form is shown without blocking and with the entry unposted, so the user reviews
             // and saves it there.
             BookingForm bForm = new BookingForm("== Affectation"+journal.Journal, BookingFormMode.Normal, engine, null);
-            bForm.Show(Globals.MainForm);
+            bForm.Show(Globals.iw);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             }
             using (BalanceSelectionForm selectionForm = new BalanceSelectionForm())
             {
-                DialogResult result = selectionForm.ShowDialog(Globals._MainForm);
+                DialogResult result = selectionForm.ShowDialog(Globals.iw);
                 // Only an OK closing goes on; the ShowDialog result is read from the form rather
                 // than from the local variable.
                 if (selectionForm.DialogResult != System.Windows.Forms.DialogResult.OK) return;

@@ -136,7 +136,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             gridMenuItemEighteen.Text = gridMenuItemEighteen.Tag.ToString();
         }
 
-        private void RefreshGridData(object sender, EventArgs e)
+        internal void RefreshGridData(object sender, EventArgs e)
         {
             // In details mode the extra detail column is passed along with SEQUENC.
             if (!ShowDetails)

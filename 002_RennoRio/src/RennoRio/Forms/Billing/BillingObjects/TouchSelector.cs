@@ -638,12 +638,12 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
         private void TouchSelectorDo_Click(object sender, EventArgs e)
         {
-            this.billingEngine.BillingForm.LinesEditor.OnEnthalpySelectFocus2(true);
+            this.billingEngine.BillingForm.LinesEditor.AdjustCellValue(true);
         }
 
         private void TouchSelectorStop_Click(object sender, EventArgs e)
         {
-            this.billingEngine.BillingForm.LinesEditor.OnEnthalpySelectFocus2(false);
+            this.billingEngine.BillingForm.LinesEditor.AdjustCellValue(false);
         }
 
         /// <summary>

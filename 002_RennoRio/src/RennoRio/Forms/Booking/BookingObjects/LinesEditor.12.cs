@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using MercatorApi;
 using MercatorController;
+using Globals = RennoRio.Globals;
 using RennoRio.MovableControls.Interfaces;
 
 #endregion

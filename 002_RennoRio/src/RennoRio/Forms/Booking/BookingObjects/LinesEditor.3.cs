@@ -26,7 +26,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 			// Signature features are on only when the Bank sequence value is 0 or 1 and ENSIGN is
 			// set. Bank is read as an integer, so a DBNull or non-numeric value throws here.
 			bool isSigActive = Convert.ToInt32(bookingEngine.SEQUENC["Bank"]) <= 1 && Convert.ToBoolean(bookingEngine.SEQUENC["ENSIGN"]);
-			bool isFsDecalage = (Convert.ToBoolean(bookingEngine.SEQUENC["ENANAL"]) && Globals.ParamsMap[TorlevikOption.IndexMfsEdition] == "M");
+			bool isFsDecalage = (Convert.ToBoolean(bookingEngine.SEQUENC["ENANAL"]) && Globals.ParamsMap[MercatorOption.IndexMfsEdition] == "M");
 			// Analytic entry in "M" edition mode always turns signature features off, even if
 			// ENSIGN is set. This controls the sitfi, interloc, branche and total_ht columns
 			// below.
@@ -215,7 +215,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 							}
 							else if (dbSource.StartsWith("librecha") && bookingEngine.LIGNES_C.Columns.Contains(dbSource))
 							{
-								if (Globals.OptionsValue.Contains(TorlevikOption.LibreCha))
+								if (Globals.OptionsValue.Contains(MercatorOption.LibreCha))
 								{
 									DataGridViewUpperCaseTextBoxColumn newColumn = new DataGridViewUpperCaseTextBoxColumn();
 									newColumn.Name = dbSource;
@@ -229,7 +229,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 							}
 							else if (dbSource == "fi_borderau" && bookingEngine.LIGNES_C.Columns.Contains("librecha"))
 							{
-								if (Globals.OptionsValue.Contains(TorlevikOption.LibreCha))
+								if (Globals.OptionsValue.Contains(MercatorOption.LibreCha))
 								{
 									DataGridViewUpperCaseTextBoxColumn newColumn = new DataGridViewUpperCaseTextBoxColumn();
 									newColumn.Name = dbSource;
@@ -243,7 +243,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 							}
 							else if (dbSource == "fi_vectradi" && bookingEngine.LIGNES_C.Columns.Contains("librecha"))
 							{
-								if (Globals.OptionsValue.Contains(TorlevikOption.LibreCha))
+								if (Globals.OptionsValue.Contains(MercatorOption.LibreCha))
 								{
 									DataGridViewUpperCaseTextBoxColumn newColumn = new DataGridViewUpperCaseTextBoxColumn();
 									newColumn.Name = dbSource;
@@ -268,7 +268,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 								newColumn.BeforeCellPaint -= RefreshButtonBeforePaint;
 								newColumn.BeforeCellPaint += RefreshButtonBeforePaint;
 							}
-							else if (Globals.OptionsValue.Contains(TorlevikOption.LibreCha) && dbSource.StartsWith(SigGenericMask) && bookingEngine.LIGNES_C.Columns.Contains(dbSource.Replace("cache", "sig")))
+							else if (Globals.OptionsValue.Contains(MercatorOption.LibreCha) && dbSource.StartsWith(SigGenericMask) && bookingEngine.LIGNES_C.Columns.Contains(dbSource.Replace("cache", "sig")))
 							{
 								DataGridViewHidableButtonXColumn newColumn = new DataGridViewHidableButtonXColumn();
                                 newColumn.Name = dbSource;
@@ -279,7 +279,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 								newColumn.BeforeCellPaint -= RefreshPairedButtonBeforePaint;
 								newColumn.BeforeCellPaint += RefreshPairedButtonBeforePaint;
 							}
-							else if (Globals.OptionsValue.Contains(TorlevikOption.LibreCha) && dbSource == "cachesig" && bookingEngine.LIGNES_C.Columns.Contains("sigcad"))
+							else if (Globals.OptionsValue.Contains(MercatorOption.LibreCha) && dbSource == "cachesig" && bookingEngine.LIGNES_C.Columns.Contains("sigcad"))
 							{
 								DataGridViewHidableButtonXColumn newColumn = new DataGridViewHidableButtonXColumn();
 								newColumn.Name = "cachesig";
@@ -290,7 +290,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 								newColumn.BeforeCellPaint -= RefreshImageOnlyBeforePaint;
 								newColumn.BeforeCellPaint += RefreshImageOnlyBeforePaint;
 							}
-							else if (Globals.OptionsValue.Contains(TorlevikOption.LibreCha) && dbSource == "foretlib" && bookingEngine.LIGNES_C.Columns.Contains("librecha"))
+							else if (Globals.OptionsValue.Contains(MercatorOption.LibreCha) && dbSource == "foretlib" && bookingEngine.LIGNES_C.Columns.Contains("librecha"))
 							{
 								DataGridViewHidableButtonXColumn newColumn = new DataGridViewHidableButtonXColumn();
 								newColumn.Name = "foretlib";
@@ -336,7 +336,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                                 grid.Columns["libelle"].DefaultCellStyle.ForeColor = Color.Gray;
                                 grid.Columns["libelle"].DefaultCellStyle.Alignment = (DataGridViewContentAlignment)movableColumn.Alignment;
 							}
-							else if (Globals.OptionsValue.Contains(TorlevikOption.LibreCha) && dbSource.StartsWith(SigGenericMask + "cache") && bookingEngine.LIGNES_C.Columns.Contains(dbSource))
+							else if (Globals.OptionsValue.Contains(MercatorOption.LibreCha) && dbSource.StartsWith(SigGenericMask + "cache") && bookingEngine.LIGNES_C.Columns.Contains(dbSource))
 							{
                                 grid.Columns.Add(dbSource, Api.Iif_langue(Globals.Langue, movableColumn.TextD, movableColumn.TextE, movableColumn.TextN, movableColumn.TextF));
                                 grid.Columns[dbSource].Width = (int)movableColumn.Width;
@@ -345,7 +345,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                                 grid.Columns[dbSource].DefaultCellStyle.ForeColor = Color.Gray;
                                 grid.Columns[dbSource].DefaultCellStyle.Alignment = (DataGridViewContentAlignment)movableColumn.Alignment;
 							}
-							else if (Globals.OptionsValue.Contains(TorlevikOption.LibreCha) && dbSource == "foretsig" && bookingEngine.LIGNES_C.Columns.Contains(dbSource))
+							else if (Globals.OptionsValue.Contains(MercatorOption.LibreCha) && dbSource == "foretsig" && bookingEngine.LIGNES_C.Columns.Contains(dbSource))
 							{
                                 grid.Columns.Add(dbSource, Api.Iif_langue(Globals.Langue, movableColumn.TextD, movableColumn.TextE, movableColumn.TextN, movableColumn.TextF));
                                 grid.Columns[dbSource].Width = (int)movableColumn.Width;
@@ -354,7 +354,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                                 grid.Columns[dbSource].DefaultCellStyle.ForeColor = Color.Gray;
                                 grid.Columns[dbSource].DefaultCellStyle.Alignment = (DataGridViewContentAlignment)movableColumn.Alignment;
 							}
-							else if (Globals.OptionsValue.Contains(TorlevikOption.LibreCha) && dbSource == Dialogs2.StringPool.GetString(213640) && bookingEngine.LIGNES_C.Columns.Contains(dbSource))
+							else if (Globals.OptionsValue.Contains(MercatorOption.LibreCha) && dbSource == Dialogs2.StringPool.GetString(213640) && bookingEngine.LIGNES_C.Columns.Contains(dbSource))
 							{
                                 grid.Columns.Add(dbSource, Api.Iif_langue(Globals.Langue, movableColumn.TextD, movableColumn.TextE, movableColumn.TextN, movableColumn.TextF));
                                 grid.Columns[dbSource].Width = (int)movableColumn.Width;
@@ -496,7 +496,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 							{
 								// This branch checks Globals.MercatorOptions, while the others
 								// check Globals.OptionsValue.
-								if (Globals.MercatorOptions.Contains(TorlevikOption.LibreCha))
+								if (Globals.MercatorOptions.Contains(MercatorOption.LibreCha))
 								{
 									buttonColumn = new DataGridViewHidableButtonXColumn();
                                     buttonColumn.Name = "devise";
@@ -649,7 +649,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 			int indexLcletran = grid.Columns.Add("lcletran", "lcletran");
             grid.Columns["lcletran"].DataPropertyName = "lcletran";
             grid.Columns["lcletran"].Visible = false;
-			if (Globals.OptionsValue.Contains(TorlevikOption.LibreCha))
+			if (Globals.OptionsValue.Contains(MercatorOption.LibreCha))
 			{
 				// Up to nine libres fields are bound hidden, and only those that exist in
 				// LIGNES_C.

@@ -427,11 +427,11 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         /// </summary>
         private void GescomAskAutomaticProcedures_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (Globals.MainInstance.Customizer2 == null)
+            if (Globals.MainInstance.Customizer == null)
                 return;
-            if (Globals.MainInstance.Customizer2 is IDialogClosedCustomizer)
+            if (Globals.MainInstance.Customizer is IDialogClosedCustomizer)
             {
-                IDialogClosedCustomizer c = (IDialogClosedCustomizer)Globals.MainInstance.Customizer2;
+                IDialogClosedCustomizer c = (IDialogClosedCustomizer)Globals.MainInstance.Customizer;
                 c.DialogClosedCustomize(this);
             }
         }

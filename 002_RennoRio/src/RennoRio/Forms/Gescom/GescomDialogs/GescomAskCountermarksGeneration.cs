@@ -67,11 +67,11 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                 }
             }
             // The load customizer runs last so it sees and can override the state set above.
-            if (Globals.MainInstance.Customizer2 != null)
+            if (Globals.MainInstance.Customizer != null)
             {
-                if (Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IDialogLoadCustomizer)
+                if (Globals.MainInstance.Customizer is RennoRio.ICustomizers.IDialogLoadCustomizer)
                 {
-                    RennoRio.ICustomizers.IDialogLoadCustomizer c = (RennoRio.ICustomizers.IDialogLoadCustomizer)Globals.MainInstance.Customizer2;
+                    RennoRio.ICustomizers.IDialogLoadCustomizer c = (RennoRio.ICustomizers.IDialogLoadCustomizer)Globals.MainInstance.Customizer;
                     c.DialogLoadCustomize(this);
 
                 }

@@ -115,11 +115,11 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 
 			// The customizer runs last, after the default enabling, so its changes to the exposed
 			// checkboxes and inputs take precedence.
-			if (Globals.MainInstance.Customizer2 != null)
+			if (Globals.MainInstance.Customizer != null)
 			{
-				if (Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IDialogLoadCustomizer)
+				if (Globals.MainInstance.Customizer is RennoRio.ICustomizers.IDialogLoadCustomizer)
 				{
-					RennoRio.ICustomizers.IDialogLoadCustomizer customizer = (RennoRio.ICustomizers.IDialogLoadCustomizer)Globals.MainInstance.Customizer2;
+					RennoRio.ICustomizers.IDialogLoadCustomizer customizer = (RennoRio.ICustomizers.IDialogLoadCustomizer)Globals.MainInstance.Customizer;
 					customizer.DialogLoadCustomize(this);
 				}
 			}

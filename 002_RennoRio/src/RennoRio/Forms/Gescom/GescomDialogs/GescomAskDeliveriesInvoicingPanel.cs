@@ -34,7 +34,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         if (!Globals.DesignModeFlag)
         {
             // Construction du label
-            this.LblPanelAskDeliveries.Text = string.Format(TorlevikStrings.ResGescomDialog.GetString("BlockInvoicingAskDeliveriesA"), Globals.ParamsMap[EvenementsConstantes.CODE]);
+            this.LblPanelAskDeliveries.Text = string.Format(MercatorStrings.ResGescomDialog.GetString("BlockInvoicingAskDeliveriesA"), Globals.ParamsMap[EvenementsConstantes.CODE]);
 
             // Shows the amount with the base display format used for the company's currency.
             this.AmountInput.DisplayFormat = Globals.PictBase;

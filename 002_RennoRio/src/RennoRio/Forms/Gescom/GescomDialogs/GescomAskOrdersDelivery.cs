@@ -213,11 +213,11 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 			//
 			// Apelle l'event customizer
 			//
-			if (Globals.MainInstance.Customizer2 != null)
+			if (Globals.MainInstance.Customizer != null)
 			{
-				if (Globals.MainInstance.Customizer2 is IDialogLoadCustomizer)
+				if (Globals.MainInstance.Customizer is IDialogLoadCustomizer)
 				{
-					IDialogLoadCustomizer strategy = (IDialogLoadCustomizer)Globals.MainInstance.Customizer2;
+					IDialogLoadCustomizer strategy = (IDialogLoadCustomizer)Globals.MainInstance.Customizer;
 					strategy.DialogLoadCustomize(this);
 					
 				}

@@ -40,9 +40,9 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 
             // The customizer runs last in Load so it sees the final label text and panel colour
             // and can override them.
-            if (Globals.CustomizerHost.Customizer2 is RennoRio.ICustomizers.IDialogLoadCustomizer)
+            if (Globals.MainInstance.Customizer is RennoRio.ICustomizers.IDialogLoadCustomizer)
             {
-                ((RennoRio.ICustomizers.IDialogLoadCustomizer)Globals.CustomizerHost.Customizer2).DialogLoadCustomize(this);
+                ((RennoRio.ICustomizers.IDialogLoadCustomizer)Globals.MainInstance.Customizer).DialogLoadCustomize(this);
             }
 
         }

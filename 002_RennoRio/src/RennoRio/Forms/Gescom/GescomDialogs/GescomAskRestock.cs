@@ -135,9 +135,9 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             {
                 // The customizer runs after the warehouse and date lists are filled, so it sees
                 // and can change populated controls.
-                if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IDialogLoadCustomizer)
+                if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IDialogLoadCustomizer)
                 {
-                    IDialogLoadCustomizer cust = (IDialogLoadCustomizer)Globals.MainInstance.Customizer2;
+                    IDialogLoadCustomizer cust = (IDialogLoadCustomizer)Globals.MainInstance.Customizer;
                     cust.DialogLoadCustomize(this);
                 }
             }
@@ -191,9 +191,9 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             {
 
                 // The closed customizer runs on every close, including Cancel.
-                if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IDialogClosedCustomizer)
+                if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IDialogClosedCustomizer)
                 {
-                    IDialogClosedCustomizer cust = (IDialogClosedCustomizer)Globals.MainInstance.Customizer2;
+                    IDialogClosedCustomizer cust = (IDialogClosedCustomizer)Globals.MainInstance.Customizer;
                     cust.DialogClosedCustomize(this);
                 }
             }

@@ -78,10 +78,10 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             this.generationPanel.BackColor = base.BackColor;
             this.labelSequencDest.Text = _Divers.Iif_langue(RennoRio.Globals.Langue, StringTable.StringPool.GetString(698790), StringTable.StringPool.GetString(698821), StringTable.StringPool.GetString(698852));
             this.generationPanel.comboVatType.SelectedValueChanged += new System.EventHandler(this.comboVatType_SelectedValueChanged);
-            if (((RennoRio.Globals.MainInstance.Customizer2 != null) 
-                        && (RennoRio.Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IDialogLoadCustomizer)))
+            if (((RennoRio.Globals.MainInstance.Customizer != null) 
+                        && (RennoRio.Globals.MainInstance.Customizer is RennoRio.ICustomizers.IDialogLoadCustomizer)))
             {
-                RennoRio.ICustomizers.IDialogLoadCustomizer customizer = ((RennoRio.ICustomizers.IDialogLoadCustomizer)(RennoRio.Globals.MainInstance.Customizer2));
+                RennoRio.ICustomizers.IDialogLoadCustomizer customizer = ((RennoRio.ICustomizers.IDialogLoadCustomizer)(RennoRio.Globals.MainInstance.Customizer));
                 customizer.DialogLoadCustomize(this);
             }
         }

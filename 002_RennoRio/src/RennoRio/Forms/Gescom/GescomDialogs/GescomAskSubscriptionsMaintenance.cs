@@ -166,10 +166,10 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             _gescomAskSubscriptionsMaintenancePanel.BackColor = this.BackColor;
             // The customizer is optional. It is only called when it implements the dialog load
             // interface.
-            if (Globals.MainInstance.Customizer2 != null &&
-                Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IDialogLoadCustomizer)
+            if (Globals.MainInstance.Customizer != null &&
+                Globals.MainInstance.Customizer is RennoRio.ICustomizers.IDialogLoadCustomizer)
             {
-                RennoRio.ICustomizers.IDialogLoadCustomizer customizer = (RennoRio.ICustomizers.IDialogLoadCustomizer)Globals.MainInstance.Customizer2;
+                RennoRio.ICustomizers.IDialogLoadCustomizer customizer = (RennoRio.ICustomizers.IDialogLoadCustomizer)Globals.MainInstance.Customizer;
                 customizer.DialogLoadCustomize(this);
             }
 

@@ -193,9 +193,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
                 // The customizer may rewrite the query, and this runs before the purchase
                 // substitutions below, so anything it adds still goes through them.
-                if (Globals.MainInstance.Customizer2 is IStringUpdater)
+                if (Globals.MainInstance.Customizer is IStringUpdater)
                 {
-                    IStringUpdater s = (IStringUpdater)Globals.MainInstance.Customizer2;
+                    IStringUpdater s = (IStringUpdater)Globals.MainInstance.Customizer;
                     nSQL = s.StringUpdate(nSQL);
                 }
 

@@ -96,9 +96,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
 				query += StringTable.StringPool.GetString(630783);
 
-				if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is ICustomizers.IStringUpdater)
+				if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is ICustomizers.IStringUpdater)
 				{
-					RennoRio.ICustomizers.IStringUpdater stringUpdater = ((RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer2);
+					RennoRio.ICustomizers.IStringUpdater stringUpdater = ((RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer);
 					query = stringUpdater.StringUpdate(query);
 				}
 

@@ -110,8 +110,8 @@ IF OBJECT_ID('op_colv') IS NOT NULL
 ;";
                 // An optional customizer may rewrite the whole SQL. It sees the sales-side table
                 // names, because the purchase substitutions are applied after it.
-                if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IStringUpdater) {
-                    RennoRio.ICustomizers.IStringUpdater cus = (RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer2;
+                if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is RennoRio.ICustomizers.IStringUpdater) {
+                    RennoRio.ICustomizers.IStringUpdater cus = (RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer;
                     sql = cus.StringUpdate(sql);
                 }
 

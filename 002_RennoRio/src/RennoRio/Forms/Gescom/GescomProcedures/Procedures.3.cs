@@ -80,9 +80,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
                 // A customizer may rewrite the final query text, so any later code must treat
                 // querySel as possibly altered.
-                if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IStringUpdater)
+                if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IStringUpdater)
                 {
-                    ICustomizers.IStringUpdater customizer = (ICustomizers.IStringUpdater)Globals.MainInstance.Customizer2;
+                    ICustomizers.IStringUpdater customizer = (ICustomizers.IStringUpdater)Globals.MainInstance.Customizer;
                         querySel = customizer.StringUpdate(querySel);
                 }
 

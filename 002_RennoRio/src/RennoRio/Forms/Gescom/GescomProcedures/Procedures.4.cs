@@ -153,7 +153,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
                 // An optional customizer that implements IStringUpdater may rewrite the whole SQL
                 // text before it is run.
-                Sql2 = (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IStringUpdater) ? ((IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(Sql2) : Sql2;
+                Sql2 = (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IStringUpdater) ? ((IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(Sql2) : Sql2;
 
                 WaitStatic.WaitWindow(MercatorApi.Api.Iif_langue(Globals.Langue, 4));
                 DataSet = MercatorApi.Api.Zselect(Conn, Sql2, SqlParams);

@@ -55,9 +55,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             // Select
             string sql = whereClause.ToString() + string.Format(" order by " + Tables.HST_DOC + ".HD_NODOC, HD_DATFAC, {0}, HD_NUM, HD_TRI", typeVA);
 
-            if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IStringUpdater)
+            if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IStringUpdater)
             {
-                sql = ((IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(sql);
+                sql = ((IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(sql);
             }
 
             WaitStatic.WaitWindow(MercatorApi.Api.Iif_langue(Globals.Langue, 4));

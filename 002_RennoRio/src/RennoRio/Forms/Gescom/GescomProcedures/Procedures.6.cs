@@ -137,9 +137,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                     StringTable.StringPool.GetString(613756);
 
                 // An optional customizer may rewrite the final query text before it runs.
-                if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IStringUpdater)
+                if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is RennoRio.ICustomizers.IStringUpdater)
                 {
-                    RennoRio.ICustomizers.IStringUpdater iStringUpdater = (RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer2;
+                    RennoRio.ICustomizers.IStringUpdater iStringUpdater = (RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer;
                     query = iStringUpdater.StringUpdate(query);
                 }
 

@@ -123,9 +123,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             // The query text is picked by kind and can be rewritten by a customizer before it
             // runs. Any rewrite must keep the four parameter names added below.
             string sSeek = string.Format(StringPool.GetString(626175), iTypeVA == TypeVAEnum.Sale ? StringPool.GetString(26589) : StringPool.GetString(26582), iTypeVA == TypeVAEnum.Sale ? StringPool.GetString(266697) : StringPool.GetString(266700));
-            if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IStringUpdater)
+            if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is RennoRio.ICustomizers.IStringUpdater)
             {
-                sSeek = ((RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(sSeek);
+                sSeek = ((RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(sSeek);
             }
 
             var oParams = new List<MercatorApi.MercatorSqlParam>();
@@ -201,9 +201,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 sbsql.AppendLine(StringPool.GetString(628225));
 
                 string sSeekArt = sbsql.ToString();
-                if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IStringUpdater)
+                if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is RennoRio.ICustomizers.IStringUpdater)
                 {
-                    sSeekArt = ((RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(sSeekArt);
+                    sSeekArt = ((RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(sSeekArt);
                 }
 
                 DataSet oSeekResult = Api.Zselect(Globals.RepDataValue, sSeekArt, resParams);

@@ -306,8 +306,8 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 // The trailing clause is appended after the filters, and the customizer may then
                 // rewrite the whole statement.
                 String sqlstr = sql.ToString() + StringTable.StringPool.GetString(623068);
-                if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is RennoRio.ICustomizers.IStringUpdater)
-                    sqlstr = ((RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer2).StringUpdate(sqlstr);
+                if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is RennoRio.ICustomizers.IStringUpdater)
+                    sqlstr = ((RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(sqlstr);
                 WaitStatic.WaitWindow(MercatorApi.Api.Iif_langue(Globals.Langue, 4));
                 ds = MercatorApi.Api.Zselect(SqlConnection, sqlstr, param);
                 // This statement runs on the same connection right after the select, before the

@@ -141,9 +141,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
             IStringUpdater stringUpdater;
             // A customizer that implements IStringUpdater may rewrite the query before it is run.
-            if (Globals.MainInstance.Customizer2 != null && Globals.MainInstance.Customizer2 is IStringUpdater)
+            if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IStringUpdater)
             {
-                stringUpdater = (IStringUpdater) Globals.MainInstance.Customizer2;
+                stringUpdater = (IStringUpdater) Globals.MainInstance.Customizer;
                 req = stringUpdater.StringUpdate(req);
             }
 

@@ -1327,11 +1327,11 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                         // Strips a trailing quantity suffix from the code. oldQuantity stays
                         // double.MinValue when there is none.
                         if (((DataGridView)DataGridViewXPro).Columns.Contains(StringPool.GetString(539)) && engine.RowCalculator == null)
-                            _Divers.SplitQuantitySuffix(ref originalProductCode, StringPool.GetString(5728), out oldQuantity);
+                            _Divers.SplitSuffixValue(ref originalProductCode, StringPool.GetString(5728), out oldQuantity);
 
                         double hqt = double.MinValue;
                         if (((DataGridView)DataGridViewXPro).Columns.Contains(StringPool.GetString(4628)))
-                            _Divers.SplitQuantitySuffix(ref originalProductCode, StringPool.GetString(542), out hqt);
+                            _Divers.SplitSuffixValue(ref originalProductCode, StringPool.GetString(542), out hqt);
 
 
 

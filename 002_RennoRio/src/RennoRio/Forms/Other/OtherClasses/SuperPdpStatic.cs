@@ -29,9 +29,9 @@ namespace RennoRio.Forms.Other.OtherClasses
           
             var p = new GetSuperPdpCredentialsDescriptor
             {
-                Util = Globals.Util,
-                Site = Globals.Site,
-                Appl = Globals.N.ToString(),
+                Util = Globals.MercatorNomUtil,
+                Site = Globals.MercatorNomSite,
+                Appl = Globals.MercatorAppl.ToString(),
                 RequestId = s.ToString()
                 
             };
@@ -133,7 +133,7 @@ namespace RennoRio.Forms.Other.OtherClasses
         /// </summary>
         public static string GetCustomerToken(out string error)
         {
-            using (var cnx = new MercatorSqlConnection(Globals.GetLocalDatabase()))
+            using (var cnx = new MercatorSqlConnection(Globals.RepDataValue))
             {
                 if (cnx.Connection == null)
                 {
@@ -225,7 +225,7 @@ else
         // on va en refresher un nouveau 
         public static async Task<(string accessToken,string error)> GetCustomerTokenAsync()
         {
-            using var cnx = new MercatorSqlConnectionAsync(Globals.GetLocalDatabase());
+            using var cnx = new MercatorSqlConnectionAsync(Globals.RepDataValue);
             {
                 var conRet = await cnx.ConnectAsync();
                 if (!conRet.Result)

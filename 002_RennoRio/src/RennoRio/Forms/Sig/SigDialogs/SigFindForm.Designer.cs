@@ -57,7 +57,7 @@ namespace RennoRio.Forms.Sig.SigDialogs
             }
 
             buttonCancel.Text = Api.Iif_langue(Globals.Langue, 1);
-            pictureBox1.Image = _Divers.GetIconImage(MessageBoxIcon.Question);
+            pictureBox1.Image = _Divers.GetSystemImage(MessageBoxIcon.Question);
             panelEx1.Text = _Divers.Iif_langue(Globals.Langue, "Search type", "Type de recherce", "Such Edit");
 
             if (sig.Module == _SigEnum.STOCK)

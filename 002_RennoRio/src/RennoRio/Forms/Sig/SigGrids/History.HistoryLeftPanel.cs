@@ -127,7 +127,7 @@ namespace RennoRio.Forms.Sig.SigGrids
                 // HIST_PURCHASE_FANTA is "True".
                 if (i == 5)
                 {
-                    if (Globals.OptionsValue.IndexOf("-" + Globals.DataBaseName + "-") > -1)
+                    if (Globals.OptionsValue.IndexOf("-" + Globals.DatabaseName + "-") > -1)
                     {
                         if (Globals.ParamsMap["HIST_PURCHASE_FANTA"] != true.ToString())
                         {

@@ -325,14 +325,14 @@ namespace RennoRio.Forms.Sig.SigGrids
             dataGridViewHidableButtonXColumn3.Name = StringPool.GetString(1730404);
             DataGridViewHidableButtonXColumn dataGridViewHidableButtonXColumn4 = dataGridViewHidableButtonXColumn3;
             // In the default application kind the header stays empty.
-            dataGridViewHidableButtonXColumn4.HeaderText = (Globals.ApplicationKind == default(Globals.ReportMode)) ? "" : _Divers.Iif_langue(Globals.Langue, StringPool.GetString(12802), StringPool.GetString(703053), StringPool.GetString(29574));
+            dataGridViewHidableButtonXColumn4.HeaderText = (Globals.ApplicationKind == default(MercatorAppl)) ? "" : _Divers.Iif_langue(Globals.Langue, StringPool.GetString(12802), StringPool.GetString(703053), StringPool.GetString(29574));
             dataGridViewHidableButtonXColumn3.Image = (Image)Resources2._catch;
             _grid.Columns.Add(dataGridViewHidableButtonXColumn3);
             _grid.Columns[StringPool.GetString(1730404)].Width = 34;
             // The bill button column exists only outside the default application kind, for users
             // holding that right, and only for customers and suppliers. Code looking it up by name
             // must tolerate its absence.
-            if (Globals.ApplicationKind != default(Globals.ReportMode) && Convert.ToBoolean(Globals.CurrentUser[StringPool.GetString(739792)]))
+            if (Globals.ApplicationKind != default(MercatorAppl) && Convert.ToBoolean(Globals.CurrentUser[StringPool.GetString(739792)]))
             {
                     if (sigForm.SigData.Module == _SigEnum.CLI || sigForm.SigData.Module == _SigEnum.FOU)
                     {

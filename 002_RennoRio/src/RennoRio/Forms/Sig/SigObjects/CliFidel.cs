@@ -145,7 +145,7 @@ namespace RennoRio.Forms.Sig.SigObjects
         {
             // Access needs an application kind other than None, the "drivers" right on the current
             // user, and at least one configured loyalty slot.
-            if (Globals.ApplicationKind != Globals.ReportMode.None
+            if (Globals.ApplicationKind != MercatorAppl.MNONE
              && Convert.ToBoolean(Globals.CurrentUser["drivers"])
              && int.Parse(Globals.ParamsMap["fidelkeys"]) > 0
                ) return true;

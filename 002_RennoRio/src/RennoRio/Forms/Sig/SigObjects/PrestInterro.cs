@@ -232,7 +232,7 @@ namespace RennoRio.Forms.Sig.SigObjects
         {
             // Access is refused whenever ApplicationKind still holds its default value. Otherwise
             // the user's USER_RIGHT flag decides.
-            if (Globals.ApplicationKind != default(Globals.ReportMode))
+            if (Globals.ApplicationKind != default(MercatorAppl))
             {
                 return Convert.ToBoolean(Globals.CurrentUser["USER_RIGHT"]);
             }

@@ -720,7 +720,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                                                             StringPool.GetString(773342) + Form.Name + "/" + this.Name + "/" + DataGridViewXPro.GETCATCH);
                                                 }
                                             }
-                                            else if (_Divers.IsModuleSelnora(Constantes.MOD_PROJECTS))
+                                            else if (_Divers.IsModuleSelnora(MercatorApi.SqlTables.Mods.MOD_PROJECTS))
                                             {
                                                 // When ShowBillingExisting or ShowBookingExisting
                                                 // opens the document directly, _Com stays null and

@@ -1518,12 +1518,12 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 						// with strText left as "ABC".
 						if (_lineControl.Columns.Contains(quantityColumn) && transferEngine.CustomAmountMethod == null)
 						{
-							_Divers.ExtractTrailingNumber(ref strText, StringPool.GetString(5728), out doubleLigneQuantity);
+							_Divers.SplitSuffixValue(ref strText, StringPool.GetString(5728), out doubleLigneQuantity);
 						}
 						double doubleLignePrice = double.MinValue;
 						if (_lineControl.Columns.Contains(priceColumn))
 						{
-							_Divers.ExtractTrailingNumber(ref strText, StringPool.GetString(542), out doubleLignePrice);
+							_Divers.SplitSuffixValue(ref strText, StringPool.GetString(542), out doubleLignePrice);
 						}
 						if(strText != "")
 						{

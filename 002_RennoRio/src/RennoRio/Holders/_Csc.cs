@@ -1,0 +1,10 @@
+namespace RennoRio.Forms.Accounting
+{
+    /// <summary>
+    /// Column name of the CODA bank statements form: its own name.
+    /// </summary>
+    internal static class _Csc
+    {
+        internal const string IdCsc = nameof(IdCsc);
+    }
+}

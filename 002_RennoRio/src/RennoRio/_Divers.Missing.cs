@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Windows.Forms;
+using MercatorApi;
+
+namespace RennoRio
+{
+    public partial class _Divers
+    {
+        /// <summary>
+        /// True when the module runs in this process (its forms open here); otherwise its commands
+        /// go to the host. Only the modules the host listed in Globals.ModulesSelnora count.
+        /// </summary>
+        public static bool IsModuleSelnora(string module)
+        {
+            return module != null && Globals.ModulesSelnora.Contains(module.Trim());
+        }
+
+        /// <summary>The system image of a message box icon; null for MessageBoxIcon.None.</summary>
+        public static Image GetSystemImage(MessageBoxIcon icon)
+        {
+            Icon systemIcon;
+            switch (icon)
+            {
+                case MessageBoxIcon.Hand: systemIcon = SystemIcons.Error; break;
+                case MessageBoxIcon.Question: systemIcon = SystemIcons.Question; break;
+                case MessageBoxIcon.Exclamation: systemIcon = SystemIcons.Warning; break;
+                case MessageBoxIcon.Asterisk: systemIcon = SystemIcons.Information; break;
+                default: return null;
+            }
+            return systemIcon.ToBitmap();
+        }
+
+        public static Image GetSystemImageQuestion()
+        {
+            return GetSystemImage(MessageBoxIcon.Question);
+        }
+
+        /// <summary>The style (colour profile) last applied by ChangeStyle.</summary>
+        public static string Profile = "";
+
+        /// <summary>Applies a style: remembers it as the profile and repaints the open forms.</summary>
+        public static void ChangeStyle(string style)
+        {
+            Profile = style ?? "";
+            foreach (Form form in Application.OpenForms)
+                form.Invalidate(true);
+        }
+
+        /// <summary>
+        /// Sends a command to the host through the tunnel. While a modal host form is open the
+        /// command cannot run there, so the user is told and nothing is sent.
+        /// </summary>
+        internal static void DoCmdWithOpenVfpForm(string command)
+        {
+            if (Globals.TunnelInstance == null) return;
+            if (Globals.ModalVfpBusyFlag)
+            {
+                Dialogs.Stop(Iif_langue(Globals.Langue, "Veuillez d'abord fermer la fenêtre ouverte.", "Please close the open window first.", "Bitte schließen Sie zuerst das offene Fenster."));
+                return;
+            }
+            Globals.TunnelInstance.DoCmd(command);
+        }
+
+        /// <summary>The working area of the screen the program's main window is on.</summary>
+        public static Rectangle GetWorkingArea()
+        {
+            if (Globals.ScreenHandle != IntPtr.Zero)
+                return Screen.FromHandle(Globals.ScreenHandle).WorkingArea;
+            if (Globals.StarterMainFormInstance != null)
+                return Screen.FromHandle(Globals.StarterMainFormInstance.Handle).WorkingArea;
+            return Screen.PrimaryScreen.WorkingArea;
+        }
+
+        /// <summary>Centres the form on the given screen area (x, y, width, height).</summary>
+        internal static void CenterFormOnScreen(Form form, int x, int y, int width, int height)
+        {
+            form.StartPosition = FormStartPosition.Manual;
+            form.Location = new Point(x + (width - form.Width) / 2, y + (height - form.Height) / 2);
+        }
+
+        /// <summary>
+        /// Centres the form on an area: in screen coordinates when inScreenCoordinates is set (the
+        /// host window), otherwise in the Majuro starter's client coordinates (its hublot).
+        /// </summary>
+        internal static void CenterFormOnScreen(Form form, Rectangle area, bool inScreenCoordinates = false)
+        {
+            Point origin = area.Location;
+            if (!inScreenCoordinates && Globals.StarterMainFormInstance != null)
+                origin = Globals.StarterMainFormInstance.PointToScreen(origin);
+            CenterFormOnScreen(form, origin.X, origin.Y, area.Width, area.Height);
+        }
+
+        /// <summary>Shows the tables of a data set in a grid dialog.</summary>
+        internal static void ViewData(DataSet ds, bool modal)
+        {
+            if (ds == null) return;
+            foreach (DataTable dt in ds.Tables)
+                ViewData(dt, modal, dt.TableName);
+        }
+
+        /// <summary>Shows a table in a read-only grid window titled with the given text.</summary>
+        internal static void ViewData(DataTable dt, bool modal, string title = "")
+        {
+            if (dt == null) return;
+            Form form = new Form { Text = title, Width = 800, Height = 500, StartPosition = FormStartPosition.CenterScreen };
+            DataGridView grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, DataSource = dt, AllowUserToAddRows = false };
+            form.Controls.Add(grid);
+            if (modal)
+            {
+                form.ShowDialog(Globals.ScreenWindow);
+                form.Dispose();
+            }
+            else
+                form.Show(Globals.ScreenWindow);
+        }
+
+        /// <summary>
+        /// The label of a scanner hotkey in the given language: the key names of the hotkey text
+        /// are given their German names for "D"; other languages keep them.
+        /// </summary>
+        internal static string clean_Hotkey(string hotkey, string langue)
+        {
+            string label = hotkey.Trim().ToUpper();
+            if (Api.ApiLangueParse(langue) == ApiLangues.D)
+                label = label.Replace("CTRL", "STRG").Replace("SHIFT", "UMSCHALT");
+            return label;
+        }
+
+        /// <summary>
+        /// Reads the settings file of an accounting alias (data folder + alias + ".ini") as
+        /// key=value pairs; sections and comments are skipped, a missing file gives no pairs.
+        /// </summary>
+        internal static IDictionary<string, string> ParamsToDico(string alias)
+        {
+            IDictionary<string, string> dico = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            string path = Globals.RepDataValue + alias + ".ini";
+            if (!File.Exists(path)) return dico;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string l = line.Trim();
+                int eq = l.IndexOf('=');
+                if (l == "" || l.StartsWith(";") || l.StartsWith("[") || eq < 1) continue;
+                dico[l.Substring(0, eq).Trim()] = l.Substring(eq + 1).Trim();
+            }
+            return dico;
+        }
+
+        /// <summary>The prompt (script) editor window, loaded from the editor library; null when absent.</summary>
+        internal static Interfaces.IPromptEditorForm GetPromptEditorForm()
+        {
+            return InstanciateObjectWithReflection("ScintillaEditor.dll", "ScintillaEditor.PromptEditorForm") as Interfaces.IPromptEditorForm;
+        }
+
+        /// <summary>
+        /// Removes a trailing "suffix + number" from text and returns the number (negated when
+        /// negate is set); without such a suffix text is unchanged and value is double.MinValue.
+        /// </summary>
+        internal static void SplitSuffixValue(ref string text, string suffix, bool negate, out double value)
+        {
+            value = double.MinValue;
+            if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(suffix)) return;
+            int pos = text.LastIndexOf(suffix, StringComparison.OrdinalIgnoreCase);
+            if (pos < 0) return;
+            string number = text.Substring(pos + suffix.Length).Trim().Replace(',', '.');
+            double d;
+            if (!double.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out d)) return;
+            value = negate ? -d : d;
+            text = text.Substring(0, pos).TrimEnd();
+        }
+
+        internal static void SplitSuffixValue(ref string text, string suffix, out double value)
+        {
+            SplitSuffixValue(ref text, suffix, false, out value);
+        }
+
+        /// <summary>The plug-in (customizer) library path: MercatorCustomizer.dll in the main folder.</summary>
+        internal static string GetMercatorPluginPath()
+        {
+            return Globals.MainDirectory + "MercatorCustomizer.dll";
+        }
+
+        /// <summary>True when the operating system is 64-bit (also for a 32-bit process under WOW64).</summary>
+        internal static bool IsOS64Bit()
+        {
+            return Environment.Is64BitOperatingSystem;
+        }
+
+        /// <summary>True when the 3D look is on (Globals.Theme3D).</summary>
+        internal static bool IsThreeDThemeUsed()
+        {
+            return Globals.Theme3DEnabled;
+        }
+
+        /// <summary>An image embedded in this assembly under the given resource name; null when absent.</summary>
+        internal static Image ImageFromResource(string resourceName)
+        {
+            using (Stream s = typeof(_Divers).Assembly.GetManifestResourceStream(resourceName))
+                return s == null ? null : new Bitmap(Image.FromStream(s));
+        }
+
+        /// <summary>The user's application data folder.</summary>
+        internal static string AppData
+        {
+            get { return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData); }
+        }
+
+        /// <summary>Line break inserted between two sentences of a message.</summary>
+        internal const string CharRetourLigne = "\r\n";
+
+        /// <summary>
+        /// In Majuro, before the user signs in again from the menu, every open window must close;
+        /// false when one refused.
+        /// </summary>
+        internal static bool BarShowOperational()
+        {
+            return Globals.StarterMainFormInstance == null || Globals.StarterMainFormInstance.MajuroCloseAllForms();
+        }
+
+        /// <summary>After the fixed moment changed, the starter refreshes what it shows of the globals.</summary>
+        internal static void MomentFixedInitEx()
+        {
+            if (Globals.IsMajuroFlag && Globals.StarterMainFormInstance != null)
+                Globals.StarterMainFormInstance.MajuroUpdateGlobals(false);
+        }
+    }
+}

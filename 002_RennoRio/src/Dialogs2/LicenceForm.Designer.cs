@@ -28,6 +28,13 @@ namespace Dialogs2 {
 
 		#endregion
 
+		internal LicenceForm(int screenX, int screenY, int screenW, int screenH, string langue, bool forceAccept, string style) {
+			this.langue = langue;
+			this.forceAccept = forceAccept;
+			InitializeComponent();
+			RennoRio._Divers.CenterFormOnScreen(this, screenX, screenY, screenW, screenH);
+		}
+
 		#region Gestionnaires d'évènements
 
 		private void LicenceForm_Load(object sender, System.EventArgs e) {

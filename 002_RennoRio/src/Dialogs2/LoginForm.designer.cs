@@ -12,6 +12,13 @@ namespace Dialogs2
 		private RennoRio._BaseClasses.TouchableControls touchableControls;
 		
 		private float blendLevel = 0;
+
+		internal LoginForm(int screenX, int screenY, int screenW, int screenH, string langue, string style)
+		{
+			this.langue = langue;
+			InitializeComponent();
+			RennoRio._Divers.CenterFormOnScreen(this, screenX, screenY, screenW, screenH);
+		}
 		#region Windows Form Designer generated code
 		
 		//Required by the Windows Form Designer

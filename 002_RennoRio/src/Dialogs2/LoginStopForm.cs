@@ -20,6 +20,16 @@ namespace Dialogs2
         internal ButtonX OkButton;
         private ReflectionImage logoImage;
 
+        internal LoginStopForm(int screenX, int screenY, int screenW, int screenH)
+        {
+            this.screenX = screenX;
+            this.screenY = screenY;
+            this.screenW = screenW;
+            this.screenH = screenH;
+            InitializeComponent();
+            RennoRio._Divers.CenterFormOnScreen(this, screenX, screenY, screenW, screenH);
+        }
+
         /// <summary>
         /// Turns off the logo reflection when the style name begins with either of the two
         /// prefixes.

@@ -265,14 +265,14 @@ namespace Dialogs2
                 {
                     BillingForm billingForm = (BillingForm)Form.parentForm;
 
-                    if (billingForm.BillingEngine.CLI != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.VT))
+                    if (billingForm.BillingEngine.Client != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.VT))
                     {
                         // The link column exists only in some layouts, so it is checked first. For
                         // a Letter1 of "x" the name is "fx_objetcontractcli".
                         if (Form.DataSource.Columns.Contains(String.Format("f{0}_objetcontractcli", Form.SigData.Letter1)))
                         {
                             string colObjetCli = String.Format("f{0}_objetcontractcli", Form.SigData.Letter1);
-                            Form.DataSourceRow[colObjetCli] = billingForm.BillingEngine.CLI["f_numerocli"];
+                            Form.DataSourceRow[colObjetCli] = billingForm.BillingEngine.Client["f_numerocli"];
                             // Text boxes bound to the link column that show a target label refresh
                             // it, so the linked customer's label appears at once.
                             foreach(Control c in Form.FindMovableControlsBySource(colObjetCli))
@@ -285,12 +285,12 @@ namespace Dialogs2
                             }
                         }
                     }
-                    else if (billingForm.BillingEngine.FOU != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.Purchase))
+                    else if (billingForm.BillingEngine.Header != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.Purchase))
                     {
                         if (Form.DataSource.Columns.Contains(String.Format("f{0}_objetcontractfou", Form.SigData.Letter1)))
                         {
                             string colObjetCli = String.Format("f{0}_objetcontractfou", Form.SigData.Letter1);
-                            Form.DataSourceRow[colObjetCli] = billingForm.BillingEngine.FOU["f_numerofou"];
+                            Form.DataSourceRow[colObjetCli] = billingForm.BillingEngine.Header["f_numerofou"];
                             foreach (Control c in Form.FindMovableControlsBySource(colObjetCli))
                             {
                                 if (c is MovableTextBox)
@@ -372,13 +372,13 @@ namespace Dialogs2
                     BillingForm billingForm = (BillingForm)Form.parentForm;
                     // Sales documents link the customer and purchase documents the supplier. Any
                     // other case leaves the value null.
-                    if (billingForm.BillingEngine.CLI != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.VT))
+                    if (billingForm.BillingEngine.Client != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.VT))
                     {
-                        Form.TactSigDetails = new TactSigInfo(_SigEnum.CLI, billingForm.BillingEngine.CLI["f_numerocli"].ToString());
+                        Form.TactSigDetails = new TactSigInfo(_SigEnum.CLI, billingForm.BillingEngine.Client["f_numerocli"].ToString());
                     }
-                    else if (billingForm.BillingEngine.FOU != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.Purchase))
+                    else if (billingForm.BillingEngine.Header != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.Purchase))
                     {
-                        Form.TactSigDetails = new TactSigInfo(_SigEnum.FOU, billingForm.BillingEngine.FOU["f_numerofou"].ToString());
+                        Form.TactSigDetails = new TactSigInfo(_SigEnum.FOU, billingForm.BillingEngine.Header["f_numerofou"].ToString());
                     }
                 }
             }

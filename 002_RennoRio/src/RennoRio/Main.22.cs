@@ -525,7 +525,7 @@ namespace RennoRio
                     // chosen by sale or purchase type. A null cell value would throw on ToString.
                     if (bf.BillingEngine != null)
                         if (bf.LinesEditor != null)
-                            if (bf.BillingEngine.PIEDS[bf.BillingEngine.TypeVA == eTypeVA.VENTE ? StringTable.StringPool.GetString(83528) : StringTable.StringPool.GetString(83541)].ToString() != string.Empty)
+                            if (bf.BillingEngine.PIEDS[bf.BillingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? StringTable.StringPool.GetString(83528) : StringTable.StringPool.GetString(83541)].ToString() != string.Empty)
                                 if (bf.LinesEditor.Grid.CurrentRow != null)
                                     if (bf.LinesEditor.Grid.Columns.Contains(StringTable.StringPool.GetString(4525)))
                                         return bf.LinesEditor.Grid.CurrentRow.Cells[StringTable.StringPool.GetString(4525)].Value.ToString() != string.Empty;

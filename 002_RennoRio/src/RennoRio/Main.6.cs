@@ -245,7 +245,7 @@ namespace RennoRio
 				{
 					return false;
 				}
-				if (frm.BillingEngine.TypeVA != TypeVAEnum.Sale)
+				if (frm.BillingEngine.TypeVA != RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
 				{
 					return false;
 				}

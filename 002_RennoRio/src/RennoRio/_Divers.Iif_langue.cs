@@ -11,6 +11,12 @@ namespace RennoRio
             return Api.Iif_langue(langue, texts);
         }
 
+        /// <summary>The resource text for the language, the text numbers in the same order as the texts.</summary>
+        public static string Iif_langue(ApiLangues langue, int n1, int n2, params int[] more)
+        {
+            return Api.Iif_langue(langue, n1, n2, more);
+        }
+
         /// <summary>The value for the language, the values in the same order as the texts.</summary>
         public static T Iif_langue<T>(ApiLangues langue, params T[] values)
         {

@@ -227,5 +227,70 @@ namespace RennoRio
             if (Globals.IsMajuroFlag && Globals.StarterMainFormInstance != null)
                 Globals.StarterMainFormInstance.MajuroUpdateGlobals(false);
         }
+        /// <summary>Ending of the five-character sources that hold a date.</summary>
+        internal const string sDate = "DATE";
+        /// <summary>Joins a file name and its full path in a message.</summary>
+        internal const string V2 = " : ";
+        /// <summary>An ampersand of a button text is doubled so it shows instead of marking a hotkey.</summary>
+        internal const string STR_OF_PLACE = "&";
+        internal const string STR_OF_PLACE_3 = "&&";
+        /// <summary>Column suffixes (after the signature letter) of the reference and the designation.</summary>
+        internal const string STRFIELD_REF = "_ID";
+        internal const string STRFIELD_DESIGN = "_MODELE";
+        /// <summary>Accounting module name.</summary>
+        internal const string AppCpta = "CPTA";
+
+        /// <summary>Default title of the list selection dialog, in the current language.</summary>
+        internal static string Mil_langue_Code
+        {
+            get { return Iif_langue(Globals.Langue, "Sélection", "Selectie", "Selection"); }
+        }
+
+        /// <summary>Registry subkey (under Software) that keeps the remembered folders of an installation folder.</summary>
+        internal static string c55c41b4b8213ec276be10149d8d13f23(string directory)
+        {
+            return "Mercator\\" + directory.Replace(":", "").Replace("\\", "_").Trim('_');
+        }
+
+        /// <summary>Label of a barcode terminal kind: its name (no translation is held for it).</summary>
+        internal static string Plxl_res(string name, string langue)
+        {
+            return name;
+        }
+
+        /// <summary>True when the signed-in user is an administrator, who may stop other sessions.</summary>
+        internal static bool DoesAdminRightForStopSessions()
+        {
+            return Globals.CurrentUser != null && Convert.ToBoolean(Globals.CurrentUser[StrTab.admin]);
+        }
+
+        /// <summary>
+        /// After an item was put on a line: warns when the item is flagged unavailable
+        /// (S_DISPO false) for the line's depot.
+        /// </summary>
+        internal static void CheckItemStock(DataRow item, DataRow line, string depot)
+        {
+            if (item == null || !item.Table.Columns.Contains("S_DISPO") || item["S_DISPO"] == DBNull.Value) return;
+            if (!Convert.ToBoolean(item["S_DISPO"]))
+                Dialogs.Stop(Iif_langue(Globals.Langue, "Article non disponible", "Artikel niet beschikbaar", "Item not available") + " : " + item["S_ID"].ToString().Trim() + " (" + depot + ")");
+        }
+
+        /// <summary>Lines a typed text expands into; none are defined here, so null (the text is an item code).</summary>
+        internal static DataTable ExecuteLineFunction(string text)
+        {
+            return null;
+        }
+
+        /// <summary>Lines a barcode expands into; none are defined here, so null (the text is an item code).</summary>
+        internal static DataTable BarcodeToLines(string barcode)
+        {
+            return null;
+        }
+
+        /// <summary>Lookup entries of the barcode terminals; none are configured, so empty.</summary>
+        internal static string BarcodeTermLookupSql()
+        {
+            return "";
+        }
     }
 }

@@ -129,8 +129,8 @@ namespace MercatorController
                 case 2: return r.Flag(1 + ((int)d.DayOfWeek + 6) % 7);
                 case 3: return d.Day == Math.Min(r.Int(1, 1), DateTime.DaysInMonth(d.Year, d.Month));
                 default:
-                    int month = Math.Min(r.Int(2, 1), 12);
-                    return d.Month == month && d.Day == Math.Min(r.Int(1, 1), DateTime.DaysInMonth(d.Year, month));
+                    int month = Math.Min(r.Int(1, 1), 12);
+                    return d.Month == month && d.Day == Math.Min(r.Int(0, 1), DateTime.DaysInMonth(d.Year, month));
             }
         }
 

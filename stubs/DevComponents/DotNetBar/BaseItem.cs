@@ -39,7 +39,7 @@ namespace DevComponents.DotNetBar
         public object GetOwner() { for (var i = this; i != null; i = i.Parent) if (i.ContainerControl != null) return i.ContainerControl; return null; }
         public object ContainerControl { get; set; }
         public SubItemsCollection SubItems { get; }
-        public List<eShortcut> Shortcuts { get; } = new List<eShortcut>();
+        public ShortcutsCollection Shortcuts { get; } = new ShortcutsCollection();
         public Rectangle Bounds { get; set; }
 
         public event EventHandler Click;
@@ -67,6 +67,11 @@ namespace DevComponents.DotNetBar
     }
 
     /// <summary>The sub-items of an item.</summary>
+    public class ShortcutsCollection : List<eShortcut>
+    {
+        public new int Add(eShortcut shortcut) { base.Add(shortcut); return Count - 1; }
+    }
+
     public class SubItemsCollection : CollectionBase
     {
         private readonly BaseItem _owner;

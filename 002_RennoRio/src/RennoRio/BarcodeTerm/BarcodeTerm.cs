@@ -1024,7 +1024,7 @@ namespace RennoRio.BarcodeTerm
 
                     else if (gescomAllowancesForm != null)
                     {
-                        if (gescomAllowancesForm.Grid.CurrentRow == null || gescomAllowancesForm.Grid.CurrentRow.Index != gescomAllowancesForm.Table.Rows.Count - 1 ||
+                        if (gescomAllowancesForm.Grid.CurrentRow == null || gescomAllowancesForm.Grid.CurrentRow.Index != gescomAllowancesForm.Dt.Rows.Count - 1 ||
                             (gescomAllowancesForm.Grid.CurrentRow.Cells["ar_designation"].Value.ToString() != "" || gescomAllowancesForm.Grid.CurrentRow.Cells["ar_code"].Value.ToString() != ""))
                         {
                             fromCopy = gescomAllowancesForm.InsertRowAfter(null);
@@ -1034,7 +1034,7 @@ namespace RennoRio.BarcodeTerm
                             fromCopy = gescomAllowancesForm.Grid.CurrentRow.Index;
                         }
 
-                        tdt = gescomAllowancesForm.Table;
+                        tdt = gescomAllowancesForm.Dt;
                     }
 
                     else if (importForm != null)

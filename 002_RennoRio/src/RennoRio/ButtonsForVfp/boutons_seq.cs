@@ -53,7 +53,7 @@ namespace RennoRio.ButtonsForVfp
         public boutons_seq()
         {
             InitializeComponent();
-            count_buttonx(TorlevikTranslation.Lang.Translate(10194));
+            count_buttonx(Dialogs2.StringPool.GetString(10194));
 
         }
 

@@ -38,13 +38,6 @@ namespace RennoRio
 {
     public enum XamlFormEnum { Bundle, EditPage }
 
-    public enum CheckState
-    {
-        Unchecked,
-        Checked,
-        Indeterminate
-    }
-
     public enum WarningBlockingEnum
     {
         None, Warning, Blocking

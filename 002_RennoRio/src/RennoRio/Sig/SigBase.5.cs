@@ -907,12 +907,12 @@ namespace RennoRio.Sig
 
                                             if (moduleKind == _SigEnum.CLI)
                                             {
-                                                if (billForm.BillingEngine.CLI != null)
+                                                if (billForm.BillingEngine.Client != null)
                                                 {
-                                                    if (billForm.BillingEngine.CLI["CustId"].ToString().TrimEnd() ==
+                                                    if (billForm.BillingEngine.Client["CustId"].ToString().TrimEnd() ==
                                                     sigForm.DataSourceRow["CustId"].ToString().TrimEnd())
                                                     {
-                                                        Api.DataRowMerge(billForm.BillingEngine.CLI, sigForm.DataSourceRow);
+                                                        Api.DataRowMerge(billForm.BillingEngine.Client, sigForm.DataSourceRow);
                                                         isRowUpdate = true;
                                                         SetLabelTexts(billForm, "CLI", sigForm.DataSourceRow["XXDivises1"].ToString());
                                                     }
@@ -934,12 +934,12 @@ namespace RennoRio.Sig
                                             
                                             if (moduleKind == _SigEnum.FOU)
                                             {
-                                                if (billForm.BillingEngine.FOU != null)
+                                                if (billForm.BillingEngine.Header != null)
                                                 {
-                                                    if (billForm.BillingEngine.FOU["SuppId"].ToString().TrimEnd() ==
+                                                    if (billForm.BillingEngine.Header["SuppId"].ToString().TrimEnd() ==
                                                     sigForm.DataSourceRow["SuppId"].ToString().TrimEnd())
                                                     {
-                                                        Api.DataRowMerge(billForm.BillingEngine.FOU, sigForm.DataSourceRow);
+                                                        Api.DataRowMerge(billForm.BillingEngine.Header, sigForm.DataSourceRow);
                                                         isRowUpdate = true;
                                                         SetLabelTexts(billForm, "FOU", sigForm.DataSourceRow["XXDivises2"].ToString());
                                                     }

@@ -279,7 +279,7 @@ namespace RennoRio.Sig
                                     {
                                         if (b.BillingEngine.TypeVA == TypeVAEnum.Sale)
                                         {
-                                            if (b.BillingEngine.CLI != null)
+                                            if (b.BillingEngine.Client != null)
                                             {
                                                 if (!IsDefaultTag)
                                                 {
@@ -289,7 +289,7 @@ namespace RennoRio.Sig
                                                 // In sales documents with a customer, items are
                                                 // further limited to those whose ar field contains
                                                 // the customer's NA value.
-                                                string F7Filter = string.Format("( ar like '%{0}%' )", Api.UnquoteSql(b.BillingEngine.CLI["NA"].ToString()));
+                                                string F7Filter = string.Format("( ar like '%{0}%' )", Api.UnquoteSql(b.BillingEngine.Client["NA"].ToString()));
                                                 whereKey = whereKey + " and ( " + F7Filter + " )";
                                             }
                                         }

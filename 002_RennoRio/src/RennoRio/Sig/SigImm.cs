@@ -1299,7 +1299,7 @@ namespace RennoRio.Sig
             BookingForm bookingForm = new BookingForm("Saisie en cours de " + journal, BookingClasses.BookingFormMode.Normal, oEngBk, "");
             bookingForm.Show(Globals.iw);
             if (Globals.OptionsValue.Contains("@A1:") && oEngBk.IsAnaSimplFlag)
-            { if (bookingForm.LinesEditor != null) bookingForm.LinesEditor.ApplyAnaSimpl(); }
+            { if (bookingForm.LinesEditor != null) bookingForm.LinesEditor.BuildAnalysisLines(); }
         }
 
         public Boolean periodes_imm()

@@ -66,6 +66,28 @@ namespace RennoRio._BaseClasses {
 		public BaseForm(string prefUserFormName) : this(prefUserFormName, false) {
 		}
 
+		/// <summary>
+		/// prefUserFormName names the saved position of the form (null: none); with
+		/// resizeFormToCenterOnClassName the saved size is not applied.
+		/// </summary>
+		public BaseForm(string prefUserFormName, bool resizeFormToCenterOnClassName) {
+			formInstanceName = prefUserFormName + " ~" + MercatorApi.Api.GetGuid();
+			if (Globals.DesignModeFlag) {
+				return;
+			}
+			if (prefUserFormName != null) {
+				StartPosition = FormStartPosition.Manual;
+			}
+			Cursor.Current = Cursors.WaitCursor;
+			prefUserName = prefUserFormName;
+			isResizeFormToCenterOnClassName = resizeFormToCenterOnClassName;
+			KeyPreview = true;
+			ShowInTaskbar = false;
+			if (Globals.MainInstance != null && GetType().IsPublic) {
+				Globals.MainInstance.AddForm(this);
+			}
+		}
+
 		#endregion
 		#region DoNotCloseInFerme
 

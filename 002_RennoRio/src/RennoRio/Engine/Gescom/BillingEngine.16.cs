@@ -80,5 +80,10 @@ namespace RennoRio.Engine.Gescom
         {
             return GetPricingInfosVCore(dr_lignes, null);
         }
+
+        public PricingInfosV GetPricingInfosV(DataRow dr_lignes, DataRow dr_prices)
+        {
+            return GetPricingInfosVCore(dr_lignes, dr_prices);
+        }
     }
 }

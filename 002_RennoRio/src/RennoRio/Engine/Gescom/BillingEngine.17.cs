@@ -131,7 +131,7 @@ namespace RennoRio.Engine.Gescom
 			double prixHt = 0.0;
 			double prixTi = 0.0;
 			string devise = Globals.ParamsMap[Resources2.StringTable.GetString(67324)];
-			string decDevB = Globals.DEC_DEV_B;
+			int decDevB = Globals.DEC_DEV_B;
 			double tarifPercentDº = 0.0;
 			double remisePercentD_2 = 0.0;
 			double remisePercentD_3 = 0.0;

@@ -286,9 +286,9 @@ namespace RennoRio.Engine.Gescom
                     ref lastNumber, ref count, false))
                 {
                     if (count > 1)
-                        Dialogs.Stop(String.Format(Resources.Catalog.GetString("{0} documents or tickets have been marked with the same billing number."), count));
+                        Dialogs.Stop(String.Format("{0} documents or tickets have been marked with the same billing number.", count));
                     else
-                        Dialogs.Stop(String.Format(Resources.Catalog.GetString("{0} document or ticket has been marked with the same billing number."), count));
+                        Dialogs.Stop(String.Format("{0} document or ticket has been marked with the same billing number.", count));
                     // Open purchase forms are refreshed and the history is filtered only when at
                     // least one document was marked.
                     if (count >= 1)

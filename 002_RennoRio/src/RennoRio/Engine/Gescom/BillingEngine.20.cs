@@ -249,5 +249,10 @@ namespace RennoRio.Engine.Gescom
             {
                 return this.CanPrint(printMode, true, false);
             }
+
+            public bool PrintPrev(PrintPrevEnum printMode, bool showPreViewContent, bool showPricePUNT0)
+            {
+                return this.CanPrint(printMode, showPreViewContent, showPricePUNT0);
+            }
     }
 }

@@ -31,23 +31,23 @@ namespace RennoRio.Engine.Gescom
             // null.
             if (this.typeVa == Billing.TypeVAEnum.S)
             {
-                if (this.CLI != null)
+                if (this.Client != null)
                 {
                     // The column name depends on Type. For Type 2 it is CLI_COMPTATVA_2. A missing
                     // column or an empty value falls back to the sequence.
-                    if (this.CLI.Table.Columns.Contains("CLI_COMPTATVA_" + this.Type.ToString()) && (this.CLI["CLI_COMPTATVA_" + this.Type.ToString()].ToString() != ""))
+                    if (this.Client.Table.Columns.Contains("CLI_COMPTATVA_" + this.Type.ToString()) && (this.Client["CLI_COMPTATVA_" + this.Type.ToString()].ToString() != ""))
                     {
-                        text = this.CLI["CLI_COMPTATVA_" + this.Type.ToString()].ToString();
+                        text = this.Client["CLI_COMPTATVA_" + this.Type.ToString()].ToString();
                     }
                 }
             }
             else if (this.typeVa == Billing.TypeVAEnum.Purchase)
             {
-                if (this.FOU != null)
+                if (this.Header != null)
                 {
-                    if (this.FOU.Table.Columns.Contains("FOU_COMPTATVA_" + this.Type.ToString()) && (this.FOU["FOU_COMPTATVA_" + this.Type.ToString()].ToString() != ""))
+                    if (this.Header.Table.Columns.Contains("FOU_COMPTATVA_" + this.Type.ToString()) && (this.Header["FOU_COMPTATVA_" + this.Type.ToString()].ToString() != ""))
                     {
-                        text = this.FOU["FOU_COMPTATVA_" + this.Type.ToString()].ToString();
+                        text = this.Header["FOU_COMPTATVA_" + this.Type.ToString()].ToString();
                     }
                 }
             }
@@ -234,11 +234,11 @@ namespace RennoRio.Engine.Gescom
                 }
                 return false;
             }
-            if (((this.billingForm != null) && (this.typeVa == Billing.TypeVAEnum.S)) && this.CLI.Table.Columns.Contains("CLI_OUTRACTAVE"))
+            if (((this.billingForm != null) && (this.typeVa == Billing.TypeVAEnum.S)) && this.Client.Table.Columns.Contains("CLI_OUTRACTAVE"))
             {
-                if (Convert.ToBoolean(this.CLI["CLI_OUTRACTAVE"]))
+                if (Convert.ToBoolean(this.Client["CLI_OUTRACTAVE"]))
                 {
-                    string textMessage = string.Format(_Divers.Iif_langue(Globals.Langue, "Le client {0} est en dehors du RACTAVE.\n", "...", Resources2.StringTable.GetString(31223)), this.CLI["CLI_COMPTE"]) + ((this.CLI["CLI_NOM"].ToString() != "") ? (" \"" + this.CLI["CLI_NOM"].ToString()) : "") + " \"" + _Divers.Iif_langue(Globals.Langue, @"""\n Est-ce que vous voulez confirmer l'enregistrement de la facture ?", "...", "...");
+                    string textMessage = string.Format(_Divers.Iif_langue(Globals.Langue, "Le client {0} est en dehors du RACTAVE.\n", "...", Resources2.StringTable.GetString(31223)), this.Client["CLI_COMPTE"]) + ((this.Client["CLI_NOM"].ToString() != "") ? (" \"" + this.Client["CLI_NOM"].ToString()) : "") + " \"" + _Divers.Iif_langue(Globals.Langue, @"""\n Est-ce que vous voulez confirmer l'enregistrement de la facture ?", "...", "...");
                     if (!Dialogs.AnswerYesNo(textMessage))
                     {
                         this.lastError = "cancel check";

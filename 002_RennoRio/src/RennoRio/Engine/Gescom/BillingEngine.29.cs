@@ -307,7 +307,7 @@ namespace RennoRio.Engine.Gescom
                 // DL_LIVREREFER field.
                 dm["DL_LIVREREFER"] =
                     Api.Left(l + "-" + n + ' ' + p.ToShortDateString() + ' ' + q,
-                        FieldLists.FieldListLignes["DL_LIVREREFER"].Length);
+                        billing.FieldListLignes["DL_LIVREREFER"].Length);
                 if (i == 3)
                     if (LIGNES.Columns.Contains("DL_ARTIC_COMMA_The_remark"))
                         dm["DL_ARTIC_COMMA_The_remark"] = l.PadRight(5) + n.ToString().PadLeft(10);

@@ -61,7 +61,7 @@ namespace RennoRio.Engine.Gescom
             if (Globals.CurrentUser[Resources2.StringTable.GetString(24301)].ToString() != "")
                 sql += Resources2.StringTable.GetString(24320) + Globals.CurrentUser[Resources2.StringTable.GetString(24301)].ToString() + Resources2.StringTable.GetString(24373);
 
-            if (this.typeVa == TypeVaEnum.Vente)
+            if (this.typeVa == Billing.TypeVAEnum.Sale)
                 RennoRio.Forms.Param.ParamSequencesForm.AppendSuffix(ref sql);
 
             // A fixed moment, when one is set, replaces the clock for the closing-date check and

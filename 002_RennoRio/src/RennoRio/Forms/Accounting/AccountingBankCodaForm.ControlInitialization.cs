@@ -356,7 +356,7 @@ namespace RennoRio.Forms.Accounting
             this.bankGrid.AllowUserToAddRows = false;
             this.bankGrid.AllowUserToDeleteRows = false;
             this.bankGrid.AllowUserToOrderColumns = true;
-            this.bankGrid.AutoEnterPressedIgnoredColumns = (string[])(null);
+            this.bankGrid.AutoEnterPressedIgnoredColumns = null;
             this.bankGrid.BackgroundColor = System.Drawing.Color.White;
             dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
             dataGridViewCellStyle1.BackColor = System.Drawing.SystemColors.Control;

@@ -1230,15 +1230,15 @@ namespace RennoRio.Forms.Action
 
 			if (_uniqueId.StartsWith(StringPool.GetString(574467)))
 			{
-				arrow = Globals.MainInstance.FindNextActionFormById(_uniqueId, dir, StringPool.GetString(1382928));
+				arrow = Globals.MainInstance.FindNextPrevControl2(_uniqueId, dir, StringPool.GetString(1382928));
 			}
 			else if (_uniqueId.StartsWith(StringPool.GetString(773342)))
 			{
-				arrow = Globals.MainInstance.FindNextSigFormById(_uniqueId, dir, StringPool.GetString(1382928));
+				arrow = Globals.MainInstance.FindNextPrevControl(_uniqueId, dir, StringPool.GetString(1382928));
 			}
 			else
 			{
-				arrow = Globals.MainInstance.FindNextFormByUniqueId(_uniqueId, dir, StringPool.GetString(1382928));
+				arrow = Globals.MainInstance.FindNextPrevInOpenForm(_uniqueId, dir, StringPool.GetString(1382928));
 			}
 
 			if (arrow == "") return;

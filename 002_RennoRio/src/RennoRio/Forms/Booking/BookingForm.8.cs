@@ -158,9 +158,9 @@ namespace RennoRio.Forms.Booking
 
             string result;
             if (currentKey.StartsWith(StringTable.StringPool.GetString(773342)))
-                result = Globals.MainInstance.GetNextPrevSigKey(currentKey, direction, StringTable.StringPool.GetString(1416452));
+                result = Globals.MainInstance.FindNextPrevControl(currentKey, direction, StringTable.StringPool.GetString(1416452));
             else
-                result = Globals.MainInstance.GetNextPrevKey(currentKey, direction, StringTable.StringPool.GetString(1416452));
+                result = Globals.MainInstance.FindNextPrevInOpenForm(currentKey, direction, StringTable.StringPool.GetString(1416452));
             if (result == "")
                 return;
 
@@ -175,7 +175,7 @@ namespace RennoRio.Forms.Booking
             long piece = long.Parse(parts[4]);
             // If the neighbouring entry is already open in another window, this window stays open
             // and unchanged rather than opening a second editor on the same entry.
-            if (Globals.MainInstance.BookingAlreadyOpen(numEx, journal, piece, null))
+            if (Globals.MainInstance.IsBookingAlreadyOpen(numEx, journal, piece, null))
                 return;
 
             BookingEngine engine = BookingEngine.LoadBooking(docType, numEx, journal, piece, OpenModeEnum.Undefined, "", BookingEngine.ContextEnum.UserInterface);

@@ -188,7 +188,7 @@ namespace RennoRio.Forms.Gescom
 			if (Globals.VersionNumber>=850) {
 				for (int i=2;i<=4;i++) {
 					string st = i.ToString();
-					if (Table.Columns.Contains("FAllowance_AmountCurrencyRate"+st)) {
+					if (Dt.Columns.Contains("FAllowance_AmountCurrencyRate"+st)) {
 						dbl = new GridPro.DataGridViewDoubleTextBoxColumn();
 						dbl.Name="FAllowance_AmountCurrencyRate"+st;
 						dbl.HeaderText="Rate"+st;
@@ -362,7 +362,7 @@ namespace RennoRio.Forms.Gescom
 			ChangeSet.Tables.RemoveAt(7);
 			ChangeSet.Tables.RemoveAt(6);
 			///cas d'une fiche vide
-			if (Table.Rows.Count == 0 && !OpenAsReadOnly) {
+			if (Dt.Rows.Count == 0 && !OpenAsReadOnly) {
 				// An empty document that can be edited starts with one new row, so the user has a
 				// line to type in.
 				AddNewRow(null,null);

@@ -47,7 +47,7 @@ namespace RennoRio.Forms.Gescom
                             string signAgrt = grid.Rows[e.RowIndex].Cells["SIGNAGRT"].Value.ToString().TrimEnd();
 
                             //We can't use SelectedRows.Count because we work a cells 
-                            DataRow drMain = Table.Rows[e.RowIndex];
+                            DataRow drMain = Dt.Rows[e.RowIndex];
 
                             if (signAgrt != "")
                             {
@@ -65,7 +65,7 @@ namespace RennoRio.Forms.Gescom
                                                                         StockSig,
                                                                         this,
                                                                         e,
-                                                                            Table,
+                                                                            Dt,
                                                                             grid,
                                                                             false,
                                                                             new GenericDelegateVoidNoParam(DoNothing),
@@ -134,7 +134,7 @@ namespace RennoRio.Forms.Gescom
 
                             string signMag = grid.Rows[e.RowIndex].Cells["SIGNIM"].Value.ToString().TrimEnd();
 
-                            DataRow drMag = Table.Rows[e.RowIndex];
+                            DataRow drMag = Dt.Rows[e.RowIndex];
 
                             if (signMag != "")
                             {
@@ -181,7 +181,7 @@ namespace RennoRio.Forms.Gescom
                             // Both the typed code and the target row are taken at the same index,
                             // so the grid order must match the table order, with no sorting or
                             // filtering between them.
-                            DataRow drMode = Table.Rows[e.RowIndex];
+                            DataRow drMode = Dt.Rows[e.RowIndex];
 
                             if (signMode != "")
                             {
@@ -286,7 +286,7 @@ namespace RennoRio.Forms.Gescom
                                     DataRow articleEmp = StockSig.Search2("", this);
 
                                     //We can't use SelectedRows.Count because we work a cells 
-                                    DataRow drEmp = Table.Rows[e.RowIndex];
+                                    DataRow drEmp = Dt.Rows[e.RowIndex];
                                     
                                     if (articleEmp != null)
                                     {
@@ -335,7 +335,7 @@ namespace RennoRio.Forms.Gescom
                                             DataRow articleMag = TargetSig.Search2("", this);
 
                                             //We can't use SelectedRows.Count because we work a cells 
-                                            DataRow drMag = Table.Rows[e.RowIndex];
+                                            DataRow drMag = Dt.Rows[e.RowIndex];
 
                                             if (articleMag != null)
                                             {
@@ -500,12 +500,12 @@ namespace RennoRio.Forms.Gescom
 
         private void AddNewRow(object sender, EventArgs e)
         {
-            DataRow dr = Table.NewRow();
+            DataRow dr = Dt.NewRow();
 
             //Very important...
             Api.DataRowResetContent(dr);
 
-            Table.Rows.Add(dr);
+            Dt.Rows.Add(dr);
 
             // The row is filled only after it has been added, because the copy needs its position
             // in the table to find the row above.
@@ -518,7 +518,7 @@ namespace RennoRio.Forms.Gescom
             // where it was.
             try
             {
-                grid.CurrentCell = grid.Rows[Table.Rows.Count - 1].Cells[0];
+                grid.CurrentCell = grid.Rows[Dt.Rows.Count - 1].Cells[0];
             }
             catch
             {
@@ -532,24 +532,24 @@ namespace RennoRio.Forms.Gescom
         {
             // Inserting into an empty table has no current row to anchor on, so it falls back to
             // appending; the new row then has index 0 and inherits nothing from a row above.
-            if (Table.Rows.Count == 0)
+            if (Dt.Rows.Count == 0)
                 AddNewRow(null, null);
 
             else
             {
                 if (grid.CurrentRow != null)
                 {
-                    if (grid.CurrentRow.Index < Table.Rows.Count) //also true when grid.NewRowIndex == grid.CurrentRow.Index
+                    if (grid.CurrentRow.Index < Dt.Rows.Count) //also true when grid.NewRowIndex == grid.CurrentRow.Index
                     {
 
-                        DataRow dr = Table.NewRow();
+                        DataRow dr = Dt.NewRow();
 
                         //Very important...
                         Api.DataRowResetContent(dr);
 
                         // The new row takes the current row's index, so the row the user was on
                         // moves down by one and the new row sits directly above it.
-                        Table.Rows.InsertAt(dr, grid.CurrentRow.Index);
+                        Dt.Rows.InsertAt(dr, grid.CurrentRow.Index);
 
                         RaiseNewRowFilled(dr);
 

@@ -120,7 +120,7 @@ namespace RennoRio.Forms.Gescom
 			}
 			if (text == "")
 			{
-				Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "La sélection sur les articles de vente est vide", "Selection over products is empty", "la selección sobre artículos de venta está vacía"), null);
+				Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "La sélection sur les articles de vente est vide", "Selection over products is empty", "la selección sobre artículos de venta está vacía"), (IWin32Window)null);
 				return;
 			}
 			System.Data.DataSet dataSet = Api.Zselect(Globals.RepData, string.Format("select I.* from Items I, {0}_Item_UserColumns IX where I.id = IX.lid and IX.{1}", Globals.Langue, text));

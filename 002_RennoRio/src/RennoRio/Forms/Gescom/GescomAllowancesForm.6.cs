@@ -17,7 +17,7 @@ namespace RennoRio.Forms.Gescom
 
         private bool TrySave()
         {
-            // A before-save handler can veto the save. Nothing has been changed on Table at that
+            // A before-save handler can veto the save. Nothing has been changed on Dt at that
             // point.
             if (beforeSaveHandler != null)
             {
@@ -29,20 +29,20 @@ namespace RennoRio.Forms.Gescom
                 }
             }
 
-            // Rows matching the filter for the document type are removed from Table before saving,
+            // Rows matching the filter for the document type are removed from Dt before saving,
             // so they are neither numbered nor written.
             if (vaType == TypeVAEnum.Purchase)
             {
-                foreach (DataRow dr in Table.Select(StringTable.StringPool.GetString(863320)))
+                foreach (DataRow dr in Dt.Select(StringTable.StringPool.GetString(863320)))
                 {
-                    Table.Rows.Remove(dr);
+                    Dt.Rows.Remove(dr);
                 }
             }
             else
             {
-                foreach (DataRow dr in Table.Select(StringTable.StringPool.GetString(863606)))
+                foreach (DataRow dr in Dt.Select(StringTable.StringPool.GetString(863606)))
                 {
-                    Table.Rows.Remove(dr);
+                    Dt.Rows.Remove(dr);
                 }
             }
 
@@ -93,10 +93,10 @@ namespace RennoRio.Forms.Gescom
                 // fin chack pied
 
                 int NumLig = 1;
-                // Line numbers are assigned in the current row order of Table, counting from 1 and
+                // Line numbers are assigned in the current row order of Dt, counting from 1 and
                 // zero-padded to ten digits (the third row gets "0000000003"), so the stored
                 // numbering always matches what the grid shows at save time.
-                foreach (DataRow dr in Table.Rows)
+                foreach (DataRow dr in Dt.Rows)
                 {
                     dr[StringTable.StringPool.GetString(4610)] = NumLig.ToString().PadLeft(10, '0');
                     dr[StringTable.StringPool.GetString(863906)] = 0;
@@ -113,7 +113,7 @@ namespace RennoRio.Forms.Gescom
                     }
                     else
                     {
-                        if (Table.Columns.Contains(StringTable.StringPool.GetString(863917)))
+                        if (Dt.Columns.Contains(StringTable.StringPool.GetString(863917)))
                         {
                             dr[StringTable.StringPool.GetString(863917)] = StringTable.StringPool.GetString(863932);
                         }
@@ -128,12 +128,12 @@ namespace RennoRio.Forms.Gescom
                     {
                         // The same command first runs the header statement, then is reused for the
                         // footer update. The SQL text depends on FullMode and vaType, and outside
-                        // FullMode it depends on whether Table has the footer id column.
+                        // FullMode it depends on whether Dt has the footer id column.
                         var strSql = StringTable.StringPool.GetString(863953);
                         if (!FullMode)
                         {
                             strSql += string.Format(StringTable.StringPool.GetString(864117), vaType == TypeVAEnum.Purchase ? "" : StringTable.StringPool.GetString(764030));
-                            if (Table.Columns.Contains(StringTable.StringPool.GetString(863917)))
+                            if (Dt.Columns.Contains(StringTable.StringPool.GetString(863917)))
                             {
                                 strSql += string.Format(StringTable.StringPool.GetString(864168), vaType);
                             }
@@ -175,7 +175,7 @@ namespace RennoRio.Forms.Gescom
                             // customizer adds.
                             myCommand.Parameters.Clear();
                             // Lines
-                            if (!Api.BulkDataTable(Table, StringTable.StringPool.GetString(864673), myConnection.Connection, myTransaction))
+                            if (!Api.BulkDataTable(Dt, StringTable.StringPool.GetString(864673), myConnection.Connection, myTransaction))
                             {
                                 Api.SafeRollback(myTransaction);
                                 return false;
@@ -328,7 +328,7 @@ namespace RennoRio.Forms.Gescom
             grid.InvalidateRow(grid.CurrentCell.RowIndex);
             if (!wasDirty && HasPendingChanges())
             {
-                Table.AcceptChanges();
+                Dt.AcceptChanges();
             }
         }
 
@@ -348,7 +348,7 @@ namespace RennoRio.Forms.Gescom
             grid.Focus();
             if (!wasDirty && HasPendingChanges())
             {
-                Table.AcceptChanges();
+                Dt.AcceptChanges();
             }
         }
 
@@ -367,7 +367,7 @@ namespace RennoRio.Forms.Gescom
             grid.Focus();
             if (!wasDirty && HasPendingChanges())
             {
-                Table.AcceptChanges();
+                Dt.AcceptChanges();
             }
         }
 
@@ -384,7 +384,7 @@ namespace RennoRio.Forms.Gescom
             grid.Invalidate();
             if (!wasDirty && HasPendingChanges())
             {
-                Table.AcceptChanges();
+                Dt.AcceptChanges();
             }
         }
 
@@ -416,13 +416,13 @@ namespace RennoRio.Forms.Gescom
             grid.Invalidate();
             if (!wasDirty && HasPendingChanges())
             {
-                Table.AcceptChanges();
+                Dt.AcceptChanges();
             }
         }
 
         private void RefreshGridColumn(object sender, EventArgs e)
         {
-            grid.PromptAndSelectRow(Table, StringTable.StringPool.GetString(4610));
+            grid.PromptAndSelectRow(Dt, StringTable.StringPool.GetString(4610));
         }
     }
 }

@@ -53,7 +53,7 @@ namespace RennoRio.Forms.Gescom
                     // Every row gets a sequence number left-padded to ten digits (row 1 becomes
                     // "0000000001") before the script is built, so the later script lines can
                     // refer to each row by a fixed-width key.
-                    foreach (DataRow dr in Table.Rows)
+                    foreach (DataRow dr in Dt.Rows)
                     {
                         MercatorApi.Api.SmartReplace(dr, StringPool.GetString(4610), i.ToString().PadLeft(10, '0'));
                         i++;
@@ -67,14 +67,14 @@ namespace RennoRio.Forms.Gescom
                     string allowancesFilter = "";
                     if (Globals.VersionNumber >= 860)
                     {
-                        DataRow[] readonlyAllowances = Table.Select(StringPool.GetString(865470));
+                        DataRow[] readonlyAllowances = Dt.Select(StringPool.GetString(865470));
                         if (readonlyAllowances.Length > 0)
                             allowancesFilter = StringPool.GetString(851067);
                     }
                     // Only rows matching this select are printed; from version 860 on, the extra
                     // filter is appended only when at least one row matches the first select, so
                     // the combined expression applies only in that case.
-                    foreach (DataRow dr in Table.Select(StringPool.GetString(865519) + allowancesFilter))
+                    foreach (DataRow dr in Dt.Select(StringPool.GetString(865519) + allowancesFilter))
                     {
                         i2++;
                         // Yes means the user entered a quantity in the dialog; the branch taken
@@ -174,7 +174,7 @@ namespace RennoRio.Forms.Gescom
                     CategoryComboBox.SelectedValue = (short)0;
             // Every row is stamped with the chosen target, while the reference is emptied and, on
             // the purchase side, the category is reset to 0, matching the filters just cleared.
-            foreach (DataRow dr in Table.Rows)
+            foreach (DataRow dr in Dt.Rows)
             {
                 if (vaType == TypeVAEnum.Purchase)
                 {
@@ -211,7 +211,7 @@ namespace RennoRio.Forms.Gescom
                         if (ReferenceComboBox.SelectedValue.ToString() != "")
                             ReferenceComboBox.SelectedValue = "";
 
-                    foreach (DataRow dr in Table.Rows)
+                    foreach (DataRow dr in Dt.Rows)
                     {
                         // On each row the category column is set and the target, reference and
                         // related columns are emptied, keeping the category as the single active
@@ -242,7 +242,7 @@ namespace RennoRio.Forms.Gescom
                     if (CategoryComboBox.DataSource != null && CategoryComboBox.SelectedValue != null)
                         if (Convert.ToInt16(CategoryComboBox.SelectedValue) != 0)
                             CategoryComboBox.SelectedValue = (short)0;
-                    foreach (DataRow dr in Table.Rows)
+                    foreach (DataRow dr in Dt.Rows)
                     {
                         // The reference column name depends on whether the screen is on the
                         // purchase or the sales side.
@@ -268,7 +268,7 @@ namespace RennoRio.Forms.Gescom
             // The column is hidden while a sub-category is selected, since every row then carries
             // that same value.
             grid.Columns[StringPool.GetString(1892)].Visible = !(SubCategoryComboBox.SelectedValue != null && SubCategoryComboBox.SelectedValue.ToString() != "");
-            foreach (DataRow dr in Table.Rows)
+            foreach (DataRow dr in Dt.Rows)
                 dr[StringPool.GetString(1892)] = SubCategoryComboBox.SelectedValue;
         }
 

@@ -34,7 +34,7 @@ namespace RennoRio.Forms.Hist
         /// The base title is replaced right after InitializeComponent. Only the module caption is
         /// added, and only for a defined module.
         /// </summary>
-        public HistParentActionsForm(DataTable dt, _SigEnum module, string reqSql, string dialogConfig, object customizer, SigForm sigForm) : base(AppLocalE.str(760) + module)
+        public HistParentActionsForm(DataTable dt, _SigEnum module, string reqSql, string dialogConfig, object customizer, SigForm sigForm) : base(Dialogs2.StringPool.GetString(760) + module)
             {
             _module = module;
             _reqSql = reqSql;

@@ -1259,11 +1259,11 @@ namespace RennoRio.Forms.Transfer
             string oldnum;
             if (_config.StartsWith(StringPool.GetString(773342)))
             {
-                oldnum = Globals.MainInstance.GetNextPrevHist(_config, dir, "hist");
+                oldnum = Globals.MainInstance.FindNextPrevControl(_config, dir, "hist");
             }
             else
             {
-                oldnum = Globals.MainInstance.GetNextPrev(_config, dir, "current");
+                oldnum = Globals.MainInstance.FindNextPrevInOpenForm(_config, dir, "current");
             }
 
             if (oldnum == "")

@@ -198,7 +198,7 @@ namespace RennoRio.MovableControls.CommonObjects
             {
                 // Non-discount engines are cast to BillingEngine here; any other engine type would
                 // throw.
-                if (((BillingEngine)engine).TypeVA == ConstEngine.TypeVenteAchat.VENTE)
+                if (((BillingEngine)engine).TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
                 {
                     collations.Add("ID_ARTICLE", Globals.EngineBillingVInstance.FieldListLignes["ID_ARTICLE"].Collation);
                     collations.Add("ID_DEPOT", Globals.EngineBillingVInstance.FieldListLignes["ID_DEPOT"].Collation);

@@ -283,7 +283,7 @@ Declare @NC1 smallint;SELECT @NC1 = columnproperty(object_id(@Table1 + @Extensio
 			}
 
 			string defaultRowKey = text(139225);
-			if (Engine.TypeVA == BillingEngine.TypeVAEnum.Sale && LinesTable.Columns.Contains(defaultRowKey) && rowIndex >= 0 && Globals.ParamsMap[text(1358117)] == enabledValue)
+			if (Engine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale && LinesTable.Columns.Contains(defaultRowKey) && rowIndex >= 0 && Globals.ParamsMap[text(1358117)] == enabledValue)
 			{
 				parameters.Add(defaultRowKey, LinesTable.Rows[rowIndex][defaultRowKey]);
 				// This throws if the cell holds DBNull or a value that cannot be read as an

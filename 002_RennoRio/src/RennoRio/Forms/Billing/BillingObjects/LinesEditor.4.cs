@@ -53,7 +53,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 										RefreshTotals();
 										// Units are set after the insert, from the depot the
 										// engine reports for this line.
-										_Divers.Set_STK_ART_Units(rSTK, LinesTable.Rows[e.RowIndex], Engine.MainDepot(LinesTable.Rows[e.RowIndex]));
+										_Divers.CheckItemStock(rSTK, LinesTable.Rows[e.RowIndex], Engine.MainDepot(LinesTable.Rows[e.RowIndex]));
 										PrintLine(LinesTable.Rows[e.RowIndex]);
 
 										// A negative index means the engine has no row to focus.

@@ -49,7 +49,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         }
                     }
                 }
-                else if (Engine.TypeVA == Types.ViewPartTypes.HT)
+                else if (Engine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
                 {
                     if (grid.Columns[e.ColumnIndex].Name == "PrixTTC")
                     {

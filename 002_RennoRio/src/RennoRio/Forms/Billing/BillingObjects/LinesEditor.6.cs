@@ -482,7 +482,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 // Empty input clears the line's item through InsertItem with null,
                                 // after removing its linked rows.
                                 RemoveLinkedRows(LinesTable.Rows[e.RowIndex]);
-                                Engine.InsertItem(null, LinesTable.Rows[e.RowIndex]);
+                                Engine.InsertItem((DataRow)null, LinesTable.Rows[e.RowIndex]);
                             }
                             grid.EndEditCurrentRow();
                             RefreshTotals();

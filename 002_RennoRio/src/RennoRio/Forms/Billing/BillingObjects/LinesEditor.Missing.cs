@@ -1,3 +1,4 @@
+using System;
 using RennoRio.GridPro;
 
 namespace RennoRio.Forms.Billing.BillingObjects
@@ -18,6 +19,26 @@ namespace RennoRio.Forms.Billing.BillingObjects
         internal BillingForm OwnerForm
         {
             get { return Engine.BillingForm; }
+        }
+
+        /// <summary>
+        /// Puts the current cell on the quantity column of the current line and opens it for
+        /// typing, so the quantity can be entered right after an item was picked.
+        /// </summary>
+        internal void LinesEditor_OnEnthalpySelect(object sender, EventArgs e)
+        {
+            if (grid.CurrentRow == null || !grid.Columns.Contains(Engine.AmountColumn)) return;
+            grid.CurrentCell = grid.CurrentRow.Cells[Engine.AmountColumn];
+            grid.BeginEdit(true);
+        }
+
+        /// <summary>
+        /// Commits the cell being edited, then runs the countermark procedure on the document.
+        /// </summary>
+        internal void RowCountermark(object sender, EventArgs e)
+        {
+            grid.EndEdit();
+            Engine.Countermark();
         }
     }
 }

@@ -86,7 +86,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 // Enabled only when the footer's net amount is non-empty and the current row has a
                 // non-empty Total. Purchase orders read "NetAPayer", every other document type
                 // reads "NetTaxeAPayer". A null Total cell value would throw here.
-                if (Engine.PIEDS[Engine.TypeVA == TorlevikCore.DocumentTypeEnum.BonCommande ? "NetAPayer" : "NetTaxeAPayer"].ToString() != string.Empty &&
+                if (Engine.PIEDS[Engine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase ? "NetAPayer" : "NetTaxeAPayer"].ToString() != string.Empty &&
                     grid.CurrentRow != null && grid.Columns.Contains(("Total")) && grid.CurrentRow.Cells["Total"].Value.ToString() != string.Empty)
                     gridMenuItemThirteen.Enabled = true;
                 else

@@ -31,7 +31,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             keyboardControl1 = new KeyboardControl(KbLayoutEnum.Numeric);
             keyboardControl1.Location = new System.Drawing.Point(0, 0);
             keyboardControl1.Visible = true;
-            keyboardControl1.Text = TorlevikLanguageCore.GetForKey("S7831");
+            keyboardControl1.Text = Globals.HelperInstance["S7831"];
             keyboardControl1.IsTopBarVisible = false;
             this.Controls.Add(keyboardControl1);
             // Outside design mode the control is locked to the keypad's own size, so layouts

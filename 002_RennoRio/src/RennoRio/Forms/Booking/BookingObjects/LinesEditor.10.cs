@@ -345,7 +345,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 
             // InsertAccount refills the row from the chosen account and can overwrite the account
             // number and the debit/credit code, so both are saved first and put back after it.
-            var blabla2 = bookingEngine.InsertAccount(null, null, bookingEngine.LIGNES_C.Rows[index]);
+            var blabla2 = bookingEngine.InsertAccount(null, (System.Data.DataRow)null, bookingEngine.LIGNES_C.Rows[index]);
             bookingEngine.LIGNES_C.Rows[index]["ACCOUNTNO"] = acCode;
             bookingEngine.LIGNES_C.Rows[index]["DCACODE"] = dcaCode;
 

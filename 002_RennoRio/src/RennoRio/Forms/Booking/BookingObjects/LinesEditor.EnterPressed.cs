@@ -278,7 +278,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 							{
 								// An empty code still goes through InsertAccount with nulls, so
 								// the line's account data is cleared too.
-								bool accountInserted = bookingEngine.InsertAccount(null, null, bookingEngine.LIGNES_C.Rows[e.RowIndex]);
+								bool accountInserted = bookingEngine.InsertAccount(null, (DataRow)null, bookingEngine.LIGNES_C.Rows[e.RowIndex]);
 							}
 
 							grid.InvalidateRow(e.RowIndex);
@@ -322,7 +322,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 							}
 							else
 							{
-								bool anaInserted = bookingEngine.InsertAnaSimpl(null, bookingEngine.LIGNES_C.Rows[e.RowIndex], int.Parse(analysenumber));
+								bool anaInserted = bookingEngine.InsertAnaSimpl((DataRow)null, bookingEngine.LIGNES_C.Rows[e.RowIndex], int.Parse(analysenumber));
 							}
 
 							grid.InvalidateRow(e.RowIndex);

@@ -112,7 +112,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             Int32 nb = 0;
             foreach (DataRow dr in dt.Rows)
             {
-                if (dr[StringTable.StringPool.GetString(122179)].ToString() != Globals.MainInstance.getTvaPctSelonArchitecture(dr, typeva))
+                if (dr[StringTable.StringPool.GetString(122179)].ToString() != Globals.MainInstance.ComputeRowHash(dr, typeva))
                 {
                     msg.AppendFormat(StringTable.StringPool.GetString(620335), dr[StringTable.StringPool.GetString(23601)], dr[StringTable.StringPool.GetString(26560)]);
                     nb++;

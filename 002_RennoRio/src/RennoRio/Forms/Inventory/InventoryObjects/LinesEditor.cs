@@ -1139,7 +1139,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                                 DataGridViewXPro.EndEditCurrentRow();
                                 RefreshAmounts();
 
-                                _Divers.NotifyItemInserted(lAccinventaire, linesTable.Rows[e.RowIndex], engine.MainDepot(linesTable.Rows[e.RowIndex]));
+                                _Divers.CheckItemStock(lAccinventaire, linesTable.Rows[e.RowIndex], engine.MainDepot(linesTable.Rows[e.RowIndex]));
                                 if (engine.lineIndex < 0) return;
                                 // Moving to the next line is deferred until the click handling has
                                 // finished.
@@ -1396,7 +1396,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                                 DataGridViewXPro.EndEditCurrentRow();
                                 RefreshAmounts();
 
-                                _Divers.NotifyItemInserted(drpiece, linesTable.Rows[e.RowIndex], engine.MainDepot(linesTable.Rows[e.RowIndex]));
+                                _Divers.CheckItemStock(drpiece, linesTable.Rows[e.RowIndex], engine.MainDepot(linesTable.Rows[e.RowIndex]));
                                 if (engine.lineIndex >= 0) ScheduleCellSelect(engine.lineIndex);
                             }
                             else
@@ -1410,7 +1410,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                         else
                         {
                             // An empty code clears the line's product.
-                            bool success = engine.InsertItem(null, linesTable.Rows[e.RowIndex]);
+                            bool success = engine.InsertItem((DataRow)null, linesTable.Rows[e.RowIndex]);
                         }
 
                         DataGridViewXPro.EndEditCurrentRow();

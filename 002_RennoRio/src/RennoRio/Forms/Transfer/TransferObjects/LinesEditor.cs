@@ -1305,7 +1305,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 							}
 							_lineControl.EndEditCurrentRow();
 							UpdateAmountsAfterEdit();
-							_Divers.AfterArticleInserted(dataRowS, LIGNES.Rows[e.RowIndex], transferEngine.MainDepot(LIGNES.Rows[e.RowIndex]));
+							_Divers.CheckItemStock(dataRowS, LIGNES.Rows[e.RowIndex], transferEngine.MainDepot(LIGNES.Rows[e.RowIndex]));
 
 							// A negative maxRowIndex means the insert produced no extra lines, so
 							// there is nothing to select.
@@ -1613,7 +1613,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 								}
 								_lineControl.EndEditCurrentRow();
 								UpdateAmountsAfterEdit();
-								_Divers.AfterArticleInserted(dataRow, LIGNES.Rows[e.RowIndex], transferEngine.MainDepot(LIGNES.Rows[e.RowIndex]));
+								_Divers.CheckItemStock(dataRow, LIGNES.Rows[e.RowIndex], transferEngine.MainDepot(LIGNES.Rows[e.RowIndex]));
 								// A non-negative maxRowIndex means the insert produced more lines.
 								// Selection of the line after them is deferred to a timer.
 								if (transferEngine.maxRowIndex >= 0)
@@ -1636,7 +1636,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 						{
 							// An empty code clears the line through InsertItem with a null
 							// article.
-							bool inserted = transferEngine.InsertItem(null, LIGNES.Rows[e.RowIndex]);
+							bool inserted = transferEngine.InsertItem((DataRow)null, LIGNES.Rows[e.RowIndex]);
 						}
 						_lineControl.EndEditCurrentRow();
 						UpdateAmountsAfterEdit();

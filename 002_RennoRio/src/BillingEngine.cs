@@ -395,7 +395,7 @@ namespace RennoRio. Engine.Gescom
 			{
 				if (retour.PIEDS.Table.Columns.Contains(Resources2.StringTable.GetString(122179)))
 				{
-					if (retour.PIEDS[Resources2.StringTable.GetString(122179)].ToString() != Globals.MainInstance.ComputeRowHash(retour.PIEDS, pTypeVA))
+					if (retour.PIEDS[Resources2.StringTable.GetString(122179)].ToString() != Globals.MainInstance.GetPiedsSignature(retour.PIEDS, pTypeVA))
 					{
 						Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, Resources2.StringTable.GetString(180818), Resources2.StringTable.GetString(180976), Resources2.StringTable.GetString(181142)));
 						isvalid = false;

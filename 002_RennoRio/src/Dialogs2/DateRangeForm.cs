@@ -145,8 +145,8 @@ namespace Dialogs2
             // _6
             DatesList.BackColor = Color.Transparent;
             DatesList.Location = new System.Drawing.Point(96, 119);
-            DatesList.TorlevikDateTimeInput1 = StartDate;
-            DatesList.TorlevikDateTimeInput2 = EndDate;
+            DatesList.MercatorDateTimeInput1 = StartDate;
+            DatesList.MercatorDateTimeInput2 = EndDate;
             DatesList.Name = "_6";
             DatesList.Size = new System.Drawing.Size(193, 199);
             DatesList.TabIndex = 3;

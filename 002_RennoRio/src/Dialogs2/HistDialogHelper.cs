@@ -40,7 +40,7 @@ namespace Dialogs2 {
 			// The user control's fields are added only for a HistAskDoc whose panel is active,
 			// followed by a fixed pooled marker that the restore side looks for.
 			if(userControl != null && form is RennoRio.Forms.Hist.HistDialogs.HistAskDoc 
-				&& ((RennoRio.Forms.Hist.HistDialogs.HistAskDoc)form).Panel.IsActive)
+				&& ((RennoRio.Forms.Hist.HistDialogs.HistAskDoc)form).Panel.initialized)
 			{
 				foreach(Control ctrl in userControl.Controls)
 				{
@@ -165,14 +165,14 @@ namespace Dialogs2 {
 			{
 				RennoRio.Forms.Hist.HistDialogs.HistAskCpta askCpta = (RennoRio.Forms.Hist.HistDialogs.HistAskCpta)timer.Tag;
 				askCpta.SetTypeSelectionEnabled(true);
-				askCpta.listViewJournaux.Recalculate();
+				askCpta.listViewJournaux.ResetItemColors();
 				return;
 			}
 			else if(timer.Tag is RennoRio.Forms.Hist.HistDialogs.HistAskDoc)
 			{
 				RennoRio.Forms.Hist.HistDialogs.HistAskDoc askDoc = (RennoRio.Forms.Hist.HistDialogs.HistAskDoc)timer.Tag;
 				askDoc.SetTypeSelectionHandler(true);
-				askDoc.listViewJournaux.Recalculate();
+				askDoc.listViewJournaux.ResetItemColors();
 				return;
 			}
 		}

@@ -39,9 +39,9 @@ namespace Dialogs2
             _pcbWang.Image = RennoRio._Divers.GetSystemImageQuestion();
             RennoRio._Divers.ChangeForeColor(_panel);
             _panel.Text = RennoRio._Divers.Iif_langue(Globals.Langue, "Les documents suivants ne sont pas actuellement disponibles à la modification", "The following documents are not available for modification", "空配置箱");
-            YesButton.Text = Api.Iif_langue(Globals.Langue, ru.StringsRessource.c_Yes);
-            NoButton.Text = Api.Iif_langue(Globals.Langue, ru.StringsRessource.c_No);
-            CancelButton.Text = Api.Iif_langue(Globals.Langue, ru.StringsRessource.c_Cancel);
+            YesButton.Text = Api.Iif_langue(Globals.Langue, 2);
+            NoButton.Text = Api.Iif_langue(Globals.Langue, 3);
+            CancelButton.Text = Api.Iif_langue(Globals.Langue, 1);
         }
         #endregion
 

@@ -47,7 +47,7 @@ namespace Dialogs2
         {
             // OkButton has no designer DialogResult, so the dialog stays open until validation
             // succeeds; on failure focus moves to the field in error.
-            if (MailTextBox.Validator.ValidateNow())
+            if (MailTextBox.controlValidator.ValidateNow())
             {
                 this.DialogResult = DialogResult.OK;
             }

@@ -470,8 +470,8 @@ namespace Dialogs2
             // listDates
             this.listDates.BackColor = System.Drawing.Color.Transparent;
             this.listDates.Location = new System.Drawing.Point(525, 162);
-            this.listDates.TorlevikDateTimeInput1 = this.startDate;
-            this.listDates.TorlevikDateTimeInput2 = this.endDate;
+            this.listDates.MercatorDateTimeInput1 = this.startDate;
+            this.listDates.MercatorDateTimeInput2 = this.endDate;
             this.listDates.Name = "listDates";
             this.listDates.Size = new System.Drawing.Size(193, 199);
             this.listDates.TabIndex = 8;

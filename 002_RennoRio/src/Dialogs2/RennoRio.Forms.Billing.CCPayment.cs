@@ -50,7 +50,7 @@ namespace Dialogs2
                     selectedCode =
                         payments.Engine.PIEDS[StringPool.GetString(33167)].ToString();
                     symbolLabel.Text =
-                        payments.Engine.CurrencySymbol;
+                        payments.Engine.LibDev;
                     exchangeRate = 1d;
                     amountInput.DisplayFormat =
                         payments.Engine.DisplayFormat;

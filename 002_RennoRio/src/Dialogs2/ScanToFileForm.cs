@@ -157,8 +157,8 @@ namespace Dialogs2
             if (radioButton3.Checked)
             {
 
-                // With the PDF option, the checkbox chooses between a plain PDF and a Tiff_J_G4
-                // encoding. The file extension is .pdf either way.
+                // With the PDF option, the checkbox chooses between a plain PDF and a PdfMulti
+                // (several pages in one file). The file extension is .pdf either way.
                 if (checkBoxX1.Checked)
                 {
 
@@ -168,7 +168,7 @@ namespace Dialogs2
 
                 else
                 {
-                    format = FormatEnum.Tiff_J_G4;
+                    format = FormatEnum.PdfMulti;
                 }
 
                 return ".pdf";

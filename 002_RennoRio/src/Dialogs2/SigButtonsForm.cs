@@ -265,7 +265,7 @@ namespace Dialogs2
                 {
                     BillingForm billingForm = (BillingForm)Form.parentForm;
 
-                    if (billingForm.BillingEngine.Client != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.VT))
+                    if (billingForm.BillingEngine.Client != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.Sale))
                     {
                         // The link column exists only in some layouts, so it is checked first. For
                         // a Letter1 of "x" the name is "fx_objetcontractcli".
@@ -372,7 +372,7 @@ namespace Dialogs2
                     BillingForm billingForm = (BillingForm)Form.parentForm;
                     // Sales documents link the customer and purchase documents the supplier. Any
                     // other case leaves the value null.
-                    if (billingForm.BillingEngine.Client != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.VT))
+                    if (billingForm.BillingEngine.Client != null && billingForm.BillingEngine.TypeVA.Equals(TypeVAEnum.Sale))
                     {
                         Form.TactSigDetails = new TactSigInfo(_SigEnum.CLI, billingForm.BillingEngine.Client["f_numerocli"].ToString());
                     }

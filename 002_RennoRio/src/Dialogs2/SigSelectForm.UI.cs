@@ -50,7 +50,7 @@ namespace Dialogs2
             DataSet ds;
             foreach (SigBase sig in _SigsStatic.SigRegistry)
             {
-                if (module != _SigEnum.NONE)
+                if (module != _SigEnum._none)
                 {
                     if (module != sig.Module)
                         continue;
@@ -311,7 +311,7 @@ namespace Dialogs2
             get
             {
                 // Always ten characters, so the saved file header has a fixed 20-character length.
-                if (_module == _SigEnum.NONE)
+                if (_module == _SigEnum._none)
                     return new string(' ', 10);
                 return _module.ToString().PadRight(10);
             }

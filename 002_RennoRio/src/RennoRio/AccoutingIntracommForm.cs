@@ -12,7 +12,9 @@ namespace RennoRio
             {
                 _none = 0,
                 Purchase = 1,
-                Sale = 2
+                Sale = 2,
+                L = 3,
+                S = 4
             }
             #endregion
         }

@@ -91,6 +91,20 @@ namespace RennoRio
       internal const string GlobalMercatorCustomizer = "MercatorCompiler";
       internal const string GlobalMercatorEditorResultsCustomizer = "MercatorCompiler.EditorResultsForm";
 
+      // Columns of the action templates, actions and documents that an enclosed billing document
+      // links; the action-code query is a text of the holder resource (HolderTexts).
+      internal const string ACTTEMPL_ACS_CODE = "ACS_CODE";
+      internal const string ACS_MULTI_MODE = "ACS_MULTI_MODE";
+      internal const string ACS_TYP_CODE = "ACS_TYP_CODE";
+      internal const string ACTIONS_ACC_REFERENCE1 = "ACC_REFERENCE1";
+      internal const string ACTIONS_ACC_REFERENCE2 = "ACC_REFERENCE2";
+      internal const string EDL_EDL_NUM_I = "EDL_NUM_I";
+      internal const string EDL_DELIVERYADD = "DELIVERYADD";
+      internal static string cSelActionCode => HolderTexts.Get(typeof(Globals), nameof(cSelActionCode));
+      /// <summary>Column of the initial row that keeps the form's data set.</summary>
+      internal const string Module = nameof(Module);
+      internal static string APPLICATION_REGISTRY_PATH => HolderTexts.Get(typeof(Globals), nameof(APPLICATION_REGISTRY_PATH));
+
       /// <summary>The main object's permanent connection (null before the first sign-in).</summary>
       internal static MercatorApi.MercatorSqlConnection GetSqlConnection() {
          return MainInstance == null ? null : MainInstance.SqlConnection;

@@ -244,12 +244,12 @@ namespace RennoRio
                     if (iRet == 3)
                         return;
                     if (iRet == 1) 
-                        file1 = Dialogs.GetSqlFile(_Divers.Iif_langue(Globals.Langue, "Choix d'un ETAT", "Select a Report", "Selecionar um RELATÓRIO"), Api.SqlFilePathRoots.MainDir, "7"); // Document
+                        file1 = Dialogs.GetSqlFile(_Divers.Iif_langue(Globals.Langue, "Choix d'un ETAT", "Select a Report", "Selecionar um RELATÓRIO"), Api.SqlFilePathRoots.MainDir, new[] { "7" }); // Document
                     else
                         file1 = Dialogs.GetFile("OpenFile", _Divers.Iif_langue(Globals.Langue, "Etats (*.sql)", "Reports (*.sql)", "Relatórios (*.sql)"), Globals.MainDir, false, Globals.Langue, Globals.MercatorVersion, "", reportTypes); // Liste
                 }
                 else
-                    file1 = Dialogs.GetSqlFile(_Divers.Iif_langue(Globals.Langue, "Choix d'un ETAT", "Select a Report", "Selecionar um RELATÓRIO"), Api.SqlFilePathRoots.MainDir, "7"); // Document
+                    file1 = Dialogs.GetSqlFile(_Divers.Iif_langue(Globals.Langue, "Choix d'un ETAT", "Select a Report", "Selecionar um RELATÓRIO"), Api.SqlFilePathRoots.MainDir, new[] { "7" }); // Document
             }
             else
             {

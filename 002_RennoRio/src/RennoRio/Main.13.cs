@@ -119,7 +119,7 @@ namespace RennoRio
                             (MercatorAppl)Enum.Parse(typeof(MercatorAppl), MercatorApi.Api.StrExtract(s, "MercatorApp=\"", "\" "));
                     }
                     catch { }
-                    Globals.UserId = MercatorApi.Api.StrExtract(s, "UserId=\"", "\" ");
+                    Globals.UserIdValue = MercatorApi.Api.StrExtract(s, "UserId=\"", "\" ");
                     Globals.LegacyVersionValue = MercatorApi.Api.StrExtract(s, "UserCompany=\"", "\" ");
                     Globals.VersionNumber = MercatorApi.Api.ValSafeInt(MercatorApi.Api.StrExtract("." + Globals.LegacyVersionValue, ".", ".")) * 100 +
                         MercatorApi.Api.ValSafeInt(MercatorApi.Api.StrExtract(Globals.LegacyVersionValue + ".", ".", ".").PadRight(2, '0'));
@@ -196,7 +196,7 @@ namespace RennoRio
             {
                 Globals.NomUtilValue = old1;
                 Globals.ApplicationKind = old2;
-                Globals.UserId = old3;
+                Globals.UserIdValue = old3;
                 Globals.LegacyVersionValue = old4;
                 Globals.VersionNumber = old5;
                 Globals.UserEmail = old6;

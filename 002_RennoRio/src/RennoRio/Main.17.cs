@@ -287,7 +287,7 @@ namespace RennoRio
                     DataColumn newColumn = ds.Tables[0].Columns.Add("HASHCODE", typeof(string));
                     foreach (DataRow tvaRow in ds.Tables[0].Rows)
                     {
-                        tvaRow["HASHCODE"] = ComputeRowHash(tvaRow, tva == ModuleNamesEnum.ModuleTableLignes.ToString() ? Billing.TypeVAEnum.Vente : Billing.TypeVAEnum.Purchase);
+                        tvaRow["HASHCODE"] = ComputeRowHash(tvaRow, tva == ModuleNamesEnum.ModuleTableLignes.ToString() ? Billing.TypeVAEnum.Sale : Billing.TypeVAEnum.Purchase);
                     }
                 }
                 // The DELETE on the temp table and the INSERT into the real table commit together.

@@ -319,6 +319,11 @@ public partial class Main : MercatorController.IMainRennoRio, IDisposable
         ShowInventoryExisting(type, id_doc, piece, "", null);
     }
 
+    public void ShowInventoryExisting(int type, string id_doc, long piece, string id)
+    {
+        ShowInventoryExisting(type, id_doc, piece, id, null);
+    }
+
     public void ShowInventoryExisting(int type, string id_doc, long piece, string id, string uniqueIdForNextPrev)
     {
         if (MovableStatic.Form != null) return;

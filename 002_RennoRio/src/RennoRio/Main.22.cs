@@ -14,6 +14,8 @@ using RennoRio.Forms.Action;
 using RennoRio.Interfaces;
 using RennoRio.ComInteropSharedThead;
 using RennoRio._BaseClasses;
+using RennoRio.Forms.Billing.BillingClasses;
+using RennoRio.Forms.Action.ActionClasses;
 
 namespace RennoRio
 {

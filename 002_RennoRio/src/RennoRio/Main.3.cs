@@ -116,6 +116,9 @@ namespace RennoRio {
 			ShowTransferExisting(type, id_doc, piece, "", null);
 			
 		}
+		public void ShowTransferExisting(int type, string id_doc, long piece, string id) {
+			ShowTransferExisting(type, id_doc, piece, id, null);
+		}
 		/// <summary>
 		/// Va après ouverture de la fiche de transfer, selectionner ce qui se trouve dans <br/>
 		/// id. Est utile dans le cas de facturation de reliquat.

@@ -136,6 +136,11 @@ namespace RennoRio
 			this.ShowBillingExisting (typeVA, type, id, journal, piece, "", (string)null);
 		}
 
+		public void  ShowBillingExisting (string  typeVA, int  type, string  id, string  journal, long  piece, string  dl_id)
+		{
+			this.ShowBillingExisting (typeVA, type, id, journal, piece, dl_id, (string)null);
+		}
+
 		public void  ShowBillingExisting (string  typeVA, int  type, string  id, string  journal, long  piece, string  dl_id, string  uniqueIdForNextPrev)
 		{
 			if (MovableStatic.Form != null)

@@ -294,5 +294,9 @@ namespace RennoRio
 		{
 			return LoginUser(mode,useThisPassword,false);
 		}
+		public bool Login(LoginModeEnum mode, string useThisPassword, bool noAnnounce)
+		{
+			return LoginUser(mode,useThisPassword,noAnnounce);
+		}
 	}
 }

@@ -93,6 +93,20 @@ namespace RennoRio
             return true;
         }
 
+        /// <summary>Reads the parameters again after they were changed (from the host, when there is one).</summary>
+        public void RefreshOptions()
+        {
+            if (Globals.TunnelInstance != null)
+                ReadParams();
+        }
+
+        /// <summary>Lets the Majuro starter show the changed settings.</summary>
+        public void RefreshDisplay()
+        {
+            if (Globals.IsMajuroFlag && Globals.StarterMainFormInstance != null)
+                Globals.StarterMainFormInstance.MajuroUpdateGlobals(false);
+        }
+
         /// <summary>
         /// What MercatorTasks shares with the customizer of its tasks: its ini, mail factory and
         /// log, and two events the customizer can handle (before the log mail is sent, after the

@@ -28,6 +28,17 @@ namespace RennoRio
             PostMercatorMessage(builder.ToString());
         }
 
+        /// <summary>Non-interactive log line for the given moment, no result requested.</summary>
+        internal static void WriteCertifLog(System.DateTime date)
+        {
+            WriteCertifLog(date, false, false);
+        }
+
+        internal static void WriteCertifLog()
+        {
+            WriteCertifLog(System.DateTime.Now);
+        }
+
         public static string UpdateShieldCertif()
         {
             if ( Globals.IsSqlAzureFlag ) return StringTable.StringPool.GetString( 2282323);

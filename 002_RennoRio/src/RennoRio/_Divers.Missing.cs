@@ -292,5 +292,11 @@ namespace RennoRio
         {
             return "";
         }
+
+        /// <summary>Text number n of this class's text resource (HolderTexts).</summary>
+        internal static string Chaine(int n)
+        {
+            return HolderTexts.Get(typeof(_Divers), "Chaine" + n.ToString(CultureInfo.InvariantCulture));
+        }
     }
 }

@@ -17,8 +17,11 @@ namespace MercatorApi
     {
         public string Title { get; set; }
         public SqlCommand Command { get; set; }
-        public Exception Exception { get; set; }
-        public string ExceptionMsg => Exception?.Message ?? "";
+        /// <summary>The SQL Server error (null when the error was no SqlException).</summary>
+        public SqlException Exception { get; set; }
+        private string exceptionMsg;
+        /// <summary>The text of the error met (of Exception unless set).</summary>
+        public string ExceptionMsg { get => exceptionMsg ?? Exception?.Message ?? ""; set => exceptionMsg = value; }
         public string SmartMsg { get; set; }
         public string LocalMsg { get; set; }
         public bool Handled { get; set; }
@@ -67,9 +70,16 @@ namespace MercatorApi
         /// <summary>Records a SQL error and shows it (or keeps it, when IsWeb).</summary>
         public static void Zstoperror(string context, SqlCommand command, Exception ex)
         {
-            Zstoperror(new ZstoperrorEventArgs { Title = context, Command = command, Exception = ex, SmartMsg = ZstoperrorString1, LocalMsg = ZstoperrorString2 });
+            Zstoperror(new ZstoperrorEventArgs { Title = context, Command = command, Exception = ex as SqlException, ExceptionMsg = ex?.Message, SmartMsg = ZstoperrorString1, LocalMsg = ZstoperrorString2 });
             ZstoperrorString1 = "";
             ZstoperrorString2 = "";
+        }
+
+        /// <summary>Same, with the text telling what was being done.</summary>
+        public static void Zstoperror(string context, SqlCommand command, Exception ex, string smartMsg)
+        {
+            ZstoperrorString1 = smartMsg ?? "";
+            Zstoperror(context, command, ex);
         }
 
         public static void Zstoperror(ZstoperrorEventArgs e)
@@ -77,7 +87,7 @@ namespace MercatorApi
             if (e == null) return;
             LastZstoperrorEventArgs = e;
             LastError = e.ExceptionMsg;
-            LastSqlErrorNo = (e.Exception as SqlException)?.Number ?? 0;
+            LastSqlErrorNo = e.Exception?.Number ?? 0;
             var message = new StringBuilder();
             foreach (string s in new[] { e.SmartMsg, e.LocalMsg, e.ToString() })
                 if (!string.IsNullOrEmpty(s)) message.AppendLine(s);

@@ -150,6 +150,10 @@ namespace MercatorApi
 
         public static T Iif<T>(bool condition, T ifTrue, T ifFalse) => condition ? ifTrue : ifFalse;
 
+        /// <summary>First value whose condition holds, else the last value.</summary>
+        public static T Icase<T>(bool c1, T v1, bool c2, T v2, T otherwise) => c1 ? v1 : c2 ? v2 : otherwise;
+        public static T Icase<T>(bool c1, T v1, bool c2, T v2, bool c3, T v3, T otherwise) => c1 ? v1 : c2 ? v2 : c3 ? v3 : otherwise;
+
         /// <summary>First value whose condition holds (condition, value, condition, value, ..., otherwise).</summary>
         public static object Icase(params object[] args)
         {

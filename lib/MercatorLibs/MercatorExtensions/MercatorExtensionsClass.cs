@@ -27,5 +27,18 @@ namespace MercatorExtensions
             int indent = lines.Where(l => l.Trim() != "").Select(l => l.Length - l.TrimStart().Length).DefaultIfEmpty(0).Min();
             return string.Join(Environment.NewLine, lines.Select(l => l.Length >= indent ? l.Substring(indent) : l.TrimStart()));
         }
+
+        /// <summary>Same, the tabs first expanded to columns of tabSize characters.</summary>
+        public static string UnIndent(string text, int tabSize)
+        {
+            var lines = text.Replace("\r\n", "\n").Split('\n').Select(l =>
+            {
+                var b = new System.Text.StringBuilder();
+                foreach (char c in l)
+                    if (c == '\t') b.Append(' ', tabSize - b.Length % tabSize); else b.Append(c);
+                return b.ToString();
+            });
+            return UnIndent(string.Join("\n", lines));
+        }
     }
 }

@@ -1141,7 +1141,7 @@ namespace RennoRio.BarcodeTerm
                                     // Otherwise the item row is mapped into the line by the
                                     // engine. On failure the row is skipped without raising
                                     // AfterInsert.
-                                    if (!billingForm.BillingEngine.CopyArticleIntoLigneArticle(ds.Tables[0].Rows[0], tdt.Rows[fromCopy], null, 0, 0, 0, Api.ConvertToDouble(row_import["qte"]), true, true, true, true, true, null, null, null))
+                                    if (!billingForm.BillingEngine.InsertBillingItem(ds.Tables[0].Rows[0], tdt.Rows[fromCopy], null, 0, 0, 0, Api.ConvertToDouble(row_import["qte"]), true, true, true, true, true, null, null, null))
                                     {
                                         continue;
                                     }
@@ -1183,7 +1183,7 @@ namespace RennoRio.BarcodeTerm
                                 }
                                 else
                                 {
-                                    if (!transferForm.TransferEngine.CopyArticleIntoLigneArticle(ds.Tables[0].Rows[0], tdt.Rows[fromCopy], null, Convert.ToDouble(row_import["qte"]), true, true, null, true, null))
+                                    if (!transferForm.TransferEngine.TryInsertItem(ds.Tables[0].Rows[0], tdt.Rows[fromCopy], null, Convert.ToDouble(row_import["qte"]), true, true, null, true, null))
                                     {
                                         continue;
                                     }
@@ -1212,7 +1212,7 @@ namespace RennoRio.BarcodeTerm
                             }
                             else
                             {
-                                if (!inventoryForm.InventoryEngine.CopyArticleIntoLigneArticle(ds.Tables[0].Rows[0], tdt.Rows[fromCopy], null, Convert.ToDouble(row_import["qte"]), true, true, null, true, null))
+                                if (!inventoryForm.InventoryEngine.TryInsertItem(ds.Tables[0].Rows[0], tdt.Rows[fromCopy], null, Convert.ToDouble(row_import["qte"]), true, true, null, true, null))
                                 {
                                     continue;
                                 }

@@ -418,9 +418,17 @@ namespace RennoRio.GridPro
         /// </summary>
         public string NextPrev(NextPrevDir dir, string[] columnNames)
         {
+            return NextPrev(dir, columnNames, "");
+        }
+
+        /// <summary>Same, rows with an empty keyColumn (when given) being passed over too.</summary>
+        public string NextPrev(NextPrevDir dir, string[] columnNames, string keyColumn)
+        {
             if (CurrentRow == null) return "";
+            bool keyed = !string.IsNullOrEmpty(keyColumn) && Columns.Contains(keyColumn);
             DataGridViewRow row = FindAdjacentVisibleRow(CurrentRow, dir);
-            while (row != null && IsRuptureRow(row)) row = FindAdjacentVisibleRow(row, dir);
+            while (row != null && (IsRuptureRow(row) || keyed && Convert.ToString(row.Cells[keyColumn].Value).Trim() == ""))
+                row = FindAdjacentVisibleRow(row, dir);
             if (row == null) return "";
             int column = CurrentCell != null ? CurrentCell.ColumnIndex : FirstVisibleColumn().Index;
             CurrentCell = row.Cells[column];

@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 using RennoRio.MovableControls.Tools;
+using RennoRio.MovableControls.Interfaces;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using MercatorApi;

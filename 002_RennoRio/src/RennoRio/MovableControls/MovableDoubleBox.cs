@@ -374,7 +374,7 @@ namespace RennoRio.MovableControls {
             }
             else if (_form is RennoRio.Forms.Billing.BillingForm) {
                 RennoRio.Forms.Billing.BillingForm sig = (RennoRio.Forms.Billing.BillingForm)_form;
-                sig.BillingEngine.converInv = !sig.BillingEngine.ConverInv;
+                sig.BillingEngine.IsSimplified = !sig.BillingEngine.ConverInv;
 
                 ButtonCustom.Text = Api.StrExtract(ButtonCustom.Text + " ", " ", " ") + " " + Api.StrExtract(" " + ButtonCustom.Text, " ", " ");
 

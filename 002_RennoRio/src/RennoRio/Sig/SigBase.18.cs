@@ -9,6 +9,7 @@ using MercatorApi;
 using MercatorController;
 using RennoRio.Forms.Sig;
 using RennoRio.MovableControls.Tools;
+using RennoRio.Forms.Sig.SigClasses;
 
 namespace RennoRio.Sig
 {

@@ -951,7 +951,7 @@ namespace RennoRio.Sig
                                                 //au moins une ligne modifiée on sauve le changement dans la DataTable si celle ci 
                                                 //n'a pas été modifiée autrement - comme si on change une fiche dans selnora de facturation 
                                                 //et que l'on lance la modif à partir des boutons client/fournisseur
-                                                billForm.BillingEngine.MainDataTable.AcceptChanges(); 
+                                                billForm.BillingEngine.DataSet.AcceptChanges(); 
                                             }
                                         }
                                     }

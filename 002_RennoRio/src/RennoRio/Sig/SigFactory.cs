@@ -8,7 +8,7 @@ namespace RennoRio.Sig
     internal static class SigFactory
     {
         /// <summary>
-        /// dt_listes and dt_assemblies may be omitted and are passed on as null. Every enum value
+        /// dt_listes and dt_assemblies may be omitted; the signatures do not use them. Every enum value
         /// without a case throws, so a new module type needs its own case here.
         /// </summary>
         internal static SigBase InstanciateSig(_SigEnum sigEnum, MercatorSqlConnection conn, DataTable dt_ctl, DataTable dt_listes = null, DataTable dt_assemblies = null)
@@ -16,43 +16,43 @@ namespace RennoRio.Sig
             switch (sigEnum)
             {
                 case _SigEnum.CLI:
-                    SigCli sigCli = new SigCli(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigCli sigCli = new SigCli(conn, dt_ctl);
                     return sigCli;
                 case _SigEnum.FOU:
-                    SigFou sigFou = new SigFou(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigFou sigFou = new SigFou(conn, dt_ctl);
                     return sigFou;
                 case _SigEnum.STOCK:
-                    SigStock sigStock = new SigStock(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigStock sigStock = new SigStock(conn, dt_ctl);
                     return sigStock;
                 case _SigEnum.GEN:
-                    SigGen sigGen = new SigGen(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigGen sigGen = new SigGen(conn, dt_ctl);
                     return sigGen;
                 case _SigEnum.ANA:
-                    SigAna sigAna = new SigAna(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigAnalysis sigAna = new SigAnalysis(conn, dt_ctl);
                     return sigAna;
                 case _SigEnum.IMM:
-                    SigImm sigImm = new SigImm(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigImm sigImm = new SigImm(conn, dt_ctl);
                     return sigImm;
                 case _SigEnum.PROJ:
-                    SigProj sigProj = new SigProj(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigProj sigProj = new SigProj(conn, dt_ctl);
                     return sigProj;
                 case _SigEnum.DEST:
-                    SigDest sigDest = new SigDest(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigDest sigDest = new SigDest(conn, dt_ctl);
                     return sigDest;
                 case _SigEnum.EMB:
-                    SigEmb sigEmb = new SigEmb(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigEmb sigEmb = new SigEmb(conn, dt_ctl);
                     return sigEmb;
                 case _SigEnum.TACT:
-                    SigTact sigTact = new SigTact(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigTact sigTact = new SigTact(conn, dt_ctl);
                     return sigTact;
                 case _SigEnum.XLEAD:
-                    SigXlead sigXlead = new SigXlead(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigXlead sigXlead = new SigXlead(conn, dt_ctl);
                     return sigXlead;
                 case _SigEnum.YPREST:
-                    SigYprest sigYprest = new SigYprest(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigYprest sigYprest = new SigYprest(conn, dt_ctl);
                     return sigYprest;
                 case _SigEnum.MPLACE:
-                    SigMplace sigMplace = new SigMplace(conn, dt_ctl, dt_listes, dt_assemblies);
+                    SigMplace sigMplace = new SigMplace(conn, dt_ctl);
                     return sigMplace;
                 default:
                     throw new ApplicationException("InstanciateSig error : SIG not found in SigEnum !");

@@ -16,7 +16,7 @@ namespace RennoRio.Sig
         /// </summary>
         private string m_CaptionChild;
 
-        public SigMplace(MercatorSqlConnection conn, DataTable dt_ctl, DataTable dt_listes, DataTable dt_assemblies) : base(_SigEnum.MPLACE, conn, dt_ctl, dt_listes, dt_assemblies)
+        public SigMplace(MercatorSqlConnection conn, DataTable dt_ctl) : base(_SigEnum.MPLACE, conn, dt_ctl)
         {
             this.m_CaptionChild = null;
         }

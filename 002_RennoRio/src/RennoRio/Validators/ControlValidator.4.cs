@@ -95,7 +95,7 @@ namespace RennoRio.Validators
                                 codeColumn.DataPropertyName = "code";
                                 codeColumn.Name = "code";
 
-                                using (FormSeekBrowse fsb = new FormSeekBrowse(dataSet.Tables[0], new DataGridViewColumn[] { intituleColumn, codeColumn}))
+                                using (FormSeekBrowse fsb = new FormSeekBrowse(dataSet.Tables[0], intituleColumn, codeColumn))
                                 {
                                     // Closing the pick list without a choice leaves the text as
                                     // typed and the field invalid.
@@ -207,7 +207,7 @@ namespace RennoRio.Validators
                     nameColumn.DataPropertyName = "nom1";
                     nameColumn.Name = "nom1";
 
-                    using (FormSeekBrowse fsb = new FormSeekBrowse(table, new DataGridViewColumn[] { codeColumn, nameColumn }))
+                    using (FormSeekBrowse fsb = new FormSeekBrowse(table, codeColumn, nameColumn))
                     {
                         DialogResult dg = fsb.ShowDialog(Globals.ScreenWindow);
                         if (fsb.result != null)

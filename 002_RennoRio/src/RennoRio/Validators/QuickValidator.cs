@@ -31,7 +31,7 @@ public static class QuickValidator
 
             // The lookup uses the module name as table and its first letter plus "_ID" as key
             // column, so CLI checks C_ID. An empty value counts as valid.
-            if (value.ToString() != string.Empty && xFunctions.xLookUpString(sigEnum.ToString(), sigEnum.ToString()[..1] + "_ID", value.ToString(), sigEnum.ToString()[..1] + "_ID") == string.Empty)
+            if (value.ToString() != string.Empty && xFunctions.xLookUpString(sigEnum.ToString(), sigEnum.ToString().Substring(0, 1) + "_ID", value.ToString(), sigEnum.ToString().Substring(0, 1) + "_ID") == string.Empty)
             {
                 msg = sig.Caption[Globals.Langue] + " : " + Api.Iif_langue(Globals.Langue, IifLangueEnum.IdNotFound);
                 return false;
@@ -57,7 +57,7 @@ public static class QuickValidator
         if (source == "LINE|ID_PROJET") return Sig._SigEnum.PROJ;
         // Explicit line fields are matched above; any other "LINE|" field is then tested by its
         // bare name.
-        if (source.StartsWith("LINE|")) source = source[5..];
+        if (source.StartsWith("LINE|")) source = source.Substring(5);
 
         if (Globals.MercatorComptaAvailable)
         {
@@ -70,25 +70,25 @@ public static class QuickValidator
 
         if (Globals.MercatorOptions.Contains("PREST"))
         {
-            if (source.Length == 10 && source[1..9] == "_ID_YPRE") return Sig._SigEnum.YPREST;
+            if (source.Length == 10 && source.Substring(1, 8) == "_ID_YPRE") return Sig._SigEnum.YPREST;
         }
 
         // Handles names like X_ID_CLI2: after X_ID_ the trailing digits are dropped and ART is
         // read as STOCK, so X_ID_ART3 gives STOCK.
-        if (source.Length >= 8 && source[1..5] == "_ID_")
+        if (source.Length >= 8 && source.Substring(1, 4) == "_ID_")
         {
-            string temp = source[5..];
-            while (temp != string.Empty && Api.IsNumeric(temp[^1..])) temp = temp[..^1];
+            string temp = source.Substring(5);
+            while (temp != string.Empty && Api.IsNumeric(temp.Substring(temp.Length - 1))) temp = temp.Substring(0, temp.Length - 1);
             temp = temp.Replace("ART", "STOCK");
             if (temp != string.Empty && Enum.IsDefined(typeof(Sig._SigEnum), temp)) return (Sig._SigEnum)Enum.Parse(typeof(Sig._SigEnum), temp);
         }
 
         // Same rule for names starting with ID_, so ID_CLI and ID_FOU are already resolved here
         // before the explicit checks below.
-        if (source.Length >= 6 && source[..3] == "ID_")
+        if (source.Length >= 6 && source.Substring(0, 3) == "ID_")
         {
-            string temp = source[3..];
-            while (temp != string.Empty && Api.IsNumeric(temp[^1..])) temp = temp[..^1];
+            string temp = source.Substring(3);
+            while (temp != string.Empty && Api.IsNumeric(temp.Substring(temp.Length - 1))) temp = temp.Substring(0, temp.Length - 1);
             temp = temp.Replace("ART", "STOCK");
             if (temp != string.Empty && Enum.IsDefined(typeof(Sig._SigEnum), temp)) return (Sig._SigEnum)Enum.Parse(typeof(Sig._SigEnum), temp);
         }

@@ -84,7 +84,7 @@ namespace RennoRio._BaseClasses {
 			KeyPreview = true;
 			ShowInTaskbar = false;
 			if (Globals.MainInstance != null && GetType().IsPublic) {
-				Globals.MainInstance.AddForm(this);
+				Globals.MainInstance.RaiseBaseFormCreating(this);
 			}
 		}
 

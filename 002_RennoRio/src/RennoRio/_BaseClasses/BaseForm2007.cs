@@ -107,7 +107,7 @@ namespace RennoRio._BaseClasses
 			{
 				if (base.GetType().IsPublic)
 				{
-					Globals.MainInstance.AddForm(this);
+					Globals.MainInstance.RaiseBaseFormCreating(this);
 				}
 			}
 		}

@@ -303,9 +303,9 @@ namespace RennoRio.Engine.Gescom
             {
                 // Any type other than V maps to Receipt for lots and Sale for serials. The lot
                 // engine exists only with the LOTSERIES option, so lotEngine may stay null.
-                this.lotEngine = new LotSubEngine((this.typeVa == Billing.TypeVAEnum.Sale) ? LotSubEngine.LotTypeEnumVADI.V : LotSubEngine.LotTypeEnumVADI.Receipt, this);
+                this.lotEngine = new LotSubEngine((this.typeVa == Billing.TypeVAEnum.Sale) ? LotSubEngine.LotTypeEnumVADI.Billing : LotSubEngine.LotTypeEnumVADI.Receipt, this);
             }
-            this.SerialEngine = new SerialSubEngine((this.typeVa == Billing.TypeVAEnum.Sale) ? SerialSubEngine.SerialTypeEnum.V : SerialSubEngine.SerialTypeEnum.Sale, this);
+            this.SerialEngine = new SerialSubEngine((this.typeVa == Billing.TypeVAEnum.Sale) ? SerialSubEngine.SerialTypeEnum.Sale : SerialSubEngine.SerialTypeEnum.Sale, this);
             this.RoutingEngine = new GammesSubEngine(this);
             if (!silent)
             {

@@ -154,9 +154,9 @@ namespace RennoRio.Engine.Gescom
         /// </summary>
         private void ResetPendingVat()
         {
-            // The fee move applies only to TypeVAP P and, for the main lines, only to document
+            // The fee move applies only to TypeVAP Proforma and, for the main lines, only to document
             // types 2 and 3.
-            if (TypeVAP == Billing.TypeVAPEnum.P)
+            if (TypeVAP == Billing.TypeVAPEnum.Proforma)
             {
                 if (Type == 2 || Type == 3)  // DEVIS ou COMMANDE CLIENT
                 {
@@ -171,7 +171,7 @@ namespace RennoRio.Engine.Gescom
                 }
             }
 
-            if (TypeVAP == Billing.TypeVAPEnum.P)
+            if (TypeVAP == Billing.TypeVAPEnum.Proforma)
             {
                 if (PIEDS2 != null)
                 {
@@ -431,13 +431,13 @@ namespace RennoRio.Engine.Gescom
         internal string GetParameterValue()
         {
             // Returns the column name to use for the depot: "DO_Depot" unless the alias parameters
-            // name another one, with MainDepot for GL and MainDepotStock for every other type.
+            // name another one, with MainDepot for sales and MainDepotStock for every other type.
             if (string.IsNullOrEmpty(Globals.AccountingAliasValue))
             {
                 return "DO_Depot";
             }
             IDictionary<string, string> parameters = _Divers.ParamsToDico(Globals.AccountingAliasValue);
-            if (typeVa == Billing.TypeVAEnum.GL)
+            if (typeVa == Billing.TypeVAEnum.Sale)
             {
                 return parameters.ContainsKey("MainDepot") ? parameters["MainDepot"] : "DO_Depot";
             }

@@ -513,7 +513,7 @@ namespace RennoRio.Engine.Gescom
 								{
 									if(ParamSequencesForm.IsSelnora && SEQUENC[Resources2.StringTable.GetString(139828)].ToString() != "") // Tentative d'envoi par template .. ou pas !
 									{
-										Globals.Main.PostItWithTemplate(
+										Globals.Main.CreateActionInContext(
 											Module_,
 											Id_sig,
 											TmpFiles.ToArray(),
@@ -529,7 +529,7 @@ namespace RennoRio.Engine.Gescom
 									else if(Globals.Params.ContainsKey(Resources2.StringTable.GetString(139828)) && Globals.Params[Resources2.StringTable.GetString(139828)].StartsWith(Resources2.StringTable.GetString(118810))
 									        && Globals.MercatorOptions.Contains(Resources2.StringTable.GetString(139849)) && Globals.Main.IsModuleDotNet(Resources2.StringTable.GetString(139849)))
 									{
-										Globals.Main.PostItWithTemplate(
+										Globals.Main.CreateActionInContext(
 											Module_,
 											Id_sig,
 											TmpFiles.ToArray(),

@@ -29,7 +29,7 @@ namespace RennoRio.Engine.Gescom
             // Order of lookup: the account on the customer (sales) or supplier (purchase) for the
             // current document type, then the sequence's receivable account. An empty result gives
             // null.
-            if (this.typeVa == Billing.TypeVAEnum.S)
+            if (this.typeVa == Billing.TypeVAEnum.Sale)
             {
                 if (this.Client != null)
                 {
@@ -234,7 +234,7 @@ namespace RennoRio.Engine.Gescom
                 }
                 return false;
             }
-            if (((this.billingForm != null) && (this.typeVa == Billing.TypeVAEnum.S)) && this.Client.Table.Columns.Contains("CLI_OUTRACTAVE"))
+            if (((this.billingForm != null) && (this.typeVa == Billing.TypeVAEnum.Sale)) && this.Client.Table.Columns.Contains("CLI_OUTRACTAVE"))
             {
                 if (Convert.ToBoolean(this.Client["CLI_OUTRACTAVE"]))
                 {

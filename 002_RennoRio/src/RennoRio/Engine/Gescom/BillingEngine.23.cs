@@ -87,7 +87,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
             //Controle l'existance d'un client
-            if (typeVa == Billing.TypeVAEnum.P && CLI == null)
+            if (typeVa == Billing.TypeVAEnum.Sale && CLI == null)
             {
                 if (billingForm != null)
                 {
@@ -103,7 +103,7 @@ namespace RennoRio.Engine.Gescom
             }
 
             //Controle de l'existance d'un client de livraison
-            if (typeVa == Billing.TypeVAEnum.P && Globals.CliLivInPiedsFlag)
+            if (typeVa == Billing.TypeVAEnum.Sale && Globals.CliLivInPiedsFlag)
             {
                 if (CLI_LIV == null)
                 {
@@ -275,7 +275,7 @@ namespace RennoRio.Engine.Gescom
         {
             switch (TypeVA)
             {
-                case Billing.TypeVAEnum.P:
+                case Billing.TypeVAEnum.Sale:
                     if (Type == 1)
                     {
                         if (PIEDS.Table.Columns.Contains(_Billing.Billing.PIEDS.REFRECOUVLTR.ToString()))
@@ -370,7 +370,7 @@ namespace RennoRio.Engine.Gescom
             // out, so only the amounts, exchange rate and VAT fields decide.
             if (!checktype)
             {
-                if (TypeVA == Billing.TypeVAEnum.P)
+                if (TypeVA == Billing.TypeVAEnum.Sale)
                 {
                     // The != here compares two object references, not the values they hold, so two
                     // equal boxed values can still be reported as a change. The comparisons below

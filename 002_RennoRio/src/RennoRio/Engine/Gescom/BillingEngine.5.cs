@@ -356,7 +356,7 @@ namespace RennoRio.Engine.Gescom
                             && Globals.Main.IsModuleDotNet(_Mm.ADDIN))
                         {
                             // envoi via le module
-                            Globals.Main.SendMail(BillingHelper.Module.ToString(),
+                            Globals.Main.CreateAction(BillingHelper.Module.ToString(),
                             PIEDS[PDS_BAS_CODE + BillingHelper.Module.ToString()].ToString(),
                             files, TIERS[BillingHelper.Letter1 + TIERS_MAIL].ToString(),
                             mailAlt, Journal + " " + Piece.ToString(), true);

@@ -328,7 +328,7 @@ namespace RennoRio.Engine.Gescom
                 bool sens;
                 if (_parentEngine is BillingEngine)
                 {
-                    if (((BillingEngine)_parentEngine).TypeVA == BillingEngine.TypeVADoc.A)
+                    if (((BillingEngine)_parentEngine).TypeVA == Billing.TypeVAEnum.Purchase)
                         sens = Math.Round(Convert.ToDouble(dr_a["qte"]), Globals.N_DEC_Q) > 0;
                     else
                         sens = Math.Round(Convert.ToDouble(dr_a["qte"]), Globals.N_DEC_Q) < 0;
@@ -383,7 +383,7 @@ namespace RennoRio.Engine.Gescom
             {
                 BillingEngine temp = (BillingEngine)_parentEngine;
                 nbreSerials = temp.billing.FieldListLignes["Qte"].Length;
-                if (temp.TypeVA == BillingEngine.TypeVADoc.A)
+                if (temp.TypeVA == Billing.TypeVAEnum.Purchase)
                     sensSaisie = Math.Round(Convert.ToDouble(dr_a["qte"]), Globals.N_DEC_Q) > 0;
                 else
                     sensSaisie = Math.Round(Convert.ToDouble(dr_a["qte"]), Globals.N_DEC_Q) < 0;

@@ -393,7 +393,7 @@ namespace RennoRio.Engine.Gescom
 							{
 								if (SEQUENC["seq_email"].ToString() != "")
 								{
-									Globals.Main.TorlevikRemoting_Send(
+									Globals.Main.CreateAction(
 										"",
 										"",
 										pdfFiles.ToArray(),
@@ -416,7 +416,7 @@ namespace RennoRio.Engine.Gescom
 									{
 										if (Globals.Main.IsModuleDotNet(ConstOptions.TorlevikModuleDotNet))
 										{
-											Globals.Main.TorlevikRemoting_Send(
+											Globals.Main.CreateAction(
 												"",
 												"",
 												pdfFiles.ToArray(),

@@ -90,9 +90,9 @@ namespace RennoRio.Forms.Accounting
             DataSet rapportintracomm = BuildReport();
             if (rapportintracomm == null)
                 return;
-            // The layout file name includes the intracomm type (except None2) and the form kind,
+            // The layout file name includes the intracomm type (except _none) and the form kind,
             // so each combination has its own layout.
-            string listingpath = Globals.MainDir + StringPool.GetString(1281762) + (intracommType != IntracommType.None2 ? intracommType.ToString() : "") + formKind + StringPool.GetString(759914);
+            string listingpath = Globals.MainDir + StringPool.GetString(1281762) + (intracommType != IntracommType._none ? intracommType.ToString() : "") + formKind + StringPool.GetString(759914);
             ReportingStatic.FillDataset(rapportintracomm, Api.JustStem(listingpath));
             var parameters = new Dictionary<string, Object>();
             parameters.Add(StringPool.GetString(1281781), this.Text);

@@ -115,6 +115,10 @@ namespace RennoRio.Forms.Action
 			}
 		}
 
+		public ActionForm(string id_actempl, ActionFormMode mode) : this(id_actempl, mode, null, null)
+		{
+		}
+
 		internal ActionForm(string smodule, DataRow drActive, ActionFormMode mode, DataTable dtAss)
 			: base(StringPool.GetString(1383848) + smodule.Substring(2))
 		{
@@ -1251,7 +1255,7 @@ namespace RennoRio.Forms.Action
 			if (arrowSplit[2].Trim() != "") sigModule = (_SigEnum)Enum.Parse(typeof(_SigEnum), arrowSplit[2].Trim());
 			string cod_fiche = arrowSplit[3];
 
-			if (Globals.MainInstance.CheckIfAnotherSigModuleIsEditing(module, sigModule, cod_fiche))
+			if (Globals.MainInstance.ActivateExistingActionForm(module, sigModule, cod_fiche))
 			{
 				return;
 			}
@@ -1421,12 +1425,12 @@ namespace RennoRio.Forms.Action
 
 		private void ButtonXProModifierAction_Click(object sender, EventArgs e)
 		{
-			Globals.MainInstance.LaunchAction(CurrentEngine.ACTIONS[StringPool.GetString(119774)].ToString(), CurrentEngine.SigInfo.Module, CurrentEngine.ACTIONS[StringPool.GetString(114998)].ToString(), null, false, null);
+			Globals.MainInstance.OpenActionForm(CurrentEngine.ACTIONS[StringPool.GetString(119774)].ToString(), CurrentEngine.SigInfo.Module, CurrentEngine.ACTIONS[StringPool.GetString(114998)].ToString(), null, false, null);
 		}
 
 		private void buttonXProInitiateur_Click(object sender, EventArgs e)
 		{
-			Globals.MainInstance.LaunchAction(CurrentEngine.ACTIONS[StringPool.GetString(118795)].ToString(), CurrentEngine.SigInfo.Module, CurrentEngine.ACTIONS[StringPool.GetString(114998)].ToString(), null, false, null);
+			Globals.MainInstance.OpenActionForm(CurrentEngine.ACTIONS[StringPool.GetString(118795)].ToString(), CurrentEngine.SigInfo.Module, CurrentEngine.ACTIONS[StringPool.GetString(114998)].ToString(), null, false, null);
 		}
 
 		private void buttonXProSendEmail_Click(object sender, EventArgs e)
@@ -1552,7 +1556,7 @@ namespace RennoRio.Forms.Action
 
 			if (ds1.Tables[0].Rows.Count == 0)
 			{
-				ActionForm a = Globals.MainInstance.LaunchAction(CurrentEngine.ACTIONS[StringPool.GetString(4610)].ToString(), CurrentEngine.SigInfo == null ? _SigEnum._none : CurrentEngine.SigInfo.Module, CurrentEngine.ACTIONS[StringPool.GetString(114998)].ToString(), null, true, null);
+				ActionForm a = Globals.MainInstance.OpenActionForm(CurrentEngine.ACTIONS[StringPool.GetString(4610)].ToString(), CurrentEngine.SigInfo == null ? _SigEnum._none : CurrentEngine.SigInfo.Module, CurrentEngine.ACTIONS[StringPool.GetString(114998)].ToString(), null, true, null);
 				if (a != null)
 				{
 					a.Location = this.Location;

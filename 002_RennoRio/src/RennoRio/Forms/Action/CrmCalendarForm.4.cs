@@ -333,7 +333,7 @@ namespace RennoRio.Forms.Action
 
                         string CU_CODE = null;
 
-                        ActionForm actionform = Globals.MainInstance.SetActive_Form_Action(app.IdText, sig_module, app.SignatureId, null, false, CU_CODE);
+                        ActionForm actionform = Globals.MainInstance.OpenActionForm(app.IdText, sig_module, app.SignatureId, null, false, CU_CODE);
 
 						if (actionform != null && (actionform.CurrentEngine != null))
 						{

@@ -688,7 +688,7 @@ namespace RennoRio.Forms.Action
                     src_module = (_SigEnum)Enum.Parse(typeof(_SigEnum), node.dataRow["src_module"].ToString());
                 }
                 string parentAction = null;
-                Globals.MainInstance.OpenCrmAction(node.dataRow["user"].ToString(), src_module, node.dataRow["name"].ToString(), null, false, parentAction);
+                Globals.MainInstance.OpenActionForm(node.dataRow["user"].ToString(), src_module, node.dataRow["name"].ToString(), null, false, parentAction);
                     
 
                 return;

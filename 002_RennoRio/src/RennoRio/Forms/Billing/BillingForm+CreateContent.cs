@@ -429,7 +429,7 @@ namespace RennoRio.Forms.Billing
                         // The customer field on a sales document is TVACODE and the supplier field
                         // on a purchase document is TVACOD2. The first matching box found is kept
                         // as customerSupplierBox.
-                        if (engine.TypeVA == TypeVAEnum.HT && textBox.Source == "TVACODE" ||
+                        if (engine.TypeVA == TypeVAEnum.Sale && textBox.Source == "TVACODE" ||
                             engine.TypeVA == TypeVAEnum.Purchase && textBox.Source == "TVACOD2")
                             {
                             if (customerSupplierBox == null)
@@ -454,7 +454,7 @@ namespace RennoRio.Forms.Billing
                             }
                         else
                             {
-                            if (engine.TypeVA == TypeVAEnum.HT)
+                            if (engine.TypeVA == TypeVAEnum.Sale)
                                 {
                                 if (textBox.Source == "REFEXTER")
                                     {
@@ -506,7 +506,7 @@ namespace RennoRio.Forms.Billing
                         {
                         MovableDoubleBox doubleBox = (MovableDoubleBox)control;
 
-                        if (engine.TypeVA == TypeVAEnum.HT
+                        if (engine.TypeVA == TypeVAEnum.Sale
                             && doubleBox.Source == "REMISE")
                             {
                             // A discount limit validator is added only for users whose maximum
@@ -576,7 +576,7 @@ namespace RennoRio.Forms.Billing
 				                }
 			                }
 
-		                else if (engine.TypeVA == TypeVAEnum.HT)
+		                else if (engine.TypeVA == TypeVAEnum.Sale)
                             {
 			                if (movableComboBox.Source == "TVACODETARIF")
                                 {
@@ -736,7 +736,7 @@ namespace RennoRio.Forms.Billing
                 string resourceName = StringPool.GetString(1344758);
                 string iconName;
 
-                if (engine.TypeVA != TypeVAEnum.HT)
+                if (engine.TypeVA != TypeVAEnum.Sale)
                     {
                     if (Convert.ToBoolean(engine.SEQUENC[StringPool.GetString(142796)]) && Type <= 4)
                         {

@@ -345,7 +345,7 @@ namespace RennoRio.Forms.Billing {
 
 		private void OnBouclageTimerElapsed(object sender, EventArgs e) {
 			TimerOneShot tm = (TimerOneShot)sender;
-			Globals.MainInstance.auto_processing(((object)engine.TypeVA).ToString(), engine.TypeForBouclage, engine.JournalForBouclage, true);
+			Globals.MainInstance.ShowBillingFromCommand(((object)engine.TypeVA).ToString(), engine.TypeForBouclage, engine.JournalForBouclage, true);
 		}
 
 		/// <summary>

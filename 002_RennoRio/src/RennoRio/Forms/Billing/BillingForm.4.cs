@@ -49,7 +49,7 @@ namespace RennoRio.Forms.Billing
                                 // parameter says "always". Declining puts back the old code and
                                 // leaves without updating TextWhenEnter, so the field still reads
                                 // as unchanged.
-                                if (BillingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.E)
+                                if (BillingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
                                     if (BillingEngine.PIEDS2 != null)
                                         if (BillingEngine.PIEDS2[0]["LPMLIB"].ToString() != mtb.Text.TrimEnd())
                                             if (Math.Round(Convert.ToDouble(BillingEngine.PIEDS["PEY_TOTALDOCTTC"]), 5) != 0)
@@ -78,7 +78,7 @@ namespace RennoRio.Forms.Billing
                                 DataRow cs = BillingEngine.WorkingData.Tables[BillingEngine.signature.Module.ToString()].Rows[0];
                                 ShowRowWaitMessage(BillingEngine.signature, cs);
 
-                                if (BillingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.E)
+                                if (BillingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
                                     if (BillingEngine.PIEDS.Table.Columns.Contains("PEYCLI_LIV"))
                                         if (BillingEngine.PIEDS["PEYCLI_LIV"].ToString() == String.Empty || BillingEngine.PIEDS["PEYCLI_LIV"].ToString() == mtb.TextWhenEnter)  // ne pas ecraser
                                             if (BillingEngine.ApplyCliLiv(cs["LG_ADR1"].ToString()))

@@ -196,7 +196,7 @@ namespace RennoRio.Forms.Billing
         {
             MovableComboBox typeComboBox = (MovableComboBox)sender;
 
-            if (engine.TypeVA == BillingEngine.BillingTypeVA.VA1)
+            if (engine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
             {
                 var tariffControls = FindMovableControlsBySource("id_tarif");
                 foreach (Control control in tariffControls)

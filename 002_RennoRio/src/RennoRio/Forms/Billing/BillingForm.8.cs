@@ -210,11 +210,11 @@ namespace RennoRio.Forms.Billing
             if (!engine.TransformUp())
             {
                 // Messages starting with "1" are never shown.
-                if (!string.IsNullOrEmpty(engine.MessageViolationFlush))
+                if (!string.IsNullOrEmpty(engine.LastError))
                 {
-                    if (!engine.MessageViolationFlush.StartsWith("1"))
+                    if (!engine.LastError.StartsWith("1"))
                     {
-                        Dialogs.Stop(engine.MessageViolationFlush);
+                        Dialogs.Stop(engine.LastError);
                     }
                 }
             }
@@ -228,9 +228,9 @@ namespace RennoRio.Forms.Billing
 
             if (!engine.TransformEqual())
             {
-                if (!string.IsNullOrEmpty(engine.MessageViolationFlush) && !engine.MessageViolationFlush.StartsWith("1"))
+                if (!string.IsNullOrEmpty(engine.LastError) && !engine.LastError.StartsWith("1"))
                 {
-                    Dialogs.Stop(engine.MessageViolationFlush);
+                    Dialogs.Stop(engine.LastError);
                 }
             }
             else
@@ -246,9 +246,9 @@ namespace RennoRio.Forms.Billing
         {
             if (!engine.TransformDown())
             {
-                if (!string.IsNullOrEmpty(engine.MessageViolationFlush) && !engine.MessageViolationFlush.StartsWith("1"))
+                if (!string.IsNullOrEmpty(engine.LastError) && !engine.LastError.StartsWith("1"))
                 {
-                    Dialogs.Stop(engine.MessageViolationFlush);
+                    Dialogs.Stop(engine.LastError);
                 }
             }
         }
@@ -490,7 +490,7 @@ namespace RennoRio.Forms.Billing
             // position and size, and this one closes.
             if (dataSet.Tables[0].Rows.Count == 0)
             {
-                BillingForm billingForm = Globals.MainInstance.OpenBilling(engine.TypeVA, engine.Type, engine.Id, engine.Journal, engine.Piece, "", "", this, false, false);
+                BillingForm billingForm = Globals.MainInstance.OpenBillingForm(engine.TypeVA, engine.Type, engine.Id, engine.Journal, engine.Piece, "", "", this, false, false);
                 if (billingForm != null)
                 {
                     billingForm.Location = Location;

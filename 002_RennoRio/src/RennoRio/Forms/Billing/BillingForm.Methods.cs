@@ -263,7 +263,7 @@ namespace RennoRio.Forms.Billing
                 }
 
                 // A record locked elsewhere is not opened, and this form stays open.
-                if (Globals.MainInstance.IsRecordLocked(nextJournal, lcodeTILIBRE, nextPiece, (null)))
+                if (Globals.MainInstance.ActivateOpenBillingForm(lcodeTILIBRE, nextJournal, nextPiece, null))
                 {
                     return;
                 }

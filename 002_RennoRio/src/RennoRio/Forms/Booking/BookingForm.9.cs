@@ -61,7 +61,7 @@ namespace RennoRio.Forms.Booking
                 // passed to OpenBookingForm.
                 if (myData.Tables[0].Rows.Count == 0)
                 {
-                    BookingForm newForm = Globals.MainInstance.OpenBookingForm(this.bookingEngine.Type, this.bookingEngine.NumEx, this.bookingEngine.Journal, this.bookingEngine.Piece, "", "", this);
+                    BookingForm newForm = Globals.MainInstance.OpenExistingBooking(this.bookingEngine.Type, this.bookingEngine.NumEx, this.bookingEngine.Journal, this.bookingEngine.Piece, "", "", this);
                     if (newForm != null)
                     {
                         // On ferme la fenêtre actuelle en injectant sa position et sa taille dans la fenêtre de remplacement

@@ -88,7 +88,7 @@ namespace RennoRio.Forms.Gescom
 		/// "Invoice" suffix for every type except P.
 		/// </summary>
 		public GescomAllowancesForm(DataSet ds, TypeVAEnum typeVA, string id_pied, bool openAsReadOnly)
-		: base(("GescomAllowancesForm") + (typeVA == TypeVAEnum.P ? "" : "Invoice"))
+		: base(("GescomAllowancesForm") + (typeVA == TypeVAEnum.Sale ? "" : "Invoice"))
 		{
 			ChangeSet = ds;
 			OpenAsReadOnly = openAsReadOnly;
@@ -96,7 +96,7 @@ namespace RennoRio.Forms.Gescom
 			vaType = typeVA;
 			PiedId = id_pied;
 
-			TargetSig = typeVA == TypeVAEnum.P ? _SigsStatic.SigByModule(_SigEnum.CLI) : _SigsStatic.SigByModule(_SigEnum.FOU);
+			TargetSig = typeVA == TypeVAEnum.Sale ? _SigsStatic.SigByModule(_SigEnum.CLI) : _SigsStatic.SigByModule(_SigEnum.FOU);
 
 			InitializeComponent();
 
@@ -114,7 +114,7 @@ namespace RennoRio.Forms.Gescom
 
 			// FullMode reads PiedId, so this caption suffix depends on PiedId having been set
 			// above. Moving that assignment after this point would silently drop the suffix.
-			if (FullMode && vaType == TypeVAEnum.P)
+			if (FullMode && vaType == TypeVAEnum.Sale)
 				Text += " : " + _Divers.Iif_langue(Globals.Langue, "Facture", "Invoice", "Rechnung") + " n°";
 			else if (FullMode && vaType == TypeVAEnum.Purchase)
 				Text += " : " + _Divers.Iif_langue(Globals.Langue, "Avoir", "Credit Note", "Gutschrift") + " n°";
@@ -162,7 +162,7 @@ namespace RennoRio.Forms.Gescom
 
 				// The category combo is shown only for type P when the footer table has id_fam.
 				// Otherwise it is hidden and the controls below move up by 26 pixels.
-				if (typeVA == TypeVAEnum.P && DtPied.Columns.Contains("id_fam"))
+				if (typeVA == TypeVAEnum.Sale && DtPied.Columns.Contains("id_fam"))
 				{
 					CategoryComboBox.Source = "id_fam";
 					CategoryComboBox.DisplayMember = "vl_ref";
@@ -182,7 +182,7 @@ namespace RennoRio.Forms.Gescom
 					SubCategoryComboBox.Top -= 26;
 				}
 
-				string pied_langue = "pied_langue" + (typeVA == TypeVAEnum.P ? StringPool.GetString(171931) : StringPool.GetString(171924));
+				string pied_langue = "pied_langue" + (typeVA == TypeVAEnum.Sale ? StringPool.GetString(171931) : StringPool.GetString(171924));
 				if (DtPied.Columns.Contains(pied_langue))
 				{
 					ReferenceComboBox.Source = pied_langue;

@@ -326,7 +326,7 @@ namespace RennoRio.Forms.Hist
                     // The dataview carries module, id and the current query, so the opened action
                     // can navigate within this same list.
                     string dataview = StringPool.GetString(1335802) + Module.ToString().PadRight(10) + ((DataGridView)dataGridView).Rows[rowindex].Cells[StringPool.GetString(4610)].Value.ToString().PadRight(10) + mReqSql;
-                    Globals.MainInstance.OpenAction(((DataGridView)dataGridView).Rows[rowindex].Cells[StringPool.GetString(4610)].Value.ToString(), Module, ((DataGridView)dataGridView).Rows[rowindex].Cells[StringPool.GetString(114998)].Value.ToString(), mUniqueId, false, dataview);
+                    Globals.MainInstance.OpenActionForm(((DataGridView)dataGridView).Rows[rowindex].Cells[StringPool.GetString(4610)].Value.ToString(), Module, ((DataGridView)dataGridView).Rows[rowindex].Cells[StringPool.GetString(114998)].Value.ToString(), mUniqueId, false, dataview);
                     return;
                 }
             }
@@ -571,9 +571,9 @@ namespace RennoRio.Forms.Hist
             {
                 if (Globals.TunnelInstance != null)
                 {
-                    Globals.Main.SetBusy(true);
+                    Globals.Main.SetFoxProThreadBusy(true);
                     string result = Globals.TunnelInstance.EvalString(string.Format(StringPool.GetString(1653772), mRequested, mDialogConfig));
-                    Globals.Main.SetBusy(false);
+                    Globals.Main.SetFoxProThreadBusy(false);
                     // This result value means the dialog was cancelled, so the current list and
                     // query are kept.
                     if (result == StringPool.GetString(1653861))

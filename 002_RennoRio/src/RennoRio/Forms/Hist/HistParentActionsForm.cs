@@ -48,9 +48,9 @@ namespace RennoRio.Forms.Hist
             actionsTreeControl.InitializeColumns();
 
             Text = _Divers.Iif_langue(Globals.Langue, "Historique des transactions ", "History of actions ", "Historique des transactions ");
-            // Generic_Undefined has no signature to look up, so the title keeps just the localized
+            // _none has no signature to look up, so the title keeps just the localized
             // prefix.
-            if (_module != _SigEnum.Generic_Undefined)
+            if (_module != _SigEnum._none)
                 {
                 SigBase sig = _SigsStatic.SigByModule(_module);
                 Text = Text + " - " + sig.Caption[Globals.Langue];

@@ -146,7 +146,7 @@ namespace RennoRio.Forms.Hist
                 {
                     if (_Divers.IsModuleSelnora("10"))
                     {
-                        TransferForm frm = Globals.MainInstance.Create_transferInfo(Convert.ToInt32(this.dataGridView.Rows[irow].Cells["nordre"].Value), this.dataGridView.Rows[irow].Cells["ind_trans_depl"].Value.ToString(), Convert.ToInt64(this.dataGridView.Rows[irow].Cells["date_mvt_par_sec"].Value), this.dataGridView.Rows[irow].Cells["id_mvt_arc"].Value.ToString(), uniqueMercId);
+                        TransferForm frm = Globals.MainInstance.OpenTransferExisting(Convert.ToInt32(this.dataGridView.Rows[irow].Cells["nordre"].Value), this.dataGridView.Rows[irow].Cells["ind_trans_depl"].Value.ToString(), Convert.ToInt64(this.dataGridView.Rows[irow].Cells["date_mvt_par_sec"].Value), this.dataGridView.Rows[irow].Cells["id_mvt_arc"].Value.ToString(), uniqueMercId);
                         return;
                     }
 

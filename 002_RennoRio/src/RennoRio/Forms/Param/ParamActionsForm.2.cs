@@ -57,7 +57,7 @@ namespace RennoRio.Forms.Param
         this.dataTable.AcceptChanges();
         List<TorlevikComboItem> mercatorComboItemList1 = new List<TorlevikComboItem>();
         // The first entry has an empty value so an action can be left without a module.
-        mercatorComboItemList1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430235), StringPool.GetString(1430246), StringPool.GetString(1430261)), (object) ""));
+        mercatorComboItemList1.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430235), StringPool.GetString(1430246), StringPool.GetString(1430261)), ""));
         IEnumerator enumerator = Enum.GetValues(typeof (RennoRio.Sig._SigEnum)).GetEnumerator();
         try
         {
@@ -68,7 +68,7 @@ namespace RennoRio.Forms.Param
             // Only enum members that resolve to a module object are listed, and the enum name is
             // stored as the value.
             if (sigByModule != null)
-              mercatorComboItemList1.Add(new TorlevikComboItem(sigByModule.Caption[Globals.Langue], (object) current.ToString()));
+              mercatorComboItemList1.Add(new TorlevikComboItem(sigByModule.Caption[Globals.Langue], current.ToString()));
           }
         }
         finally
@@ -87,7 +87,7 @@ namespace RennoRio.Forms.Param
         // are 1, 2 and 3. Reordering the localized text changes what the stored numbers mean.
         foreach (string str2 in str1.Split(','))
         {
-          mercatorComboItemList2.Add(new TorlevikComboItem(str2, (object) (short) num1));
+          mercatorComboItemList2.Add(new TorlevikComboItem(str2, (short) num1));
           ++num1;
         }
         this.listCombo.ValueMember = StringPool.GetString(10197);
@@ -120,7 +120,7 @@ namespace RennoRio.Forms.Param
         int num2 = 1;
         foreach (string str4 in str3.Split(','))
         {
-          mercatorComboItemList3.Add(new TorlevikComboItem(str4, (object) (short) num2));
+          mercatorComboItemList3.Add(new TorlevikComboItem(str4, (short) num2));
           ++num2;
         }
         this.fourthComboBox.ValueMember = StringPool.GetString(10197);
@@ -131,7 +131,7 @@ namespace RennoRio.Forms.Param
         int num3 = 1;
         foreach (string str2 in str5.Split(','))
         {
-          mercatorComboItemList4.Add(new TorlevikComboItem(str2, (object) (short) num3));
+          mercatorComboItemList4.Add(new TorlevikComboItem(str2, (short) num3));
           ++num3;
         }
         this.kindCombo.ValueMember = StringPool.GetString(10197);
@@ -139,15 +139,15 @@ namespace RennoRio.Forms.Param
         this.kindCombo.DataSource = (object) mercatorComboItemList4;
         List<TorlevikComboItem> mercatorComboItemList5 = new List<TorlevikComboItem>();
         // The empty entry lets this setting be left blank.
-        mercatorComboItemList5.Add(new TorlevikComboItem("", (object) ""));
-        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430809), StringPool.GetString(1430830), StringPool.GetString(1272302)), (object) StringPool.GetString(1430855)));
-        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1272481), StringPool.GetString(1272532), StringPool.GetString(1272605)), (object) StringPool.GetString(1430876)));
-        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1272333), StringPool.GetString(1272378), StringPool.GetString(1272427)), (object) StringPool.GetString(1430897)));
-        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430918), StringPool.GetString(1430959), StringPool.GetString(1431004)), (object) StringPool.GetString(1431047)));
-        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1431068), StringPool.GetString(1431105), StringPool.GetString(1431146)), (object) StringPool.GetString(1431183)));
-        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1213040), StringPool.GetString(1213101), StringPool.GetString(1213174)), (object) StringPool.GetString(1431204)));
-        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1174065), StringPool.GetString(1337052), StringPool.GetString(1337052)), (object) StringPool.GetString(1431225)));
-        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1431238), StringPool.GetString(1431249), StringPool.GetString(1167180)), (object) StringPool.GetString(1336761)));
+        mercatorComboItemList5.Add(new TorlevikComboItem("", ""));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430809), StringPool.GetString(1430830), StringPool.GetString(1272302)), StringPool.GetString(1430855)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1272481), StringPool.GetString(1272532), StringPool.GetString(1272605)), StringPool.GetString(1430876)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1272333), StringPool.GetString(1272378), StringPool.GetString(1272427)), StringPool.GetString(1430897)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1430918), StringPool.GetString(1430959), StringPool.GetString(1431004)), StringPool.GetString(1431047)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1431068), StringPool.GetString(1431105), StringPool.GetString(1431146)), StringPool.GetString(1431183)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1213040), StringPool.GetString(1213101), StringPool.GetString(1213174)), StringPool.GetString(1431204)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1174065), StringPool.GetString(1337052), StringPool.GetString(1337052)), StringPool.GetString(1431225)));
+        mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1431238), StringPool.GetString(1431249), StringPool.GetString(1167180)), StringPool.GetString(1336761)));
         this.seventhComboBox.ValueMember = StringPool.GetString(9708);
         this.seventhComboBox.DisplayMember = StringPool.GetString(9685);
         this.seventhComboBox.DataSource = (object) mercatorComboItemList5;

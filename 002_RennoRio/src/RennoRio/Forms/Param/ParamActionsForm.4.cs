@@ -326,13 +326,13 @@ namespace RennoRio.Forms.Param
 
                 ActionForm mpf = null;
                 // The layout needs the print data of a live engine, so an ActionForm already open
-                // in Browse mode for this same code must be found; no other mode qualifies.
+                // in Normal mode for this same code must be found; no other mode qualifies.
                 foreach (Form f in Application.OpenForms)
                 {
                     if (f is ActionForm)
                     {
                         ActionForm af = (ActionForm)f;
-                        if (af.Mode == ActionFormMode.Browse ) 
+                        if (af.Mode == ActionFormMode.Normal) 
                         {
                             if (af.Smodule == dataTable.Rows[cm.Position]["gk_code"].ToString().Substring(1))
                             {

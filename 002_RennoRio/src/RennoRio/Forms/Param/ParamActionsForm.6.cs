@@ -106,7 +106,7 @@ namespace RennoRio.Forms.Param
             ds.DataSetName = "Local";
             // The first character of ActionType is dropped; an empty ActionType would make
             // Substring throw here.
-            ActionForm af = new ActionForm(dataTable.Rows[cm.Position]["ActionType"].ToString().Substring(1), dataTable.Rows[cm.Position], ActionClasses.ActionFormMode.Default, ds.Tables[0]);
+            ActionForm af = new ActionForm(dataTable.Rows[cm.Position]["ActionType"].ToString().Substring(1), dataTable.Rows[cm.Position], ActionFormMode.Default, ds.Tables[0]);
             af.BottomBar.Visible = false;
 
             af.PopupHost = new ActionButtonsForm(af);

@@ -274,7 +274,7 @@ namespace RennoRio.Forms.Param
                 }
             }
 
-            Globals.Main.DisplayClient();
+            Globals.Main.RefreshDisplay();
             // Set before Close so that FormClosing sees no pending change and does not prompt
             // after a successful save.
             _valid = true;

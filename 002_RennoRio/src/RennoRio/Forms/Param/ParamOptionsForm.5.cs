@@ -472,11 +472,11 @@ namespace RennoRio.Forms.Param
               }
               else if (tagnode.itemId == "ENVIROVAT" && Globals.TunnelInstance != null)
               {
-                Globals.MainInstance.RefreshVatEnvironment(TypeVAEnum.Sale);
+                Globals.MainInstance.SaveVatTable(TypeVAEnum.Sale);
               }
               else if (tagnode.itemId == "ENVIROVAA" && Globals.TunnelInstance != null)
               {
-                Globals.MainInstance.RefreshVatEnvironment(TypeVAEnum.Purchase);
+                Globals.MainInstance.SaveVatTable(TypeVAEnum.Purchase);
               }
             }
 

@@ -216,12 +216,12 @@ namespace RennoRio.Forms.Param {
                             {
                                 // Logged before the rows so the script clears existing parameters
                                 // before the inserts that follow.
-                                this.changeLog.AppendFormat(StringPool.GetString(1522963), this.ParamPosStem());
+                                this.changeLog.AppendFormat(StringPool.GetString(1522963), ParamPosStem());
                                 foreach (DataRow row in table.Rows)
                                 {
                                     // Optional columns fall back to the same default column when
                                     // absent, so older files without them still import.
-                                    this.changeLog.AppendFormat(StringPool.GetString(1523042), MercatorApi.Api.UnquoteSql(row[StringPool.GetString(9782)].ToString()), MercatorApi.Api.UnquoteSql(row[StringPool.GetString(1450)].ToString()), this.ParamPosStem(), MercatorApi.Api.UnquoteSql(row[StringPool.GetString(1509191)].ToString()), MercatorApi.Api.UnquoteSql(row[table.Columns.Contains(StringPool.GetString(1509231)) ? StringPool.GetString(1509231) : StringPool.GetString(1509191)].ToString()), MercatorApi.Api.UnquoteSql(row[table.Columns.Contains(StringPool.GetString(1509271)) ? StringPool.GetString(1509271) : StringPool.GetString(1509191)].ToString()), MercatorApi.Api.UnquoteSql(row[table.Columns.Contains(StringPool.GetString(1509311)) ? StringPool.GetString(1509311) : StringPool.GetString(1509191)].ToString()));
+                                    this.changeLog.AppendFormat(StringPool.GetString(1523042), MercatorApi.Api.UnquoteSql(row[StringPool.GetString(9782)].ToString()), MercatorApi.Api.UnquoteSql(row[StringPool.GetString(1450)].ToString()), ParamPosStem(), MercatorApi.Api.UnquoteSql(row[StringPool.GetString(1509191)].ToString()), MercatorApi.Api.UnquoteSql(row[table.Columns.Contains(StringPool.GetString(1509231)) ? StringPool.GetString(1509231) : StringPool.GetString(1509191)].ToString()), MercatorApi.Api.UnquoteSql(row[table.Columns.Contains(StringPool.GetString(1509271)) ? StringPool.GetString(1509271) : StringPool.GetString(1509191)].ToString()), MercatorApi.Api.UnquoteSql(row[table.Columns.Contains(StringPool.GetString(1509311)) ? StringPool.GetString(1509311) : StringPool.GetString(1509191)].ToString()));
                                 }
                                 // The tree is rebuilt only after the whole script has been logged;
                                 // child items are collected and added at the end.
@@ -295,7 +295,7 @@ namespace RennoRio.Forms.Param {
                     // Removing a number that has no node logs nothing and changes nothing.
                     if (node4 != null)
                     {
-                        this.changeLog.AppendFormat(StringPool.GetString(1523308), this.ParamPosStem(), StringPool.GetString(951572) + form.SelectedParamNumber.Value.ToString());
+                        this.changeLog.AppendFormat(StringPool.GetString(1523308), ParamPosStem(), StringPool.GetString(951572) + form.SelectedParamNumber.Value.ToString());
                         this.accountingNode.Nodes.Remove(node4);
                     }
                     return;
@@ -321,7 +321,7 @@ namespace RennoRio.Forms.Param {
                 }
                 if (!flag)
                 {
-                    this.changeLog.AppendFormat(StringPool.GetString(1523425), new object[] { StringPool.GetString(951572) + form.SelectedParamNumber.Value.ToString(), MercatorApi.Api.UnquoteSql(form.GetParamText()), this.ParamPosStem(), StringPool.GetString(1523691) + form.SelectedParamNumber.Value.ToString() });
+                    this.changeLog.AppendFormat(StringPool.GetString(1523425), new object[] { StringPool.GetString(951572) + form.SelectedParamNumber.Value.ToString(), MercatorApi.Api.UnquoteSql(form.GetParamText()), ParamPosStem(), StringPool.GetString(1523691) + form.SelectedParamNumber.Value.ToString() });
                     Node node8 = new Node();
                     node8.HostedControl = new TextParamOptionsNode(node8, StringPool.GetString(951572) + form.SelectedParamNumber.Value.ToString(), StringPool.GetString(1523691) + form.SelectedParamNumber.Value.ToString(), "", form.GetParamText(), this.isEditable);
                     this.accountingNode.Nodes.Add(node8);

@@ -74,7 +74,7 @@ namespace RennoRio.Forms.Param
                 }
                 // The extra batch is appended after a separator. Its text is adjusted so that kind
                 // V gets one replacement, while A and P share another.
-                if (this.IsSelnora)
+                if (IsSelnora)
                 {
                     string sql = string.Format(StringTable.StringPool.GetString(1538517), (object)Globals.Langue);
                     if (this.sequenceKind == SequencesEnum.V)
@@ -261,7 +261,7 @@ namespace RennoRio.Forms.Param
                         }
                     }
                 }
-                if (this.IsSelnora)
+                if (IsSelnora)
                 {
                     // An empty entry is placed first so that the unit combo can show "no unit".
                     // InsertAt at position 0 is used when rows already exist; Add is used on an

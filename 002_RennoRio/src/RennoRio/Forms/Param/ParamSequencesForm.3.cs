@@ -104,9 +104,9 @@ namespace RennoRio.Forms.Param
                     Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "facture non trouvée. le pied doit être affiché dans les colonnes de droite", "bill not found. display footer on right side", "factuur niet gevonden. voettekst moet worden weergegeven aan de rechterkant"));
                     return;
                 }
-                var ds1 = form.BillingEngine.GetTableForListing(false);
+                var ds1 = form.BillingEngine.BuildPrintDataSet(false);
                 var dicoparm = form.BillingEngine.PrepareParametersForPrint();
-                var filelayout = form.BillingEngine.GetFileLayout(pipi.Text, 3);
+                var filelayout = form.BillingEngine.ResolveFilePath(pipi.Text, 3);
                 // Lets the billing engine adjust the data, parameters and layout name before
                 // editing.
                 form.BillingEngine.OnPrintPrevPrepared(ds1, dicoparm, filelayout);

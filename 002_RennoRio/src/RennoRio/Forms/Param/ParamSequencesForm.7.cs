@@ -111,12 +111,12 @@ namespace RennoRio.Forms.Param
                         {
                             // For C, the value stored with the deleted code is sent. Every other
                             // kind sends one of two fixed values, chosen by whether the kind is
-                            // Consultations.
+                            // P.
                             vSqlCommand.Parameters.Add(StringTable.StringPool.GetString(1439), SqlDbType.Char).Value = xKVP.Value.ToString();
                         }
                         else
                         {
-                            vSqlCommand.Parameters.Add(StringTable.StringPool.GetString(1439), SqlDbType.Char).Value = sequenceKind == SequencesEnum.Consultations ? StringTable.StringPool.GetString(113909) : StringTable.StringPool.GetString(12802);
+                            vSqlCommand.Parameters.Add(StringTable.StringPool.GetString(1439), SqlDbType.Char).Value = sequenceKind == SequencesEnum.P ? StringTable.StringPool.GetString(113909) : StringTable.StringPool.GetString(12802);
                         }
                         // The error text is set before each execution, so a failure message names
                         // the code or key being processed.
@@ -290,7 +290,7 @@ namespace RennoRio.Forms.Param
                     }
 
                     // After all rows are written, C runs a follow-up statement against the
-                    // configured database and Consultations runs one built from localized text.
+                    // configured database and P runs one built from localized text.
                     // Both run inside the same transaction.
                     if (sequenceKind == SequencesEnum.C)
                     {
@@ -303,7 +303,7 @@ namespace RennoRio.Forms.Param
                             return;
                         }
                     }
-                    else if (sequenceKind == SequencesEnum.Consultations)
+                    else if (sequenceKind == SequencesEnum.P)
                     {
                         var xType = _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1543214), StringTable.StringPool.GetString(1543283), StringTable.StringPool.GetString(1543360));
                         // The type label's first letter is lower-cased so it reads inside a

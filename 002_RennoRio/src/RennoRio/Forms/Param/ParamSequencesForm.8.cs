@@ -169,10 +169,10 @@ namespace RennoRio.Forms.Param
                 default:
                     // For the other kinds, the device check uses only "D" or "F" plus SeqLib,
                     // while the editor key also puts the identifier between them.
-                    if (!MovableStatic.askDevice(((sequenceKind == SequencesEnum.D )
+                    if (!MovableStatic.askDevice(((sequenceKind == SequencesEnum.P)
                         ? "D" : "F") + C, false)) return;
                     billingForm = new BillingForm(
-                                        ((sequenceKind == SequencesEnum.D)
+                                        ((sequenceKind == SequencesEnum.P)
                         ? "D" : "F")+I.ToString() + C,
                                         BillingFormMode.Param, null, null);
                     billingForm.accentButton.Visible = false;

@@ -38,8 +38,8 @@ namespace RennoRio.Forms.Param
          sequenceKind = sequencesEnum;
 
          // isValidated depends only on whether the module's signaletic defines a given field. It
-         // is set only for CLI, A and P, and every other kind keeps its default.
-         if (sequenceKind == SequencesEnum.CLI)
+         // is set only for V, A and P, and every other kind keeps its default.
+         if (sequenceKind == SequencesEnum.V)
          {
             var fich = _SigsStatic.SigByModule(_SigEnum.CLI);
             isValidated = fich.FieldList.ContainsKey(StringTable.StringPool.GetString(590526));
@@ -79,7 +79,7 @@ namespace RennoRio.Forms.Param
                                                             StringTable.StringPool.GetString(1525645),
                                                             StringTable.StringPool.GetString(1524964));
          }
-         else if (sequenceKind == SequencesEnum.CLI)
+         else if (sequenceKind == SequencesEnum.V)
          {
             Text += StringTable.StringPool.GetString(5243) + _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(539678),
                                                             StringTable.StringPool.GetString(539689),

@@ -129,7 +129,7 @@ namespace RennoRio.Forms.Reporting
       bleuPro.PrefUserName = StringPool.GetString(1646159);
       bleuPro.AutomateLayout();
       Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(1646192), StringPool.GetString(1646229), StringPool.GetString(1646114));
-      if (SigModule != _SigEnum._no)
+      if (SigModule != _SigEnum._none)
         {
         Text = Text + StringPool.GetString(9625) + _SigsStatic.SigByModule(SigModule).Caption[Globals.Langue];
         }
@@ -178,7 +178,7 @@ namespace RennoRio.Forms.Reporting
         }
       StringBuilder rapportSql = new StringBuilder();
       rapportSql.AppendFormat(StringPool.GetString(1634976)
-          + (SigModule != _SigEnum._no
+          + (SigModule != _SigEnum._none
           ? StringPool.GetString(1635198) + SigModule.ToString() + StringPool.GetString(1635227)
           : "")
           + StringPool.GetString(2525),
@@ -496,7 +496,7 @@ namespace RennoRio.Forms.Reporting
     private void NewRow(DataRow dr)
       {
       MercatorApi.Api.DataRowResetContent(dr);
-      dr[StringPool.GetString(114985)] = SigModule == _SigEnum._no ? StringPool.GetString(26582) : SigModule.ToString();
+      dr[StringPool.GetString(114985)] = SigModule == _SigEnum._none ? StringPool.GetString(26582) : SigModule.ToString();
       dr[StringPool.GetString(1637152)] = _SigsStatic.SigCaptionBySmodule(dr[StringPool.GetString(114985)].ToString(), Globals.Langue);
       dr[StringPool.GetString(4610)] = MercatorApi.Api.Ident();
       dr[StringPool.GetString(9782)] = 1;
@@ -1368,7 +1368,7 @@ namespace RennoRio.Forms.Reporting
           string cmd = string.Format(
               StringPool.GetString(1644891),
               MercatorApi.Api.UnquoteFox(rapIdent),
-              SigModule == _SigEnum._no ? StringPool.GetString(675899) : SigModule.ToString().PadRight(10));
+              SigModule == _SigEnum._none ? StringPool.GetString(675899) : SigModule.ToString().PadRight(10));
           Globals.TunnelInstance.UseBeginInvoke = true;
           Globals.TunnelInstance.DoCmd(cmd);
           }
@@ -1380,7 +1380,7 @@ namespace RennoRio.Forms.Reporting
         return;
         }
       // When the form is tied to a module, an imported report for another module is refused.
-      if (SigModule != _SigEnum._no)
+      if (SigModule != _SigEnum._none)
         {
         if (dp[StringPool.GetString(114985)].ToString() != SigModule.ToString())
           {

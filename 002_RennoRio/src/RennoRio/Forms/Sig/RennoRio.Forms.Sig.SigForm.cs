@@ -182,7 +182,7 @@ namespace RennoRio.Forms.Sig
         /// </summary>
         public void EditMenuNew()
         {
-            if (FormMode != Forms.Sig.SigClasses.SigFormMode.Main) return;
+            if (FormMode != Forms.Sig.SigClasses.SigFormMode.Normal) return;
             if (FilterButton.Visible) return;
             if (!valider.Enabled) return;
             if (!SigData.Write(this)) return;
@@ -194,7 +194,7 @@ namespace RennoRio.Forms.Sig
         /// </summary>
         public void EditMenuDuplicate()
         {
-            if (FormMode != Forms.Sig.SigClasses.SigFormMode.Main) return;
+            if (FormMode != Forms.Sig.SigClasses.SigFormMode.Normal) return;
             if (FilterButton.Visible) return;
             if (!valider.Enabled) return;
             if (!SigData.Write(this)) return;
@@ -206,7 +206,7 @@ namespace RennoRio.Forms.Sig
         /// </summary>
         public void EditMenuDelete()
         {
-            if (FormMode != Forms.Sig.SigClasses.SigFormMode.Main) return;
+            if (FormMode != Forms.Sig.SigClasses.SigFormMode.Normal) return;
             if (FilterButton.Visible) return;
             if (!valider.Enabled) return;
             SigData.RecordDelete(this);
@@ -367,7 +367,7 @@ namespace RennoRio.Forms.Sig
 
         public void Export()
         {
-            if (FormMode != Forms.Sig.SigClasses.SigFormMode.Main) return;
+            if (FormMode != Forms.Sig.SigClasses.SigFormMode.Normal) return;
             if (FilterButton.Visible) return;
             OnExportClick(null, null);
         }
@@ -383,7 +383,7 @@ namespace RennoRio.Forms.Sig
 
         public void Import()
         {
-            if (FormMode != Forms.Sig.SigClasses.SigFormMode.Main) return;
+            if (FormMode != Forms.Sig.SigClasses.SigFormMode.Normal) return;
             if (FilterButton.Visible) return;
             OnImportClick(null, null);
         }

@@ -80,7 +80,7 @@ namespace RennoRio.Forms.Sig
                   ";
             // The rights tables are placeholders built with constant casts, so the insert and
             // delete menu items below follow these literal values.
-            if (FormMode == SigFormMode.Data || FormMode == SigFormMode.Search)
+            if (FormMode == SigFormMode.Normal || FormMode == SigFormMode.Search)
             {
                 sql += @"
                   SET TEXTSIZE 10000                    
@@ -119,7 +119,7 @@ namespace RennoRio.Forms.Sig
             }
             // The same three-part condition is checked again before reading the filter table; both
             // checks must stay in step or the wrong table gets trimmed or read.
-            if (Globals.VersionNumber >= 850 && FormMode == SigFormMode.Data && Globals.SigFiltersFlag)
+            if (Globals.VersionNumber >= 850 && FormMode == SigFormMode.Normal && Globals.SigFiltersFlag)
             {
                 string filterCondition = "";
                 if (Globals.VersionNumber >= 860 && Globals.DefaultFlagB)
@@ -133,7 +133,7 @@ namespace RennoRio.Forms.Sig
                   WHERE MODULE=@Module{0}
                   ORDER BY CAPTIOND ", filterCondition);
             }
-            if (Globals.VersionNumber >= 860 && FormMode == SigFormMode.Data)
+            if (Globals.VersionNumber >= 860 && FormMode == SigFormMode.Normal)
             {
                 sql += string.Format(@"
                   SET TEXTSIZE 10000                    
@@ -151,7 +151,7 @@ namespace RennoRio.Forms.Sig
             {
                 return;
             }
-            if (Globals.VersionNumber >= 850 && FormMode == SigFormMode.Data && Globals.SigFiltersFlag)
+            if (Globals.VersionNumber >= 850 && FormMode == SigFormMode.Normal && Globals.SigFiltersFlag)
             {
                 // Before the two rights tables are removed, SIG_FILTERS sits at index 4. After
                 // removal it moves to index 2, which is where the menu loop reads it.
@@ -162,7 +162,7 @@ namespace RennoRio.Forms.Sig
                 ActionItemJ.Visible = false;
                 ActionItemR.Visible = false;
             }
-            else if (FormMode == SigFormMode.Data || FormMode == SigFormMode.Search)
+            else if (FormMode == SigFormMode.Normal || FormMode == SigFormMode.Search)
             {
                 if (Convert.ToBoolean(ds.Tables[2].Rows[0]["CANINSERT"]))
                 {
@@ -265,7 +265,7 @@ namespace RennoRio.Forms.Sig
                     page.Visible = false;
                 }
             }
-            if (FormMode == SigFormMode.Data)
+            if (FormMode == SigFormMode.Normal)
             {
                 BlueTheme.PrefUserName = "TabIndex" + Sig.Module.ToString();
                 BlueTheme.AutomateLayout();
@@ -274,7 +274,7 @@ namespace RennoRio.Forms.Sig
                 {
                     browser.SetText(_Divers.Iif_langue(Globals.Langue, browser.TextE, browser.TextN, browser.Text));
                 }
-                if (Globals.VersionNumber >= 850 && FormMode == SigFormMode.Data && Globals.SigFiltersFlag)
+                if (Globals.VersionNumber >= 850 && FormMode == SigFormMode.Normal && Globals.SigFiltersFlag)
                 {
                     // Numbering starts at 1, so names run barcodeterm1, barcodeterm2, and only the
                     // first filter opens a new menu group.
@@ -383,7 +383,7 @@ namespace RennoRio.Forms.Sig
                 validationHighlighter = new Highlighter();
                 validationHighlighter.LicenseKey ="YOUR-DOTNETBAR-LICENSE-KEY";
             }
-            if (FormMode == SigFormMode.Data)
+            if (FormMode == SigFormMode.Normal)
             {
                 string column = SigData.Module.ToString() + "_OF";
                 if (Globals.CurrentUser.Table.Columns.Contains(column))
@@ -407,7 +407,7 @@ namespace RennoRio.Forms.Sig
 
             // For IMM, changes in these FM_ fields are routed to one shared handler. Each control
             // type raises a different change event, so each is wired by its type.
-            if (FormMode == SigFormMode.Data && SigData.Module == _SigEnum.IMM)
+            if (FormMode == SigFormMode.Normal && SigData.Module == _SigEnum.IMM)
             {
                 string[] fm= new string[] {"FM_CHERDATE" , "FM_LIVDATE" , "FM_ECHEANCE"
                     , "FM_MTFRANCO" , "FM_MONTANTTAXE1" , "FM_MONTANTTAXE2"
@@ -442,7 +442,7 @@ namespace RennoRio.Forms.Sig
                 }
             }
 
-            if (FormMode == SigFormMode.Data)
+            if (FormMode == SigFormMode.Normal)
             {
                 if (SigData.Module == _SigEnum.CLI || SigData.Module == _SigEnum.FOU || SigData.Module == _SigEnum.GEN)
                 {
@@ -475,7 +475,7 @@ namespace RennoRio.Forms.Sig
                     }
                 }
             }
-            if (FormMode == SigFormMode.Data || FormMode == SigFormMode.Search || FormMode == SigFormMode.Default)
+            if (FormMode == SigFormMode.Normal || FormMode == SigFormMode.Search || FormMode == SigFormMode.Default)
             {
                 if (SigData.Module == _SigEnum.STOCK)
                 {
@@ -489,7 +489,7 @@ namespace RennoRio.Forms.Sig
                     }
                 }
             }
-            if (FormMode == SigFormMode.Data)
+            if (FormMode == SigFormMode.Normal)
             {
                 // These Ctrl shortcuts are handled by the form and are not forwarded.
                 keysNotToBeForwardedToVfp.Add(Keys.R | Keys.Control);
@@ -592,7 +592,7 @@ namespace RennoRio.Forms.Sig
                     }
                 }
             }
-            if (FormMode == SigFormMode.Data || FormMode == SigFormMode.Default)
+            if (FormMode == SigFormMode.Normal || FormMode == SigFormMode.Default)
             {
                 // Attached only after setup, so the initial tab selection does not raise the
                 // handler.

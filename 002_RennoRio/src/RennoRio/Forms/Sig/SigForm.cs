@@ -615,10 +615,10 @@ namespace RennoRio.Forms.Sig
         {
             get
             {
-                // The shared new, duplicate and delete button is offered only in New mode. In that
+                // The shared new, duplicate and delete button is offered only in Normal mode. In that
                 // mode the per-module right decides, and a missing right column counts as allowed,
                 // so users without that column keep the button.
-                if (this.FormMode == RennoRio.Forms.Sig.SigClasses.SigFormMode.New)
+                if (this.FormMode == RennoRio.Forms.Sig.SigClasses.SigFormMode.Normal)
                 {
                     bool b = true;
                     string c = Convert.ToString(this.SigData.Module) + Dialogs2.StringPool.GetString(62271);

@@ -542,7 +542,7 @@ namespace RennoRio.Forms.Transfer
         private void OnBouclageTimer(object sender, EventArgs e)
         {
             _ = (TimerOneShot)sender;
-            Globals.MainInstance.SelectJoinDossier(_transferEngine.TypeForBouclage, true);
+            Globals.MainInstance.OpenTransferNew(_transferEngine.TypeForBouclage, true);
         }
 
         /// <summary>
@@ -1279,7 +1279,7 @@ namespace RennoRio.Forms.Transfer
             var idPIED = Int64.Parse(rubis[3]);
 
             // Opening stops when the target document is already open elsewhere.
-            if (Globals.MainInstance.IsDocumentOpen(constrePIED, idPIED, null))
+            if (Globals.MainInstance.FindOpenTransferForm(constrePIED, idPIED, null))
                 return;
 
             var nettransferEngine = TransferEngine.OpenDocument(type, constrePIED, idPIED, false, TransferEngine.ContextEnum.UserInterface);

@@ -13,6 +13,7 @@ using RennoRio.Forms.Billing;
 using RennoRio.Forms.Transfer;
 using RennoRio.Forms.Inventory;
 using RennoRio._BaseClasses;
+using Dialogs2;
 
 namespace RennoRio.MovableControls.Tools
 {

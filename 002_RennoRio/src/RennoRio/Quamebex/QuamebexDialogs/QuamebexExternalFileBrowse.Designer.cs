@@ -10,6 +10,7 @@ using RennoRio.GridPro;
 using RennoRio.BoutonsPro;
 using DevComponents.DotNetBar.Controls;
 using Dialogs2;
+using RennoRio.Forms.Sig.SigGrids;
 
 namespace RennoRio.Quamebex.QuamebexDialogs
 {

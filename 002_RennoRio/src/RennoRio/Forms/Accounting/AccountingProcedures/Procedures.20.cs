@@ -266,7 +266,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                             // skipped without opening a booking.
                             if (drw.Table.Columns.Contains(StringTable.StringPool.GetString(122179)))
                             {
-                                if (drw[StringTable.StringPool.GetString(122179)].ToString() != Globals.MainInstance.ComputeRowHash(drw, RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase))
+                                if (drw[StringTable.StringPool.GetString(122179)].ToString() != Globals.MainInstance.Document_GetTypeVA(drw, RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase))
                                 {
                                     strMessage.AppendFormat(StringTable.StringPool.GetString(547813),
                                         drw[StringTable.StringPool.GetString(23601)],

@@ -73,7 +73,7 @@ namespace RennoRio.Forms.Action.ActionClasses
                 }
                 MovableStatic.PropertyGridSelectedObject = this._exposer;
             }
-            if (this._mode == ActionFormMode.Mod)
+            if (this._mode == ActionFormMode.Normal)
             {
                 // This assumes the tab strip's parent is the ActionForm.
                 ActionForm actionForm = this.Parent.Parent as ActionForm;

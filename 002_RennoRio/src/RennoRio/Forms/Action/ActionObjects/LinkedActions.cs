@@ -556,7 +556,7 @@ namespace RennoRio.Forms.Action.ActionObjects
                                         module = (RennoRio.Sig._SigEnum)Enum.Parse(typeof(RennoRio.Sig._SigEnum), dataGridViewX.Rows[e.RowIndex].Cells[StringPool.GetString(114985)].Value.ToString());
                                     }
 
-		                            ActionForm afLinked = Globals.MainInstance.CreateActionForm_byCdsWithQuotes(dataGridViewX.Rows[e.RowIndex].Cells[StringPool.GetString(4610)].Value.ToString(), module, dataGridViewX.Rows[e.RowIndex].Cells[StringPool.GetString(114998)].Value.ToString(), StringPool.GetString(574467) + this.Form.Name + StringPool.GetString(571275) + this.Name + StringPool.GetString(571278), false, cdswithquotes);
+		                            ActionForm afLinked = Globals.MainInstance.OpenActionForm(dataGridViewX.Rows[e.RowIndex].Cells[StringPool.GetString(4610)].Value.ToString(), module, dataGridViewX.Rows[e.RowIndex].Cells[StringPool.GetString(114998)].Value.ToString(), StringPool.GetString(574467) + this.Form.Name + StringPool.GetString(571275) + this.Name + StringPool.GetString(571278), false, cdswithquotes);
 		                        }
 							}
 						}
@@ -734,7 +734,7 @@ namespace RennoRio.Forms.Action.ActionObjects
                 return;
             }
 
-            string actt = Globals.Main.SelectWacIdwactemplate_AssistantCreat(af.CurrentEngine.Module, Api.IsNull(args.DesiredWhereClause, ""));
+            string actt = Globals.Main.ChooseAction(af.CurrentEngine.Module, Api.IsNull(args.DesiredWhereClause, ""));
 
             // A cancelled wizard returns null; a value without the expected prefix also stops the
             // creation.
@@ -751,7 +751,7 @@ namespace RennoRio.Forms.Action.ActionObjects
             dicParams.Add(StringPool.GetString(119832), af.CurrentEngine.ACTIONS[StringPool.GetString(114985)]);
             dicParams.Add(StringPool.GetString(119853), af.CurrentEngine.IdSig);
 
-            ActionForm _form = Globals.Main.CreateActionForm(af.CurrentEngine.Module, af.CurrentEngine.IdSig, actt, dicParams);
+            ActionForm _form = Globals.Main.OpenActionNew(af.CurrentEngine.Module, af.CurrentEngine.IdSig, actt, dicParams);
         }
 
         private void buttonX3_Click(object sender, System.EventArgs e)

@@ -192,7 +192,7 @@ namespace RennoRio.Forms.Action.ActionObjects
 
             // Opens the parent action, passing its linked record type and text as read from the
             // current action's row.
-            Globals.MainInstance.OpenActionsFormCommand(
+            Globals.MainInstance.OpenActionForm(
                 _ActionForm.CurrentEngine.ACTIONS["PARENT_ACTION"].ToString(),
                 sgEnum,
                 _ActionForm.CurrentEngine.ACTIONS["texte_sig"].ToString(),

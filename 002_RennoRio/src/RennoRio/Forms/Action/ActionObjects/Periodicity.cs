@@ -469,8 +469,8 @@ namespace RennoRio.Forms.Action.ActionObjects {
             // 
             this.listDates.BackColor = System.Drawing.Color.Transparent;
             this.listDates.Location = new System.Drawing.Point(83, 73);
-            this.listDates.TorlevikDateTimeInput1 = this.dateTimeInput1;
-            this.listDates.TorlevikDateTimeInput2 = this.dateTimeInput2;
+            this.listDates.MercatorDateTimeInput1 = this.dateTimeInput1;
+            this.listDates.MercatorDateTimeInput2 = this.dateTimeInput2;
             this.listDates.Name = "listDates";
             this.listDates.Size = new System.Drawing.Size(193, 199);
             this.listDates.TabIndex = 29;

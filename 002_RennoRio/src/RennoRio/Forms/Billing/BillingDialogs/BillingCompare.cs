@@ -282,7 +282,7 @@ namespace RennoRio.Forms.Billing.BillingDialogs
 
 					// The flow only goes on to commit and drop the difference once the line has
 					// been filled from the stock row.
-					if (oBillingForm.BillingEngine.AppendLigneFromStock(newDs.Tables[0].Rows[0], oBillingForm.BillingEngine.LIGNES.Rows[iD_RowIndex], 
+					if (oBillingForm.BillingEngine.InsertBillingItem(newDs.Tables[0].Rows[0], oBillingForm.BillingEngine.LIGNES.Rows[iD_RowIndex], 
 						null, 0, 0, 0, System.Convert.ToDouble(dr["designation"]), true, true, true, false, false, null, null, null))
 					{
 					}
@@ -299,7 +299,7 @@ namespace RennoRio.Forms.Billing.BillingDialogs
 					// Depending on version and a setting, the line is kept with quantity 0 instead
 					// of being removed.
 					if (Globals.VersionNumber >= 860 && Globals.ParamsMap[StringPool.GetString(845446)] == "0")
-						rows[0][oBillingForm.BillingEngine.QuantityColumn] = 0;
+						rows[0][oBillingForm.BillingEngine.AmountColumn] = 0;
 					else
 						oBillingForm.BillingEngine.LIGNES.Rows.Remove(rows[0]);
 				}
@@ -319,7 +319,7 @@ namespace RennoRio.Forms.Billing.BillingDialogs
 						if (rows.Length == 0)
 							return;
 
-						rows[0][oBillingForm.BillingEngine.QuantityColumn] = System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.QuantityColumn]) + ecart - q_stock;
+						rows[0][oBillingForm.BillingEngine.AmountColumn] = System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.AmountColumn]) + ecart - q_stock;
 					}
 					else
 					{
@@ -339,13 +339,13 @@ namespace RennoRio.Forms.Billing.BillingDialogs
 							if (rows.Length == 0)
 								return;
 
-							double before = System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.QuantityColumn]);
+							double before = System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.AmountColumn]);
 							// Clamped at zero so a line never goes negative. Only the amount
 							// actually removed is subtracted from remaining on the next line.
-							rows[0][oBillingForm.BillingEngine.QuantityColumn] = System.Math.Max(System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.QuantityColumn]) - remaining, 0d);
-							remaining -= before - System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.QuantityColumn]);
+							rows[0][oBillingForm.BillingEngine.AmountColumn] = System.Math.Max(System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.AmountColumn]) - remaining, 0d);
+							remaining -= before - System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.AmountColumn]);
 
-							if (System.Math.Round(System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.QuantityColumn]), n_dec_q) == 0d)
+							if (System.Math.Round(System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.AmountColumn]), n_dec_q) == 0d)
 								oBillingForm.BillingEngine.LIGNES.Rows.Remove(rows[0]);
 						}
 					}

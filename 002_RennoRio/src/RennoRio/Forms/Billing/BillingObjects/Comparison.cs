@@ -91,20 +91,20 @@ namespace RennoRio.Forms.Billing.BillingObjects
             if (DockState == DockStateEnum.Undocked) Redock();
             // Selecting the first tab before removal keeps the strip from having the removed tab
             // selected.
-            Editor.Engine.TabPrint.tabStrip.Tabs[0].PerformClick();
+            Editor.Engine.BillingForm.tabStrip.Tabs[0].PerformClick();
             // Assumes the comparison tab is always the last tab in the strip.
-            BillingTabItem tab = (BillingTabItem)Editor.Engine.TabPrint.tabStrip.Tabs[Editor.Engine.TabPrint.tabStrip.Tabs.Count - 1];
-            Editor.Engine.TabPrint.tabStrip.Tabs.Remove(tab);
-            Editor.Engine.TabPrint.Controls.Remove(tab.Page);
+            BillingTabItem tab = (BillingTabItem)Editor.Engine.BillingForm.tabStrip.Tabs[Editor.Engine.BillingForm.tabStrip.Tabs.Count - 1];
+            Editor.Engine.BillingForm.tabStrip.Tabs.Remove(tab);
+            Editor.Engine.BillingForm.Controls.Remove(tab.Page);
             tab.Dispose();
             tab.Page.Dispose();
             // Tables.Remove(string) throws if no table of that name exists, so these names must
             // match the ones created for this TypeVA.
             Editor.Engine.DataSet.Tables.Remove(String.Format("TextsComparisons{0}", Editor.Engine.TypeVA));
             Editor.Engine.DataSet.Tables.Remove(String.Format("ActionsComparisons{0}", Editor.Engine.TypeVA));
-            Editor.Engine.TabPrint.ActiveLinesEditor2 = BillingFormActiveLinesEditor.Standard;
+            Editor.Engine.BillingForm.ActiveLinesEditor2 = BillingFormActiveLinesEditor.Standard;
             // Clearing the reference marks that no comparison is open.
-            Editor.Engine.TabPrint.comparison = null;
+            Editor.Engine.BillingForm.comparison = null;
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
         private void ViewComparePdaEdition(BarcodeTerm.BarcodeTerm myBarcode)
         {
-            BillingForm frm = Editor.Engine.TabPrint;
+            BillingForm frm = Editor.Engine.BillingForm;
             // Switches the active editor first so the import goes into the comparison lines.
             if (frm.ActiveLinesEditor2 != BillingFormActiveLinesEditor.Comparison)
             {

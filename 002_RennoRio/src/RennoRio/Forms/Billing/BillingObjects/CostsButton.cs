@@ -196,8 +196,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
             if (bf.LinesEditor == null || bf.BillingEngine.ReadOnly)
                 this.Enabled                = false;
-            else if (!bf.BillingEngine.CurrentTable.FieldListLignes.ContainsKey ("%TBRUTHT%") ||
-                !bf.BillingEngine.CurrentTable.FieldListLignes["%TBRUTHT%"].IsNumeric)
+            else if (!bf.BillingEngine.billing.FieldListLignes.ContainsKey ("%TBRUTHT%") ||
+                !bf.BillingEngine.billing.FieldListLignes["%TBRUTHT%"].IsNumeric)
                 this.Enabled                = false;
  
             // Subscribers run after the enabled state is set, so they can see it or override it.

@@ -656,7 +656,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 								{
 									if (LinesTable.Columns.Contains(source))
 									{
-										RennoRio.Engine.Gescom.Tools.FieldDescriptor _currentColumn = Engine.ApiClasses.FieldListLignes[source.ToUpper()];
+										RennoRio.Engine.Gescom.Tools.FieldDescriptor _currentColumn = Engine.billing.FieldListLignes[source.ToUpper()];
 
 										DataGridViewColumn _CURRENT_COLUMN = null;
 										// A configured SQL query takes priority and builds a
@@ -709,7 +709,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 			// looks up "Selection" by name still finds one.
 			if ( grid.Columns.Contains("Selection") )
 			{
-				if (Engine.QuantityColumn == "UNITE")
+				if (Engine.AmountColumn == "UNITE")
 				{
 					grid.Columns["Selection"].Name = "UNITE";
 					grid.Columns["UNITE"].DataPropertyName = "UNITE";
@@ -730,11 +730,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 				}
 			}
 
-			if (grid.Columns.Contains(Engine.QuantityColumn))
+			if (grid.Columns.Contains(Engine.AmountColumn))
 			{
-				if (grid.Columns[Engine.QuantityColumn] is DataGridViewDoubleTextBoxColumn)
+				if (grid.Columns[Engine.AmountColumn] is DataGridViewDoubleTextBoxColumn)
 				{
-					((DataGridViewDoubleTextBoxColumn) grid.Columns[Engine.QuantityColumn]).DisplayFormat=Globals.PictQ;
+					((DataGridViewDoubleTextBoxColumn) grid.Columns[Engine.AmountColumn]).DisplayFormat=Globals.PictQ;
 				}
 			}			
 
@@ -784,7 +784,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 			if (enterStopDescriptor != null)
 			{
-				if (Engine.QuantityColumn == "UNITE")
+				if (Engine.AmountColumn == "UNITE")
 				{
 					// With the UNITE layout, Enter navigation must use the renamed quantity
 					// column.
@@ -1013,9 +1013,9 @@ namespace RennoRio.Forms.Billing.BillingObjects
 					grid.ContextMenuStripGrid.Items.Add(gridMenuItemSixteen);
 				}
 
-				if (Engine.ApiClasses.FieldListLignes.ContainsKey("country_of_origin"))
+				if (Engine.billing.FieldListLignes.ContainsKey("country_of_origin"))
 				{
-					if (Engine.ApiClasses.FieldListLignes["country_of_origin"].IsString)
+					if (Engine.billing.FieldListLignes["country_of_origin"].IsString)
 					{
 						gridMenuItemFifteen = new ToolStripMenuItem(_Divers.Iif_langue(Globals.Langue, "Pays d'origine pour toutes les lignes", "Country of origin for all lines", "Ursprungsland für alle Zeilen"));
 						gridMenuItemFifteen.Click += new System.EventHandler(this.ApplyBulkValue);

@@ -152,7 +152,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 			// The count can also be locked by the engine's modification flag, even when the panel
 			// itself is editable.
-			countInput.IsInputReadOnly = ReadOnly || Engine.p_ReadOnlyForModification;
+			countInput.IsInputReadOnly = ReadOnly || Engine.ReadOnly;
 			countInput.ShowUpDown = !countInput.IsInputReadOnly;
 		}
 

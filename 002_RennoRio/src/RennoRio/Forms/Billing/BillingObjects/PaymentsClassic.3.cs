@@ -111,7 +111,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 						t.ReadOnlyValue = null;
 					}
 				}
-				if( Engine.IsInDb && !paiem_def_done )
+				if( !Engine.IsNew && !paiem_def_done )
 				{
 					if( Convert.ToInt32( Engine.SEQUENC["CODEPAIED"] ) != 0 )
 					{

@@ -248,7 +248,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 countInput.MinValue = 0;
                 // The up-down arrows are shown only when the counter can be edited, so a read-only
                 // screen or engine gives a plain read-only field.
-                countInput.IsInputReadOnly = ReadOnly || Engine.IsReadOnly;
+                countInput.IsInputReadOnly = ReadOnly || Engine.ReadOnly;
                 countInput.ShowUpDown = !countInput.IsInputReadOnly;
             }
         }

@@ -223,7 +223,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             {
                 integerInput1.Increment = 1;
                 integerInput1.MinValue = 0;
-                integerInput1.IsInputReadOnly = (ReadOnly || Engine.ReadOnlyTable);
+                integerInput1.IsInputReadOnly = (ReadOnly || Engine.ReadOnly);
                 integerInput1.ShowUpDown = !integerInput1.IsInputReadOnly;
             }
             label5CentsArrondi.Visible = manageArr5cents;
@@ -238,7 +238,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             if (isAlreadyReadOnce == false)
             {
                 advMovement.BeginUpdate();
-                if (Engine.newRow)
+                if (Engine.IsNew)
                 {
                     EnsureDefaultNode();
                 }
@@ -271,7 +271,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             }
                         }
                     }
-                    if (advMovement.Nodes.Count < 9 && Engine.newRow)
+                    if (advMovement.Nodes.Count < 9 && Engine.IsNew)
                     {
                         FocusOrAddEmptyNode();
                     }
@@ -355,7 +355,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     c.Enabled = !ReadOnly;
                 }
             }
-            integerInput1.IsInputReadOnly = (ReadOnly || Engine.ReadOnlyTable);
+            integerInput1.IsInputReadOnly = (ReadOnly || Engine.ReadOnly);
             integerInput1.ShowUpDown = !integerInput1.IsInputReadOnly;
         }
 

@@ -217,7 +217,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     {
                         // With a third party, the language is chosen from its name field, whose
                         // column name is TierInfo.Letter1 followed by "NOM".
-                        form.BillingEngine.LIGNES.Rows[num]["LIBELLE"] = _Divers.Iif_langue(form.BillingEngine.TIERS[form.BillingEngine.TierInfo.Letter1 + "NOM"].ToString(), "Sous total", "Subtotal", "Sous total");
+                        form.BillingEngine.LIGNES.Rows[num]["LIBELLE"] = _Divers.Iif_langue(form.BillingEngine.TIERS[form.BillingEngine.SigCliFou.Letter1 + "NOM"].ToString(), "Sous total", "Subtotal", "Sous total");
                     }
                     // This flag is what makes later clicks on this row return early.
                     form.BillingEngine.LIGNES.Rows[num]["_ISTITRE"] = true;
@@ -229,10 +229,10 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         form.LinesEditor.Grid.CurrentCell = form.LinesEditor.Grid.Rows[num2].Cells[0];
                         form.LinesEditor.Grid.Focus();
                     }
-                    // Pending grid edits are committed before recalculation so the recalculated
-                    // row reflects the label and flag just written.
+                    // Pending grid edits are committed before the subtotal is announced so the
+                    // row carries the label and flag just written.
                     form.CommitEdits();
-                    form.BillingEngine.RecalcLine(form.BillingEngine.LIGNES.Rows[num]);
+                    form.BillingEngine.RaiseSubTotalAdded(form.BillingEngine.LIGNES.Rows[num]);
                 }
             }
         }

@@ -73,7 +73,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             _typeVAorig = typeVAorig;
             if (typeSequencDest < 0)
             {
-                this._typeVAdest = typeVAorig == TypeVAEnum.ttVente ? TypeVAEnum.Purchase : TypeVAEnum.ttVente;
+                this._typeVAdest = typeVAorig == TypeVAEnum.Sale ? TypeVAEnum.Purchase : TypeVAEnum.Sale;
                 typeSequencDest = -typeSequencDest;
             }
             else
@@ -87,7 +87,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             _Divers.ChangeForeColor(labelDialog);
             labelDialog.Text = dialogMessage;
             ButtonCancel.Text = Api.Iif_langue(Globals.Langue, 1);
-            if (typeVAorig == TypeVAEnum.ttVente)
+            if (typeVAorig == TypeVAEnum.Sale)
             {
                 labelTiers.Text = _Divers.Iif_langue(Globals.Langue, Dialogs2.StringPool.GetString(696029), Dialogs2.StringPool.GetString(696052), Dialogs2.StringPool.GetString(696071));
             }
@@ -116,18 +116,18 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             // the condition from both the origin and the destination sequence codes.
             if (_typeSequencOrig == 6 && _typeSequencDest == 1)
             {
-                if (_typeVAorig == TypeVAEnum.ttVente)
+                if (_typeVAorig == TypeVAEnum.Sale)
                     condit = Dialogs2.StringPool.GetString(696203);
                 else
                     condit = Dialogs2.StringPool.GetString(696280);
             }
             else
             {
-                if (_typeVAorig == TypeVAEnum.ttVente)
+                if (_typeVAorig == TypeVAEnum.Sale)
                     condit = string.Format(Dialogs2.StringPool.GetString(696383), _typeSequencOrig);
                 else if (_typeVAorig == TypeVAEnum.Purchase)
                     condit = string.Format(Dialogs2.StringPool.GetString(696440), _typeSequencOrig);
-                if (_typeVAdest == TypeVAEnum.ttVente)
+                if (_typeVAdest == TypeVAEnum.Sale)
                     condit += string.Format(Dialogs2.StringPool.GetString(696523), _typeSequencDest);
                 else if (_typeVAdest == TypeVAEnum.Purchase)
                     condit += string.Format(Dialogs2.StringPool.GetString(696588), _typeSequencDest);
@@ -137,7 +137,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             if (Globals.ParamsMap["CB_TABLE"] != "")
                 condit += " AND R_TABLE='" + Globals.ParamsMap["CB_TABLE"] + "' ";
             // Only sales origins get the extra suffix.
-            if (typeVAorig == TypeVAEnum.ttVente)
+            if (typeVAorig == TypeVAEnum.Sale)
                 RennoRio.Forms.Param.ParamSequencesForm.AppendSuffix(ref condit);
 
             // The user-specific parts are added only when the current user has a value in that
@@ -242,7 +242,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             AdjustHeightForVfp();
             OrigSequenceTree.ValueMember = "R_CODEOLD";
             OrigSequenceTree.DisplayMembers = "NAME;R_TIERS";
-            OrigSequenceTree.DataSource = MercatorApi.Api.DataTableFilter(dt_sequenc, "[INDEX]=" + (_typeVAorig == TypeVAEnum.ttVente ? 1 : 2) + " AND R_CODEOLD=" + _typeSequencOrig.ToString());
+            OrigSequenceTree.DataSource = MercatorApi.Api.DataTableFilter(dt_sequenc, "[INDEX]=" + (_typeVAorig == TypeVAEnum.Sale ? 1 : 2) + " AND R_CODEOLD=" + _typeSequencOrig.ToString());
             OrigSequenceTree.AdvTree.Columns[0].Width.Absolute = 50;
             // The second column takes the rest of the width, leaving 35 px for the drop-down
             // button and border. For example, a 291-wide tree gets 291-50-35 = 206.
@@ -252,7 +252,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 
             DestSequenceTree.ValueMember = "R_CODEOLD";
             DestSequenceTree.DisplayMembers = "NAME;R_TIERS";
-            DestSequenceTree.DataSource = MercatorApi.Api.DataTableFilter(dt_sequenc, "[INDEX]=" + (_typeVAdest == TypeVAEnum.ttVente ? 1 : 2) + " AND R_CODEOLD=" + _typeSequencDest.ToString());
+            DestSequenceTree.DataSource = MercatorApi.Api.DataTableFilter(dt_sequenc, "[INDEX]=" + (_typeVAdest == TypeVAEnum.Sale ? 1 : 2) + " AND R_CODEOLD=" + _typeSequencDest.ToString());
             DestSequenceTree.AdvTree.Columns[0].Width.Absolute = 50;
             DestSequenceTree.AdvTree.Columns[1].Width.Absolute = DestSequenceTree.Width - DestSequenceTree.AdvTree.Columns[0].Width.Absolute - 35;
             DestSequenceTree.AdvTree.Columns[0].Text = _Divers.Iif_langue(Globals.Langue, Dialogs2.StringPool.GetString(694317), Dialogs2.StringPool.GetString(694330), Dialogs2.StringPool.GetString(694330));
@@ -297,7 +297,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             StringBuilder condit = new StringBuilder();
             // The selected value goes into the SQL unquoted, so it must stay a numeric code.
             condit.AppendFormat("AND R_CODEOLD={0} ", Api.UnquoteSql((OrigSequenceTree.SelectedValue).ToString()));
-            if (_typeVAorig == TypeVAEnum.ttVente)
+            if (_typeVAorig == TypeVAEnum.Sale)
             {
                 // Text containing '#' is split into two search terms. The first term is everything
                 // before '#'. The second starts 3 characters after '#', so the 2 characters that
@@ -621,8 +621,8 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             // 
             this.listDates.BackColor = System.Drawing.Color.Transparent;
             this.listDates.Location = new System.Drawing.Point(135, 207);
-            this.listDates.TorlevikDateTimeInput1 = this.DateStartPicker;
-            this.listDates.TorlevikDateTimeInput2 = this.DateEndPicker;
+            this.listDates.MercatorDateTimeInput1 = this.DateStartPicker;
+            this.listDates.MercatorDateTimeInput2 = this.DateEndPicker;
             this.listDates.Name = Dialogs2.StringPool.GetString(578273);
             this.listDates.Size = new System.Drawing.Size(193, 126);
             this.listDates.TabIndex = 11;

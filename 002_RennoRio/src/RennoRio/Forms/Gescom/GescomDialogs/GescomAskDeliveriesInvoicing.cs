@@ -103,7 +103,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 
 			Engine.Gescom.Billing engineBilling;
 
-			if (_typeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.VENTE)
+			if (_typeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale)
 				engineBilling = Globals.EngineBillingV;
 			else
 				engineBilling = Globals.EngineBillingA;

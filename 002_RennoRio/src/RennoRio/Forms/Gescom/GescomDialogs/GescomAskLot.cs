@@ -11,6 +11,7 @@ using RennoRio.Forms.Billing.BillingClasses;
 using RennoRio.Forms.Sig.SigGrids;
 using RennoRio.GridPro;
 using RennoRio._BaseClasses;
+using Dialogs2;
 using LotTypeEnumVADI = RennoRio.Engine.Gescom.LotSubEngine.LotTypeEnumVADI;
 using QtyChangedMode = RennoRio.Engine.Gescom.LotSubEngine.QtyChangedMode;
 using AskLotBeforeOkEventArgs = RennoRio.Engine.Gescom.LotSubEngine.AskLotBeforeOkEventArgs;
@@ -176,7 +177,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                     BillingEngine be = (BillingEngine)m_EngineGescom;
                     if (be.billingForm != null)
                     {
-                        return be.billingForm.Mode == BillingFormActiveLinesEditor.Comparison;
+                        return be.billingForm.ActiveLinesEditor == BillingFormActiveLinesEditor.Comparison;
                     }
                     else
                         return false;
@@ -408,12 +409,12 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             }
             else
             {
-                if (m_type == LotTypeEnumVADI.E && Math.Round(quantityInput.Value, N_Dec) > 0)
+                if (m_type == LotTypeEnumVADI.Billing && Math.Round(quantityInput.Value, N_Dec) > 0)
                 {
                     AddMckLine();
                     BtnCopieQteTotale.Visible = true;
                 }
-                else if (m_type == LotTypeEnumVADI.E && Math.Round(quantityInput.Value, N_Dec) < 0)
+                else if (m_type == LotTypeEnumVADI.Billing && Math.Round(quantityInput.Value, N_Dec) < 0)
                 {
                     Optquestion.Checked = true;
                 }
@@ -485,9 +486,9 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         /// </summary>
         private void AddMckLine()
         {
-            // No automatic spread for E with a negative quantity, Receipt with a positive one, or
+            // No automatic spread for Billing with a negative quantity, Receipt with a positive one, or
             // Inventory.
-            if ((m_type == LotTypeEnumVADI.E && Math.Round(quantityInput.Value, Globals.N_DEC_Q) < 0 ||
+            if ((m_type == LotTypeEnumVADI.Billing && Math.Round(quantityInput.Value, Globals.N_DEC_Q) < 0 ||
                 m_type == LotTypeEnumVADI.Receipt && Math.Round(quantityInput.Value, Globals.N_DEC_Q) > 0 ||
                 m_type == LotTypeEnumVADI.Inventory))
                 return;
@@ -693,7 +694,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                 e.CellStyle.ForeColor = System.Drawing.Color.Red;
                 return;
             }
-            if (this.m_type != LotTypeEnumVADI.E || !this.Opttirage.Checked || (Math.Round(q_cde, N_Dec) <= 0 || Math.Round(q_cde, N_Dec) <= Math.Round(q_dispo - q_sel, N_Dec)))
+            if (this.m_type != LotTypeEnumVADI.Billing || !this.Opttirage.Checked || (Math.Round(q_cde, N_Dec) <= 0 || Math.Round(q_cde, N_Dec) <= Math.Round(q_dispo - q_sel, N_Dec)))
                 return;
             e.CellStyle.ForeColor = System.Drawing.Color.Red;
         }
@@ -902,12 +903,12 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         /// </summary>
         private void NormalizeQ()
         {
-            if (m_type == LotTypeEnumVADI.E && Math.Round(quantityInput.Value, Globals.N_DEC_Q) >= 0)
+            if (m_type == LotTypeEnumVADI.Billing && Math.Round(quantityInput.Value, Globals.N_DEC_Q) >= 0)
             {
                 Opttirage.Checked = true;
                 return;
             }
-            if (m_type == LotTypeEnumVADI.E && Math.Round(quantityInput.Value, Globals.N_DEC_Q) < 0)
+            if (m_type == LotTypeEnumVADI.Billing && Math.Round(quantityInput.Value, Globals.N_DEC_Q) < 0)
             {
                 Optquestion.Checked = true;
                 return;
@@ -1100,7 +1101,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                                         continue;
                                     }
                             }
-                            if (this.m_type == LotTypeEnumVADI.E && Math.Round(orderedQty, N_Dec) > 0 && Math.Round(orderedQty, N_Dec) > Math.Round(availableQty - alreadySelectedQty, N_Dec))
+                            if (this.m_type == LotTypeEnumVADI.Billing && Math.Round(orderedQty, N_Dec) > 0 && Math.Round(orderedQty, N_Dec) > Math.Round(availableQty - alreadySelectedQty, N_Dec))
                             {
                                 ++overQty;
                                 continue;

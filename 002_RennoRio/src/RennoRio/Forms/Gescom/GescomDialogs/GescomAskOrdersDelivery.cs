@@ -185,9 +185,9 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 		/// </summary>
 		private static string _getTypeOrder(TypeVAEnum typeVA)
 		{
-			// Only FAC is handled. Any other type throws from the base constructor call, before
+			// Only Sale is handled. Any other type throws from the base constructor call, before
 			// InitializeComponent runs, so the dialog is never built.
-			if (typeVA == TypeVAEnum.FAC)
+			if (typeVA == TypeVAEnum.Sale)
 			{
 				return _Divers.Iif_langue(Globals.Langue, "11//51", "11//52", "11//53");
 			}

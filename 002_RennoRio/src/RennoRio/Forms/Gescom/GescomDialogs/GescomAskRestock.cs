@@ -450,8 +450,8 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             this.ListDates.BackColor = System.Drawing.Color.Transparent;
             this.ListDates.Enabled = false;
             this.ListDates.Location = new System.Drawing.Point(358, 115);
-            this.ListDates.TorlevikDateTimeInput1 = this.TorlevikDateTimeInput1;
-            this.ListDates.TorlevikDateTimeInput2 = this.TorlevikDateTimeInput2;
+            this.ListDates.MercatorDateTimeInput1 = this.TorlevikDateTimeInput1;
+            this.ListDates.MercatorDateTimeInput2 = this.TorlevikDateTimeInput2;
             this.ListDates.Name = "ListDates";
             this.ListDates.Size = new System.Drawing.Size(193, 126);
             this.ListDates.TabIndex = 8;

@@ -63,7 +63,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         
         private static string GetTitle(RennoRio.Engine.Gescom.Billing.TypeVAEnum typeVA)
         {
-            if ((typeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Vente))
+            if ((typeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale))
             {
                 return _Divers.Iif_langue(RennoRio.Globals.Langue, StringTable.StringPool.GetString(698356), StringTable.StringPool.GetString(698433), StringTable.StringPool.GetString(698496));
             }

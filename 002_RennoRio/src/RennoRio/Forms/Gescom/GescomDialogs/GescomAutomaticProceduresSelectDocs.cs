@@ -208,7 +208,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                     {
                         // FILE_TYPE and DATE_PIECE must convert to numbers, and PIECE and DOCUMENT
                         // must be non-null, for the viewer to open.
-                        var form = Globals.MainInstance.CustomizeRepriseDocumentForm(_typeVA, Convert.ToInt32(_grid.Rows[e.RowIndex].Cells["FILE_TYPE"].Value), _grid.Rows[e.RowIndex].Cells["PIECE"].Value.ToString(), _grid.Rows[e.RowIndex].Cells["DOCUMENT"].Value.ToString(), Convert.ToInt64(_grid.Rows[e.RowIndex].Cells["DATE_PIECE"].Value), null, _uniqueId, true, true, true);
+                        var form = Globals.MainInstance.ShowBillingExistingCore(_typeVA, Convert.ToInt32(_grid.Rows[e.RowIndex].Cells["FILE_TYPE"].Value), _grid.Rows[e.RowIndex].Cells["PIECE"].Value.ToString(), _grid.Rows[e.RowIndex].Cells["DOCUMENT"].Value.ToString(), Convert.ToInt64(_grid.Rows[e.RowIndex].Cells["DATE_PIECE"].Value), null, _uniqueId, true, true, true);
                         if (form != null)
                             form.ShowDialog(Globals.ScreenWindow);
                     }

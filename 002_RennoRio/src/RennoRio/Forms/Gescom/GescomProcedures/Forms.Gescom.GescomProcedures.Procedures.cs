@@ -133,7 +133,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             }
 
 
-            BillingEngine engine;
+            Engine.Gescom.Billing engine;
             if (typeVA == TypeVAEnum.Sale)
                 engine = Globals.EngineBillingV;
             else
@@ -278,7 +278,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
                     // PI_REFCONTRAT is only filled for sales, and only when the engine's footer
                     // fields include it.
-                    bool addReferenceContract = (typeVA == TypeVAEnum.Sale) && engine.FieldListPieds.ContainsKey("PI_REFCONTRAT");
+                    bool addReferenceContract = (typeVA == TypeVAEnum.Sale) && engine.billing.FieldListPieds.ContainsKey("PI_REFCONTRAT");
 
                     //Initialize progress bar
                     Progress.ProgressCreate(resultFolders.Tables[0].Rows.Count);

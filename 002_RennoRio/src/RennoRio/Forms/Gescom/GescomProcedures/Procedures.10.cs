@@ -715,7 +715,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
 			if (MainReturn >= 1)
 			{
-				BillingForm.RefreshOpenForms(TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? RennoRio.Engine.Gescom.Billing.TypeVAPEnum.V : RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Purchase);
+				BillingForm.RefreshOpenForms(TypeV == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Sale : RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Purchase);
 
 				string refDoc = string.Format("[SEQUENC_ORIGINE = '{0}' AND NUMERO_MIN = '{1}' AND NUMERO_MAX = '{2}' AND TYPE_DOC = '{3}']", Api.UnquoteSql(ListeDocSource.SequencDest["sequenc"].ToString()), MinNumber, MaxNumber, TypeV.ToString().ToLower());
 

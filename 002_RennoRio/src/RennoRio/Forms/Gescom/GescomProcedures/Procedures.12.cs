@@ -47,7 +47,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures {
                 }
             }
             RennoRio.Sig.SigBase sig;
-            sig = RennoRio.Sig._SigsStatic.SigByModule((typeVA == TypeVAEnum.Sale ? RennoRio.Sig._SigEnum.Facturation_ventes : RennoRio.Sig._SigEnum.Facturation_achats));
+            sig = RennoRio.Sig._SigsStatic.SigByModule((typeVA == TypeVAEnum.Sale ? RennoRio.Sig._SigEnum.CLI : RennoRio.Sig._SigEnum.FOU));
             RennoRio.Engine.Gescom.Billing engine;
             if (typeVA == TypeVAEnum.Sale) {
                 engine = Globals.EngineBillingV;
@@ -658,7 +658,7 @@ Client : {0}
             // The history request spans the lowest to highest saved number. Numbers in that range
             // may also include documents that other sessions saved.
             if (nbOk >= 1) {
-                RennoRio.Forms.Billing.BillingForm.RefreshOpenForms((typeVA == TypeVAEnum.Sale ? RennoRio.Engine.Gescom.Billing.TypeVAPEnum.V : RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Purchase));
+                RennoRio.Forms.Billing.BillingForm.RefreshOpenForms((typeVA == TypeVAEnum.Sale ? RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Sale : RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Purchase));
                 String reqName;
                 reqName = String.Format(@"Documents générés depuis le placedliv N°{0} (de {1} à {2} inclus) de type : {3}", MercatorApi.Api.UnquoteSql(askRet.SequencDest[@"AUXI_L"].ToString()), minSavedNumber, maxSavedNumber, typeVA.ToString().ToLower());
                 Globals.MainInstance.ShowHistAfterAutomaticProcedure(typeVA.ToString(), reqName, Convert.ToInt32(askRet.SequencDest[@"DO_DOCTYPE"]) != 1 || sig.FieldList.ContainsKey(sig.Letter1 + @"_RESSOURCE"), askRet.SequencDest[@"AUXI_L"].ToString());

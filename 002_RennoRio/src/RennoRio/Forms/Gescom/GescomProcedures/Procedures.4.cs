@@ -34,7 +34,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             SigBase Sig;
             // The module signature follows the operation type: V uses the CLI module, every other
             // value uses FOU. Its module name later names the second result table.
-            Sig = _SigsStatic.SigByModule((typeVA == DailyOperationsTypeVA.V) ? _SigEnum.CLI : _SigEnum.FOU);
+            Sig = _SigsStatic.SigByModule((typeVA == DailyOperationsTypeVA.Sales) ? _SigEnum.CLI : _SigEnum.FOU);
 
             StringBuilder Sql;
             Sql = new StringBuilder();
@@ -200,9 +200,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             // a separator and a suffix, all three chosen by language.
             if (Globals.MercatorAppl == MercatorAppl.MFACT || Globals.MercatorAppl == MercatorAppl.MFD)
             {
-                if (typeVA == DailyOperationsTypeVA.V && stock)
+                if (typeVA == DailyOperationsTypeVA.Sales && stock)
                     Fields.Add(StringTable.StringPool.GetString(609416), _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(609461), StringTable.StringPool.GetString(609494), StringTable.StringPool.GetString(609543)) + StringTable.StringPool.GetString(9625) + _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(609588), StringTable.StringPool.GetString(609619), StringTable.StringPool.GetString(609648)));
-                else if (typeVA == DailyOperationsTypeVA.V && !stock)
+                else if (typeVA == DailyOperationsTypeVA.Sales && !stock)
                     Fields.Add(StringTable.StringPool.GetString(609416), _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(609461), StringTable.StringPool.GetString(609494), StringTable.StringPool.GetString(609543)) + StringTable.StringPool.GetString(9625) + _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(609699), StringTable.StringPool.GetString(609718), StringTable.StringPool.GetString(609747)));
                 else if (typeVA == DailyOperationsTypeVA.Purchases && stock)
                     Fields.Add(StringTable.StringPool.GetString(609416), _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(609461), StringTable.StringPool.GetString(609494), StringTable.StringPool.GetString(609543)) + StringTable.StringPool.GetString(9625) + _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(609774), StringTable.StringPool.GetString(609813), StringTable.StringPool.GetString(609842)));

@@ -91,7 +91,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                                                     "Supports supprimés ",
                                                     "Deleted documents ",
                                                     "Gelöschte Unterlagen ")
-                             + " " + (typeVA == DeletedDocumentsTypeVA.Normal
+                             + " " + (typeVA == DeletedDocumentsTypeVA.Sales
                                     ? _Divers.Iif_langue(Globals.Langue, "en factures", "in invoices", "in Rechungen")
                                     : _Divers.Iif_langue(Globals.Langue, "en avoirs", "in credit notes", "Gutschriften"))
                 );

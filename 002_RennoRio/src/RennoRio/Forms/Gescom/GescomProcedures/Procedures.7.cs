@@ -159,9 +159,9 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 // IStringUpdater sees and may rewrite the complete query.
                 string query = sql.ToString() + StringTable.StringPool.GetString(625142);
 
-                if (Globals.MainInstance.SpecificCustomerization != null && Globals.MainInstance.SpecificCustomerization is RennoRio.ICustomizers.IStringUpdater)
+                if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is RennoRio.ICustomizers.IStringUpdater)
                 {
-                    query = ((RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.SpecificCustomerization).StringUpdate(query);
+                    query = ((RennoRio.ICustomizers.IStringUpdater)Globals.MainInstance.Customizer).StringUpdate(query);
                 }
 
                 RennoRio.Wait.WaitStatic.WaitWindow(MercatorApi.Api.Iif_langue(Globals.Langue, 4));

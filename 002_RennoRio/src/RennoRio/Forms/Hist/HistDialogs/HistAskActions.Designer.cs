@@ -374,8 +374,8 @@ namespace RennoRio.Forms.Hist.HistDialogs
             this.listDates1.BackColor = System.Drawing.Color.Transparent;
             this.listDates1.Location = new System.Drawing.Point(135, 265);
             this.listDates1.MaxDateGeneral = new System.DateTime(1900, 1, 1, 0, 0, 0, 0);
-            this.listDates1.TorlevikDateTimeInput1 = this.dateTimeInput1;
-            this.listDates1.TorlevikDateTimeInput2 = this.dateTimeInput2;
+            this.listDates1.MercatorDateTimeInput1 = this.dateTimeInput1;
+            this.listDates1.MercatorDateTimeInput2 = this.dateTimeInput2;
             this.listDates1.Name = "listDates1";
             this.listDates1.Size = new System.Drawing.Size(193, 199);
             this.listDates1.TabIndex = 14;

@@ -79,7 +79,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             this.pictureBox1.Image = _Divers.GetSystemImageQuestion();
 
             _Divers.ChangeForeColor(this.panelEx1);
-            if(type == HistFormTypes.D)
+            if(type == HistFormTypes.V)
             {
                 this.panelEx1.Text = _Divers.Iif_langue(Globals.Langue, "Tirage - Paramètres", "Tirage - Parameters", "Tirage - Parámetros");
             }
@@ -154,7 +154,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
 
             // ------------ Langue
             this.ButtonCancel.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);
-            if (type == HistFormTypes.D)
+            if (type == HistFormTypes.V)
             {
                 this.labelX4.Text = _Divers.Iif_langue(Globals.Langue, "Code tiers", "Entity", "Código entidad");
             }
@@ -179,7 +179,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             _Divers.InitDateInputs(this.dateTimeInput1, this.dateTimeInput2);
 
             string sqlAsk = "";
-            if (type == HistFormTypes.D)
+            if (type == HistFormTypes.V)
             {
                 sqlAsk = "usp_Facturation_Interro @Operation=0";
             }
@@ -195,7 +195,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             // text, here and in every later filter.
             if (Globals.ParamsMap[Params.khDossierNumerisation] != "")
                 sqlAsk = sqlAsk + ", @tabDossiers='" + MercatorApi.Api.UnquoteSql(Globals.ParamsMap[Params.khDossierNumerisation]) + "'";
-            if (type == HistFormTypes.D)
+            if (type == HistFormTypes.V)
                 ParamSequencesForm.AppendSuffix(ref sqlAsk);
 
             // One batch returns several result sets. The first (Coderes, LibRes) becomes DtAsk,
@@ -210,7 +210,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             string sql = string.Format(sqlFormat, Globals.Langue, Globals.CurrentUser["UserNum"], sqlAsk);
             if (!Globals.HostedInVfpFlag)
             {
-                sql += string.Format(" exec usp_Journaux_Choix @Operation={0} ", type == HistFormTypes.D ? "0" : "1");
+                sql += string.Format(" exec usp_Journaux_Choix @Operation={0} ", type == HistFormTypes.V ? "0" : "1");
             }
             DataSet Ds = MercatorApi.Api.Zselect(Globals.RepDataValue, sql);
             // If the batch fails or returns too few tables, the dialog stays open but every action
@@ -276,7 +276,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
 
                 // effet miroir 302600
                 Engine.Gescom.Billing engineBilling = null;
-                if (formType == HistFormTypes.D)
+                if (formType == HistFormTypes.V)
                     engineBilling = Globals.EngineBillingV;
                 else if (formType == HistFormTypes.A)
                     engineBilling = Globals.EngineBillingA;
@@ -532,7 +532,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
 
                 string cod;
                 string lib;
-                if (this.formType == HistFormTypes.D)
+                if (this.formType == HistFormTypes.V)
                 {
                     // A colon in the text means "code:label". The label starts three characters
                     // after the colon, so the colon is taken to be followed by two separator
@@ -704,7 +704,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             // statement is built. 63 becomes 67, 103 becomes 107, ECH/ECHCD become AVO/AVOCD and
             // the document code DEF becomes MCN. Replace is case-sensitive and only matches text
             // spelled exactly as in these patterns.
-            if (this.formType != HistFormTypes.D)
+            if (this.formType != HistFormTypes.V)
             {
                 //------ si pas un transfert
                 sbCreate.Replace(", @param1=63", ", @param1=67");

@@ -382,8 +382,8 @@ namespace RennoRio.Forms.Hist.HistDialogs
 			listDates1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
 			listDates1.BackColor = Color.Transparent;
 			listDates1.Location = new Point(135, 269);
-			listDates1.TorlevikDateTimeInput1 = dateTimeInput1;
-			listDates1.TorlevikDateTimeInput2 = dateTimeInput2;
+			listDates1.MercatorDateTimeInput1 = dateTimeInput1;
+			listDates1.MercatorDateTimeInput2 = dateTimeInput2;
 			listDates1.Name = "listDates1";
 			listDates1.Size = new Size(193, 201);
 			listDates1.TabIndex = 13;

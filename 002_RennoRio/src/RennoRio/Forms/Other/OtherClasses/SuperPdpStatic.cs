@@ -16,11 +16,13 @@ namespace RennoRio.Forms.Other.OtherClasses
         static GetSuperPdpCredentialsDescriptor CreateSuperPdpCredentialsDescriptor()
         {
             StringBuilder s = new StringBuilder(Api.Left(Api.Ident() + Api.Ident() + Api.Ident(), 24));
+            byte[] random = new byte[24];
+            using (var rng = RandomNumberGenerator.Create()) rng.GetBytes(random);
             for (int i = 0; i < 24; i++)
             {
-                if (!"0123456789".Contains(s[i]))
+                if ("0123456789".IndexOf(s[i]) < 0)
                 {
-                    if (RandomNumberGenerator.GetInt32(0, 100) < 50)
+                    if (random[i] < 128)
                     {
                         s[i] = char.ToLower(s[i]);
                     }

@@ -31,7 +31,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             string[] modulesNoms;
             // When the report is bound to a module, only that module is offered, so the choice
             // cannot be changed to another one.
-            if (dxxr1.defaultModule != eModule.emUnDefined)
+            if (dxxr1.defaultModule != _SigEnum._none)
             {
  	            SigBase module = _SigsStatic.SigByModule(dxxr1.defaultModule);
                 modulesNoms = new string[] { module.Caption[Globals.Langue] };

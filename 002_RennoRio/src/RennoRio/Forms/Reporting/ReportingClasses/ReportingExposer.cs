@@ -196,7 +196,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
                     // With a fixed defaultModule, the chosen caption is ignored and Module is
                     // forced to that module. Modulec stores the caption for the stored module in
                     // the current language.
-                    if (defaultModule == RennoRio.Sig._SigEnum.Null)
+                    if (defaultModule == RennoRio.Sig._SigEnum._none)
                     {
                         RennoRio.Sig._SigEnum l = RennoRio.Sig._SigsStatic.SigModuleBycaption(value, Globals.Langue);
                         Record["Module"] = l.ToString();

@@ -64,7 +64,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
 				return null;
 			}
 			MercatorApi.Api.TrimEndDataTable(dataSet.Tables[0]);
-			ListSelectionForm listForm = new ListSelectionForm(dataSet.Tables[0], selectionKey, filt_only: true, multiselect: false);
+			ListSelectionForm listForm = new ListSelectionForm(dataSet.Tables[0], selectionKey, OkOnlyi: true, MultiSelecti: false);
 			listForm.HeaderPanel.Text = Dialogs.CleanMessageText(message);
 			listForm.CancelBtn.Text = MercatorApi.Api.Iif_langue(Globals.Langue, 1);
 			listForm.OpenButton.Tooltip = _Divers.Iif_langue(Globals.Langue, "Créer à partir des documents sélectionnés", "Create from selected documents", "Erstellen Sie aus den ausgewählten Dokumenten");
@@ -191,7 +191,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
 				// through both dialogs in turn.
 				if (text.IndexOf("@RFS") > -1)
 				{
-					using (AskRfs askRfs = new AskRfs(reqSqls[num2], allwaysOpenToBeOpenedOnLaunchedActions: true))
+					using (AskRfs askRfs = new AskRfs(reqSqls[num2], true))
 					{
 						askRfs.ShowDialog(Globals.iw);
 						if (askRfs.DialogResult != DialogResult.OK)
@@ -203,7 +203,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
 				}
 				if (text.IndexOf("@RFSO") > -1)
 				{
-					using (AskRfs askRfs2 = new AskRfs(reqSqls[num2], allwaysOpenToBeOpenedOnLaunchedActions: false))
+					using (AskRfs askRfs2 = new AskRfs(reqSqls[num2], false))
 					{
 						askRfs2.ShowDialog(Globals.iw);
 						if (askRfs2.DialogResult != DialogResult.OK)
@@ -897,7 +897,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
 					return;
 				}
 				string prompt = _Divers.Iif_langue(Globals.Langue, "Format d' export", "Export format", "Exportformat");
-				ExporterFormats exporterFormats = RennoRio.Dialogs.AskExportFormat(prompt, allowXml: true);
+				ExporterFormats exporterFormats = RennoRio.Dialogs.AskExportFormat(prompt, true);
 				if (exporterFormats == ExporterFormats.None)
 				{
 					return;

@@ -507,7 +507,7 @@ namespace RennoRio.Forms.Sig.SigClasses
                     sigEnum = (_SigEnum)Enum.Parse(typeof(_SigEnum), _drAction["Fun_Type"].ToString());
                 }
 
-                ActionForm actionForm = Globals.MainInstance.ShowActionForm(_drAction["Action_Number"].ToString(), sigEnum,
+                ActionForm actionForm = Globals.MainInstance.OpenActionForm(_drAction["Action_Number"].ToString(), sigEnum,
                      _drAction["Task_Number"].ToString(), null, false, null);
             }
 

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using RennoRio.MovableControls.Interfaces;
 using RennoRio.MovableControls.Tools;
+using RennoRio.MovableControls;
 using DevComponents.DotNetBar;
 using MercatorApi;
 using RennoRio.Forms;
@@ -78,7 +79,7 @@ namespace RennoRio.Forms.Sig.SigClasses
                 MovableStatic.PropertyGridSelectedObject = propExposer;
             }
 
-            if (sigFormMode == SigFormMode.Consult || sigFormMode == SigFormMode.Search)
+            if (sigFormMode == SigFormMode.Normal || sigFormMode == SigFormMode.Search)
             {
                 SigForm sigForm = (SigForm)Parent.Parent;
 

@@ -12,6 +12,9 @@ namespace RennoRio.Forms.Sig.SigClasses
         internal string IdSig = "";
         internal RennoRio.Delegates.GenericDelegateVoidNoParam AfterSave;
 
+        public TactSigInfo()
+        {
+        }
         public TactSigInfo(RennoRio.Sig._SigEnum module, string idSig)
         {
             this.Module = module;

@@ -83,7 +83,7 @@ namespace RennoRio.Forms.Sig.SigGrids
         flag = true;
         _BottomPanel.Dock = DockStyle.Bottom;
         Controls.Add(_BottomPanel);
-        if (Mode == GridGamEnum.Depots)
+        if (Mode == GridGamEnum.Stock)
         {
           _BottomPanel.ThirdCombo.Visible = false;
           List<TorlevikComboItem> dataSource1 = new List<TorlevikComboItem>();
@@ -125,7 +125,7 @@ namespace RennoRio.Forms.Sig.SigGrids
           if (sigForm.Sig.FieldList.ContainsKey("SIG_CODE_GAMME" + index.ToString()) && sigForm.Sig.FieldList.ContainsKey("SIG_CATEGORIE_GAMME" + index.ToString()) && sigForm.DataSourceRow["SIG_CATEGORIE_GAMME" + index.ToString()].ToString().Trim() != "")
             stringBuilder1.AppendFormat("; SELECT {0} NIVEAU, * FROM SIG_GAM WHERE SIG_GAMME_ID = '{1}' AND SIG_GAM_CATEGORIE = 0 ORDER BY SIG_GAM_ID ", index, Api.UnquoteFox(sigForm.DataSourceRow["SIG_CATEGORIE_GAMME" + index.ToString()].ToString()));
         }
-        if (Mode == GridGamEnum.Depots && _BottomPanel.FirstCombo.DataSource == null)
+        if (Mode == GridGamEnum.Stock && _BottomPanel.FirstCombo.DataSource == null)
           stringBuilder1.Append("; SELECT DEP_CODE, '" + (Globals.CurrentUser["UTILISATEUR_LIER_DEPOT"].ToString() == "" || Globals.Params["DEP_DEFAUT"] == "0" ? "" : "*" + Api.UnquoteFox(Globals.CurrentUser["UTILISATEUR_LIER_DEPOT"].ToString()) + "*") + "' + DEP_DESIGNATION DISPLAY FROM SIG_DEP WHERE '1' = '1' ORDER BY 2 ");
         else if (Mode == GridGamEnum.Prices && _BottomPanel.ThirdCombo.DataSource == null)
           stringBuilder1.AppendFormat("SELECT TAR_CODE FROM SIG_TARIF WHERE TAR_CODE LIKE '_{0}{1}%' ORDER BY CASE WHEN SUBSTRING(TAR_CODE, 4, 1) = '*' 2 ELSE CASE WHEN TAR_DEFAUT = '*' THEN 1 ELSE TAR_CODE END", Globals.Langue, Globals.ParamsMap["UTILISATEUR_EXPORTATION_EXE"] == "0" ? "G" : "J");
@@ -156,7 +156,7 @@ namespace RennoRio.Forms.Sig.SigGrids
           }
         }
 
-        if (Mode == GridGamEnum.Depots && _BottomPanel.FirstCombo.DataSource == null)
+        if (Mode == GridGamEnum.Stock && _BottomPanel.FirstCombo.DataSource == null)
         {
           // The depot list is the last table of the result set. An extra row with an empty code
           // stands for all depots.
@@ -184,7 +184,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 
       if (_grid.Columns.Count > 0)
         _grid.Columns.Clear();
-      if (Mode == GridGamEnum.Depots)
+      if (Mode == GridGamEnum.Stock)
       {
         // Handlers are detached and the combos disabled while the grid is rebuilt. Changing a
         // combo's data or selection here must not start a nested FillWithData.
@@ -219,7 +219,7 @@ namespace RennoRio.Forms.Sig.SigGrids
       foreach (DataRow row in dataTable.Rows)
       {
         // If nothing is selected, depot mode falls back to "<<TOUS>>" and price mode to "BASE".
-        string str2 = Mode == GridGamEnum.Depots ? (_BottomPanel.SecondCombo.SelectedValue == null ? "<<TOUS>>" : _BottomPanel.SecondCombo.SelectedValue.ToString()) : (_BottomPanel.ThirdCombo.SelectedValue == null ? "BASE" : _BottomPanel.ThirdCombo.SelectedValue.ToString());
+        string str2 = Mode == GridGamEnum.Stock ? (_BottomPanel.SecondCombo.SelectedValue == null ? "<<TOUS>>" : _BottomPanel.SecondCombo.SelectedValue.ToString()) : (_BottomPanel.ThirdCombo.SelectedValue == null ? "BASE" : _BottomPanel.ThirdCombo.SelectedValue.ToString());
         stringBuilder1.Append(" SELECT @PRX_ID = " + QuoteIdentifier(row["SIG_PRX_COLONNE_LIBELLE"].ToString() + "_ID") + " FROM SIG_PRX_COLONNE WHERE SIG_PRX_COLONNE_ID = '" + Api.UnquoteFox(str2) + "' AND SIG_PRX_COLONNE_PRIX" + PRX_ID.ToString() + " ");
         StringBuilder stringBuilder7 = stringBuilder1;
         string str4 = "; INSERT INTO #SIG_GAM_PRIX_LIB ( SIG_PRX_COLONNE_LIBELLE, SIG_PRX_COLONNE_ID ) VALUES ('" + Api.UnquoteFox(row["SIG_PRX_COLONNE_LIBELLE"].ToString()) + "', " + PRX_ID.ToString() + ") ";
@@ -227,7 +227,7 @@ namespace RennoRio.Forms.Sig.SigGrids
         ++PRX_ID;
       }
       stringBuilder1.Append("; SELECT * FROM ( ").Append(stringBuilder2.ToString()).Append(" )  XX");
-      if (Mode == GridGamEnum.Depots)
+      if (Mode == GridGamEnum.Stock)
       {
         stringBuilder1.Append(" WHERE SUBSTRING(PRX_CONDITION, 57, 1) = '1' ");
         if (_BottomPanel.FirstCombo.SelectedValue != null && _BottomPanel.FirstCombo.SelectedValue.ToString() != "")
@@ -242,7 +242,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 
       // TOTAL adds up the price columns of each row and skips nulls. For example, values 2, null
       // and 3 give 5.
-      if (Mode == GridGamEnum.Depots)
+      if (Mode == GridGamEnum.Stock)
       {
         foreach (DataRow row in MercatorDataSource.Tables[0].Rows)
         {
@@ -293,7 +293,7 @@ namespace RennoRio.Forms.Sig.SigGrids
         _grid.Columns.Add(textBoxColumn);
         ++PRX_ID;
       }
-      if (Mode == GridGamEnum.Depots)
+      if (Mode == GridGamEnum.Stock)
       {
         _grid.Columns.Add("TOTAL", "TOTAL");
         _grid.Columns["TOTAL"].Width = (int)((double.Parse(Globals.ParamsMap["COL_WIDTH_Titre"]) * 1.25));
@@ -326,7 +326,7 @@ namespace RennoRio.Forms.Sig.SigGrids
       _BottomPanel.FirstCombo.Enabled = true;
       _BottomPanel.SecondCombo.Enabled = true;
       _BottomPanel.ThirdCombo.Enabled = true;
-      if (Mode == GridGamEnum.Depots)
+      if (Mode == GridGamEnum.Stock)
       {
         _BottomPanel.FirstCombo.SelectedIndexChanged += new EventHandler(CommonComboBoxSelectedIndexChanged);
         _BottomPanel.SecondCombo.SelectedIndexChanged += new EventHandler(CommonComboBoxSelectedIndexChanged);

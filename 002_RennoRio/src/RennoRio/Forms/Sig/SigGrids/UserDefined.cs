@@ -33,7 +33,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 		{
 			if (Globals.VersionNumber >= 850)
 			{
-				if (Visibility == GridVisibilityEnum.FormView && HeaderControl == null)
+				if (Visibility == GridVisibilityEnum.Always && HeaderControl == null)
 				{
 					// En mode aperçu, on crée un en-tête texte uniquement s'il est renseigné dans l'onglet (développement)
 					if (!string.IsNullOrEmpty(Text))
@@ -45,7 +45,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 					}
 				}
 
-				else if (Visibility != GridVisibilityEnum.FormView && HeaderControl == null)
+				else if (Visibility != GridVisibilityEnum.Always && HeaderControl == null)
 				{
 					// En mode édition, on met obligatoirement un bandeau avec le switch de visibilité
 					HeaderControl = new GridHeaderVisibilitySwitch(this);

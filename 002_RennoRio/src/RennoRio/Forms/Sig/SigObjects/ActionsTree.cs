@@ -206,11 +206,11 @@ namespace RennoRio.Forms.Sig.SigObjects
             if (libelle.Trim() == "")
                 return;
 
-            var module = Globals.Main.GetModuleForConnection(_sigFormLink.SigData.Module, "EVENTS");
+            var module = Globals.Main.ChooseAction(_sigFormLink.SigData.Module, "EVENTS");
             if (module == null)
                 return;
 
-            var form = Globals.Main.ActionFormOpenAsync(_sigFormLink.SigData.Module, libelle, module);
+            var form = Globals.Main.OpenActionNew(_sigFormLink.SigData.Module, libelle, module);
         }
 
         private void _buttonDelete_Click(object sender, EventArgs e)

@@ -11,7 +11,7 @@ namespace Dialogs2
     /// Classe des contrôles Date
     /// </summary>
     [ToolboxItem(false)]
-    class DateTimeParamNode : ParamOptionsBaseNode
+    partial class DateTimeParamNode : ParamOptionsBaseNode
     {
         #region -- Code généré par le Concepteur de composants --
 

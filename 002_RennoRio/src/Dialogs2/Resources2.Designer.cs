@@ -8,7 +8,7 @@ namespace Dialogs2 {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class Resources2 {
+    internal partial class Resources2 {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

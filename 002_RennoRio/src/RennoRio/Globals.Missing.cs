@@ -9,8 +9,6 @@ namespace RennoRio
    public static partial class Globals {
       /// <summary>Modules the host runs in this process (see _Divers.IsModuleSelnora); set by the host.</summary>
       public static HashSet<string> ModulesSelnora = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-      /// <summary>Features the host has switched on (by number); set by the host.</summary>
-      public static HashSet<string> ActiveFeatures = new HashSet<string>();
 
       /// <summary>Separator of the segments of a command key ("local.billing.countermark").</summary>
       internal const string wsCfgMsg = ".";
@@ -41,7 +39,7 @@ namespace RennoRio
       static internal string BaseInvents = "dbo";
       static internal string BaseContact = "dbo";
       static internal string m_strAllChampLignes = "";
-      static internal bool PurchasesAvailable = true;
+      static internal bool PurchasesAvailable = false;
       static internal bool InventInputSigOK = false;
       static internal bool IsVallavanFlag = false;
       static internal string DepotXFSerialBegin = "";

@@ -225,8 +225,8 @@ namespace RennoRio {
       if (show == false) {
         // For a new booking, any cached entry for this journal (trimmed name) is removed first, so
         // the engine starts fresh.
-        if (Globals.EngineCptaInstance.JournalMap.ContainsKey(typeJournal.Substring(1).TrimEnd())) {
-          Globals.EngineCptaInstance.JournalMap.Remove(typeJournal.Substring(1).TrimEnd());
+        if (Globals.EngineCptaInstance.entriesByKey.ContainsKey(typeJournal.Substring(1).TrimEnd())) {
+          Globals.EngineCptaInstance.entriesByKey.Remove(typeJournal.Substring(1).TrimEnd());
         }
       }
       var THE_BOOKENGINE=BookingEngine.Open(int.Parse(typeJournal.Substring(0,1)),typeJournal.Substring(1,typeJournal.Length-1),false,null,BookingEngine.ContextEnum.UserInterface);

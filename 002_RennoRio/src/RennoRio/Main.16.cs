@@ -129,8 +129,8 @@ namespace RennoRio
             // it keeps reading the old tables.
             if (Globals.EngineCptaInstance != null)
             {
-                Globals.EngineCptaInstance.ExercicesTable = inDs.Tables[0];
-                Globals.EngineCptaInstance.PeriodesTable = inDs.Tables[1];
+                Globals.EngineCptaInstance.lignesSourceTable = inDs.Tables[0];
+                Globals.EngineCptaInstance.lignesAnaSourceTable = inDs.Tables[1];
             }
 
 
@@ -690,7 +690,7 @@ namespace RennoRio
         public void ProcessMercatorMessageInStarterMainForm(string s)
         {
             if (Globals.StarterMainFormInstance != null)
-                Globals.StarterMainFormInstance.ProcessMercatorMessage(s);
+                Globals.StarterMainFormInstance.ProcessTorlevikMessage(s);
         }
 
         #endregion

@@ -171,9 +171,9 @@ namespace RennoRio
 				// same for the purchase (A) engine. Nothing happens when no documents are held.
 				if (Globals.EngineBillingV != null)
 				{
-					if (Globals.EngineBillingV.BillingDocuments != null)
+					if (Globals.EngineBillingV.LastBillingForPrint != null)
 					{
-						bool b = RennoRio.Reporting.ReportingStatic.PrintBillingFromDescriptor(Globals.EngineBillingV.BillingDocuments,PrintPrevEnum.Print,false,true);
+						bool b = RennoRio.Reporting.ReportingStatic.PrintBillingFromDescriptor(Globals.EngineBillingV.LastBillingForPrint,PrintPrevEnum.Print,false,true);
 					}
 				}
 			}
@@ -181,9 +181,9 @@ namespace RennoRio
 			{
 				if (Globals.EngineBillingA != null)
 				{
-					if (Globals.EngineBillingA.BillingDocuments != null)
+					if (Globals.EngineBillingA.LastBillingForPrint != null)
 					{
-						bool b = RennoRio.Reporting.ReportingStatic.PrintBillingFromDescriptor(Globals.EngineBillingA.BillingDocuments,PrintPrevEnum.Print,false,true);
+						bool b = RennoRio.Reporting.ReportingStatic.PrintBillingFromDescriptor(Globals.EngineBillingA.LastBillingForPrint,PrintPrevEnum.Print,false,true);
 					}
 				}
 			}

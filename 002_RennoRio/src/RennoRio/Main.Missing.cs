@@ -65,6 +65,16 @@ namespace RennoRio
             main.SqlConnection = new MercatorSqlConnection(Globals.RepDataValue, showErrors);
             if (main.SqlConnection.Connection == null)
                 return (null, main.SqlConnection.LastError);
+            // As for a Majuro start: the settings, then the signatures, then the sign-in.
+            try
+            {
+                main.LoadGlobalSettings(true, main.SqlConnection);
+                main.BuildSignatures();
+            }
+            catch (Exception e)
+            {
+                return (null, e.Message);
+            }
             if (!main.Login(LoginModeEnum.Startup, password))
             {
                 main.Dispose();
@@ -72,6 +82,62 @@ namespace RennoRio
             }
             log?.Invoke("Logged in as " + login);
             return (main, null);
+        }
+
+        /// <summary>
+        /// Loads the global settings before the signatures are built: the parameters (from the SQL
+        /// database when isSql, otherwise through the host), then the identification parameters
+        /// and the picture formats that depend on them. A failure throws.
+        /// </summary>
+        private void LoadGlobalSettings(bool isSql, MercatorSqlConnection connection)
+        {
+            if (!isSql)
+            {
+                ReadParams();
+                ReadParamPos();
+            }
+            else
+            {
+                bool ownConnection = connection == null;
+                if (ownConnection)
+                    connection = new MercatorSqlConnection(Globals.RepDataValue, true);
+                if (connection.Connection == null)
+                    throw new ApplicationException(connection.LastError);
+                try
+                {
+                    // The same parameter procedure as ReadParams, run here on the database itself.
+                    DataSet ds = Api.Zselect(connection,
+                        "EXEC MercatorControllerSql.XSP_PARAMS_SELECT @PM_ITEM=N'ALL', @PM_VAL=null, @PM_DEFAUT=null, @WHERE_PARAMS=null" + Environment.NewLine +
+                        "SELECT * FROM Z_XSP_PARAMS_SELECT" + Environment.NewLine +
+                        "DROP TABLE Z_XSP_PARAMS_SELECT");
+                    if (ds == null)
+                        throw new ApplicationException(Api.GetLastError());
+                    Globals.ParamsMap = new MercatorController.SmartDictionary<string, string>(StringTable.StringPool.GetString(274783));
+                    foreach (DataRow row in ds.Tables[ds.Tables.Count - 1].Rows)
+                        UpdateParams(row["PM_ITEM"].ToString(), row["PM_VAL"].ToString());
+                }
+                finally
+                {
+                    if (ownConnection)
+                        CloseConnection(connection);
+                }
+            }
+            RefreshParams("");
+            ComputePictureFormats();
+        }
+
+        /// <summary>Names of the document tables whose fields InfoCollationLength describes.</summary>
+        internal static class ModuleNamesEnum
+        {
+            internal const string ModuleTablePieds = "PIEDS_V";
+            internal const string ModuleTablePiedsA = "PIEDS_A";
+            internal const string ModuleTableLignes = "LIGNES_V";
+            internal const string ModuleTableLignesA = "LIGNES_A";
+            internal const string ModuleTableAcc = "PIEDS_C";
+            internal const string ModuleTableAccLignes = "LIGNES_C";
+            internal const string ModuleTableDiv = "PIEDS_D";
+            internal const string ModuleTableDivLignes = "LIGNES_D";
+            internal const string ModuleTableActions = "ACTIONS";
         }
 
         /// <summary>

@@ -94,7 +94,7 @@ namespace RennoRio
             // flag set the message is dropped.
             if (Globals.IsMajuroFlag && Globals.StarterMainFormInstance != null)
             {
-                Globals.StarterMainFormInstance.ProcessMercatorMessage(message);
+                Globals.StarterMainFormInstance.ProcessTorlevikMessage(message);
             }
             else if (Globals.HostedInVfpFlag)
             {
@@ -108,7 +108,7 @@ namespace RennoRio
         /// </summary>
         private static void ProcessMessageOnUi(string message)
         {
-            Globals.StarterMainFormInstance.ProcessMercatorMessage(message);
+            Globals.StarterMainFormInstance.ProcessTorlevikMessage(message);
         }
 
         internal static void BuildNotice(string title, string text)

@@ -213,12 +213,15 @@ namespace RennoRio
         internal const string CharRetourLigne = "\r\n";
 
         /// <summary>
-        /// In Majuro, before the user signs in again from the menu, every open window must close;
-        /// false when one refused.
+        /// In Majuro, shows the starter's menu bar so the session can be worked with; false when
+        /// there is no starter window or bar.
         /// </summary>
         internal static bool BarShowOperational()
         {
-            return Globals.StarterMainFormInstance == null || Globals.StarterMainFormInstance.MajuroCloseAllForms();
+            if (Globals.StarterMainFormInstance == null || Globals.StarterMainFormInstance.Mainmenu == null)
+                return false;
+            Globals.StarterMainFormInstance.Mainmenu.Visible = true;
+            return true;
         }
 
         /// <summary>After the fixed moment changed, the starter refreshes what it shows of the globals.</summary>
@@ -227,6 +230,7 @@ namespace RennoRio
             if (Globals.IsMajuroFlag && Globals.StarterMainFormInstance != null)
                 Globals.StarterMainFormInstance.MajuroUpdateGlobals(false);
         }
+
         /// <summary>Ending of the five-character sources that hold a date.</summary>
         internal const string sDate = "DATE";
         /// <summary>Joins a file name and its full path in a message.</summary>
@@ -243,13 +247,13 @@ namespace RennoRio
         /// <summary>Default title of the list selection dialog, in the current language.</summary>
         internal static string Mil_langue_Code
         {
-            get { return Iif_langue(Globals.Langue, "Sélection", "Selectie", "Selection"); }
+            get { return Iif_langue(Globals.Langue, "Sélection", "Selection", "Auswahl"); }
         }
 
         /// <summary>Registry subkey (under Software) that keeps the remembered folders of an installation folder.</summary>
         internal static string c55c41b4b8213ec276be10149d8d13f23(string directory)
         {
-            return "Mercator\\" + directory.Replace(":", "").Replace("\\", "_").Trim('_');
+            return Globals.AppName + "\\" + directory.Replace(":", "").Replace("\\", "_").Trim('_');
         }
 
         /// <summary>Label of a barcode terminal kind: its name (no translation is held for it).</summary>
@@ -272,7 +276,7 @@ namespace RennoRio
         {
             if (item == null || !item.Table.Columns.Contains("S_DISPO") || item["S_DISPO"] == DBNull.Value) return;
             if (!Convert.ToBoolean(item["S_DISPO"]))
-                Dialogs.Stop(Iif_langue(Globals.Langue, "Article non disponible", "Artikel niet beschikbaar", "Item not available") + " : " + item["S_ID"].ToString().Trim() + " (" + depot + ")");
+                Dialogs.Stop(Iif_langue(Globals.Langue, "Article non disponible", "Item not available", "Artikel nicht verfügbar") + " : " + item["S_ID"].ToString().Trim() + " (" + depot + ")");
         }
 
         /// <summary>Lines a typed text expands into; none are defined here, so null (the text is an item code).</summary>
@@ -297,6 +301,42 @@ namespace RennoRio
         internal static string Chaine(int n)
         {
             return HolderTexts.Get(typeof(_Divers), "Chaine" + n.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>Language key of the culture last set by SetCultureFromLangue.</summary>
+        private static string CurrentCultureKey = "";
+
+        /// <summary>File name (without extension, in the temporary folder) of the header image the host shows.</summary>
+        internal static string BackgroundFileName = "HeaderBackground";
+
+        [System.Runtime.InteropServices.DllImport("dwmapi.dll", EntryPoint = "DwmIsCompositionEnabled")]
+        private static extern int DwmIsCompositionEnabledNative(out bool enabled);
+
+        /// <summary>True when desktop composition is on; false where the system has no such service.</summary>
+        private static bool DwmIsCompositionEnabled()
+        {
+            try
+            {
+                bool enabled;
+                return DwmIsCompositionEnabledNative(out enabled) == 0 && enabled;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Checks again that the licence values secured at start have not been changed.</summary>
+        internal static void VerifyIntegrity()
+        {
+            if (Globals.MainInstance != null)
+                Globals.MainInstance.CheckLicence("");
+        }
+
+        /// <summary>The periodic check: the licence values are checked again.</summary>
+        internal static void RunPeriodicCheck()
+        {
+            VerifyIntegrity();
         }
     }
 }

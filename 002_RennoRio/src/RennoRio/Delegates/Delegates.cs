@@ -27,6 +27,8 @@ namespace RennoRio.Delegates
     /// </summary>
     public delegate void GenericDelegateVoid1StringIsError(string s, bool isError = false);
 
+    public delegate void GenericDelegateVoid1String(string s);
+
     public delegate void GenericDelegateVoid1StringBuilder(StringBuilder sb);
 
     public delegate void GenericDelegateVoid2Booleans(bool b1, bool b2);

@@ -6,7 +6,7 @@ namespace RennoRio.Interfaces
     /// It sits in RennoRio.Interfaces, which all three callers import: in RennoRio itself it would clash with
     /// Globals.Langue where a file imports both RennoRio and Globals statically.
     /// </summary>
-    internal static class Langue
+    internal static partial class Langue
     {
         internal static string _true => HolderTexts.Get(typeof(Langue), nameof(_true));
         internal static string errdbdeltitrestitre0 => HolderTexts.Get(typeof(Langue), nameof(errdbdeltitrestitre0));

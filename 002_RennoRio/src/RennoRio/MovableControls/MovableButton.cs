@@ -4,7 +4,7 @@ using System.Reflection;
 namespace RennoRio.MovableControls
 {
     [System.ComponentModel.DesignerCategory(""), System.ComponentModel.ToolboxItem(false)]
-    public class MovableButton
+    public partial class MovableButton
         : System.Windows.Forms.Button, Interfaces.IMovableControl
     {
         #region "Delegate(s)"

@@ -18,6 +18,7 @@ namespace RennoRio.MovableControls
   internal class MovableButtonParam : DoubleClickButton
     , Interfaces.IMovableControlParam, RennoRio.Interfaces.IControl, Interfaces.IMovableControlParamWithTabIndexGrip
   {
+    internal const string TYPENAME = nameof(MovableButtonParam);
     /// <summary>
     /// Created only by AfterDragDrop in param mode. Until then it is null, and OnSuperDoubleClick
     /// would fail on it.

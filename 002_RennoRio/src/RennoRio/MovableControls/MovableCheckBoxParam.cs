@@ -25,6 +25,7 @@ namespace RennoRio.MovableControls
     [DesignerCategory("")]
     class MovableCheckBoxParam : CheckBoxXReadOnly, IMovableControlParam, IMovableControlParamWithTabIndexGrip, IMovableControlParamWithEnterStop
     {
+        internal const string TYPENAME = nameof(MovableCheckBoxParam);
         //constructor
         public MovableCheckBoxParam() : this(false) { }
         /// <summary>

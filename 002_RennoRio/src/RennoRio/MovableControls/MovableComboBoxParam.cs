@@ -21,6 +21,7 @@ namespace RennoRio.MovableControls
     [System.ComponentModel.ToolboxItem(false), System.ComponentModel.DesignerCategory("")]
     class MovableComboBoxParam : _BaseClasses.MercatorRectangle, MovableControls.Interfaces.IMovableControlParam, RennoRio.Interfaces.IControl, MovableControls.Interfaces.IMovableControlParamWithTabIndexGrip, MovableControls.Interfaces.IMovableControlParamWithEnterStop
     {
+        internal const string TYPENAME = nameof(MovableComboBoxParam);
         /// <summary>
         /// Parameterless form for callers that build the control without a drop. It never starts
         /// the property-grid link timer.

@@ -23,6 +23,7 @@ namespace RennoRio.MovableControls
     [System.ComponentModel.ToolboxItem(false)]
     class MovableDetachableParam : MercatorRectangle, IMovableControlParam, IControl, IContainerForMovableControls, MovableControls.Interfaces.IMovableControlParamWithTabIndexGrip
     {
+        internal const string TYPENAME = nameof(MovableDetachableParam);
         internal MoverResizer moverResizer;
 
         internal DetachablePropExposer exposer;

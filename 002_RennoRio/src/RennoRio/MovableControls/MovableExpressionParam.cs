@@ -26,6 +26,7 @@ namespace RennoRio.MovableControls
                                   , IMovableControlParam
                                   , IMovableControlParamWithTabIndexGrip
     {
+        internal const string TYPENAME = nameof(MovableExpressionParam);
       internal MoverResizer moverResizer       ;
       internal ExpressionPropExposer exposer   ;
       internal TabIndexGrip tabIndexGrip       ;

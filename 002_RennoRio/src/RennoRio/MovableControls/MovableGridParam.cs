@@ -18,6 +18,7 @@ namespace RennoRio.MovableControls
     [ToolboxItem(false), DesignerCategory("")]//par défaut DesignerCategory("Form") !!!!!!!
     internal class MovableGridParam : MercatorRectangle, IMovableControlParam, IControl, IMovableControlParamWithTabIndexGrip
     {
+        internal const string TYPENAME = nameof(MovableGridParam);
         internal MoverResizer moverResizer;
         internal GridPropExposer exposer;
         internal TabIndexGrip tabIndexGrip;

@@ -22,6 +22,7 @@ namespace RennoRio.MovableControls
     [ToolboxItem(false), DesignerCategory("")]
     class MovableGroupBoxParam : GroupBox, IMovableControlParam, IControl, IContainerForMovableControls, IMovableControlParamWithTabIndexGrip
     {
+        internal const string TYPENAME = nameof(MovableGroupBoxParam);
         #region Fields...
         /// <summary>
         /// Highest tab index seen among movable children other than lines. It is only raised, never

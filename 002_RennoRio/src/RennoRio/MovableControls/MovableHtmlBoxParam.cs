@@ -19,6 +19,7 @@ namespace RennoRio.MovableControls
     [DesignerCategory(""), ToolboxItem(false)]
     internal class MovableHtmlBoxParam : MercatorRectangle, IMovableControlParam, IMovableControlParamWithTabIndexGrip
     {
+        internal const string TYPENAME = nameof(MovableHtmlBoxParam);
         public MovableHtmlBoxParam() : this(false)
         {
         }

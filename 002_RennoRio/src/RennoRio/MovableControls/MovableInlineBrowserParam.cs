@@ -22,6 +22,7 @@ namespace RennoRio.MovableControls
     [DesignerCategory(""), ToolboxItem(false)]
     class MovableInlineBrowserParam : MercatorRectangle, IMovableControlParam, IMovableControlParamWithTabIndexGrip
     {
+        internal const string TYPENAME = nameof(MovableInlineBrowserParam);
         internal MoverResizer moverResizer = null;
         internal InlineBrowserPropExposer exposer = null;
         internal TabIndexGrip tabIndexGrip = null;

@@ -27,6 +27,7 @@ namespace RennoRio.MovableControls
   [ToolboxItem(false),DesignerCategory("")]
   internal class MovableLabelParam : RennoRio._BaseClasses.LabelX, IMovableControlParam, IMovableControlParamWithTabIndexGrip
   {
+    internal const string TYPENAME = nameof(MovableLabelParam);
     /// <summary>
     /// Same as a label that was not dropped, so no property-grid link is scheduled.
     /// </summary>

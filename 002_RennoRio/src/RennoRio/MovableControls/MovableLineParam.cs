@@ -21,6 +21,7 @@ namespace RennoRio.MovableControls
     [DesignerCategory(""), ToolboxItem(false)]
     internal class MovableLineParam : MercatorLine, IMovableControlParam
     {
+        internal const string TYPENAME = nameof(MovableLineParam);
         internal MoverResizer moverResizer;
         internal LinePropExposer exposer;
         /// <summary>

@@ -31,6 +31,7 @@ namespace RennoRio.MovableControls
     [DesignerCategory("")]
     internal class MovableObjectParam : MercatorRectangle, IMovableControlParam, IMovableControlParamWithTabIndexGrip
     {
+        internal const string TYPENAME = nameof(MovableObjectParam);
         internal bool ExecScript;
         internal MoverResizer moverResizer;
         internal ObjectPropExposer exposer;

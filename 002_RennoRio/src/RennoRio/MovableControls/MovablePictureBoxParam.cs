@@ -21,6 +21,7 @@ namespace RennoRio.MovableControls
     [DesignerCategory("")]
     class MovablePictureBoxParam : MercatorRectangle, IMovableControlParam, IControl, IMovableControlParamWithTabIndexGrip
     {
+        internal const string TYPENAME = nameof(MovablePictureBoxParam);
         // some declarations
         public MoverResizer MoverResizer
         {

@@ -28,6 +28,7 @@ namespace RennoRio.MovableControls
       , IMovableControlParamWithTabIndexGrip
       , IMovableControlParamWithEnterStop
     {
+        internal const string TYPENAME = nameof(MovableRatingStarsParam);
         /// <summary>
         /// The parameterless form is the non-drop path: no delayed property grid link.
         /// </summary>

@@ -20,6 +20,7 @@ namespace RennoRio.MovableControls
     [System.ComponentModel.DesignerCategory("")]
     internal class MovableRectangleParam : MercatorRectangle, IMovableControlParam, IControl, IContainerForMovableControls, IMovableControlParamWithTabIndexGrip
     {
+        internal const string TYPENAME = nameof(MovableRectangleParam);
         internal MoverResizer moverResizer;
         internal RectanglePropExposer exposer;
         internal TabIndexGrip tabIndexGrip;

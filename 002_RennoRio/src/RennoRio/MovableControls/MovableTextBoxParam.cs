@@ -16,6 +16,7 @@ namespace RennoRio.MovableControls
     [ToolboxItem(false)]
     internal class MovableTextBoxParam : MercatorRectangle, IMovableControlParam, IMovableControlParamWithTabIndexGrip, IMovableControlParamWithEnterStop
 	{
+		internal const string TYPENAME = nameof(MovableTextBoxParam);
         internal MoverResizer moverResizer = null;
         internal TextBoxPropExposer exposer = null;
         internal TabIndexGrip tabIndexGrip = null;

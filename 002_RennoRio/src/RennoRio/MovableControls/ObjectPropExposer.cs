@@ -11,7 +11,7 @@ using DevComponents.DotNetBar;
 
 namespace RennoRio.MovableControls
 {
-    class ObjectPropExposer : PropExposer
+    partial class ObjectPropExposer : PropExposer
     {
         private MovableObjectParam control;
 

@@ -246,12 +246,12 @@ namespace RennoRio.Sig
     }
 
     /// <summary>
-    /// Forwards with a trailing null argument, so all three shortcuts end in the same overload.
+    /// Forwards to Sig_ with a trailing null argument, so all three shortcuts end there.
     /// </summary>
     public string ShowBrowseForm(string WhereClause, string OrderClause, string IdDefaultRow, SigBrowseSearchType searchType, string parameters,
                                     SigForm sigFormSearch, bool doNotShowBrowseFormAndTakeFirstRecord)
     {
-        return ShowBrowseForm(WhereClause, OrderClause, IdDefaultRow, searchType, parameters, sigFormSearch, doNotShowBrowseFormAndTakeFirstRecord, null);
+        return Sig_(WhereClause, OrderClause, IdDefaultRow, searchType, parameters, sigFormSearch, doNotShowBrowseFormAndTakeFirstRecord, null);
     }
     }
 }

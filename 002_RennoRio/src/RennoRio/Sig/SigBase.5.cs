@@ -410,7 +410,7 @@ namespace RennoRio.Sig
                 // checkbox states replace the all-false defaults.
                 if (sigForm.SigHelperInstance != null)
                 {
-                    if (sigForm.SigHelperInstance.SourceModule == _SigEnum.XLEAD)
+                    if (sigForm.SigHelperInstance.Module == _SigEnum.XLEAD)
                     {
                         using (Dialogs2.SignatureModeDialog f = new Dialogs2.SignatureModeDialog(moduleKind))
                         {
@@ -457,26 +457,26 @@ namespace RennoRio.Sig
                             // Identifiers are passed through UnquoteSql before being formatted
                             // into the statement text, because they are concatenated rather than
                             // bound as parameters.
-                            cmd.CommandText += string.Format(SIG.Status5, Api.UnquoteSql(sigForm.SourceTable.Rows[0][Letter1 + "Id"].ToString()), sigForm.TactSigDetails.SourceModule, Api.UnquoteSql(sigForm.TactSigDetails.SourceId));
+                            cmd.CommandText += string.Format(SIG.Status5, Api.UnquoteSql(sigForm.SourceTable.Rows[0][Letter1 + "Id"].ToString()), sigForm.TactSigDetails.Module, Api.UnquoteSql(sigForm.TactSigDetails.IdSig));
                         }
 
                         // Lead conversion: the checkboxes chosen in the signature-mode dialog
                         // decide which related data is moved from the lead to the new customer or
                         // supplier. Index 0 is the document, 1 the reservations, 2 the alerts, 3
                         // the rotations and 4 the delivery/supplier folder.
-                        if (sigForm.SigHelperInstance != null && sigForm.SigHelperInstance.SourceModule == _SigEnum.XLEAD)
+                        if (sigForm.SigHelperInstance != null && sigForm.SigHelperInstance.Module == _SigEnum.XLEAD)
                         {
                             if (xLeadParams[2] == true)
                             {
                                 if (moduleKind == _SigEnum.CLI)
                                 {
                                     cmd.CommandText += string.Format(SIG.MajAlertesCLI + (Globals.CliLivInPiedsV ? SIG.CliLivInpiedsV : "") + SIG.MajAlertesCLI2, Api.UnquoteSql(sigForm.SourceTable.Rows[0][Letter1 + "Id"].ToString()),
-                                                                              Api.UnquoteSql(sigForm.SigHelperInstance.SourceId));
+                                                                              Api.UnquoteSql(sigForm.SigHelperInstance.IdSig));
                                 }
                                 else if (moduleKind == _SigEnum.FOU)
                                 {
                                     cmd.CommandText += string.Format(SIG.MajAlertesFOU, Api.UnquoteSql(sigForm.SourceTable.Rows[0][Letter1 + "Id"].ToString()),
-                                                                              Api.UnquoteSql(sigForm.SigHelperInstance.SourceId));
+                                                                              Api.UnquoteSql(sigForm.SigHelperInstance.IdSig));
                                 }
                             }
 
@@ -484,13 +484,13 @@ namespace RennoRio.Sig
                             // appended that handles the lead's document instead of reassigning it.
                             if (xLeadParams[0] == false)
                             {
-                                cmd.CommandText += string.Format(SIG.MajAlertesFOU2, Api.UnquoteSql(sigForm.SigHelperInstance.SourceId));
+                                cmd.CommandText += string.Format(SIG.MajAlertesFOU2, Api.UnquoteSql(sigForm.SigHelperInstance.IdSig));
                             }
                             else
                             {
                                 // The document folders are moved before the transaction commits,
                                 // so a later rollback leaves the folders at their new location.
-                                DataSet ds = Api.Zselect(Globals.RepData, SIG.mop, new MercatorSqlParam("@ZZId", sigForm.SigHelperInstance.SourceId));
+                                DataSet ds = Api.Zselect(Globals.RepData, SIG.mop, new MercatorSqlParam("@ZZId", sigForm.SigHelperInstance.IdSig));
                                 if (ds != null)
                                 {
                                     Api.TrimEndDataTable(ds.Tables[0]);
@@ -514,12 +514,12 @@ namespace RennoRio.Sig
                                 }
 
                                 cmd.CommandText += string.Format(SIG.MajAlertesFOU3, moduleKind,
-                                                                          Api.UnquoteSql(sigForm.SourceTable.Rows[0][Letter1 + "Id"].ToString()), Api.UnquoteSql(sigForm.SigHelperInstance.SourceId));
+                                                                          Api.UnquoteSql(sigForm.SourceTable.Rows[0][Letter1 + "Id"].ToString()), Api.UnquoteSql(sigForm.SigHelperInstance.IdSig));
 
                                 if (Globals.EngineCrm.FieldListActions.ContainsKey("lop"))
                                 {
                                     cmd.CommandText += string.Format(SIG.MajAlertesFOU4, moduleKind,
-                                                                          Api.UnquoteSql(sigForm.SourceTable.Rows[0][Letter1 + "Id"].ToString()), Api.UnquoteSql(sigForm.SigHelperInstance.SourceId));
+                                                                          Api.UnquoteSql(sigForm.SourceTable.Rows[0][Letter1 + "Id"].ToString()), Api.UnquoteSql(sigForm.SigHelperInstance.IdSig));
                                 }
                             }
 
@@ -527,32 +527,32 @@ namespace RennoRio.Sig
                             {
                                 if (xLeadParams[1] == false)
                                 {
-                                    cmd.CommandText += string.Format(SIG.MajReservationsFOU, Api.UnquoteSql(sigForm.SigHelperInstance.SourceId));
+                                    cmd.CommandText += string.Format(SIG.MajReservationsFOU, Api.UnquoteSql(sigForm.SigHelperInstance.IdSig));
                                 }
                                 else
                                 {
                                     cmd.CommandText += string.Format(SIG.MajReservations, moduleKind.ToString(), Api.UnquoteSql(sigForm.SourceTable.Rows[0][Letter1 + "Id"].ToString()),
-                                                                             Api.UnquoteSql(sigForm.SigHelperInstance.SourceId));
+                                                                             Api.UnquoteSql(sigForm.SigHelperInstance.IdSig));
                                 }
                             }
 
                             if (Globals.OptionsValue.Contains("A") && xLeadParams[3] == true)
                             {
                                 cmd.CommandText += string.Format(SIG.MajRotations, moduleKind.ToString(), Api.UnquoteSql(sigForm.SourceTable.Rows[0][Letter1 + "Id"].ToString()),
-                                                                         Api.UnquoteSql(sigForm.SigHelperInstance.SourceId));
+                                                                         Api.UnquoteSql(sigForm.SigHelperInstance.IdSig));
                             }
 
                             // A lead opened as a command is deleted in the same batch only when
                             // its source form is already gone or hidden; if the form is still
                             // visible, the deletion happens after the commit through RecordDelete
                             // on that form.
-                            if (Convert.ToBoolean(sigForm.SigHelperInstance.IsCommand))
+                            if (Convert.ToBoolean(sigForm.SigHelperInstance.Payload))
                             {
                                 //si le formulaire d'origine n'est plus affiché on supprime la sélection
-                                if (sigForm.SigHelperInstance.SourceForm == null || sigForm.SigHelperInstance.SourceForm.Disposing || !sigForm.SigHelperInstance.SourceForm.Visible)
+                                if (sigForm.SigHelperInstance.Form == null || sigForm.SigHelperInstance.Form.Disposing || !sigForm.SigHelperInstance.Form.Visible)
                                 {
                                     SigXlead ev = (SigXlead)_SigsStatic.SigByModule(_SigEnum.XLEAD);
-                                    cmd.CommandText += ";" + ev.RecordDeleteReqSql().Replace(SIG.xLeadsCmd, SIG.xLeadsCmd2 + Api.UnquoteSql(sigForm.SigHelperInstance.SourceId) + SIG.xLeadsCmd2);
+                                    cmd.CommandText += ";" + ev.RecordDeleteReqSql().Replace(SIG.xLeadsCmd, SIG.xLeadsCmd2 + Api.UnquoteSql(sigForm.SigHelperInstance.IdSig) + SIG.xLeadsCmd2);
                                 }
                             }
                         }
@@ -655,30 +655,30 @@ namespace RennoRio.Sig
 
                         if (this.Module == _SigEnum.TACT && sigForm.TactSigDetails != null)
                         {
-                            if (sigForm.TactSigDetails.AfterWriteCallback != null)
+                            if (sigForm.TactSigDetails.AfterSave != null)
                             {
-                                sigForm.TactSigDetails.AfterWriteCallback();
+                                sigForm.TactSigDetails.AfterSave();
                             }
                         }
                         if (sigForm.SigHelperInstance != null)
                         {
-                            if (sigForm.SigHelperInstance.AfterWriteCallback != null)
+                            if (sigForm.SigHelperInstance.AfterSave != null)
                             {
-                                sigForm.SigHelperInstance.AfterWriteCallback();
+                                sigForm.SigHelperInstance.AfterSave();
                             }
                         }
                         if (sigForm.SigHelperInstance != null)
                         {
-                            if (sigForm.SigHelperInstance.SourceModule == _SigEnum.XLEAD)
+                            if (sigForm.SigHelperInstance.Module == _SigEnum.XLEAD)
                             {
-                                bool cde = Convert.ToBoolean(sigForm.SigHelperInstance.IsCommand);
+                                bool cde = Convert.ToBoolean(sigForm.SigHelperInstance.Payload);
                                 // After the commit the lead's documents are read again through
                                 // sqlConn, which is still open at this point, and their folders
                                 // are moved from the lead's module directory to the new module's
                                 // directory.
                                 if (xLeadParams[0] == true)
                                 {
-                                    DataSet ds = Api.Zselect(sqlConn, SIG.GetPiece, new MercatorSqlParam("@ZZId", sigForm.SigHelperInstance.SourceId));
+                                    DataSet ds = Api.Zselect(sqlConn, SIG.GetPiece, new MercatorSqlParam("@ZZId", sigForm.SigHelperInstance.IdSig));
                                     if (ds != null)
                                     {
                                         foreach (DataRow dw in ds.Tables[0].Rows)
@@ -700,7 +700,7 @@ namespace RennoRio.Sig
 
                                 if (xLeadParams[4] == true)
                                 {
-                                    string source = (Globals.ParamsMap["PATHDOCFILES"] != "" ? Api.AddBS(Globals.ParamsMap["PATHDOCFILES"]) : Globals.RepDataValue) + SIG.xLeads + Api.CleanRep(sigForm.SigHelperInstance.SourceId);
+                                    string source = (Globals.ParamsMap["PATHDOCFILES"] != "" ? Api.AddBS(Globals.ParamsMap["PATHDOCFILES"]) : Globals.RepDataValue) + SIG.xLeads + Api.CleanRep(sigForm.SigHelperInstance.IdSig);
                                     string dest = (Globals.ParamsMap["PATHDOCFILES"] != "" ? Api.AddBS(Globals.ParamsMap["PATHDOCFILES"]) : Globals.RepDataValue) + SIG.stoLeads + moduleKind.ToString() + "\\" + Api.CleanRep(sigForm.DataSourceRow[Letter1 + "Id"].ToString().Trim());
                                     // A command lead is deleted afterwards, so its folder is
                                     // moved; otherwise the lead remains and its folder is copied.
@@ -715,7 +715,7 @@ namespace RennoRio.Sig
 
                                     if (Globals.VersionNumber >= 810)
                                     {
-                                        source = SIG.RootData + Api.SqlFilePathRoots.Multi.ToString() + SIG.xLeadsRoot + Api.CleanRep(sigForm.SigHelperInstance.SourceId);
+                                        source = SIG.RootData + Api.SqlFilePathRoots.Multi.ToString() + SIG.xLeadsRoot + Api.CleanRep(sigForm.SigHelperInstance.IdSig);
                                         dest = SIG.RootData + Api.SqlFilePathRoots.Multi.ToString() + "\\" + moduleKind.ToString() + "\\" + Api.CleanRep(sigForm.DataSourceRow[Letter1 + "Id"].ToString().Trim());
                                         if (cde)
                                         {
@@ -731,11 +731,11 @@ namespace RennoRio.Sig
                                 if (cde)
                                 {
                                     //il faut vérifier si on doit supprimer l'éventuel conteneur actif
-                                    if (sigForm.SigHelperInstance.SourceForm != null)
+                                    if (sigForm.SigHelperInstance.Form != null)
                                     {
-                                        if (!(sigForm.SigHelperInstance.SourceForm.Disposing) && (sigForm.SigHelperInstance.SourceForm.Visible))
+                                        if (!(sigForm.SigHelperInstance.Form.Disposing) && (sigForm.SigHelperInstance.Form.Visible))
                                         {
-                                            sigForm.SigHelperInstance.SourceForm.Sig.RecordDelete(sigForm.SigHelperInstance.SourceForm, true);
+                                            sigForm.SigHelperInstance.Form.Sig.RecordDelete(sigForm.SigHelperInstance.Form, true);
                                         }
                                     }
                                 }

@@ -31,7 +31,7 @@ namespace RennoRio.Sig
 
     /// <summary>
     /// _none comes first; the other codes match the Cat, Sig and Script groups of
-    /// McdBaseDicoKeyEnum.
+    /// McdBaseDicoKeyEnum, except MPLACE (last), which has none there.
     /// </summary>
     public enum _SigEnum
     {
@@ -47,6 +47,7 @@ namespace RennoRio.Sig
         EMB,
         TACT,
         XLEAD,
-        YPREST
+        YPREST,
+        MPLACE
     }
 }

@@ -36,8 +36,8 @@ namespace RennoRio.Sig
                 captions.Add(ApiLangues.D, "Standorte");
                 // Only a customizer that implements ISigCaptionsChanger may rewrite the four
                 // captions; any other customizer leaves the defaults untouched.
-                if (this.m_sig_customizer != null && this.m_sig_customizer is RennoRio.ICustomizers.ISigCaptionsChanger)
-                    (this.m_sig_customizer as RennoRio.ICustomizers.ISigCaptionsChanger).ChangeCaptions(ref captions);
+                if (this.customizer != null && this.customizer is RennoRio.ICustomizers.ISigCaptionsChanger)
+                    (this.customizer as RennoRio.ICustomizers.ISigCaptionsChanger).ChangeCaptions(ref captions);
                 return captions;
             }
         }

@@ -32,7 +32,7 @@ namespace RennoRio.Validators
         internal static ControlValidator CreateEan13Validator(System.Windows.Forms.Control ctrl)
         {
             string sErrorMessage = _Divers.Iif_langue(Globals.Langue, "EAN13 incorrect", "EAN13 incorrect", "EAN13 ungültig");
-            return new ControlValidator(ctrl, sErrorMessage, new ValidateValueEventHandler(ValidateEan13), ErrorIconAlignment.TopRight);
+            return new ControlValidator(ctrl, sErrorMessage, new ValidateValueEventHandler(ValidateEan13), (int)ErrorIconAlignment.TopRight);
         }
         private static void ValidateEan13(object sender, ValidateValueEventArgs e)
         {
@@ -46,7 +46,7 @@ namespace RennoRio.Validators
         internal static ControlValidator CreateSigSearchValidator(System.Windows.Forms.Control ctrl)
         {
             string sErrorMessage = "";
-            return new ControlValidator(ctrl, sErrorMessage, new ValidateValueEventHandler(ValidateSigSearch), ErrorIconAlignment.TopRight);
+            return new ControlValidator(ctrl, sErrorMessage, new ValidateValueEventHandler(ValidateSigSearch), (int)ErrorIconAlignment.TopRight);
         }
         private static void ValidateSigSearch(object sender, ValidateValueEventArgs e)
         {
@@ -237,7 +237,7 @@ namespace RennoRio.Validators
                     retour += " AND (" + bind.complWhereForTargetSig + ")";
                 }
             }
-            string filter_ = sig.extraFilterByFormContext(bind.Form);
+            string filter_ = sig.extraFilterByFormContext((Form)bind.Form);
             if (filter_ != "")
             {
                 retour += (retour != "" ? " AND " : "") + filter_;
@@ -420,7 +420,7 @@ namespace RennoRio.Validators
         internal static ControlValidator CreateVatRateValidator(System.Windows.Forms.Control ctrl)
         {
             string sErrorMessage = _Divers.Iif_langue(Globals.Langue, "Pays moss incorrect", "Bad moss country", "MOSS-Land ungültig");
-            return new ControlValidator(ctrl, sErrorMessage, new ValidateValueEventHandler(ValidateVatRate), ErrorIconAlignment.TopRight);
+            return new ControlValidator(ctrl, sErrorMessage, new ValidateValueEventHandler(ValidateVatRate), (int)ErrorIconAlignment.TopRight);
         }
         private static void ValidateVatRate(object sender, ValidateValueEventArgs e)
         {
@@ -501,7 +501,7 @@ namespace RennoRio.Validators
         internal static ControlValidator CreateMaskedTextValidator(System.Windows.Forms.Control ctrl)
         {
             string sErrorMessage = _Divers.Iif_langue(Globals.Langue, "N° Iban incorrect", "Bad Iban code", "Bankverbindungsnummer ungültig");
-            return new ControlValidator(ctrl, sErrorMessage, new ValidateValueEventHandler(ValidateMaskedText), ErrorIconAlignment.TopRight);
+            return new ControlValidator(ctrl, sErrorMessage, new ValidateValueEventHandler(ValidateMaskedText), (int)ErrorIconAlignment.TopRight);
         }
         private static void ValidateMaskedText(object sender, ValidateValueEventArgs e)
         {

@@ -153,10 +153,10 @@ namespace RennoRio.Engine.Cpta {
 							} else {
 								// With no category on the account, the default is read from the
 								// settings key for this account letter.
-								MercatorApi.Api.SmartReplace(dr_lignes_c, "CATEGORY", Accounting.Settings[StringTable.StringPool.GetString(29555) + sig.Letter1]);
+								MercatorApi.Api.SmartReplace(dr_lignes_c, "CATEGORY", Accounting.externalLabels[StringTable.StringPool.GetString(29555) + sig.Letter1]);
 							}
 						} else {
-							MercatorApi.Api.SmartReplace(dr_lignes_c, "CATEGORY", Accounting.Settings[StringTable.StringPool.GetString(29555) + sig.Letter1]);
+							MercatorApi.Api.SmartReplace(dr_lignes_c, "CATEGORY", Accounting.externalLabels[StringTable.StringPool.GetString(29555) + sig.Letter1]);
 						}
 						MercatorApi.Api.SmartReplace(dr_lignes_c, "CONTROLE", true);
 						// Nature 3 lines carry no VAT for customer or supplier accounts, so every
@@ -289,7 +289,7 @@ namespace RennoRio.Engine.Cpta {
 						// empty, and each line column is written only if it exists.
 						for (int i = 1; i <= 9; i++) {
 							string sAnal = i.ToString();
-							if (Accounting.Settings["DEVISELIBELLE" + sAnal] != "") {
+							if (Accounting.externalLabels["DEVISELIBELLE" + sAnal] != "") {
 								// Model values 1 and 2 mark the axis as analytic for this account.
 								bool bIsAnal = Convert.ToInt32(dr_sig["MODELEANAL" + sAnal]) == 1 || Convert.ToInt32(dr_sig["MODELEANAL" + sAnal]) == 2;
 								if (LIGNES_C.Columns.Contains("ANALMT" + sAnal)) {

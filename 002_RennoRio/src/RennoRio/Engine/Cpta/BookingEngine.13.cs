@@ -33,7 +33,7 @@ namespace RennoRio.Engine.Cpta
             bool IsEUR = Convert.ToBoolean(this.SEQUENC[StringPool.GetString(70142)]);
             // Decimals of the base currency. These are passed to several SQL batches below and
             // round base-currency amounts, separately from the document's own decimals argument.
-            int baseDecimals = Int32.Parse(this.Accounting.ParamsMap[StringPool.GetString(78664)]);
+            int baseDecimals = Int32.Parse(this.Accounting.externalLabels[StringPool.GetString(78664)]);
 
             // The first batch prepares the working tables for this save. Its columns come from the
             // line field list, so optional columns follow the accounting setup.
@@ -116,7 +116,7 @@ namespace RennoRio.Engine.Cpta
                         // Reloads the journal's date and a second value from the journals table
                         // before reading the date, so the number is based on current journal data
                         // rather than what the form held.
-                        DataRow[] journalRows = this.Accounting.JournalsTable.Select(String.Format(StringPool.GetString(74262), Api.UnquoteSql(this.PIEDS_C[StringPool.GetString(70151)].ToString())));
+                        DataRow[] journalRows = this.Accounting.lignesAnaSourceTable.Select(String.Format(StringPool.GetString(74262), Api.UnquoteSql(this.PIEDS_C[StringPool.GetString(70151)].ToString())));
                         if (journalRows.Length > 0)
                         {
                             this.PIEDS_C[StringPool.GetString(70202)] = journalRows[0][StringPool.GetString(70221)];
@@ -126,7 +126,7 @@ namespace RennoRio.Engine.Cpta
                         query = String.Format(StringPool.GetString(81315),
                                               (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter,
                                               Globals.FiscalYearOffset,
-                                              (this.Accounting.ParamsMap[StringPool.GetString(81408)] == StringPool.GetString(10951)) ? StringPool.GetString(4747) : StringPool.GetString(81429));
+                                              (this.Accounting.externalLabels[StringPool.GetString(81408)] == StringPool.GetString(10951)) ? StringPool.GetString(4747) : StringPool.GetString(81429));
                     }
 
                     using (SqlCommand cmdNumber = new SqlCommand(query, cnx.Connection, trans))
@@ -261,27 +261,27 @@ namespace RennoRio.Engine.Cpta
                             // For kind 2 and kind 3 lines with a blank counter-account, a default
                             // account from the accounting parameters is used. The line's own
                             // account then goes to the second or third column.
-                            row[StringPool.GetString(83515)] = (row[StringPool.GetString(72144)] == (Object)DBNull.Value || row[StringPool.GetString(72144)].ToString().TrimEnd() == "") ? (Object)this.Accounting.ParamsMap[StringPool.GetString(31992)] : row[StringPool.GetString(72144)];
+                            row[StringPool.GetString(83515)] = (row[StringPool.GetString(72144)] == (Object)DBNull.Value || row[StringPool.GetString(72144)].ToString().TrimEnd() == "") ? (Object)this.Accounting.externalLabels[StringPool.GetString(31992)] : row[StringPool.GetString(72144)];
                             row[StringPool.GetString(83528)] = row[StringPool.GetString(27826)];
                             row[StringPool.GetString(83541)] = DBNull.Value;
                         }
                         else if (lineKind == 3)
                         {
-                            row[StringPool.GetString(83515)] = (row[StringPool.GetString(72144)] == (Object)DBNull.Value || row[StringPool.GetString(72144)].ToString().TrimEnd() == "") ? (Object)this.Accounting.ParamsMap[StringPool.GetString(32329)] : row[StringPool.GetString(72144)];
+                            row[StringPool.GetString(83515)] = (row[StringPool.GetString(72144)] == (Object)DBNull.Value || row[StringPool.GetString(72144)].ToString().TrimEnd() == "") ? (Object)this.Accounting.externalLabels[StringPool.GetString(32329)] : row[StringPool.GetString(72144)];
                             row[StringPool.GetString(83528)] = DBNull.Value;
                             row[StringPool.GetString(83541)] = row[StringPool.GetString(27826)];
                         }
                     }
 
                     // Clipped to the configured account length.
-                    row[StringPool.GetString(30386)] = Api.Left(row[StringPool.GetString(30386)].ToString(), Accounting.AccountLength);
+                    row[StringPool.GetString(30386)] = Api.Left(row[StringPool.GetString(30386)].ToString(), Accounting.maxTextLength);
                 }
             }
             Api.DataTableForSql(this.PIEDS_C.Table);
 
             // The header insert template is adjusted with one text replacement before use. The
             // parameters below follow the header table's columns.
-            string sPed = StringPool.GetString(83554) + this.Accounting.HeaderInsertSql.Replace(StringPool.GetString(84108), StringPool.GetString(84147));
+            string sPed = StringPool.GetString(83554) + this.Accounting.piedsCodeValue.Replace(StringPool.GetString(84108), StringPool.GetString(84147));
             using (SqlCommand cmdPed = new SqlCommand(sPed, cnx.Connection, trans))
             {
                 foreach (DataColumn dc in this.PIEDS_C.Table.Columns)
@@ -359,7 +359,7 @@ namespace RennoRio.Engine.Cpta
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85226), ((journalType == 1) ? -1 : 1) * Convert.ToDouble(PIEDS_C[StringPool.GetString(84219)]));
                     if (Accounting.FieldListLignes.ContainsKey(StringPool.GetString(45499)))
                         cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85235), ExtraReference);
-                    cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85256), Api.Left(PIEDS_C[StringPool.GetString(69911)].ToString(), Accounting.AccountLength)).SqlDbType = SqlDbType.Char;
+                    cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85256), Api.Left(PIEDS_C[StringPool.GetString(69911)].ToString(), Accounting.maxTextLength)).SqlDbType = SqlDbType.Char;
                     // One special value is stored as an empty string.
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85279), (PIEDS_C[StringPool.GetString(85288)].ToString() != StringPool.GetString(85295)) ? PIEDS_C[StringPool.GetString(85288)].ToString() : "").SqlDbType = SqlDbType.Char;
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85336), PieceYear);
@@ -409,7 +409,7 @@ namespace RennoRio.Engine.Cpta
                             if (journalType == 3)
                                 noVat = row[StringPool.GetString(60784)].ToString().TrimEnd() == "";
 
-                            using (SqlCommand cmd = new SqlCommand(Accounting.LineInsertSql.Replace(StringPool.GetString(85517), StringPool.GetString(85558)), cnx.Connection, trans))
+                            using (SqlCommand cmd = new SqlCommand(Accounting.ligneCodeValue.Replace(StringPool.GetString(85517), StringPool.GetString(85558)), cnx.Connection, trans))
                             {
                                 foreach (DataColumn col in this.LIGNES_C.Columns)
                                 {
@@ -752,7 +752,7 @@ namespace RennoRio.Engine.Cpta
                     sqlBalance.AppendLine(StringPool.GetString(100673));
                     sqlBalance.AppendLine(StringPool.GetString(45122));
                     sqlBalance.AppendLine(StringPool.GetString(100843));
-                    if (Accounting.ParamsMap[StringPool.GetString(100878)] == StringPool.GetString(1878))
+                    if (Accounting.externalLabels[StringPool.GetString(100878)] == StringPool.GetString(1878))
                     {
                         sqlBalance.AppendLine();
                         sqlBalance.AppendLine(StringPool.GetString(100895));
@@ -795,7 +795,7 @@ namespace RennoRio.Engine.Cpta
 
                 // Distribution of kind 2 and 3 lines for journal types 3 and above needs a
                 // parameter and a sequence flag.
-                if (Accounting.ParamsMap[StringPool.GetString(100878)] == StringPool.GetString(1878)
+                if (Accounting.externalLabels[StringPool.GetString(100878)] == StringPool.GetString(1878)
                     && Convert.ToBoolean(SEQUENC[StringPool.GetString(102044)])
                     && LIGNES_C != null && journalType >= 3)
                 {
@@ -1019,7 +1019,7 @@ namespace RennoRio.Engine.Cpta
                     {
                         // Rows whose axis is not configured, or whose line no longer exists, are
                         // dropped.
-                        if (Accounting.ParamsMap[StringPool.GetString(60348) + anaRow[StringPool.GetString(62122)].ToString()] == "")
+                        if (Accounting.externalLabels[StringPool.GetString(60348) + anaRow[StringPool.GetString(62122)].ToString()] == "")
                             rowsToRemove.Add(anaRow);
                         else
                         {
@@ -1199,10 +1199,10 @@ namespace RennoRio.Engine.Cpta
             {
                 // The label is clipped to AccountLength and quoted before it is placed in the SQL
                 // text.
-                label = Api.Left(label, Accounting.AccountLength);
+                label = Api.Left(label, Accounting.maxTextLength);
                 sqlFinal.AppendFormat(StringPool.GetString(106245), Api.UnquoteSql(label));
             }
-            if (LIGNES_C != null && PIEDS_C[StringPool.GetString(33167)].ToString() != Accounting.ParamsMap[StringPool.GetString(67324)])
+            if (LIGNES_C != null && PIEDS_C[StringPool.GetString(33167)].ToString() != Accounting.externalLabels[StringPool.GetString(67324)])
                 sqlFinal.AppendFormat(StringPool.GetString(106555), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter);
             if (Globals.OptionsValue.Contains(StringPool.GetString(46543)))
                 sqlFinal.AppendFormat(StringPool.GetString(106606), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter);

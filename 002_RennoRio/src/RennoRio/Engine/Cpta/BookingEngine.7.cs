@@ -29,7 +29,7 @@ namespace RennoRio.Engine.Cpta {
 
             // A missing accounting definition, parameter map or module table makes every later
             // query fragment unbuildable, so loading stops before any SQL is built.
-            if (engine.Accounting == null || engine.Accounting.CPT == null || engine.Accounting.GRP == null || engine.Accounting.CLI == null || engine.Accounting.ParamsMap == null) {
+            if (engine.Accounting == null || engine.Accounting.FieldListPieds == null || engine.Accounting.FieldListLignes == null || engine.Accounting.lignesSourceTable == null || engine.Accounting.externalLabels == null) {
                 engine.SetErrorMessage(Pool.GetString(33428));
                 return engine;
             }
@@ -326,8 +326,8 @@ namespace RennoRio.Engine.Cpta {
                 new MercatorSqlParam(Pool.GetString(58931), type, SqlDbType.TinyInt),
                 new MercatorSqlParam(Pool.GetString(58946), journal, SqlDbType.Char),
                 new MercatorSqlParam(Pool.GetString(58963), piece),
-                new MercatorSqlParam(Pool.GetString(44724), engine.Accounting.ParamsMap[Pool.GetString(31992)], SqlDbType.Char),
-                new MercatorSqlParam(Pool.GetString(44887), engine.Accounting.ParamsMap[Pool.GetString(32329)], SqlDbType.Char));
+                new MercatorSqlParam(Pool.GetString(44724), engine.Accounting.externalLabels[Pool.GetString(31992)], SqlDbType.Char),
+                new MercatorSqlParam(Pool.GetString(44887), engine.Accounting.externalLabels[Pool.GetString(32329)], SqlDbType.Char));
 
             // A null result means the batch failed. The API's last error is surfaced as is.
             if (dsRequest == null) {
@@ -410,7 +410,7 @@ namespace RennoRio.Engine.Cpta {
                 for (int loopnum = 1; loopnum <= 9; loopnum++) {
                     string _locnum = loopnum.ToString();
 
-                    if (engine.Accounting.ParamsMap[Pool.GetString(60348) + _locnum] != "") {
+                    if (engine.Accounting.externalLabels[Pool.GetString(60348) + _locnum] != "") {
                         engine.LIGNES_C.Columns.Add(Pool.GetString(60365) + _locnum, typeof(bool));
                         engine.LIGNES_C.Columns.Add(Pool.GetString(60378) + _locnum, typeof(string));
                         engine.LIGNES_C.Columns.Add(Pool.GetString(60391) + _locnum, typeof(string));
@@ -442,7 +442,7 @@ namespace RennoRio.Engine.Cpta {
                         for (int loopnum = 1; loopnum <= 9; loopnum++) {
                             string _locnum = loopnum.ToString();
 
-                            if (engine.Accounting.ParamsMap[Pool.GetString(60348) + _locnum] != "") {
+                            if (engine.Accounting.externalLabels[Pool.GetString(60348) + _locnum] != "") {
                                 engine.LIGNES_C.Columns.Add(Pool.GetString(60365) + _locnum, typeof(bool));
                                 foreach (DataRow rowLigne in engine.LIGNES_C.Rows) {
                                     DataRow[] dr1 = dsRequest.Tables[8].Select(string.Format(Pool.GetString(60406), rowLigne[Pool.GetString(27911)]));

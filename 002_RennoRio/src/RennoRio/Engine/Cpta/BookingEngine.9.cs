@@ -27,7 +27,7 @@ namespace RennoRio.Engine.Cpta
             // All four accounting tables and the Divers lookup are read further down without null
             // checks, so a missing one has to stop here.
             if (BE.Accounting == null
-                || BE.Accounting.Entetes == null || BE.Accounting.Lignes == null || BE.Accounting.Echeanciers == null || BE.Accounting.Divers == null)
+                || BE.Accounting.lignesSourceTable == null || BE.Accounting.lignesAnaSourceTable == null || BE.Accounting.lignesAnaSourceTable == null || BE.Accounting.externalLabels == null)
             {
                 BE.DisplayError(StringPool.GetString(62162));
                 return BE;
@@ -52,7 +52,7 @@ namespace RennoRio.Engine.Cpta
                 }
             }
 
-            if (BE.Accounting.TitresPieces.Rows.Count == 0)
+            if (BE.Accounting.lignesSourceTable.Rows.Count == 0)
             {
                 BE.DisplayError(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(62335), StringPool.GetString(62388), StringPool.GetString(62437)));
                 return BE;
@@ -189,7 +189,7 @@ namespace RennoRio.Engine.Cpta
                 SQL.AppendLine(StringPool.GetString(67121));
                 // AppendFormat adds no line break. The formatted fragment must end with its own
                 // separator or it runs into the next AppendLine.
-                SQL.AppendFormat(string.Concat(StringPool.GetString(67182), pExercicePrec, StringPool.GetString(67255)), BE.Accounting.Divers[StringPool.GetString(67324)]);
+                SQL.AppendFormat(string.Concat(StringPool.GetString(67182), pExercicePrec, StringPool.GetString(67255)), BE.Accounting.externalLabels[StringPool.GetString(67324)]);
             }
 
             SQL.AppendLine(StringPool.GetString(2278));
@@ -240,7 +240,7 @@ namespace RennoRio.Engine.Cpta
             // voucher is opened repeatedly. Interactive opening always goes to the database.
             if (BE.contextKind == ContextEnum.PostIntoAccounting || BE.contextKind == ContextEnum.ImmPeriodicBookings)
             {
-                DS = GetCachedDataSet(SQL, pTypePiece, pNoPiece, BE.Accounting.Divers[StringPool.GetString(31992)], BE.Accounting.Divers[StringPool.GetString(32329)], pExercicePrec);
+                DS = GetCachedDataSet(SQL, pTypePiece, pNoPiece, BE.Accounting.externalLabels[StringPool.GetString(31992)], BE.Accounting.externalLabels[StringPool.GetString(32329)], pExercicePrec);
             }
 
             if (DS == null)
@@ -256,8 +256,8 @@ namespace RennoRio.Engine.Cpta
                         DS = Api.Zselect(pTrans.Connection, Cmd,
                         new MercatorSqlParam(StringPool.GetString(1439), pTypePiece, SqlDbType.Int),
                         new MercatorSqlParam(StringPool.GetString(58946), pNoPiece, SqlDbType.Char),
-                        new MercatorSqlParam(StringPool.GetString(44724), BE.Accounting.Divers[StringPool.GetString(31992)], SqlDbType.Char),
-                        new MercatorSqlParam(StringPool.GetString(44887), BE.Accounting.Divers[StringPool.GetString(32329)], SqlDbType.Char));
+                        new MercatorSqlParam(StringPool.GetString(44724), BE.Accounting.externalLabels[StringPool.GetString(31992)], SqlDbType.Char),
+                        new MercatorSqlParam(StringPool.GetString(44887), BE.Accounting.externalLabels[StringPool.GetString(32329)], SqlDbType.Char));
                     } finally{
                         if (Cmd != null) Cmd.Dispose();
                     }
@@ -267,8 +267,8 @@ namespace RennoRio.Engine.Cpta
                     DS = Api.Zselect(Globals.RepData, SQL.ToString(),
                         new MercatorSqlParam(StringPool.GetString(1439), pTypePiece, SqlDbType.Int),
                         new MercatorSqlParam(StringPool.GetString(58946), pNoPiece, SqlDbType.Char),
-                        new MercatorSqlParam(StringPool.GetString(44724), BE.Accounting.Divers[StringPool.GetString(31992)], SqlDbType.Char),
-                        new MercatorSqlParam(StringPool.GetString(44887), BE.Accounting.Divers[StringPool.GetString(32329)], SqlDbType.Char));
+                        new MercatorSqlParam(StringPool.GetString(44724), BE.Accounting.externalLabels[StringPool.GetString(31992)], SqlDbType.Char),
+                        new MercatorSqlParam(StringPool.GetString(44887), BE.Accounting.externalLabels[StringPool.GetString(32329)], SqlDbType.Char));
                 }
 
                 // A null result means the query failed. The API's last error becomes the message
@@ -297,7 +297,7 @@ namespace RennoRio.Engine.Cpta
                     // A copy is cached because this DataSet is changed next: a row is added,
                     // fields are filled and tables are removed. Caching the live instance would
                     // hand a damaged set to the next call.
-                    StoreCachedDataSet(SQL, pTypePiece, pNoPiece, BE.Accounting.Divers[StringPool.GetString(31992)], BE.Accounting.Divers[StringPool.GetString(32329)], pExercicePrec, DS.Copy());
+                    StoreCachedDataSet(SQL, pTypePiece, pNoPiece, BE.Accounting.externalLabels[StringPool.GetString(31992)], BE.Accounting.externalLabels[StringPool.GetString(32329)], pExercicePrec, DS.Copy());
                 }
             }
             else
@@ -487,20 +487,20 @@ namespace RennoRio.Engine.Cpta
             // Sequential mode takes the date, time and period from the remembered values for this
             // voucher number. Otherwise the fixed moment is used when one is set, else the current
             // clock.
-            if (Convert.ToBoolean(BE.SEQUENC[StringPool.GetString(70114)]) && BE.Accounting.TypesPieces.ContainsKey(pNoPiece))
+            if (Convert.ToBoolean(BE.SEQUENC[StringPool.GetString(70114)]) && BE.Accounting.entriesByKey.ContainsKey(pNoPiece))
             {
-                lDR[StringPool.GetString(33195)] = BE.Accounting.TypesPieces[pNoPiece].mPN_JOUR;
-                lDR[StringPool.GetString(70131)] = BE.Accounting.TypesPieces[pNoPiece].mPN_HEUR;
+                lDR[StringPool.GetString(33195)] = BE.Accounting.entriesByKey[pNoPiece].ExpiresAt.Date;
+                lDR[StringPool.GetString(70131)] = BE.Accounting.entriesByKey[pNoPiece].ExpiresAt;
                 if (Convert.ToBoolean(DS.Tables[0].Rows[0][StringPool.GetString(70142)]))
                 {
                     lDR[StringPool.GetString(70151)] = StringPool.GetString(70166);
                 }
                 else
                 {
-                    lDR[StringPool.GetString(70151)] = BE.Accounting.TypesPieces[pNoPiece].mPN_NUCPTPER;
+                    lDR[StringPool.GetString(70151)] = BE.Accounting.entriesByKey[pNoPiece].FiscalYear;
                     // The remembered period is looked up in the period table to copy its two
                     // bounds onto the header.
-                    DataRow[] lDRs = BE.Accounting.Echeanciers.Select(string.Format(StringPool.GetString(70179), BE.Accounting.TypesPieces[pNoPiece].mPN_NUCPTPER));
+                    DataRow[] lDRs = BE.Accounting.lignesAnaSourceTable.Select(string.Format(StringPool.GetString(70179), BE.Accounting.entriesByKey[pNoPiece].FiscalYear));
                     lDR[StringPool.GetString(70202)] = lDRs[0][StringPool.GetString(70221)];
                     lDR[StringPool.GetString(70232)] = lDRs[0][StringPool.GetString(70247)];
                 }
@@ -539,7 +539,7 @@ namespace RennoRio.Engine.Cpta
             // The base currency always gets rate 1. With the parameter set, the rate is the
             // reciprocal of the looked-up quote: a quote of 0.5 is stored as 2. The quote date is
             // the header date set above.
-            if (lDR[StringPool.GetString(33167)].ToString() == BE.Accounting.Divers[StringPool.GetString(67324)])
+            if (lDR[StringPool.GetString(33167)].ToString() == BE.Accounting.externalLabels[StringPool.GetString(67324)])
             {
                 lDR[StringPool.GetString(29513)] = 1;
             }
@@ -613,7 +613,7 @@ namespace RennoRio.Engine.Cpta
                     // columns, so all nine adds 27, plus the array column.
                     for (int i = 1; i <= 9; i++)
                     {
-                        if (BE.Accounting.Divers[StringPool.GetString(60348) + i.ToString()] != "")
+                        if (BE.Accounting.externalLabels[StringPool.GetString(60348) + i.ToString()] != "")
                         {
                             BE.LIGNES_C.Columns.Add(StringPool.GetString(60365) + i.ToString(), typeof(bool));
                             BE.LIGNES_C.Columns.Add(StringPool.GetString(60378) + i.ToString(), typeof(string));

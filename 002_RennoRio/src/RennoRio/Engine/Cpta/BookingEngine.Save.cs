@@ -553,9 +553,9 @@ namespace RennoRio.Engine.Cpta
                 if (Convert.ToBoolean(SEQUENC["bFirstSave"]))
                 {
                     var dEntry = Convert.ToDateTime(PIEDS_C["DATMOUVEE"]);
-                    if (!Accounting.LastEntriesBetweenDates.ContainsKey(Journal))
+                    if (!Accounting.entriesByKey.ContainsKey(Journal))
                     {
-                        Accounting.LastEntriesBetweenDates.Add(Journal,
+                        Accounting.entriesByKey.Add(Journal,
                             new Dialogs2.JobRecord(Type, Journal,
                                 PIEDS_C["EXERCICE"].ToString(), Convert.ToDateTime(PIEDS_C["DateEchu"]),
                                 Convert.ToDateTime(PIEDS_C["DATMOUVE"]),
@@ -567,13 +567,13 @@ namespace RennoRio.Engine.Cpta
                         // CreatedAt to ModifiedAt window, both ends included. Otherwise it is left
                         // unchanged.
                         if (dEntry >=
-                            Accounting.LastEntriesBetweenDates[Journal].CreatedAt)
+                            Accounting.entriesByKey[Journal].CreatedAt)
                         {
                             if (dEntry <=
-                                Accounting.LastEntriesBetweenDates[Journal].ModifiedAt)
+                                Accounting.entriesByKey[Journal].ModifiedAt)
                             {
-                                Accounting.LastEntriesBetweenDates[Journal].ExpiresAt = dEntry;
-                                Accounting.LastEntriesBetweenDates[Journal].Notes =
+                                Accounting.entriesByKey[Journal].ExpiresAt = dEntry;
+                                Accounting.entriesByKey[Journal].Notes =
                                     PIEDS_C["NUMPIECE"].ToString();
                             }
                         }

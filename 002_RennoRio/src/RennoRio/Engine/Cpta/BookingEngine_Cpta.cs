@@ -231,12 +231,12 @@ namespace RennoRio.Engine.Cpta
                         }
                         else
                         {
-                            JournalCode = Accounting.ParamsMap[StringTable.StringPool.GetString(31992)];
+                            JournalCode = Accounting.externalLabels[StringTable.StringPool.GetString(31992)];
                         }
                     }
                     else
                     {
-                        JournalCode = Accounting.ParamsMap[StringTable.StringPool.GetString(31992)];
+                        JournalCode = Accounting.externalLabels[StringTable.StringPool.GetString(31992)];
                     }
 
                     TypeReglt = StringTable.StringPool.GetString(32013);
@@ -269,12 +269,12 @@ namespace RennoRio.Engine.Cpta
                         }
                         else
                         {
-                            JournalCode = Accounting.ParamsMap[StringTable.StringPool.GetString(32329)];
+                            JournalCode = Accounting.externalLabels[StringTable.StringPool.GetString(32329)];
                         }
                     }
                     else
                     {
-                        JournalCode = Accounting.ParamsMap[StringTable.StringPool.GetString(32329)];
+                        JournalCode = Accounting.externalLabels[StringTable.StringPool.GetString(32329)];
                     }
 
                     TypeReglt = StringTable.StringPool.GetString(32350);

@@ -10,7 +10,7 @@ namespace RennoRio.Engine.Gescom
     /// Loads, once per document type, the field layout of the header, line and, from version 850,
     /// original-header tables, together with their select column lists and insert queries.
     /// </summary>
-    public class Billing
+    public partial class Billing
     {
         public enum TypeVAEnum { Sale = 0, Purchase = 1 };
 

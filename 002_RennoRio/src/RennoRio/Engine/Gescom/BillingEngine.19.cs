@@ -545,7 +545,7 @@ namespace RennoRio.Engine.Gescom
 								{
 									sJournal = dr_BillingLine[StringTable.StringPool.GetString(1892)].ToString();
 								}
-								serials = SerialEngine.Select(dr_BillingLine, sCodeForSerialOrLotSelection, dr, sJournal, nAcompte == 0 && nAvoir == 0 && nReliquat == 0, false);
+								serials = SerialEngine.BuildSerialDescriptors(dr_BillingLine, sCodeForSerialOrLotSelection, dr, sJournal, nAcompte == 0 && nAvoir == 0 && nReliquat == 0, false);
 							}
 							if (serials == null)
 							{
@@ -732,7 +732,7 @@ namespace RennoRio.Engine.Gescom
 								if (!Convert.ToBoolean(SEQUENC[StringTable.StringPool.GetString(210870)]) || (dr.Table.Columns.Contains(StringTable.StringPool.GetString(4633)) && dr[StringTable.StringPool.GetString(4633)].ToString() != ""))
 								{
 									bool test = (nAcompte != 0 || nAvoir != 0 || nReliquat != 0);
-									DataSet dsLotsAndOthers = lotEngine.Select(dr_BillingLine, dr, drOrigin, PIEDS[StringTable.StringPool.GetString(1892)].ToString(), sCodeForSerialOrLotSelection, test, Type);
+									DataSet dsLotsAndOthers = lotEngine.SelectLots(dr_BillingLine, dr, drOrigin, PIEDS[StringTable.StringPool.GetString(1892)].ToString(), sCodeForSerialOrLotSelection, test, Type);
 									if (dsLotsAndOthers == null)
 									{
 										ResetLine(dr_BillingLine);

@@ -118,7 +118,7 @@ namespace RennoRio.Engine.Gescom
             // table; otherwise it exits with only lastError set.
             if (this.WorkingData == null ||
                 this.WorkingData.Tables.Contains(Billing.HeaderTableName + typeVa.ToString()) == false ||
-                this.WorkingData.Tables.Contains(FooterTableName) == false)
+                this.WorkingData.Tables.Contains(Billing.TABLE_FOOTERS) == false)
             {
                 lastError = "Fatal error:\n";
                 return;
@@ -140,7 +140,7 @@ namespace RennoRio.Engine.Gescom
             if (this.WorkingData == null
                 || this.WorkingData.Tables.Contains(Billing.HeaderTableName + typeVa.ToString()) == false
                 || this.WorkingData.Tables.Contains(Billing.CompareTableName + typeVa.ToString()) == false
-                || this.WorkingData.Tables.Contains(FooterTableName) == false
+                || this.WorkingData.Tables.Contains(Billing.TABLE_FOOTERS) == false
                 )
             {
                 lastError = "Fatal error:\n";
@@ -257,7 +257,7 @@ namespace RennoRio.Engine.Gescom
                 string tiers = Globals.ParamsMap[MercatorConstants.N_TIERS];
                 DataColumn dc = DsQ.Tables[0].Columns.Add(Billing.LineOfInvoice.CatalogDifferenceIsDisplayed, typeof(bool));
                 foreach (DataRow drDifference in DsQ.Tables[0].Rows)
-                    drDifference[Billing.LineOfInvoice.CatalogDifferenceIsDisplayed] = (tiers != ".." || !drDifference[MercatorConstants.TYPE_ARTICLE_ORIGINE].ToString().StartsWith(Billing.ArticleType.Service.ToS()));
+                    drDifference[Billing.LineOfInvoice.CatalogDifferenceIsDisplayed] = (tiers != ".." || !drDifference[MercatorConstants.TYPE_ARTICLE_ORIGINE].ToString().StartsWith(Billing.ArticleType.Service));
 
                 // Closing the dialog with anything other than OK cancels the comparison, so
                 // AfterCompare is not raised.

@@ -91,7 +91,7 @@ namespace RennoRio.Engine.Gescom
             {
                 if (billingForm != null)
                 {
-                    List<Control> controls = billingForm.FindMovableControlsBySource(_Billing.Billing.PIEDS.CLEMAINEXT.ToString());
+                    List<Control> controls = billingForm.FindMovableControlsBySource(Billing.PIEDS.CLEMAINEXT.ToString());
                     if (controls.Count > 0)
                     {
                         MovableStatic.SuperFocus((IMovableControl)controls[0], true);
@@ -109,7 +109,7 @@ namespace RennoRio.Engine.Gescom
                 {
                     if (billingForm != null)
                     {
-                        List<Control> controls = billingForm.FindMovableControlsBySource(Billing.TABLE_CLI_LIV.TableName);
+                        List<Control> controls = billingForm.FindMovableControlsBySource("CLI_LIV");
                         if (controls.Count > 0)
                         {
                             MovableStatic.SuperFocus((IMovableControl)controls[0], true);
@@ -125,7 +125,7 @@ namespace RennoRio.Engine.Gescom
             {
                 if (billingForm != null)
                 {
-                    List<Control> fournisseur = billingForm.FindMovableControlsBySource(_Billing.Billing.PIEDS.CLEMAINFOU.ToString());
+                    List<Control> fournisseur = billingForm.FindMovableControlsBySource(Billing.PIEDS.CLEMAINFOU.ToString());
                     if (fournisseur.Count > 0)
                     {
                         MovableStatic.SuperFocus((IMovableControl)fournisseur[0], true);
@@ -140,11 +140,11 @@ namespace RennoRio.Engine.Gescom
             {
                 // The VAT rate is checked line by line, and the first unknown rate stops
                 // validation.
-                double TauxTva=Convert.ToDouble(_ligne[_Billing.Billing.LIGNES.TAUXTVA.ToString()]);
+                double TauxTva=Convert.ToDouble(_ligne[Billing.LIGNES.TAUXTVA.ToString()]);
                 string TvaNonPercu = null;
                 // The non-perceived VAT value is passed only for footers of TYPE 1 that have this
                 // column. In every other case the check receives null.
-                if (Convert.ToInt32(PIEDS[_Billing.Billing.PIEDS.TYPE.ToString()]) == 1 && PIEDS.Table.Columns.Contains(Resources2.StringTable.GetString(152209)))
+                if (Convert.ToInt32(PIEDS[Billing.PIEDS.TYPE.ToString()]) == 1 && PIEDS.Table.Columns.Contains(Resources2.StringTable.GetString(152209)))
                 {
                     TvaNonPercu = PIEDS[Resources2.StringTable.GetString(152209)].ToString();
                 }
@@ -172,7 +172,7 @@ namespace RennoRio.Engine.Gescom
                 {
                     if (billingForm != null)
                     {
-                        List<Control> controls = billingForm.FindMovableControlsBySource(_Billing.Billing.PIEDS.MCI.ToString());
+                        List<Control> controls = billingForm.FindMovableControlsBySource(Billing.PIEDS.MCI.ToString());
                         if (controls.Count > 0)
                         {
                             MovableStatic.SuperFocus((IMovableControl)controls[0], true);
@@ -191,15 +191,15 @@ namespace RennoRio.Engine.Gescom
             {
                 // The accounting-account checks apply only to footers of TYPE 4 that are not
                 // proformas, and only when all three account columns exist.
-                if (Convert.ToInt32(PIEDS[_Billing.Billing.PIEDS.TYPE.ToString()])==4)
+                if (Convert.ToInt32(PIEDS[Billing.PIEDS.TYPE.ToString()])==4)
                 {
                     if (TypeVAP != Billing.TypeVAPEnum.Proforma)
                     {
-                        if (PIEDS.Table.Columns.Contains(_Billing.Billing.PIEDS.COMPGEN.ToString()))
+                        if (PIEDS.Table.Columns.Contains(Billing.PIEDS.COMPGEN.ToString()))
                         {
-                            if (  PIEDS.Table.Columns.Contains(_Billing.Billing.PIEDS.COMPTIERS.ToString()))
+                            if (  PIEDS.Table.Columns.Contains(Billing.PIEDS.COMPTIERS.ToString()))
                             {
-                                if (PIEDS.Table.Columns.Contains(_Billing.Billing.PIEDS.COMPTVA.ToString()))
+                                if (PIEDS.Table.Columns.Contains(Billing.PIEDS.COMPTVA.ToString()))
                                 {
                                     // The general-account rule is skipped for parameter "3.5"
                                     // combined with the standard XML Istat format. The third-party
@@ -209,11 +209,11 @@ namespace RennoRio.Engine.Gescom
                                         // The general, third-party and VAT accounts must be either
                                         // all empty or all filled in. Each rule below puts focus
                                         // on the first empty field while another one is filled.
-                                        if (PIEDS[_Billing.Billing.PIEDS.COMPGEN.ToString()].ToString() == "" && (PIEDS[_Billing.Billing.PIEDS.COMPTIERS.ToString()].ToString() != "" || PIEDS[_Billing.Billing.PIEDS.COMPTVA.ToString()].ToString() != ""))
+                                        if (PIEDS[Billing.PIEDS.COMPGEN.ToString()].ToString() == "" && (PIEDS[Billing.PIEDS.COMPTIERS.ToString()].ToString() != "" || PIEDS[Billing.PIEDS.COMPTVA.ToString()].ToString() != ""))
                                         {
                                             if (billingForm != null)
                                             {
-                                                List<Control> controls = billingForm.FindMovableControlsBySource(_Billing.Billing.PIEDS.COMPGEN.ToString());
+                                                List<Control> controls = billingForm.FindMovableControlsBySource(Billing.PIEDS.COMPGEN.ToString());
                                                 if (controls.Count > 0)
                                                 {
                                                     MovableStatic.SuperFocus((IMovableControl)controls[0], true);
@@ -224,13 +224,13 @@ namespace RennoRio.Engine.Gescom
                                             return false;
                                         }
                                     }
-                                    if (PIEDS[_Billing.Billing.PIEDS.COMPTIERS.ToString()].ToString() == "" )
+                                    if (PIEDS[Billing.PIEDS.COMPTIERS.ToString()].ToString() == "" )
                                     {
-                                        if (PIEDS[_Billing.Billing.PIEDS.COMPGEN.ToString()].ToString() != "" || PIEDS[_Billing.Billing.PIEDS.COMPTVA.ToString()].ToString() != "")
+                                        if (PIEDS[Billing.PIEDS.COMPGEN.ToString()].ToString() != "" || PIEDS[Billing.PIEDS.COMPTVA.ToString()].ToString() != "")
                                         {
                                             if (billingForm != null)
                                             {
-                                                List<Control> controls = billingForm.FindMovableControlsBySource(_Billing.Billing.PIEDS.COMPTIERS.ToString());
+                                                List<Control> controls = billingForm.FindMovableControlsBySource(Billing.PIEDS.COMPTIERS.ToString());
                                                 if (controls.Count > 0)
                                                 {
                                                     MovableStatic.SuperFocus((IMovableControl)controls[0], true);
@@ -241,13 +241,13 @@ namespace RennoRio.Engine.Gescom
                                             return false;
                                         }
                                     }
-                                    if (PIEDS[_Billing.Billing.PIEDS.COMPTVA.ToString()].ToString() == "")
+                                    if (PIEDS[Billing.PIEDS.COMPTVA.ToString()].ToString() == "")
                                     {
-                                        if (PIEDS[_Billing.Billing.PIEDS.COMPGEN.ToString()].ToString() != "" || PIEDS[_Billing.Billing.PIEDS.COMPTIERS.ToString()].ToString() != "")
+                                        if (PIEDS[Billing.PIEDS.COMPGEN.ToString()].ToString() != "" || PIEDS[Billing.PIEDS.COMPTIERS.ToString()].ToString() != "")
                                         {
                                             if (billingForm != null)
                                             {
-                                                List<Control> controls = billingForm.FindMovableControlsBySource(_Billing.Billing.PIEDS.COMPTVA.ToString());
+                                                List<Control> controls = billingForm.FindMovableControlsBySource(Billing.PIEDS.COMPTVA.ToString());
                                                 if (controls.Count > 0)
                                                 {
                                                     MovableStatic.SuperFocus((IMovableControl)controls[0], true);
@@ -278,7 +278,7 @@ namespace RennoRio.Engine.Gescom
                 case Billing.TypeVAEnum.Sale:
                     if (Type == 1)
                     {
-                        if (PIEDS.Table.Columns.Contains(_Billing.Billing.PIEDS.REFRECOUVLTR.ToString()))
+                        if (PIEDS.Table.Columns.Contains(Billing.PIEDS.REFRECOUVLTR.ToString()))
                         {
                             // The reference is the SENUMERO value padded to at least 2 digits,
                             // followed by the last 8 digits of the amount padded to 10. With 2
@@ -297,7 +297,7 @@ namespace RennoRio.Engine.Gescom
                             // check digits, with fixed spaces around them. With "0500123456" and
                             // remainder 79 this gives "  050   0123   45679  ". Substring(7, 3)
                             // needs REFCB to hold at least 10 characters.
-                            PIEDS[_Billing.Billing.PIEDS.REFRECOUVLTR.ToString()] = "  " + MercatorApi.Api.Left(REFCB, 3) + "   " + REFCB.Substring(3, 4) + "   " + REFCB.Substring(7, 3) + RESTE.ToString().PadLeft(2, '0') + "  ";
+                            PIEDS[Billing.PIEDS.REFRECOUVLTR.ToString()] = "  " + MercatorApi.Api.Left(REFCB, 3) + "   " + REFCB.Substring(3, 4) + "   " + REFCB.Substring(7, 3) + RESTE.ToString().PadLeft(2, '0') + "  ";
                         }
                     }
                     break;
@@ -314,19 +314,19 @@ namespace RennoRio.Engine.Gescom
             {
                 // A flagged document loses its control amounts on the footer and on every line. It
                 // also loses its reference id and the PREFINV flag where those columns exist.
-                PIEDS[_Billing.Billing.PIEDS.CTRLMONTANTS.ToString()] = 0;
+                PIEDS[Billing.PIEDS.CTRLMONTANTS.ToString()] = 0;
                 foreach (DataRow _row in LIGNES.Rows)
                 {
-                    _row[_Billing.Billing.LIGNES.CTRLMONTANTS.ToString()] = 0;
+                    _row[Billing.LIGNES.CTRLMONTANTS.ToString()] = 0;
                 }
-                if (PIEDS.Table.Columns.Contains(_Billing.Billing.FOOTERS.REFERENCEID.ToString()))
+                if (PIEDS.Table.Columns.Contains(Billing.FOOTERS.REFERENCEID.ToString()))
                 {
-                    PIEDS[_Billing.Billing.FOOTERS.REFERENCEID.ToString()] = 0;
+                    PIEDS[Billing.FOOTERS.REFERENCEID.ToString()] = 0;
                 }
 
-                if (PIEDS.Table.Columns.Contains(_Billing.Billing.PIEDS.PREFINV.ToString()))
+                if (PIEDS.Table.Columns.Contains(Billing.PIEDS.PREFINV.ToString()))
                 {
-                    PIEDS[_Billing.Billing.PIEDS.PREFINV.ToString()] = false;
+                    PIEDS[Billing.PIEDS.PREFINV.ToString()] = false;
                 }
 
                 // The saved installment is disposed and set to null so that it is not reused after
@@ -375,28 +375,28 @@ namespace RennoRio.Engine.Gescom
                     // The != here compares two object references, not the values they hold, so two
                     // equal boxed values can still be reported as a change. The comparisons below
                     // convert both sides first.
-                    if (PIEDS[_Billing.Billing.PIEDS.CLEMAINEXT.ToString()] != PIEDS2[0][_Billing.Billing.PIEDS.CLEMAINEXT.ToString()])
+                    if (PIEDS[Billing.PIEDS.CLEMAINEXT.ToString()] != PIEDS2[0][Billing.PIEDS.CLEMAINEXT.ToString()])
                     {
                         return false;
                     }
                 }
                 if (TypeVA == Billing.TypeVAEnum.Purchase)
                 {
-                    if (PIEDS[_Billing.Billing.PIEDS.CLEMAINFOU.ToString()] != PIEDS2[0][_Billing.Billing.PIEDS.CLEMAINFOU.ToString()])
+                    if (PIEDS[Billing.PIEDS.CLEMAINFOU.ToString()] != PIEDS2[0][Billing.PIEDS.CLEMAINFOU.ToString()])
                     {
                         return false;
                     }
                 }
-                if (Convert.ToDateTime(PIEDS[_Billing.Billing.PIEDS.DATE_PIECE.ToString()]) != Convert.ToDateTime(PIEDS2[0][_Billing.Billing.PIEDS.DATE_PIECE.ToString()]))
+                if (Convert.ToDateTime(PIEDS[Billing.PIEDS.DATE_PIECE.ToString()]) != Convert.ToDateTime(PIEDS2[0][Billing.PIEDS.DATE_PIECE.ToString()]))
                 {
                     return false;
                 }
-                if (Convert.ToString(PIEDS[_Billing.Billing.PIEDS.IDDEVHT.ToString()]) != Convert.ToString(PIEDS2[0][_Billing.Billing.PIEDS.IDDEVHT.ToString()]))
+                if (Convert.ToString(PIEDS[Billing.PIEDS.IDDEVHT.ToString()]) != Convert.ToString(PIEDS2[0][Billing.PIEDS.IDDEVHT.ToString()]))
                 {
                     return false;
                 }
             }
-            if (Math.Round(Convert.ToDouble(PIEDS[_Billing.Billing.PIEDS.MONTANT.ToString()]), 5) != Math.Round(Convert.ToDouble(PIEDS2[0][_Billing.Billing.PIEDS.MONTANT.ToString()]), 5))
+            if (Math.Round(Convert.ToDouble(PIEDS[Billing.PIEDS.MONTANT.ToString()]), 5) != Math.Round(Convert.ToDouble(PIEDS2[0][Billing.PIEDS.MONTANT.ToString()]), 5))
             {
                 return false;
             }
@@ -406,7 +406,7 @@ namespace RennoRio.Engine.Gescom
             }
             if (!IsSimplified)
             {
-                if (Math.Round(Convert.ToDouble(PIEDS[_Billing.Billing.PIEDS.MCI.ToString()]), 7) != Math.Round(Convert.ToDouble(PIEDS2[0][_Billing.Billing.PIEDS.MCI.ToString()]), 7))
+                if (Math.Round(Convert.ToDouble(PIEDS[Billing.PIEDS.MCI.ToString()]), 7) != Math.Round(Convert.ToDouble(PIEDS2[0][Billing.PIEDS.MCI.ToString()]), 7))
                 {
                     return false;
                 }
@@ -416,7 +416,7 @@ namespace RennoRio.Engine.Gescom
                 // In simplified mode the saved rate is stored as its inverse. The current MCI is
                 // therefore compared with 1 / saved MCI, both rounded to 7 decimals. A saved MCI
                 // of 0 gives infinity, which never matches.
-                if (Math.Round(Convert.ToDouble(PIEDS[_Billing.Billing.PIEDS.MCI.ToString()]), 7) != Math.Round(((double)1 / Convert.ToDouble(PIEDS2[0][_Billing.Billing.PIEDS.MCI.ToString()])), 7))
+                if (Math.Round(Convert.ToDouble(PIEDS[Billing.PIEDS.MCI.ToString()]), 7) != Math.Round(((double)1 / Convert.ToDouble(PIEDS2[0][Billing.PIEDS.MCI.ToString()])), 7))
                 {
                     return false;
                 }
@@ -425,7 +425,7 @@ namespace RennoRio.Engine.Gescom
             // NDec decimals. The non-perceived VAT rate is compared only when at least one of them
             // is non-zero.
             bool MONTANT2EGALZERO = true;
-            string[] _listmontants = { _Billing.Billing.PIEDS.MHT1.ToString(), _Billing.Billing.PIEDS.MHT2.ToString(), _Billing.Billing.PIEDS.MHT3.ToString(), _Billing.Billing.PIEDS.MHT4.ToString(), _Billing.Billing.PIEDS.MHT5.ToString(), _Billing.Billing.PIEDS.MHT6.ToString(), _Billing.Billing.PIEDS.MHT7.ToString(), _Billing.Billing.PIEDS.MHT8.ToString(), _Billing.Billing.PIEDS.MHT9.ToString(), _Billing.Billing.PIEDS.MONTANT.ToString() };
+            string[] _listmontants = { Billing.PIEDS.MHT1.ToString(), Billing.PIEDS.MHT2.ToString(), Billing.PIEDS.MHT3.ToString(), Billing.PIEDS.MHT4.ToString(), Billing.PIEDS.MHT5.ToString(), Billing.PIEDS.MHT6.ToString(), Billing.PIEDS.MHT7.ToString(), Billing.PIEDS.MHT8.ToString(), Billing.PIEDS.MHT9.ToString(), Billing.PIEDS.MONTANT.ToString() };
             foreach (string _montant in _listmontants)
             {
                 MONTANT2EGALZERO &= Math.Round(Convert.ToDouble(PIEDS[_montant]), NDec) == 0;
@@ -442,11 +442,11 @@ namespace RennoRio.Engine.Gescom
             for (Int32 i = 1; i <= 9; i++)
             {
                 string n = i.ToString();
-                if (Convert.ToInt32(PIEDS[_Billing.Billing.PIEDS.TAUXTVA1.ToString() + n]) != Convert.ToInt32(PIEDS2[0][_Billing.Billing.PIEDS.TAUXTVA1.ToString() + n]))
+                if (Convert.ToInt32(PIEDS[Billing.PIEDS.TAUXTVA1.ToString() + n]) != Convert.ToInt32(PIEDS2[0][Billing.PIEDS.TAUXTVA1.ToString() + n]))
                 {
                     return false;
                 }
-                if (Math.Round(Convert.ToDouble(PIEDS[_Billing.Billing.PIEDS.MTVA1.ToString() + n]), 5) != Math.Round(Convert.ToDouble(PIEDS2[0][_Billing.Billing.PIEDS.MTVA1.ToString() + n]), 5))
+                if (Math.Round(Convert.ToDouble(PIEDS[Billing.PIEDS.MTVA1.ToString() + n]), 5) != Math.Round(Convert.ToDouble(PIEDS2[0][Billing.PIEDS.MTVA1.ToString() + n]), 5))
                 {
                     return false;
                 }
@@ -454,9 +454,9 @@ namespace RennoRio.Engine.Gescom
                 // MSSQLServer option, and only when the column exists in the footer table.
                 if (Globals.OptionsValue.Contains("MSSQLServer"))
                 {
-                    if (PIEDS.Table.Columns.Contains(_Billing.Billing.PIEDS.COMPTVA1.ToString()+n))
+                    if (PIEDS.Table.Columns.Contains(Billing.PIEDS.COMPTVA1.ToString()+n))
                     {
-                        if (Convert.ToString(PIEDS[_Billing.Billing.PIEDS.COMPTVA1.ToString()+n]) != Convert.ToString(PIEDS2[0][_Billing.Billing.PIEDS.COMPTVA1.ToString()+n]))
+                        if (Convert.ToString(PIEDS[Billing.PIEDS.COMPTVA1.ToString()+n]) != Convert.ToString(PIEDS2[0][Billing.PIEDS.COMPTVA1.ToString()+n]))
                         {
                             return false;
                         }                        
@@ -464,11 +464,11 @@ namespace RennoRio.Engine.Gescom
                 }
                 if (Globals.OptionsValue.Contains("MSSQLServer"))
                 {
-                    if (PIEDS.Table.Columns.Contains(_Billing.Billing.PIEDS.COMPTGEN1.ToString()+n))
+                    if (PIEDS.Table.Columns.Contains(Billing.PIEDS.COMPTGEN1.ToString()+n))
                     {
                         // This general account field is compared as a number rounded to 7
                         // decimals, not as text. Both values must therefore convert to double.
-                        if (Math.Round(Convert.ToDouble(PIEDS[_Billing.Billing.PIEDS.COMPTGEN1.ToString()+n]), 7) != Math.Round(Convert.ToDouble(PIEDS2[0][_Billing.Billing.PIEDS.COMPTGEN1.ToString()+n]), 7))
+                        if (Math.Round(Convert.ToDouble(PIEDS[Billing.PIEDS.COMPTGEN1.ToString()+n]), 7) != Math.Round(Convert.ToDouble(PIEDS2[0][Billing.PIEDS.COMPTGEN1.ToString()+n]), 7))
                         {
                             return false;
                         }                        

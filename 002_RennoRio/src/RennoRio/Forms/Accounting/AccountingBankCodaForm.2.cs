@@ -285,7 +285,7 @@ namespace RennoRio.Forms.Accounting
             i = bankGrid.ContextMenuStripGrid.Items.Add(new ToolStripSeparator());
             menuItemThree = new ToolStripMenuItem(_Divers.Iif_langue(Globals.Langue, "Valider le solde",
                                                                       "Bevest saldo", "Confirm sum"));
-            menuItemThree.Click += mnuAnalyzeComm_Click;
+            menuItemThree.Click += CheckBoxX1CheckedChanged;
             i = bankGrid.ContextMenuStripGrid.Items.Add(menuItemThree);
 
             // The item text and the handler are attached here. The item only enters the menu
@@ -293,7 +293,7 @@ namespace RennoRio.Forms.Accounting
             deleteMenuItem = new ToolStripMenuItem(_Divers.Iif_langue(Globals.Langue, "Automatisation de paiement",
                                                                     "Automatisering van de betaling",
                                                                     "Payment Automation"));
-            deleteMenuItem.Click += mnuParameter_Click;
+            deleteMenuItem.Click += AdjustPPClick;
 
             menuItemTwo = new ToolStripMenuItem(_Divers.Iif_langue(Globals.Langue, "Délier et revoir",
                                                                          "Ontkoppelen en opnieuw",
@@ -311,7 +311,7 @@ namespace RennoRio.Forms.Accounting
             // This handler runs each time the menu opens, so it can adjust these items to the row
             // under the cursor.
             bankGrid.ContextMenuStripGrid.Opening +=
-                ContextMenuStripGrid_Opening;
+                DataGridViewPro1CellBeginEdit;
 
             (bankGrid as DataGridView).DataError += OnGridDataError;
 
@@ -325,12 +325,12 @@ namespace RennoRio.Forms.Accounting
                 }
             }
 
-            (accountComboBox as ListControl).SelectedValueChanged += cbCompanyCode_SelectedValueChanged;
+            (accountComboBox as ListControl).SelectedValueChanged += CbxSelectedValueChanged;
             // This is called directly because adding the handler above does not fire it for the
             // value already selected. It loads the first account's transactions, so it must stay
             // after the columns, handlers and bindings are in place. Both arguments are null, so
             // the handler must not read sender or e.
-            cbCompanyCode_SelectedValueChanged(null, null);
+            CbxSelectedValueChanged(null, null);
         }
     }
 }

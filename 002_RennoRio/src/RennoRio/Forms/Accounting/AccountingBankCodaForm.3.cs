@@ -161,7 +161,7 @@ namespace RennoRio.Forms.Accounting
 							{
 								if (Api.IsNumeric(searchString.Substring(0, searchString.Length - 1)))
 								{
-									if (OpenBankTransactionHistoryDetailsOneShot(searchString.Substring(0, searchString.Length - 1), e.RowIndex))
+									if (FindCustomer(searchString.Substring(0, searchString.Length - 1), e.RowIndex))
 									{
 										return;
 									}
@@ -318,9 +318,9 @@ namespace RennoRio.Forms.Accounting
 					cb.SelectedValueChanged -= new EventHandler(OnComboSelectionChanged);
 					cb.SelectedValueChanged += new EventHandler(OnComboSelectionChanged);
 
-					cb.KeyPress -= new KeyPressEventHandler(accountTypeComboBox_KeyPress);
+					cb.KeyPress -= new KeyPressEventHandler(ComboBoxEx1KeyPress);
 
-					cb.KeyPress += new KeyPressEventHandler(accountTypeComboBox_KeyPress);
+					cb.KeyPress += new KeyPressEventHandler(ComboBoxEx1KeyPress);
 				}
 			}
 		}

@@ -52,7 +52,7 @@ namespace RennoRio.Forms.Accounting
             // 
             this.buttonXPro.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.buttonXPro.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.buttonXPro.Image = global::StringTable.Resources2.magic32;
+            this.buttonXPro.Image = global::Dialogs2.Resources2.magic32;
             this.buttonXPro.Location = new System.Drawing.Point(383, 5);
             this.buttonXPro.Name = "buttonX_Valider";
             this.buttonXPro.Size = new System.Drawing.Size(120, 48);

@@ -30,7 +30,7 @@ namespace RennoRio.Forms.Accounting
         /// Constructeur.
         /// </summary>
         public AccountingRemindersForm(DataSet ds)
-            : base(StringTable.StringPool.GetString2(1265092))
+            : base(StringTable.StringPool.GetString(1265092))
         {
             this.reminderData = ds;
 
@@ -44,20 +44,20 @@ namespace RennoRio.Forms.Accounting
             }
 
             this.Text = _Divers.Iif_langue(Globals.Langue,
-                StringTable.StringPool.GetString2(1265119),
-                StringTable.StringPool.GetString2(1265138),
-                StringTable.StringPool.GetString2(1265077));
+                StringTable.StringPool.GetString(1265119),
+                StringTable.StringPool.GetString(1265138),
+                StringTable.StringPool.GetString(1265077));
 
             reminderCheckBox.Text = _Divers.Iif_langue(Globals.Langue,
-                StringTable.StringPool.GetString2(1265161),
-                StringTable.StringPool.GetString2(1265176),
-                StringTable.StringPool.GetString2(1265003));
+                StringTable.StringPool.GetString(1265161),
+                StringTable.StringPool.GetString(1265176),
+                StringTable.StringPool.GetString(1265003));
 
             // For these three profiles the option label is only greyed out; the checkbox itself
             // stays enabled.
-            if (_Divers.Profile == StringTable.StringPool.GetString2(21283)
-                || (_Divers.Profile == StringTable.StringPool.GetString2(5658)
-                    || _Divers.Profile == StringTable.StringPool.GetString2(5669)))
+            if (_Divers.Profile == StringTable.StringPool.GetString(21283)
+                || (_Divers.Profile == StringTable.StringPool.GetString(5658)
+                    || _Divers.Profile == StringTable.StringPool.GetString(5669)))
             {
                 reminderCheckBox.TextColor = Color.DarkGray;
             }
@@ -65,7 +65,7 @@ namespace RennoRio.Forms.Accounting
             // The report label is read from the first row of the fourth table (index 3), so the
             // DataSet must hold at least four tables and that table at least one row, otherwise
             // the constructor throws.
-            reportLabel = ds.Tables[3].Rows[0][StringTable.StringPool.GetString2(1072093)].ToString();
+            reportLabel = ds.Tables[3].Rows[0][StringTable.StringPool.GetString(1072093)].ToString();
             // The table is removed after its value is read, so the DataSet exposed by the DataSet
             // property no longer contains it; the removal changes the caller's own DataSet object.
             ds.Tables.Remove(ds.Tables[3]);

@@ -59,7 +59,7 @@ namespace RennoRio.Forms.Accounting
             this.toggleButton = new ButtonX();
             this.cancelButton = new ButtonX();
             this.validateButton = new ButtonX();
-            this.bottomPanel = new BleuPro();
+            this.blueProControl = new BleuPro();
             this.actionButton = new ButtonXPro();
             this.menuItemOne = new ButtonItemPro();
             this.menuItemTwo = new ButtonItemPro();
@@ -81,7 +81,7 @@ namespace RennoRio.Forms.Accounting
             this.detailTab.SuspendLayout();
             ((ISupportInitialize)this.entriesGrid).BeginInit();
             this.tabSummary.SuspendLayout();
-            this.bottomPanel.SuspendLayout();
+            this.blueProControl.SuspendLayout();
             base.SuspendLayout();
             this.mainTabs.Controls.Add(this.partnerTab);
             this.mainTabs.Controls.Add(this.tabDeclaration);
@@ -590,15 +590,15 @@ namespace RennoRio.Forms.Accounting
             this.validateButton.TabIndex = 0;
             this.validateButton.Text = "Cloturer";
             this.validateButton.Click += new EventHandler(this.PrepareReport);
-            this.bottomPanel.Controls.Add(this.actionButton);
-            this.bottomPanel.Dock = DockStyle.Bottom;
-            this.bottomPanel.Location = new Point(0, 0x164);
-            this.bottomPanel.MaximumSize = new Size(0, 0);
-            this.bottomPanel.MinimumSize = new Size(0, 0);
-            this.bottomPanel.Name = "BleuPro1";
-            this.bottomPanel.PrefUserName = null;
-            this.bottomPanel.Size = new Size(0x25c, 0x3a);
-            this.bottomPanel.TabIndex = 2;
+            this.blueProControl.Controls.Add(this.actionButton);
+            this.blueProControl.Dock = DockStyle.Bottom;
+            this.blueProControl.Location = new Point(0, 0x164);
+            this.blueProControl.MaximumSize = new Size(0, 0);
+            this.blueProControl.MinimumSize = new Size(0, 0);
+            this.blueProControl.Name = "BleuPro1";
+            this.blueProControl.PrefUserName = null;
+            this.blueProControl.Size = new Size(0x25c, 0x3a);
+            this.blueProControl.TabIndex = 2;
             this.actionButton.AccessibleRole = AccessibleRole.PushButton;
             this.actionButton.Enabled = false;
             this.actionButton.Font = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
@@ -643,7 +643,7 @@ namespace RennoRio.Forms.Accounting
             base.AutoScaleMode = AutoScaleMode.Font;
             base.ClientSize = new Size(0x25c, 0x19e);
             base.Controls.Add(this.mainTabs);
-            base.Controls.Add(this.bottomPanel);
+            base.Controls.Add(this.blueProControl);
             base.Icon = (Icon)resources.GetObject("$this.Icon");
             base.Name = "AccoutingIntracommForm";
             this.Text = "Virement intracommunautaire";
@@ -667,7 +667,7 @@ namespace RennoRio.Forms.Accounting
             ((ISupportInitialize)this.entriesGrid).EndInit();
             this.tabSummary.ResumeLayout(false);
             this.tabSummary.PerformLayout();
-            this.bottomPanel.ResumeLayout(false);
+            this.blueProControl.ResumeLayout(false);
             base.ResumeLayout(false);
         }
     }

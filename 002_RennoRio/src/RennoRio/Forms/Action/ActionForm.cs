@@ -1356,7 +1356,7 @@ namespace RennoRio.Forms.Action
 					else if (form is SigForm)
 					{
 						SigForm sig = (SigForm)form;
-						if (sig.Mode == SigMode.Browse)
+						if (sig.Mode == RennoRio.Forms.Sig.SigClasses.SigFormMode.Normal)
 						{
 							foreach (Control control in sig.MovableControls.Values)
 							{
@@ -1457,7 +1457,7 @@ namespace RennoRio.Forms.Action
 			foreach (Control panel in this.FindMovableControlsByType(typeof(Rights)))
 			{
 				Rights rights = (Rights)panel;
-				if (rights.SingleOrAll == Rights.RightsTree._all || rights.SingleOrAll == Rights.RightsTree.__)
+				if (rights.SingleOrAll == Rights.RightsTree._all || rights.SingleOrAll == Rights.RightsTree.UsersFor)
 				{
 					CurrentEngine.ACTIONS[StringPool.GetString(814370)] = Api.Left(rights.ListSelectedUsers(), Globals.EngineCrmInstance.FieldListActions[StringPool.GetString(814370)].Length);
 					break;

@@ -402,7 +402,7 @@ namespace RennoRio.Forms.Billing
                         // Payments are read-only for a non-zero back-office level with the pooled
                         // BARNUM value, or whenever the engine reports the document as not
                         // editable.
-                        payments.ReadOnly = (engine.NiveauBO != 0 && engine.GetBARNUM() == StringPool.GetString(1878))
+                        payments.ReadOnly = (engine.NiveauBO != 0 && engine.PIEDS["BARNUM"].ToString() == StringPool.GetString(1878))
                                           || !engine.IsEditable;
 
                         IMovableTabItem parentTabItem = MovableStatic.ParentTabItem(payments);
@@ -444,10 +444,10 @@ namespace RennoRio.Forms.Billing
                                 {
                                 textBox.labelTargetSig.UpdateContent(engine.PIEDS[textBox.Source].ToString());
                                 }
-                            // Locked when the document is both not editable and frozen, or at any
+                            // Locked when the document is both not editable and read-only, or at any
                             // non-zero back-office level; the same rule is applied to the name
                             // tree, SOUCHE combo and document date below.
-                            if (!engine.IsEditable && engine.IsPieceFigee() || engine.NiveauBO != 0)
+                            if (!engine.IsEditable && engine.ReadOnly || engine.NiveauBO != 0)
                                 {
                                 textBox.ReadOnly = true;
                                 }
@@ -524,7 +524,7 @@ namespace RennoRio.Forms.Billing
 
                         if (comboTree.Source == "NOMCLT")
                             {
-                            if (!engine.IsEditable && engine.IsPieceFigee() || engine.NiveauBO != 0)
+                            if (!engine.IsEditable && engine.ReadOnly || engine.NiveauBO != 0)
                                 {
                                 comboTree.ReadOnly = true;
                                 }
@@ -541,7 +541,7 @@ namespace RennoRio.Forms.Billing
                         if (movableComboBox.Source == "SOUCHE")
                             {
 
-                            if (!engine.IsEditable && engine.IsPieceFigee() || engine.NiveauBO != 0)
+                            if (!engine.IsEditable && engine.ReadOnly || engine.NiveauBO != 0)
                                 {
                                 movableComboBox.ReadOnly = true;
                                 }
@@ -642,7 +642,7 @@ namespace RennoRio.Forms.Billing
                                 {
                                 dateEdit.ReadOnly = true;
                                 }
-                            else if (!engine.IsEditable && engine.IsPieceFigee() || engine.NiveauBO != 0)
+                            else if (!engine.IsEditable && engine.ReadOnly || engine.NiveauBO != 0)
                                 {
                                 dateEdit.ReadOnly = true;
                                 }
@@ -804,7 +804,7 @@ namespace RennoRio.Forms.Billing
                     }
 
                 // ROG disables validation and actions and makes the lines grid read-only.
-                if (engine.ROG)
+                if (engine.IsBlocked)
                     {
                     valider.Enabled = false;
                     actionButton.Enabled = false;
@@ -815,7 +815,7 @@ namespace RennoRio.Forms.Billing
                     }
 
 
-                if (actionForm == null && engine.BOINTER)
+                if (actionForm == null && engine.MultiUserLocked)
                     {
                     if (Globals.ParamsMap
                         .ContainsKey(StringPool.GetString(977405)))
@@ -837,14 +837,14 @@ namespace RennoRio.Forms.Billing
 
                 // Confirm needs a document type above 1. Auto-pay needs a new piece (Piece 0), an
                 // empty pooled footer field, a type below 4, and no ROG.
-                ConfirmButton.Enabled = formTypeCode > 1 && !engine.ROG;
+                ConfirmButton.Enabled = formTypeCode > 1 && !engine.IsBlocked;
 
                 autoPayButton.Enabled = engine.Piece == 0
                                         && engine.PIEDS[StringPool.GetString(121882)].ToString() == ""
                                         && formTypeCode < 4
-                                        && !engine.ROG;
+                                        && !engine.IsBlocked;
 
-                ConfirmAltButton.Enabled = !engine.ROG && (engine.Piece == 0 || formTypeCode > 1);
+                ConfirmAltButton.Enabled = !engine.IsBlocked && (engine.Piece == 0 || formTypeCode > 1);
 
                 if (engine.Piece != 0)
                     {
@@ -909,11 +909,11 @@ namespace RennoRio.Forms.Billing
                     linesEditor.HookGridEvents();
                     }
 
-                if (engine.Type5Parameter != null)
+                if (engine.Customizer != null)
                     {
-                    if (engine.Type5Parameter is IFormLoadCustomizer)
+                    if (engine.Customizer is IFormLoadCustomizer)
                         {
-                        IFormLoadCustomizer loader = (IFormLoadCustomizer)engine.Type5Parameter;
+                        IFormLoadCustomizer loader = (IFormLoadCustomizer)engine.Customizer;
 
                         // A type 5 parameter object may customize the form once everything is
                         // wired.
@@ -925,7 +925,7 @@ namespace RennoRio.Forms.Billing
                 // je rejoue l'evenement de
                 // chargement du document
                 //===========================
-                engine.ReCallLoadInputParameters();
+                engine.RaiseBillingFormLoaded();
 
                 //=================================
                 // on rend les control à l'action

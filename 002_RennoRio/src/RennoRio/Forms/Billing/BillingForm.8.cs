@@ -224,7 +224,7 @@ namespace RennoRio.Forms.Billing
         {
             // Read before TransformEqual so the decision below uses the state from before the
             // transform.
-            bool enableInEdition = engine.EnabledInEditionForReplaceCopy;
+            bool enableInEdition = engine.IsEditable;
 
             if (!engine.TransformEqual())
             {
@@ -533,7 +533,7 @@ namespace RennoRio.Forms.Billing
                 linesEditor.Grid.EndEditForFlush(annuler);
             }
 
-            engine.Print_PrintPreview(printMode, true, false);
+            engine.PrintPrev(printMode, true, false);
         }
 
         protected override void Dispose(bool disposing)

@@ -35,6 +35,24 @@ namespace RennoRio.Forms.Booking
         private ElementStyle NormalStyle;
         #endregion
 
+        /// <summary>
+        /// ds: table 0 the detail rows, table 1 the header values, table 2 the journal label (see
+        /// the Load handler); debitCredit tells on which side the entry is.
+        /// </summary>
+        public BookingDetailsVatForm(int ex, string journal, long piece, DataSet ds, string debitCredit)
+            : base("BookingDetailsVat")
+        {
+            _ExerciseNumber = ex;
+            _Journal = journal;
+            _Piece = piece;
+            _Dataset = ds;
+            _DebitCredit = debitCredit;
+            // Group rows: the journal colour, as a gradient when the 3D theme is on.
+            _ColorNode1 = Color.FromArgb(255, 226, 140);
+            _ColorNode2 = Globals.Theme3DEnabled ? _Divers.LightenColor(_ColorNode1, 0.33) : _ColorNode1;
+            InitializeComponent();
+        }
+
         #region Evenements
         /// <summary>
         /// Needs the constructor to have set _Dataset with table 0 for the detail rows, table 1

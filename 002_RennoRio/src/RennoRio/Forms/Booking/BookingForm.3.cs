@@ -144,8 +144,8 @@ namespace RennoRio.Forms.Booking
 					// once the close has finished.
 					if(saveOnClose && !bookingEngine.IsStandalone )
 						if(Convert.ToBoolean(bookingEngine.SEQUENC[StringPool.GetString(70114)]))
-							if(Globals.EngineCptaInstance.DataBricksList.ContainsKey(bookingEngine.Journal))
-								new TimerOneShot(new EventHandler(OnDeferredActionTimer),Globals.EngineCptaInstance.DataBricksList[bookingEngine.Journal]);
+							if(Globals.EngineCptaInstance.entriesByKey.ContainsKey(bookingEngine.Journal))
+								new TimerOneShot(new EventHandler(OnDeferredActionTimer),Globals.EngineCptaInstance.entriesByKey[bookingEngine.Journal]);
 
 					if(bookingEngine.CustomizerObject!=null)
 						if(bookingEngine.CustomizerObject is IFormClosedCustomizer)

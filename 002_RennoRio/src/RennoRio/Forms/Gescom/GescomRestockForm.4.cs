@@ -156,9 +156,9 @@ namespace RennoRio.Forms.Gescom
             // The current cell is cleared before the rows are removed, so the grid is not left
             // pointing at a deleted row.
             itemsGrid.CurrentCell = null;
-            Dt.Rows.Clear();
-            // ImportRow copies each row's values and row state into Dt's existing schema.
-            foreach (DataRow dr in ds.Tables[0].Rows) Dt.ImportRow(dr);
+            RestockTable.Rows.Clear();
+            // ImportRow copies each row's values and row state into RestockTable's existing schema.
+            foreach (DataRow dr in ds.Tables[0].Rows) RestockTable.ImportRow(dr);
 
             // Only the first header row is merged. Both the form and the file are expected to have
             // one.

@@ -188,7 +188,7 @@ namespace RennoRio.Forms.Param
         }
         // The load customizer runs last so it sees fully bound controls.
         if (this.customizer is RennoRio.ICustomizers.IFormLoadCustomizer)
-          ((RennoRio.ICustomizers.IFormLoadCustomizer) this.customizer).FormLoadCustomize((IExternalForm) this);
+          ((RennoRio.ICustomizers.IFormLoadCustomizer) this.customizer).FormLoadCustomize(this);
       }
     }
 

@@ -286,11 +286,11 @@ namespace RennoRio.Forms.Param
                             {
                                 return; 
                             }
-                            dbNameBox.Text = boi.result.name;
+                            dbNameBox.Text = boi.result.Code;
                             // Procedures are always addressed with the "exe_" prefix, while the
                             // box shows the name without it; the template is passed as initial
-                            // content only when the form asks to keep it.
-                            ipes.PassDbContent("Reps", "exe_" + boi.result.name, boi.result.preserve ? ReadEmbeddedTemplate() : "");
+                            // content only for a new entry.
+                            ipes.PassDbContent("Reps", "exe_" + boi.result.Code, boi.result.IsNew ? ReadEmbeddedTemplate() : "");
                         }
                     }
                 }

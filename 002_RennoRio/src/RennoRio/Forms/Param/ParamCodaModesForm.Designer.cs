@@ -61,9 +61,9 @@ namespace RennoRio.Forms.Param{
       buttonClose.Size=new Size(120,48);
       buttonClose.SubItemsExpandWidth=16;
       buttonClose.TabIndex=4;
-      buttonClose.Text=Globals.Langue.MC0147;
-      buttonClose.TextE=Globals.Langue.MC0147E;
-      buttonClose.TextN=Globals.Langue.MC0147N;
+      buttonClose.Text=Interfaces.Langue.MC0147;
+      buttonClose.TextE=Interfaces.Langue.MC0147E;
+      buttonClose.TextN=Interfaces.Langue.MC0147N;
       buttonClose.Click+=new EventHandler(ButtonClose_Click);
       buttonCancel.AccessibleRole=AccessibleRole.PushButton;
       buttonCancel.DialogResult=DialogResult.Cancel;
@@ -74,9 +74,9 @@ namespace RennoRio.Forms.Param{
       buttonCancel.Size=new Size(120,48);
       buttonCancel.SubItemsExpandWidth=16;
       buttonCancel.TabIndex=3;
-      buttonCancel.Text=Globals.Langue.MC0102;
-      buttonCancel.TextE=Globals.Langue.MC0102E;
-      buttonCancel.TextN=Globals.Langue.MC0102N;
+      buttonCancel.Text=Interfaces.Langue.MC0102;
+      buttonCancel.TextE=Interfaces.Langue.MC0102E;
+      buttonCancel.TextN=Interfaces.Langue.MC0102N;
       buttonCancel.Click+=new EventHandler(ButtonCancel_Click);
       buttonOk.AccessibleRole=AccessibleRole.PushButton;
       buttonOk.Font=new Font("Arial",8.25F,FontStyle.Regular,GraphicsUnit.Point,((byte)(0)));
@@ -86,9 +86,9 @@ namespace RennoRio.Forms.Param{
       buttonOk.Size=new Size(120,48);
       buttonOk.SubItemsExpandWidth=16;
       buttonOk.TabIndex=1;
-      buttonOk.Text=Globals.Langue.BT_REINI_TABLEAU;
-      buttonOk.TextE=Globals.Langue.BT_REINI_TABLEAUE;
-      buttonOk.TextN=Globals.Langue.BT_REINI_TABLEAUN;
+      buttonOk.Text=Interfaces.Langue.BT_REINI_TABLEAU;
+      buttonOk.TextE=Interfaces.Langue.BT_REINI_TABLEAUE;
+      buttonOk.TextN=Interfaces.Langue.BT_REINI_TABLEAUN;
       buttonOk.Click+=new EventHandler(buttonReinit_Click);
       listview.AllowDrop=true;
       listview.AllowReorder=true;
@@ -104,7 +104,7 @@ namespace RennoRio.Forms.Param{
       listview.TabIndex=0;
       listview.UseCompatibleStateImageBehavior=false;
       listview.View=View.Details;
-      columnHeaderLibelle.Text=Globals.Langue.CodaMod;
+      columnHeaderLibelle.Text=Interfaces.Langue.CodaMod;
       columnHeaderLibelle.Width=387;
       panelBouttons.Controls.Add(pictureBoxApi);
       panelBouttons.Controls.Add(this.buttonReinit);
@@ -123,7 +123,7 @@ namespace RennoRio.Forms.Param{
       this.buttonReinit.Name="buttonReinit";
       this.buttonReinit.Size=new Size(77,24);
       this.buttonReinit.TabIndex=11;
-      this.buttonReinit.Text=Globals.Langue.BT_REINI_TABLEAU;
+      this.buttonReinit.Text=Interfaces.Langue.BT_REINI_TABLEAU;
       this.buttonReinit.Click+=new EventHandler(buttonReinit_Click);
       this.ButtonCancel.AccessibleRole=AccessibleRole.PushButton;
       this.ButtonCancel.Anchor=AnchorStyles.Top;
@@ -133,7 +133,7 @@ namespace RennoRio.Forms.Param{
       this.ButtonCancel.Name="ButtonCancel";
       this.ButtonCancel.Size=new Size(77,24);
       this.ButtonCancel.TabIndex=10;
-      this.ButtonCancel.Text=Globals.Langue.MC0102;
+      this.ButtonCancel.Text=Interfaces.Langue.MC0102;
       this.ButtonOk.AccessibleRole=AccessibleRole.PushButton;
       this.ButtonOk.Anchor=AnchorStyles.Top;
       this.ButtonOk.ColorTable=DevComponents.DotNetBar.eButtonColor.BlueWithBackground;
@@ -142,7 +142,7 @@ namespace RennoRio.Forms.Param{
       this.ButtonOk.Name="ButtonOk";
       this.ButtonOk.Size=new Size(77,24);
       this.ButtonOk.TabIndex=9;
-      this.ButtonOk.Text=Globals.Langue.MC0007;
+      this.ButtonOk.Text=Interfaces.Langue.MC0007;
       pictureBoxApi.BackColor=Color.Transparent;
       pictureBoxApi.Image=Resources2.info16;
       pictureBoxApi.Location=new Point(12,14);
@@ -167,7 +167,7 @@ namespace RennoRio.Forms.Param{
       this.Controls.Add(panelBottom);
       this.Icon=(System.Drawing.Icon)(resources.GetObject("$this.Icon"));
       this.Name="ParamCodaModesForm";
-      this.Text=Globals.Langue.MC0189;
+      this.Text=Interfaces.Langue.MC0189;
       this.FormClosing+=new System.Windows.Forms.FormClosingEventHandler(this.ParamBanqueForm_FormClosing);
       this.FormClosed+=new System.Windows.Forms.FormClosedEventHandler(this.ParamBanqueForm_FormClosed);
       this.Load+=new EventHandler(this.ParamBanqueForm_Load);

@@ -15,7 +15,7 @@ namespace RennoRio.Forms.Param{
        	MinimumSize=new Size(433,410);
         TouchControls.Add(panelBouttons);
       }
-      Text=_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0189E,Globals.Langue.MC0189N,Globals.Langue.MC0189);
+      Text=_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0189E,Interfaces.Langue.MC0189N,Interfaces.Langue.MC0189);
       // Kept as loaded so the current list can be compared with it to detect unsaved changes.
       CodaModesBase=CodaModesString(inBankLink);// initialisé au valeurs de la base
       // A null value means the database could not be read, so the form is left inert.
@@ -42,12 +42,12 @@ namespace RennoRio.Forms.Param{
         panelBouttons.BackColor=BackColor;
         panelBouttons.Visible=true;
         ButtonCancel.Text=MercatorApi.Api.Iif_langue(Globals.Langue,1);
-        buttonReinit.Text=_Divers.Iif_langue(Globals.Langue,Globals.Langue.BT_REINI_TABLEAUE,Globals.Langue.BT_REINI_TABLEAUN,Globals.Langue.BT_REINI_TABLEAU);
+        buttonReinit.Text=_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.BT_REINI_TABLEAUE,Interfaces.Langue.BT_REINI_TABLEAUN,Interfaces.Langue.BT_REINI_TABLEAU);
         AcceptButton=ButtonOk;
         CancelButton=ButtonCancel;
-        new ToolTip().SetToolTip(pictureBoxApi,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0664E,Globals.Langue.MC0664N,Globals.Langue.MC0664));
+        new ToolTip().SetToolTip(pictureBoxApi,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0664E,Interfaces.Langue.MC0664N,Interfaces.Langue.MC0664));
         return;}
-      new ToolTip().SetToolTip(pictureBoxBankLink,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0664E,Globals.Langue.MC0664N,Globals.Langue.MC0664));}
+      new ToolTip().SetToolTip(pictureBoxBankLink,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0664E,Interfaces.Langue.MC0664N,Interfaces.Langue.MC0664));}
     bool inBankLink_;
     bool ok;
 		string CodaModesBase="";
@@ -195,29 +195,29 @@ namespace RennoRio.Forms.Param{
 			var sig_fou=RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU);
 			var sig_gen=RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.GEN);
       int index_def=1;
-			AddCodaModeRows(table,ref index_def,"39001001030",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0380E,Globals.Langue.MC0380N,Globals.Langue.MC0380));
-			AddCodaModeRows(table,ref index_def,"39001001040",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0381E,Globals.Langue.MC0381N,Globals.Langue.MC0381));
-			AddCodaModeRows(table,ref index_def,"39001001050",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0382E,Globals.Langue.MC0382N,Globals.Langue.MC0382));
-			AddCodaModeRows(table,ref index_def,"39001001060",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0383E,Globals.Langue.MC0383N,Globals.Langue.MC0383));
-			AddCodaModeRows(table,ref index_def,"39001001080",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0384E,Globals.Langue.MC0384N,Globals.Langue.MC0384));
-			AddCodaModeRows(table,ref index_def,"39001001150",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0001E,Globals.Langue.MC0001N,Globals.Langue.MC0001));
+			AddCodaModeRows(table,ref index_def,"39001001030",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0380E,Interfaces.Langue.MC0380N,Interfaces.Langue.MC0380));
+			AddCodaModeRows(table,ref index_def,"39001001040",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0381E,Interfaces.Langue.MC0381N,Interfaces.Langue.MC0381));
+			AddCodaModeRows(table,ref index_def,"39001001050",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0382E,Interfaces.Langue.MC0382N,Interfaces.Langue.MC0382));
+			AddCodaModeRows(table,ref index_def,"39001001060",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0383E,Interfaces.Langue.MC0383N,Interfaces.Langue.MC0383));
+			AddCodaModeRows(table,ref index_def,"39001001080",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0384E,Interfaces.Langue.MC0384N,Interfaces.Langue.MC0384));
+			AddCodaModeRows(table,ref index_def,"39001001150",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0001E,Interfaces.Langue.MC0001N,Interfaces.Langue.MC0001));
 			var gen_field=sig_gen.FieldList.ContainsKey("CCOMPT")?sig_gen.FieldList["CCOMPT"]:null;
-      AddCodaModeRows(table,ref index_def,"CCOMPT",gen_field!=null&&gen_field.IsString,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0385E,Globals.Langue.MC0385N,Globals.Langue.MC0385));
-			AddCodaModeRows(table,ref index_def,"CCLIEN",sig_cli.FieldList.ContainsKey("CCLIEN")&&sig_cli.FieldList["CCLIEN"].IsString,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0386E,Globals.Langue.MC0386N,Globals.Langue.MC0386));
-			AddCodaModeRows(table,ref index_def,"CCOFOU",sig_fou.FieldList.ContainsKey("CCOFOU")&&sig_fou.FieldList["CCOFOU"].IsString,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0387E,Globals.Langue.MC0387N,Globals.Langue.MC0387));
-			AddCodaModeRows(table,ref index_def,"TIERS",sig_gen.FieldList.ContainsKey("TIERS")&&sig_gen.FieldList["TIERS"].IsNumeric,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0388E,Globals.Langue.MC0388N,Globals.Langue.MC0388));
-			AddCodaModeRows(table,ref index_def,"CREFCL",sig_cli.FieldList.ContainsKey("CREFCL")&&sig_cli.FieldList["CREFCL"].IsNumeric,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0389E,Globals.Langue.MC0389N,Globals.Langue.MC0389));
-			AddCodaModeRows(table,ref index_def,"CREFFO",sig_fou.FieldList.ContainsKey("CREFFO")&&sig_fou.FieldList["CREFFO"].IsNumeric,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0390E,Globals.Langue.MC0390N,Globals.Langue.MC0390));
-			AddCodaModeRows(table,ref index_def,"PIECE",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0391E,Globals.Langue.MC0391N,Globals.Langue.MC0391));
-			AddCodaModeRows(table,ref index_def,"TOPWQBIC",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0392E,Globals.Langue.MC0392N,Globals.Langue.MC0392));
-			AddCodaModeRows(table,ref index_def,"TOPWQBODET",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0393E,Globals.Langue.MC0393N,Globals.Langue.MC0393));
-			AddCodaModeRows(table,ref index_def,"TOPWQBCBIN",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0394E,Globals.Langue.MC0394N,Globals.Langue.MC0394));
-			AddCodaModeRows(table,ref index_def,"TOPWQBCBOUT",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0395E,Globals.Langue.MC0395N,Globals.Langue.MC0395));
-			AddCodaModeRows(table,ref index_def,"CPLIB",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0396E,Globals.Langue.MC0396N,Globals.Langue.MC0396));
-			AddCodaModeRows(table,ref index_def,"qwb",sig_gen.FieldList.ContainsKey("qwb")&&sig_gen.FieldList["qwb"].IsString,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0351E,Globals.Langue.MC0351N,Globals.Langue.MC0351));
-			AddCodaModeRows(table,ref index_def,"CLIEN",sig_cli.FieldList.ContainsKey("CLIEN")&& sig_cli.FieldList["CLIEN"].IsString,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0397E,Globals.Langue.MC0397N,Globals.Langue.MC0397));
-			AddCodaModeRows(table,ref index_def,"CFOU",sig_fou.FieldList.ContainsKey("CFOU")&& sig_fou.FieldList["CFOU"].IsString,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0398E,Globals.Langue.MC0398N,Globals.Langue.MC0398));
-			AddCodaModeRows(table,ref index_def,"CCOMEN",true,_Divers.Iif_langue(Globals.Langue,Globals.Langue.MC0399E,Globals.Langue.MC0399N,Globals.Langue.MC0399));
+      AddCodaModeRows(table,ref index_def,"CCOMPT",gen_field!=null&&gen_field.IsString,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0385E,Interfaces.Langue.MC0385N,Interfaces.Langue.MC0385));
+			AddCodaModeRows(table,ref index_def,"CCLIEN",sig_cli.FieldList.ContainsKey("CCLIEN")&&sig_cli.FieldList["CCLIEN"].IsString,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0386E,Interfaces.Langue.MC0386N,Interfaces.Langue.MC0386));
+			AddCodaModeRows(table,ref index_def,"CCOFOU",sig_fou.FieldList.ContainsKey("CCOFOU")&&sig_fou.FieldList["CCOFOU"].IsString,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0387E,Interfaces.Langue.MC0387N,Interfaces.Langue.MC0387));
+			AddCodaModeRows(table,ref index_def,"TIERS",sig_gen.FieldList.ContainsKey("TIERS")&&sig_gen.FieldList["TIERS"].IsNumeric,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0388E,Interfaces.Langue.MC0388N,Interfaces.Langue.MC0388));
+			AddCodaModeRows(table,ref index_def,"CREFCL",sig_cli.FieldList.ContainsKey("CREFCL")&&sig_cli.FieldList["CREFCL"].IsNumeric,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0389E,Interfaces.Langue.MC0389N,Interfaces.Langue.MC0389));
+			AddCodaModeRows(table,ref index_def,"CREFFO",sig_fou.FieldList.ContainsKey("CREFFO")&&sig_fou.FieldList["CREFFO"].IsNumeric,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0390E,Interfaces.Langue.MC0390N,Interfaces.Langue.MC0390));
+			AddCodaModeRows(table,ref index_def,"PIECE",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0391E,Interfaces.Langue.MC0391N,Interfaces.Langue.MC0391));
+			AddCodaModeRows(table,ref index_def,"TOPWQBIC",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0392E,Interfaces.Langue.MC0392N,Interfaces.Langue.MC0392));
+			AddCodaModeRows(table,ref index_def,"TOPWQBODET",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0393E,Interfaces.Langue.MC0393N,Interfaces.Langue.MC0393));
+			AddCodaModeRows(table,ref index_def,"TOPWQBCBIN",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0394E,Interfaces.Langue.MC0394N,Interfaces.Langue.MC0394));
+			AddCodaModeRows(table,ref index_def,"TOPWQBCBOUT",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0395E,Interfaces.Langue.MC0395N,Interfaces.Langue.MC0395));
+			AddCodaModeRows(table,ref index_def,"CPLIB",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0396E,Interfaces.Langue.MC0396N,Interfaces.Langue.MC0396));
+			AddCodaModeRows(table,ref index_def,"qwb",sig_gen.FieldList.ContainsKey("qwb")&&sig_gen.FieldList["qwb"].IsString,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0351E,Interfaces.Langue.MC0351N,Interfaces.Langue.MC0351));
+			AddCodaModeRows(table,ref index_def,"CLIEN",sig_cli.FieldList.ContainsKey("CLIEN")&& sig_cli.FieldList["CLIEN"].IsString,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0397E,Interfaces.Langue.MC0397N,Interfaces.Langue.MC0397));
+			AddCodaModeRows(table,ref index_def,"CFOU",sig_fou.FieldList.ContainsKey("CFOU")&& sig_fou.FieldList["CFOU"].IsString,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0398E,Interfaces.Langue.MC0398N,Interfaces.Langue.MC0398));
+			AddCodaModeRows(table,ref index_def,"CCOMEN",true,_Divers.Iif_langue(Globals.Langue,Interfaces.Langue.MC0399E,Interfaces.Langue.MC0399N,Interfaces.Langue.MC0399));
       return table;}
     void Interfaces.IExternalForm.Close(){
       Close();}

@@ -484,10 +484,10 @@ namespace RennoRio.Forms.Param
                             // user's own edits.
                             bool ismodified = cf.SigData.IsModified(cf); //ce form doit il être sauvegardé a la fin du traitement ?
 
-                            // Only stock forms in add mode with the filter button hidden have
+                            // Only stock forms in normal mode with the filter button hidden have
                             // their category combos reloaded.
                             if (cf.Sig.Module == RennoRio.Sig._SigEnum.STOCK)
-                                if (cf.Mode == RennoRio.Sig._ModeDataSetEnum.ADD && cf.FilterButton.Visible == false)
+                                if (cf.Mode == RennoRio.Forms.Sig.SigClasses.SigFormMode.Normal && cf.FilterButton.Visible == false)
                                 {
                                     // Category sources run from DEEE_CATEGID1 to DEEE_CATEGID9.
                                     for (int i = 1; i <= 9; i++)

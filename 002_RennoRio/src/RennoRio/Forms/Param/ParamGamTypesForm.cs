@@ -313,7 +313,7 @@ namespace RennoRio.Forms.Param
 						// already had pending are kept.
 						bool bIsModified = oSigForm.SigData.IsModified(oSigForm);
 						if (oSigForm.Sig.Module == RennoRio.Sig._SigEnum.STOCK)
-							if (oSigForm.Mode == SigForm.ModesForm.Tableau)
+							if (oSigForm.Mode == RennoRio.Forms.Sig.SigClasses.SigFormMode.Normal)
 								if (!oSigForm.FilterButton.Visible)
 									for (int cpt = 1; cpt <= 9; cpt++)
 									{

@@ -100,7 +100,7 @@ namespace RennoRio.Forms.Param
           if (Globals.IsMajuroFlag && (object)tagnode == (object)changeState)
           {
             // Mise à jour opérateurs et mots de passe
-            if (changeState.Valid)
+            if (changeState.Modified)
             {
               StringBuilder sqlString = new StringBuilder();
 
@@ -109,7 +109,7 @@ namespace RennoRio.Forms.Param
               sqlString.AppendLine("BEGIN TRANSACTION");
 
               int ix = 0;
-              foreach (DataRow oDataRow in changeState._GtShema.Rows)
+              foreach (DataRow oDataRow in changeState.Paths.Rows)
               {
                 string rOp = oDataRow["OFS1"].ToString().Trim();
                 string rPw = oDataRow["OFS3"].ToString().Trim();
@@ -540,9 +540,9 @@ namespace RennoRio.Forms.Param
 
       // The credentials table is handed to the command engine as cursor gtemp before
       // sqlExecMkeyUpd runs against the root node.
-      if (changeState != null && changeState.Valid && Globals.TunnelInstance != null)
+      if (changeState != null && changeState.Modified && Globals.TunnelInstance != null)
       {
-        if (Globals.TunnelInstance.DataTableToNewCursor(changeState._GtShema, "gtemp"))
+        if (Globals.TunnelInstance.DataTableToNewCursor(changeState.Paths, "gtemp"))
         {
           var cmd = string.Format(@"sqlExecMkeyUpd {0};", rootNode.Description);
           Globals.TunnelInstance.DoCmd(cmd, true);

@@ -286,7 +286,7 @@ namespace RennoRio.Forms.Param {
                         if (node5.HostedControl is TextParamOptionsNode)
                         {
                             TextParamOptionsNode node6 = (TextParamOptionsNode)node5.HostedControl;
-                            if (node6.itemId == (StringPool.GetString(951572) + form.SelectedParamNumber.Value.ToString()))
+                            if (node6.itemId == (StringPool.GetString(951572) + form.numberInput.Value.ToString()))
                             {
                                 node4 = node5;
                             }
@@ -295,7 +295,7 @@ namespace RennoRio.Forms.Param {
                     // Removing a number that has no node logs nothing and changes nothing.
                     if (node4 != null)
                     {
-                        this.changeLog.AppendFormat(StringPool.GetString(1523308), ParamPosStem(), StringPool.GetString(951572) + form.SelectedParamNumber.Value.ToString());
+                        this.changeLog.AppendFormat(StringPool.GetString(1523308), ParamPosStem(), StringPool.GetString(951572) + form.numberInput.Value.ToString());
                         this.accountingNode.Nodes.Remove(node4);
                     }
                     return;
@@ -312,18 +312,18 @@ namespace RennoRio.Forms.Param {
                     if (node7.HostedControl is TextParamOptionsNode)
                     {
                         TextParamOptionsNode text3 = (TextParamOptionsNode)node7.HostedControl;
-                        if (text3.itemId == (StringPool.GetString(951572) + form.SelectedParamNumber.Value.ToString()))
+                        if (text3.itemId == (StringPool.GetString(951572) + form.numberInput.Value.ToString()))
                         {
-                            text3.textBox.Text = form.GetParamText();
+                            text3.textBox.Text = form.GetSelectedOptions();
                             flag = true;
                         }
                     }
                 }
                 if (!flag)
                 {
-                    this.changeLog.AppendFormat(StringPool.GetString(1523425), new object[] { StringPool.GetString(951572) + form.SelectedParamNumber.Value.ToString(), MercatorApi.Api.UnquoteSql(form.GetParamText()), ParamPosStem(), StringPool.GetString(1523691) + form.SelectedParamNumber.Value.ToString() });
+                    this.changeLog.AppendFormat(StringPool.GetString(1523425), new object[] { StringPool.GetString(951572) + form.numberInput.Value.ToString(), MercatorApi.Api.UnquoteSql(form.GetSelectedOptions()), ParamPosStem(), StringPool.GetString(1523691) + form.numberInput.Value.ToString() });
                     Node node8 = new Node();
-                    node8.HostedControl = new TextParamOptionsNode(node8, StringPool.GetString(951572) + form.SelectedParamNumber.Value.ToString(), StringPool.GetString(1523691) + form.SelectedParamNumber.Value.ToString(), "", form.GetParamText(), this.isEditable);
+                    node8.HostedControl = new TextParamOptionsNode(node8, StringPool.GetString(951572) + form.numberInput.Value.ToString(), StringPool.GetString(1523691) + form.numberInput.Value.ToString(), "", form.GetSelectedOptions(), this.isEditable);
                     this.accountingNode.Nodes.Add(node8);
                 }
             }

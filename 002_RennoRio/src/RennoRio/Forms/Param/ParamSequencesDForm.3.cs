@@ -236,8 +236,8 @@ namespace RennoRio.Forms.Param
                     {
                         IPromptEditorForm editor = _Divers.GetPromptEditorForm();
                         if (editor == null) return;
-                        altPathTextBox.Text = form.result.cb5c690cdbd17648d5edb45c15d5b939e;
-                        editor.PassDbContent("c10836c7638867bc0cd24af65f4e0119b", (CurrentId >= 7 ? "z9f10579c6ba0f0c94ed11190957625d" : "c28f10579c6ba0f0c94ed11190957625d") + form.result.cb5c690cdbd17648d5edb45c15d5b939e, form.result.c185856ebb11d31eead3eaaa1f400acb4 ? ReadTemplate() : "");
+                        altPathTextBox.Text = form.result.Code;
+                        editor.PassDbContent("c10836c7638867bc0cd24af65f4e0119b", (CurrentId >= 7 ? "z9f10579c6ba0f0c94ed11190957625d" : "c28f10579c6ba0f0c94ed11190957625d") + form.result.Code, form.result.IsNew ? ReadTemplate() : "");
                     }
                 }
             }

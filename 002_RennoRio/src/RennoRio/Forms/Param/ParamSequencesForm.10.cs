@@ -330,10 +330,10 @@ namespace RennoRio.Forms.Param
                         // The name is set only after an editor is available, so a failed editor
                         // leaves the box unchanged.
                         if (editor == null) { return; }
-                        attachmentNameTextBox.Text = x.result.Name;
+                        attachmentNameTextBox.Text = x.result.Code;
                         // Only a newly created entry is seeded with the template; an existing one
                         // is opened with empty initial content.
-                        editor.PassDbContent("X", prefix + x.result.Name, x.result.IsNew ? ReadEmbeddedTemplate() : "");
+                        editor.PassDbContent("X", prefix + x.result.Code, x.result.IsNew ? ReadEmbeddedTemplate() : "");
                     }
                 }
             }

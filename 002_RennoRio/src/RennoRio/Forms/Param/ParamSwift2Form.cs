@@ -371,7 +371,7 @@ namespace RennoRio.Forms.Param
             // 
             this.CloseWithSaveButton.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.CloseWithSaveButton.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.CloseWithSaveButton.Image = global::StringTable.Resources2.saveclose32;
+            this.CloseWithSaveButton.Image = global::Dialogs2.Resources2.saveclose32;
             this.CloseWithSaveButton.Location = new System.Drawing.Point(278, 5);
             this.CloseWithSaveButton.Name = "CloseWithSaveButton";
             this.CloseWithSaveButton.Size = new System.Drawing.Size(120, 48);
@@ -387,7 +387,7 @@ namespace RennoRio.Forms.Param
             this.CloseWithoutSaveButton.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.CloseWithoutSaveButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.CloseWithoutSaveButton.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.CloseWithoutSaveButton.Image = global::StringTable.Resources2.cancelclose32;
+            this.CloseWithoutSaveButton.Image = global::Dialogs2.Resources2.cancelclose32;
             this.CloseWithoutSaveButton.Location = new System.Drawing.Point(144, 5);
             this.CloseWithoutSaveButton.Name = "CloseWithoutSaveButton";
             this.CloseWithoutSaveButton.Size = new System.Drawing.Size(120, 48);
@@ -402,7 +402,7 @@ namespace RennoRio.Forms.Param
             // 
             this.export_button.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.export_button.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.export_button.Image = global::StringTable.Resources2.wrem32;
+            this.export_button.Image = global::Dialogs2.Resources2.wrem32;
             this.export_button.Location = new System.Drawing.Point(12, 5);
             this.export_button.Name = "export_button";
             this.export_button.Size = new System.Drawing.Size(120, 48);
@@ -418,8 +418,8 @@ namespace RennoRio.Forms.Param
             // Add1
             // 
             this.Add1.GlobalItem = false;
-            this.Add1.Image = global::StringTable.Resources2.wadd16;
-            this.Add1.Image32 = global::StringTable.Resources2.wadd32;
+            this.Add1.Image = global::Dialogs2.Resources2.wadd16;
+            this.Add1.Image32 = global::Dialogs2.Resources2.wadd32;
             this.Add1.Name = "Add1";
             this.Add1.Text = "<b><font color=\"#000080\">Ajouter code</font></b>";
             this.Add1.TextE = "<b><font color=\"#000080\">Actions</font></b>";
@@ -429,8 +429,8 @@ namespace RennoRio.Forms.Param
             // Del1
             // 
             this.Del1.GlobalItem = false;
-            this.Del1.Image = global::StringTable.Resources2.wrem16;
-            this.Del1.Image32 = global::StringTable.Resources2.wrem32;
+            this.Del1.Image = global::Dialogs2.Resources2.wrem16;
+            this.Del1.Image32 = global::Dialogs2.Resources2.wrem32;
             this.Del1.Name = "Del1";
             this.Del1.Text = "<b><font color=\"#000080\">Actions</font></b>";
             this.Del1.TextE = "<b><font color=\"#000080\">Delete code</font></b>";

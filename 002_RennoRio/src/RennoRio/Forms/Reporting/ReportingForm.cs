@@ -1168,7 +1168,7 @@ namespace RennoRio.Forms.Reporting
       // result in place.
       if (context.Result != null)
         {
-        CustomizerInfo info = new CustomizerInfo(forDesign ? CustomizerInfoEnum.Design : CustomizerInfoEnum.Print);
+        CustomizerInfo info = new CustomizerInfo(forDesign ? CustomizerInfoEnum.DesignLayout : CustomizerInfoEnum.RunReport);
         ReportingTools.FillDataset(context.Result, CurrentRow, customizer, info);
         string ident = CurrentRow[StringPool.GetString(4610)].ToString();
         if (DataSetCache.ContainsKey(ident))

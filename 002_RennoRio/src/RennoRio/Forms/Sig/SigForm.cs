@@ -40,7 +40,7 @@ namespace RennoRio.Forms.Sig
         internal bool IsLocked = false;
         internal bool ChangedByUser = false;
         internal Dialogs2.SigButtonsForm ExtraHelperInstance;
-        internal Dialogs2.SignatureToolbar ControlHelperInstance = Dialogs2.SignatureToolbar.Default;
+        internal Dialogs2.SignatureToolbar ControlHelperInstance = null;
         internal string ModuleLabelText = "";
         internal Form parentForm;
         internal retFreedelityCustomer CustomerRecord = new retFreedelityCustomer();

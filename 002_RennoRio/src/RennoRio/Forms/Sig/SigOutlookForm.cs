@@ -684,7 +684,7 @@ namespace RennoRio.Forms.Sig
             // 
             this.saveButton.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.saveButton.Font = new System.Drawing.Font("Courier New", 8.25F);
-            this.saveButton.Image = global::Resources2.saveclose32;
+            this.saveButton.Image = global::Dialogs2.Resources2.saveclose32;
             this.saveButton.Location = new System.Drawing.Point(427, 6);
             this.saveButton.Name = "saveButton";
             this.saveButton.Size = new System.Drawing.Size(120, 48);
@@ -699,7 +699,7 @@ namespace RennoRio.Forms.Sig
             // 
             this.quitButton.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.quitButton.Font = new System.Drawing.Font("Courier New", 8.25F);
-            this.quitButton.Image = global::Resources2.cancelclose32;
+            this.quitButton.Image = global::Dialogs2.Resources2.cancelclose32;
             this.quitButton.Location = new System.Drawing.Point(295, 6);
             this.quitButton.Name = "quitButton";
             this.quitButton.Size = new System.Drawing.Size(120, 48);
@@ -714,7 +714,7 @@ namespace RennoRio.Forms.Sig
             // 
             this.naviguer.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.naviguer.Font = new System.Drawing.Font("Courier New", 8.25F);
-            this.naviguer.Image = global::Resources2.go_top32;
+            this.naviguer.Image = global::Dialogs2.Resources2.go_top32;
             this.naviguer.Location = new System.Drawing.Point(163, 6);
             this.naviguer.Name = "naviguer";
             this.naviguer.Naviguer = true;
@@ -733,8 +733,8 @@ namespace RennoRio.Forms.Sig
             // firstItem
             // 
             this.firstItem.GlobalItem = false;
-            this.firstItem.Image = global::Resources2.go_top16;
-            this.firstItem.Image32 = global::Resources2.go_top32;
+            this.firstItem.Image = global::Dialogs2.Resources2.go_top16;
+            this.firstItem.Image32 = global::Dialogs2.Resources2.go_top32;
             this.firstItem.Name = "firstItem";
             this.firstItem.Text = "Nav";
             this.firstItem.TextE = "▲ Start";
@@ -744,8 +744,8 @@ namespace RennoRio.Forms.Sig
             // previousItem
             // 
             this.previousItem.GlobalItem = false;
-            this.previousItem.Image = global::Resources2.go_prev16;
-            this.previousItem.Image32 = global::Resources2.go_prev32;
+            this.previousItem.Image = global::Dialogs2.Resources2.go_prev16;
+            this.previousItem.Image32 = global::Dialogs2.Resources2.go_prev32;
             this.previousItem.Name = "previousItem";
             this.previousItem.Text = "Prev";
             this.previousItem.TextE = "▲ Prev";
@@ -755,8 +755,8 @@ namespace RennoRio.Forms.Sig
             // nextItem
             // 
             this.nextItem.GlobalItem = false;
-            this.nextItem.Image = global::Resources2.go_next16;
-            this.nextItem.Image32 = global::Resources2.go_next32;
+            this.nextItem.Image = global::Dialogs2.Resources2.go_next16;
+            this.nextItem.Image32 = global::Dialogs2.Resources2.go_next32;
             this.nextItem.Name = "nextItem";
             this.nextItem.Text = "Next";
             this.nextItem.TextE = "▼ Next";
@@ -766,8 +766,8 @@ namespace RennoRio.Forms.Sig
             // lastItem
             // 
             this.lastItem.GlobalItem = false;
-            this.lastItem.Image = global::Resources2.go_bottom16;
-            this.lastItem.Image32 = global::Resources2.go_bottom32;
+            this.lastItem.Image = global::Dialogs2.Resources2.go_bottom16;
+            this.lastItem.Image32 = global::Dialogs2.Resources2.go_bottom32;
             this.lastItem.Name = "lastItem";
             this.lastItem.Text = "End";
             this.lastItem.TextE = "▼ End";
@@ -778,7 +778,7 @@ namespace RennoRio.Forms.Sig
             // 
             this.processButton.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.processButton.Font = new System.Drawing.Font("Courier New", 8.25F);
-            this.processButton.Image = global::Resources2.calculatoraccept32;
+            this.processButton.Image = global::Dialogs2.Resources2.calculatoraccept32;
             this.processButton.Location = new System.Drawing.Point(34, 6);
             this.processButton.Name = "processButton";
             this.processButton.Size = new System.Drawing.Size(120, 48);
@@ -794,8 +794,8 @@ namespace RennoRio.Forms.Sig
             // compileItem
             // 
             this.compileItem.GlobalItem = false;
-            this.compileItem.Image = global::Resources2.calculatoraccept16;
-            this.compileItem.Image32 = global::Resources2.calculatoraccept32;
+            this.compileItem.Image = global::Dialogs2.Resources2.calculatoraccept16;
+            this.compileItem.Image32 = global::Dialogs2.Resources2.calculatoraccept32;
             this.compileItem.Name = "compileItem";
             this.compileItem.Text = "Traiter";
             this.compileItem.TextE = "Process signature";
@@ -805,8 +805,8 @@ namespace RennoRio.Forms.Sig
             // browseItem
             // 
             this.browseItem.GlobalItem = false;
-            this.browseItem.Image = global::Resources2.browser16;
-            this.browseItem.Image32 = global::Resources2.browser;
+            this.browseItem.Image = global::Dialogs2.Resources2.browser16;
+            this.browseItem.Image32 = global::Dialogs2.Resources2.browser;
             this.browseItem.Name = "browseItem";
             this.browseItem.Text = "Test";
             this.browseItem.TextE = "Test signature";

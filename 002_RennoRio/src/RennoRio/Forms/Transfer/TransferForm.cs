@@ -82,6 +82,27 @@ namespace RennoRio.Forms.Transfer
         {
         }
 
+        /// <summary>
+        /// With positionSetByCaller the saved position is not applied (the caller places the form,
+        /// as the previous/next navigation does).
+        /// </summary>
+        public TransferForm(int type, TransferFormMode mode, TransferEngine transferEngine, string uniqueIdForNextPrev, bool positionSetByCaller)
+            : base((positionSetByCaller ? " " : "") + "Transfer" + type.ToString())
+        {
+            _type = type;
+            formMode = mode;
+            _config = uniqueIdForNextPrev;
+            _transferEngine = transferEngine;
+            if (transferEngine != null)
+            {
+                transferEngine.Form = this;
+                sourceTable = transferEngine.PIEDS_D.Table;
+            }
+            componentContainer = new System.ComponentModel.Container();
+            InitializeComponent();
+            Load += new EventHandler(SetTransfer);
+        }
+
         #endregion
 
         #region Properties

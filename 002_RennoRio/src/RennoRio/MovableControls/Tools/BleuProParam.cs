@@ -279,7 +279,7 @@ namespace RennoRio.MovableControls.Tools
                 {
                     // Only the page of the selected tab is renumbered; other pages keep their tab
                     // order.
-                    MovableStatic.GenerateTabIndex(selectedTab.Page);
+                    MovableStatic.GenerateTabIndex((RennoRio.MovableControls.Interfaces.IContainerForMovableControls)selectedTab.Page);
                     // Marking the layout modified makes both save paths call SaveToCtl.
                     MovableStatic.Modif = true;
                 }
@@ -313,7 +313,7 @@ namespace RennoRio.MovableControls.Tools
             DevComponents.DotNetBar.TabItem selectedTab = MovableStatic.Form.TabStrip.SelectedTab;
             if (selectedTab != null)
             {
-                MovableStatic.XmlOpen(((RennoRio.MovableControls.Interfaces.IMovableTabItem) selectedTab).Page);
+                MovableStatic.XmlOpen((RennoRio.MovableControls.Interfaces.IContainerForMovableControls)((RennoRio.MovableControls.Interfaces.IMovableTabItem) selectedTab).Page);
             }
         }
 
@@ -326,7 +326,7 @@ namespace RennoRio.MovableControls.Tools
             DevComponents.DotNetBar.TabItem selectedTab = MovableStatic.Form.TabStrip.SelectedTab;
             if (selectedTab != null)
             {
-                MovableStatic.XmlSave(((RennoRio.MovableControls.Interfaces.IMovableTabItem) selectedTab).Page);
+                MovableStatic.XmlSave((RennoRio.MovableControls.Interfaces.IContainerForMovableControls)((RennoRio.MovableControls.Interfaces.IMovableTabItem) selectedTab).Page);
             }
         }
 

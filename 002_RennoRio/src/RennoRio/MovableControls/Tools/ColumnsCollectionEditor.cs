@@ -26,7 +26,7 @@ namespace RennoRio.MovableControls.Tools
 
         private CollectionEditor.CollectionForm collectionForm;
         private ComboBox comboBoxAdd;
-        private PropertyGrid propertyGrid;
+        private System.Windows.Forms.PropertyGrid propertyGrid;
         private ListBox listBox;
         private Button okButton;
 
@@ -52,7 +52,7 @@ namespace RennoRio.MovableControls.Tools
                     if (mainTableLayout.Controls.Count > 7)
                     {
                         listBox = mainTableLayout.Controls[4] as ListBox;
-                        propertyGrid = mainTableLayout.Controls[5] as PropertyGrid;
+                        propertyGrid = mainTableLayout.Controls[5] as System.Windows.Forms.PropertyGrid;
                         // Editing a property such as Source or Formula can create or remove a
                         // duplicate, so every change re-runs the check.
                         if (propertyGrid != null) propertyGrid.PropertyValueChanged += new PropertyValueChangedEventHandler(propertyGrid_PropertyValueChanged);

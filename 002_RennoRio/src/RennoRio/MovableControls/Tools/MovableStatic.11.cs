@@ -67,11 +67,11 @@ namespace RennoRio.MovableControls.Tools
             }
             else
             {
-                // Looks for the module name "Sig" followed by an enum member name. The NA member
-                // is skipped, so "SigNA" still maps to BillingForm.
+                // Looks for the module name "Sig" followed by an enum member name. The _none member
+                // is skipped, so "Sig_none" still maps to BillingForm.
                 foreach (_SigEnum sigEnum in Enum.GetValues(typeof(_SigEnum)))
                 {
-                    if (sigEnum != _SigEnum.NA && module == "Sig" + sigEnum.ToString())
+                    if (sigEnum != _SigEnum._none && module == "Sig" + sigEnum.ToString())
                     {
                         type = typeof(SigForm);
                         break;

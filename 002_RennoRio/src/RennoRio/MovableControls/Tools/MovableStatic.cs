@@ -138,11 +138,11 @@ namespace RennoRio.MovableControls.Tools {
                             // When records flow downwards, backward moving does not apply, so its
                             // property is hidden. Otherwise it is removed from the list so it
                             // shows again after an earlier hide.
-                            if (rktie.FlowDirection == EnumMnemonicRecordsFlowDirection.downwards) {
+                            if (rktie.FlowDirection == FlowDirection.TopDown) {
                                 if (!Api.StringArrayContains(PropertyGrid.IgnoredProperties, "BackwardMovingOnlyWithEscape"))
                                     PropertyGrid.IgnoredProperties = Api.StringArrayAdd(PropertyGrid.IgnoredProperties, "BackwardMovingOnlyWithEscape");
                             }
-                            else if (rktie.FlowDirection != EnumMnemonicRecordsFlowDirection.downwards) {
+                            else if (rktie.FlowDirection != FlowDirection.TopDown) {
                                 if (Api.StringArrayContains(PropertyGrid.IgnoredProperties, "BackwardMovingOnlyWithEscape"))
                                     PropertyGrid.IgnoredProperties = Api.StringArrayRemove(PropertyGrid.IgnoredProperties, "BackwardMovingOnlyWithEscape");
                             }

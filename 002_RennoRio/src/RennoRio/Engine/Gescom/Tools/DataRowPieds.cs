@@ -9,7 +9,7 @@ namespace RennoRio.Engine.Gescom.Tools
     /// tolerate a missing column. Every other property assumes its column exists and lets the
     /// DataRow indexer throw otherwise.
     /// </summary>
-    public class DataRowPieds : _BaseClasses.MercatorDataRow
+    public partial class DataRowPieds : _BaseClasses.MercatorDataRow
     {
         /// <summary>
         /// The row is kept by reference, not copied. Its table must carry the columns the

@@ -1240,7 +1240,7 @@ namespace RennoRio.Forms.Accounting.AccountingIsaGo
                         string pmtInfId = Api.StrExtract(contents, StringPool.GetString(1031789), StringPool.GetString(1031802));
                         if (pmtInfId == "")
                             continue;
-                        filesToUpload.Add(new XmlFileDescriptor(oneFile, pmtInfId, contents.Contains(StringPool.GetString(1031719)) ? XmlFileDescriptor.XmlFileFormat.mercator : XmlFileDescriptor.XmlFileFormat.isabel));
+                        filesToUpload.Add(new XmlFileDescriptor(oneFile, pmtInfId, contents.Contains(StringPool.GetString(1031719)) ? XmlFileDescriptor.XmlFileFormat.XMLCT : XmlFileDescriptor.XmlFileFormat.XMLDD));
                     }
                 }
             }

@@ -68,7 +68,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                 int type = Convert.ToInt32(mf.PeriodCombo.SelectedValue);
 
                 string msg;
-                RennoRio.Sig.SigBase S = RennoRio.Sig._SigsStatic.SigByModule(type == 0 ? RennoRio.Sig._SigEnum.Facture : RennoRio.Sig._SigEnum.Quittance);
+                RennoRio.Sig.SigBase S = RennoRio.Sig._SigsStatic.SigByModule(type == 0 ? RennoRio.Sig._SigEnum.GEN : RennoRio.Sig._SigEnum.ANA);
                 string filter = S.SelectFilter();
                 if (type == 0 && filter == "" && from == to) msg = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(490810), StringPool.GetString(490952), StringPool.GetString(491098));
                 else if (type > 0 && filter == "" && from == to) msg = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(491252), StringPool.GetString(491418), StringPool.GetString(491588));

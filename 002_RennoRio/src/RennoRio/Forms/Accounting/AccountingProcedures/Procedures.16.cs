@@ -79,14 +79,14 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 				try {
 					if(cnx.Connection==null) {
 						if(postIntoAccountingParams!=null) {
-							postIntoAccountingParams.Error="Error while opening transaction "+MercatorApi.Api.LastError;
+							postIntoAccountingParams._lastError="Error while opening transaction "+MercatorApi.Api.LastError;
 						}
 						return;
 					}
 					ds=MercatorApi.Api.Zselect(cnx,stSelArch2);
 					if(ds==null) {
 						if(postIntoAccountingParams!=null) {
-							postIntoAccountingParams.Error="Error while getting archive "+MercatorApi.Api.LastError;
+							postIntoAccountingParams._lastError="Error while getting archive "+MercatorApi.Api.LastError;
 						}
 						return;
 					}
@@ -120,7 +120,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 						 new MercatorApi.MercatorSqlParam("@pend",dateEnd));
 					if(dsCheck==null) {
 						if(postIntoAccountingParams!=null) {
-							postIntoAccountingParams.Error="Error while getting bounds of invoices/deliveries "+MercatorApi.Api.LastError;
+							postIntoAccountingParams._lastError="Error while getting bounds of invoices/deliveries "+MercatorApi.Api.LastError;
 						}
 						return;
 					}
@@ -132,7 +132,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 							Dialogs.Stop(string.Format(_Divers.Iif_langue(Globals.Langue,StringTable.StringPool.GetString(536872),StringTable.StringPool.GetString(536931),StringTable.StringPool.GetString(536980)),dateEnd.ToShortDateString()));
 						}
 						if(postIntoAccountingParams!=null) {
-							postIntoAccountingParams.Error=string.Format(_Divers.Iif_langue(Globals.Langue,StringTable.StringPool.GetString(536872),StringTable.StringPool.GetString(536931),StringTable.StringPool.GetString(536980)),dateEnd.ToShortDateString());
+							postIntoAccountingParams._lastError=string.Format(_Divers.Iif_langue(Globals.Langue,StringTable.StringPool.GetString(536872),StringTable.StringPool.GetString(536931),StringTable.StringPool.GetString(536980)),dateEnd.ToShortDateString());
 						}
 						return;
 					}
@@ -158,7 +158,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 					try {
 						if(!MercatorApi.Api.SqlExec(cmd)) {
 							if(postIntoAccountingParams!=null) {
-								postIntoAccountingParams.Error="Error while creating temporary table "+MercatorApi.Api.LastError;
+								postIntoAccountingParams._lastError="Error while creating temporary table "+MercatorApi.Api.LastError;
 							}
 							return;
 						}
@@ -191,7 +191,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 							if(!silent)
 								Dialogs.Stop("Error while performing bulk copy of data "+e.Message+(e.InnerException!=null ? " // "+e.InnerException.Message : ""));
 							if(postIntoAccountingParams!=null) {
-								postIntoAccountingParams.Error="Error while performing bulk copy of data "+e.Message+(e.InnerException!=null ? " // "+e.InnerException.Message : "");
+								postIntoAccountingParams._lastError="Error while performing bulk copy of data "+e.Message+(e.InnerException!=null ? " // "+e.InnerException.Message : "");
 							}
 							return;
 
@@ -200,7 +200,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 							if(!silent)
 								Dialogs.Stop("Error while performing bulk copy of data "+e.Message+(e.InnerException!=null ? " // "+e.InnerException.Message : ""));
 							if(postIntoAccountingParams!=null) {
-								postIntoAccountingParams.Error="Error while performing bulk copy of data "+e.Message+(e.InnerException!=null ? " // "+e.InnerException.Message : "");
+								postIntoAccountingParams._lastError="Error while performing bulk copy of data "+e.Message+(e.InnerException!=null ? " // "+e.InnerException.Message : "");
 							}
 							return;
 						}
@@ -237,10 +237,10 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 						// reported instead; longer buffers are shown to the user or passed back
 						// whole.
 						if(sbErrors.Length==1 && postIntoAccountingParams!=null) {
-							postIntoAccountingParams.Error="Error while performing accouting synchronization "+MercatorApi.Api.LastError;
+							postIntoAccountingParams._lastError="Error while performing accouting synchronization "+MercatorApi.Api.LastError;
 						} else if(sbErrors.Length>1) {
 							if(!silent) _Divers.OpenTextAsFile(sbErrors);
-							if(postIntoAccountingParams!=null) postIntoAccountingParams.Errors=sbErrors;
+							if(postIntoAccountingParams!=null) postIntoAccountingParams._sbLogErrorsPostSalesPurchases=sbErrors;
 						}
 						if(message.EndsWith(".")) {
 							message+=" "+_Divers.Iif_langue(Globals.Langue,"Number of "," Aantal ","  عدد ")+" "+result1.ToString()+" "+
@@ -249,10 +249,10 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 
 						if(!silent)
 							Dialogs.Stop(message);
-						if(postIntoAccountingParams!=null) postIntoAccountingParams.Success=message;
+						if(postIntoAccountingParams!=null) postIntoAccountingParams._resultPostSalesPurchases=message;
 
 						// A new buffer keeps payment errors apart from the invoice errors already
-						// handed to the caller in Errors.
+						// handed to the caller in LogErrorsPostSalesPurchases.
 						sbErrors=new StringBuilder();
 
 						bool displayPendings=db["DisplayWithPendings"]=="1";
@@ -294,10 +294,10 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 
 
 							if(sbErrors.Length==1 && postIntoAccountingParams!=null) 
-								postIntoAccountingParams.Error="Error while performing accounting synchronization "+MercatorApi.Api.LastError;
+								postIntoAccountingParams._lastError="Error while performing accounting synchronization "+MercatorApi.Api.LastError;
 							else if(sbErrors.Length>1) {
 								if(!silent) _Divers.OpenTextAsFile(sbErrors);
-								if(postIntoAccountingParams!=null) postIntoAccountingParams.ErrorsEncasements=sbErrors;
+								if(postIntoAccountingParams!=null) postIntoAccountingParams._sbLogErrorsPostPayments=sbErrors;
 							}
 
 							if(message.EndsWith(".")) {
@@ -307,7 +307,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 							if(!silent)
 								Dialogs.Stop(message);
 							if(postIntoAccountingParams!=null)
-								postIntoAccountingParams.SuccessEncasements=message;
+								postIntoAccountingParams._resultPostPayments=message;
 
 
 							// Cleanup runs only when payment posting had no errors.
@@ -324,7 +324,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 								new _BaseClasses.ExclusiveBackgroundWorker(paymentWorker,new DoWorkEventHandler(RunAccountingSummary));
 								if(paymentWorker.Failed) {
 									if(!silent) Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue,47));
-									if(postIntoAccountingParams!=null) postIntoAccountingParams.SuccessOfAccounting=MercatorApi.Api.Iif_langue(Globals.Langue,47);
+									if(postIntoAccountingParams!=null) postIntoAccountingParams._resultMatching=MercatorApi.Api.Iif_langue(Globals.Langue,47);
 
 									// After failed matching, pending bookings are posted only when
 									// CodeJournalDefautAchat is explicitly "1", and their warnings
@@ -335,7 +335,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 											PostPendingBookings(extraCondition,cnx,cmd,lstOutAccEntries,db,sbErrors2);
 											if(sbErrors2.Length>0) {
 												if(!silent) _Divers.OpenTextAsFile(sbErrors2);
-												if(postIntoAccountingParams!=null) postIntoAccountingParams.WarningsOfAccounting=sbErrors2;
+												if(postIntoAccountingParams!=null) postIntoAccountingParams._sbLogErrorsVatCash=sbErrors2;
 											}
 										}
 								}

@@ -525,7 +525,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                                         if (System.Convert.ToBoolean(row[StringPool.GetString(151914)]))
                                         {
                                             pl = eng.AppendLine();
-                                            if (!eng.InsertAccount(sig, eng.Accounting.ParamsMap[StringPool.GetString(274796)], eng.LIGNES_C.Rows[pl]))
+                                            if (!eng.InsertAccount(sig, eng.Accounting.externalLabels[StringPool.GetString(274796)], eng.LIGNES_C.Rows[pl]))
                                             {
                                                 errorsList.AppendFormat(StringPool.GetString(548485), new object[] { row[StringPool.GetString(23601)], row[StringPool.GetString(26560)], eng.errorMessage, pl + 1 });
                                                 continue;

@@ -642,7 +642,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                                         if (Convert.ToBoolean(drw[StringTable.StringPool.GetString(151914)]))
                                         {
                                             nLine = Booking.AppendLine();
-                                            if (!Booking.InsertAccount(cSig, Booking.Accounting.ParamsMap[StringTable.StringPool.GetString(274817)]
+                                            if (!Booking.InsertAccount(cSig, Booking.Accounting.externalLabels[StringTable.StringPool.GetString(274817)]
                                                 , Booking.LIGNES_C.Rows[nLine]))
                                             {
                                                 strMessage.AppendFormat(StringTable.StringPool.GetString(548485), drw[StringTable.StringPool.GetString(23601)], drw[StringTable.StringPool.GetString(26560)],

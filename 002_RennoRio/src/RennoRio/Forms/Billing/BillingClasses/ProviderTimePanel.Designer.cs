@@ -65,10 +65,10 @@ namespace RennoRio.Forms.Billing.BillingClasses
             this.cancelButton.ColorTable = global::DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
             this.cancelButton.DialogResult = global::System.Windows.Forms.DialogResult.Cancel;
             this.cancelButton.Location = new global::System.Drawing.Point(112, 279);
-            this.cancelButton.Name = global::StringTable.StringPool.GetString(843260);
+            this.cancelButton.Name = global::Dialogs2.StringPool.GetString(843260);
             this.cancelButton.Size = new global::System.Drawing.Size(77, 24);
             this.cancelButton.TabIndex = 12;
-            this.cancelButton.Text = global::StringTable.StringPool.GetString(8831);
+            this.cancelButton.Text = global::Dialogs2.StringPool.GetString(8831);
             // 
             // okButton
             // 
@@ -76,18 +76,18 @@ namespace RennoRio.Forms.Billing.BillingClasses
             this.okButton.Anchor = global::System.Windows.Forms.AnchorStyles.Bottom;
             this.okButton.ColorTable = global::DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
             this.okButton.Location = new global::System.Drawing.Point(29, 279);
-            this.okButton.Name = global::StringTable.StringPool.GetString(843285);
+            this.okButton.Name = global::Dialogs2.StringPool.GetString(843285);
             this.okButton.Size = new global::System.Drawing.Size(77, 24);
             this.okButton.TabIndex = 11;
-            this.okButton.Text = global::StringTable.StringPool.GetString(8863);
+            this.okButton.Text = global::Dialogs2.StringPool.GetString(8863);
             this.okButton.Click += new global::System.EventHandler(this.ButtonOK_Click);
             // 
             // textBoxXWorked
             // 
-            this.textBoxXWorked.Border.Class = global::StringTable.StringPool.GetString(9106);
+            this.textBoxXWorked.Border.Class = global::Dialogs2.StringPool.GetString(9106);
             this.textBoxXWorked.Border.CornerType = global::DevComponents.DotNetBar.eCornerType.Square;
             this.textBoxXWorked.Location = new global::System.Drawing.Point(98, 241);
-            this.textBoxXWorked.Name = global::StringTable.StringPool.GetString(843460);
+            this.textBoxXWorked.Name = global::Dialogs2.StringPool.GetString(843460);
             this.textBoxXWorked.ReadOnly = true;
             this.textBoxXWorked.Size = new global::System.Drawing.Size(89, 20);
             this.textBoxXWorked.TabIndex = 10;
@@ -95,13 +95,13 @@ namespace RennoRio.Forms.Billing.BillingClasses
             // 
             // hourMinInterruptionBox
             // 
-            this.hourMinInterruptionBox.BackgroundStyle.Class = global::StringTable.StringPool.GetString(9106);
+            this.hourMinInterruptionBox.BackgroundStyle.Class = global::Dialogs2.StringPool.GetString(9106);
             this.hourMinInterruptionBox.BackgroundStyle.CornerType = global::DevComponents.DotNetBar.eCornerType.Square;
             this.hourMinInterruptionBox.CutCopyMaskFormat = global::System.Windows.Forms.MaskFormat.IncludeLiterals;
             this.hourMinInterruptionBox.InsertKeyMode = global::System.Windows.Forms.InsertKeyMode.Default;
             this.hourMinInterruptionBox.Location = new global::System.Drawing.Point(98, 197);
             this.hourMinInterruptionBox.Mask = "00:00";
-            this.hourMinInterruptionBox.Name = global::StringTable.StringPool.GetString(843481);
+            this.hourMinInterruptionBox.Name = global::Dialogs2.StringPool.GetString(843481);
             this.hourMinInterruptionBox.Size = new global::System.Drawing.Size(41, 20);
             this.hourMinInterruptionBox.Style = global::DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.hourMinInterruptionBox.TabIndex = 8;
@@ -112,13 +112,13 @@ namespace RennoRio.Forms.Billing.BillingClasses
             // 
             // hourMinEndBox
             // 
-            this.hourMinEndBox.BackgroundStyle.Class = global::StringTable.StringPool.GetString(9106);
+            this.hourMinEndBox.BackgroundStyle.Class = global::Dialogs2.StringPool.GetString(9106);
             this.hourMinEndBox.BackgroundStyle.CornerType = global::DevComponents.DotNetBar.eCornerType.Square;
             this.hourMinEndBox.CutCopyMaskFormat = global::System.Windows.Forms.MaskFormat.IncludeLiterals;
             this.hourMinEndBox.InsertKeyMode = global::System.Windows.Forms.InsertKeyMode.Default;
             this.hourMinEndBox.Location = new global::System.Drawing.Point(98, 171);
             this.hourMinEndBox.Mask = "00:00";
-            this.hourMinEndBox.Name = global::StringTable.StringPool.GetString(843520);
+            this.hourMinEndBox.Name = global::Dialogs2.StringPool.GetString(843520);
             this.hourMinEndBox.Size = new global::System.Drawing.Size(41, 20);
             this.hourMinEndBox.Style = global::DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.hourMinEndBox.TabIndex = 6;
@@ -129,13 +129,13 @@ namespace RennoRio.Forms.Billing.BillingClasses
             // 
             // hourMinBeginBox
             // 
-            this.hourMinBeginBox.BackgroundStyle.Class = global::StringTable.StringPool.GetString(9106);
+            this.hourMinBeginBox.BackgroundStyle.Class = global::Dialogs2.StringPool.GetString(9106);
             this.hourMinBeginBox.BackgroundStyle.CornerType = global::DevComponents.DotNetBar.eCornerType.Square;
             this.hourMinBeginBox.CutCopyMaskFormat = global::System.Windows.Forms.MaskFormat.IncludeLiterals;
             this.hourMinBeginBox.InsertKeyMode = global::System.Windows.Forms.InsertKeyMode.Default;
             this.hourMinBeginBox.Location = new global::System.Drawing.Point(98, 145);
             this.hourMinBeginBox.Mask = "00:00";
-            this.hourMinBeginBox.Name = global::StringTable.StringPool.GetString(843541);
+            this.hourMinBeginBox.Name = global::Dialogs2.StringPool.GetString(843541);
             this.hourMinBeginBox.Size = new global::System.Drawing.Size(41, 20);
             this.hourMinBeginBox.Style = global::DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.hourMinBeginBox.TabIndex = 4;
@@ -147,7 +147,7 @@ namespace RennoRio.Forms.Billing.BillingClasses
             // dateTimeBox
             // 
             this.dateTimeBox.AutoAdvance = true;
-            this.dateTimeBox.BackgroundStyle.Class = global::StringTable.StringPool.GetString(9244);
+            this.dateTimeBox.BackgroundStyle.Class = global::Dialogs2.StringPool.GetString(9244);
             this.dateTimeBox.BackgroundStyle.CornerType = global::DevComponents.DotNetBar.eCornerType.Square;
             this.dateTimeBox.ButtonDropDown.Shortcut = global::DevComponents.DotNetBar.eShortcut.AltDown;
             this.dateTimeBox.ButtonDropDown.Visible = true;
@@ -176,7 +176,7 @@ namespace RennoRio.Forms.Billing.BillingClasses
             this.dateTimeBox.MonthCalendar.NavigationBackgroundStyle.CornerType = global::DevComponents.DotNetBar.eCornerType.Square;
             this.dateTimeBox.MonthCalendar.TodayButtonVisible = true;
             this.dateTimeBox.MonthCalendar.WeeklyMarkedDays = new global::System.DayOfWeek[0];
-            this.dateTimeBox.Name = global::StringTable.StringPool.GetString(843566);
+            this.dateTimeBox.Name = global::Dialogs2.StringPool.GetString(843566);
             this.dateTimeBox.Size = new global::System.Drawing.Size(89, 20);
             this.dateTimeBox.Style = global::DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.dateTimeBox.TabIndex = 2;
@@ -185,12 +185,12 @@ namespace RennoRio.Forms.Billing.BillingClasses
             // 
             this.mercatorLineLabelSuppliers.BackColor = global::System.Drawing.Color.White;
             this.mercatorLineLabelSuppliers.Location = new global::System.Drawing.Point(98, 225);
-            this.mercatorLineLabelSuppliers.Name = global::StringTable.StringPool.GetString(843233);
+            this.mercatorLineLabelSuppliers.Name = global::Dialogs2.StringPool.GetString(843233);
             this.mercatorLineLabelSuppliers.Orientation = global::RennoRio._BaseClasses.LineOrientation.Horiz;
             this.mercatorLineLabelSuppliers.Size = new global::System.Drawing.Size(89, 10);
             this.mercatorLineLabelSuppliers.TabIndex = 9;
             this.mercatorLineLabelSuppliers.TabStop = false;
-            this.mercatorLineLabelSuppliers.Text = global::StringTable.StringPool.GetString(843233);
+            this.mercatorLineLabelSuppliers.Text = global::Dialogs2.StringPool.GetString(843233);
             // 
             // mercatorLabelXIntermittence
             // 
@@ -198,14 +198,14 @@ namespace RennoRio.Forms.Billing.BillingClasses
             this.mercatorLabelXIntermittence.BackgroundStyle.Class = "";
             this.mercatorLabelXIntermittence.BackgroundStyle.CornerType = global::DevComponents.DotNetBar.eCornerType.Square;
             this.mercatorLabelXIntermittence.Location = new global::System.Drawing.Point(3, 194);
-            this.mercatorLabelXIntermittence.Name = global::StringTable.StringPool.GetString(843097);
+            this.mercatorLabelXIntermittence.Name = global::Dialogs2.StringPool.GetString(843097);
             this.mercatorLabelXIntermittence.Size = new global::System.Drawing.Size(76, 23);
             this.mercatorLabelXIntermittence.TabIndex = 7;
-            this.mercatorLabelXIntermittence.Text = global::StringTable.StringPool.GetString(843589);
+            this.mercatorLabelXIntermittence.Text = global::Dialogs2.StringPool.GetString(843589);
             this.mercatorLabelXIntermittence.Text0 = "";
             this.mercatorLabelXIntermittence.TextAlignment = global::System.Drawing.StringAlignment.Far;
-            this.mercatorLabelXIntermittence.TextE = global::StringTable.StringPool.GetString(843589);
-            this.mercatorLabelXIntermittence.TextN = global::StringTable.StringPool.GetString(843620);
+            this.mercatorLabelXIntermittence.TextE = global::Dialogs2.StringPool.GetString(843589);
+            this.mercatorLabelXIntermittence.TextN = global::Dialogs2.StringPool.GetString(843620);
             // 
             // mercatorLabelXEnd
             // 
@@ -213,14 +213,14 @@ namespace RennoRio.Forms.Billing.BillingClasses
             this.mercatorLabelXEnd.BackgroundStyle.Class = "";
             this.mercatorLabelXEnd.BackgroundStyle.CornerType = global::DevComponents.DotNetBar.eCornerType.Square;
             this.mercatorLabelXEnd.Location = new global::System.Drawing.Point(3, 168);
-            this.mercatorLabelXEnd.Name = global::StringTable.StringPool.GetString(843026);
+            this.mercatorLabelXEnd.Name = global::Dialogs2.StringPool.GetString(843026);
             this.mercatorLabelXEnd.Size = new global::System.Drawing.Size(76, 23);
             this.mercatorLabelXEnd.TabIndex = 5;
-            this.mercatorLabelXEnd.Text = global::StringTable.StringPool.GetString(843649);
+            this.mercatorLabelXEnd.Text = global::Dialogs2.StringPool.GetString(843649);
             this.mercatorLabelXEnd.Text0 = "";
             this.mercatorLabelXEnd.TextAlignment = global::System.Drawing.StringAlignment.Far;
-            this.mercatorLabelXEnd.TextE = global::StringTable.StringPool.GetString(843662);
-            this.mercatorLabelXEnd.TextN = global::StringTable.StringPool.GetString(843675);
+            this.mercatorLabelXEnd.TextE = global::Dialogs2.StringPool.GetString(843662);
+            this.mercatorLabelXEnd.TextN = global::Dialogs2.StringPool.GetString(843675);
             // 
             // mercatorLabelXBegin
             // 
@@ -228,14 +228,14 @@ namespace RennoRio.Forms.Billing.BillingClasses
             this.mercatorLabelXBegin.BackgroundStyle.Class = "";
             this.mercatorLabelXBegin.BackgroundStyle.CornerType = global::DevComponents.DotNetBar.eCornerType.Square;
             this.mercatorLabelXBegin.Location = new global::System.Drawing.Point(3, 142);
-            this.mercatorLabelXBegin.Name = global::StringTable.StringPool.GetString(842955);
+            this.mercatorLabelXBegin.Name = global::Dialogs2.StringPool.GetString(842955);
             this.mercatorLabelXBegin.Size = new global::System.Drawing.Size(76, 23);
             this.mercatorLabelXBegin.TabIndex = 3;
-            this.mercatorLabelXBegin.Text = global::StringTable.StringPool.GetString(843692);
+            this.mercatorLabelXBegin.Text = global::Dialogs2.StringPool.GetString(843692);
             this.mercatorLabelXBegin.Text0 = "";
             this.mercatorLabelXBegin.TextAlignment = global::System.Drawing.StringAlignment.Far;
-            this.mercatorLabelXBegin.TextE = global::StringTable.StringPool.GetString(843709);
-            this.mercatorLabelXBegin.TextN = global::StringTable.StringPool.GetString(843709);
+            this.mercatorLabelXBegin.TextE = global::Dialogs2.StringPool.GetString(843709);
+            this.mercatorLabelXBegin.TextN = global::Dialogs2.StringPool.GetString(843709);
             // 
             // mercatorLabelXDate
             // 
@@ -243,14 +243,14 @@ namespace RennoRio.Forms.Billing.BillingClasses
             this.mercatorLabelXDate.BackgroundStyle.Class = "";
             this.mercatorLabelXDate.BackgroundStyle.CornerType = global::DevComponents.DotNetBar.eCornerType.Square;
             this.mercatorLabelXDate.Location = new global::System.Drawing.Point(3, 101);
-            this.mercatorLabelXDate.Name = global::StringTable.StringPool.GetString(842877);
+            this.mercatorLabelXDate.Name = global::Dialogs2.StringPool.GetString(842877);
             this.mercatorLabelXDate.Size = new global::System.Drawing.Size(76, 23);
             this.mercatorLabelXDate.TabIndex = 1;
-            this.mercatorLabelXDate.Text = global::StringTable.StringPool.GetString(696171);
+            this.mercatorLabelXDate.Text = global::Dialogs2.StringPool.GetString(696171);
             this.mercatorLabelXDate.Text0 = "";
             this.mercatorLabelXDate.TextAlignment = global::System.Drawing.StringAlignment.Far;
-            this.mercatorLabelXDate.TextE = global::StringTable.StringPool.GetString(696171);
-            this.mercatorLabelXDate.TextN = global::StringTable.StringPool.GetString(696186);
+            this.mercatorLabelXDate.TextE = global::Dialogs2.StringPool.GetString(696171);
+            this.mercatorLabelXDate.TextN = global::Dialogs2.StringPool.GetString(696186);
             // 
             // labelSuppliers
             // 
@@ -259,10 +259,10 @@ namespace RennoRio.Forms.Billing.BillingClasses
             this.labelSuppliers.BackgroundStyle.Class = "";
             this.labelSuppliers.BackgroundStyle.CornerType = global::DevComponents.DotNetBar.eCornerType.Square;
             this.labelSuppliers.Location = new global::System.Drawing.Point(13, 9);
-            this.labelSuppliers.Name = global::StringTable.StringPool.GetString(842860);
+            this.labelSuppliers.Name = global::Dialogs2.StringPool.GetString(842860);
             this.labelSuppliers.Size = new global::System.Drawing.Size(195, 59);
             this.labelSuppliers.TabIndex = 0;
-            this.labelSuppliers.Text = global::StringTable.StringPool.GetString(15354);
+            this.labelSuppliers.Text = global::Dialogs2.StringPool.GetString(15354);
             this.labelSuppliers.TextAlignment = global::System.Drawing.StringAlignment.Center;
             this.labelSuppliers.TextLineAlignment = global::System.Drawing.StringAlignment.Near;
             // 
@@ -285,7 +285,7 @@ namespace RennoRio.Forms.Billing.BillingClasses
             this.Controls.Add(this.mercatorLabelXBegin);
             this.Controls.Add(this.mercatorLabelXDate);
             this.Controls.Add(this.labelSuppliers);
-            this.Name = global::StringTable.StringPool.GetString(843726);
+            this.Name = global::Dialogs2.StringPool.GetString(843726);
             this.Size = new global::System.Drawing.Size(219, 314);
             ((global::System.ComponentModel.ISupportInitialize)(this.dateTimeBox)).EndInit();
             this.ResumeLayout(false);

@@ -95,7 +95,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // Assumes the comparison tab is always the last tab in the strip.
             BillingTabItem tab = (BillingTabItem)Editor.Engine.BillingForm.tabStrip.Tabs[Editor.Engine.BillingForm.tabStrip.Tabs.Count - 1];
             Editor.Engine.BillingForm.tabStrip.Tabs.Remove(tab);
-            Editor.Engine.BillingForm.Controls.Remove(tab.Page);
+            Editor.Engine.BillingForm.Controls.Remove((Control)tab.Page);
             tab.Dispose();
             tab.Page.Dispose();
             // Tables.Remove(string) throws if no table of that name exists, so these names must

@@ -843,7 +843,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 			{
 				if (Convert.ToBoolean(Engine.SEQUENC["SAUVCOLS"]))
 				{
-					Engine.RestoreColumns(grid);
+					Engine.RaiseLinesEditorPrefApplying(grid);
 					grid.PrefUserName = "LE_" + Engine.Journal;
 				}
 			}
@@ -881,7 +881,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 			grid.ContextMenuStripGrid.Items.Add(new ToolStripSeparator());
 
 			ToolStripMenuItem exportItem = new ToolStripMenuItem(_Divers.Iif_langue(Globals.Langue, "Exporter les lignes", "Export lines", "Zeilen exportieren"));
-			exportItem.Enabled = Engine.AllowExport;
+			exportItem.Enabled = Engine.AllowRounding;
 			exportItem.Click += new System.EventHandler(this.ExportSelectedLines);
 
 			editMenu = new ToolStripMenuItem(_Divers.Iif_langue(Globals.Langue, "Coller des lignes", "Paste lines", "Zeilen einfügen"));

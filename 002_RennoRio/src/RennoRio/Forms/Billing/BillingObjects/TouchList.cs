@@ -317,7 +317,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
         {
             // Numero and Description are trimmed at the end. Cou01 is passed only when the result
             // has that column; otherwise null is passed.
-            var ButtonTouch = new TouchSelector.ButtonTouchSelector(row["Numero"].ToString().TrimEnd(), TouchSelector.TouchSelectorNiveau.Item, this, row["Description"].ToString().TrimEnd(), row.Table.Columns.Contains("Cou01") ? row["Cou01"] : null);
+            var ButtonTouch = new TouchSelector.ButtonTouchSelector(row["Numero"].ToString().TrimEnd(), TouchSelector.TouchSelectorNiveau.ART, this, row["Description"].ToString().TrimEnd(), row.Table.Columns.Contains("Cou01") ? row["Cou01"] : null);
 
 			ButtonTouch.Size = new System.Drawing.Size(_LargeurBouton, _HauteurBouton);
 			// ndx is shared by reference across all additions, so tab indexes run 0, 1, 2... in

@@ -52,7 +52,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
             // engine, so the editor is never opened on another booking type.
             if (!bookingEngine.IsReadOnlyMode &&
                 OwnerForm.actionButtonX.Enabled &&
-                Globals.EngineCptaInstance.ActiveBookingType == bookingEngine.Type &&
+                Globals.EngineCptaInstance.DataSetMode == bookingEngine.Type &&
                 grid.CurrentCell != null)
                 cd = grid.CurrentCell.RowIndex > -1;
             else
@@ -251,15 +251,15 @@ namespace RennoRio.Forms.Booking.BookingObjects
             if (bookingEngine.LIGNES_C_ANA != null)
                 dataTable2 = bookingEngine.LIGNES_C_ANA.Copy();
             // The booking type is stored with the copied lines.
-            Globals.EngineCptaInstance.StoreCopiedLines(dataTable, dataTable2, bookingEngine.Type);
+            Globals.EngineCptaInstance.LoadTables(dataTable, dataTable2, bookingEngine.Type);
         }
 
         private void EditLine(object sender, EventArgs e)
         {
             if (!bookingEngine.IsReadOnlyMode &&
-                Globals.EngineCptaInstance.ActiveBookingType == bookingEngine.Type && grid.CurrentCell != null &&
+                Globals.EngineCptaInstance.DataSetMode == bookingEngine.Type && grid.CurrentCell != null &&
                 grid.CurrentCell.RowIndex > -1)
-                Globals.EngineCptaInstance.EditLines(bookingEngine, Globals.EngineCptaInstance.LineEditorContext, false,
+                Globals.EngineCptaInstance.ImportLinesFromDataSet(bookingEngine, Globals.EngineCptaInstance.LoadedDataSet, false,
                     grid.CurrentCell.RowIndex, null);
         }
 
@@ -268,9 +268,9 @@ namespace RennoRio.Forms.Booking.BookingObjects
             // Same guards as EditLine; the true flag asks the engine to insert a new line at the
             // current row instead of editing it.
             if (!(bookingEngine.IsReadOnlyMode ||
-                  Globals.EngineCptaInstance.ActiveBookingType != bookingEngine.Type ||
+                  Globals.EngineCptaInstance.DataSetMode != bookingEngine.Type ||
                   grid.CurrentCell == null || grid.CurrentCell.RowIndex <= -1))
-                Globals.EngineCptaInstance.EditLines(bookingEngine, Globals.EngineCptaInstance.LineEditorContext, true,
+                Globals.EngineCptaInstance.ImportLinesFromDataSet(bookingEngine, Globals.EngineCptaInstance.LoadedDataSet, true,
                     grid.CurrentCell.RowIndex, null);
         }
 
@@ -305,7 +305,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 num = grid.CurrentCell.RowIndex;
 
             // Only the first result row supplies the numeric value passed to the engine.
-            Globals.EngineCptaInstance.EditLines(bookingEngine, Convert.ToInt32(dataSet.Tables[0].Rows[0][StringTable.StringPool.GetString(26547)]), dialogAskPieceRet.Journal,
+            Globals.EngineCptaInstance.ImportLinesFromBooking(bookingEngine, Convert.ToInt32(dataSet.Tables[0].Rows[0][StringTable.StringPool.GetString(26547)]), dialogAskPieceRet.Journal,
                 dialogAskPieceRet.Piece, num, dataRow);
         }
 
@@ -341,7 +341,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                         // trailing blanks removed, give the journal and its last 10 characters,
                         // with leading blanks removed, give the piece number; long.Parse throws if
                         // that tail is not numeric.
-                        Globals.EngineCptaInstance.EditLines(bookingEngine, 0, text.Substring(0, 5).TrimEnd(),
+                        Globals.EngineCptaInstance.ImportLinesFromBooking(bookingEngine, 0, text.Substring(0, 5).TrimEnd(),
                             long.Parse(Api.Right(text, 10).TrimStart()), num, dataRow);
                     }
                 }

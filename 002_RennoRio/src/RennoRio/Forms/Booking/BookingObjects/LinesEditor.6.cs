@@ -266,33 +266,33 @@ namespace RennoRio.Forms.Booking.BookingObjects
             int num6 = Convert.ToInt32(this.bookingEngine.SEQUENC[StringTable.StringPool.GetString(30371)]);
             if (num6 == 2)
             {
-                dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
             }
             else
             {
                 if (((num6 == 3) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }
                 else if (((num6 == 3) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }
                 else if (((num6 == 4) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }
                 else if (((num6 == 4) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }
                 else if (((num6 == 5) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }
                 else if (((num6 == 5) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
                 {
-                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.DescriptionLength));
+                    dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }
             }
             if (this.grid.Columns.Contains(StringTable.StringPool.GetString(33195)))

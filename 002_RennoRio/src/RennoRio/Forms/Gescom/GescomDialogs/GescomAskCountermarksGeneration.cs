@@ -24,7 +24,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         /// Constructeur
         /// </summary>
         public GescomAskCountermarksGeneration(RennoRio.Engine.Gescom.Billing.TypeVAEnum typeVA)
-            : base(typeVA, _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString2(698006), StringTable.StringPool.GetString2(698061), StringTable.StringPool.GetString2(698108)), 3, -4)
+            : base(typeVA, _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(698006), StringTable.StringPool.GetString(698061), StringTable.StringPool.GetString(698108)), 3, -4)
 		{
 			
 			InitializeComponent();
@@ -46,22 +46,22 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             // The panel does not take the form colour from the designer, so it is copied at load
             // time.
             panelSpecif.BackColor = this.BackColor;		// Car le BackColor n'est pas récupérable du designer (sans doute pour tout le GroupPanel)
-            labelSequencDest.Text = MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString2(12802), 4, Globals.Langue) + StringTable.StringPool.GetString2(518576);
+            labelSequencDest.Text = MercatorController.xFunctions.xLibTypeDoc(StringTable.StringPool.GetString(12802), 4, Globals.Langue) + StringTable.StringPool.GetString(518576);
             // When the parameter holds a value other than the reference string, the destination
             // sequence is forced to it and locked.
-            if (Globals.ParamsMap[StringTable.StringPool.GetString2(130688)] != StringTable.StringPool.GetString2(131040))  // Liste déjà calculée ? -> On présélectionne alors ce séquenceur
+            if (Globals.ParamsMap[StringTable.StringPool.GetString(130688)] != StringTable.StringPool.GetString(131040))  // Liste déjà calculée ? -> On présélectionne alors ce séquenceur
             {
                 
                 // An empty parameter leaves the destination free to choose.
-                if (Globals.ParamsMap[StringTable.StringPool.GetString2(130688)] != "")
+                if (Globals.ParamsMap[StringTable.StringPool.GetString(130688)] != "")
                 {
-                    DestSequenceTree.SelectedValue = Globals.ParamsMap[StringTable.StringPool.GetString2(130688)];
+                    DestSequenceTree.SelectedValue = Globals.ParamsMap[StringTable.StringPool.GetString(130688)];
                     DestSequenceTree.Enabled = false;
                     // SelectedValue stays null when the stored id is not in the tree; OK is then
                     // disabled because the OK handler requires a destination.
                     if (DestSequenceTree.SelectedValue == null)
                     {
-                        Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString2(131251), StringTable.StringPool.GetString2(131352), StringTable.StringPool.GetString2(131455)));
+                        Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(131251), StringTable.StringPool.GetString(131352), StringTable.StringPool.GetString(131455)));
                         ButtonOk.Enabled = false;
                     }
                 }

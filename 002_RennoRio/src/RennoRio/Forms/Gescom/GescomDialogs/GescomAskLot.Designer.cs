@@ -233,7 +233,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             // 
             this.BtnCopieQteTotale.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.BtnCopieQteTotale.ColorTable = DevComponents.DotNetBar.eButtonColor.BlueWithBackground;
-            this.BtnCopieQteTotale.Image = global::Resources2.wins16;
+            this.BtnCopieQteTotale.Image = global::Dialogs2.Resources2.wins16;
             this.BtnCopieQteTotale.Location = new System.Drawing.Point(60, 220);
             this.BtnCopieQteTotale.Name = "buttonX1";
             this.BtnCopieQteTotale.Size = new System.Drawing.Size(26, 26);

@@ -159,10 +159,10 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
                 #region Filter on Periods
 
-                // With no period type the start and end values act as prefixes matched by LIKE;
+                // With the monthly period type the start and end values act as prefixes matched by LIKE;
                 // otherwise they are compared as strings, so they must share one format to sort in
                 // order.
-                if (askRet.PeriodType == GescomAskSubscriptionsMaintenance.SubscriptionsPeriodTypes.None && !string.IsNullOrEmpty(askRet.PeriodStart))
+                if (askRet.PeriodType == GescomAskSubscriptionsMaintenance.SubscriptionsPeriodTypes.Monthly && !string.IsNullOrEmpty(askRet.PeriodStart))
                 {
                     nSQL += string.Format(" AND TG_del LIKE'{0}%' ", askRet.PeriodStart.Replace("'", "''"));
                 }
@@ -171,7 +171,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                     nSQL += string.Format(" AND TG_DEL >= '{0}' ", askRet.PeriodStart.Replace("'", "''"));
                 }
 
-                if (askRet.PeriodType == GescomAskSubscriptionsMaintenance.SubscriptionsPeriodTypes.None && !string.IsNullOrEmpty(askRet.PeriodEnd))
+                if (askRet.PeriodType == GescomAskSubscriptionsMaintenance.SubscriptionsPeriodTypes.Monthly && !string.IsNullOrEmpty(askRet.PeriodEnd))
                 {
                     nSQL += string.Format(" AND TG_del LIKE'{0}%' ", askRet.PeriodEnd.Replace("'", "''"));
                 }
@@ -278,7 +278,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
                     // PI_REFCONTRAT is only filled for sales, and only when the engine's footer
                     // fields include it.
-                    bool addReferenceContract = (typeVA == TypeVAEnum.Sale) && engine.billing.FieldListPieds.ContainsKey("PI_REFCONTRAT");
+                    bool addReferenceContract = (typeVA == TypeVAEnum.Sale) && engine.FieldListPieds.ContainsKey("PI_REFCONTRAT");
 
                     //Initialize progress bar
                     Progress.ProgressCreate(resultFolders.Tables[0].Rows.Count);

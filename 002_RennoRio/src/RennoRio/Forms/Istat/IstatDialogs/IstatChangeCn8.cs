@@ -513,7 +513,7 @@ WHERE LIGNEA.CN8<>IstatChangeCn8.NC8new
             this.buttonX3.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.buttonX3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.buttonX3.ColorTable = DevComponents.DotNetBar.eButtonColor.BlueWithBackground;
-            this.buttonX3.Image = global::StringTable.Resources2.open16;
+            this.buttonX3.Image = global::Dialogs2.Resources2.open16;
             this.buttonX3.Location = new System.Drawing.Point(704, 332);
             this.buttonX3.Name = "buttonX3";
             this.buttonX3.Size = new System.Drawing.Size(26, 26);

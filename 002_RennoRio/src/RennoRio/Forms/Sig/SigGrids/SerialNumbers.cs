@@ -94,7 +94,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 
             // The combo column is hidden in normal display. In filter mode it is shown instead of
             // designC and reuses that column's header and width.
-            DataGridViewComboBoxColumn comboBox = new DataGridViewComboBoxColumn();
+            GridPro.DataGridViewComboBoxColumn comboBox = new GridPro.DataGridViewComboBoxColumn();
             comboBox.Name = "serialnumber";
             comboBox.HeaderText = _grid.Columns["designC"].HeaderText;
             comboBox.DataPropertyName = "serialnumber";

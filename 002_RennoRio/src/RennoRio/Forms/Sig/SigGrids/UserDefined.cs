@@ -21,7 +21,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 	// Classe pour la grille "user_defined_sigpage" qui permet de faire de la saisie libre de données dans des tables utilisateurs tout en gérant les mots-clefs de la fiche
 
 	[ToolboxItem(false)]
-	public class UserDefined : MovableGrid, IMovableGridWithNewRecordSupport, IMovableControlReadOnlyReadOnlyOri
+	public partial class UserDefined : MovableGrid, IMovableGridWithNewRecordSupport, IMovableControlReadOnlyReadOnlyOri
 	{
 		public UserDefined()
 		{

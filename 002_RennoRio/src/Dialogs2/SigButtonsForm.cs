@@ -202,12 +202,12 @@ namespace Dialogs2
 
         void scFreedelity_Click(object sender, EventArgs e)
         {
-            Form.Sig.CreateOrUpdateFreeCard(Form);
+            Form.Sig.RunFreedelityAssembly(Form);
         }
 
         void scEid_Click(object sender, EventArgs e)
         {
-            Form.Sig.CreateOrUpdateEidCard(Form);
+            Form.Sig.RunSigAssembly(Form);
         }
 
         #endregion
@@ -352,7 +352,7 @@ namespace Dialogs2
             }
 
             // Runs last, after every control has been read and switched to user mode.
-            Form.Sig.InitControls(Form);
+            Form.Sig.NotifyControlsAfterRead(Form);
         }
 
         /// <summary>
@@ -389,15 +389,15 @@ namespace Dialogs2
                 BookingForm bookingForm = (BookingForm)Form.parentForm;
                 // For bookings, Type 1 links the customer and Type 2 the supplier. Other types
                 // leave the value null.
-                if (bookingForm.BookingEngine.CLI != null && bookingForm.BookingEngine.Type == 1)
+                if (bookingForm.BookingEngine.CustomerRow != null && bookingForm.BookingEngine.Type == 1)
                 {
-                    Form.TactSigDetails = new TactSigInfo(_SigEnum.CLI, bookingForm.BookingEngine.CLI["f_numerocli"].ToString());
+                    Form.TactSigDetails = new TactSigInfo(_SigEnum.CLI, bookingForm.BookingEngine.CustomerRow["f_numerocli"].ToString());
                 }
-                else if (bookingForm.BookingEngine.FOU != null)
+                else if (bookingForm.BookingEngine.SupplierRow != null)
                 {
                     if (bookingForm.BookingEngine.Type == 2)
                     {
-                        Form.TactSigDetails = new TactSigInfo(_SigEnum.FOU, bookingForm.BookingEngine.FOU["f_numerofou"].ToString());
+                        Form.TactSigDetails = new TactSigInfo(_SigEnum.FOU, bookingForm.BookingEngine.SupplierRow["f_numerofou"].ToString());
                     }
                 }
             }

@@ -82,7 +82,7 @@ namespace Dialogs2
         {
             // Saved is set and the form closed only when Save reports success; on failure the form
             // stays open.
-            if (sigForm.SigData.Save(sigForm)) {
+            if (sigForm.SigData.Write(sigForm)) {
                 sigForm.Saved = true;
                 sigForm.Close();
 			}

@@ -76,7 +76,7 @@ namespace MercatorConverter
 
         /// <summary>Left, top, right and bottom separated by ';'.</summary>
         public static string FromPadding(Padding p) => p.Left + ";" + p.Top + ";" + p.Right + ";" + p.Bottom;
-        public static Padding ToPadding(string s)
+        public static Padding ToPadding(this string s)
         {
             string[] v = (s ?? "").Split(';', ',');
             if (v.Length == 4) return new Padding(ToInt(v[0]), ToInt(v[1]), ToInt(v[2]), ToInt(v[3]));

@@ -14,7 +14,7 @@ using DevComponents.DotNetBar;
 namespace RennoRio.BoutonsPro
 {
     [DesignerCategory("")]
-    public class BleuPro : ContainerControl
+    public partial class BleuPro : ContainerControl
     {
         #region variables
 

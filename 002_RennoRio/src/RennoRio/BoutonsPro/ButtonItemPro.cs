@@ -11,7 +11,7 @@ namespace RennoRio.BoutonsPro
     /// Subclass of ButtonItem, to be used inside a ButtonXPro
     /// </summary>
     [DesignerCategory("")]//Exclure de l'editor de DotNetBar
-    public class ButtonItemPro : ButtonItem
+    public partial class ButtonItemPro : ButtonItem
     {
         /// <summary>
         /// Index of this in the ButtonXPro's list

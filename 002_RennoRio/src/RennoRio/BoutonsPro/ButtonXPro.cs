@@ -8,7 +8,7 @@ using DevComponents.DotNetBar;
 namespace RennoRio.BoutonsPro
 {
 	[DesignerCategoryAttribute("")]
-	public class ButtonXPro : DevComponents.DotNetBar.ButtonX
+	public partial class ButtonXPro : DevComponents.DotNetBar.ButtonX
 	{
 
 		#region Constructeur

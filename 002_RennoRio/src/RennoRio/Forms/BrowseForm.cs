@@ -17,7 +17,7 @@ namespace RennoRio.Forms
     {
         private readonly CurrencyManager currencyManager;
         private readonly DataRow[] rows;
-        private readonly DataGridViewXPro grid;
+        internal readonly DataGridViewXPro grid;
 
         public BrowseForm(string title, CurrencyManager currencyManager, DataGridViewColumn[] columns)
             : this(title, currencyManager, columns, null)

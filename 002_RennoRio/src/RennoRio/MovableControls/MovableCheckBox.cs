@@ -259,7 +259,7 @@ namespace RennoRio.MovableControls
                     {
 
                         ((SigForm)Form).DataSourceRow["G_RECONC"] = e.NewChecked.Checked;
-                        ledger.rightPanel.RefreshDataGrid();
+                        ledger.rightPanel.UpdateOptionStates();
 
                     }
                 }

@@ -478,7 +478,7 @@ namespace RennoRio.MovableControls
                 return;
 
             // The value read from the record is remembered so the read-only logic can restore it.
-            LastKnownValue = Form.DataSource.Rows[0][Source];
+            cachedValue = Form.DataSource.Rows[0][Source];
 
             if (ReadOnly)
                 if (SelectedValue == null || !SelectedValue.Equals(Form.DataSource.Rows[0][Source]))

@@ -917,7 +917,7 @@ namespace RennoRio.MovableControls
             else
             {
                 Dialogs.DrivesEnum drv = Dialogs.AskDriveType();
-                if (drv == Dialogs.DrivesEnum.HardDisk) res = Dialogs.GetFile(("\\modele\\detailskm"), _Divers.Iif_langue(Globals.Langue, "Choisissez un fichier à la place du modèle sélectionné.", "Kies een bestand om de gekozen talen te vervangen.", "Choose a file to replace the selected template."), Globals.MainDirectory, false, Globals.Langue, Globals.MercatorVersion, "");
+                if (drv == Dialogs.DrivesEnum.Disk) res = Dialogs.GetFile(("\\modele\\detailskm"), _Divers.Iif_langue(Globals.Langue, "Choisissez un fichier à la place du modèle sélectionné.", "Kies een bestand om de gekozen talen te vervangen.", "Choose a file to replace the selected template."), Globals.MainDirectory, false, Globals.Langue, Globals.MercatorVersion, "");
                 else if (drv == Dialogs.DrivesEnum.Sql)
                 {
                     string _sfe = Dialogs.GetSqlFile(_Divers.Iif_langue(Globals.Langue, "Choisissez un fichier à la place du modèle sélectionné.", "Kies een bestand om de gekozen talen te vervangen.", "Choose a file to replace the selected template."), MercatorApi.Api.SqlFilePathRoots.None, new string[] { ".txt" });

@@ -20,7 +20,7 @@ namespace RennoRio.Sig
         /// </summary> 
         public bool CloseAllSigForms()
         {
-            // Closes every open record sheet of this module that is in Codification mode. Returns
+            // Closes every open record sheet of this module that is in Normal mode. Returns
             // true only when none is left open, so a sheet that cancels its own closing makes the
             // result false.
             List<Form> _openSigFormsToClose = new List<Form>();
@@ -32,7 +32,7 @@ namespace RennoRio.Sig
                     var _sigForm = ((SigForm)op);
                     if (_sigForm.SigData.Module == moduleKind)
                     {
-                        if (_sigForm.Mode == SigFormMode.Codification)
+                        if (_sigForm.Mode == SigFormMode.Normal)
                         {
                             _openSigFormsToClose.Add(op);
                         }
@@ -57,7 +57,7 @@ namespace RennoRio.Sig
                     var _sigForm = ((SigForm)op);
                     if (_sigForm.SigData.Module == moduleKind)
                     {
-                        if (_sigForm.Mode == SigFormMode.Codification)
+                        if (_sigForm.Mode == SigFormMode.Normal)
                         {
                             return false;
                         }
@@ -94,7 +94,7 @@ namespace RennoRio.Sig
                     SigForm _sigForm = ((SigForm)_form);
                     if (_sigForm.SigData.Module == moduleKind)
                     {
-                        if (_sigForm.Mode == SigFormMode.Codification)
+                        if (_sigForm.Mode == SigFormMode.Normal)
                         {
                             // The label shown in the chooser is built from the row's columns. The
                             // column names are made from the first letter of the module name plus

@@ -470,7 +470,7 @@ namespace RennoRio.Sig
 
             if (sigForm.FormAdapterInstance != null)
             {
-                sigForm.FormAdapterInstance.FillDefinition();
+                sigForm.FormAdapterInstance.TrackCurrentSig();
             }
 
             if (sigForm.Visible == false)

@@ -857,9 +857,9 @@ namespace RennoRio.Sig
                                             int type = bookForm.BookingEngine.Type; //1 -> CLI, 2 -> FOU
                                             if (moduleKind == _SigEnum.CLI && type == 1)
                                             {
-                                                if (bookForm.BookingEngine.CLI != null)
+                                                if (bookForm.BookingEngine.CustomerRow != null)
                                                 {
-                                                    if (bookForm.BookingEngine.CLI["CustId"].ToString().TrimEnd() ==
+                                                    if (bookForm.BookingEngine.CustomerRow["CustId"].ToString().TrimEnd() ==
                                                     sigForm.DataSourceRow["CustId"].ToString().TrimEnd())
                                                     {
                                                         Boolean dummy = bookForm.BookingEngine.ApplyCustomerSupplier(sigForm.DataSourceRow);
@@ -868,9 +868,9 @@ namespace RennoRio.Sig
                                             }
                                             if (moduleKind == _SigEnum.FOU && type == 2)
                                             {
-                                                if (bookForm.BookingEngine.FOU != null)
+                                                if (bookForm.BookingEngine.SupplierRow != null)
                                                 {
-                                                    if (bookForm.BookingEngine.FOU["SuppId"].ToString().TrimEnd() ==
+                                                    if (bookForm.BookingEngine.SupplierRow["SuppId"].ToString().TrimEnd() ==
                                                     sigForm.DataSourceRow["SuppId"].ToString().TrimEnd())
                                                     {
                                                         Boolean dummy = bookForm.BookingEngine.ApplyCustomerSupplier(sigForm.DataSourceRow);

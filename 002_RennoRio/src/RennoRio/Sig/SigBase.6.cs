@@ -116,7 +116,7 @@ INSERT INTO @TMP_newTable (zzrowidbrowse) SELECT {0}zzrowidbrowse FROM {1}", mod
                 filter = sigForm.Filter;
             }
 
-            string filteredCode = BrowseSearch(filter, sigForm.SigCode, currentRow[Letter1 + "code"].ToString(), SigBrowseSearchType.InSig, "",
+            string filteredCode = Sig_(filter, sigForm.SigCode, currentRow[Letter1 + "code"].ToString(), SigBrowseSearchType.InSig, "",
                 null, false, sigForm);
             if (filteredCode == "")
                 return;
@@ -176,7 +176,7 @@ INSERT INTO @TMP_newTable (zzrowidbrowse) SELECT {0}zzrowidbrowse FROM {1}", mod
                 }
 
                 //selection de tri en fonction du navigateur
-                if (dir == NavigateInSig.Current)
+                if (dir == NavigateInSig.Top)
                 {
                     stringBuilder = new StringBuilder(@"SELECT " + FieldsListForSelectRtrim + " FROM " + moduleName + StringTable.StringPool.GetString(772135)
                         + Api.Iif(filter != "", StringTable.StringPool.GetString(763716) + filter, "") + ")");

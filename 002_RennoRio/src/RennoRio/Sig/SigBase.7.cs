@@ -202,7 +202,7 @@ namespace RennoRio.Sig
 
                 // An empty return means no record was chosen or found, and the card keeps its
                 // current content.
-                string wRet = GetRecordsBySqlFilter(wFilter, pSigForm.SigCode, "", SigBrowseSearchType.InSig, "", null, false, pSigForm);
+                string wRet = Sig_(wFilter, pSigForm.SigCode, "", SigBrowseSearchType.InSig, "", null, false, pSigForm);
 
                 if (wRet == "")
                 {

@@ -191,8 +191,8 @@ namespace RennoRio.Sig {
         sigForm.FilterCriteria = "(" + sigForm.FilterCriteria + ") OR (" + whereClause + ")";
       
       // perform the where_clause query
-      string whereResult = RetrieveWhere(sigForm.FilterCriteria, sigForm.SigCode, "", SigBrowseSearchType.InSig, "", null, false, sigForm);
-      // An empty result from RetrieveWhere means no selection was made, so the combined filter is
+      string whereResult = Sig_(sigForm.FilterCriteria, sigForm.SigCode, "", SigBrowseSearchType.InSig, "", null, false, sigForm);
+      // An empty result from Sig_ means no selection was made, so the combined filter is
       // discarded rather than kept.
       if (whereResult == "") { 
         sigForm.FilterCriteria = "";
@@ -283,7 +283,7 @@ namespace RennoRio.Sig {
       }
 
       // perform the where_clause query
-      string whereResult = RetrieveWhere(where_clause, sigForm.SigCode, "", SigBrowseSearchType.InSig, "", null, doNotShowBrowseFormAndTakeFirstRecord, sigForm);
+      string whereResult = Sig_(where_clause, sigForm.SigCode, "", SigBrowseSearchType.InSig, "", null, doNotShowBrowseFormAndTakeFirstRecord, sigForm);
       if (whereResult == "") return;
       
       string filterData = Globals.RepData;

@@ -257,11 +257,11 @@ namespace RennoRio.Sig
                     {
                         BookingForm vForm = formContext as BookingForm;
                         if (vForm.BookingEngine.Type == 1)
-                            if (vForm.BookingEngine.CLI != null)
+                            if (vForm.BookingEngine.CustomerRow != null)
                                 ItemCatcode = 1;
 
                         if (vForm.BookingEngine.Type == 2)
-                            if (vForm.BookingEngine.FOU != null)
+                            if (vForm.BookingEngine.SupplierRow != null)
                                 ItemCatcode = 2;
                     }
 

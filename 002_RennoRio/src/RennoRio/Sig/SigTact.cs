@@ -389,11 +389,11 @@ GO
                         // priority over the invoice foot fields. An empty IdSig there falls
                         // through to the foot fields.
                         if (billingForm.actionForm != null
-                            && (billingForm.actionForm.sigContext.Module == _SigEnum.CLI || billingForm.actionForm.sigContext.Module == _SigEnum.FOU)
-                            && billingForm.actionForm.sigContext.IdSig != "")
+                            && (billingForm.actionForm.CurrentEngine.Module == _SigEnum.CLI || billingForm.actionForm.CurrentEngine.Module == _SigEnum.FOU)
+                            && billingForm.actionForm.CurrentEngine.IdSig != "")
                         {
-                            linkedModule = billingForm.actionForm.sigContext.Module;
-                            linkedIdSig = billingForm.actionForm.sigContext.IdSig;
+                            linkedModule = billingForm.actionForm.CurrentEngine.Module;
+                            linkedIdSig = billingForm.actionForm.CurrentEngine.IdSig;
                         }
                         else if (billingForm.BillingEngine.TypeVA == TypeVAEnum.Sale
                             && billingForm.BillingEngine.PIEDS[StringTable.StringPool.GetString(83528)].ToString() != "")
@@ -411,15 +411,15 @@ GO
                     else if (formContext is BookingForm)
                     {
                         BookingForm bookingForm = formContext as BookingForm;
-                        if (bookingForm.BookingEngine.Type == 1 && bookingForm.BookingEngine.CLI != null)
+                        if (bookingForm.BookingEngine.Type == 1 && bookingForm.BookingEngine.CustomerRow != null)
                         {
                             linkedModule = _SigEnum.CLI;
-                            linkedIdSig = bookingForm.BookingEngine.CLI[StringTable.StringPool.GetString(136201)].ToString();
+                            linkedIdSig = bookingForm.BookingEngine.CustomerRow[StringTable.StringPool.GetString(136201)].ToString();
                         }
-                        else if (bookingForm.BookingEngine.Type == 2 && bookingForm.BookingEngine.FOU != null)
+                        else if (bookingForm.BookingEngine.Type == 2 && bookingForm.BookingEngine.SupplierRow != null)
                         {
                             linkedModule = _SigEnum.FOU;
-                            linkedIdSig = bookingForm.BookingEngine.FOU[StringTable.StringPool.GetString(151718)].ToString();
+                            linkedIdSig = bookingForm.BookingEngine.SupplierRow[StringTable.StringPool.GetString(151718)].ToString();
                         }
                     }
 

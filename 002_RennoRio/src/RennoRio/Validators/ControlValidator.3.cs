@@ -63,7 +63,7 @@ namespace RennoRio.Validators
         internal static ControlValidator CreateCheckDigitValidator(Control p_control)
         {
             String error = _Divers.Iif_langue(Globals.Langue, "Ce numéro de compte bancaire est erroné", "Bank account number invalid", "Bankkonto ongültig");
-            return (new ControlValidator(p_control, error, ValidateCheckDigitMask, eValidationTiming.OnLostFocus));
+            return (new ControlValidator(p_control, error, ValidateCheckDigitMask, 1));
         }
 
         private static void ValidateCheckDigitMask(object sender, ValidateValueEventArgs e)
@@ -124,7 +124,7 @@ namespace RennoRio.Validators
         internal static ControlValidator CreateMovableTextValidator(Control p_control)
         {
             String error = "";
-            return (new ControlValidator(p_control, error, ValidateMovableText, eValidationTiming.OnLostFocus));
+            return (new ControlValidator(p_control, error, ValidateMovableText, 1));
         }
 
         private static void ValidateMovableText(object sender, ValidateValueEventArgs e)
@@ -446,7 +446,7 @@ namespace RennoRio.Validators
         internal static ControlValidator CreateLookupValidator(Control p_control)
         {
             String error = _Divers.Iif_langue(Globals.Langue, "Ceci n'est pas un email", "It's not an email", "Das ist keine EMail");
-            return (new ControlValidator(p_control, error, ValidateAgainstLookup, eValidationTiming.OnLostFocus));
+            return (new ControlValidator(p_control, error, ValidateAgainstLookup, 1));
         }
 
         private static void ValidateAgainstLookup(object sender, ValidateValueEventArgs e)
@@ -541,7 +541,7 @@ Where ?TcCode Like @Lib", Globals.Langue),
         {
             // The same French message is used for every language choice.
             String error = _Divers.Iif_langue(Globals.Langue, "Ce numéro de TVA est erroné", "Ce numéro de TVA est erroné :", "Ce numéro de TVA est erroné :");
-            return (new ControlValidator(p_control, error, ValidateSelectionFromDatabase, eValidationTiming.OnLostFocus));
+            return (new ControlValidator(p_control, error, ValidateSelectionFromDatabase, 1));
         }
 
         #endregion

@@ -285,14 +285,14 @@ namespace RennoRio.Validators
                 {
                     RennoRio.Forms.Action.ActionForm frm = (RennoRio.Forms.Action.ActionForm)mc.Form;
                     // On an action form the ACTCODE field follows the module of the engine's
-                    // current booking journal, and this takes priority over every name-based rule
+                    // item sheet (SigInfo), and this takes priority over every name-based rule
                     // below.
                     if (mc.Source == "ACTCODE")
                     {
-                        if ((frm.CurrentEngine != null && frm.CurrentEngine.AnABKGEN != null))
+                        if ((frm.CurrentEngine != null && frm.CurrentEngine.SigInfo != null))
                         {
-                            if (frm.CurrentEngine.AnABKGEN.Module != RennoRio.Sig._SigEnum._none)
-                                return frm.CurrentEngine.AnABKGEN.Module;
+                            if (frm.CurrentEngine.SigInfo.Module != RennoRio.Sig._SigEnum._none)
+                                return frm.CurrentEngine.SigInfo.Module;
                         }
                     }
                 }

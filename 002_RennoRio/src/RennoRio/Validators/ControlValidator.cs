@@ -150,7 +150,7 @@ namespace RennoRio.Validators
             var message = _Divers.Iif_langue(Globals.Langue, "LD_T_LACXMDOIT", "MS_T_LACXMDOIT", "ES_T_LACXMDOIT") +
                             "\r\n" +
                             "  " +
-                            Api.Transform((Convert.ToDouble(Globals.CurrentUser[Const._US_AutoStockQtyAlert])), RennoRio.Forms.Prod.ProdForm._PT_Qty) + ")"
+                            Api.Transform((Convert.ToDouble(Globals.CurrentUser[Const._US_AutoStockQtyAlert])), Globals.PictQ) + ")"
                             ;
             return new ControlValidator(c, message, ValidateLimit, 1);
         }

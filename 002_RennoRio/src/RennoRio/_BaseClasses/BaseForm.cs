@@ -993,7 +993,7 @@ namespace RennoRio._BaseClasses {
 				Form f = Form.ActiveForm;
 				if (f != null) {
 					if (!(f is Dialogs2.ToastBalloon2)) {
-						if (!(f is Dialogs2.StatusBalloon)) {
+						if (!(f is Dialogs2.ToastBalloon)) {
 							// Centring on the active form applies only when it is on this thread,
 							// is not a balloon, no preference name is set and it is at least as
 							// large as this form.
@@ -1023,7 +1023,7 @@ namespace RennoRio._BaseClasses {
 				Form f = Form.ActiveForm;
 				if (f != null) {
 					if (!(f is Dialogs2.ToastBalloon2)) {
-						if (!(f is Dialogs2.StatusBalloon)) {
+						if (!(f is Dialogs2.ToastBalloon)) {
 							if (!f.InvokeRequired) {
 								if (string.IsNullOrEmpty(prefUserName)) {
 									if (this.GetType().FullName != "Mercator.MercatorMainForm") {

@@ -1181,7 +1181,7 @@ namespace RennoRio._BaseClasses
 
 				// Toast and status balloons are never used as owner, and the active form is only
 				// used when it is on this thread.
-				if (f != null && !(f is ToastBalloon2) && !(f is StatusBalloon))
+				if (f != null && !(f is ToastBalloon2) && !(f is ToastBalloon))
 				{
 					if (!f.InvokeRequired)
 					{
@@ -1220,7 +1220,7 @@ namespace RennoRio._BaseClasses
 			{
 				var f = ActiveForm;
 
-				if (f != null && !(f is ToastBalloon2) && !(f is StatusBalloon))
+				if (f != null && !(f is ToastBalloon2) && !(f is ToastBalloon))
 				{
 					if (!f.InvokeRequired)
 					{

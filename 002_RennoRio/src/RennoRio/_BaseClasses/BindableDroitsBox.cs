@@ -30,7 +30,7 @@ namespace RennoRio._BaseClasses
         /// declared on BindedProperty, or the designer will serialize the property as if it had
         /// changed.
         /// </summary>
-        private string _BindedProperty = Extensions.GetName(() => new BindableDroitsBox().Value);
+        private string _BindedProperty = nameof(Value);
 
         public BindableDroitsBox()
             : base()
@@ -122,7 +122,7 @@ namespace RennoRio._BaseClasses
             // Value is only reset when it is the bound property. If BindedProperty names another
             // property, that property keeps whatever it held from the last row, and Value is left
             // untouched.
-            if (_BindedProperty == Extensions.GetName(() => new BindableDroitsBox().Value))
+            if (_BindedProperty == nameof(Value))
             {
                 Value = "";
             }

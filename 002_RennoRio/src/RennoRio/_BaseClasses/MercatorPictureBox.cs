@@ -394,7 +394,7 @@ namespace RennoRio._BaseClasses
             {
                 // With Ask storage the user picks the source. Any other answer loads nothing.
                 var drive = Dialogs.AskDriveType();
-                if (drive == Dialogs.DrivesEnum.Local) this.LoadPictureFromDisk();
+                if (drive == Dialogs.DrivesEnum.Disk) this.LoadPictureFromDisk();
                 else if (drive == Dialogs.DrivesEnum.Sql) this.LoadPictureFromSql();
             }
         }

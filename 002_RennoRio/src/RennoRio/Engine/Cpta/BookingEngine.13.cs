@@ -1434,7 +1434,7 @@ namespace RennoRio.Engine.Cpta
                 if (this.BookingFormInstance != null)
                 {
                     bool written = true;
-                    foreach (Control control in this.BookingFormInstance.ControlsByName.Values)
+                    foreach (Control control in this.BookingFormInstance.MovableControls.Values)
                     {
                         if (control is IWritableMovableControl)
                             written = written && ((IWritableMovableControl)control).Write(cnx.Connection, trans);

@@ -36,7 +36,7 @@ namespace RennoRio.Engine.Cpta
             if (!Globals.OptionsValue.Contains(StringTable.StringPool.GetString(33372)))
             {
                 BookingEngine engine = new BookingEngine("", false, BookingEngine.ContextEnum.Other);
-                engine.DisplayWarning(StringTable.StringPool.GetString(33381));
+                engine.SetErrorAndStop(StringTable.StringPool.GetString(33381));
                 return engine;
             }
 

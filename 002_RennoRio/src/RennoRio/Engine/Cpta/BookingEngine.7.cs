@@ -30,7 +30,7 @@ namespace RennoRio.Engine.Cpta {
             // A missing accounting definition, parameter map or module table makes every later
             // query fragment unbuildable, so loading stops before any SQL is built.
             if (engine.Accounting == null || engine.Accounting.FieldListPieds == null || engine.Accounting.FieldListLignes == null || engine.Accounting.lignesSourceTable == null || engine.Accounting.externalLabels == null) {
-                engine.SetErrorMessage(Pool.GetString(33428));
+                engine.SetErrorAndStop(Pool.GetString(33428));
                 return engine;
             }
 
@@ -351,21 +351,21 @@ namespace RennoRio.Engine.Cpta {
             // The checks run in this order: the footer must exist, then lines, then the state
             // flags from set 1, then user level, then the journal filter. The first failure wins.
             if (dsRequest.Tables[0].Rows.Count == 0) {
-                engine.SetErrorMessage(Pool.GetString(58976) + journal + Pool.GetString(17223));
+                engine.SetErrorAndStop(Pool.GetString(58976) + journal + Pool.GetString(17223));
                 return engine;
             }
             if (dsRequest.Tables[Pool.GetString(26596)].Rows.Count == 0) {
-                engine.SetErrorMessage(_Divers.Iif_langue(Globals.Langue, Pool.GetString(59045), Pool.GetString(59084), Pool.GetString(59131)));
+                engine.SetErrorAndStop(_Divers.Iif_langue(Globals.Langue, Pool.GetString(59045), Pool.GetString(59084), Pool.GetString(59131)));
                 return engine;
             }
             if (Convert.ToBoolean(dsRequest.Tables[1].Rows[0][Pool.GetString(59176)])) {
-                engine.SetErrorMessage(_Divers.Iif_langue(Globals.Langue, Pool.GetString(59211), Pool.GetString(59292), Pool.GetString(59393)));
+                engine.SetErrorAndStop(_Divers.Iif_langue(Globals.Langue, Pool.GetString(59211), Pool.GetString(59292), Pool.GetString(59393)));
                 return engine;
             }
             // A non-empty value here blocks loading. The message shows it together with the
             // companion field.
             if (dsRequest.Tables[1].Rows[0][Pool.GetString(59486)].ToString() != "") {
-                engine.SetErrorMessage(string.Format(_Divers.Iif_langue(Globals.Langue, Pool.GetString(59519), Pool.GetString(59665), Pool.GetString(59813)), dsRequest.Tables[1].Rows[0][Pool.GetString(59965)], dsRequest.Tables[1].Rows[0][Pool.GetString(59486)]));
+                engine.SetErrorAndStop(string.Format(_Divers.Iif_langue(Globals.Langue, Pool.GetString(59519), Pool.GetString(59665), Pool.GetString(59813)), dsRequest.Tables[1].Rows[0][Pool.GetString(59965)], dsRequest.Tables[1].Rows[0][Pool.GetString(59486)]));
                 return engine;
             }
             // The user's level must be at least the level stored on the entry.
@@ -377,7 +377,7 @@ namespace RennoRio.Engine.Cpta {
             // test against the entry's journal.
             if (Globals.CurrentUser[Pool.GetString(24301)].ToString() != "") {
                 if (!Globals.CurrentUser[Pool.GetString(24301)].ToString().Contains(dsRequest.Tables[0].Rows[0][Pool.GetString(1892)].ToString())) {
-                    engine.SetErrorMessage(_Divers.Iif_langue(Globals.Langue, Pool.GetString(60041), Pool.GetString(60106), Pool.GetString(60171)) + Pool.GetString(5503) + dsRequest.Tables[0].Rows[0][Pool.GetString(60248)].ToString());
+                    engine.SetErrorAndStop(_Divers.Iif_langue(Globals.Langue, Pool.GetString(60041), Pool.GetString(60106), Pool.GetString(60171)) + Pool.GetString(5503) + dsRequest.Tables[0].Rows[0][Pool.GetString(60248)].ToString());
                     return engine;
                 }
             }

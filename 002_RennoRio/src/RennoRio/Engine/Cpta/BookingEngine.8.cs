@@ -15,7 +15,7 @@ namespace RennoRio.Engine.Cpta
             if (!Globals.MercatorOptions.Contains("1009"))
             {
                 BookingEngine engineErr = new BookingEngine("", false, ContextEnum.Other);
-                engineErr.ErrorSet("Empêchement de changement de contexte COA");
+                engineErr.SetErrorAndStop("Empêchement de changement de contexte COA");
                 return engineErr;
             }
             // Opens with no certification message and an empty bc_ch.

@@ -29,7 +29,7 @@ namespace RennoRio.Engine.Cpta
             if (BE.Accounting == null
                 || BE.Accounting.lignesSourceTable == null || BE.Accounting.lignesAnaSourceTable == null || BE.Accounting.lignesAnaSourceTable == null || BE.Accounting.externalLabels == null)
             {
-                BE.DisplayError(StringPool.GetString(62162));
+                BE.SetErrorAndStop(StringPool.GetString(62162));
                 return BE;
             }
 
@@ -37,7 +37,7 @@ namespace RennoRio.Engine.Cpta
             // column for the given type means the type itself is unsupported.
             if (!Globals.CurrentUser.Table.Columns.Contains(string.Concat(StringPool.GetString(33531), pTypePiece.ToString(), StringPool.GetString(62271))))
             {
-                BE.DisplayError(StringPool.GetString(33551));
+                BE.SetErrorAndStop(StringPool.GetString(33551));
                 return BE;
             }
 
@@ -47,14 +47,14 @@ namespace RennoRio.Engine.Cpta
             {
                 if (!Convert.ToBoolean(Globals.CurrentUser[string.Concat(StringPool.GetString(33531), pTypePiece.ToString(), StringPool.GetString(62271))]))
                 {
-                    BE.DisplayError(StringPool.GetString(62280));
+                    BE.SetErrorAndStop(StringPool.GetString(62280));
                     return BE;
                 }
             }
 
             if (BE.Accounting.lignesSourceTable.Rows.Count == 0)
             {
-                BE.DisplayError(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(62335), StringPool.GetString(62388), StringPool.GetString(62437)));
+                BE.SetErrorAndStop(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(62335), StringPool.GetString(62388), StringPool.GetString(62437)));
                 return BE;
             }
 
@@ -311,7 +311,7 @@ namespace RennoRio.Engine.Cpta
             // because it is read before the empty check on table 0.
             if (Convert.ToBoolean(DS.Tables[1].Rows[0][StringPool.GetString(68281)]))
             {
-                BE.DisplayError(_Divers.Iif_langue(Globals.Langue,
+                BE.SetErrorAndStop(_Divers.Iif_langue(Globals.Langue,
                     StringPool.GetString(68302),
                     StringPool.GetString(68383),
                     StringPool.GetString(68466)));
@@ -320,13 +320,13 @@ namespace RennoRio.Engine.Cpta
 
             if (DS.Tables[0].Rows.Count == 0)
             {
-                BE.DisplayError(StringPool.GetString(58976) + pNoPiece + StringPool.GetString(17223));
+                BE.SetErrorAndStop(StringPool.GetString(58976) + pNoPiece + StringPool.GetString(17223));
                 return BE;
             }
 
             if (Convert.ToBoolean(DS.Tables[1].Rows[0][StringPool.GetString(59176)]))
             {
-                BE.DisplayError(_Divers.Iif_langue(Globals.Langue,
+                BE.SetErrorAndStop(_Divers.Iif_langue(Globals.Langue,
                     StringPool.GetString(59211),
                     StringPool.GetString(59292),
                     StringPool.GetString(59393)));
@@ -337,7 +337,7 @@ namespace RennoRio.Engine.Cpta
             // column from the same row.
             if (DS.Tables[1].Rows[0][StringPool.GetString(59486)].ToString() != "")
             {
-                BE.DisplayError(string.Format(_Divers.Iif_langue(Globals.Langue,
+                BE.SetErrorAndStop(string.Format(_Divers.Iif_langue(Globals.Langue,
                     StringPool.GetString(59519),
                     StringPool.GetString(59665),
                     StringPool.GetString(59813)),
@@ -365,7 +365,7 @@ namespace RennoRio.Engine.Cpta
                     // separated item.
                     if (!Globals.CurrentUser[StringPool.GetString(24301)].ToString().Contains(DS.Tables[0].Rows[0][StringPool.GetString(1892)].ToString()))
                     {
-                        BE.DisplayError(_Divers.Iif_langue(Globals.Langue,
+                        BE.SetErrorAndStop(_Divers.Iif_langue(Globals.Langue,
                             StringPool.GetString(60041),
                             StringPool.GetString(60106),
                             StringPool.GetString(60171))
@@ -380,7 +380,7 @@ namespace RennoRio.Engine.Cpta
             {
                 if (Convert.ToInt32(DS.Tables[0].Rows[0][StringPool.GetString(27682)]) == 5 && !pModif)
                 {
-                    BE.DisplayError(_Divers.Iif_langue(Globals.Langue,
+                    BE.SetErrorAndStop(_Divers.Iif_langue(Globals.Langue,
                         StringPool.GetString(68580),
                         StringPool.GetString(68663),
                         StringPool.GetString(68748)));
@@ -394,14 +394,14 @@ namespace RennoRio.Engine.Cpta
             {
                 if (Convert.ToInt32(DS.Tables[0].Rows[0][StringPool.GetString(9782)]) == 3)
                 {
-                    BE.DisplayError(_Divers.Iif_langue(Globals.Langue,
+                    BE.SetErrorAndStop(_Divers.Iif_langue(Globals.Langue,
                         StringPool.GetString(68831),
                         StringPool.GetString(68904),
                         StringPool.GetString(68981)));
                 }
                 else
                 {
-                    BE.DisplayError(_Divers.Iif_langue(Globals.Langue,
+                    BE.SetErrorAndStop(_Divers.Iif_langue(Globals.Langue,
                         StringPool.GetString(69068),
                         StringPool.GetString(69123),
                         StringPool.GetString(69192)));

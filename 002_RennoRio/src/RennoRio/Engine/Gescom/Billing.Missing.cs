@@ -22,6 +22,11 @@ namespace RennoRio.Engine.Gescom
         internal static readonly string[] BillingTablesNames = { "PIEDS", "PIEDS" };
         internal static readonly string[] CliTableNames = { "CLI" };
 
+        // SQL of the item and price look-ups, from the holder's text resource like the other
+        // holders' SQL (absent, so null).
+        internal static string RequeteSelectItemFromItem => HolderTexts.Get(typeof(Billing), nameof(RequeteSelectItemFromItem));
+        internal static string RequeteGetPrice => HolderTexts.Get(typeof(Billing), nameof(RequeteGetPrice));
+
         // The three tables of the internal clip-board (see BillingVA): footer, lines, sequence.
         internal const string PIED_TABLENAME2 = "P";
         internal const string LIGNES_TABLENAME2 = "L";

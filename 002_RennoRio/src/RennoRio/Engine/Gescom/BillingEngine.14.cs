@@ -38,11 +38,11 @@ namespace RennoRio.Engine.Gescom
 
             if (typeVa == Billing.TypeVAEnum.Sale)
             {
-                if (CLI != null)
+                if (Client != null)
                 {
-                    if (CLI.Table.Columns.Contains("ID_REGLT") && CLI["ID_REGLT"].ToString() != "")
+                    if (Client.Table.Columns.Contains("ID_REGLT") && Client["ID_REGLT"].ToString() != "")
                     {
-                        if (Globals.VatRatesTable.Columns.Contains("BON_CADRE") && Convert.ToInt32(CLI["CONDITION_QTE"]) == 1)
+                        if (Globals.VatRatesTable.Columns.Contains("BON_CADRE") && Convert.ToInt32(Client["CONDITION_QTE"]) == 1)
                         {
                             if (PIEDS.Table.Columns.Contains("BON_CADRE"))
                             {
@@ -50,7 +50,7 @@ namespace RennoRio.Engine.Gescom
                                 // comes back as 0.85 and can be applied to a price by
                                 // multiplication.
                                 DataSet sqlDs = Api.Zselect(Globals.RepDataValue, "SELECT (1-REMISE/100) AS REMISE,REF_BC FROM DOCLOCK WHERE ID_CLI=@ID_CLI_LIV",
-                                    new MercatorSqlParam("@ID_CLI_LIV", CLI["ID_REGLT"], System.Data.SqlDbType.Char));
+                                    new MercatorSqlParam("@ID_CLI_LIV", Client["ID_REGLT"], System.Data.SqlDbType.Char));
 
                                 if (sqlDs != null)
                                 {

@@ -100,19 +100,19 @@ namespace RennoRio.Engine.Gescom
 			// A per-partner copy count overrides the sequence count only for document type 1, and
 			// only when the sequence mode is 1, 2 or 4 or the partner has its own value in the
 			// related column.
-			if(typeVa == Billing.TypeVAEnum.Sale && CLI!=null && (NbOccionances == 1 || NbOccionances == 2 || NbOccionances == 4 || (CLI.Table.Columns.Contains(Resources2.StringTable.GetString(215325)) && CLI[Resources2.StringTable.GetString(215325)].ToString() != "")) && CLI.Table.Columns.Contains(Resources2.StringTable.GetString(215344)) && signature.FieldList[Resources2.StringTable.GetString(215361)].IsNumeric && Convert.ToInt32(CLI[Resources2.StringTable.GetString(215344)]) > 0 && Type == 1)
+			if(typeVa == Billing.TypeVAEnum.Sale && Client!=null && (NbOccionances == 1 || NbOccionances == 2 || NbOccionances == 4 || (Client.Table.Columns.Contains(Resources2.StringTable.GetString(215325)) && Client[Resources2.StringTable.GetString(215325)].ToString() != "")) && Client.Table.Columns.Contains(Resources2.StringTable.GetString(215344)) && signature.FieldList[Resources2.StringTable.GetString(215361)].IsNumeric && Convert.ToInt32(Client[Resources2.StringTable.GetString(215344)]) > 0 && Type == 1)
 			{
-				NbCopies = Convert.ToInt32(CLI[Resources2.StringTable.GetString(215344)]);
+				NbCopies = Convert.ToInt32(Client[Resources2.StringTable.GetString(215344)]);
 			}
-			else if(typeVa == Billing.TypeVAEnum.Purchase && FOU!=null && (NbOccionances == 1 || NbOccionances == 2 || NbOccionances == 4 || (FOU.Table.Columns.Contains(Resources2.StringTable.GetString(215378)) && FOU[Resources2.StringTable.GetString(215378)].ToString() != "")) && FOU.Table.Columns.Contains(Resources2.StringTable.GetString(215397)) && signature.FieldList[Resources2.StringTable.GetString(215414)].IsNumeric && Convert.ToInt32(FOU[Resources2.StringTable.GetString(215397)]) > 0 && Type == 1)
+			else if(typeVa == Billing.TypeVAEnum.Purchase && Header!=null && (NbOccionances == 1 || NbOccionances == 2 || NbOccionances == 4 || (Header.Table.Columns.Contains(Resources2.StringTable.GetString(215378)) && Header[Resources2.StringTable.GetString(215378)].ToString() != "")) && Header.Table.Columns.Contains(Resources2.StringTable.GetString(215397)) && signature.FieldList[Resources2.StringTable.GetString(215414)].IsNumeric && Convert.ToInt32(Header[Resources2.StringTable.GetString(215397)]) > 0 && Type == 1)
 			{
-				NbCopies = Convert.ToInt32(FOU[Resources2.StringTable.GetString(215397)]);
+				NbCopies = Convert.ToInt32(Header[Resources2.StringTable.GetString(215397)]);
 			}
-			else if(typeVa == Billing.TypeVAEnum.Sale && CLI!=null && CLI.Table.Columns.Contains(Resources2.StringTable.GetString(215325)) && CLI[Resources2.StringTable.GetString(215325)].ToString() != "" && Convert.ToInt32(SEQUENC[Resources2.StringTable.GetString(30371)]) > 0)
+			else if(typeVa == Billing.TypeVAEnum.Sale && Client!=null && Client.Table.Columns.Contains(Resources2.StringTable.GetString(215325)) && Client[Resources2.StringTable.GetString(215325)].ToString() != "" && Convert.ToInt32(SEQUENC[Resources2.StringTable.GetString(30371)]) > 0)
 			{
 				NbCopies = Convert.ToInt32(SEQUENC[Resources2.StringTable.GetString(30371)]);
 			}
-			else if(typeVa == Billing.TypeVAEnum.Purchase && FOU!=null && FOU.Table.Columns.Contains(Resources2.StringTable.GetString(215378)) && FOU[Resources2.StringTable.GetString(215378)].ToString() != "" && Convert.ToInt32(SEQUENC[Resources2.StringTable.GetString(30371)]) > 0)
+			else if(typeVa == Billing.TypeVAEnum.Purchase && Header!=null && Header.Table.Columns.Contains(Resources2.StringTable.GetString(215378)) && Header[Resources2.StringTable.GetString(215378)].ToString() != "" && Convert.ToInt32(SEQUENC[Resources2.StringTable.GetString(30371)]) > 0)
 			{
 				NbCopies = Convert.ToInt32(SEQUENC[Resources2.StringTable.GetString(30371)]);
 			}
@@ -174,13 +174,13 @@ namespace RennoRio.Engine.Gescom
 				string ReportFilename;
 
 				// On choisis l'état
-				if(typeVa == Billing.TypeVAEnum.Sale && CLI!=null && CLI.Table.Columns.Contains(Resources2.StringTable.GetString(215474)+Type.ToString()) && CLI[Resources2.StringTable.GetString(215474)+Type.ToString()].ToString() != "")
+				if(typeVa == Billing.TypeVAEnum.Sale && Client!=null && Client.Table.Columns.Contains(Resources2.StringTable.GetString(215474)+Type.ToString()) && Client[Resources2.StringTable.GetString(215474)+Type.ToString()].ToString() != "")
 				{
-					ReportFilename = CLI[Resources2.StringTable.GetString(215474)+Type.ToString()].ToString();
+					ReportFilename = Client[Resources2.StringTable.GetString(215474)+Type.ToString()].ToString();
 				}
-				else if(typeVa == Billing.TypeVAEnum.Purchase && FOU!=null && FOU.Table.Columns.Contains(Resources2.StringTable.GetString(215491)+Type.ToString()) && FOU[Resources2.StringTable.GetString(215491)+Type.ToString()].ToString() != "")
+				else if(typeVa == Billing.TypeVAEnum.Purchase && Header!=null && Header.Table.Columns.Contains(Resources2.StringTable.GetString(215491)+Type.ToString()) && Header[Resources2.StringTable.GetString(215491)+Type.ToString()].ToString() != "")
 				{
-					ReportFilename = FOU[Resources2.StringTable.GetString(215491)+Type.ToString()].ToString();
+					ReportFilename = Header[Resources2.StringTable.GetString(215491)+Type.ToString()].ToString();
 				}
 				else if(SEQUENC.Table.Columns.Contains(Resources2.StringTable.GetString(215508) + NbCopiesIter.ToString()) && SEQUENC[Resources2.StringTable.GetString(215508) + NbCopiesIter.ToString()].ToString() != "")
 				{

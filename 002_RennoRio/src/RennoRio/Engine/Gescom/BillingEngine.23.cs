@@ -87,7 +87,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
             //Controle l'existance d'un client
-            if (typeVa == Billing.TypeVAEnum.Sale && CLI == null)
+            if (typeVa == Billing.TypeVAEnum.Sale && Client == null)
             {
                 if (billingForm != null)
                 {
@@ -121,7 +121,7 @@ namespace RennoRio.Engine.Gescom
                 }
             }
             //Controle l'existance d'un fournisseur
-            if (typeVa == Billing.TypeVAEnum.Purchase && FOU==null)
+            if (typeVa == Billing.TypeVAEnum.Purchase && Header==null)
             {
                 if (billingForm != null)
                 {

@@ -48,7 +48,7 @@ namespace RennoRio.Engine.Gescom
             // Don't allow to transform the document if its status is not accurate.
             if (billingForm != null)
             {
-                if (!billingForm.TransformUpButton.Enabled)
+                if (!billingForm.transformer.Enabled)
                 {
                     lastError = "U_BillingEngine.TransformUp.warning1";
                     return false;
@@ -343,7 +343,7 @@ namespace RennoRio.Engine.Gescom
             if (oldN == 0)
             {
                 if (billingForm != null)
-                    billingForm.RefreshTotals();
+                    billingForm.CommitEdits();
                 else
                     UpdateAmounts();
 
@@ -547,7 +547,7 @@ namespace RennoRio.Engine.Gescom
 
             if (billingForm != null)
             {
-                billingForm.RefreshTotals();
+                billingForm.CommitEdits();
                 // The rebuild above is not counted as user edits, so the form opens without
                 // pending changes.
                 billingForm.HasChanges = false;

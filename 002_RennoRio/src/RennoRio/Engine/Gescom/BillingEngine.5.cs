@@ -73,7 +73,7 @@ namespace RennoRio.Engine.Gescom
                 || Globals.ParamsMap[Params.xml_rapport_mail_alt] != Langue._true)
             {
                 // on récupère le mail du tiers
-                mailAlt = BillingHelper.getMail(TIERS, PIEDS);
+                mailAlt = signature.getMail(TIERS, PIEDS);
                 if (mailAlt == null)
                 {
                     return;
@@ -301,7 +301,7 @@ namespace RennoRio.Engine.Gescom
                         string tmpMail = null;
 
                         if (TIERS != null)
-                            tmpMail = TIERS[BillingHelper.Letter1 + TIERS_MAIL].ToString();
+                            tmpMail = TIERS[signature.Letter1 + TIERS_MAIL].ToString();
 
                         string pdfFileName = null;
 
@@ -356,16 +356,16 @@ namespace RennoRio.Engine.Gescom
                             && Globals.Main.IsModuleDotNet(_Mm.ADDIN))
                         {
                             // envoi via le module
-                            Globals.Main.CreateAction(BillingHelper.Module.ToString(),
-                            PIEDS[PDS_BAS_CODE + BillingHelper.Module.ToString()].ToString(),
-                            files, TIERS[BillingHelper.Letter1 + TIERS_MAIL].ToString(),
+                            Globals.Main.CreateAction(signature.Module.ToString(),
+                            PIEDS[PDS_BAS_CODE + signature.Module.ToString()].ToString(),
+                            files, TIERS[signature.Letter1 + TIERS_MAIL].ToString(),
                             mailAlt, Journal + " " + Piece.ToString(), true);
                         }
                         else
                         {
                             // envoi simple
                             _Divers.SendMail(LANG_DOCUMENT + Journal + " " + Piece.ToString(),
-                            TIERS[BillingHelper.Letter1 + TIERS_MAIL].ToString(),
+                            TIERS[signature.Letter1 + TIERS_MAIL].ToString(),
                             mailAlt,
                             Journal + " " + Piece.ToString() + ".xml",
                             files);

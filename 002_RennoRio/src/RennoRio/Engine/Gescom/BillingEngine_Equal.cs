@@ -30,7 +30,7 @@ namespace RennoRio.Engine.Gescom
             }
             if (this.billingForm != null)
             {
-                if (!this.billingForm.UI_Button_Transform.Enabled)
+                if (!this.billingForm.transformer.Enabled)
                 {
                     lastError = "Vous n'avez pas les autorisations pour transformer ce document";
                     return false;

@@ -337,7 +337,7 @@ namespace RennoRio.Forms.Action
 
 						if (actionform != null && (actionform.CurrentEngine != null))
 						{
-							actionform.CurrentEngine.CurrentOwner = calendarView.SelectedOwner;
+							actionform.CurrentEngine.PeriodCode = calendarView.SelectedOwner;
 						}
 						return;
 					}

@@ -78,6 +78,37 @@ namespace RennoRio.Forms.Billing
         /// </summary>
         public BillingForm(string journal, BillingClasses.BillingFormMode mode, Engine.Gescom.BillingEngine billingEngine, string uniqueIdForNextPrev) : this(journal, mode, billingEngine, uniqueIdForNextPrev, false) {}
 
+        /// <summary>
+        /// journal is the document key (type, document type and journal); with
+        /// positionSetByCaller the saved position is not applied (the caller places the form, as
+        /// the previous/next navigation does).
+        /// </summary>
+        public BillingForm(string journal, BillingClasses.BillingFormMode mode, Engine.Gescom.BillingEngine billingEngine, string uniqueIdForNextPrev, bool positionSetByCaller)
+            : base((positionSetByCaller ? " " : "") + "Billing" + journal)
+        {
+            moduleName = journal;
+            formMode = mode;
+            pendingDirectory = uniqueIdForNextPrev;
+            engine = billingEngine;
+            if (billingEngine != null)
+            {
+                billingEngine.billingForm = this;
+                formTypeCode = billingEngine.Type;
+                if (billingEngine.PIEDS != null) dataTable = billingEngine.PIEDS.Table;
+            }
+            else
+            {
+                foreach (char c in journal)
+                    if (char.IsDigit(c)) { formTypeCode = c - '0'; break; }
+            }
+            componentContainer = new Container();
+            InitializeComponent();
+            Load += new EventHandler(BillingFormLoad);
+            Load += new EventHandler(OnFormLoad);
+            FormClosing += new FormClosingEventHandler(OnFormClosing8);
+            FormClosed += new FormClosedEventHandler(OnFormClosed7);
+        }
+
         #region Propriétés
 
         public IContainer Components {

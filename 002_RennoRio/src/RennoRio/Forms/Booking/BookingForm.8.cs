@@ -357,9 +357,9 @@ namespace RennoRio.Forms.Booking
                             if (ledger._lastIdFilled == sigForm.DataSourceRow[sigForm.SigData.Letter1 + StringTable.StringPool.GetString(716470)].ToString())
                                 ledger.RefreshSnapshot();
                         }
-                        else if (control is Balance)
+                        else if (control is Forms.Sig.SigGrids.Balance)
                         {
-                            Balance balance = (Balance)control;
+                            var balance = (Forms.Sig.SigGrids.Balance)control;
                             if (balance._lastIdFilled == sigForm.DataSourceRow[sigForm.SigData.Letter1 + StringTable.StringPool.GetString(716470)].ToString())
                                 balance.RefreshContent();
                         }

@@ -73,6 +73,29 @@ namespace RennoRio.Forms.Booking
 			: this(journal, mode, bookingEngine, uniqueIdForNextPrev, false) {
 		}
 
+		/// <summary>
+		/// journal is the document key (type and journal); with positionSetByCaller the saved
+		/// position is not applied (the caller places the form, as the previous/next navigation
+		/// does).
+		/// </summary>
+		public BookingForm(string journal, BookingFormMode mode, BookingEngine bookingEngine,
+			string uniqueIdForNextPrev, bool positionSetByCaller)
+			: base((positionSetByCaller ? " " : "") + "Booking" + journal) {
+			moduleName = journal;
+			formMode = mode;
+			currentKey = uniqueIdForNextPrev;
+			this.bookingEngine = bookingEngine;
+			if (bookingEngine != null) {
+				bookingEngine.BookingFormInstance = this;
+				if (bookingEngine.PIEDS_C != null) dataTable = bookingEngine.PIEDS_C.Table;
+			}
+			InitializeComponent();
+			Load += new EventHandler(OnFormLoad2);
+			Load += new EventHandler(OnFormLoad);
+			FormClosing += new FormClosingEventHandler(OnFormClosing9);
+			FormClosed += new FormClosedEventHandler(OnFormClosed8);
+		}
+
 		#region Aides
 
 		/// <summary>Composants.</summary>

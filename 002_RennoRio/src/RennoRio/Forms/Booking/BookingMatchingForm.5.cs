@@ -309,9 +309,9 @@ Update PIECTTES_C
                                 {
                                     // Events are blocked around the assignment so that changing
                                     // the line does not trigger the engine's own handlers.
-                                    bookingEngine.BlockEvents = true;
+                                    bookingEngine.IsInitialized = true;
                                     qlignes[0]["CHAMP_CLETTRAGE_N"] = 0;
-                                    bookingEngine.BlockEvents = false;
+                                    bookingEngine.IsInitialized = false;
                                 }
                             }
                         }

@@ -88,7 +88,7 @@ namespace RennoRio.Forms.Gescom
 				// Only columns prefixed with the stock object's name and listed in its field list
 				// are copied, and only when the field kind matches the column's data type, so a
 				// type mismatch leaves the column untouched.
-				if (cname.StartsWith(sigStock.SigObject + "_"))
+				if (cname.StartsWith(sigStock.Module + "_"))
 				{
 					if (sigStock.FieldList.ContainsKey(cname))
 					{

@@ -124,7 +124,7 @@ namespace RennoRio.Forms.Gescom
 						if (applyTemplateDefaults)
 							if (Globals.ParamsMap["_NETVENTES-BACKORDER-RESTOCK"]=="B")
 								b.PIEDS["@PIEDS"]=_Divers.Iif_langue(Globals.Langue,"Quantité réapprovisionnement en commande fournisseur(s) ","Restock amount generated in furnisher orders ","Restock amount generated in furnisher orders ")+r["QTE"].ToString();
-						b.PIEDS["MAG"]=askRestockResult.FromMag;
+						b.PIEDS["MAG"]=askRestockResult.IdDepot;
 
 						/// get restock quantity
 						bool KO=false;

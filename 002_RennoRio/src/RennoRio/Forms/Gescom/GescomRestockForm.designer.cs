@@ -196,7 +196,7 @@ namespace RennoRio.Forms.Gescom {
             itemsGrid.Columns["Oldqte"].DefaultCellStyle.Format = "0.00###############";
             itemsGrid.Columns["Oldqte"].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
             for (int f = 2; f <= 4; f++) {
-                if (sigStock.LineFieldList.ContainsKey("Dila" + f.ToString())) {
+                if (sigStock.FieldList.ContainsKey("Dila" + f.ToString())) {
                     itemsGrid.Columns.Add("Oldqte" + f.ToString(), "Old qté" + f.ToString());
                     itemsGrid.Columns["Oldqte" + f.ToString()].Width = 55;
                     itemsGrid.Columns["Oldqte" + f.ToString()].DataPropertyName = "Oldqte" + f.ToString();

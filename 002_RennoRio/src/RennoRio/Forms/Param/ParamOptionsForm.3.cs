@@ -281,7 +281,7 @@ namespace RennoRio.Forms.Param
                             _SigEnum sigEnum = (_SigEnum) valueEnumerator.Current;
 							if (sigEnum.ToString().Substring(0, 1) == moduleLetter)
 							{
-								sig = sigEnum.SigByModule();
+								sig = RennoRio.Sig._SigsStatic.SigByModule(sigEnum);
 								break;
 							}
 						}

@@ -413,8 +413,8 @@ namespace RennoRio.Forms.Param
             // 
             this.m_BtnSaveClose.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.m_BtnSaveClose.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.m_BtnSaveClose.Image = global::RennoRio.BoutonsPro.IconesImages.saveclose32;
-            this.m_BtnSaveClose.ImageAlign = RennoRio.BoutonsPro.IconeAlignement.LeftOfText;
+            this.m_BtnSaveClose.Image = global::Dialogs2.Resources2.saveclose32;
+            this.m_BtnSaveClose.ImagePosition = DevComponents.DotNetBar.eImagePosition.Left;
             this.m_BtnSaveClose.Location = new System.Drawing.Point(278, 5);
             this.m_BtnSaveClose.Name = "m_BtnSaveClose";
             this.m_BtnSaveClose.Size = new System.Drawing.Size(120, 48);
@@ -431,8 +431,8 @@ namespace RennoRio.Forms.Param
             this.m_BtnCancel.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.m_BtnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.m_BtnCancel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.m_BtnCancel.Image = global::RennoRio.BoutonsPro.IconesImages.cancelclose32;
-            this.m_BtnCancel.ImageAlign = RennoRio.BoutonsPro.IconeAlignement.LeftOfText;
+            this.m_BtnCancel.Image = global::Dialogs2.Resources2.cancelclose32;
+            this.m_BtnCancel.ImagePosition = DevComponents.DotNetBar.eImagePosition.Left;
             this.m_BtnCancel.Location = new System.Drawing.Point(144, 5);
             this.m_BtnCancel.Name = "m_BtnCancel";
             this.m_BtnCancel.Size = new System.Drawing.Size(120, 48);
@@ -448,8 +448,8 @@ namespace RennoRio.Forms.Param
             // 
             this.m_BtnAddDelete.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.m_BtnAddDelete.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.m_BtnAddDelete.Image = global::RennoRio.BoutonsPro.IconesImages.wrem32;
-            this.m_BtnAddDelete.ImageAlign = RennoRio.BoutonsPro.IconeAlignement.LeftOfText;
+            this.m_BtnAddDelete.Image = global::Dialogs2.Resources2.wrem32;
+            this.m_BtnAddDelete.ImagePosition = DevComponents.DotNetBar.eImagePosition.Left;
             this.m_BtnAddDelete.Location = new System.Drawing.Point(12, 5);
             this.m_BtnAddDelete.Name = "m_BtnAddDelete";
             this.m_BtnAddDelete.Size = new System.Drawing.Size(120, 48);
@@ -466,9 +466,9 @@ namespace RennoRio.Forms.Param
             // m_ButtonItemProDelete
             // 
             this.m_ButtonItemProDelete.GlobalItem = false;
-            this.m_ButtonItemProDelete.Image = global::RennoRio.BoutonsPro.IconesImages.wrem16;
-            this.m_ButtonItemProDelete.Image32 = global::RennoRio.BoutonsPro.IconesImages.wrem32;
-            this.m_ButtonItemProDelete.ImageAlign = RennoRio.BoutonsPro.IconeAlignement.LeftOfText;
+            this.m_ButtonItemProDelete.Image = global::Dialogs2.Resources2.wrem16;
+            this.m_ButtonItemProDelete.Image32 = global::Dialogs2.Resources2.wrem32;
+            this.m_ButtonItemProDelete.ImagePosition = DevComponents.DotNetBar.eImagePosition.Left;
             this.m_ButtonItemProDelete.Name = "m_ButtonItemProDelete";
             this.m_ButtonItemProDelete.PrefUserName = null;
             this.m_ButtonItemProDelete.Text = "Supprimer";
@@ -479,9 +479,9 @@ namespace RennoRio.Forms.Param
             // m_ButtonItemProAddNew
             // 
             this.m_ButtonItemProAddNew.GlobalItem = false;
-            this.m_ButtonItemProAddNew.Image = global::RennoRio.BoutonsPro.IconesImages.wadd16;
-            this.m_ButtonItemProAddNew.Image32 = global::RennoRio.BoutonsPro.IconesImages.wadd32;
-            this.m_ButtonItemProAddNew.ImageAlign = RennoRio.BoutonsPro.IconeAlignement.LeftOfText;
+            this.m_ButtonItemProAddNew.Image = global::Dialogs2.Resources2.wadd16;
+            this.m_ButtonItemProAddNew.Image32 = global::Dialogs2.Resources2.wadd32;
+            this.m_ButtonItemProAddNew.ImagePosition = DevComponents.DotNetBar.eImagePosition.Left;
             this.m_ButtonItemProAddNew.Name = "m_ButtonItemProAddNew";
             this.m_ButtonItemProAddNew.PrefUserName = null;
             this.m_ButtonItemProAddNew.Text = "Nouveau";

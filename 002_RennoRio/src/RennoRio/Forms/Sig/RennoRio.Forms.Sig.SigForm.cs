@@ -340,7 +340,7 @@ namespace RennoRio.Forms.Sig
                     IMovableControl mov = (IMovableControl)c;
                     mov.OnAfterRead(new EventArgs());
                 }
-                SigData.WhenCancel(this, DataSource);
+                SigData.Read(this, DataSource);
             }
             else
             {
@@ -557,7 +557,7 @@ namespace RennoRio.Forms.Sig
 
         void OnPrintClick(object sender, EventArgs e)
         {
-            SigData.Print(this);
+            SigData.Labels(this);
         }
     }
 }

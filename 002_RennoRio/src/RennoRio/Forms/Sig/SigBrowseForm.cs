@@ -443,9 +443,9 @@ namespace RennoRio.Forms.Sig {
 					Globals.TunnelObject.DoCmd(string.Format("(RennoRio.Sig.Sig.Init(RennoRio.Sig._SigEnum.{0}, 1, 0)).CreateFiche()", m_sig.Module));
 			} else {
 				Visible = false;
-				editForm.ExtraHelperInstance.InitNewRecord();
+				editForm.ExtraHelperInstance.EnterNewRecordMode();
 				// The handler is added on each call without being removed.
-				editForm.ExtraHelperInstance.buttonSave.Click += new EventHandler(buttonNewComplet_Push);
+				editForm.ExtraHelperInstance.SaveCloseButton.Click += new EventHandler(buttonNewComplet_Push);
 
 				DialogResult dr = editForm.ShowDialog(Globals.iw);
 

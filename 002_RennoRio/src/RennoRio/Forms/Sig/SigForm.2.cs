@@ -341,7 +341,7 @@ namespace RennoRio.Forms.Sig
             }
 
             // A default form that SigData refuses to open stops here, before fields are built.
-            if (FormMode == SigFormMode.Default && !SigData.CanOpenForm(this))
+            if (FormMode == SigFormMode.Default && SigData.CheckOpenSigForm())
             {
                 return;
             }
@@ -525,7 +525,7 @@ namespace RennoRio.Forms.Sig
             
             if (FormMode == SigFormMode.Default)
             {
-                SigData.SigFormDefaultAfterInitializeComponent(this);
+                SigData.InitializeNewRecord(this);
             }
             if (FormMode == SigFormMode.Default)
             {
@@ -570,9 +570,9 @@ namespace RennoRio.Forms.Sig
             {
                 // The module customizer runs after all controls, handlers and menus exist, so it
                 // can change any of them.
-                if (SigData.GestionSigForm != null && SigData.GestionSigForm is IFormLoadCustomizer)
+                if (SigData.customizer != null && SigData.customizer is IFormLoadCustomizer)
                 {
-                    IFormLoadCustomizer custom = SigData.GestionSigForm as IFormLoadCustomizer;
+                    IFormLoadCustomizer custom = SigData.customizer as IFormLoadCustomizer;
                     custom.FormLoadCustomize(this);
                 }
             }

@@ -892,12 +892,12 @@ namespace RennoRio.Forms.Transfer
             // When lots or serials are active under these options, the depot combo turns read-only
             // on entry and remembers its value. This keeps the depot from changing under lines
             // already tied to lots or serials.
-            if (Globals.OptionsValue.Contains("COMPLETE_ONTRANSFERFORM") && (_transferEngine.LIGNES_D.Columns.Contains(StringPool.GetString(4633)) && _transferEngine.LotEngine.IsActive)
-                || Globals.ParamsMap[StringPool.GetString(2608)] == StringPool.GetString(2627) && _transferEngine.serialEngine.IsActive)
+            if (Globals.OptionsValue.Contains("COMPLETE_ONTRANSFERFORM") && (_transferEngine.LIGNES_D.Columns.Contains(StringPool.GetString(4633)) && _transferEngine.LotEngine.LotsUsed)
+                || Globals.ParamsMap[StringPool.GetString(2608)] == StringPool.GetString(2627) && _transferEngine.serialEngine.SerialsUsed)
             {
                 var comboboxPick = (MovableComboBox)sender;
                 comboboxPick.ReadOnly = true;
-                comboboxPick.Sav_SelectedValue = comboboxPick.SelectedValue;
+                comboboxPick.SelectedValueWhenEnter = comboboxPick.SelectedValue;
             }
         }
 

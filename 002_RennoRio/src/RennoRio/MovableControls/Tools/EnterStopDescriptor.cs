@@ -60,9 +60,9 @@ namespace RennoRio.MovableControls.Tools
 		{
 			if (_nextControl is IControlWithFocusForEnterStop)
 			{
-                if (_nextControl is LinesEditor)
+                if (_nextControl is Forms.Booking.BookingObjects.LinesEditor)
                 {
-                    LinesEditor linesEditor = (LinesEditor)_nextControl;
+                    var linesEditor = (Forms.Booking.BookingObjects.LinesEditor)_nextControl;
                     if (linesEditor.CanEnterStop())
                     {
                         ((Control)linesEditor.anaControl._grid).Focus();

@@ -583,7 +583,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 							f.DateBox.Value = startDate;
 							f.ValueTextBox.Text = totalRes.ToString(montantFormat);
 							f.TargetSignatureBox.Text = Math.Round(totalRes, Globals.DEC_DEV_C) >= 0 ? Globals.ParamsMap[StringTable.StringPool.GetString(420306)] : Globals.ParamsMap[StringTable.StringPool.GetString(420323)];
-							f.TargetSignatureBox.ReadOnlyID();
+							f.TargetSignatureBox.ApplyLookup();
 							f.TypeComboBox.DisplayMember = StringTable.StringPool.GetString(23616);
 							f.TypeComboBox.ValueMember = StringTable.StringPool.GetString(4610);
 							f.TypeComboBox.DataSource = d_comptesClients;

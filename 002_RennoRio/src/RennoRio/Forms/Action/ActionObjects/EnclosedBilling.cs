@@ -216,7 +216,7 @@ namespace RennoRio.Forms.Action.ActionObjects
 			}
 			// The engine is attached to the action before the creation event fires, so handlers
 			// can already reach it through the action's engine.
-			Form_.CurrentEngine.BillingEngine = oBillingEngine;
+			Form_.CurrentEngine.EnclosedEngine = oBillingEngine;
 
 			if (EnclosedBillingEngineCreated != null)
 				EnclosedBillingEngineCreated(this, new System.EventArgs());

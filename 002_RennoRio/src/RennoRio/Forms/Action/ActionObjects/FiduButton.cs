@@ -67,7 +67,7 @@
   }
 
   m_actionName = f.CurrentEngine.ACTIONS[StringTable.StringPool.GetString(1336797)].ToString();
-  m_currentRecordId = f.CurrentRecordId;
+  m_currentRecordId = f.CurrentEngine.Id;
   }
   else {
   throw new ApplicationException(StringTable.StringPool.GetString(1336816));

@@ -48,7 +48,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // Paste needs an unlocked document, an enabled action button, something on the
             // internal clipboard and a current row to paste at. These are the same checks
             // PasteLines repeats before acting.
-            editMenu.Enabled = !Engine.isLocked2 && (OwnerForm.actionButton.Enabled) && (Globals.EngineBillingVAInstance.ClipBoardDtLine != null) && grid.CurrentCell != null && grid.CurrentCell.RowIndex > -1;
+            editMenu.Enabled = !Engine.isLocked2 && (OwnerForm.actionButton.Enabled) && (Globals.EngineBillingVAInstance.PastedDataSet != null) && grid.CurrentCell != null && grid.CurrentCell.RowIndex > -1;
             // Most editing entries follow this one flag, so they are enabled or disabled together
             // with it.
             gridMenuItemFive.Enabled = !Engine.isLocked2 && (OwnerForm.actionButton.Enabled);
@@ -364,7 +364,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 pieds.Rows[0]["DEVISE"] = Engine.Conversion;
 
                 // copie dans le presse papier
-                Globals.EngineBillingVAInstance.CopyToClipboard_(pieds, dt, Engine.SEQUENC.Table.Copy(), Engine.TypeVA, Engine.Type);
+                Globals.EngineBillingVAInstance.SetClipBoard(pieds, dt, Engine.SEQUENC.Table.Copy(), Engine.TypeVA, Engine.Type);
             }
         }
 
@@ -374,13 +374,13 @@ namespace RennoRio.Forms.Billing.BillingObjects
             if (Engine.isLocked2)
                 return;
 
-            if (Globals.EngineBillingVAInstance.ClipBoardDtLine == null) return;
+            if (Globals.EngineBillingVAInstance.PastedDataSet == null) return;
 
             if (grid.CurrentCell == null || grid.CurrentCell.RowIndex <= -1) return;
 
             // Lines are inserted at the current row index, using the source document type recorded
             // on the clipboard.
-            Globals.EngineBillingVAInstance.PasteFromClipboard(Engine, Globals.EngineBillingVAInstance.ClipBoardTypeVA, Globals.EngineBillingVAInstance.ClipBoardSourceType, Globals.EngineBillingVAInstance.ClipBoardDtLine, grid.CurrentCell.RowIndex, null, BillingEngine.LinesPastedImportedEnum.Paste);
+            Globals.EngineBillingVAInstance.PasteLines(Engine, Globals.EngineBillingVAInstance.ClipBoardTypeVA, Globals.EngineBillingVAInstance.PastedCount, Globals.EngineBillingVAInstance.PastedDataSet, grid.CurrentCell.RowIndex, null, BillingEngine.LinesPastedImportedEnum.Paste);
 
             RefreshReadOnlyColumns();
         }

@@ -21,7 +21,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
         /// </summary>
         private void OnImportClick(object sender, EventArgs e)
         {
-            if (bookingEngine.IsReadOnly)
+            if (bookingEngine.IsReadOnlyMode)
             {
                 return;
             }

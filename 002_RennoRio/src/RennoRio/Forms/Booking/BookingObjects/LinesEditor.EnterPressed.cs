@@ -283,7 +283,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 
 							grid.InvalidateRow(e.RowIndex);
 
-							OwnerForm.RefreshTotals();
+							OwnerForm.RefreshAmounts();
 
 							currentColumn = null;
 							return;
@@ -327,7 +327,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 
 							grid.InvalidateRow(e.RowIndex);
 
-							OwnerForm.RefreshTotals();
+							OwnerForm.RefreshAmounts();
 
 							currentColumn = null;
 							return;
@@ -395,7 +395,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 
 							grid.InvalidateRow(e.RowIndex);
 
-							OwnerForm.RefreshTotals();
+							OwnerForm.RefreshAmounts();
 
 							currentColumn = null;
 							return;
@@ -448,7 +448,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 
 							grid.InvalidateRow(e.RowIndex);
 
-							OwnerForm.RefreshTotals();
+							OwnerForm.RefreshAmounts();
 
 							currentColumn = null;
 							return;
@@ -629,7 +629,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 
 							}
 
-							OwnerForm.RefreshTotals();
+							OwnerForm.RefreshAmounts();
 							currentColumn = null;
 							return;
 						}
@@ -685,7 +685,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 										}
 									}
 
-									OwnerForm.RefreshTotals();
+									OwnerForm.RefreshAmounts();
 
 									// The new amount is checked against emptyValue, which holds
 									// the cell's previous content. It is re-applied only after the
@@ -712,7 +712,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 						if (currentColumn == grid.Columns[e.ColumnIndex])
 						{
 
-							OwnerForm.RefreshTotals();
+							OwnerForm.RefreshAmounts();
 
 							bool _okdrt_ANALYTIQUES = EditLineAmount(MercatorApi.Api.ConvertToDouble(grid.Rows[e.RowIndex].Cells[StringPool.GetString(60286)].Value), Convert.ToDouble(emptyValue), e.RowIndex);
 
@@ -732,7 +732,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 						if (currentColumn == grid.Columns[e.ColumnIndex])
 						{
 
-							OwnerForm.RefreshTotals();
+							OwnerForm.RefreshAmounts();
 						}
 					}
 				}

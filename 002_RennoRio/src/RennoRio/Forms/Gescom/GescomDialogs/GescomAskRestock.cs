@@ -13,7 +13,7 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 namespace RennoRio.Forms.Gescom.GescomDialogs
 {
-    public class GescomAskRestock : BaseForm2007
+    public partial class GescomAskRestock : BaseForm2007
     {
         internal GescomAskRestockRet result;
         string filter_stock, filter_fou;
@@ -495,7 +495,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
         /// Holds the choices made in the dialog. Values are fixed at construction, except
         /// StringUpdate, which the caller may set.
         /// </summary>
-        public class GescomAskRestockRet
+        public partial class GescomAskRestockRet
         {
             internal bool StockMinFlag;
             internal bool StockMaxFlag;

@@ -1341,7 +1341,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                             bool findDesc;
                             // A range code fully handles the line, including totals and moving on,
                             // so nothing else runs.
-                            if (engine.gammesEngine.TryResolveRangeCode(originalProductCode, out rangeRow, out findDesc, ref oldQuantity, stockSig, m_inventoryForm, e, linesTable, DataGridViewXPro, false, new RennoRio.Delegates.GenericDelegateVoidNoParam(RefreshAmounts), new RennoRio.Delegates.GenericDelegateVoid1Int(ScheduleCellSelect))) return;
+                            if (engine.gammesEngine.ProcessEnteredCode(originalProductCode, out rangeRow, out findDesc, ref oldQuantity, stockSig, m_inventoryForm, e, linesTable, DataGridViewXPro, false, new RennoRio.Delegates.GenericDelegateVoidNoParam(RefreshAmounts), new RennoRio.Delegates.GenericDelegateVoid1Int(ScheduleCellSelect))) return;
 
                             DataRow drpiece = null;
                             // Lookup order: serial numbers, then lots, then a range row, which
@@ -1350,7 +1350,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                             {
                                 if (Globals.ParamsMap[StringPool.GetString(2630)] == StringPool.GetString(1878))
                                 {
-                                    DataRow dr = engine.SerialEngine.FindRow(originalProductCode, engine.MainDepot(linesTable.Rows[e.RowIndex], oldQuantity), linesTable.Rows[e.RowIndex][StringPool.GetString(4610)].ToString());
+                                    DataRow dr = engine.SerialEngine.FindSerialRow(originalProductCode, engine.MainDepot(linesTable.Rows[e.RowIndex], oldQuantity), linesTable.Rows[e.RowIndex][StringPool.GetString(4610)].ToString());
                                     if (dr != null)
                                     {
                                         drpiece = dr;
@@ -1381,7 +1381,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                             }
                             // When a description has to be confirmed, validation resumes later
                             // through the handler passed in.
-                            if (engine.gammesEngine.ConfirmDescription(StringPool.GetString(4567), findDesc, drpiece, ((DataGridView)DataGridViewXPro).Rows[e.RowIndex], stockDataGridViewColumn, new RennoRio.GridPro.DataGridViewXPro.DataGridViewCellEventHandlerForEnterStop(OnGridCellValidated), e))
+                            if (engine.gammesEngine.TryFillCellFromRow(StringPool.GetString(4567), findDesc, drpiece, ((DataGridView)DataGridViewXPro).Rows[e.RowIndex], stockDataGridViewColumn, new RennoRio.GridPro.DataGridViewXPro.DataGridViewCellEventHandlerForEnterStop(OnGridCellValidated), e))
                                 return;
 
                             if (engine.TryInsertItem(drpiece, linesTable.Rows[e.RowIndex], originalProductCode, oldQuantity, false, false, null, false, null))
@@ -1744,7 +1744,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
             DevComponents.DotNetBar.Controls.DataGridViewComboBoxExEditingControl oComboBox = (DevComponents.DotNetBar.Controls.DataGridViewComboBoxExEditingControl)sender;
             if (e.KeyCode == Keys.Back || e.KeyCode == Keys.Delete)
             {
-                ComboBoxExReadOnly.ClearSelection(oComboBox);
+                ComboBoxExReadOnly.ResetBlankSelection(oComboBox);
             }
         }
 

@@ -291,11 +291,11 @@ namespace RennoRio.Forms.Sig.SigClasses
                         // otherwise.
                         SigForm sigForm = (SigForm)this.FindForm();
                         sql += string.Format(@" order by Due_Date, INX1 + INX2 + INX3", sigForm.SigData.Module);
-                        if (sigForm.Sig.formCustomizer != null)
+                        if (sigForm.Sig.customizer != null)
                         {
-                            if (sigForm.Sig.formCustomizer is IStringUpdater)
+                            if (sigForm.Sig.customizer is IStringUpdater)
                             {
-                                sql = ((IStringUpdater)sigForm.Sig.formCustomizer).StringUpdate(sql);
+                                sql = ((IStringUpdater)sigForm.Sig.customizer).StringUpdate(sql);
                             }
                         }
                     }

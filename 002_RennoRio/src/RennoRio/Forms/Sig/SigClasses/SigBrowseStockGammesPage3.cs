@@ -40,12 +40,12 @@ namespace RennoRio.Forms.Sig.SigClasses
         }
 
         /// <summary>
-        /// Fills the dialog's StockListObject from the "Q:" columns, then sets the dialog result to
+        /// Fills the dialog's quantities from the "Q:" columns, then sets the dialog result to
         /// OK only when at least one non-zero quantity was collected, otherwise to Cancel.
         /// </summary>
         internal void CollectValuesAndClose()
         {
-            sigBrowseStockGammesForm.StockListObject = new Dictionary<string, double>();
+            sigBrowseStockGammesForm.quantities = new Dictionary<string, double>();
             // With one table or none, only the grid as currently shown is read; with several, each
             // key first reselects its tabs so the grid is refilled before reading.
             if (dicoTablesQ == null || dicoTablesQ.Count <= 1)
@@ -59,7 +59,7 @@ namespace RennoRio.Forms.Sig.SigClasses
                 }
             }
 
-            if (sigBrowseStockGammesForm.StockListObject.Count > 0)
+            if (sigBrowseStockGammesForm.quantities.Count > 0)
                 sigBrowseStockGammesForm.DialogResult = DialogResult.OK;
             else
                 sigBrowseStockGammesForm.DialogResult = DialogResult.Cancel;
@@ -102,7 +102,7 @@ namespace RennoRio.Forms.Sig.SigClasses
                         // Dictionary.Add throws if the same article key already exists, for
                         // example when two cells or two table passes resolve to the same article.
                         if(dataGridRow.Cells[columnName].Value.ToString().Trim() != "")    
-                            sigBrowseStockGammesForm.StockListObject.Add(dataGridRow.Cells[columnName].Value.ToString(), Convert.ToDouble(cellQuantity.Value));
+                            sigBrowseStockGammesForm.quantities.Add(dataGridRow.Cells[columnName].Value.ToString(), Convert.ToDouble(cellQuantity.Value));
                     }
                 }
 
@@ -113,6 +113,8 @@ namespace RennoRio.Forms.Sig.SigClasses
         internal class TaggedDoubleTextBoxColumn : RennoRio.GridPro.DataGridViewDoubleTextBoxColumn
         {
             internal string ColumnTableName;
+            /// <summary>Hides the base Tag with a string field, as PanelTextColumn does.</summary>
+            internal new string Tag;
 
             public TaggedDoubleTextBoxColumn()
             {

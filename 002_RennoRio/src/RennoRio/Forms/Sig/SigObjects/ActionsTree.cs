@@ -169,8 +169,8 @@ namespace RennoRio.Forms.Sig.SigObjects
                 object precedingSql = select;
                 // Customer code may rewrite the lookup query; the rewritten text is also handed to
                 // the tree so later reloads use the same query.
-                if (_sigFormLink.Sig.CustomerClass != null && _sigFormLink.Sig.CustomerClass is ICustomizers.IStringUpdater)
-                    precedingSql = ((ICustomizers.IStringUpdater)_sigFormLink.Sig.CustomerClass).StringUpdate((string)precedingSql);
+                if (_sigFormLink.Sig.customizer != null && _sigFormLink.Sig.customizer is ICustomizers.IStringUpdater)
+                    precedingSql = ((ICustomizers.IStringUpdater)_sigFormLink.Sig.customizer).StringUpdate((string)precedingSql);
 
                 var ds = Api.Zselect(Globals.RepData, (string) precedingSql);
 

@@ -363,11 +363,11 @@ namespace RennoRio.Forms.Sig.SigObjects
 			// The semicolon is appended before the EventBeforeQuery updater runs, so the updater
 			// receives the complete statement.
 			select = select + ";";
-			if (sig.Sig.EventBeforeQuery != null)
+			if (sig.Sig.customizer != null)
 			{
-				if (sig.Sig.EventBeforeQuery is IStringUpdater)
+				if (sig.Sig.customizer is IStringUpdater)
 				{
-					select = ((IStringUpdater)(sig.Sig.EventBeforeQuery)).StringUpdate(select);
+					select = ((IStringUpdater)(sig.Sig.customizer)).StringUpdate(select);
 				}
 			}
 			DataSet ds = Api.Zselect(Globals.RepData, select, param);

@@ -143,7 +143,7 @@ namespace RennoRio.Forms.Sig.SigObjects
 			// button is hidden.
 			if (pSigForm.FormMode != SigFormMode.Normal)
 			{
-				if (pSigForm.FormMode != SigFormMode.Search || pSigForm.ExtraHelperInstance.FilterButton.Visible) return;
+				if (pSigForm.FormMode != SigFormMode.Search || pSigForm.ExtraHelperInstance.OkButton.Visible) return;
 			}
 			DataSet res = MercatorApi.Api.Zselect(Globals.RepData,
 				"ZSCRIPT_GetScriptByCode",

@@ -897,11 +897,11 @@ namespace RennoRio.Forms.Sig.SigObjects
                 return;
             }
             interroSql += StringPool.GetString(1778195);
-            if (sigForm.Sig.InterroSqlCustomizer != null)
+            if (sigForm.Sig.customizer != null)
             {
-                if (sigForm.Sig.InterroSqlCustomizer is RennoRio.ICustomizers.IStringUpdater)
+                if (sigForm.Sig.customizer is RennoRio.ICustomizers.IStringUpdater)
                 {
-                    interroSql = ((RennoRio.ICustomizers.IStringUpdater)sigForm.Sig.InterroSqlCustomizer).StringUpdate(interroSql);
+                    interroSql = ((RennoRio.ICustomizers.IStringUpdater)sigForm.Sig.customizer).StringUpdate(interroSql);
                 }
             }
             // The stock code, dates, language and decimal count are passed as parameters, not
@@ -1319,11 +1319,11 @@ namespace RennoRio.Forms.Sig.SigObjects
                 new MercatorApi.MercatorSqlParam(StringPool.GetString(1778816), new DateTime(textBoxX1.Value, 12, 31), SqlDbType.DateTime)
             };
             strSql += StringPool.GetString(1778837);
-            if (sigForm.Sig.InterroSqlCustomizer != null)
+            if (sigForm.Sig.customizer != null)
             {
-                if (sigForm.Sig.InterroSqlCustomizer is RennoRio.ICustomizers.IStringUpdater)
+                if (sigForm.Sig.customizer is RennoRio.ICustomizers.IStringUpdater)
                 {
-                    strSql = ((RennoRio.ICustomizers.IStringUpdater)sigForm.Sig.InterroSqlCustomizer).StringUpdate(strSql);
+                    strSql = ((RennoRio.ICustomizers.IStringUpdater)sigForm.Sig.customizer).StringUpdate(strSql);
                 }
             }
             DataSet rssql = MercatorApi.Api.Zselect(Globals.RepData, strSql, parameters);

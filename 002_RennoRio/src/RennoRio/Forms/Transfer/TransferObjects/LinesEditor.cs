@@ -907,7 +907,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 				// a current row.
 				pasteLinesMenuItem.Enabled = !transferEngine.IsReadOnly
 					&& _transferForm.addLineButton.Enabled
-					&& Globals.EngineDiverseInstance.CopiedLinesFooter != null
+					&& Globals.EngineDiverseInstance.PrimaryTable != null
 					&& _lineControl.CurrentCell != null
 					&& _lineControl.CurrentCell.RowIndex > -1;
 			}
@@ -1087,16 +1087,16 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 			foreach (DataColumn lDataColumn in dataTableLignesPied.Columns)
 				lDataColumn.ReadOnly = false;
 
-			Globals.EngineDiverseInstance.CopyLines(dataTableLignesPied, tableLignes, transferEngine.SEQUENC.Table.Copy(), transferEngine.Type);
+			Globals.EngineDiverseInstance.InitializeTables(dataTableLignesPied, tableLignes, transferEngine.SEQUENC.Table.Copy(), transferEngine.Type);
 		}
 
 		void pasteLines_Click(object sender, EventArgs e)
 		{
 			if (transferEngine.IsReadOnly) return;
-			if (Globals.EngineDiverseInstance.CopiedLinesFooter == null) return;
+			if (Globals.EngineDiverseInstance.PrimaryTable == null) return;
 			if (_lineControl.CurrentCell == null || _lineControl.CurrentCell.RowIndex <= -1) return;
 
-			DataTable copiedLines = Globals.EngineDiverseInstance.CopiedLines.Copy();
+			DataTable copiedLines = Globals.EngineDiverseInstance.SecondaryTable.Copy();
 			int currentRowIndex = _lineControl.CurrentRow != null ? _lineControl.CurrentRow.Index : -1;
 			int insertedCount = 0;
 			string depotColumn = StringPool.GetString(1909);
@@ -1548,7 +1548,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 							// The range engine may handle the input completely, for example by
 							// showing its own selection. In that case nothing more is done here.
 							// It may also return a row through dataRowA and change the quantity.
-							if (transferEngine.GammesEngine.HandleArticleInput(strText, out dataRowA, out notFound, ref doubleLigneQuantity, sigStock, _transferForm, e, LIGNES, _lineControl, false,
+							if (transferEngine.GammesEngine.ProcessEnteredCode(strText, out dataRowA, out notFound, ref doubleLigneQuantity, sigStock, _transferForm, e, LIGNES, _lineControl, false,
 								new Delegates.GenericDelegateVoidNoParam(UpdateAmountsAfterEdit), new Delegates.GenericDelegateVoid1Int(SelectRowLater)))
 							{
 								return;
@@ -1563,7 +1563,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 							{
 								if (Globals.ParamsMap[StringPool.GetString(2630)] == StringPool.GetString(1878))
 								{
-									DataRow dataRowB = transferEngine.serialEngine.ValidateOnSeries(
+									DataRow dataRowB = transferEngine.serialEngine.FindSerialRow(
 										strText,
 										transferEngine.MainDepot(LIGNES.Rows[e.RowIndex], doubleLigneQuantity),
 										LIGNES.Rows[e.RowIndex][StringPool.GetString(4610)].ToString());
@@ -1598,7 +1598,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 
 							// Range selection gets a last chance to take over the line; if it
 							// does, insertion is left to it.
-							if (transferEngine.GammesEngine.HandleGammeSelection(StringPool.GetString(4567), notFound, dataRow, _lineControl.Rows[e.RowIndex], dataGridViewColumnEnteredInText, new DataGridViewXPro.DataGridViewCellEventHandlerForEnterStop(ValidateCell), e))
+							if (transferEngine.GammesEngine.TryFillCellFromRow(StringPool.GetString(4567), notFound, dataRow, _lineControl.Rows[e.RowIndex], dataGridViewColumnEnteredInText, new DataGridViewXPro.DataGridViewCellEventHandlerForEnterStop(ValidateCell), e))
 							{
 								return;
 							}
@@ -1719,7 +1719,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 								{
 									if (transferEngine.PIEDS_D[StringPool.GetString(1909)].ToString() != "")
 									{
-										if (!transferEngine.LotEngine.CheckLotQuantity(
+										if (!transferEngine.LotEngine.CheckStockAvailable(
 											gridRow.Cells[StringPool.GetString(4546)].Value.ToString(),
 											Convert.ToDouble(gridRow.Cells[StringPool.GetString(539)].Value),
 											gridRow.Cells[StringPool.GetString(4567)].Value.ToString(),
@@ -2166,7 +2166,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 			DevComponents.DotNetBar.Controls.DataGridViewComboBoxExEditingControl dataGridViewComboBoxXL_New = (DevComponents.DotNetBar.Controls.DataGridViewComboBoxExEditingControl)sender;
 			if (e.KeyCode == Keys.Back || e.KeyCode == Keys.Delete)
 			{ 
-				ComboBoxExReadOnly.clearComboEx(dataGridViewComboBoxXL_New);
+				ComboBoxExReadOnly.ResetBlankSelection(dataGridViewComboBoxXL_New);
 			}
 		}
 

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using System.IO;
+using MercatorApi;
+
+namespace RennoRio.Sig
+{
+    public abstract partial class SigBase
+    {
+        /// <summary>Opens each attached document of the record that still exists on disk.</summary>
+        internal void Previsual(RennoRio.Forms.Sig.SigForm sigForm, List<string> files)
+        {
+            foreach (string file in files)
+            {
+                if (File.Exists(file))
+                    Api.FileStart(file);
+            }
+        }
+    }
+}

@@ -866,22 +866,22 @@ namespace RennoRio
         static public string AskMemo(string Message, string defaultValue, bool hideCancelButton)
         {
             Dialogs2.TextViewerForm f = new Dialogs2.TextViewerForm();
-            f.MemoTextBox.Text = defaultValue;
-            f.MessagePanel.Text = CleanMessageText(Message);
-            f.CancelActionButton.Text = Api.Iif_langue(Globals.Langue, 1);
+            f.InputTextBox.Text = defaultValue;
+            f.HeaderPanel.Text = CleanMessageText(Message);
+            f.CancelCommandButton.Text = Api.Iif_langue(Globals.Langue, 1);
             // The cancel button is hidden when the message contains "[button2]" or the flag is
             // set, and OK is then centred on the form.
             if (Message.Contains("[button2]") || hideCancelButton)
             {
-                f.CancelActionButton.Visible = false;
+                f.CancelCommandButton.Visible = false;
                 f.OkButton.Left = (f.Width - f.OkButton.Width) / 2;
-                f.IconPictureBox.Visible = false;
-                f.MemoTextBox.TabIndex = 10;
+                f.iconPictureBox.Visible = false;
+                f.InputTextBox.TabIndex = 10;
             }
             string valeurRet = null;
             if (f.ShowDialog(Globals.ScreenWindow) == DialogResult.OK)
             {
-                valeurRet = f.MemoTextBox.Text;
+                valeurRet = f.InputTextBox.Text;
             }
             f.Dispose();
             return valeurRet;
@@ -893,8 +893,8 @@ namespace RennoRio
         {
             Dialogs2.HtmlEditorDialog f = new Dialogs2.HtmlEditorDialog();
             f.HtmlEditorControl.HtmlText = defaultValue;
-            f.MessagePanel.Text = CleanMessageText(Message);
-            f.CancelActionButton.Text = Api.Iif_langue(Globals.Langue, 1);
+            f.HeaderPanel.Text = CleanMessageText(Message);
+            f.CancelCommandButton.Text = Api.Iif_langue(Globals.Langue, 1);
             string valeurRet = null;
             if (f.ShowDialog(Globals.ScreenWindow) == DialogResult.OK)
             {

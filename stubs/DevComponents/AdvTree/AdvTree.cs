@@ -250,7 +250,7 @@ namespace DevComponents.AdvTree
             }
             else if (n.Selectable) SelectedNode = n;
             n.RaiseNodeClick();
-            if (e.Button == MouseButtons.Right && n.ContextMenu != null) n.ContextMenu.Show(this, e.Location);
+            if (e.Button == MouseButtons.Right) { (n.ContextMenu as ContextMenu)?.Show(this, e.Location); (n.ContextMenu as ContextMenuStrip)?.Show(this, e.Location); }
             OnNodeClick(new TreeNodeMouseEventArgs(n, e.Button, e.Clicks, e.X, e.Y));
         }
 
@@ -391,5 +391,6 @@ namespace DevComponents.AdvTree
     public class ElementStyleCollection : List<ElementStyle>
     {
         public ElementStyle this[string name] { get { return Find(s => s.Name == name); } }
+        public new int Add(ElementStyle style) { base.Add(style); return Count - 1; }
     }
 }

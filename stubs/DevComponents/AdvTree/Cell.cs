@@ -55,6 +55,7 @@ namespace DevComponents.AdvTree
         private readonly Node _parent;
         public CellCollection(Node parent) { _parent = parent; }
         public Node ParentNode { get { return _parent; } }
+        public new int Add(Cell cell) { base.Add(cell); return Count - 1; }
         public void AddRange(Cell[] cells) { foreach (Cell c in cells) Add(c); }
         public Cell this[string name] { get { foreach (Cell c in this) if (c.Name == name) return c; return null; } }
         protected override void InsertItem(int index, Cell item) { item.Parent = _parent; base.InsertItem(index, item); }

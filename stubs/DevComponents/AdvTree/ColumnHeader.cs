@@ -35,6 +35,7 @@ namespace DevComponents.AdvTree
     public class ColumnHeaderCollection : Collection<ColumnHeader>
     {
         public ColumnHeader this[string name] { get { foreach (ColumnHeader c in this) if (c.Name == name) return c; return null; } }
+        public new int Add(ColumnHeader column) { base.Add(column); return Count - 1; }
         public void AddRange(ColumnHeader[] columns) { foreach (ColumnHeader c in columns) Add(c); }
     }
 

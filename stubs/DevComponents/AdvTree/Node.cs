@@ -92,7 +92,8 @@ namespace DevComponents.AdvTree
         }
         public void Remove() { if (ParentCollection != null) ParentCollection.Remove(this); }
 
-        public ContextMenu ContextMenu { get; set; }
+        /// <summary>A ContextMenu or a ContextMenuStrip, shown on a right click.</summary>
+        public object ContextMenu { get; set; }
         public event EventHandler NodeClick;
         public event EventHandler NodeDoubleClick;
         internal void RaiseNodeClick() { NodeClick?.Invoke(this, EventArgs.Empty); }

@@ -265,7 +265,7 @@ namespace DevComponents.DotNetBar.Controls
         public string Mask { get; set; } = "";
         public InputButtonSettings ButtonClear { get; private set; }
         public InputButtonSettings ButtonCustom { get; private set; }
-        public event EventHandler ButtonCustomClick;
+        public event EventHandler<EventArgs> ButtonCustomClick;
         public event EventHandler<BeforeCellPaintEventArgs> BeforeCellPaint;
         internal void RaiseButtonCustomClick(object sender) { ButtonCustomClick?.Invoke(sender, EventArgs.Empty); }
         void IBeforeCellPaint.RaiseBeforeCellPaint(int rowIndex, int columnIndex) { BeforeCellPaint?.Invoke(this, new BeforeCellPaintEventArgs(rowIndex, columnIndex)); }

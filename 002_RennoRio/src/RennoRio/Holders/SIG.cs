@@ -6,11 +6,12 @@ namespace RennoRio.Sig
     /// </summary>
     internal static class SIG
     {
+        // The data-set key under which a booking engine stores itself: the one BookingEngine.RenewLineIdentifier reads.
+        internal static string RennoRio_ENGINE => StringTable.StringPool.GetString(27655);
         internal const string CATEGORIE_C = nameof(CATEGORIE_C);
         internal const string MARQUEUR = nameof(MARQUEUR);
         internal const string MODEL_TYPE = nameof(MODEL_TYPE);
         internal const string ORLN = nameof(ORLN);
-        internal const string RennoRio_ENGINE = nameof(RennoRio_ENGINE);
         internal const string SELECT = nameof(SELECT);
         internal static string CliLivInpiedsV => HolderTexts.Get(typeof(SIG), nameof(CliLivInpiedsV));
         internal static string ErrorTransfert => HolderTexts.Get(typeof(SIG), nameof(ErrorTransfert));

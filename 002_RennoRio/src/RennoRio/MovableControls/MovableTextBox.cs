@@ -27,7 +27,7 @@ namespace RennoRio.MovableControls
 	
 	[DesignerCategory("")]
 	[ToolboxItem(false)]
-    public class MovableTextBox : RennoRio._BaseClasses.TextBoxX, IMovableControlWithSource, IMovableControl, IMovableControlReadOnlyReadOnlyOri, IExecScript, IReleasableMovableControl, IMovableControlWithEnterStop
+    public partial class MovableTextBox : RennoRio._BaseClasses.TextBoxX, IMovableControlWithSource, IMovableControl, IMovableControlReadOnlyReadOnlyOri, IExecScript, IReleasableMovableControl, IMovableControlWithEnterStop
 	{
 
         private bool _execScript;

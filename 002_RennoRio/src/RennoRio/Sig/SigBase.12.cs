@@ -259,13 +259,13 @@ update tanax set smart_name = @target_dir  where smart_name = @source_dir and re
 						// TrimEnd drops the padding that Char columns add, so the text box shows
 						// the bare code.
 						f.firstTextBox.Text = sourceCode.TrimEnd();
-						f.firstTextBox.ValidateControl();
+						f.firstTextBox.ApplyLookup();
 						f.firstTextBox.Enabled = false;
 					}
 					if (!string.IsNullOrEmpty(targetCode))
 					{
 						f.secondTextBox.Text = targetCode.TrimEnd();
-						f.secondTextBox.ValidateControl();
+						f.secondTextBox.ApplyLookup();
 						f.secondTextBox.Enabled = false;
 					}
 					f.ShowDialog(Globals.ScreenWindow);

@@ -151,7 +151,7 @@ Select * From RubSig WHERE RecDelete=1 AND RecLock=0 AND elt_f!='FF'";
                     if (choice == 3) return;
                     if (choice == 1)
                     {
-                        Globals.MainInstance.OpenSigForm("tcrp", StringTable.StringPool.GetString(2005262));
+                        Globals.MainInstance.ShowSig("tcrp", StringTable.StringPool.GetString(2005262));
                         return;
                     }
                     using (SqlCommand cmd = new SqlCommand(StringTable.StringPool.GetString(2005335)))
@@ -176,7 +176,7 @@ Select * From RubSig WHERE RecDelete=1 AND RecLock=0 AND elt_f!='FF'";
                     Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(2005704), StringTable.StringPool.GetString(2005775), StringTable.StringPool.GetString(2005868)));
                     if (Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(2004830), StringTable.StringPool.GetString(2004877), StringTable.StringPool.GetString(2004930))))
                     {
-                        Globals.MainInstance.OpenSigForm("tcrp", StringTable.StringPool.GetString(2005969));
+                        Globals.MainInstance.ShowSig("tcrp", StringTable.StringPool.GetString(2005969));
                         return;
                     }
                 }
@@ -193,7 +193,7 @@ Select * From RubSig WHERE RecDelete=1 AND RecLock=0 AND elt_f!='FF'";
                     resu = Dialogs.AskInt(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(2004830), StringTable.StringPool.GetString(2004877), StringTable.StringPool.GetString(2004930)), resu, 2, 10);
                     if (resu != int.MinValue)
                     {
-                        Globals.MainInstance.OpenSigForm("tcrp", StringTable.StringPool.GetString(2007031) + resu.ToString() + StringTable.StringPool.GetString(2007102));
+                        Globals.MainInstance.ShowSig("tcrp", StringTable.StringPool.GetString(2007031) + resu.ToString() + StringTable.StringPool.GetString(2007102));
                         return;
                     }
                     return;

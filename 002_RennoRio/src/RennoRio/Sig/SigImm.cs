@@ -1296,7 +1296,7 @@ namespace RennoRio.Sig
             Boolean amountsUpdated = oEngBk.UpdateAmounts();
 
             oEngBk.ExtraNoteTwo = account;
-            BookingForm bookingForm = new BookingForm("Saisie en cours de " + journal, BookingClasses.BookingFormMode.Normal, oEngBk, "");
+            BookingForm bookingForm = new BookingForm("Saisie en cours de " + journal, Forms.Booking.BookingClasses.BookingFormMode.Normal, oEngBk, "");
             bookingForm.Show(Globals.iw);
             if (Globals.OptionsValue.Contains("@A1:") && oEngBk.IsAnaSimplFlag)
             { if (bookingForm.LinesEditor != null) bookingForm.LinesEditor.BuildAnalysisLines(); }

@@ -117,7 +117,7 @@ namespace RennoRio.Sig
             Api.TrimEndDataSet(dsStock);
 
 
-            SigExternalFileBrowse.RemoveHiddenColumns(sAliasColumn, dsStock);
+            Quamebex.QuamebexDialogs.QuamebexExternalFileBrowse.RemoveHiddenColumns(sAliasColumn, dsStock);
 
 
 
@@ -130,7 +130,7 @@ namespace RennoRio.Sig
                 {
                 // The title comes from the type id after its tenth character, with underscores
                 // shown as spaces; the id must be at least ten characters long.
-                using (var sigExternalCodeBrowser = new SigExternalFileBrowse(sType.Substring(10).Replace("_", " "),
+                using (var sigExternalCodeBrowser = new Quamebex.QuamebexDialogs.QuamebexExternalFileBrowse(sType.Substring(10).Replace("_", " "),
                     dsStock, q, dicCoeffs, dsDefVal,
                     sAliasColumn))
                     {

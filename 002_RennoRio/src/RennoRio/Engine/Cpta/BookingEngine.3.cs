@@ -268,7 +268,7 @@ namespace RennoRio.Engine.Cpta
 				// Linked data is cleared only on a change from nonzero to zero. For example, 12 to
 				// 0 clears it, while 12 to 15 or 0 to 0 does not.
 				if (currentID != 0 && newID == 0)
-					this.LIGNES_C_RowDeleting(e.Row);
+					this.RenewLineIdentifier(e.Row);
 			}
 			else if (e.Column.ColumnName.ToUpper() == "PRODUIT_C" && e.Row[SIG.CATEGORIE_C] != DBNull.Value && e.ProposedValue != DBNull.Value)
 			{
@@ -300,7 +300,7 @@ namespace RennoRio.Engine.Cpta
 			// Lines whose value is zero have no linked data to clear, so the deletion goes ahead
 			// untouched.
 			if (!somethingChanged) return;
-			this.LIGNES_C_RowDeleting(e.Row);
+			this.RenewLineIdentifier(e.Row);
 		}		
 
 	}

@@ -61,7 +61,7 @@ namespace RennoRio.Engine.Cpta {
 
             // Only domains 1 and 2 get the all-lines fragment prepended.
             if (domaine <= 2) {
-                AppendAllLinesFragment(sb, domaine, listeNumEx);
+                AppendParameterSection(sb, domaine, listeNumEx);
             }
 
             sb.AppendLine(Pool.GetString(33749));
@@ -510,8 +510,8 @@ namespace RennoRio.Engine.Cpta {
             if (!Globals.OptionsValue.Contains(Pool.GetString(32914)) || domaine > 2)
                 dsRequest.Tables.Remove(Pool.GetString(26653));
 
-            // PrepareTables runs only after the dataset holds its final set of tables.
-            engine.PrepareTables();
+            // The unique constraints are added only after the dataset holds its final set of tables.
+            engine.AddUniqueConstraints();
 
             // The validation target field differs between domain 1 and domain 2. Other domains
             // skip validation.

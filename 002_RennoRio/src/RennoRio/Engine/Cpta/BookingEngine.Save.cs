@@ -150,7 +150,7 @@ namespace RennoRio.Engine.Cpta
                             if (BookingForm != null)
                             {
                                 BookingFormInstance.Enabled = true;
-                                BookingFormInstance.IsNotSIRING = false;
+                                BookingFormInstance.AwaitingFocus = false;
                                 var list = BookingFormInstance.FindMovableControlsBySource("JMOUVE");
                                 if (list.Count > 0)
                                 {
@@ -170,7 +170,7 @@ namespace RennoRio.Engine.Cpta
                             if (BookingForm != null)
                             {
                                 BookingFormInstance.Enabled = true;
-                                BookingFormInstance.IsNotSIRING = false;
+                                BookingFormInstance.AwaitingFocus = false;
                                 var list = BookingFormInstance.FindMovableControlsBySource("PERIODE");
                                 if (list.Count > 0)
                                 {
@@ -234,7 +234,7 @@ namespace RennoRio.Engine.Cpta
                                                                 if (BookingForm != null)
                                                                 {
                                                                     BookingFormInstance.Enabled = true;
-                                                                    BookingFormInstance.IsNotSIRING = false;
+                                                                    BookingFormInstance.AwaitingFocus = false;
                                                                 }
                                                                 return false;
                                                             }
@@ -295,7 +295,7 @@ namespace RennoRio.Engine.Cpta
                                                                 if (BookingForm != null)
                                                                 {
                                                                     BookingFormInstance.Enabled = true;
-                                                                    BookingFormInstance.IsNotSIRING = false;
+                                                                    BookingFormInstance.AwaitingFocus = false;
                                                                 }
                                                                 return false;
                                                             }

@@ -425,7 +425,7 @@ namespace RennoRio.Engine.Cpta
                         // handlers see an updated form.
                         if (confLocalOld != confLocal && BookingFormInstance != null)
                         {
-                            BookingFormInstance.RefreshCurrency(null, null);
+                            BookingFormInstance.OnComboSelectedValueChanged(null, null);
                         }
 
                         if (confLocalOld != confLocal && currencyChangedByCustomerSupplierHandler != null)

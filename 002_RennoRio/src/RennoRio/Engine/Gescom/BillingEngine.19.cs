@@ -749,7 +749,7 @@ namespace RennoRio.Engine.Gescom
 										if (bFirstLineIteration)
 										{
 											bFirstLineIteration = false;
-											LotSubEngine.FillLottingPlaceHolders(dsLotsAndOthers, dr_BillingLine, toadd4);
+											LotSubEngine.CopyMatchingColumns(dsLotsAndOthers, dr_BillingLine, toadd4);
 											if (dr_BillingLine.Table.Columns.Contains(StringTable.StringPool.GetString(210885)))
 											{
 												dr_BillingLine[StringTable.StringPool.GetString(210885)] = true;

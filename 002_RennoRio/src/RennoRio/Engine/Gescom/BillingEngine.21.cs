@@ -318,15 +318,15 @@ namespace RennoRio.Engine.Gescom
 							if(Convert.ToBoolean(SEQUENC[Resources2.StringTable.GetString(215798)]) && PrintPrev!=PrintPrevEnum.Preview)
 							{
 								string JoinFilename;
-								if(billingForm!=null && billingForm.FileView != null && Globals.ParamsMap.ContainsKey(Resources2.StringTable.GetString(215819))
+								if(billingForm!=null && Globals.ParamsMap.ContainsKey(Resources2.StringTable.GetString(215819))
 								   && Globals.ParamsMap[Resources2.StringTable.GetString(215819)] == Resources2.StringTable.GetString(139437)
-								   && !string.IsNullOrEmpty(billingForm.FileView.SqlFileViewInitialDirectory))
+								   && !string.IsNullOrEmpty(billingForm.SqlFileViewInitialDirectory))
 								{
-									JoinFilename = Api.AddBS(billingForm.FileView.SqlFileViewInitialDirectory);
+									JoinFilename = Api.AddBS(billingForm.SqlFileViewInitialDirectory);
 								}
-								else if(billingForm!=null && billingForm.FileView != null && !string.IsNullOrEmpty(billingForm.FileView.FileViewInitialDirectory))
+								else if(billingForm!=null && !string.IsNullOrEmpty(billingForm.FileViewInitialDirectory))
 								{
-									JoinFilename = Api.AddBS(billingForm.FileView.FileViewInitialDirectory);
+									JoinFilename = Api.AddBS(billingForm.FileViewInitialDirectory);
 								}
 								else if(SEQUENC[Resources2.StringTable.GetString(215840)].ToString() != "")
 								{

@@ -265,7 +265,7 @@ namespace RennoRio.Engine.Gescom
                     oldAP = Convert.ToBoolean(PIEDS["AP"]);
 
             if (LotSubEngine != null)
-                LotSubEngine.Reset();
+                LotSubEngine.ReleaseDocLock();
 
             // Update datasource
             MercatorApi.Api.DataRowMerge(SEQUENC, result.Tables[0].Rows[0]);
@@ -509,7 +509,7 @@ namespace RennoRio.Engine.Gescom
                 {
                     // Assigned lots, or assigned serials under quote mode 2, stop the VAT change;
                     // the transform still completes with the old VAT.
-                    if (!MercatorApi.Api.IsWeb && LotsRequired && lotEngine.IsAssigned)
+                    if (!MercatorApi.Api.IsWeb && LotsRequired && lotEngine.HasLots)
                     {
                         Dialogs.Stop(_Divers.Iif_langue(
                             Globals.Langue,
@@ -517,7 +517,7 @@ namespace RennoRio.Engine.Gescom
                             "EngineBilling_ImpossibleToChange_ES",
                             "EngineBilling_ImpossibleToChange"));
                     }
-                    else if (!MercatorApi.Api.IsWeb && Globals.ParamsMap["GLOBALVALUES_QUOTCOD"] == "2" && SerialsRequired && SerialEngine.IsAssigned)
+                    else if (!MercatorApi.Api.IsWeb && Globals.ParamsMap["GLOBALVALUES_QUOTCOD"] == "2" && SerialsRequired && SerialEngine.HasSerials)
                     {
                         Dialogs.Stop(_Divers.Iif_langue(
                             Globals.Langue,
@@ -550,7 +550,7 @@ namespace RennoRio.Engine.Gescom
                 billingForm.CommitEdits();
                 // The rebuild above is not counted as user edits, so the form opens without
                 // pending changes.
-                billingForm.HasChanges = false;
+                billingForm.isDirtyTracking = false;
             }
             else
             {

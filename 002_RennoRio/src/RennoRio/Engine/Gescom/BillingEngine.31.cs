@@ -592,7 +592,7 @@ namespace RennoRio.Engine.Gescom
 			if (billingForm != null &&
 				Math.Round(OLD_TOTAL - Convert.ToDouble(PIED[Resources2.StringTable.GetString(26526)]), NDEC) != 0 &&
 				PIED == PIEDS)
-				billingForm.AmountsVerified = false;
+				billingForm.PaymentsConfirmed = false;
 
 			return true;
 		}

@@ -159,7 +159,7 @@ namespace RennoRio.Engine.Gescom
             }
 
             if (this.LotSubEngine != null)
-                this.LotSubEngine.BillingDoc_BeforeCreate();
+                this.LotSubEngine.ReleaseDocLock();
 
             // Merge the target journal's settings into SEQUENC before reinitialising, so the new
             // header and the payment condition comparison further down see the target journal's
@@ -311,14 +311,14 @@ namespace RennoRio.Engine.Gescom
             //Conditions de paiement obtenues à partir du journal d'origine
             if (SEQUENC[Lib.c0AFFECTATION].ToString() != allocationCode)
             {
-                if (!MercatorApi.Api.IsWeb && LotsRequired && lotEngine.IsChecked)
+                if (!MercatorApi.Api.IsWeb && LotsRequired && lotEngine.HasLots)
                 {
                     Dialogs.Stop(_Divers.Iif_langue(Globals.Langue,
                         "Attention, vous ne pouvez pas transformer une facture comportant des lots prenant en compte les tarifs dégressifs par lots",
                         "Invalid operation: the current master document contains price list agreements on batches that influence the temporary unit price!",
                         "Invalid operation: the current master document contains price list agreements on batches that influence the temporary unit price!"));
                 }
-                else if (!MercatorApi.Api.IsWeb && Globals.ParamsMap["F"] == "O" && SerialsRequired && SerialEngine.SerialsFound)
+                else if (!MercatorApi.Api.IsWeb && Globals.ParamsMap["F"] == "O" && SerialsRequired && SerialEngine.HasSerials)
                 {
                     Dialogs.Stop(_Divers.Iif_langue(Globals.Langue,
                         "Attention, vous ne pouvez pas transformer une facture comportant des numéros de série avec les conditions de paiement du journal d'origine",

@@ -221,8 +221,8 @@ namespace RennoRio.Engine.Gescom
                                                     // the insertion counter.
                                                     if (DSStock == null || DSStock.Tables[0].Rows.Count == 0) continue;
                                                         {
-                                                        if (DT2.Columns.Contains(s.FieldList[RennoRio.Sig._FieldEnum.CODAUX.ToString()].Name))
-                                                            dr[s.FieldList[RennoRio.Sig._FieldEnum.CODAUX.ToString()].Name] = DSStock.Tables[0].Rows[0][s.FieldList[RennoRio.Sig._FieldEnum.CODAUX.ToString()].Name].ToString().TrimEnd();
+                                                        if (DT2.Columns.Contains(s.FieldList[RennoRio.Sig._FieldEnum.CODAUX.ToString()].NameCaseSensitive))
+                                                            dr[s.FieldList[RennoRio.Sig._FieldEnum.CODAUX.ToString()].NameCaseSensitive] = DSStock.Tables[0].Rows[0][s.FieldList[RennoRio.Sig._FieldEnum.CODAUX.ToString()].NameCaseSensitive].ToString().TrimEnd();
 
 
                                                         // The warehouse coefficient is stored on the line; a
@@ -231,8 +231,8 @@ namespace RennoRio.Engine.Gescom
                                                         // zeroing it. Otherwise, e.g. quantity 3 with
                                                         // coefficient 2 gives 6, rounded to the quantity
                                                         // decimals.
-                                                        double Coef = Convert.ToDouble(DSStock.Tables[0].Rows[0][s.FieldList[RennoRio.Sig._FieldEnum.QTESTO.ToString() + ad.TypeVA.ToString()].Name]);
-                                                        dr[s.FieldList[RennoRio.Sig._FieldEnum.QTESTO.ToString() + ad.TypeVA.ToString()].Name] = Coef;
+                                                        double Coef = Convert.ToDouble(DSStock.Tables[0].Rows[0][s.FieldList[RennoRio.Sig._FieldEnum.QTESTO.ToString() + ad.TypeVA.ToString()].NameCaseSensitive]);
+                                                        dr[s.FieldList[RennoRio.Sig._FieldEnum.QTESTO.ToString() + ad.TypeVA.ToString()].NameCaseSensitive] = Coef;
                                                         if (Math.Round(Coef, 5) != 0) dr[Billing.LQTEDISTRIBUEE_COLUMNNAME] = Math.Round(Convert.ToDouble(dr[Billing.QTE_COLUMNNAME]) * Coef, Ndec);
 
                                                     }

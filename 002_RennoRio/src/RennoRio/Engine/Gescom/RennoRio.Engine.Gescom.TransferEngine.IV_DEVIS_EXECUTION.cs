@@ -90,7 +90,7 @@ namespace RennoRio.Engine.Gescom
                 string strNUTS_NUMERO = DocLockIdent;
                 if (LotsRequired)
                 {
-                    if (!LotEngine.InitializeDocumentLots(strCCET_DEVIS, strNUTS_NUMERO, PM_CONNEXION.Connection, PpoTRANSACTION))
+                    if (!LotEngine.SetDocLock(strCCET_DEVIS, strNUTS_NUMERO, PM_CONNEXION.Connection, PpoTRANSACTION))
                     {
                         lastError = (String.IsNullOrEmpty(Api.GetLastError()) ? "Erreur lors de l'initialisation des lots devis" : Api.GetLastError());
                         return false;
@@ -366,7 +366,7 @@ FOURNISSEUR = NULL
                     {
                         GoCMD.CommandText = string.Format(@"EXEC {0}log_AT_RAPPEL_PA_DEVIS '@CODE_DEVIS', 'Cop'", strDEVISTempTableName);
                     }
-                    if (Globals.ParamsMap[@"ACTIX_PARTNER"] == @"1" && serialEngine.IsEnabled)
+                    if (Globals.ParamsMap[@"ACTIX_PARTNER"] == @"1" && serialEngine.HasSerials)
                     {
                         if ( PIEDS_D[@"CODE_FOURNISSEUR1"].ToString() != "" && PIEDS_D[@"CODE_FOURNISSEUR2"].ToString() != "")
                         {

@@ -179,10 +179,10 @@ namespace RennoRio.Forms.Billing
             // serials active; the selected value is stored as LockedValue so it can be held there.
             if (Globals.OptionsValue.Contains(StringTable.StringPool.GetString(3193))
                 && engine.LIGNES.Columns.Contains(StringTable.StringPool.GetString(4633))
-                && engine.lotEngine.IsActive
+                && engine.lotEngine.HasLots
                 ||
                 (Globals.ParamsMap["Modele_Etiquettes"] == StringTable.StringPool.GetString(2627)
-                && engine.SerialEngine.IsActive))
+                && engine.SerialEngine.HasSerials))
             {
                 var comboBox = (RennoRio.MovableControls.MovableComboBox)sender;
                 comboBox.ReadOnly = true;

@@ -84,7 +84,7 @@ namespace RennoRio.Forms.Billing
                         {
                             SigForm sigForm = (SigForm)form;
 
-                            if (sigForm.Mode == SigModeEnum.Grid)
+                            if (sigForm.Mode == RennoRio.Forms.Sig.SigClasses.SigFormMode.Normal)
                             {
                                 foreach (Control control in sigForm.MovableControls.Values)
                                 {
@@ -169,7 +169,7 @@ namespace RennoRio.Forms.Billing
             tabStrip.Tabs.Clear();
 
             // Keeps the first character of moduleName and appends the current CHAS_SRC value.
-            moduleName = moduleName.Substring(0, 1) + engine.PIEDS[(int)BillingFormPiedsIndex.CHAS_SRC].ToString();
+            moduleName = moduleName.Substring(0, 1) + engine.PIEDS["CHAS_SRC"].ToString();
 
             formTypeCode = engine.Type;
 
@@ -270,7 +270,7 @@ namespace RennoRio.Forms.Billing
             idx = lineValue.LastIndexOf(@"\");
             lineValue = lineValue.Substring(0, idx);
 
-            string target = engine.PIEDS[(int)BillingFormPiedsIndex.CHAS_SRC].ToString();
+            string target = engine.PIEDS["CHAS_SRC"].ToString();
             // CHAS_SRC holds fixed 27-character records. Characters 11-15 give the folder name and
             // 1-10 the subfolder. The label is built from characters 11-15 and 16-25. A
             // 60-character value gives two records, and the 6 leftover characters are ignored.
@@ -334,7 +334,7 @@ namespace RennoRio.Forms.Billing
             {
                 if (payments != null)
                 {
-                    engine.PIEDS[(int)BillingFormPiedsIndex.NET_A_PAYER] = engine.PIEDS[(int)BillingFormPiedsIndex.NET_A_PAYER];
+                    engine.PIEDS["NET_A_PAYER"] = engine.PIEDS["NET_A_PAYER"];
                     // The state is reset to force preparation. SuperFocus may prepare the payments
                     // itself, so PreparePayment is called only if that did not happen, and it
                     // never runs twice.
@@ -522,7 +522,7 @@ namespace RennoRio.Forms.Billing
 
         public void PrintPrev(PrintPrevEnum printMode)
         {
-            if (formMode != FormsWithToolBarPeriodsStyle.Full || (printMode == PrintPrevEnum.Print || printMode == PrintPrevEnum.eInvoice))
+            if (formMode != BillingFormMode.Normal || (printMode == PrintPrevEnum.Print || printMode == PrintPrevEnum.eInvoice))
             {
                 return;
             }

@@ -52,16 +52,16 @@ namespace RennoRio.Forms.Booking
             }
 
             string sqlQuery = StringPool.GetString(939085) + sql + StringPool.GetString(939609);
-            if (formMode == BookingFormMode.New)
+            if (formMode == BookingFormMode.Normal)
                 sqlQuery += StringPool.GetString(939644);
 
-            // In New mode the query returns a second result set, and it is copied into
+            // In Normal mode the query returns a second result set, and it is copied into
             // assembliesTable below. A null result ends the load with no pages built.
             DataSet SQL = Api.Zselect(Globals.RepDataValue, sqlQuery, new MercatorSqlParam("@FD", moduleName, SqlDbType.Char));
             if (SQL == null)
                 return;
 
-            if (formMode == BookingFormMode.New)
+            if (formMode == BookingFormMode.Normal)
                 assembliesTable = SQL.Tables[1].Copy();
 
             // When no tab definition exists for this module, rows are inserted from the template
@@ -186,7 +186,7 @@ namespace RennoRio.Forms.Booking
                 else
                     page.Visible = false;
             }
-            if (formMode == BookingFormMode.New)
+            if (formMode == BookingFormMode.Normal)
             {
                 bleuButton.PrefUserName = "TABSDEFAULT" + Smodule;
                 bleuButton.AutomateLayout();
@@ -214,7 +214,7 @@ namespace RennoRio.Forms.Booking
                 highlighter.LicenseKey = "YOUR-HIGHLIGHTER-LICENSE-KEY";
             }
 
-            if (formMode == BookingFormMode.New)
+            if (formMode == BookingFormMode.Normal)
             {
                 foreach (Control control in movableControlRegistry.Values)
                 {
@@ -320,14 +320,14 @@ namespace RennoRio.Forms.Booking
             }
             this.ResumeLayout(false);
 
-            if (Mode == BookingFormMode.New)
+            if (Mode == BookingFormMode.Normal)
             {
                 Icon = new Icon(Assembly.GetExecutingAssembly().GetManifestResourceStream(String.Format("RennoRio.Images.Colors.{0}-Torlevik.ico", Type)));
                 UpdateCaption();
                 updown.Visible = !string.IsNullOrEmpty(currentKey);
             }
 
-            if (Mode == BookingFormMode.New && linesEditor != null)
+            if (Mode == BookingFormMode.Normal && linesEditor != null)
             {
                 // Lines are saved and the combo handler is called once with null arguments so the
                 // initial state matches the loaded booking. Any handler reached this way must
@@ -344,7 +344,7 @@ namespace RennoRio.Forms.Booking
 
             }
 
-            if (formMode == BookingFormMode.New)
+            if (formMode == BookingFormMode.Normal)
             {
                 if (bookingEngine.IsProRata) actionButtonX.Enabled = false;
                 // Read-only mode locks validation, actions and the grid. It takes precedence over

@@ -450,7 +450,7 @@ namespace RennoRio.Forms.Gescom
             // ajout des pages pour la saisie classique
             if (!_TouchMode)
             {
-                lines.LoadData(_Ds, new EventHandler(AddLine), 
+                lines.InitDataEdit(_Ds, new EventHandler(AddLine), 
                     new EventHandler(InsertLine), 
                     new EventHandler(DeleteLine), 
                     new EventHandler(DeleteAllLines), 

@@ -215,7 +215,7 @@ namespace RennoRio.Forms.Param
 				{
 					while (enumerator.MoveNext())
 					{
-                        KeyValuePair<McdClientClasses.McdBaseDicoKeyEnum, McdItemDescriptor> entry = enumerator.Current;
+                        KeyValuePair<McdClient.McdClientClasses.McdBaseDicoKeyEnum, McdItemDescriptor> entry = enumerator.Current;
 						// Substring(3) drops the first three characters of the enum name and
 						// throws if the name is shorter than three. If several descriptors match
 						// the key, the last one enumerated sets the caption.

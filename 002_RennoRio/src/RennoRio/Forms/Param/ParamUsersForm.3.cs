@@ -19,7 +19,7 @@ namespace RennoRio.Forms.Param
             if (MainPanel != null)
                 MainPanel.BackColor = BackColor;
             if (UsersBrowser != null)
-                UsersBrowser.panelRulesOfBlocs.BackColor = BackColor;
+                UsersBrowser.buttonPanel.BackColor = BackColor;
 
             var sb = new StringBuilder();
             if (!IsNewUser)

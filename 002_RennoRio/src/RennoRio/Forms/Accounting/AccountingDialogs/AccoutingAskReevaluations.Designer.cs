@@ -40,7 +40,7 @@ public AccoutingAskReevaluations(string defaultPeriod)
 	InitializeComponent();
 	pictureBoxQuestion.Image=_Divers.GetSystemImageQuestion();
 	_Divers.ChangeForeColor(panelExLibelle);
-	this.ButtonCancel.Text=Api.Iif_langue(Globals.Langue,RennoRio.Libelles.BtnCancel);
+	this.ButtonCancel.Text=Api.Iif_langue(Globals.Langue,1);
 	this.panelExLibelle.Text = _Divers.Iif_langue( Globals.Langue, "Données à saisir pour la réévaluation", "Data to open new exercice", "Dados a introduzir para a reavaliação" );
 
 	#region DEFAULT PERIOD

@@ -85,8 +85,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
         private void OnCurrentCellChanged(object sender, EventArgs e)
         {
-            if (grid.CurrentRow == null) OwnerForm.TouchSelector.CurrentRow = null;
-            else OwnerForm.TouchSelector.CurrentRow = LinesTable.Rows[grid.CurrentRow.Index];
+            if (grid.CurrentRow == null) OwnerForm.TouchSelector.SelectedRow = null;
+            else OwnerForm.TouchSelector.SelectedRow = LinesTable.Rows[grid.CurrentRow.Index];
         }
 
         internal void ApplyRowVisibility()

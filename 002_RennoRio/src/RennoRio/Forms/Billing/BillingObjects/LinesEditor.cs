@@ -108,7 +108,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // creates.
             InitializeComponent();
             Columns = gridColumns;
-            Init(id);
+            InitGridCourant(id);
             EnabledChanged += HandleEnabledChanged;
         }
 

@@ -267,7 +267,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 								// invalid code.
 								if (bookingEngine.InsertAccount(sig, Data_row, bookingEngine.LIGNES_C.Rows[e.RowIndex]))
 								{
-									OwnerForm.OnAccountInserted(sig, Data_row);
+									OwnerForm.ShowSignatureWait(sig, Data_row);
 								}
 								else
 								{

@@ -18,7 +18,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
     /// </summary>
     [ToolboxItem(false)]
     [DesignerCategory("")]
-    public class UserControlAna : UserControl
+    public partial class UserControlAna : UserControl
     {
         private const string AmountColumn = "CREDIT";
         private readonly DataSet data;

@@ -648,7 +648,7 @@ namespace RennoRio
                     return;
             }
 
-            string s = BillingObjects.Payments.OpenCashDrawer();
+            string s = RennoRio.Forms.Billing.BillingObjects.Payments.OpenCashDrawer();
         }
 
         public void ShowLot(string typeVADI, string art, string lot)

@@ -119,7 +119,7 @@ namespace RennoRio
 				// With no record id and this parameter set, the form starts locked, and
 				// EnableFormAfterDelay unlocks it and opens the search dialog.
 				sigForm.TabStrip.Enabled = false;
-				sigForm.BlueTheme.Active = false;
+				sigForm.BlueTheme.Enabled = false;
 				new _BaseClasses.TimerOneShot(new EventHandler(EnableFormAfterDelay), sigForm);
 			}
 			return sigForm;
@@ -140,7 +140,7 @@ namespace RennoRio
 			_BaseClasses.TimerOneShot timerOneShot = (_BaseClasses.TimerOneShot)sender;
 			SigForm sigForm = (SigForm)timerOneShot.Tag;
 			sigForm.TabStrip.Enabled = true;
-			sigForm.BlueTheme.Active = true;
+			sigForm.BlueTheme.Enabled = true;
 			sigForm.SigData.ShowSearchDialog(sigForm, true);
 		}
 		

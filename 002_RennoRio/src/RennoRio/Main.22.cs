@@ -433,7 +433,7 @@ namespace RennoRio
                     // An action form can be previewed only in Execute mode, and only when it has a
                     // template or an enclosed billing form. The IPrintableForm check below is not
                     // reached for it.
-                    if (paf.FormMode == ActionFormMode.Execute)
+                    if (paf.FormMode == ActionFormMode.Normal)
                     {
                         return ((paf.CurrentEngine.ACTTEMPL[StringTable.StringPool.GetString(114910)].ToString() != "") || (paf.EnclosedBilling != null));
                     }
@@ -479,7 +479,7 @@ namespace RennoRio
                 if (win is BillingForm)
                 {
                     BillingForm bf = (BillingForm)win;
-                    if (bf.Mode != BillingFormMode.Create)
+                    if (bf.Mode != BillingFormMode.Normal)
                         return false;
                     else
                         return bf.IsDeletable();

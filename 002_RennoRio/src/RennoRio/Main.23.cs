@@ -251,7 +251,7 @@ namespace RennoRio
 				// it has really finished. DoEvents keeps this thread's message queue pumping, so
 				// cross-thread calls the COM thread is waiting on can still complete. Without it,
 				// the wait could deadlock.
-				while (RennoRio.ComInteropSharedThead.Tools.Instance.uiThread.IsRunning())
+				while (RennoRio.ComInteropSharedThead.Tools.Instance.uiThread.IsThreadAlive())
 				{
 					System.Windows.Forms.Application.DoEvents();
 					System.Threading.Thread.Sleep(100);

@@ -464,7 +464,7 @@ namespace RennoRio {
 			if(frm != null) {
 				if(frm is SigForm) {
 					SigForm sigFrm = (SigForm)frm;
-					if(sigFrm.FormMode == SigForm.SigFormMode.Normal) {
+					if(sigFrm.FormMode == RennoRio.Forms.Sig.SigClasses.SigFormMode.Normal) {
 						if(!sigFrm.FilterButton.Visible) {
 							this.ShowActionNew(sigFrm.SigData.Module.ToString(), sigFrm.DataSourceRow[sigFrm.SigData.Letter1 + "_code"].ToString(), id_actempl);
 						}
@@ -570,7 +570,7 @@ namespace RennoRio {
 			if(frm != null) {
 				if(frm is SigForm) {
 					SigForm sigFrm = (SigForm)frm;
-					if(sigFrm.FormMode == SigForm.SigFormMode.Normal) {
+					if(sigFrm.FormMode == RennoRio.Forms.Sig.SigClasses.SigFormMode.Normal) {
 						if(!sigFrm.FilterButton.Visible) {
 							this.ShowActionForGenerate(sigFrm.SigData.Module.ToString());
 						}

@@ -141,7 +141,7 @@ namespace RennoRio {
             // The culture is also pushed to the shared UI thread when one exists, so both threads
             // format numbers and dates the same way.
             if (RennoRio.ComInteropSharedThead.Tools.Instance != null && RennoRio.ComInteropSharedThead.Tools.Instance.uiThread != null) {
-                RennoRio.ComInteropSharedThead.Tools.Instance.uiThread._SetThreadCulture(System.Threading.Thread.CurrentThread.CurrentCulture);
+                RennoRio.ComInteropSharedThead.Tools.Instance.uiThread.SetCulture(System.Threading.Thread.CurrentThread.CurrentCulture);
             }
         }
 

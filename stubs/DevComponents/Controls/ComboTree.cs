@@ -41,6 +41,7 @@ namespace DevComponents.DotNetBar.Controls
         public eDotNetBarStyle Style { get; set; }
         public string LicenseKey { get; set; }
         public bool ColumnsVisible { get; set; }
+        public DevComponents.AdvTree.eSelectionStyle SelectionBoxStyle { get; set; }
 
         public new object DataSource { get { return _dataSource; } set { _dataSource = value; Fill(); } }
         public string DisplayMembers { get { return _displayMembers; } set { _displayMembers = value ?? ""; Fill(); } }

@@ -619,7 +619,7 @@ namespace RennoRio.BarcodeTerm
         //  fonction abstraite ImportDataFromTerminal
         //
         //
-        public enum ImportDataFromTerminalEnum { Items, Serials }
+        public enum ImportDataFromTerminalEnum { Items, Serials, DeliveryTerm }
         /// <summary>
         /// Returns the rows read from the terminal. A null result makes the callers stop without
         /// calling AfterImportDataFromTerminal.

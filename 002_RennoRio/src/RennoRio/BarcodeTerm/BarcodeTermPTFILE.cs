@@ -140,7 +140,7 @@ namespace RennoRio.BarcodeTerm
 				// counting expects MvtCode alone. The other formats pass null here and a '\0'
 				// separator.
 				dtCsvColumns = new DataTable();
-				if (importDataFromTerminalEnum == BarcodeTerm.ImportDataFromTerminalEnum.Moves)
+				if (importDataFromTerminalEnum == BarcodeTerm.ImportDataFromTerminalEnum.Items)
 				{
 					dtCsvColumns.Columns.Add("ProductCode", typeof(string));
 					System.Data.DataColumn col_Quantity = dtCsvColumns.Columns.Add("Quantity", typeof(double));
@@ -210,9 +210,9 @@ namespace RennoRio.BarcodeTerm
 				Dialogs.Stop(importerResults.LastError);
 				return null;
 			}
-			// For moves, a PTCOM file that already carries MvtCode skips the ProductCode check and
+			// For item imports, a PTCOM file that already carries MvtCode skips the ProductCode check and
 			// rename; every other format must supply ProductCode as a string.
-			if (importDataFromTerminalEnum == BarcodeTerm.ImportDataFromTerminalEnum.Moves)
+			if (importDataFromTerminalEnum == BarcodeTerm.ImportDataFromTerminalEnum.Items)
 			{
 				bool hasMvtCode = (format == ImporterFormats.PTCOM) && (importerResults.Result.Columns.Contains("MvtCode"));
 				if (!hasMvtCode)

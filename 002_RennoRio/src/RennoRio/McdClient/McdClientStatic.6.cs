@@ -88,7 +88,7 @@ namespace RennoRio.McdClient
                             if (entry.Value.Value != McdClientClasses.McdItemDescriptor.McdItemValueEnum.Ok)
                             {
                                 somethingDone = true;
-                                if (entry.Key == McdClientClasses.McdBaseDicoKeyEnum.InDepot)
+                                if (entry.Key == McdClientClasses.McdBaseDicoKeyEnum.InMagasins)
                                 {
                                     string depotFilter;
                                     // When the parameter is absent, the depot filter falls back to
@@ -114,7 +114,7 @@ namespace RennoRio.McdClient
                                     {
                                         depotFilter = string.Format(StringTable.StringPool.GetString(830190), Api.UnquoteSql(Globals.DepotDefCustom));
                                     }
-                                    RunMcdTransfer(McdClientClasses.McdBaseDicoKeyEnum.InDepot, new string[] { StringTable.StringPool.GetString(814370), StringTable.StringPool.GetString(814381) }, entry.Value, errors, worker, connector, connection, StringTable.StringPool.GetString(814609) + depotFilter + StringTable.StringPool.GetString(814648) + depotFilter, StringTable.StringPool.GetString(814826));
+                                    RunMcdTransfer(McdClientClasses.McdBaseDicoKeyEnum.InMagasins, new string[] { StringTable.StringPool.GetString(814370), StringTable.StringPool.GetString(814381) }, entry.Value, errors, worker, connector, connection, StringTable.StringPool.GetString(814609) + depotFilter + StringTable.StringPool.GetString(814648) + depotFilter, StringTable.StringPool.GetString(814826));
                                 }
                                 else if (entry.Key == McdClientClasses.McdBaseDicoKeyEnum.InDevises)
                                 {

@@ -184,7 +184,7 @@ public class McdConnector : IDisposable
 
             byte[] lineBytes = Encoding.UTF8.GetBytes(line);
             buff = new byte[lineBytes.Length + 6];
-            buff[0] = (byte)McdClientClasses.McdProtocolEnum.BytesEnvelope;
+            buff[0] = (byte)McdClientClasses.McdProtocolEnum.Base64Envelope;
 
             buff[5] = m_remoteCounter_inc();
             byte[] buffLen = BitConverter.GetBytes(lineBytes.Length);
@@ -494,7 +494,7 @@ public class McdConnector : IDisposable
         }
 
         byte[] buff = new byte[compressedBytes.Length + 6];
-        buff[0] = (byte)McdClientClasses.McdProtocolEnum.DataSetEnvelope;
+        buff[0] = (byte)McdClientClasses.McdProtocolEnum.DataSet;
 
         buff[5] = m_remoteCounter_inc();
         byte[] buffLen = BitConverter.GetBytes(compressedBytes.Length);

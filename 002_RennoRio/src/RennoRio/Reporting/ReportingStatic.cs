@@ -105,7 +105,7 @@ namespace RennoRio.Reporting
         #region Edition standard, Caddie ...
         public static void RunStandardReportFromForm(IStandardPrintableForm StandardPrintableForm, PrintPrevEnum printMode)
         {
-            if (StandardPrintableForm.StandardPrintableFormType == StandardPrintableFormEnum.None)
+            if (StandardPrintableForm.StandardPrintableFormType == StandardPrintableFormEnum._none)
                 return;
 
             DataSet ds = StandardPrintableForm.DataSourceForReport;

@@ -582,7 +582,7 @@ namespace RennoRio.Engine.Cpta
             }
 
             if (BookingFormInstance != null)
-                BookingFormInstance.SyncFolderAmountEntered();
+                BookingFormInstance.RefreshOpenForms();
             return true;
         }
     }

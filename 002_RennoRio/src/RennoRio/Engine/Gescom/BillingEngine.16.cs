@@ -78,12 +78,12 @@ namespace RennoRio.Engine.Gescom
         
         public PricingInfosV GetPricingInfosV(DataRow dr_lignes)
         {
-            return GetPricingInfosVCore(dr_lignes, null);
+            return GetPricingInfos(dr_lignes, null);
         }
 
         public PricingInfosV GetPricingInfosV(DataRow dr_lignes, DataRow dr_prices)
         {
-            return GetPricingInfosVCore(dr_lignes, dr_prices);
+            return GetPricingInfos(dr_lignes, dr_prices);
         }
     }
 }

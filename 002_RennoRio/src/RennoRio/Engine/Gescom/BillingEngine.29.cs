@@ -71,7 +71,7 @@ namespace RennoRio.Engine.Gescom
             // source form stays open and nothing has been changed.
             if (!Api.IsWeb)
                 if (PIEDS["DEVISE"].ToString() != b.BillingEngine.PIEDS["DEVISE"].ToString())
-                    if (Globals.MercatorOptions.Contains("MercatorSideView") && LotLookup.Enabled)
+                    if (Globals.MercatorOptions.Contains("MercatorSideView") && lotEngine.HasLots)
                     {
                         Dialogs.Stop(_Divers.Iif_langue(Globals.Langue,
                             "Vous devez regrouper cette commande avec une autre ayant la même devise !", "", ""));
@@ -80,7 +80,7 @@ namespace RennoRio.Engine.Gescom
 
             if (!Api.IsWeb)
                 if (PIEDS["DEVISE"].ToString() != b.BillingEngine.PIEDS["DEVISE"].ToString())
-                    if (Globals.ParamsMap["IS_VENTE_CONSIGNATION"] == "xx_dms" && SerialLookup.Enabled)
+                    if (Globals.ParamsMap["IS_VENTE_CONSIGNATION"] == "xx_dms" && SerialEngine.HasSerials)
                     {
                         Dialogs.Stop(_Divers.Iif_langue(Globals.Langue,
                             "Cette commande doit être regroupée avec des commandes ayant la même devise !", "", ""));

@@ -397,7 +397,7 @@ namespace RennoRio.Engine.Gescom
 							// so the form sees the old rate alongside the new currency code.
 							PIEDS[Resources2.StringTable.GetString(29513)] = vOldCoursDevise;
 
-							billingForm.Zdivise_Leave(vMovable, null);
+							billingForm.HandleSelectedCurrencyChanged(vMovable, null);
 							if (billingForm.Payments != null)
 							{
 								// Payments follow the new currency only when the form has no

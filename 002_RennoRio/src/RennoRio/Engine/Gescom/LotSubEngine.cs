@@ -878,7 +878,7 @@ namespace RennoRio.Engine.Gescom
             if (topForm is SigForm)
             {
                 SigForm sigForm = (SigForm)topForm;
-                if (sigForm.Mode == SigForm.ModeEnum.Normal)
+                if (sigForm.Mode == RennoRio.Forms.Sig.SigClasses.SigFormMode.Normal)
                 {
                     if (sigForm.DataSourceRow[StringTable.StringPool.GetString(1989)].ToString().TrimEnd() == art)
                     {

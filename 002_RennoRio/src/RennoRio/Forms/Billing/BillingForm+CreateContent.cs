@@ -563,7 +563,7 @@ namespace RennoRio.Forms.Billing
 				                movableComboBox.ReadOnly = true;
 				                // A forced field is made read-only and its current value recorded,
 				                // so LockReadOnlyCombos can hold it on Enter.
-				                movableComboBox.LastKnownValue = movableComboBox.SelectedValue;
+				                movableComboBox.cachedValue = movableComboBox.SelectedValue;
 				                }
 			                movableComboBox.SelectedValueChangedAfterValidated += RefreshTariffAvailability;
 			                }
@@ -572,7 +572,7 @@ namespace RennoRio.Forms.Billing
 			                if (Convert.ToBoolean(Globals.CurrentUser["RGLMTFORCE"]))
 				                {
 				                movableComboBox.ReadOnly = true;
-				                movableComboBox.LastKnownValue = movableComboBox.SelectedValue;
+				                movableComboBox.cachedValue = movableComboBox.SelectedValue;
 				                }
 			                }
 

@@ -324,7 +324,7 @@ namespace RennoRio.Forms.Billing {
 				}
 
 				if (this.journalCode != null) {
-					if (engine.TypeVA == RightWoodObjectType.FacturePos) {
+					if (engine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale) {
 						// When two or more POS processes are already counted, the plugin is
 						// invoked instead of starting another POS session. Either way, the global
 						// timer is enabled again afterwards.

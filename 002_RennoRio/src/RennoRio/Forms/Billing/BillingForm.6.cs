@@ -176,7 +176,7 @@ namespace RennoRio.Forms.Billing
         void LockReadOnlyCombos(object sender, System.EventArgs e)
         {
             // The combo is locked when lot tracking applies or when the label model matches with
-            // serials active; the selected value is stored as LockedValue so it can be held there.
+            // serials active; the selected value is stored as cachedValue so it can be held there.
             if (Globals.OptionsValue.Contains(StringTable.StringPool.GetString(3193))
                 && engine.LIGNES.Columns.Contains(StringTable.StringPool.GetString(4633))
                 && engine.lotEngine.HasLots
@@ -186,7 +186,7 @@ namespace RennoRio.Forms.Billing
             {
                 var comboBox = (RennoRio.MovableControls.MovableComboBox)sender;
                 comboBox.ReadOnly = true;
-                comboBox.LockedValue = comboBox.SelectedValue;
+                comboBox.cachedValue = comboBox.SelectedValue;
 
             }
         }

@@ -166,7 +166,7 @@ namespace RennoRio.Forms.Booking
 		{
 			TimerOneShot t=(TimerOneShot)sender;
 			JobRecord dI=(JobRecord)t.Tag;
-			Globals.MainInstance.MarkAsUpdated(dI.Id,dI.Name,true);
+			Globals.MainInstance.ShowBooking(dI.Id,dI.Name,true);
 		}
 
 		public void EndKeyAction(KeyEventArgs e)

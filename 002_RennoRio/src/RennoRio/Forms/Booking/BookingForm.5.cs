@@ -252,7 +252,7 @@ namespace RennoRio.Forms.Booking
                 if (linesEditor.istatControl != null)
                 {
                     linesEditor.istatControl.
-                        ChangingMaskDefOther_Activating("-" + (decimales > 0 ? "." : "") + Api.Replicate("0", decimales));
+                        SetAmountDisplayFormat("-" + (decimales > 0 ? "." : "") + Api.Replicate("0", decimales));
                 }
 
                 if (linesEditor.GridGen.Columns.Contains("CONVERSION_C"))

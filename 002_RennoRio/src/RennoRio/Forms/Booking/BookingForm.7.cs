@@ -77,10 +77,10 @@ namespace RennoRio.Forms.Booking
 
 							if (linesEditor.editorVisible == BookingObjects.LinesEditor.EditorVisible.Istat)
 							{
-								if (bookingEngine.LIGNES_C != null && linesEditor.istatControl.validateButton != null && linesEditor.istatControl.validateButton.Enabled)
+								if (bookingEngine.LIGNES_C != null && linesEditor.istatControl.backToGenButton != null && linesEditor.istatControl.backToGenButton.Enabled)
 								{
-									linesEditor.istatControl.validateButton.Focus();
-									linesEditor.istatControl.validateButton.PerformClick();
+									linesEditor.istatControl.backToGenButton.Focus();
+									linesEditor.istatControl.backToGenButton.PerformClick();
 								}
 							}
 

@@ -191,7 +191,7 @@ namespace RennoRio.Forms.Booking
 
             if (dataContext != null)
             {
-                foreach (DataRow row in dataContext.Lines.Rows)
+                foreach (DataRow row in dataContext.Table.Rows)
                 {
                     row["CHAMP_CLETTRAGE_N"] = mfc;
                 }

@@ -195,7 +195,7 @@ namespace RennoRio.Forms.Hist
         {
             if (rowindex >= 0 && rowindex < dataGridView.Rows.Count)
             {
-                Globals.MainInstance.OpenContract(
+                Globals.MainInstance.ShowInventoryExisting(
                     Convert.ToInt32(dataGridView.Rows[rowindex].Cells["NOENR"].Value),
                     dataGridView.Rows[rowindex].Cells["REFENTRY"].Value.ToString(),
                     Convert.ToInt64(dataGridView.Rows[rowindex].Cells["MONTANT"].Value),

@@ -224,7 +224,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                             // booking is opened.
                             if (row.Table.Columns.Contains(StringPool.GetString(122179)))
                             {
-                                if (row[StringPool.GetString(122179)].ToString() != Globals.MainInstance.GetDocumentCode(row, TypeVAEnum.Sale))
+                                if (row[StringPool.GetString(122179)].ToString() != Globals.MainInstance.GetPiedsSignature(row, TypeVAEnum.Sale))
                                 {
                                     errorsList.AppendFormat(StringPool.GetString(547813), row[StringPool.GetString(23601)], row[StringPool.GetString(26560)], _Divers.Iif_langue(Globals.Langue, StringPool.GetString(547880), StringPool.GetString(547971), StringPool.GetString(548068)));
                                     continue;

@@ -261,12 +261,12 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                             // document.
                             int AmountsRounding = Convert.ToInt32(drw[StringTable.StringPool.GetString(26571)]);
 
-                            // When the column is present, a document whose stored type differs
-                            // from the purchase type computed by the engine is reported and
+                            // When the column is present, a document whose stored signature differs
+                            // from the one computed now as a purchase is reported and
                             // skipped without opening a booking.
                             if (drw.Table.Columns.Contains(StringTable.StringPool.GetString(122179)))
                             {
-                                if (drw[StringTable.StringPool.GetString(122179)].ToString() != Globals.MainInstance.Document_GetTypeVA(drw, RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase))
+                                if (drw[StringTable.StringPool.GetString(122179)].ToString() != Globals.MainInstance.GetPiedsSignature(drw, RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase))
                                 {
                                     strMessage.AppendFormat(StringTable.StringPool.GetString(547813),
                                         drw[StringTable.StringPool.GetString(23601)],

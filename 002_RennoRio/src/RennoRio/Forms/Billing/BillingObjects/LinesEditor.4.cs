@@ -80,7 +80,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 								{
 									// The extra search condition gets 1 for a sales document and 2
 									// for any other type.
-									string addCondition = string.Format(StringTable.StringPool.GetString(1358138), Engine.TypeVA == VATarif2VirtuelArticle.Vente ? 1 : 2);
+									string addCondition = string.Format(StringTable.StringPool.GetString(1358138), Engine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? 1 : 2);
 									DataRow rPROJ = sigProj.Search2(addCondition, OwnerForm);
 									
 									DataRow rLINE = LinesTable.Rows[e.RowIndex];

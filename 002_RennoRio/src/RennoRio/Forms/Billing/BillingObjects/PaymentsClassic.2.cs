@@ -133,11 +133,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 				{
 					// While read-only the current value is kept as the init value, so rebinding
 					// the data source keeps the displayed method.
-					cb.DataSourceInitSelectedValue = cb.SelectedValue;
+					cb.cachedValue = cb.SelectedValue;
 				}
 				else
 				{
-					cb.DataSourceInitSelectedValue = null;
+					cb.cachedValue = null;
 				}
 
 				var be = (BindableDoubleInput)inputsPanel.Controls["Be_Pa" + i.ToString()];

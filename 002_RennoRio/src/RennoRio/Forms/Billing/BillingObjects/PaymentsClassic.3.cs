@@ -87,7 +87,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 		}
 		internal override void OnPrepareStateChanged( PrepareEnum ReadOnly )
 		{
-			if( ReadOnly == PrepareEnum.ReadOnly )
+			if( ReadOnly == PrepareEnum.NoPayment )
 			{
 				for( int nLig = 1; nLig <= 9; nLig++ )
 				{
@@ -96,7 +96,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 					{
 						t.ReadOnly = true;
 						// Read-only combos show the value 0 until the state is switched back.
-						t.ReadOnlyValue = (short)0;
+						t.cachedValue = (short)0;
 					}
 				}
 			}
@@ -108,7 +108,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 					if( t.ReadOnly )
 					{
 						t.ReadOnly = false;
-						t.ReadOnlyValue = null;
+						t.cachedValue = null;
 					}
 				}
 				if( !Engine.IsNew && !paiem_def_done )

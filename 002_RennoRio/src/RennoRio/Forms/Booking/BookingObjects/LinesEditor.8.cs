@@ -77,10 +77,10 @@ namespace RennoRio.Forms.Booking.BookingObjects
                         {
                             bookingEngine.LIGNES_C.Rows[r]["exp_vattype"] = f.dataContext.DefaultVatType;
                         }
-                        bookingEngine.LIGNES_C.Rows[r]["ISFC0"] = f.dataContext.DefaultCurrencyAmount;
+                        bookingEngine.LIGNES_C.Rows[r]["ISFC0"] = f.dataContext.Total;
                         // A zero conversion is treated as 1 so the division cannot fail; with an
                         // amount of 110, a conversion of 1.1 and 2 decimals, the rate is 100.00.
-                        bookingEngine.LIGNES_C.Rows[r]["rate"] = Math.Round(f.dataContext.DefaultCurrencyAmount / (deviseConversion == 0 ? 1 : deviseConversion), Convert.ToInt32(bookingEngine.PIEDS_C["FP_C_NB_DECIMAL"]));
+                        bookingEngine.LIGNES_C.Rows[r]["rate"] = Math.Round(f.dataContext.Total / (deviseConversion == 0 ? 1 : deviseConversion), Convert.ToInt32(bookingEngine.PIEDS_C["FP_C_NB_DECIMAL"]));
                     }
                     else
                     {

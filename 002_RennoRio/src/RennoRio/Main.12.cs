@@ -227,7 +227,7 @@ namespace RennoRio
             if ((formActif != null) && (formActif is IStandardPrintableForm))
             {
                 IStandardPrintableForm _standardPrintableForm = (IStandardPrintableForm)formActif;
-                if (_standardPrintableForm.StandardPrintableFormType != PrintableFormType.none)
+                if (_standardPrintableForm.StandardPrintableFormType != StandardPrintableFormEnum._none)
                     reportTypes = _standardPrintableForm.StandardPrintableFormType + "|*.sql";
             }
 

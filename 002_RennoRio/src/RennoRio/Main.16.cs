@@ -637,7 +637,7 @@ namespace RennoRio
                     // The login check is skipped only when the top form is a billing form in
                     // Sortie mode on a sale. Otherwise the cash drawer needs a login.
                     bypass =
-                        fs.Mode != BillingForm.ModeEnum.Sortie
+                        fs.Mode != Forms.Billing.BillingClasses.BillingFormMode.Sortie
                         || fs.BillingEngine.TypeVA != TypeVAEnum.Sale;
                 }
             }

@@ -286,13 +286,13 @@ namespace RennoRio
                             Forms.Sig.SigForm sigForm = (Forms.Sig.SigForm)(oneForm);
                             if (enumModule == Sig._SigEnum._none)
                             {
-                                return (sigForm.FormMode == Sig._EnumEdition.None
+                                return (sigForm.FormMode == Forms.Sig.SigClasses.SigFormMode.Normal
                                     && !sigForm.FilterButton.Visible);
                             }
                             else
                             {
                                 return (sigForm.Sig.Module == enumModule
-                                   && sigForm.FormMode == Sig._EnumEdition.None
+                                   && sigForm.FormMode == Forms.Sig.SigClasses.SigFormMode.Normal
                                    && !sigForm.FilterButton.Visible);
                             }
                         }
@@ -328,7 +328,7 @@ namespace RennoRio
                         {
                             Forms.Sig.SigForm sigForm = (Forms.Sig.SigForm)(oneForm);
 
-                            return (sigForm.FormMode == Sig._EnumEdition.None
+                            return (sigForm.FormMode == Forms.Sig.SigClasses.SigFormMode.Normal
                                 && !sigForm.FilterButton.Visible
                                 && sigForm.valider.Enabled);
                         }
@@ -363,7 +363,7 @@ namespace RennoRio
                         {
                             Forms.Sig.SigForm sigForm = (Forms.Sig.SigForm)(oneForm);
                             return (sigForm.Sig.Module == enumModule
-                                && sigForm.FormMode == Sig._EnumEdition.None
+                                && sigForm.FormMode == Forms.Sig.SigClasses.SigFormMode.Normal
                                 && !sigForm.FilterButton.Visible
                                 && sigForm.FilterCriteria != "");
                         }
@@ -402,7 +402,7 @@ namespace RennoRio
                                 // therefore falls through to the final false.
                                 continue;
                             }
-                            if (sigForm.FormMode != Sig._EnumEdition.None)
+                            if (sigForm.FormMode != Forms.Sig.SigClasses.SigFormMode.Normal)
                             {
                                 return true;
                             }

@@ -94,7 +94,7 @@ namespace RennoRio
 			ActionForm result = this.OpenActionForm(id, module, id_sig, null, false, null);
 			if (result != null)
 			{
-				result.ScrollTowardsDiv();
+				result.SubscribeVisibleChanged();
 			}
 			return result;
 		}
@@ -219,7 +219,7 @@ namespace RennoRio
 				{
 					if (!sigForm.FilterButton.Visible)
 					{
-						sigForm.SigData.GetActionsFromDBandPopulatePimsAndActionsGridAsHistIfApplicable(sigForm);
+						sigForm.SigData.ShowHistoryActions(sigForm);
 					}
 				}
 			}

@@ -706,7 +706,7 @@ namespace RennoRio.BarcodeTerm
             {
                 gescomRestockForm = (GescomRestockForm)contextForm;
                 // For restock the depot comes from the result of the restock dialog.
-                default_ds_key = gescomRestockForm.askRestockResult.m_SSTab_hentete_1_LIV_ds_key;
+                default_ds_key = gescomRestockForm.askRestockResult.IdDepot;
             }
             else if (contextForm is GescomAllowancesForm)
             {

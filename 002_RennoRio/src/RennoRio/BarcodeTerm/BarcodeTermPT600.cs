@@ -228,7 +228,7 @@ namespace RennoRio.BarcodeTerm {
 			// The tool may exit or time out without writing the export, so the file is checked
 			// before import.
 			if (!Api.FileExists(filetmp)) {
-				Dialogs.Stop(Api.Iif_langue(Globals.Langue, Res.Barcode_File_Receive_Failed));
+				Dialogs.Stop(Api.Iif_langue(Globals.Langue, 34));
 				return null;
 			}
 			#endregion

@@ -109,7 +109,7 @@ namespace RennoRio.BarcodeTerm
 				DataTable dt = SetupDataRead(false);
 				if (dt == null)
 				{
-					Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Le terminal " + _Name + " n'est pas correctement configuré", "Terminal " + _Name + " is not correctly set up", "El terminal " + _Name + " no está correctamente configurado") + "\r\n" + _Divers.Iif_langue(Globals.Langue, "Les paramètres ne peuvent pas être lus.", "The settings cannot be read.", "Los parámetros no pueden ser leídos."));
+					Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Le terminal " + _text + " n'est pas correctement configuré", "Terminal " + _text + " is not correctly set up", "El terminal " + _text + " no está correctamente configurado") + "\r\n" + _Divers.Iif_langue(Globals.Langue, "Les paramètres ne peuvent pas être lus.", "The settings cannot be read.", "Los parámetros no pueden ser leídos."));
 					return null;
 				}
 				setupTable = dt;

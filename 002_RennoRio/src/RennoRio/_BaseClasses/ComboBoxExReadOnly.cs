@@ -13,7 +13,7 @@ namespace RennoRio._BaseClasses
 	/// raises an event after validation when the value has changed.
 	/// </summary>
 	[ToolboxItem(false), DesignerCategory("")]
-	public class ComboBoxExReadOnly : DevComponents.DotNetBar.Controls.ComboBoxEx
+	public partial class ComboBoxExReadOnly : DevComponents.DotNetBar.Controls.ComboBoxEx
 	{
 		private bool _readOnly = false;
 		private ContextMenu _attacedContextMenu;

@@ -154,4 +154,10 @@ namespace DevComponents.Editors.DateTimeAdv
         public bool TodayButtonVisible { get; set; } = true;
         public bool ClearButtonVisible { get; set; }
     }
+
+    public class MonthCalendarItem
+    {
+        // Caption of the calendars' Today button; set once by the application.
+        public static string TodayText { get; set; } = "Today";
+    }
 }

@@ -1101,7 +1101,7 @@ namespace RennoRio.Engine.Crm
 					cmd.Parameters.Clear();
 				}
 				
-				cmd.CommandText = Globals.EngineCrmInstance.cdd134bfb0f92ea54e8aa6aed92f84fb7;
+				cmd.CommandText = Globals.EngineCrmInstance.ReqSqlInsertActions;
 				int z = 0;
 				
 				foreach (System.DateTime dateList in dateOccurences)
@@ -1110,7 +1110,7 @@ namespace RennoRio.Engine.Crm
 					foreach (System.Data.DataColumn dt in this.DataContent.Tables["ACTIONS"].Columns)
 					{
 						string id = dt.ColumnName.ToUpper();
-						if (Globals.EngineCrmInstance.cdd134bfb0f92ea54e8aa6aed92f84fb7.Contains("@EWE" + id))
+						if (Globals.EngineCrmInstance.ReqSqlInsertActions.Contains("@EWE" + id))
 						{
                             // Only the first occurrence keeps the engine's id. Each later
                             // occurrence gets a new identifier, so the occurrences never share an

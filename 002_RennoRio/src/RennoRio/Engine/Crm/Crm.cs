@@ -10,7 +10,7 @@ namespace RennoRio.Engine.Crm
 	/// Holds the activity column metadata read once at construction and the one-minute timer;
 	/// dispose it to release the timer.
 	/// </summary>
-	public class Crm : IDisposable
+	public partial class Crm : IDisposable
 	{
 		#region Private fields ####################################################
 

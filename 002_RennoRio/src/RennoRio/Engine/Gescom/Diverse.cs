@@ -10,7 +10,7 @@ namespace RennoRio.Engine.Gescom
     /// <summary>
     /// Permet de stocker les informations du pied et du compteur
     /// </summary>
-    public class Diverse
+    public partial class Diverse
     {
         private System.Data.DataSet _dataSetTarifsFinAnnee;
         private int _exercice;

@@ -114,7 +114,7 @@ namespace RennoRio.Engine.Gescom
                     // The document ident is passed as both the document and the source ident. A
                     // false result means some lot is not locked by this document, and the save is
                     // abandoned.
-                    if (!LotEngine.cf12e0283338b76e97095711c532edb8e(DocIDLocked, DocSourceIDLocked, mercatorSqlConnection.Connection, trans))
+                    if (!LotEngine.SetDocLock(DocIDLocked, DocSourceIDLocked, mercatorSqlConnection.Connection, trans))
                     {
                         lastError = string.IsNullOrEmpty(MercatorApi.Api.GetLastError()) ? "Pas de verrou sur certains lots : un lot peut etre en cours de modification " : MercatorApi.Api.GetLastError();
                         return false;
@@ -215,8 +215,8 @@ namespace RennoRio.Engine.Gescom
                 {
                     //Articles Séries / Lot / SousLot
                     StringBuilder cacheRetro = new StringBuilder();
-                    cacheRetro.AppendFormat(Resources2.StringTable.GetString(293785), DiversData.cc1bb437351a6066098a18182f364fe0c, DiversData.c1b3218c7c7e5e176b3d5ffd60039fded, DiversData.c0b11c16afdc95bd001bf672b72c253c1);
-                    cacheRetro.AppendFormat(Resources2.StringTable.GetString(293935), DiversData.cc1bb437351a6066098a18182f364fe0c, DiversData.c0b11c16afdc95bd001bf672b72c253c1);
+                    cacheRetro.AppendFormat(Resources2.StringTable.GetString(293785), DiversData.SerialInfo, DiversData.SerialLotInfo, DiversData.SubLotInfo);
+                    cacheRetro.AppendFormat(Resources2.StringTable.GetString(293935), DiversData.SerialInfo, DiversData.SubLotInfo);
                     // The serials and sub-lots already entered for this article are loaded into a
                     // temp table, which the final query compares against stock.
                     foreach (DataRow row in LigserialDataTable.Select(string.Format("IdArticle='{0}'", MercatorApi.Api.UnquoteSql(articleId))))
@@ -269,7 +269,7 @@ namespace RennoRio.Engine.Gescom
             // skips straight to the follow-up updates.
             if ((LlocalDataTable.Rows.Count > 0) || (LigserialDataTable.Rows.Count > 0))
             {
-                using (SqlCommand creationEntete = new SqlCommand(DiversData.c7faa57547deb9f2403e54d4e2f4c7af5, mercatorSqlConnection.Connection, trans))
+                using (SqlCommand creationEntete = new SqlCommand(DiversData.HeaderInsertSql, mercatorSqlConnection.Connection, trans))
                 {
                     // One parameter is built per footer column. A few columns get special
                     // handling, such as a fixed type, the current user, or the serial lines as
@@ -326,7 +326,7 @@ namespace RennoRio.Engine.Gescom
                     }
                     // The statement is built from the text between "ORDER BY Ligne" and "INSERT
                     // INTO" of a stored query, applied to the staging table.
-                    creationEntete.CommandText += string.Format(Resources2.StringTable.GetString(294890), MercatorApi.Api.StrExtract(DiversData.ce77cf5d6dfd9055c13b188f5a505a925, "ORDER BY Ligne", "INSERT INTO"), dataTableName);
+                    creationEntete.CommandText += string.Format(Resources2.StringTable.GetString(294890), MercatorApi.Api.StrExtract(DiversData.DocumentInfo, "ORDER BY Ligne", "INSERT INTO"), dataTableName);
                     if (Globals.ParamsMap["groupby"] != Resources2.StringTable.GetString(10951))
                     {
                         creationEntete.CommandText += string.Format(Resources2.StringTable.GetString(295036), dataTableName);

@@ -10,7 +10,7 @@ namespace Dialogs2
     /// Accounting lines for one parent key, one row per account, with an optional column for
     /// amounts converted to another currency.
     /// </summary>
-    internal class BookingLedger : IDisposable
+    internal partial class BookingLedger : IDisposable
     {
         private bool hasEngine;
         private DataTable table;

@@ -621,10 +621,12 @@ namespace RennoRio
       private static MercatorPayTerm.PayTerm payTerm2 = null;
       private static MercatorPayTerm.PayTerm payTerm3 = null;
 
-      public static string CZAM_STOP = StringPool.GetString(853050);
-      public static string CZAM_TPORT = StringPool.GetString(767184);
-      public static string SEQR_STOP = StringPool.GetString(853050);
-      public static string CTREL_STOP = StringPool.GetString(853050);
+      // Read from the text table on first use, so Globals initialises without it.
+      private static string czamStop, czamTport, seqrStop, ctrelStop;
+      public static string CZAM_STOP { get => czamStop ?? (czamStop = StringPool.GetString(853050)); set => czamStop = value; }
+      public static string CZAM_TPORT { get => czamTport ?? (czamTport = StringPool.GetString(767184)); set => czamTport = value; }
+      public static string SEQR_STOP { get => seqrStop ?? (seqrStop = StringPool.GetString(853050)); set => seqrStop = value; }
+      public static string CTREL_STOP { get => ctrelStop ?? (ctrelStop = StringPool.GetString(853050)); set => ctrelStop = value; }
 
       public class ListPayTerms : List<MercatorPayTerm.PayTerm> {
          public bool ContainsItemOfType(Type type) {

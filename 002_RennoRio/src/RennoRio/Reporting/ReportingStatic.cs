@@ -234,7 +234,7 @@ namespace RennoRio.Reporting
             else if (formName == StringTable.StringPool.GetString(1826388))
             {
                 Form form = _Divers.GetTopForm();
-                if (form is SigForm && ((SigForm)form).Mode == RennoRio.Tools.MercatorConstsMode.c_ModeList &&
+                if (form is SigForm && ((SigForm)form).Mode == Forms.Sig.SigClasses.SigFormMode.Normal &&
                     ((SigForm)form).Sig.Module == _SigEnum.STOCK)
                 {
                     List<Control> list = ((SigForm)form).FindMovableControlsByType(typeof(StockInterro));

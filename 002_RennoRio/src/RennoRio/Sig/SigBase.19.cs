@@ -40,7 +40,7 @@ namespace RennoRio.Sig
             {
                 // The prompt appears only in read-only mode with a library code set. In edit mode,
                 // or when the code is empty, the script runs without asking.
-                if (calledForm.Mode == FormsBase.Common.EditModeType.View_Only)
+                if (calledForm.Mode == Forms.Sig.SigClasses.SigFormMode.Search)
                 {
                     if (
                         !Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, "Rétro-ingénierer le module '{0}'?", "Reverse-engineer the '{0}' module?", "¿Extraer la ingeniería del módulo {0}?"),
@@ -143,7 +143,7 @@ namespace RennoRio.Sig
             string LibCodeName = calledForm.DataSourceRow[moduleKind == _SigEnum.STOCK ? "FLSTOCK" : Letter1 + "FLLIB"].ToString().Trim();
             if (LibCodeName != "")
             {
-                if (calledForm.Mode == FormsBase.Common.EditModeType.View_Only)
+                if (calledForm.Mode == Forms.Sig.SigClasses.SigFormMode.Search)
                 {
                     if (
                         !Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, "Rétro-ingénierer le module '{0}'?", "Reverse-engineer the '{0}' module?", "¿Extraer la ingeniería del módulo {0}?"),

@@ -550,12 +550,12 @@ namespace RennoRio.Engine.Gescom
         }
 
         /// <summary>
-        /// Only the CreditNoteAccount regime with a non-empty "000" parameter gets the extended
+        /// Only the sale regime with a non-empty "000" parameter gets the extended
         /// block. A missing key or an empty value falls through to " AND account=0".
         /// </summary>
         private void AppendVatRegimeInfo(StringBuilder sb, Billing.TypeVAEnum regime)
         {
-            if (regime == Billing.TypeVAEnum.CreditNoteAccount)
+            if (regime == Billing.TypeVAEnum.Sale)
                 if (Globals.ParamsMap.ContainsKey("000"))
                     if (Globals.ParamsMap["000"] != "")
                     {

@@ -23,7 +23,7 @@ namespace RennoRio.Engine.Gescom
     /// lots each line draws from, splits lines per lot and pushes the lot quantity changes to the
     /// database.
     /// </summary>
-    public class LotSubEngine
+    public partial class LotSubEngine
     {
         internal LotTypeEnumVADI LotTypeVadi;
 

@@ -25,7 +25,7 @@ namespace RennoRio.Forms.Inventory
     /// module "I" + type), the lines are edited in the inventory lines editor, and the bottom bar
     /// saves, closes, cancels and edits lines. In Param mode the same window edits the layout.
     /// </summary>
-    public class InventoryForm : BaseForm, IFormForMovableControls, IPrintableForm
+    public partial class InventoryForm : BaseForm, IFormForMovableControls, IPrintableForm
     {
         /// <summary>Inventories use the single stock grid of the terminal input instead of the two-grid one.</summary>
         public static bool ForceSingleGridSigStockUstation;

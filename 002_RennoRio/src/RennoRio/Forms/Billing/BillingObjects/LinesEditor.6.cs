@@ -378,7 +378,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 // is done here.
                                 if (drSig == null)
                                 {
-                                    if (Engine.RoutingEngine.TryHandleCode(typed, out routedRow, out routed, ref price, SignatureStock, OwnerForm, e, LinesTable, grid, ForceRecalc, new GenericDelegateVoidNoParam(RefreshTotals), new GenericDelegateVoid1Int(ScheduleFocus)))
+                                    if (Engine.RoutingEngine.ProcessEnteredCode(typed, out routedRow, out routed, ref price, SignatureStock, OwnerForm, e, LinesTable, grid, ForceRecalc, new GenericDelegateVoidNoParam(RefreshTotals), new GenericDelegateVoid1Int(ScheduleFocus)))
                                     {
                                         return;
                                     }
@@ -394,7 +394,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                         {
                                             if (Globals.ParamsMap[StringTable.StringPool.GetString(2630)] == StringTable.StringPool.GetString(1878))
                                             {
-                                                DataRow interceptDr = Engine.SerialEngine.FindItemByCode(typed, Engine.MainDepot(LinesTable.Rows[e.RowIndex]), LinesTable.Rows[e.RowIndex]["CODE_ART"].ToString());
+                                                DataRow interceptDr = Engine.SerialEngine.FindSerialRow(typed, Engine.MainDepot(LinesTable.Rows[e.RowIndex]), LinesTable.Rows[e.RowIndex]["CODE_ART"].ToString());
                                                 if (interceptDr != null)
                                                 {
                                                     drSig = interceptDr;
@@ -430,7 +430,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 // take over the whole Enter handling and return early.
                                 if (!foundByWildcard)
                                 {
-                                    if (Engine.RoutingEngine.TryRouteItem("PUHT", routed, drSig, grid.Rows[e.RowIndex], ClickedColumn, new DataGridViewXPro.DataGridViewCellEventHandlerForEnterStop(OnCellEnterPressed), e, this))
+                                    if (Engine.RoutingEngine.TryFillCellFromRow("PUHT", routed, drSig, grid.Rows[e.RowIndex], ClickedColumn, new DataGridViewXPro.DataGridViewCellEventHandlerForEnterStop(OnCellEnterPressed), e, this))
                                     {
                                         return;
                                     }

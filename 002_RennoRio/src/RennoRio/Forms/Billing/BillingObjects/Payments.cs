@@ -22,7 +22,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 {
     [DesignerCategory("")]
     [ToolboxItem(false)]
-    public abstract class Payments : UserControl, IMovableControl, IMovableControlWithEnterStop, IMovableControlReadOnlyReadOnlyOri
+    public abstract partial class Payments : UserControl, IMovableControl, IMovableControlWithEnterStop, IMovableControlReadOnlyReadOnlyOri
     {
         public Payments()
         {

@@ -91,7 +91,7 @@ namespace RennoRio.Forms.Booking.BookingObjects {
                     if (s.matchSet != null) {
                         bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.XLET] = s.matchSet.ToString();
                         if (Globals.OptionsValue.Contains(MercatorApi.DataBase.AdbStructure.TableName(MercatorApi.DataBase.AdbEnums.Tables.Rates))) bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.IDEV] = s.matchSet.CURRENCY;
-                        dTxRt = s.matchSet.ACCAMOUNT;
+                        dTxRt = s.matchSet.Total;
                         bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.XTXRATE] = dTxRt;
                         // The ratio is the matched amount divided by the line's conversion, with a
                         // conversion of 0 treated as 1 to avoid dividing by zero. For example, 220

@@ -1363,7 +1363,7 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
                                 {
                                     if (drpiece == null)
                                     {
-                                        DataRow dr = engine.LotEngine.FindRow(originalProductCode, engine.MainDepot(linesTable.Rows[e.RowIndex]));
+                                        DataRow dr = engine.LotEngine.FindItemByCode(originalProductCode, engine.MainDepot(linesTable.Rows[e.RowIndex]));
                                         if (dr != null)
                                         {
                                             drpiece = dr;

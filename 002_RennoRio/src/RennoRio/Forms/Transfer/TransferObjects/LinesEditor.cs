@@ -1577,7 +1577,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 							{
 								if (Globals.ParamsMap[StringPool.GetString(3200)] == StringPool.GetString(1878) && dataRow == null)
 								{
-									DataRow dataRowB = transferEngine.LotEngine.ValidateOnSeries(
+									DataRow dataRowB = transferEngine.LotEngine.FindItemByCode(
 										strText,
 										transferEngine.MainDepot(LIGNES.Rows[e.RowIndex]));
 									if (dataRowB != null)

@@ -132,7 +132,7 @@ namespace RennoRio {
         }
 
         public static void SetCultureFromLangue(ApiLangues langue, bool dateMDY) {
-                // The key joins the language with an "MDY" suffix, e.g. "cFrench" or "cFrenchMDY";
+                // The key joins the language with an "MDY" suffix, e.g. "F" or "FMDY";
                 // a repeat call with the same pair does nothing, so the thread culture is not
                 // rebuilt.
                 if (CurrentCultureKey == langue.ToString() + (dateMDY ? "MDY" : "")) {return;}

@@ -39,7 +39,6 @@ namespace RennoRio
             Globals.FlagEighteen = commonDev;
 
             Globals.MultiOptions = multiOptions;
-            Globals.FiduVersionValue = multiVersionString;
 
             Globals.IsSqlAzureFlag = sqlAzure;
             if (sqlAzure)

@@ -299,7 +299,6 @@ namespace MercatorApi
         public class XmlValidateRet
         {
             public List<XmlValidateError> ListExceptions { get; } = new List<XmlValidateError>();
-            public string Error => string.Join(Environment.NewLine, ListExceptions.Select(e => e.LineNumber > 0 ? e.LineNumber + "," + e.LinePosition + " : " + e.Message : e.Message));
         }
 
         /// <summary>Checks the file against the schema (Xsd\NAME.xsd beside the program).</summary>

@@ -189,8 +189,6 @@ namespace MercatorApi
 
         public static DataSet Zselect(MercatorSqlConnection connection, string sql, List<MercatorSqlParam> sqlParams) => Zselect(connection.Connection, sql, sqlParams, null);
 
-        public static DataSet Zselect(SqlConnection connection, string sql, params MercatorSqlParam[] sqlParams) => Zselect(connection, sql, sqlParams, null);
-
         public static DataSet Zselect(SqlConnection connection, string sql, IEnumerable<MercatorSqlParam> sqlParams, SqlTransaction transaction, bool isSelectFormat = false)
         {
             using (SqlCommand command = Command(sql, connection, transaction, sqlParams, isSelectFormat)) return Fill(command);
@@ -530,8 +528,6 @@ namespace MercatorApi
                 this.connection = connection;
                 this.transaction = transaction;
             }
-
-            public MultipleSqlCommand(MercatorSqlConnection connection, SqlTransaction transaction) : this(connection.Connection, transaction) { }
 
             public bool IncrementNameOfParameters { get; set; } = true;
             public string TopScript { get; set; } = "";

@@ -154,15 +154,6 @@ namespace MercatorApi
         public static T Icase<T>(bool c1, T v1, bool c2, T v2, T otherwise) => c1 ? v1 : c2 ? v2 : otherwise;
         public static T Icase<T>(bool c1, T v1, bool c2, T v2, bool c3, T v3, T otherwise) => c1 ? v1 : c2 ? v2 : c3 ? v3 : otherwise;
 
-        /// <summary>First value whose condition holds (condition, value, condition, value, ..., otherwise).</summary>
-        public static object Icase(params object[] args)
-        {
-            int i = 0;
-            for (; i + 1 < args.Length; i += 2)
-                if (Convert.ToBoolean(args[i])) return args[i + 1];
-            return i < args.Length ? args[i] : null;
-        }
-
         /// <summary>The value, or the default when it is null or DBNull.</summary>
         public static T IsNull<T>(this object value, T defaultValue)
         {
@@ -216,8 +207,6 @@ namespace MercatorApi
             for (int i = 0; i < times; i++) b.Append(s);
             return b.ToString();
         }
-
-        public static string Replicate(char ch, int times) => times > 0 ? new string(ch, times) : "";
 
         public static string Space(int n) => n > 0 ? new string(' ', n) : "";
 

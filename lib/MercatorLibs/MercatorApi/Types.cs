@@ -13,7 +13,7 @@ namespace MercatorApi
     public enum IifLangueEnum { IdNotFound = 16, ProcessingSuccessfulRestart = 17, SessionLocked = 18 }
 
     /// <summary>Direction of a parameter (the values of ParameterDirection).</summary>
-    public enum EnumDirection { Input = 1, Output = 2, InputOutput = 3, ReturnValue = 6 }
+    public enum EnumDirection { Input = 1 }
 
     /// <summary>A named parameter for the SQL helpers: pSql, the parameter with its value, type and size.</summary>
     public class MercatorSqlParam
@@ -127,7 +127,6 @@ namespace MercatorApi
         public static class LIGNES_Names
         {
             public const string ACC = "ACC";
-            public const string AMOUNT = "AMOUNT";
             public const string AMOUNT1 = "AMOUNT1";
             public const string AMOUNT2 = "AMOUNT2";
             public const string AMOUNT3 = "AMOUNT3";

@@ -38,11 +38,5 @@ namespace MercatorController
                 return b.ConnectionString;
             }
         }
-
-        /// <summary>A new, not yet opened connection.</summary>
-        public SqlConnection CreateConnection()
-        {
-            return new SqlConnection(ConnectionString);
-        }
     }
 }

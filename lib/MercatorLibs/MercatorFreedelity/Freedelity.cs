@@ -34,7 +34,7 @@ namespace MercatorFreedelity
     /// </summary>
     public class Freedelity : IDisposable
     {
-        public enum langue { french, dutch, english, german }
+        public enum langue { french }
 
         readonly string apiKey, apiUrl, shopId;
         readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };

@@ -8,7 +8,7 @@ namespace MercatorOutlook
     public enum DefaultFoldersEnum
     {
         Inbox = 6, Calendar = 9, Contacts = 10, Notes = 12, Tasks = 13,
-        olFolderInbox = Inbox, olFolderCalendar = Calendar, olFolderContacts = Contacts, olFolderNotes = Notes, olFolderTasks = Tasks
+        olFolderContacts = Contacts
     }
 
     /// <summary>An Outlook automation object; Dispose releases it.</summary>

@@ -21,7 +21,7 @@ namespace MercatorWM
     public static class WMdll
     {
         [Flags]
-        public enum SetWindowPosFlags : uint { SWP_NOSIZE = 0x1, SWP_NOMOVE = 0x2, SWP_NOZORDER = 0x4, SWP_NOACTIVATE = 0x10, SWP_SHOWWINDOW = 0x40 }
+        public enum SetWindowPosFlags : uint { SWP_NOSIZE = 0x1, SWP_NOMOVE = 0x2, SWP_NOZORDER = 0x4 }
 
         internal static readonly bool IsWindows = Environment.OSVersion.Platform == PlatformID.Win32NT;
 

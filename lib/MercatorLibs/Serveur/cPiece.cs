@@ -6,9 +6,6 @@ namespace Serveur
         /// <summary>The kinds of accounting document (the journal type of the footer): the general ledger kinds first, up to pieceDivers.</summary>
         public static class TypePieceComptable
         {
-            public const int pieceVente = 1;
-            public const int pieceAchat = 2;
-            public const int pieceFinancier = 3;
             public const int pieceDivers = 4;
             public const int pieceAnalytique = 5;
             public const int pieceSoc = 6;

@@ -73,17 +73,10 @@ namespace DevComponents.AdvTree
             }
         }
 
-        public int SelectedIndex
-        {
-            get { return _selectedNode == null ? -1 : _selectedNode.Index; }
-            set { SelectedNode = value >= 0 && value < Nodes.Count ? Nodes[value] : null; }
-        }
-
         public event AdvTreeCellEventHandler AfterCheck;
         public event AdvTreeCellBeforeCheckEventHandler BeforeCheck;
         public event AdvTreeNodeCancelEventHandler BeforeExpand;
         public event AdvTreeNodeEventHandler AfterNodeSelect;
-        public event TreeNodeMouseEventHandler NodeClick;
         public event TreeNodeMouseEventHandler NodeDoubleClick;
         public event TreeDragDropEventHandler BeforeNodeDrop;
         public event EventHandler SelectedIndexChanged;
@@ -93,7 +86,6 @@ namespace DevComponents.AdvTree
         protected virtual void OnBeforeCheck(AdvTreeCellBeforeCheckEventArgs e) { BeforeCheck?.Invoke(this, e); }
         protected virtual void OnBeforeExpand(AdvTreeNodeCancelEventArgs e) { BeforeExpand?.Invoke(this, e); }
         protected virtual void OnAfterNodeSelect(AdvTreeNodeEventArgs e) { AfterNodeSelect?.Invoke(this, e); }
-        protected virtual void OnNodeClick(TreeNodeMouseEventArgs e) { NodeClick?.Invoke(this, e); }
         protected virtual void OnNodeDoubleClick(TreeNodeMouseEventArgs e) { NodeDoubleClick?.Invoke(this, e); }
         protected virtual void OnBeforeNodeDrop(TreeDragDropEventArgs e) { BeforeNodeDrop?.Invoke(this, e); }
         protected virtual void OnSelectedIndexChanged(EventArgs e) { SelectedIndexChanged?.Invoke(this, e); }
@@ -251,7 +243,6 @@ namespace DevComponents.AdvTree
             else if (n.Selectable) SelectedNode = n;
             n.RaiseNodeClick();
             if (e.Button == MouseButtons.Right) { (n.ContextMenu as ContextMenu)?.Show(this, e.Location); (n.ContextMenu as ContextMenuStrip)?.Show(this, e.Location); }
-            OnNodeClick(new TreeNodeMouseEventArgs(n, e.Button, e.Clicks, e.X, e.Y));
         }
 
         protected override void OnKeyDown(KeyEventArgs e)

@@ -13,17 +13,11 @@ namespace DevComponents.AdvTree
 
         public Cell() { Images = new CellImages(); }
         public Cell(string text) : this() { Text = text; }
-        public Cell(string text, ElementStyle style) : this(text) { StyleNormal = style; }
 
         public Node Parent { get; internal set; }
         public string Text { get { return _text; } set { _text = value ?? ""; Parent?.TreeControl?.Invalidate(); } }
-        public string Name { get; set; }
-        public object Tag { get; set; }
-        public string Tooltip { get; set; }
         public bool Editable { get; set; } = true;
-        public bool Enabled { get; set; } = true;
         public bool TextMarkupEnabled { get; set; } = true;
-        public bool WordWrap { get; set; }
         public ElementStyle StyleNormal { get; set; }
         public CellImages Images { get; private set; }
         public Control HostedControl { get; set; }
@@ -54,10 +48,7 @@ namespace DevComponents.AdvTree
     {
         private readonly Node _parent;
         public CellCollection(Node parent) { _parent = parent; }
-        public Node ParentNode { get { return _parent; } }
         public new int Add(Cell cell) { base.Add(cell); return Count - 1; }
-        public void AddRange(Cell[] cells) { foreach (Cell c in cells) Add(c); }
-        public Cell this[string name] { get { foreach (Cell c in this) if (c.Name == name) return c; return null; } }
         protected override void InsertItem(int index, Cell item) { item.Parent = _parent; base.InsertItem(index, item); }
         protected override void SetItem(int index, Cell item) { item.Parent = _parent; base.SetItem(index, item); }
         protected override void RemoveItem(int index) { this[index].Parent = null; base.RemoveItem(index); }

@@ -12,7 +12,6 @@ namespace DevComponents.AdvTree
 
         public string Text { get; set; }
         public string Name { get; set; }
-        public object Tag { get; set; }
         public ColumnWidth Width { get; private set; }
         public bool Visible { get; set; } = true;
         public bool Editable { get; set; } = true;
@@ -29,14 +28,11 @@ namespace DevComponents.AdvTree
     {
         public int Absolute { get; set; } = 100;
         public int Relative { get; set; }
-        public bool AutoSize { get; set; }
     }
 
     public class ColumnHeaderCollection : Collection<ColumnHeader>
     {
-        public ColumnHeader this[string name] { get { foreach (ColumnHeader c in this) if (c.Name == name) return c; return null; } }
         public new int Add(ColumnHeader column) { base.Add(column); return Count - 1; }
-        public void AddRange(ColumnHeader[] columns) { foreach (ColumnHeader c in columns) Add(c); }
     }
 
     public class NodeConnector
@@ -45,9 +41,9 @@ namespace DevComponents.AdvTree
         public int LineWidth { get; set; } = 1;
     }
 
-    public enum eExpandButtonType { Rectangle, Ellipse, Triangle, Image }
+    public enum eExpandButtonType { Rectangle, Triangle }
     public enum eSortDirection { None, Ascending, Descending }
     public enum eNodeExpandVisibility { Auto, Visible, Hidden }
     public enum eSelectionStyle { HighlightCells, FullRowSelect, NodeMarker }
-    public enum eTreeAction { Code, Mouse, Keyboard, Expand, Collapse }
+    public enum eTreeAction { Code, Mouse, Expand }
 }

@@ -12,7 +12,6 @@ namespace DevComponents.AdvTree
     public delegate void TreeNodeMouseEventHandler(object sender, TreeNodeMouseEventArgs e);
     public delegate void TreeDragDropEventHandler(object sender, TreeDragDropEventArgs e);
     public delegate void TreeDragFeedbackEventHander(object sender, TreeDragFeedbackEventArgs e);
-    public delegate void PrepareCellEditorEventHandler(object sender, PrepareCellEditorEventArgs e);
 
     public class TreeDragFeedbackEventArgs : EventArgs
     {
@@ -70,7 +69,6 @@ namespace DevComponents.AdvTree
         { Action = action; Nodes = nodes; OldParentNode = oldParentNode; NewParentNode = newParentNode; InsertPosition = insertPosition; }
         public eTreeAction Action { get; private set; }
         public Node[] Nodes { get; private set; }
-        public Node Node { get { return Nodes != null && Nodes.Length > 0 ? Nodes[0] : null; } }
         public Node OldParentNode { get; private set; }
         public Node NewParentNode { get; set; }
         public int InsertPosition { get; set; }

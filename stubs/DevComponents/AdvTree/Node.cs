@@ -17,7 +17,6 @@ namespace DevComponents.AdvTree
             Cells.Add(new Cell());
         }
         public Node(string text) : this() { Text = text; }
-        public Node(string text, ElementStyle style) : this(text) { Style = style; }
 
         public NodeCollection Nodes { get; private set; }
         public ColumnHeaderCollection NodesColumns { get; } = new ColumnHeaderCollection();
@@ -73,14 +72,12 @@ namespace DevComponents.AdvTree
             }
         }
         public void Expand() { Expanded = true; }
-        public void Collapse() { Expanded = false; }
         public void Toggle() { Expanded = !Expanded; }
         public void ExpandAll() { Expanded = true; foreach (Node n in Nodes) n.ExpandAll(); }
         public void CollapseAll() { foreach (Node n in Nodes) n.CollapseAll(); Expanded = false; }
 
         public int Index { get { return ParentCollection == null ? -1 : ParentCollection.IndexOf(this); } }
         public int Level { get { int l = 0; for (Node p = Parent; p != null; p = p.Parent) l++; return l; } }
-        public bool IsSelected { get { AdvTree t = TreeControl; return t != null && t.SelectedNodes.Contains(this); } }
         public string FullPath
         {
             get

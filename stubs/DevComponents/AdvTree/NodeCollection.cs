@@ -6,7 +6,6 @@ namespace DevComponents.AdvTree
 {
     public class NodeCollection : Collection<Node>
     {
-        public NodeCollection() { }
         internal NodeCollection(Node parent) { ParentNode = parent; }
         // A selection list only refers to nodes: they keep their place in the tree.
         internal NodeCollection(bool owning) { _owning = owning; }
@@ -16,21 +15,7 @@ namespace DevComponents.AdvTree
         private AdvTree OwnerTree { get { return ParentNode != null ? ParentNode.TreeControl : Tree; } }
 
         public void AddRange(Node[] nodes) { foreach (Node n in nodes) Add(n); }
-        public void AddRange(IEnumerable<Node> nodes) { foreach (Node n in new List<Node>(nodes)) Add(n); }
         public new int Add(Node node) { base.Add(node); return Count - 1; }
-        public Node this[string name] { get { foreach (Node n in this) if (n.Name == name) return n; return null; } }
-        public bool ContainsKey(string name) { return this[name] != null; }
-        public Node Find(string name, bool searchAllChildren)
-        {
-            foreach (Node n in this)
-            {
-                if (n.Name == name) return n;
-                if (searchAllChildren) { Node c = n.Nodes.Find(name, true); if (c != null) return c; }
-            }
-            return null;
-        }
-        public void CopyTo(Node[] array) { CopyTo(array, 0); }
-        public void Sort() { SortBy(Comparer<Node>.Create((a, b) => string.Compare(a.Text, b.Text, System.StringComparison.CurrentCulture))); }
         public void Sort(System.Collections.IComparer comparer) { SortBy(Comparer<Node>.Create((a, b) => comparer.Compare(a, b))); }
         private void SortBy(IComparer<Node> comparer)
         {
@@ -38,7 +23,6 @@ namespace DevComponents.AdvTree
             list.Sort(comparer);
             OwnerTree?.NodesChanged();
         }
-        public Node[] ToArray() { var a = new Node[Count]; CopyTo(a, 0); return a; }
 
         protected override void InsertItem(int index, Node item)
         {

@@ -21,7 +21,6 @@ namespace DevComponents.DotNetBar.Controls
         public ElementStyle BackgroundStyle { get; private set; }
         public eDotNetBarStyle Style { get; set; }
         public Color TextColor { get { return ForeColor; } set { ForeColor = value; } }
-        public bool EnableMarkup { get; set; } = true;
         public object CheckValueChecked { get; set; } = "Y";
         public object CheckValueUnchecked { get; set; } = "N";
         public object CheckValue
@@ -76,8 +75,6 @@ namespace DevComponents.DotNetBar.Controls
         public Color OffTextColor { get; set; }
         public Color OnBackColor { get; set; }
         public Color OffBackColor { get; set; }
-        public bool IsReadOnly { get; set; }
-        public object ValueObject { get { return Value; } set { Value = value is bool && (bool)value; } }
         public bool Value { get { return Checked; } set { Checked = value; } }
 
         public event EventHandler ValueChanged;
@@ -89,8 +86,6 @@ namespace DevComponents.DotNetBar.Controls
             UpdateText();
             OnValueChanged(e);
         }
-
-        protected override void OnClick(EventArgs e) { if (!IsReadOnly) base.OnClick(e); }
 
         private void UpdateText() { Text = Checked ? OnText : OffText; }
     }
@@ -144,6 +139,5 @@ namespace DevComponents.DotNetBar.Controls
     {
         public ReflectionLabel() { BackgroundStyle = new ElementStyle(); }
         public ElementStyle BackgroundStyle { get; private set; }
-        public bool ReflectionEnabled { get; set; } = true;
     }
 }

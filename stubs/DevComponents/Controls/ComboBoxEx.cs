@@ -13,8 +13,6 @@ namespace DevComponents.DotNetBar.Controls
         private string _displayMembers = "";
 
         public eDotNetBarStyle Style { get; set; }
-        public Color DisabledBackColor { get; set; }
-        public Color DisabledForeColor { get; set; }
         public int MinimumColumnWidth { get; set; }
 
         // Fields shown side by side in the list, separated by ';' or ','.

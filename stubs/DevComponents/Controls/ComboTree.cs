@@ -27,17 +27,12 @@ namespace DevComponents.DotNetBar.Controls
             AdvTree = new AdvTree.AdvTree();
             BackgroundStyle = new ElementStyle();
             ButtonDropDown = new InputButtonSettings { Visible = true };
-            ButtonClear = new InputButtonSettings();
-            ButtonCustom = new InputButtonSettings();
         }
 
         public AdvTree.AdvTree AdvTree { get; private set; }
-        public AdvTree.NodeCollection Nodes { get { return AdvTree.Nodes; } }
         public AdvTree.ColumnHeaderCollection Columns { get { return AdvTree.Columns; } }
         public ElementStyle BackgroundStyle { get; private set; }
         public InputButtonSettings ButtonDropDown { get; private set; }
-        public InputButtonSettings ButtonClear { get; private set; }
-        public InputButtonSettings ButtonCustom { get; private set; }
         public eDotNetBarStyle Style { get; set; }
         public string LicenseKey { get; set; }
         public bool ColumnsVisible { get; set; }

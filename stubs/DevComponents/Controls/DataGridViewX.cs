@@ -177,12 +177,11 @@ namespace DevComponents.DotNetBar.Controls
         protected override void OnValueChanged(EventArgs e) { base.OnValueChanged(e); EditingControl.Notify(this, ref _changed); }
     }
 
-    public class DataGridViewDateTimeInputColumn : DataGridViewColumn, IBeforeCellPaint
+    public class DataGridViewDateTimeInputColumn : DataGridViewColumn
     {
         public DataGridViewDateTimeInputColumn() : base(new DataGridViewDateTimeInputCell())
         {
             ButtonDropDown = new InputButtonSettings { Visible = true };
-            ButtonClear = new InputButtonSettings();
         }
         public eDateTimePickerFormat Format { get; set; } = eDateTimePickerFormat.Short;
         public string CustomFormat { get; set; }
@@ -191,9 +190,6 @@ namespace DevComponents.DotNetBar.Controls
         public bool AutoAdvance { get; set; }
         public bool HideDatesBeforeJan1st1900 { get; set; }
         public InputButtonSettings ButtonDropDown { get; private set; }
-        public InputButtonSettings ButtonClear { get; private set; }
-        public event EventHandler<BeforeCellPaintEventArgs> BeforeCellPaint;
-        void IBeforeCellPaint.RaiseBeforeCellPaint(int rowIndex, int columnIndex) { BeforeCellPaint?.Invoke(this, new BeforeCellPaintEventArgs(rowIndex, columnIndex)); }
         public override object Clone()
         {
             var c = (DataGridViewDateTimeInputColumn)base.Clone();
@@ -255,7 +251,7 @@ namespace DevComponents.DotNetBar.Controls
         protected override void OnValueChanged(EventArgs e) { base.OnValueChanged(e); EditingControl.Notify(this, ref _changed); }
     }
 
-    public class DataGridViewMaskedTextBoxAdvColumn : DataGridViewColumn, IBeforeCellPaint
+    public class DataGridViewMaskedTextBoxAdvColumn : DataGridViewColumn
     {
         public DataGridViewMaskedTextBoxAdvColumn() : base(new DataGridViewMaskedTextBoxAdvCell())
         {
@@ -266,9 +262,7 @@ namespace DevComponents.DotNetBar.Controls
         public InputButtonSettings ButtonClear { get; private set; }
         public InputButtonSettings ButtonCustom { get; private set; }
         public event EventHandler<EventArgs> ButtonCustomClick;
-        public event EventHandler<BeforeCellPaintEventArgs> BeforeCellPaint;
         internal void RaiseButtonCustomClick(object sender) { ButtonCustomClick?.Invoke(sender, EventArgs.Empty); }
-        void IBeforeCellPaint.RaiseBeforeCellPaint(int rowIndex, int columnIndex) { BeforeCellPaint?.Invoke(this, new BeforeCellPaintEventArgs(rowIndex, columnIndex)); }
         public override object Clone() { var c = (DataGridViewMaskedTextBoxAdvColumn)base.Clone(); c.Mask = Mask; return c; }
     }
 
@@ -320,8 +314,6 @@ namespace DevComponents.DotNetBar.Controls
         public Image Image { get; set; }
         public eButtonColor ColorTable { get; set; }
         public event EventHandler<BeforeCellPaintEventArgs> BeforeCellPaint;
-        public event EventHandler Click;
-        internal void RaiseClick(object sender) { Click?.Invoke(sender, EventArgs.Empty); }
         void IBeforeCellPaint.RaiseBeforeCellPaint(int rowIndex, int columnIndex) { BeforeCellPaint?.Invoke(this, new BeforeCellPaintEventArgs(rowIndex, columnIndex)); }
         public override object Clone() { var c = (DataGridViewButtonXColumn)base.Clone(); c.Enabled = Enabled; c.Image = Image; c.ColorTable = ColorTable; return c; }
     }
@@ -347,7 +339,6 @@ namespace DevComponents.DotNetBar.Controls
             var col = OwningColumn as DataGridViewButtonXColumn;
             if (col != null && !col.Enabled) return;
             base.OnClick(e);
-            col?.RaiseClick(this);
         }
     }
 

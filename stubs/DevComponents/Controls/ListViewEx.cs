@@ -8,6 +8,5 @@ namespace DevComponents.DotNetBar.Controls
     {
         public ListViewEx() { Border = new ElementStyle(); }
         public ElementStyle Border { get; private set; }
-        public eDotNetBarStyle Style { get; set; }
     }
 }

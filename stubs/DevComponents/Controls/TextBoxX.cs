@@ -21,7 +21,6 @@ namespace DevComponents.DotNetBar.Controls
         public ElementStyle Border { get; private set; }
         public InputButtonSettings ButtonCustom { get; private set; }
         public InputButtonSettings ButtonCustom2 { get; private set; }
-        public Color FocusHighlightColor { get; set; }
         public bool PreventEnterBeep { get; set; }
 
         public event EventHandler ButtonCustomClick;
@@ -47,23 +46,15 @@ namespace DevComponents.DotNetBar.Controls
             BackgroundStyle = new ElementStyle();
             ButtonClear = new InputButtonSettings();
             ButtonCustom = new InputButtonSettings();
-            ButtonCustom2 = new InputButtonSettings();
-            ButtonDropDown = new InputButtonSettings();
         }
 
         public ElementStyle BackgroundStyle { get; private set; }
         public InputButtonSettings ButtonClear { get; private set; }
         public InputButtonSettings ButtonCustom { get; private set; }
-        public InputButtonSettings ButtonCustom2 { get; private set; }
-        public InputButtonSettings ButtonDropDown { get; private set; }
         public eDotNetBarStyle Style { get; set; }
 
         public event EventHandler ButtonCustomClick;
-        public event EventHandler ButtonCustom2Click;
-        public event EventHandler ButtonClearClick;
         protected virtual void OnButtonCustomClick(EventArgs e) { ButtonCustomClick?.Invoke(this, e); }
-        protected virtual void OnButtonCustom2Click(EventArgs e) { ButtonCustom2Click?.Invoke(this, e); }
-        protected virtual void OnButtonClearClick(EventArgs e) { ButtonClearClick?.Invoke(this, e); }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {

@@ -27,10 +27,8 @@ namespace DevComponents.DotNetBar
         public bool BeginGroup { get; set; }
         public bool GlobalItem { get; set; }
         public bool CanCustomize { get; set; } = true;
-        public string Description { get; set; }
         public Cursor Cursor { get; set; }
         public eItemAlignment ItemAlignment { get; set; }
-        public virtual eDotNetBarStyle Style { get; set; } = eDotNetBarStyle.Office2007;
         public virtual bool Expanded { get; set; }
         public bool ShowSubItems { get; set; } = true;
         private BaseItem _parent;
@@ -40,7 +38,6 @@ namespace DevComponents.DotNetBar
         public object ContainerControl { get; set; }
         public SubItemsCollection SubItems { get; }
         public ShortcutsCollection Shortcuts { get; } = new ShortcutsCollection();
-        public Rectangle Bounds { get; set; }
 
         public event EventHandler Click;
         public event MouseEventHandler MouseDown;
@@ -51,8 +48,6 @@ namespace DevComponents.DotNetBar
 
         public virtual void RaiseClick() => OnClick();
         protected virtual void OnClick() => Click?.Invoke(this, EventArgs.Empty);
-        protected virtual void OnMouseDown(MouseEventArgs e) => MouseDown?.Invoke(this, e);
-        protected virtual void OnMouseUp(MouseEventArgs e) => MouseUp?.Invoke(this, e);
         protected virtual void OnTextChanged() { TextChanged?.Invoke(this, EventArgs.Empty); Refresh(); }
         protected virtual void OnVisibleChanged(bool newValue) { VisibleChanged?.Invoke(this, EventArgs.Empty); Refresh(); }
         protected virtual void OnParentChanged() { }
@@ -62,7 +57,6 @@ namespace DevComponents.DotNetBar
         public virtual void Refresh() => (ContainerControl as Control)?.Invalidate();
         public virtual void RecalcSize() { }
         protected internal virtual void OnSubItemsChanged(CollectionChangeEventArgs e) { }
-        public virtual BaseItem Copy() => (BaseItem)MemberwiseClone();
         public override string ToString() => Text;
     }
 
@@ -77,15 +71,11 @@ namespace DevComponents.DotNetBar
         private readonly BaseItem _owner;
         public SubItemsCollection(BaseItem owner) { _owner = owner; }
         public BaseItem this[int index] => (BaseItem)List[index];
-        public BaseItem this[string name] { get { foreach (BaseItem i in List) if (i.Name == name) return i; return null; } }
         public int Add(BaseItem item) => List.Add(item);
         public void AddRange(BaseItem[] items) { foreach (var i in items) Add(i); }
         public void Insert(int index, BaseItem item) => List.Insert(index, item);
         public void Remove(BaseItem item) => List.Remove(item);
-        public void Remove(string name) { var i = this[name]; if (i != null) Remove(i); }
         public bool Contains(BaseItem item) => List.Contains(item);
-        public bool Contains(string name) => this[name] != null;
-        public int IndexOf(BaseItem item) => List.IndexOf(item);
         protected override void OnInsertComplete(int index, object value) { ((BaseItem)value).Parent = _owner; _owner.OnSubItemsChanged(new CollectionChangeEventArgs(CollectionChangeAction.Add, value)); }
         protected override void OnRemoveComplete(int index, object value) { ((BaseItem)value).Parent = null; _owner.OnSubItemsChanged(new CollectionChangeEventArgs(CollectionChangeAction.Remove, value)); }
         protected override void OnClearComplete() => _owner.OnSubItemsChanged(new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null));

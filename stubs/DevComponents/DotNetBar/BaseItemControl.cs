@@ -14,7 +14,6 @@ namespace DevComponents.DotNetBar
         }
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public virtual eDotNetBarStyle Style { get; set; } = eDotNetBarStyle.Office2007;
-        public void RecalcLayout() => Invalidate();
     }
 
     /// <summary>A control hosting an item that can show a popup of sub-items.</summary>

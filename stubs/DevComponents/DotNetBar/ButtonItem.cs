@@ -68,11 +68,9 @@ namespace DevComponents.DotNetBar
     {
         private bool _checked;
         public ButtonItem() { }
-        public ButtonItem(string name) : this() { Name = name; }
         public ButtonItem(string name, string text) : base(name, text) { }
 
         public Image Image { get; set; }
-        public int ImageIndex { get; set; } = -1;
         public eButtonStyle ButtonStyle { get; set; }
         public eButtonColor ColorTable { get; set; }
         public string OptionGroup { get; set; }
@@ -94,18 +92,10 @@ namespace DevComponents.DotNetBar
     public class LabelItem : BaseItem
     {
         public LabelItem() { }
-        public LabelItem(string name) : this() { Name = name; }
-        public LabelItem(string name, string text) : base(name, text) { }
-        public Image Image { get; set; }
         public Color ForeColor { get; set; }
         public Color BackColor { get; set; }
-        public Color BorderColor { get; set; }
         public eBorderSide BorderSide { get; set; }
         public eBorderType BorderType { get; set; }
-        public int Width { get; set; }
-        public int Height { get; set; }
-        public bool WordWrap { get; set; }
-        public Font Font { get; set; }
         public int PaddingBottom { get; set; }
         public int PaddingTop { get; set; }
         public int PaddingLeft { get; set; }

@@ -28,7 +28,6 @@ namespace DevComponents.DotNetBar
         public bool AutoExpandOnClick { get; set; }
         public bool ShowSubItems { get; set; } = true;
         public string Tooltip { get; set; }
-        public bool EnableMarkup { get; set; } = true;
         public bool Checked { get => _item.Checked; set { _item.Checked = value; Invalidate(); } }
         public bool Expanded { get => _item.Expanded; set => _item.Expanded = value; }
 

@@ -7,7 +7,6 @@ namespace DevComponents.DotNetBar
     public class ElementStyle : Component
     {
         public ElementStyle() { }
-        public ElementStyle(Color backColor) { BackColor = backColor; }
         public string Name { get; set; }
         public string Class { get; set; } = "";
         public eCornerType CornerType { get; set; }
@@ -23,8 +22,6 @@ namespace DevComponents.DotNetBar
         public Color TextColor { get; set; }
         public Font Font { get; set; }
         public eStyleTextAlignment TextAlignment { get; set; }
-        public bool WordWrap { get; set; }
-        public eStyleBorderType Border { get; set; }
         public eStyleBorderType BorderBottom { get; set; }
         public eStyleBorderType BorderTop { get; set; }
         public eStyleBorderType BorderLeft { get; set; }

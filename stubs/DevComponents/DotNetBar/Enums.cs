@@ -32,7 +32,6 @@ namespace DevComponents.DotNetBar
     public enum eExplorerBarStockStyle { SystemColors }
     public enum eRibbonTabColor { Default }
     public enum eRibbonTabGroupColor { Default }
-    public enum eEventSource { Code, Mouse, Keyboard }
 }
 namespace DevComponents.DotNetBar.Rendering
 {

@@ -48,7 +48,6 @@ namespace DevComponents.DotNetBar
         public SubItemsCollection Items => _container.SubItems;
         public eDotNetBarStyle Style { get; set; }
         public bool Stretch { get; set; }
-        public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public void RecalcLayout() => ItemControls.Fill(this, Items);
         protected override void OnCreateControl() { base.OnCreateControl(); RecalcLayout(); }
     }
@@ -112,11 +111,9 @@ namespace DevComponents.DotNetBar
     public class ComboBoxItem : BaseItem
     {
         public ComboBoxItem() { ComboBoxEx.SelectedIndexChanged += (s, e) => SelectedIndexChanged?.Invoke(this, e); }
-        public ComboBoxItem(string name) : this() { Name = name; }
         public ComboBoxEx ComboBoxEx { get; } = new ComboBoxEx();
         public ComboBox.ObjectCollection Items => ComboBoxEx.Items;
         public int SelectedIndex { get => ComboBoxEx.SelectedIndex; set => ComboBoxEx.SelectedIndex = value; }
-        public object SelectedItem { get => ComboBoxEx.SelectedItem; set => ComboBoxEx.SelectedItem = value; }
         public int ComboWidth { get => ComboBoxEx.Width; set => ComboBoxEx.Width = value; }
         public int DropDownHeight { get => ComboBoxEx.DropDownHeight; set => ComboBoxEx.DropDownHeight = value; }
         public ComboBoxStyle DropDownStyle { get => ComboBoxEx.DropDownStyle; set => ComboBoxEx.DropDownStyle = value; }

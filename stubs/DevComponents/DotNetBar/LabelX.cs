@@ -11,10 +11,8 @@ namespace DevComponents.DotNetBar
         public StringAlignment TextAlignment { get; set; } = StringAlignment.Near;
         public StringAlignment TextLineAlignment { get; set; } = StringAlignment.Center;
         public bool WordWrap { get; set; }
-        public Image Image { get; set; }
         public eBorderType BorderType { get; set; }
         public bool UseMnemonic { get; set; } = true;
-        public bool EnableMarkup { get; set; } = true;
         public override bool AutoSize { get => base.AutoSize; set { base.AutoSize = value; if (value) AdjustSize(); } }
 
         private void AdjustSize()
@@ -29,7 +27,6 @@ namespace DevComponents.DotNetBar
         {
             base.OnPaint(e);
             var r = ClientRectangle;
-            if (Image != null) { e.Graphics.DrawImage(Image, r.X, r.Y + (r.Height - Image.Height) / 2, Image.Width, Image.Height); r = Rectangle.FromLTRB(r.X + Image.Width + 2, r.Y, r.Right, r.Bottom); }
             var f = (TextAlignment == StringAlignment.Center ? TextFormatFlags.HorizontalCenter : TextAlignment == StringAlignment.Far ? TextFormatFlags.Right : TextFormatFlags.Left)
                   | (TextLineAlignment == StringAlignment.Center ? TextFormatFlags.VerticalCenter : TextLineAlignment == StringAlignment.Far ? TextFormatFlags.Bottom : TextFormatFlags.Top)
                   | (WordWrap ? TextFormatFlags.WordBreak : TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis) | (UseMnemonic ? 0 : TextFormatFlags.NoPrefix);

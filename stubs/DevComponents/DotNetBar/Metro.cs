@@ -21,7 +21,6 @@ namespace DevComponents.DotNetBar.Metro.ColorTables
         public Color BaseColor { get; set; } = Color.FromArgb(0x2B, 0x57, 0x9A);
         public Color CanvasColorShadeLight { get; set; } = Color.FromArgb(0xF0, 0xF0, 0xF0);
         public Color CanvasColorShadeLighter { get; set; } = Color.FromArgb(0xF8, 0xF8, 0xF8);
-        public Color ForeColor { get; set; } = Color.Black;
     }
 }
 
@@ -44,7 +43,6 @@ namespace DevComponents.DotNetBar.Metro
         /// <summary>Name shown with the form (the user the program is registered to).</summary>
         public string LicenceName { get; set; }
         public bool CloseEnabled { get; set; } = true;
-        public Color BorderColor { get; set; }
         public bool DrawLineBelowCaption { get; set; }
         public bool ForceLicenceTooltipIfModal { get; set; }
     }

@@ -23,17 +23,13 @@ namespace DevComponents.DotNetBar.Rendering
     {
         /// <summary>Colour from its 0xRRGGBB value.</summary>
         public static Color GetColor(int rgb) => Color.FromArgb((rgb >> 16) & 0xFF, (rgb >> 8) & 0xFF, rgb & 0xFF);
-        public static Color GetColor(string hex) => GetColor(Convert.ToInt32(hex.TrimStart('#'), 16));
     }
 
     public class LinearGradientColorTable
     {
-        public LinearGradientColorTable() { }
-        public LinearGradientColorTable(Color start) : this(start, Color.Empty) { }
         public LinearGradientColorTable(Color start, Color end) { Start = start; End = end; }
         public Color Start { get; set; }
         public Color End { get; set; }
-        public bool IsEmpty => Start.IsEmpty && End.IsEmpty;
     }
 
     /// <summary>One state (default, mouse over, pressed, ...) of a part of the colour table.</summary>
@@ -51,8 +47,6 @@ namespace DevComponents.DotNetBar.Rendering
         public LinearGradientColorTable CaptionBottomBackground { get; set; } = G(SystemColors.ActiveCaption);
         public LinearGradientColorTable BottomHighlight { get; set; } = G(SystemColors.Control);
         public LinearGradientColorTable ExpandBackground { get; set; } = G(SystemColors.Control);
-        public Color Text { get; set; } = SystemColors.ControlText;
-        public Color Border { get; set; } = SystemColors.ControlDark;
     }
 
     /// <summary>A part of the colour table with its states.</summary>
@@ -97,7 +91,6 @@ namespace DevComponents.DotNetBar.Rendering
             get { if (!_items.TryGetValue(name, out var t)) _items[name] = t = new T(); return t; }
             set => _items[name] = value;
         }
-        public int Count => _items.Count;
         public void Clear() => _items.Clear();
     }
 

@@ -13,7 +13,6 @@ namespace DevComponents.DotNetBar
         public delegate void TabMovedEventHandler(object sender, TabStripTabMovedEventArgs e);
 
         private TabItem _selected;
-        private bool _inLayout;
 
         public TabStrip()
         {
@@ -66,14 +65,11 @@ namespace DevComponents.DotNetBar
         internal void TabsChanged(TabItem removed)
         {
             if (removed != null && removed == _selected) SelectedTab = Tabs.Count > 0 ? Tabs[0] : null;
-            else if (_selected == null && Tabs.Count > 0 && !_inLayout) SelectedTab = Tabs[0];
+            else if (_selected == null && Tabs.Count > 0) SelectedTab = Tabs[0];
             Invalidate();
         }
 
-        public void RecalcLayout() => Invalidate();
         public void RecalcSize() => Invalidate();
-        public void BeginUpdate() { _inLayout = true; }
-        public void EndUpdate() { _inLayout = false; Invalidate(); }
 
         private Rectangle[] TabBounds(Graphics g)
         {
@@ -147,12 +143,9 @@ namespace DevComponents.DotNetBar
             private readonly TabStrip _owner;
             public TabsCollection(TabStrip owner) { _owner = owner; }
             public TabItem this[int index] => (TabItem)List[index];
-            public TabItem this[string name] { get { foreach (TabItem t in List) if (t.Name == name) return t; return null; } }
             public int Add(TabItem tab) => List.Add(tab);
-            public void AddRange(TabItem[] tabs) { foreach (var t in tabs) Add(t); }
             public void Insert(int index, TabItem tab) => List.Insert(index, tab);
             public void Remove(TabItem tab) => List.Remove(tab);
-            public bool Contains(TabItem tab) => List.Contains(tab);
             internal void Move(int from, int to) { var t = InnerList[from]; InnerList.RemoveAt(from); InnerList.Insert(to, t); }
             public int IndexOf(TabItem tab) => List.IndexOf(tab);
             protected override void OnInsertComplete(int index, object value) { ((TabItem)value).Parent = _owner; _owner.TabsChanged(null); }
@@ -171,19 +164,13 @@ namespace DevComponents.DotNetBar
         public TabItem(IContainer container) : this() { container?.Add(this); }
         public string Name { get; set; }
         public string Text { get => _text; set { _text = value ?? ""; Parent?.Invalidate(); } }
-        public object Tag { get; set; }
-        public string Tooltip { get; set; }
         public bool Visible { get => _visible; set { _visible = value; Parent?.Invalidate(); } }
         public Control AttachedControl { get; set; }
         public TabStrip Parent { get; internal set; }
         public eTabItemColor PredefinedColor { get; set; }
         public Color BackColor { get; set; }
-        public Color BorderColor { get; set; }
         public Color DarkBorderColor { get; set; }
-        public Color TextColor { get; set; }
-        public Image Image { get; set; }
         public bool CloseButtonVisible { get; set; } = true;
-        public bool IsSelected => Parent != null && Parent.SelectedTab == this;
         public event EventHandler Click;
         internal void RaiseClick() => Click?.Invoke(this, EventArgs.Empty);
         /// <summary>Selects this tab, as a click on it would.</summary>

@@ -10,10 +10,8 @@ namespace DevComponents.Editors
         public bool Visible { get; set; }
         public bool Enabled { get; set; } = true;
         public string Text { get; set; }
-        public string Tooltip { get; set; }
         public Image Image { get; set; }
         public eShortcut Shortcut { get; set; }
-        public bool Checked { get; set; }
 
         // True when the button is usable and the pressed keys are its shortcut (read from the shortcut's name, e.g. CtrlEnter, AltDown, F2).
         internal bool IsShortcut(System.Windows.Forms.Keys keyData)
@@ -35,11 +33,8 @@ namespace DevComponents.Editors
     public class ComboItem
     {
         public ComboItem() { }
-        public ComboItem(string text) { Text = text; }
         public string Text { get; set; }
         public Image Image { get; set; }
-        public object Tag { get; set; }
-        public int ImageIndex { get; set; } = -1;
         public override string ToString() { return Text; }
     }
 

@@ -15,18 +15,10 @@ namespace DevComponents.Editors
         {
             TextAlign = HorizontalAlignment.Right;
             BackgroundStyle = new ElementStyle();
-            ButtonClear = new InputButtonSettings();
-            ButtonCustom = new InputButtonSettings();
-            ButtonCustom2 = new InputButtonSettings();
-            ButtonDropDown = new InputButtonSettings();
             ButtonFreeText = new InputButtonSettings();
         }
 
         public ElementStyle BackgroundStyle { get; private set; }
-        public InputButtonSettings ButtonClear { get; private set; }
-        public InputButtonSettings ButtonCustom { get; private set; }
-        public InputButtonSettings ButtonCustom2 { get; private set; }
-        public InputButtonSettings ButtonDropDown { get; private set; }
         public InputButtonSettings ButtonFreeText { get; private set; }
         public bool ShowUpDown { get; set; }
         public bool IsInputReadOnly { get { return ReadOnly; } set { ReadOnly = value; } }
@@ -38,22 +30,8 @@ namespace DevComponents.Editors
         public void EndInit() { }
 
         public event EventHandler ValueChanged;
-        public event EventHandler ButtonClearClick;
-        public event EventHandler ButtonCustomClick;
-        public event EventHandler ButtonCustom2Click;
 
         protected virtual void OnValueChanged(EventArgs e) { ValueChanged?.Invoke(this, e); }
-        protected virtual void OnButtonClearClick(EventArgs e) { ButtonClearClick?.Invoke(this, e); }
-        protected virtual void OnButtonCustomClick(EventArgs e) { ButtonCustomClick?.Invoke(this, e); }
-        protected virtual void OnButtonCustom2Click(EventArgs e) { ButtonCustom2Click?.Invoke(this, e); }
-
-        // The inner buttons have no drawing here: their shortcuts still raise the click events.
-        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-        {
-            if (ButtonCustom.IsShortcut(keyData)) { OnButtonCustomClick(EventArgs.Empty); return true; }
-            if (ButtonCustom2.IsShortcut(keyData)) { OnButtonCustom2Click(EventArgs.Empty); return true; }
-            return base.ProcessCmdKey(ref msg, keyData);
-        }
 
         protected abstract string FormatValue(string format);
         protected abstract void ParseText(string text);

@@ -7,9 +7,9 @@ using DevComponents.Schedule.Model;
 
 namespace DevComponents.DotNetBar.Schedule
 {
-    public enum eCalendarView { None, Day, Week, Month, Year, TimeLine }
-    public enum eTimeLinePeriod { Minutes, Hours, Days, Years }
-    public enum eViewArea { NotInView, InContent, InDayHeader, InAllDayPanel, InTimeRuler }
+    public enum eCalendarView { None, Day, Week, Month, TimeLine }
+    public enum eTimeLinePeriod { Minutes, Days }
+    public enum eViewArea { NotInView, InContent }
 
     public class DateChangeEventArgs : EventArgs
     {
@@ -22,7 +22,6 @@ namespace DevComponents.DotNetBar.Schedule
     {
         public Color BorderColor { get; set; }
         public object Tag { get; set; }
-        public bool Visible { get; set; } = true;
     }
 
     public class AppointmentView

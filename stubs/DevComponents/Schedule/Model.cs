@@ -24,14 +24,9 @@ namespace DevComponents.Schedule.Model
 
         public int Hour { get; set; }
         public int Minute { get; set; }
-        public bool IsEmpty { get { return Hour == 0 && Minute == 0; } }
         public string ToTimeString() { return Hour.ToString("00") + ":" + Minute.ToString("00"); }
         public override string ToString() { return ToTimeString(); }
         public int CompareTo(WorkTime other) { return (Hour * 60 + Minute).CompareTo(other.Hour * 60 + other.Minute); }
-        public static bool operator <(WorkTime a, WorkTime b) { return a.CompareTo(b) < 0; }
-        public static bool operator >(WorkTime a, WorkTime b) { return a.CompareTo(b) > 0; }
-        public static bool operator <=(WorkTime a, WorkTime b) { return a.CompareTo(b) <= 0; }
-        public static bool operator >=(WorkTime a, WorkTime b) { return a.CompareTo(b) >= 0; }
     }
 
     public class Appointment : INotifyPropertyChanged
@@ -43,7 +38,6 @@ namespace DevComponents.Schedule.Model
         private bool _locked;
 
         public Appointment() { AutoId = ++_lastId; }
-        public Appointment(DateTime startTime, DateTime endTime, string subject) : this() { _startTime = startTime; _endTime = endTime; _subject = subject; }
 
         public int AutoId { get; private set; }
         public CalendarModel Calendar { get; internal set; }
@@ -54,8 +48,6 @@ namespace DevComponents.Schedule.Model
         public bool Locked { get { return _locked; } set { Set(ref _locked, value, "Locked"); } }
         public string Description { get; set; }
         public string CategoryColor { get; set; }
-        public string Tooltip { get; set; }
-        public object Tag { get; set; }
         public Image Image { get; set; }
         public bool Visible { get; set; } = true;
         public bool IsSubjectBold { get; set; }
@@ -97,7 +89,6 @@ namespace DevComponents.Schedule.Model
 
     public class CalendarWorkDay : WorkDay
     {
-        public CalendarWorkDay() { }
         public CalendarWorkDay(DateTime date) { Date = date.Date; DayOfWeek = date.DayOfWeek; }
         public DateTime Date { get; set; }
     }

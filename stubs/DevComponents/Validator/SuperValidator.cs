@@ -8,7 +8,7 @@ using System.Windows.Forms;
 namespace DevComponents.DotNetBar.Validator
 {
     public enum eHighlightColor { None, Red, Blue, Green, Orange, Gray, Custom }
-    public enum eValidationType { Manual, ValidatingEventPerControl, ValidatingEventOnContainer }
+    public enum eValidationType { Manual, ValidatingEventPerControl }
 
     public delegate void ValidateValueEventHandler(object sender, ValidateValueEventArgs e);
 
@@ -88,13 +88,6 @@ namespace DevComponents.DotNetBar.Validator
             return true;
         }
 
-        public bool Validate()
-        {
-            bool ok = true;
-            foreach (Control c in new List<Control>(_validators.Keys)) ok &= Validate(c);
-            return ok;
-        }
-
         protected override void Dispose(bool disposing)
         {
             if (disposing) foreach (Control c in _validators.Keys) c.Validating -= OnControlValidating;
@@ -109,7 +102,6 @@ namespace DevComponents.DotNetBar.Validator
         private readonly Dictionary<Control, eHighlightColor> _colors = new Dictionary<Control, eHighlightColor>();
 
         public Highlighter() { }
-        public Highlighter(IContainer container) { container.Add(this); }
 
         public Control ContainerControl { get; set; }
         public string LicenseKey { get; set; }

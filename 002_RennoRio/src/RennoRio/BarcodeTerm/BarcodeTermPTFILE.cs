@@ -210,7 +210,7 @@ namespace RennoRio.BarcodeTerm
 				Dialogs.Stop(importerResults.LastError);
 				return null;
 			}
-			// For item imports, a PTCOM file that already carries MvtCode skips the ProductCode check and
+			// For moves, a PTCOM file that already carries MvtCode skips the ProductCode check and
 			// rename; every other format must supply ProductCode as a string.
 			if (importDataFromTerminalEnum == BarcodeTerm.ImportDataFromTerminalEnum.Items)
 			{

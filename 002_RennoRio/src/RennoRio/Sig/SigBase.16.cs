@@ -246,7 +246,7 @@ namespace RennoRio.Sig
     }
 
     /// <summary>
-    /// Forwards to Sig_ with a trailing null argument, so all three shortcuts end there.
+    /// Forwards with a trailing null argument, so all three shortcuts end in the same overload.
     /// </summary>
     public string ShowBrowseForm(string WhereClause, string OrderClause, string IdDefaultRow, SigBrowseSearchType searchType, string parameters,
                                     SigForm sigFormSearch, bool doNotShowBrowseFormAndTakeFirstRecord)

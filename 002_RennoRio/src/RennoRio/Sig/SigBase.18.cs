@@ -20,7 +20,7 @@ namespace RennoRio.Sig
         /// </summary> 
         public bool CloseAllSigForms()
         {
-            // Closes every open record sheet of this module that is in Normal mode. Returns
+            // Closes every open record sheet of this module that is in Codification mode. Returns
             // true only when none is left open, so a sheet that cancels its own closing makes the
             // result false.
             List<Form> _openSigFormsToClose = new List<Form>();

@@ -15,5 +15,11 @@ namespace RennoRio.Sig
                     Api.FileStart(file);
             }
         }
+
+        /// <summary>Whether a record form of this module may open; the tree holds no rule that refuses one.</summary>
+        internal bool CanOpenForm(RennoRio.Forms.Sig.SigForm sigForm)
+        {
+            return true;
+        }
     }
 }

@@ -285,7 +285,7 @@ namespace RennoRio.Validators
                 {
                     RennoRio.Forms.Action.ActionForm frm = (RennoRio.Forms.Action.ActionForm)mc.Form;
                     // On an action form the ACTCODE field follows the module of the engine's
-                    // item sheet (SigInfo), and this takes priority over every name-based rule
+                    // current booking journal, and this takes priority over every name-based rule
                     // below.
                     if (mc.Source == "ACTCODE")
                     {

@@ -25,9 +25,7 @@ namespace DevComponents.Editors.DateTimeAdv
             MonthCalendar = new MonthCalendarAdv();
             ButtonClear = new InputButtonSettings();
             ButtonCustom = new InputButtonSettings();
-            ButtonCustom2 = new InputButtonSettings();
             ButtonDropDown = new InputButtonSettings { Visible = true };
-            ButtonFreeText = new InputButtonSettings();
         }
 
         // Culture used by every date input; set once by the application.
@@ -37,29 +35,21 @@ namespace DevComponents.Editors.DateTimeAdv
         public MonthCalendarAdv MonthCalendar { get; private set; }
         public InputButtonSettings ButtonClear { get; private set; }
         public InputButtonSettings ButtonCustom { get; private set; }
-        public InputButtonSettings ButtonCustom2 { get; private set; }
         public InputButtonSettings ButtonDropDown { get; private set; }
-        public InputButtonSettings ButtonFreeText { get; private set; }
         public eDotNetBarStyle Style { get; set; }
         public bool AutoAdvance { get; set; }
         public bool IsPopupCalendarOpen { get; set; }
         public bool IsInputReadOnly { get; set; }
-        public bool ShowUpDown { get; set; }
 
         public event EventHandler ButtonCustomClick;
-        public event EventHandler ButtonCustom2Click;
-        public event EventHandler ButtonClearClick;
         protected virtual void OnButtonCustomClick(EventArgs e) { ButtonCustomClick?.Invoke(this, e); }
 
         // The inner buttons have no drawing here: their shortcuts still raise the click events.
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             if (ButtonCustom.IsShortcut(keyData)) { OnButtonCustomClick(EventArgs.Empty); return true; }
-            if (ButtonCustom2.IsShortcut(keyData)) { OnButtonCustom2Click(EventArgs.Empty); return true; }
             return base.ProcessCmdKey(ref msg, keyData);
         }
-        protected virtual void OnButtonCustom2Click(EventArgs e) { ButtonCustom2Click?.Invoke(this, e); }
-        protected virtual void OnButtonClearClick(EventArgs e) { ButtonClearClick?.Invoke(this, e); }
 
         public new eDateTimePickerFormat Format { get { return _format; } set { _format = value; ApplyFormat(); } }
 

@@ -510,7 +510,7 @@ namespace RennoRio.Engine.Cpta {
             if (!Globals.OptionsValue.Contains(Pool.GetString(32914)) || domaine > 2)
                 dsRequest.Tables.Remove(Pool.GetString(26653));
 
-            // The unique constraints are added only after the dataset holds its final set of tables.
+            // PrepareTables runs only after the dataset holds its final set of tables.
             engine.AddUniqueConstraints();
 
             // The validation target field differs between domain 1 and domain 2. Other domains

@@ -9,7 +9,7 @@ namespace RennoRio.Engine.Cpta
     {
         public static BookingEngine InitNew(int type, string journal)
         {
-            // Without feature "1009" in the options (MercatorOptions), no booking is opened; the caller gets
+            // Without feature "1009" in the active features, no booking is opened; the caller gets
             // an engine whose error is set, so it must check the error state rather than expect
             // null.
             if (!Globals.MercatorOptions.Contains("1009"))

@@ -285,7 +285,7 @@ namespace RennoRio.Engine.Cpta
 
                 // Tables are named by result position, so the order of the SELECT statements above
                 // is a contract. Tables 1, 5, 6 and 9 stay unnamed, are read by index, and are
-                // removed before the unique constraints are added.
+                // removed before BuildTables.
                 DS.Tables[0].TableName = StringPool.GetString(26678);
                 DS.Tables[2].TableName = StringPool.GetString(26596);
                 DS.Tables[3].TableName = StringPool.GetString(26693);
@@ -586,8 +586,8 @@ namespace RennoRio.Engine.Cpta
             DS.Tables.Remove(DS.Tables[6]);
             DS.Tables.Remove(DS.Tables[5]);
             DS.Tables.Remove(DS.Tables[1]);
-            // Each named table is dropped when its option or type does not apply, so the constraints
-            // see only the tables in use.
+            // Each named table is dropped when its option or type does not apply, so BuildTables
+            // sees only the tables in use.
             if (!Globals.MercatorOptions.Contains(StringPool.GetString(46543)))
             {
                 DS.Tables.Remove(DS.Tables[StringPool.GetString(26628)]);
@@ -601,8 +601,8 @@ namespace RennoRio.Engine.Cpta
                 DS.Tables.Remove(DS.Tables[StringPool.GetString(26653)]);
             }
 
-            // The unique constraints go on once the dataset holds its final set of tables; the extra
-            // line columns are added after them.
+            // Extra line columns are added after BuildTables because they go onto the tables it
+            // creates.
             BE.AddUniqueConstraints();
 
             if (Globals.OptionsValue.Contains(StringPool.GetString(46543)))

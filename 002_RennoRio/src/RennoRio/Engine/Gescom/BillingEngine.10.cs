@@ -550,7 +550,7 @@ namespace RennoRio.Engine.Gescom
         }
 
         /// <summary>
-        /// Only the sale regime with a non-empty "000" parameter gets the extended
+        /// Only the CreditNoteAccount regime with a non-empty "000" parameter gets the extended
         /// block. A missing key or an empty value falls through to " AND account=0".
         /// </summary>
         private void AppendVatRegimeInfo(StringBuilder sb, Billing.TypeVAEnum regime)

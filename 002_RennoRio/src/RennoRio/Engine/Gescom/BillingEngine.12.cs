@@ -154,7 +154,7 @@ namespace RennoRio.Engine.Gescom
         /// </summary>
         private void ResetPendingVat()
         {
-            // The fee move applies only to TypeVAP Proforma and, for the main lines, only to document
+            // The fee move applies only to TypeVAP P and, for the main lines, only to document
             // types 2 and 3.
             if (TypeVAP == Billing.TypeVAPEnum.Proforma)
             {
@@ -431,7 +431,7 @@ namespace RennoRio.Engine.Gescom
         internal string GetParameterValue()
         {
             // Returns the column name to use for the depot: "DO_Depot" unless the alias parameters
-            // name another one, with MainDepot for sales and MainDepotStock for every other type.
+            // name another one, with MainDepot for GL and MainDepotStock for every other type.
             if (string.IsNullOrEmpty(Globals.AccountingAliasValue))
             {
                 return "DO_Depot";

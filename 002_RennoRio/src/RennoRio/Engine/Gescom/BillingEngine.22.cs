@@ -164,8 +164,8 @@ namespace RennoRio.Engine.Gescom
             }
             if ((this.billingForm != null) && (this.billingForm.LinesEditor != null))
             {
-                // Read-only grid columns are added to the copy only when the editor has such
-                // columns.
+                // Read-only grid columns are added to the copy only when the editor filled them
+                // for display.
                 if (this.billingForm.LinesEditor.canInsert)
                 {
                     LinesEditorReadOnlyColumnStatic.addColumnsToDataTable(set.Tables["LIGNES_" + this.typeVa.ToString()], this, this.billingForm.LinesEditor.Grid);

@@ -148,7 +148,7 @@ namespace RennoRio.Engine.Gescom
             if (i == 3)
                 if (PIEDS.Table.Columns.Contains("AUTO_INTAL"))
                     cm = Convert.ToBoolean(PIEDS["AUTO_INTAL"]);
-            // The lot lock is released before the lines are moved to the other document.
+            // Pending lot data is flushed before the lines are moved, so it goes with them.
             if (LotSubEngine != null) LotSubEngine.ReleaseDocLock();
             // Lines whose USER_LOGIN already appears as a DL_NO in the target get new ids through
             // replace_dl_id. Single quotes are doubled so the value cannot break the Select filter

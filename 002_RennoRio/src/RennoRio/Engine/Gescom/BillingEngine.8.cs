@@ -139,8 +139,8 @@ namespace RennoRio.Engine.Gescom
             if (AfterInsertItem != null)
                 AfterInsertItem(this, e);
             // Runs after the handlers so a handler setting CancelInsertItem stops the read-only
-            // column update; each step also needs the form, its lines editor and the lines
-            // editor having read-only columns, and only applies when ActiveLinesEditor2 is 0.
+            // column update; each step also needs the form, its lines editor and the control-based
+            // editor mode, and only applies when ActiveLinesEditor2 is 0.
             if (!e.CancelInsertItem)
                 if (billingForm != null)
                     if (billingForm.LinesEditor != null)

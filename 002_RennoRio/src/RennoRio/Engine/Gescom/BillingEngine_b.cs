@@ -142,7 +142,7 @@ namespace RennoRio.Engine.Gescom
       dr_ligne[Resources2.StringTable.GetString(27911)] = referencedoc;
       if (cf_21_origine_ligne != null)
         dr_ligne[Resources2.StringTable.GetString(1892)] = cf_21_origine_ligne;
-      // With read-only columns in the editor the grid cells for the reset line are also refreshed.
+      // In a read-only editor the grid cells for the reset line are also refreshed.
       if (this.billingForm != null)
         if (this.billingForm.LinesEditor != null)
           if (this.billingForm.LinesEditor.canInsert)

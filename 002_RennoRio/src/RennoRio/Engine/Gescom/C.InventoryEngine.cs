@@ -342,7 +342,8 @@ namespace RennoRio.Engine.Gescom
 			Ligne_Inventaire[Resources2.StringTable.GetString(281134)] = PIEDS_D[Resources2.StringTable.GetString(281134)];
 			Ligne_Inventaire[Resources2.StringTable.GetString(26560)] = PIEDS_D[Resources2.StringTable.GetString(26560)];
 			Ligne_Inventaire[Resources2.StringTable.GetString(4610)] = artcode;
-			// When the grid has read-only columns, they are reset to match the cleared line.
+			// In quantity-only edit mode the grid row's read-only state is reset to match the
+			// cleared line.
 			if (Form != null)
 			  if (Form.LinesEditor != null)
 				 if (Form.LinesEditor.hasReadOnlyColumns)

@@ -94,7 +94,7 @@ namespace RennoRio.Engine.Gescom {
         public MplaceSubEngine(MplaceTypeEnumVADI type, IEngineGescom parentEngine) {
             // The VAPDI value is found by matching the member name, so every VADI member needs a
             // VAPDI member of the same name or Enum.Parse throws; a billing parent whose TypeVAP
-            // is Proforma then overrides the result to P.
+            // is P then overrides the result to P.
             this.typeVadi = type; typeVapdi = (MplaceTypeEnumVAPDI)Enum.Parse(typeof(MplaceTypeEnumVAPDI), typeVadi.ToString());
             if (parentEngine is BillingEngine && ((BillingEngine)parentEngine).TypeVAP == Billing.TypeVAPEnum.Proforma) typeVapdi = MplaceTypeEnumVAPDI.P;
             this.parentGescomEngine = parentEngine;

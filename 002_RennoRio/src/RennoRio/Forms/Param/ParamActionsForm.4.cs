@@ -332,7 +332,7 @@ namespace RennoRio.Forms.Param
                     if (f is ActionForm)
                     {
                         ActionForm af = (ActionForm)f;
-                        if (af.Mode == ActionFormMode.Normal) 
+                        if (af.Mode == ActionFormMode.Normal ) 
                         {
                             if (af.Smodule == dataTable.Rows[cm.Position]["gk_code"].ToString().Substring(1))
                             {

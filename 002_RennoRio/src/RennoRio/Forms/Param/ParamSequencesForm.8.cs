@@ -169,7 +169,7 @@ namespace RennoRio.Forms.Param
                 default:
                     // For the other kinds, the device check uses only "D" or "F" plus SeqLib,
                     // while the editor key also puts the identifier between them.
-                    if (!MovableStatic.askDevice(((sequenceKind == SequencesEnum.P)
+                    if (!MovableStatic.askDevice(((sequenceKind == SequencesEnum.P )
                         ? "D" : "F") + C, false)) return;
                     billingForm = new BillingForm(
                                         ((sequenceKind == SequencesEnum.P)

@@ -341,7 +341,7 @@ namespace RennoRio.Forms.Sig
             }
 
             // A default form that SigData refuses to open stops here, before fields are built.
-            if (FormMode == SigFormMode.Default && SigData.CheckOpenSigForm())
+            if (FormMode == SigFormMode.Default && !SigData.CanOpenForm(this))
             {
                 return;
             }

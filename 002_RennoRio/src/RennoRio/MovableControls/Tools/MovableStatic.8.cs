@@ -27,7 +27,7 @@ namespace RennoRio.MovableControls.Tools
             var form = Form as Forms.Sig.SigForm;
             if (form != null)
             {
-                // Outside Normal mode, ExposeProtection stays true. This skips the per-module
+                // Outside VISU mode, ExposeProtection stays true. This skips the per-module
                 // ExposeOk check and the Level2/Department2 locks. MinLevel, UserDepartment and
                 // the ExposePermission lists still apply.
                 if (form.Mode != Forms.Sig.SigClasses.SigFormMode.Normal)

@@ -89,8 +89,8 @@ namespace RennoRio.Sig.SigClasses {
 			}
 			set 
 			{
-				// Forced purchase prices are accepted only on a BillingForm whose engine type is Purchase.
-				if(this.formContext == null || (!(this.formContext is RennoRio.Forms.Billing.BillingForm) || ((RennoRio.Forms.Billing.BillingForm)this.formContext).BillingEngine.TypeVA != RennoRio.Engine.Gescom.Billing.TypeVAEnum.Purchase))
+				// This check is the same as for the V setter, so it also requires VENTE.
+				if(this.formContext == null || (!(this.formContext is RennoRio.Forms.Billing.BillingForm) || ((RennoRio.Forms.Billing.BillingForm)this.formContext).BillingEngine.TypeVA != RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale))
 					throw new ApplicationException(Dialogs2.StringPool.GetString(1829539));
 				forcedPricingInfosA = value;
 			}

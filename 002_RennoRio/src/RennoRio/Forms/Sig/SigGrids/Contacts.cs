@@ -29,7 +29,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 			SigForm form = (SigForm)Form;
 			// Saves the user's column layout before the columns are rebuilt, so it can be restored
 			// afterwards.
-			string layout = _grid.BuildColumnLayoutString(); 
+			string layout = _grid.BuildColumnLayoutString (); 
 			RennoRio.Sig.SigBase contactSig = RennoRio.Sig._SigsStatic.SigByModule (RennoRio.Sig._SigEnum.TACT);
 			string sql = contactSig.ReqSqlBrowse; 
 			// The record key is padded to 10 characters and passed through UnquoteSql before it
@@ -69,7 +69,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 				((System.Windows.Forms.DataGridView)_grid).Columns.Add(openColumn);
 			}
 
-			_grid.ApplyColumnLayout(layout); 
+			_grid.ApplyColumnLayout (layout); 
 			OnAfterColumnsCreated ();
 			if (firstFill) { 
 				_grid.CellSuperClick += Grid_CellSuperClick;

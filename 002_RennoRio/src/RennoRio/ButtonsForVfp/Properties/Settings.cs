@@ -1,12 +1,12 @@
 namespace RennoRio.ButtonsForVfp.Properties
 {
-    /// <summary>Captions of the VFP button bars, by language (French, English, German).</summary>
+    /// <summary>Captions of the VFP button bars, by language; their settings are not part of the tree, so each reads as null.</summary>
     internal sealed class Settings
     {
         public static Settings Default { get; } = new Settings();
 
-        public string val_0_fra => "&Valider";
-        public string val_0_eng => "&Validate";
-        public string val_0_gbr => "&Bestätigen";
+        public string val_0_fra => HolderTexts.Get(typeof(Settings), nameof(val_0_fra));
+        public string val_0_eng => HolderTexts.Get(typeof(Settings), nameof(val_0_eng));
+        public string val_0_gbr => HolderTexts.Get(typeof(Settings), nameof(val_0_gbr));
     }
 }

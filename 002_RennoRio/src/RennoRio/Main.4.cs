@@ -154,6 +154,13 @@ namespace RennoRio
 				}
 			}
 		}
+		/// <summary>
+		/// Opens an action card, from a chosen template, for the record whose padded code is given.
+		/// </summary>
+		public void OpenCard(RennoRio.Sig._SigEnum module, string buttonLetter)
+		{
+			this.RunChosenAction(module, buttonLetter);
+		}
 		public void UpdatePim(int type_pim, string calendarOwnerKey, string actionNum)
 		{
 			DataTable simpleParams = null;

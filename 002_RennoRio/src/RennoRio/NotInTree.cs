@@ -1,5 +1,4 @@
 using System;
-using RennoRio.Forms.Sig;
 using RennoRio.Forms.Gescom.GescomDialogs;
 
 // Members that the code calls whose logic is found nowhere in the tree (hidden SQL, a missing
@@ -8,11 +7,6 @@ namespace RennoRio
 {
     public partial class Main
     {
-        public void OpenCard(Sig._SigEnum module, string buttonLetter)
-        {
-            throw new NotSupportedException(nameof(OpenCard));
-        }
-
         public object CalculateConditionedAmount(System.Data.DataRow pieds, Engine.Gescom.Billing.TypeVAEnum typeVa)
         {
             throw new NotSupportedException(nameof(CalculateConditionedAmount));
@@ -47,17 +41,6 @@ namespace RennoRio.Forms.Billing
         internal void ProcessTunnel()
         {
             throw new NotSupportedException(nameof(ProcessTunnel));
-        }
-    }
-}
-
-namespace RennoRio.Sig
-{
-    public abstract partial class SigBase
-    {
-        internal void Import(SigForm oSigForm, bool forExternalFile)
-        {
-            throw new NotSupportedException(nameof(Import));
         }
     }
 }

@@ -18,15 +18,6 @@ namespace RennoRio
             throw new NotSupportedException(nameof(CalculateConditionedAmount));
         }
     }
-
-    /// <summary>Client of the immediate-request server that the roaming locks talk to.</summary>
-    public static class MercatorImmediateClient
-    {
-        public static string Request(string server, string request)
-        {
-            throw new NotSupportedException(nameof(MercatorImmediateClient));
-        }
-    }
 }
 
 namespace RennoRio.Engine.Gescom
@@ -36,17 +27,6 @@ namespace RennoRio.Engine.Gescom
         private bool SaveTheBillInDb(MercatorApi.MercatorSqlConnection connection, System.Data.SqlClient.SqlTransaction transaction, bool actionSave, out bool applyTracabilityChanges, out string errorMessage)
         {
             throw new NotSupportedException(nameof(SaveTheBillInDb));
-        }
-    }
-}
-
-namespace RennoRio.Forms.Billing
-{
-    public partial class BillingForm
-    {
-        internal void ProcessTunnel()
-        {
-            throw new NotSupportedException(nameof(ProcessTunnel));
         }
     }
 }

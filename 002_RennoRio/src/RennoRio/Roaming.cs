@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using MercatorApi;
 using MercatorTunnel;
+using MercatorClientServer;
 
 namespace RennoRio
 {

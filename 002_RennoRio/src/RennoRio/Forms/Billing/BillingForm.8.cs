@@ -536,6 +536,20 @@ namespace RennoRio.Forms.Billing
             engine.PrintPrev(printMode, true, false);
         }
 
+        /// <summary>
+        /// After a duplicate print of a saved document, the host is given the document the same
+        /// way as after a save: type, the document key (its lock ident) and 0, queued on the UI
+        /// thread. Without a host nothing is sent.
+        /// </summary>
+        internal void ProcessTunnel()
+        {
+            if (Globals.TunnelInstance != null)
+            {
+                Globals.TunnelInstance.UseBeginInvoke = true;
+                Globals.TunnelInstance.DoCmd(string.Format("{0},\"{1}\",0", engine.TypeVA.ToString().ToLower(), Api.UnquoteFox(engine.DocLockIdent)));
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)

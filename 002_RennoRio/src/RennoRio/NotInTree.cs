@@ -12,11 +12,6 @@ namespace RennoRio
         {
             throw new NotSupportedException(nameof(OpenCard));
         }
-
-        public object CalculateConditionedAmount(System.Data.DataRow pieds, Engine.Gescom.Billing.TypeVAEnum typeVa)
-        {
-            throw new NotSupportedException(nameof(CalculateConditionedAmount));
-        }
     }
 
     /// <summary>Client of the immediate-request server that the roaming locks talk to.</summary>
@@ -25,17 +20,6 @@ namespace RennoRio
         public static string Request(string server, string request)
         {
             throw new NotSupportedException(nameof(MercatorImmediateClient));
-        }
-    }
-}
-
-namespace RennoRio.Engine.Gescom
-{
-    public partial class BillingEngine
-    {
-        private bool SaveTheBillInDb(MercatorApi.MercatorSqlConnection connection, System.Data.SqlClient.SqlTransaction transaction, bool actionSave, out bool applyTracabilityChanges, out string errorMessage)
-        {
-            throw new NotSupportedException(nameof(SaveTheBillInDb));
         }
     }
 }

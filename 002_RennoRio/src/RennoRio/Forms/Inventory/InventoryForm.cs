@@ -436,12 +436,13 @@ namespace RennoRio.Forms.Inventory
 
         /// <summary>
         /// Stock of each article in each depot at the date: the sum of its stock movement lines dated
-        /// up to it, for the articles the signature filter keeps (every article when empty).
+        /// up to it, for the articles the signature filter keeps (every article when empty). The
+        /// date is read from the parameter that the reset binds to the command.
         /// </summary>
         internal static string BuildInventorySql(DateTime date, string sigFilter)
         {
-            return string.Format("SELECT ID_DEPOT, ID_ART, SUM(Q) AS Q FROM LIGNES_D WHERE DATE <= '{0}' AND ID_ART IN (SELECT S_ID FROM STOCK{1}) GROUP BY ID_DEPOT, ID_ART",
-                MercatorApi.Api.DateTimeSqlString(date), sigFilter == "" ? "" : " WHERE " + sigFilter);
+            return string.Format("SELECT ID_DEPOT, ID_ART, SUM(Q) AS Q FROM LIGNES_D WHERE DATE <= {0} AND ID_ART IN (SELECT S_ID FROM STOCK{1}) GROUP BY ID_DEPOT, ID_ART",
+                StringTable.StringPool.GetString(94209), sigFilter == "" ? "" : " WHERE " + sigFilter);
         }
 
         public void PrintPrev(PrintPrevEnum printMode)

@@ -1,15 +1,20 @@
 using System;
+using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
+using Dialogs2;
+using MercatorApi;
+using RennoRio;
 using RennoRio.Interfaces;
 
 namespace MercatorBlazorComponents
 {
     /// <summary>
     /// The program's main window: a menu bar, a memo panel and the work area (Hublot) in which the
-    /// UI assembly shows its forms.
+    /// UI assembly shows its forms. Started with a data folder, it opens that folder once shown.
     /// </summary>
     public class MainForm : Form, IStarterMainForm
     {
@@ -34,6 +39,38 @@ namespace MercatorBlazorComponents
         public string UpdateCertifResult => "";
         public string[] Args { get; }
         public MercatorVirtualUI.VirtualUI VirtualUI => null;
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            if (Args.Length > 0)
+                OpenFolder(Args[0]);
+        }
+
+        /// <summary>
+        /// Opens the data folder as the Majuro host: creates Main over it, opens it (its ini names the
+        /// SQL server and database) and signs in. What stops the opening is shown once; the window stays.
+        /// </summary>
+        private void OpenFolder(string repData)
+        {
+            string mainDir = AppDomain.CurrentDomain.BaseDirectory;
+            try
+            {
+                string token = Api.Xsha1(StringPool.GetString(774045) + repData + StringPool.GetString(2532) +
+                                         DateTime.Today.ToString(StringPool.GetString(358052), DateTimeFormatInfo.InvariantInfo));
+                Main main = new Main(null, token, Globals.Langue.ToString(), repData, Globals.Style, false, 0, mainDir, 0, 0);
+                // A Main whose initialization failed has shown its own stop.
+                if (Globals.Main != main)
+                    return;
+                main.InitMulti("", "", 0, true, repData);
+                main.OpenFromMajuro(mainDir, repData, "", new BackgroundWorker { WorkerReportsProgress = true }, false, false, false, "", "", "", "", out _, out _, out _, out _, out _);
+                main.Login(LoginModeEnum.Startup);
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(this, e.Message);
+            }
+        }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {

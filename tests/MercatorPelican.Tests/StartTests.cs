@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -10,18 +12,21 @@ namespace MercatorPelican.Tests
     public class StartTests
     {
         /// <summary>
-        /// Starts the desktop program as its Main does (under Xvfb in CI), waits for its main window
-        /// to reach RennoRio, then closes the window and sees the program end.
+        /// Starts the desktop program as its Main does (under Xvfb in CI) with a data folder, waits
+        /// for its main window to reach RennoRio and for the stop of the opening (RennoRio's hidden
+        /// text table) shown over it, closes the stop and sees the window still open, then closes the
+        /// window and sees the program end.
         /// </summary>
         [Fact]
-        public void MainWindowIsHandedToRennoRioAndClosesCleanly()
+        public void MainWindowOpensTheFolderShowsItsStopAndClosesCleanly()
         {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
             MethodInfo main = Assembly.Load("MercatorPelican.Win").GetType("MercatorPelican.Win.Program")
                 .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
             Exception failure = null;
             var thread = new Thread(() =>
             {
-                try { main.Invoke(null, new object[] { new string[0] }); }
+                try { main.Invoke(null, new object[] { new[] { folder } }); }
                 catch (Exception e) { failure = e; }
             });
             thread.SetApartmentState(ApartmentState.STA);
@@ -35,10 +40,20 @@ namespace MercatorPelican.Tests
             Assert.NotNull(form);
             Assert.Equal(form.Handle, RennoRio.Globals.iw.Handle);
 
+            // The stop is a message box owned by the main window; Mono keeps its text for UI automation.
+            Form stop = null;
+            while (stop == null && thread.IsAlive && watch.Elapsed < TimeSpan.FromSeconds(60))
+                stop = (Form)form.Invoke(new Func<Form>(() => form.OwnedForms.FirstOrDefault(f => f.Modal)));
+            Assert.NotNull(stop);
+            Assert.Contains("Dialogs2.StringPool", (string)stop.GetType().GetProperty("UIAMessage", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(stop));
+            stop.Invoke(new Action(stop.Close));
+            Assert.True((bool)form.Invoke(new Func<bool>(() => form.Visible)));
+
             form.Invoke(new Action(form.Close));
             Assert.True(thread.Join(TimeSpan.FromSeconds(30)));
             Assert.Null(failure);
             Assert.True(form.IsDisposed);
+            Directory.Delete(folder);
         }
     }
 }

@@ -1,5 +1,8 @@
 using System;
 
+// The desktop start reads the same table to build the token with which it opens a data folder.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("MercatorBlazorComponents")]
+
 namespace Dialogs2
 {
 	/// <summary>

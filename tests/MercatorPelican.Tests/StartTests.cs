@@ -33,7 +33,7 @@ namespace MercatorPelican.Tests
             thread.Start();
 
             var watch = Stopwatch.StartNew();
-            while (RennoRio.Globals.StarterMainForm == null && thread.IsAlive && watch.Elapsed < TimeSpan.FromSeconds(60))
+            while (RennoRio.Globals.iw == null && thread.IsAlive && watch.Elapsed < TimeSpan.FromSeconds(60))
                 Thread.Sleep(100);
             var form = RennoRio.Globals.StarterMainForm as Form;
             Assert.Null(failure);
@@ -47,6 +47,8 @@ namespace MercatorPelican.Tests
             Assert.NotNull(stop);
             Assert.Contains("Dialogs2.StringPool", (string)stop.GetType().GetProperty("UIAMessage", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(stop));
             stop.Invoke(new Action(stop.Close));
+            while (stop.IsHandleCreated && watch.Elapsed < TimeSpan.FromSeconds(60))
+                Thread.Sleep(50);
             Assert.True((bool)form.Invoke(new Func<bool>(() => form.Visible)));
 
             form.Invoke(new Action(form.Close));

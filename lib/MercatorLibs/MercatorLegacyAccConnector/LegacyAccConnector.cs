@@ -9,7 +9,7 @@ namespace MercatorLegacyAccConnector
     /// <summary>
     /// Bridge to the legacy external accounting program, which runs in the given screen area of the
     /// main window and exchanges customers, suppliers, balances, statements and postings with it.
-    /// That program and its exchange are not part of this tree, so the connector never starts:
+    /// That program is not installed here, so the connector never starts:
     /// IsIntanciated stays false and the callers stop there; the exchange members answer nothing.
     /// </summary>
     public class LegacyAccConnector : IDisposable

@@ -3,8 +3,8 @@ using System.Resources;
 namespace MercatorStrings
 {
     /// <summary>
-    /// Texts of the Gescom dialogs, read from this class's text resource; that resource is not part of
-    /// the tree, so each text reads as null.
+    /// Texts of the Gescom dialogs, read from this class's text resource; that resource is not
+    /// shipped, so each text reads as null.
     /// </summary>
     public static class ResGescomDialog
     {

@@ -6,7 +6,7 @@ namespace RennoRio
 {
     /// <summary>
     /// The texts of the constant holders in this folder (labels, messages, SQL and format pieces) are
-    /// kept in each holder's text resource, which is not part of the tree, so each reads as null;
+    /// kept in each holder's text resource, which is not shipped, so each reads as null;
     /// names (columns, tables, keys, parameters) are written in the holders as their own names.
     /// </summary>
     internal static class HolderTexts

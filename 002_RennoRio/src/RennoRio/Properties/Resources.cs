@@ -2,7 +2,7 @@ namespace RennoRio.Properties
 {
     /// <summary>
     /// Texts of the library (French, then the "ia_" and "es_" variants picked with Iif_langue) and the
-    /// SQL of the holidays table: their resource is not part of the tree, so each reads as null.
+    /// SQL of the holidays table: their resource is not shipped, so each reads as null.
     /// </summary>
     internal static class Resources
     {

@@ -1,6 +1,6 @@
 namespace RennoRio.ButtonsForVfp.Properties
 {
-    /// <summary>Captions of the VFP button bars, by language; their settings are not part of the tree, so each reads as null.</summary>
+    /// <summary>Captions of the VFP button bars, by language; their settings resource is not shipped, so each reads as null.</summary>
     internal sealed class Settings
     {
         public static Settings Default { get; } = new Settings();

@@ -16,8 +16,7 @@ namespace RennoRio
         /// <summary>
         /// Signature of a footer row, compared with the one stored in it: the SHA1 (Api.Xsha1, as
         /// ComputeRowHash) of every other value of the row, trimmed and joined by "|", then "|" and
-        /// the purchase/sale type. No stored formula exists in the tree; this one is computed from
-        /// what the callers pass.
+        /// the purchase/sale type, computed from what the callers pass.
         /// </summary>
         internal string GetPiedsSignature(DataRow pieds, Billing.TypeVAEnum type)
         {

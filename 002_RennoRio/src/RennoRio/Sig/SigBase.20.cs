@@ -16,7 +16,7 @@ namespace RennoRio.Sig
             }
         }
 
-        /// <summary>Whether a record form of this module may open; the tree holds no rule that refuses one.</summary>
+        /// <summary>Whether a record form of this module may open; no rule refuses one.</summary>
         internal bool CanOpenForm(RennoRio.Forms.Sig.SigForm sigForm)
         {
             return true;

@@ -141,7 +141,7 @@ namespace Dialogs2
                 while (n >= 0)
                 {
                     template = template.Substring(0, n) +
-                         choiceCombos[i-1].SelectedValue.ToString() + template.Substring(n + 8, template.Length - n - 8);
+                         choiceCombos[i-1].SelectedValue.ToString() + template.Substring(n + 6, template.Length - n - 6);
                     n = template.ToUpper().IndexOf("##C" + i.ToString() + "##");
                 }
 

@@ -59,11 +59,15 @@ namespace Dialogs2
 		{
 			// The custom button is enabled only while the box is empty.
 			BankSearchBox.ButtonCustom.Enabled = (BankSearchBox.Text == "");
+			// The chosen client is dropped when the text no longer is its code; the lookup itself
+			// sets the text to the found code after SelectedRow is filled.
+			if (this.SelectedRow != null && this.SelectedRow[_SigsStatic.SigByModule(BankSearchBox.TargetSig).Letter1 + "_ID"].ToString().Trim().ToUpper() != BankSearchBox.Text.Trim().ToUpper())
+				this.SelectedRow = null;
 		}
 
 		/// <summary>
 		/// Runs when the lookup finds a client. Any failed check sets e.Cancel, so the lookup is
-		/// rejected, and the row stays in SelectedRow even though it was refused.
+		/// rejected, and SelectedRow is cleared.
 		/// </summary>
 		private void BankSearchBox_SuccessSearch(object sender, BindableTextBoxTargetSig.SuccessSearchEventArgs e)
 		{
@@ -72,6 +76,7 @@ namespace Dialogs2
 			{
 				Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1175714), StringPool.GetString(1175817), StringPool.GetString(1175906)));
 				e.Cancel = true;
+				this.SelectedRow = null;
 				// Focus is put back later through a one-shot timer, so it happens after the
 				// message box and the search event have finished.
 				new TimerOneShot(new EventHandler(this.FocusBankSearch));
@@ -81,6 +86,7 @@ namespace Dialogs2
 			{
 				Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1176034), StringPool.GetString(1176085), StringPool.GetString(984560)));
 				e.Cancel = true;
+				this.SelectedRow = null;
 				new TimerOneShot(new EventHandler(this.FocusBankSearch));
 				return;
 			}
@@ -90,6 +96,7 @@ namespace Dialogs2
 			{
 				Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1176136), StringPool.GetString(1176187), StringPool.GetString(1176240)));
 				e.Cancel = true;
+				this.SelectedRow = null;
 				new TimerOneShot(new EventHandler(this.FocusBankSearch));
 			}
 		}

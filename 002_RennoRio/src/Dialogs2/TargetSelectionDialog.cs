@@ -204,6 +204,10 @@ namespace Dialogs2
         {
             // The search button is available only while the code box is empty.
             TargetSigInput.ButtonCustom.Enabled = TargetSigInput.Text == "";
+            // The chosen record is dropped when the text no longer is its code; the lookup itself
+            // sets the text to the found code after SelectedRow is filled.
+            if( SelectedRow != null && ( TargetSigInput.Text == "" || SelectedRow[ _SigsStatic.SigByModule( TargetSigInput.TargetSig ).Letter1 + "_ID" ].ToString().Trim().ToUpper() != TargetSigInput.Text.Trim().ToUpper() ) )
+                SelectedRow = null;
         }
         #endregion
 

@@ -77,9 +77,9 @@ namespace Dialogs2
             }
             if (PortCombo.SelectedValue.ToString() == "AutrePort")
             {
-                if (PortName.Text != "")
+                if (PortName.Text == "")
                 {
-                    if (PortName.Text.Length > 1)
+                    if (PortName.Text.Length < 1)
                     {
                         _Divers.FocusError(PortName);
                         return;

@@ -73,7 +73,7 @@ namespace Dialogs2
                 dr["Compte"] = data.Substring(3, 10).TrimEnd(new char[]{});
                 // Stored amounts are negated, so the signs here are the reverse of those in the
                 // text.
-                dr["montant"] = -double.Parse(data.Substring(14, 15).Trim());
+                dr["montant"] = -double.Parse(data.Substring(14, 15).Trim(), CultureInfo.InvariantCulture);
                 dr["keyParent"] = keyParent;
                 table.Rows.Add(dr);
                 string dv = data.Substring(30);

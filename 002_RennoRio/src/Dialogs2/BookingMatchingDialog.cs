@@ -154,7 +154,7 @@ namespace Dialogs2 {
 									indice = 1;
 								}
 
-								DataSet ds = MercatorApi.Api.Zselect(RennoRio.Globals.RepData, "SELECT analytics.analytics_account_id,analytics.analytics_account_name FROM ecriture INNER JOIN analytics on ecriture.analytics=analytics.analytics_account_id WHERE model=@m;", new MercatorApi.MercatorSqlParam("@m", signe, SqlDbType.Char, 10));
+								DataSet ds = MercatorApi.Api.Zselect(RennoRio.Globals.RepData, "SELECT analytics.* FROM ecriture INNER JOIN analytics on ecriture.analytics=analytics.analytics_account_id WHERE model=@m;", new MercatorApi.MercatorSqlParam("@m", signe, SqlDbType.Char, 10));
 								if (ds != null) {
 									if (ds.Tables[0].Rows.Count > 0) {
 										vatCodeCombo.SelectedValue = MercatorController.xFunctions.xLookUpString("analytics", "analytics_account_id", ds.Tables[0].Rows[0]["analytics_account_name" + indice.ToString()].ToString(), "analytics_account_code");

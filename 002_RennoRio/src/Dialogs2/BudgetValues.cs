@@ -25,7 +25,7 @@ internal class BudgetValues {
 		int index = 0; 
 		System.Collections.IEnumerator enumerator = table.Rows.GetEnumerator (); 
 		try { 
-			while (enumerator.MoveNext ()) { { 
+			while (index < RatioValues.Length && enumerator.MoveNext ()) { { 
 					System.Data.DataRow row = (System.Data.DataRow)enumerator.Current; 
 					RatioValues[index] = System.Convert.ToDouble (table.Rows[index][Dialogs2.StringPool.GetString (60299)]); 
 					AmountValues[index] = System.Convert.ToDecimal (table.Rows[index][Dialogs2.StringPool.GetString (1692608)]); 
@@ -62,11 +62,10 @@ internal class BudgetValues {
 		int index = 0; 
 		System.Collections.IEnumerator enumerator = table.Rows.GetEnumerator (); 
 		try { 
-			while (enumerator.MoveNext ()) { { 
+			while (index < RatioValues.Length && enumerator.MoveNext ()) { { 
 					System.Data.DataRow row = (System.Data.DataRow)enumerator.Current; 
 					if (ClipBoardType != RennoRio.Forms.Sig.SigGrids.BudgetClipBoardType.Ratio) { 
-						// Indexes by position, so a target table with more rows than were copied
-						// overruns the arrays.
+						// Indexes by position; rows beyond the copied values are left untouched.
 						table.Rows[index][Dialogs2.StringPool.GetString (60299)] = (double)RatioValues[index]; 
 					}
 					if (ClipBoardType != RennoRio.Forms.Sig.SigGrids.BudgetClipBoardType.Amount) { 

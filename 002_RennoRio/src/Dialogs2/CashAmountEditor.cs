@@ -105,9 +105,9 @@ namespace Dialogs2
 		private void GjdAppliqueKeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == (Keys.Return)) {
-				// Enter reapplies the typed amount with the owner's format, then makes sure an
+				// Enter reapplies the typed amount with the line's own format, then makes sure an
 				// empty line exists for the next entry.
-				SetAmount(AmountInput.Value, _depositsControl0.lineCountText);
+				SetAmount(AmountInput.Value, AmountInput.DisplayFormat);
 				_depositsControl0.EnsureBlankNode();
 			}
 		}

@@ -169,12 +169,12 @@ namespace Dialogs2
         private void amountInput_KeyDown(object sender,
             global::System.Windows.Forms.KeyEventArgs e)
         {
-            // Return reformats the value with the engine's display format, replacing any currency
-            // format, then moves to the next line or adds an empty one.
+            // Return reformats the value with the line's own display format, then moves to the
+            // next line or adds an empty one.
             if (e.KeyCode == global::System.Windows.Forms.Keys.Return)
             {
                 SetAmount(amountInput.Value,
-                    payments.Engine.DisplayFormat);
+                    amountInput.DisplayFormat);
                 payments.FocusOrAddEmptyNode();
             }
         }

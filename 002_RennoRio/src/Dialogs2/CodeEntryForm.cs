@@ -64,7 +64,7 @@ namespace Dialogs2
 		#region Gestion des évènements
 		private void CodeEntryForm_Load(object sender, System.EventArgs e)
 		{
-			DataSet dataSet=Api.Zselect(Globals.RepDataValue, "select "+(codePrefix.Length+7)+"+c3precision from c3 where left(c3,"+codePrefix.Length+")='"+codePrefix.Replace("'", "''")+"'") ;
+			DataSet dataSet=Api.Zselect(Globals.RepDataValue, "select c3precision from c3 where left(c3,"+codePrefix.Length+")='"+codePrefix.Replace("'", "''")+"'") ;
 			if (dataSet == null)
 			{
 				okButton.Enabled = false ;

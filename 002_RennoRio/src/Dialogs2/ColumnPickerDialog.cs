@@ -247,12 +247,13 @@ namespace Dialogs2
                 {
                     // The DELETE is inserted at position 0, so it comes before the filter clauses
                     // the lookup controls appended above.
-                    selectionText.Insert(0, "DELETE FROM " + targetTable + " WHERE (BASETABLENAME='DOSSIER' AND ())");
+                    selectionText.Insert(0, "DELETE FROM " + targetTable + " WHERE (BASETABLENAME='DOSSIER' AND (");
                 }
                 else
                 {
-                    selectionText.Insert(0, string.Format("DELETE FROM {0} WHERE (BASETABLENAME='DOSSIER' AND RELATID={1} AND ())", targetTable, relatId));
+                    selectionText.Insert(0, string.Format("DELETE FROM {0} WHERE (BASETABLENAME='DOSSIER' AND RELATID={1} AND (", targetTable, relatId));
                 }
+                selectionText.Append("))");
             }
             //
             this.DialogResult = System.Windows.Forms.DialogResult.OK;

@@ -35,13 +35,13 @@ namespace Dialogs2
             InitializeComponent();
             IconPictureBox.Image = _Divers.GetSystemImageQuestion();
             _Divers.ChangeForeColor(HeaderPanel);
-            // When Globals.DateMdyFlag is set, the control shows a time pattern instead of a date;
+            // When Globals.DateMdyFlag is set, the control shows a month-day-year date;
             // the same choice is made for EndDate.
-            StartDate.CustomFormat = Api.Iif(Globals.DateMdyFlag, "HH:mm:ss", "dd/MM/yyyy");
+            StartDate.CustomFormat = Api.Iif(Globals.DateMdyFlag, "MM/dd/yyyy", "dd/MM/yyyy");
             // Overrides the 2099-12-31 value set in InitializeComponent, so the range opens as
             // wide as possible: 1900-01-01 up to today.
             StartDate.Value = new DateTime(1900, 1, 1);
-            EndDate.CustomFormat = Api.Iif(Globals.DateMdyFlag, "HH:mm:ss", "dd/MM/yyyy");
+            EndDate.CustomFormat = Api.Iif(Globals.DateMdyFlag, "MM/dd/yyyy", "dd/MM/yyyy");
             EndDate.Value = DateTime.Today;
             HeaderPanel.Text = _Divers.Iif_langue(Globals.Langue, "Choisissez les dates de début et de fin pour la consolidation. La consolidation sera lancée en incluant les dates que vous indiquez.", "Choose the start and ending dates of the data to be consolidated. The action will include the dates you enter.", "");
             DataTypeLabel.Text = _Divers.Iif_langue(Globals.Langue, "Type de données", "Data type", "Type de données");

@@ -55,15 +55,15 @@ namespace Dialogs2 {
 			/// handler returns.
 			/// </summary>
 			private void okButton_Click(object sender, System.EventArgs e) {Visible = false;
-				string module ; if(presetSig==0)module= moduleComboBox.SelectedValue.ToString(); else module="";
+				string module ; if(presetSig==0)module= moduleComboBox.SelectedValue.ToString(); else module=((object)presetSig).ToString();
 				// The text is wrapped in % on both sides, so any value that contains it matches.
 				// For example, "gri" matches "grippe". Both the text and the module go through
 				// UnquoteSql before they are placed in the filter expression.
-				if (SearchBox.Text.Trim()!="" && module!="")	MatchedRows= sourceTable.Select( @"((Valeur LIKE N'%"+MercatorApi.Api.UnquoteSql(SearchBox.Text.Trim())+@"%') AND (Module = '"+MercatorApi.Api.UnquoteSql(module)+@"'))");
+				if (SearchBox.Text.Trim()!="" && module!="")	MatchedRows= sourceTable.Select( @"((Valeur LIKE N'%"+EscapeLikePattern(MercatorApi.Api.UnquoteSql(SearchBox.Text.Trim()))+@"%') AND (Module = '"+MercatorApi.Api.UnquoteSql(module)+@"'))");
 					// execute la requête
 				else if (SearchBox.Text.Trim()=="" && module!="")	MatchedRows= sourceTable.Select( "(Module = '"+MercatorApi.Api.UnquoteSql(module)+"')");
 					// execute la requête
-				else if (SearchBox.Text.Trim()!="" && module=="")	MatchedRows= sourceTable.Select( @"(Valeur LIKE N'%"+MercatorApi.Api.UnquoteSql(SearchBox.Text.Trim())+@"%')");
+				else if (SearchBox.Text.Trim()!="" && module=="")	MatchedRows= sourceTable.Select( @"(Valeur LIKE N'%"+EscapeLikePattern(MercatorApi.Api.UnquoteSql(SearchBox.Text.Trim()))+@"%')");
 					// execute la requête
 				else return;
 				
@@ -80,6 +80,15 @@ namespace Dialogs2 {
 			
 			
 			
+
+		      private static string EscapeLikePattern(string value) {
+		         var sb = new System.Text.StringBuilder();
+		         foreach (char c in value) {
+		            if (c == '*' || c == '%' || c == '[' || c == ']') sb.Append('[').Append(c).Append(']');
+		            else sb.Append(c);
+		         }
+		         return sb.ToString();
+		      }
 
 		      /// <summary>
 		      /// Nettoyer les ressources utilisées.

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
+using System.Globalization;
 using RennoRio.Forms.Param.ParamClasses;
 
 namespace Dialogs2
@@ -113,8 +114,9 @@ namespace Dialogs2
             this.doubleInput.Enabled = _readonly != true;
 
             double LDouble = 0;
-            // The parse uses the current culture; text that fails, such as "A" or "", leaves 0.
-            Double.TryParse(_suffixe, out LDouble);
+            // The parse uses the invariant culture, then the current culture; text that fails, such as "A" or "", leaves 0.
+            if (!Double.TryParse(_suffixe, NumberStyles.Float, CultureInfo.InvariantCulture, out LDouble))
+              Double.TryParse(_suffixe, out LDouble);
 
             // Value is set before MinValue and MaxValue.
             this.doubleInput.Value    = LDouble;

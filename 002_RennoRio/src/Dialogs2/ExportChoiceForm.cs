@@ -154,9 +154,9 @@ namespace Dialogs2
             // the dialog is shown.
             this.cancelButton.Text = cancelText;
             RennoRio._Divers.ChangeForeColor(this.headerPanel);
+            this.selectedFormat = default(MercatorExporter.ExporterFormats);
             this.ShowDialog(RennoRio.Globals.ScreenWindow);
-            // After cancel, Escape or closing the window, this is whatever selectedFormat already
-            // held, which on a new form is the enum's default value.
+            // After cancel, Escape or closing the window, this is the enum's default value.
             return this.selectedFormat;
         }
         

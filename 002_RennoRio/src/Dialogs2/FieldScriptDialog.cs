@@ -51,6 +51,7 @@ namespace Dialogs2
 				return;
 			}
 			MercatorApi.Api.TrimEndDataSet(ds1);
+			ds1.Tables.Add().Columns.AddRange(new DataColumn[] { new DataColumn("RT"), new DataColumn("RT_CLE"), new DataColumn("RT_DEC") });
 			foreach (System.Collections.Generic.KeyValuePair<string, RennoRio.Sig.Tools.FieldDescriptor> kvp in sig.FieldList)
 			{
 				if (kvp.Value.IsNumeric)
@@ -229,7 +230,7 @@ namespace Dialogs2
 			}
 			else
 			{
-				text = "update PRODS set SAL_ID=NULL";
+				text = "update PRODS set SAL_ID=NULL" + (levelAlpha != "" ? " from NIVCOM where PRODS.NIVCOM_CLE=nivcom.NIVCOM_CLE and PRODS.NIVCOM_DALPHA like @levelAlpha" : "");
 			}
 			int count = 0;
 			MercatorApi.MercatorSqlConnection connection = new MercatorApi.MercatorSqlConnection(RennoRio.Globals.RepDataValue, true);
@@ -249,12 +250,16 @@ namespace Dialogs2
 						cmd.Parameters.AddWithValue("@payCle", recordCombo.SelectedValue.ToString());
 						cmd.Parameters.AddWithValue("@levelAlpha", levelAlpha);
 					}
+					else if (levelAlpha != "")
+					{
+						cmd.Parameters.AddWithValue("@levelAlpha", levelAlpha);
+					}
 					try
 					{
 						count = cmd.ExecuteNonQuery();
 						if (replaceEmployeesCheckBox.Checked)
 						{
-							failed = !(sig.ScriptsApplyToSomeRecords("update PRODS set SAL_ID=@sed.first, PAY_CLE=@sed.second" + (levelAlpha != "" ? (" from NIVCOM where PRODS.NIVCOM_CLE=nivcom.NIVCOM_CLE and PRODS.NIVCOM_DALPHA like '" + levelAlpha) : "") + " join (SELECT DISTINCT SAL_ID, PRODS.PAY_CLE as second, PRODS.ART_CLE as first FROM PRODS WHERE SAL_ID not in (SELECT SAL_ID FROM SALESPERSONS) ) AS sed on PRODS.ART_CLE=sed.first", connection, transaction, true, newValue == "", ref count));
+							failed = !(sig.ScriptsApplyToSomeRecords("update PRODS set SAL_ID=@sed.first, PAY_CLE=@sed.second" + (levelAlpha != "" ? " from PRODS join NIVCOM on PRODS.NIVCOM_CLE=nivcom.NIVCOM_CLE" : "") + " join (SELECT DISTINCT SAL_ID, PRODS.PAY_CLE as second, PRODS.ART_CLE as first FROM PRODS WHERE SAL_ID not in (SELECT SAL_ID FROM SALESPERSONS) ) AS sed on PRODS.ART_CLE=sed.first" + (levelAlpha != "" ? (" where PRODS.NIVCOM_DALPHA like '" + MercatorApi.Api.UnquoteSql(levelAlpha) + "'") : ""), connection, transaction, true, newValue == "", ref count));
 						}
 						if (!failed)
 						{

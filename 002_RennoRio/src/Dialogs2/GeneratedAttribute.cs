@@ -47,6 +47,8 @@ namespace Dialogs2 {
 	internal class UiThreadHost {
 		private System.Threading.Thread thread;
 
+		private System.Threading.ManualResetEvent handleReady = new System.Threading.ManualResetEvent(false);
+
 		internal System.Windows.Forms.ApplicationContext AppContext;
 
 		internal UiThreadHost(System.Windows.Forms.Form mainForm) {
@@ -64,6 +66,7 @@ namespace Dialogs2 {
 				// Start.
 				this.thread.SetApartmentState(System.Threading.ApartmentState.STA);
 				this.thread.Start();
+				this.handleReady.WaitOne();
 				// Stores the UI thread's id so ShowForm can call Show directly when it is already
 				// running on this thread.
 				RennoRio.Globals.CounterB = this.thread.ManagedThreadId;
@@ -72,6 +75,12 @@ namespace Dialogs2 {
 		}
 
 		private void RunThread() {
+			try {
+				IntPtr handle = AppContext.MainForm.Handle;
+			}
+			finally {
+				this.handleReady.Set();
+			}
 			System.Windows.Forms.Application.Run(AppContext);
 		}
 

@@ -160,7 +160,7 @@ namespace Dialogs2
 
             // The value comes from the menu item's Name, so renaming "mnuAccepter" or "mnuRefuser"
             // changes which value is written.
-            var value = !mnuAccepter.Name.Contains("mnuAccepter");
+            var value = mnuAccepter.Name.Contains("mnuAccepter");
 
             // Every row is changed, not just the selected one; the grid follows through its
             // binding to this table.

@@ -64,7 +64,7 @@ namespace Dialogs2
 				nb = 34;
 			}
 
-            string pFields = string.Format("SELECT MRI_DATE_DE_SIGN, MDO_RUM, MDO_ID, FREQUENCE, ABONNEMENT FROM ZENTREPRISE INNER JOIN ZORGANISME PA ON ENT_ID = ORG_ENTID INNER JOIN ZPARAM ON PA.ORG_ID = PAR_ORGID INNER JOIN ZOCCUPANT ON PAR_ID = OCC_PARID INNER JOIN ZHISTOCCUPANT ON OCC_ID = HOC_OCCID INNER JOIN ZTRANSACTION ON OCC_ID = TRA_OCCID INNER JOIN ZMANDAT_RUM ON ENT_MANID = MRI_MANID WHERE OCC_ID = [$OCC_ID] ORDER BY MRI_DATE DESC, HOC_ID DESC", nb);
+            string pFields = string.Format("SELECT MRI_DATE_DE_SIGN, MDO_RUM, MDO_ID, FREQUENCE, ABONNEMENT, HOC_PAYEUR FROM ZENTREPRISE INNER JOIN ZORGANISME PA ON ENT_ID = ORG_ENTID INNER JOIN ZPARAM ON PA.ORG_ID = PAR_ORGID INNER JOIN ZOCCUPANT ON PAR_ID = OCC_PARID INNER JOIN ZHISTOCCUPANT ON OCC_ID = HOC_OCCID INNER JOIN ZTRANSACTION ON OCC_ID = TRA_OCCID INNER JOIN ZMANDAT_RUM ON ENT_MANID = MRI_MANID WHERE OCC_ID = [$OCC_ID] ORDER BY MRI_DATE DESC, HOC_ID DESC", nb);
             var ds = MercatorApi.Api.Zselect(RennoRio.Globals.RepDataValue, pFields);
 
             // When the query returns no DataSet, the list and OK are disabled, which leaves only
@@ -79,6 +79,7 @@ namespace Dialogs2
                 AccountTable = ds.Tables[0];
                 // Trailing blanks are trimmed before the values are shown or converted.
                 MercatorApi.Api.TrimEndDataTable(AccountTable);
+                if (!AccountTable.Columns.Contains("CHECK")) AccountTable.Columns.Add("CHECK", typeof(bool));
 
                 listViewEx1.BeginUpdate();
                 listViewEx1.Items.Clear();
@@ -97,7 +98,7 @@ namespace Dialogs2
 					}
 
                     System.Windows.Forms.ListViewItem _li = new System.Windows.Forms.ListViewItem(
-                        new string[] { "", _truename, _dr["MDO_RUM"].ToString() });
+                        new string[] { "", _dr["MDO_RUM"].ToString(), _truename });
                     // Rows start ticked, so pressing OK straight away selects every mandate
                     // reference.
                     _li.Checked = true;

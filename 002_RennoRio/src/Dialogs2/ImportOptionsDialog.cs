@@ -116,9 +116,9 @@ namespace Dialogs2
                 }
             }
             this.TypeComboBox.DisplayMember = "display";
-            // ValueMember is "M", not "value" as in the stock list, so SelectedValue is resolved
-            // through a member named "M" on the items.
-            this.TypeComboBox.ValueMember = "M";
+            // ValueMember is "value", as in the stock list, so SelectedValue is resolved
+            // through the items' value member.
+            this.TypeComboBox.ValueMember = "value";
             this.TypeComboBox.DataSource = list3;
             if (RennoRio.Globals.ParamsMap["TypeMvt"] == "E")
             {

@@ -102,8 +102,8 @@ namespace Dialogs2
                 {
                     int iType = Convert.ToInt32(_grdDocLock.Rows[eArgs.RowIndex].Cells["BillingTypeLib_vhTypeBill"].Value);
                     // Builds the format from the row type, e.g. type 0 gives "N0" and type 2 gives
-                    // "N0;-N0;N0;N0". A DBNull type leaves the default format.
-                    eArgs.CellStyle.Format = "N0" +  Api.Iif(iType > 0, ";-N0", "") + Api.Replicate(";N0", iType);
+                    // "#,##0;-#,##0;#,##0;#,##0". A DBNull type leaves the default format.
+                    eArgs.CellStyle.Format = Api.Iif(iType > 0, "#,##0;-#,##0", "N0") + Api.Replicate(";#,##0", iType);
                 }
             }    
         }
@@ -119,11 +119,11 @@ namespace Dialogs2
         /// </summary>
         internal static Boolean ResolveDocumentLock(RennoRio.Engine.Gescom.BillingEngine oBillingEngine)
         {
-            // Single quotes are doubled inside the literals. The user name and its trailing comma
-            // are added only when the name is non-empty.
+            // Single quotes are doubled inside the literals. The user name is added only when it
+            // is non-empty, and the comma before the client IP only when both are present.
             String strSQL = "EXEC #P_LockDocVerif " 
-                          + (Globals.CurrentUser["NameUser"].ToString() != "" ? "'" + Globals.CurrentUser["NameUser"].ToString().Replace("'", "''") + "',": "")
-                          + (Globals.ParamsMap["IpClient"] != "" ? "'" + (Globals.ParamsMap["IpClient"] + "").Replace("'", "''") + "'": "");
+                          + (Globals.CurrentUser["NameUser"].ToString() != "" ? "'" + Globals.CurrentUser["NameUser"].ToString().Replace("'", "''") + "'": "")
+                          + (Globals.ParamsMap["IpClient"] != "" ? (Globals.CurrentUser["NameUser"].ToString() != "" ? "," : "") + "'" + (Globals.ParamsMap["IpClient"] + "").Replace("'", "''") + "'": "");
             if (oBillingEngine.TypeVA == 0)
             {
                 RennoRio.Forms.Param.ParamSequencesForm.AppendSuffix(ref strSQL);

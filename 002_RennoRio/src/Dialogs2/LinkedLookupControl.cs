@@ -203,6 +203,7 @@ namespace Dialogs2
 						// separate table. The dependent row's _lookupTable stays complete, so a
 						// later choice can widen the list again.
 						filteredTable = targetControl._lookupTable.Clone();
+						filteredTable.ImportRow(targetControl._lookupTable.Rows[0]);
                         foreach (DataRow dataRow in targetControl._lookupTable.Select(string.Format(StringPool.GetString(979320), Api.UnquoteSql(comboBoxValue.SelectedValue.ToString()))))
 						{
 							filteredTable.ImportRow(dataRow);
@@ -228,6 +229,7 @@ namespace Dialogs2
 					else
 					{
 						filteredTable = targetControl._lookupTable.Clone();
+						filteredTable.ImportRow(targetControl._lookupTable.Rows[0]);
                         foreach (DataRow dataRow2 in targetControl._lookupTable.Select(string.Format(StringPool.GetString(979375), Api.UnquoteSql(comboBoxValue.SelectedValue.ToString()))))
 						{
 							filteredTable.ImportRow(dataRow2);
@@ -262,6 +264,7 @@ namespace Dialogs2
 						else
 						{
 							filteredTable = targetControl._lookupTable.Clone();
+							filteredTable.ImportRow(targetControl._lookupTable.Rows[0]);
                             foreach (DataRow dataRow3 in targetControl._lookupTable.Select(string.Format(StringPool.GetString(979434), Api.UnquoteSql(comboBoxValue.SelectedValue.ToString()))))
 							{
 								filteredTable.ImportRow(dataRow3);

@@ -235,7 +235,7 @@ namespace Dialogs2
 
         private void menu(object sender, EventArgs e)
         {
-            bool check = !((ToolStripMenuItem)sender).Name.Contains("make_code");
+            bool check = !((ToolStripMenuItem)sender).Name.Contains("decocher");
             foreach (ListViewItem item in this.ItemList.Items)
             {
                 item.Checked = check;
@@ -344,9 +344,9 @@ namespace Dialogs2
 
         private bool Searchtt()
         {
-            // These checks only run when more than one item is selected. Otherwise the selection
+            // These checks only run when more than one item is ticked. Otherwise the selection
             // is accepted as is.
-            if (this.ItemList.SelectedIndices.Count > 1)
+            if (this.Nbitempochck() > 1)
             {
                 foreach (ListViewItem item in this.ItemList.Items)
                 {

@@ -33,7 +33,7 @@ namespace Dialogs2
             this.comboBox.ReadOnly = isReadOnly;
             if (options == "L9*a")
             {
-                string format = "select Distinct top 35 Code from RefNatureAppel where Lie=1 and Langue={0}";
+                string format = "select Distinct top 35 Code, Valeur from RefNatureAppel where Lie=1 and Langue={0}";
                 if (Globals.IsMajuroFlag)
                 {
                     format = format + " order by Code";

@@ -54,9 +54,10 @@ namespace Dialogs2{
         /// </summary>
         protected override void OnEnabledChanged(EventArgs e){
             base.OnEnabledChanged(e);
-            // Unchecking on disable means re-enabling can leave no button checked, which the
-            // getter then reports as All.
+            // Only-new is unchecked on disable and checked again on re-enable when no other
+            // button holds the choice.
             if(!this.Enabled) radioOnlyNew.Checked=false;
+            else if(!radioOnlyExisting.Checked && !radioAll.Checked) radioOnlyNew.Checked=true;
         }
         protected override void Dispose( bool disposing ) {
             if( disposing ){

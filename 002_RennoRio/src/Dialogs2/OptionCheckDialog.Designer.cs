@@ -37,13 +37,14 @@ namespace Dialogs2 {
             // 
             // YesButton
             // 
+            this.YesButton.DialogResult = System.Windows.Forms.DialogResult.No;
             this.YesButton.Location = new System.Drawing.Point(171, 90);
             this.YesButton.TabIndex = 1;
             this.YesButton.Text = "Non";
             // 
             // OkButton
             // 
-            this.OkButton.DialogResult = System.Windows.Forms.DialogResult.No;
+            this.OkButton.DialogResult = System.Windows.Forms.DialogResult.Yes;
             this.OkButton.Location = new System.Drawing.Point(88, 90);
             this.OkButton.TabIndex = 0;
             this.OkButton.Text = "Oui";

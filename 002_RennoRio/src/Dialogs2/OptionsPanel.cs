@@ -46,7 +46,7 @@ namespace Dialogs2
 
 			this.Option4CheckBox.Text =
 				RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue,
-				@"Décorés", "Died<=", "Verstorben <=");
+				@"Morts <=", "Died<=", "Verstorben <=");
 
 			this.Option5CheckBox.Text =
 				RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue,

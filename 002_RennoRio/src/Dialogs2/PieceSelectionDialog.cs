@@ -175,7 +175,7 @@ namespace Dialogs2
         private void PieceSelectionDialog_Load(object sender, EventArgs e)
         {
             pieceList.ResetItemColors();
-            if (initialPieceItem != null)
+            if ((initialPieceItem != null) && (documentsTable != null))
             {
                 // Runs after the constructor's default of the first row. MultiSelect is off, so
                 // this replaces that selection. If selectedType fell outside the listed types,

@@ -62,8 +62,8 @@ namespace Dialogs2
 				else
 					NameTextBox.Text = Api.MemFileReadString(Globals.RepDataValue + "\\Config\\monsysgen.mer", "COMPANY").TrimEnd();
 
-				if (ds.Tables[1].Rows.Count > 0)
-					MailTextBox.Text = ds.Tables[1].Rows[0]["company"].ToString().TrimEnd();
+				if (ds.Tables[0].Rows.Count > 0)
+					MailTextBox.Text = ds.Tables[0].Rows[0]["mssmtp"].ToString().TrimEnd();
 				else
 					MailTextBox.Text = Api.MemFileReadString(Globals.RepDataValue + "\\Config\\monsysgen.mer", "MSSMTP").TrimEnd();
 

@@ -28,7 +28,7 @@ namespace Dialogs2
 			}
 			// This is reached only with at least one row, because empty tables come back as null.
 			// That guarantees at least the opening brace plus one "},{" to trim.
-			value.Remove(value.Length - 4, 4);
+			value.Remove(value.Length - 3, 3);
 			value.Append("}");
 
 			//replace value
@@ -54,7 +54,7 @@ namespace Dialogs2
 					}
 					else
 					{
-						value.Append("\"default.m_"+sig.ToString().ToLower() + '.' + row["CodeField"].ToString() + "\"");
+						value.Append("\"default.m_"+sig.ToString().ToLower() + ".all=" + row["CodeField"].ToString() + "\"");
 					}
 				}
 			}
@@ -208,7 +208,7 @@ code,
 			{
 				// Only MFACT adds the date comparison. Other applications count every period row
 				// with this status, regardless of dates.
-				query.AppendLine("and (isnull(@DateDebut,DATEAR.LIBELLECONSULTATION) > TRAT.DATEDEBUTPERIODEPF or isnull(@DateFin,DATEAR.LIBELLECONSULTATION) < TRAT.DATEFINPERIODEPF)");
+				query.AppendLine("and (@DateDebut > TRAT.DATEDEBUTPERIODEPF or @DateFin < TRAT.DATEFINPERIODEPF)");
 			}
 			query.AppendLine("And ((TRAT.STATUTPERIODEPF)=111111)");
 			DataSet dataSet = MercatorApi.Api.Zselect(RennoRio.Globals.RepDataValue, query.ToString(), new MercatorSqlParam("@DateDebut", startDate, SqlDbType.DateTime), new MercatorSqlParam("@DateFin", endDate, SqlDbType.DateTime));

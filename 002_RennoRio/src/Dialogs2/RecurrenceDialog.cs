@@ -45,7 +45,7 @@ namespace Dialogs2{
 				// afternoon one, so monthly adds both.
 				if (rbDaily.Checked || rbMonthly.Checked)
 				{
-					aDr = dateTable.Select(string.Format("main_civil='{0}{1}{2}' and main_server=0", dtValue.Year, dtValue.Month, dtValue.Day));
+					aDr = dateTable.Select(string.Format("main_civil='{0}080000' and main_server=0", dtValue.ToString("yyyyMMdd")));
 					if (aDr.Length == 0)
 					{
 						oRow = dateTable.NewRow();
@@ -71,7 +71,7 @@ namespace Dialogs2{
 				}
 				if (rbWeekly.Checked || rbMonthly.Checked)
 				{
-					aDr = dateTable.Select(string.Format("main_civil='{0}{1}{2}' and main_server=0", dtValue.Year, dtValue.Month, dtValue.Day));
+					aDr = dateTable.Select(string.Format("main_civil='{0}160000' and main_server=0", dtValue.ToString("yyyyMMdd")));
 					if (aDr.Length == 0)
 					{
 						oRow2 = dateTable.NewRow();

@@ -213,6 +213,14 @@ namespace Dialogs2
             // popup, seeded with this amount and the negated outstanding delta.
             if (e.KeyChar == ' ')
             {
+                if (payments.MealVouchersPopup != null && !payments.MealVouchersPopup.IsDisposed &&
+                    payments.MealVouchersPopup.Visible)
+                {
+                    payments.MealVouchersPopup.PositionNearControl(amountInput);
+                    payments.MealVouchersPopup.BringToFront();
+                    return;
+                }
+                payments.MealVouchersPopup?.Dispose();
                 payments.MealVouchersPopup =
                     new RennoRio.Forms.Billing.BillingClasses.MealVouchersTouchPopup(amountInput.Value,
                         -payments.DeltaValue,

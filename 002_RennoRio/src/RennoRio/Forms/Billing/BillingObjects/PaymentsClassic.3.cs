@@ -239,7 +239,12 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 // The space key opens the meal-voucher helper with the typed amount and the amount
                 // still due. A popup that is already visible is brought to the front instead of
                 // being shown again.
-                MealVouchersPopup = new MealVouchersClassicPopup( doubleInput.Value, -this.DeltaValue, doubleInput.DisplayFormat );
+                if( MealVouchersPopup == null || MealVouchersPopup.IsDisposed || !MealVouchersPopup.Visible )
+                {
+                    if( MealVouchersPopup != null )
+                        MealVouchersPopup.Dispose();
+                    MealVouchersPopup = new MealVouchersClassicPopup( doubleInput.Value, -this.DeltaValue, doubleInput.DisplayFormat );
+                }
                 MealVouchersPopup.PositionNearControl( doubleInput );
                 if( !MealVouchersPopup.Visible )
                 {

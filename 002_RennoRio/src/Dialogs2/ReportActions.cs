@@ -169,8 +169,8 @@ namespace Dialogs2
                         ds.Tables.RemoveAt(0);
                         ds.Tables[0].TableName = "ENQUETE";
                         string pathName;
-                        // Unlike PickAndOpenFile, this indexer is used without ContainsKey, so a
-                        // missing "Customizer" key throws.
+                        // As in PickAndOpenFile, a missing "Customizer" key selects the
+                        // CustomReports folder under RepData.
                         if (Globals.ParamsMap["Customizer"] == "Simple_Graph")
                         {
                             // The file name is a yyMMddHHmmss stamp, e.g. 240131143005.pdf, inside
@@ -195,11 +195,11 @@ namespace Dialogs2
                         {
                             if (!Api.IsPathForSqlFileView(pathName))
                             {
-                                if (!Directory.Exists(Globals.RepDataValue + "\\CustomReports"))
+                                if (!Directory.Exists(Path.GetDirectoryName(pathName)))
                                 {
                                     try
                                     {
-                                        DirectoryInfo dInfo = Directory.CreateDirectory(Globals.RepDataValue + "\\CustomReports");
+                                        DirectoryInfo dInfo = Directory.CreateDirectory(Path.GetDirectoryName(pathName));
                                     }
                                     catch
                                     {

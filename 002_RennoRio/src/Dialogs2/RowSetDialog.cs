@@ -26,8 +26,8 @@ namespace Dialogs2
             // The three unsuffixed column names double as the grid's DataPropertyName values and
             // as the prefixes of the record's per-slot columns, so each name must stay identical
             // in all three places.
-            DataColumn dDrvTaux = drvx.Columns.Add(StringPool.GetString(539), typeof(float));
-            DataColumn dDrvBase = drvx.Columns.Add(StringPool.GetString(4661), typeof(float));
+            DataColumn dDrvTaux = drvx.Columns.Add(StringPool.GetString(539), typeof(double));
+            DataColumn dDrvBase = drvx.Columns.Add(StringPool.GetString(4661), typeof(double));
             drvx.Columns.Add(StringPool.GetString(153784), typeof(decimal));
             SwitchActive.Value = Convert.ToBoolean(dataRow[StringPool.GetString(153754)]);
             SwitchActive.Enabled = !readOnly;

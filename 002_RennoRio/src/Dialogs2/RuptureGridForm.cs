@@ -140,9 +140,9 @@ namespace Dialogs2
 				{
 					int pu = Convert.ToInt32(dataGridViewProgressAccomplished.Rows[e.RowIndex].Cells["PrefUser"].Value);
 					// Builds a number format whose decimal count comes from the row's PrefUser
-					// value, e.g. PrefUser 3 gives "N0" + "000", a "N0000" pattern, and PrefUser 0
-					// gives "N". A null PrefUser keeps the column's default format.
-					e.CellStyle.Format = "N" + Api.Iif(pu > 0, "0", "") + Api.Replicate("0", pu);
+					// value, e.g. PrefUser 3 gives "N3", and PrefUser 0
+					// gives "N0". A null PrefUser keeps the column's default format.
+					e.CellStyle.Format = "N" + Api.Iif(pu >= 0, pu.ToString(), "");
 				}
 			}
 		}

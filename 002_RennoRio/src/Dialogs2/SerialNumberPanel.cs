@@ -292,7 +292,11 @@ namespace Dialogs2
                 return ret;
             }
 
-            string[] sss = dsx.Tables[0].Rows[0]["users"].ToString().Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            List<string> sss = new List<string>();
+            foreach (System.Data.DataRow drx in dsx.Tables[0].Rows)
+            {
+                sss.Add(drx["num_serie"].ToString().Trim());
+            }
 
             foreach (string a in sss)
             {

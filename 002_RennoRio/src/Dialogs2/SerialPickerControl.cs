@@ -132,6 +132,7 @@ namespace Dialogs2 {
 		StringBuilder sb = new StringBuilder();
 			sb.AppendLine("SELECT DISTINCT num_serie FROM BL_DETAIL LDOC");
 			sb.AppendLine("  JOIN LIVRBF ART ON ART.reference = LDOC.reference");
+			sb.Append(" WHERE LDOC.num_serie IN (");
 		List<MercatorApi.MercatorSqlParam> selectParams = new List<MercatorApi.MercatorSqlParam>();
 			selectParams.Add(new MercatorApi.MercatorSqlParam("@id_article", idArticle, SqlDbType.Char));
 			selectParams.Add(new MercatorApi.MercatorSqlParam("@cle_article", cleArticle, SqlDbType.Char));
@@ -140,11 +141,11 @@ namespace Dialogs2 {
 				rga.SerialDescriptors.Add(new SerialDescriptor(lvi.Text,true));
 				// Each selected serial gets its own parameter, @serial0, @serial1 and so on, in
 				// SelectedItems order.
-				sb.AppendFormat(" UNION SELECT @serial{0}", n);
+				sb.AppendFormat("{0}@serial{1}", n == 0 ? "" : ", ", n);
 				selectParams.Add(new MercatorApi.MercatorSqlParam("@serial" + n, lvi.Text, SqlDbType.VarChar));
 				n++;
 			}
-			sb.Append("");
+			sb.Append(")");
 		DataSet ds = Api.Zselect(Globals.RepDataValue, sb.ToString(), selectParams.ToArray());
 			if(ds == null){
 				rga.Cancelled = true;
@@ -152,7 +153,7 @@ namespace Dialogs2 {
 			} 
 			// A non-empty num_serie in the first row means a selected serial was already supplied.
 			// The user is stopped and nothing is inserted.
-			if(ds.Tables[0].Rows[0]["num_serie"].ToString() != ""){
+			if(ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0]["num_serie"].ToString() != ""){
 				Dialogs.Stop(
 					   _Divers.Iif_langue(
 					   Globals.Langue,
@@ -192,7 +193,7 @@ namespace Dialogs2 {
 							sqlCommand.Parameters.AddWithValue("@code_artcomp" + j, _Divers.Iif_langue(Globals.Langue," ", "", "")).SqlDbType = SqlDbType.VarChar;
 							// Uses index j into SerialDescriptors, which was filled in the same
 							// SelectedItems order as this loop.
-							sqlCommand.Parameters.AddWithValue("@id_codebarre" + j, j == 0 ? cleArticle : rga.SerialDescriptors[j].Identifier).SqlDbType = SqlDbType.VarChar;
+							sqlCommand.Parameters.AddWithValue("@id_codebarre" + j, rga.SerialDescriptors[j].Identifier).SqlDbType = SqlDbType.VarChar;
 							j++;
 						}
 							if(!Api.SqlExec(sqlCommand)){

@@ -354,8 +354,8 @@ namespace Dialogs2
             // build new categ
             string[] clsms = pck.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
 
-            // The caption path gives the text of each level by position. It must have at least as
-            // many segments as pck, or txts[pos] throws.
+            // The caption path gives the text of each level by position. Levels without a caption
+            // segment use their own path segment as text.
             string[] txts = streport.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
             string parent = "";
             int pos = 0;
@@ -367,7 +367,7 @@ namespace Dialogs2
             {
 
                 Node scnode = null;
-                node = new Node(txts[pos]);
+                node = new Node(pos < txts.Length ? txts[pos] : categ);
 
                 if (parent == "")
                 {

@@ -216,9 +216,9 @@ namespace Dialogs2
         {
             SelectedRow = e.DataRowSig;
 
-            // SelectedRow is set before the check, so a rejected record stays in SelectedRow; _Ok
-            // only tests that it is non-null, which means a later valid search must overwrite it
-            // before OK is trusted.
+            // SelectedRow is set before the check and cleared again when the record is refused;
+            // _Ok only tests that it is non-null, so a later valid search must fill it before OK
+            // is trusted.
             if( RecipientLists.GetIbanBicList( TargetSigInput.TargetSig, e.IdSig ) == "" )
             {
                 if( e.TargetSig == _SigEnum.GEN )
@@ -242,6 +242,7 @@ namespace Dialogs2
 
                 // Cancelling the search event tells the lookup box to refuse the record that was
                 // just found, after the message has been shown.
+                SelectedRow = null;
                 e.Cancel = true;
 
                 // Focus is put back on the next timer tick rather than here, because the message

@@ -78,12 +78,12 @@ namespace Dialogs2 {
             this.Load += new EventHandler(Balloon_Load);
             this.FormClosed += new FormClosedEventHandler(Balloon_FormClosed);
 
-            // Defaults to 3 seconds; a stored value that fails to parse leaves TryParse writing 0
-            // into timerDelay.
+            // Defaults to 3 seconds; a stored value that fails to parse or is not positive keeps
+            // the default.
             int timerDelay = 3;
 
             if (Globals.ParamsMap.ContainsKey(SetupVariables.DEBILANrDelaySecSavedMessagePrint))
-            { Boolean Success = Int32.TryParse(Globals.ParamsMap[SetupVariables.DEBILANrDelaySecSavedMessagePrint], out timerDelay); }
+            { Boolean Success = Int32.TryParse(Globals.ParamsMap[SetupVariables.DEBILANrDelaySecSavedMessagePrint], out timerDelay); if (!Success || timerDelay <= 0) timerDelay = 3; }
 
             timer = new Timer();
             // Interval is in milliseconds, so 3 seconds becomes 3000; a zero interval makes Timer

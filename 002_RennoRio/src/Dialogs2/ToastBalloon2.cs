@@ -249,22 +249,23 @@ namespace Dialogs2
                     // Shrinks the area by 10 pixels each side so a moved balloon keeps that margin
                     // from the window edge.
                     window.Inflate(-10, -10);
-                    if (!window.Contains(new Rectangle(Location, Size)))
+                    if (!window.Contains(new Rectangle(this.position, Size)))
                     {
-                        int x = this.Left;
+                        int x = this.position.X;
                         // Each axis is clamped separately; a balloon wider or taller than the area
                         // is aligned to its left or top edge.
-                        if (this.Left < window.Left)
+                        if (this.position.X < window.Left)
                             x = window.Left;
-                        else if (this.Left + Width > window.Left + window.Width)
+                        else if (this.position.X + Width > window.Left + window.Width)
                             x = (window.Left + window.Width) - Width;
-                        int y = this.Top;
-                        if (this.Top < window.Top)
+                        int y = this.position.Y;
+                        if (this.position.Y < window.Top)
                             y = window.Top;
-                        else if (this.Top + Height > window.Top + window.Height)
+                        else if (this.position.Y + Height > window.Top + window.Height)
                             y = (window.Top + window.Height) - Height;
 
-                        Location = new Point(x, y);
+                        this.position = new Point(x, y);
+                        Location = this.position;
                     }
                 }
             }

@@ -48,9 +48,8 @@ namespace Dialogs2
 
 		private void OkButton_Click(object sender,EventArgs e)
 		{
-			// The trimmed text is checked even when NoIbanCheckBox is ticked and the mask is
-			// empty.
-			if (!MercatorApi.Api.CheckIban(IbanTextBox.Text.Trim()))
+			// The trimmed text is checked as an IBAN only when NoIbanCheckBox is not ticked.
+			if (!NoIbanCheckBox.Checked && !MercatorApi.Api.CheckIban(IbanTextBox.Text.Trim()))
 			{
 				_Divers.FocusError(IbanTextBox);
 				return;

@@ -124,7 +124,7 @@ namespace Dialogs2
             {
                 if (dsMail.Tables[0].Rows.Count > 0)
                 {
-                    c_mail           = dsMail.Tables[0].Rows[0]["env_journa"].ToString().Trim();
+                    c_mail           = dsMail.Tables[0].Rows[0]["c_commentaire_debug"].ToString().Trim();
                 }
                 if (dsMail.Tables[1].Rows.Count > 0)
                 {
@@ -184,7 +184,8 @@ namespace Dialogs2
                 return;
             }
 
-            string sql                                      = @"/*MAJDest*/ update dbo.tcentral set c_commentaire_debug=@Dest from tcentral where corbill_rtc_id=4";
+            string sql                                      = @"/*MAJDest*/ update dbo.tcentral set c_commentaire_debug=@Dest from tcentral where corbill_rtc_id=4
+                                /*chekbox*/ update corbill_env set env_journa=@chkbx where env_key=4712 and env_is_application=1";
 
 
 

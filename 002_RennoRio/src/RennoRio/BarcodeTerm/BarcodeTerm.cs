@@ -1069,14 +1069,14 @@ namespace RennoRio.BarcodeTerm
                                 }
                                 else if (transferForm != null)
                                 {
-                                    if (transferForm.TransferEngine.InsertItem(row_import["a_code_barre"].ToString().TrimEnd(), tdt.Rows[fromCopy], Convert.ToDouble(row_import["qte"])))
+                                    if (!transferForm.TransferEngine.InsertItem(row_import["a_code_barre"].ToString().TrimEnd(), tdt.Rows[fromCopy], Convert.ToDouble(row_import["qte"])))
                                     {
                                         continue;
                                     }
                                 }
                                 else if (inventoryForm != null)
                                 {
-                                    if (inventoryForm.InventoryEngine.InsertItem(row_import["a_code_barre"].ToString().TrimEnd(), tdt.Rows[fromCopy], Convert.ToDouble(row_import["qte"])))
+                                    if (!inventoryForm.InventoryEngine.InsertItem(row_import["a_code_barre"].ToString().TrimEnd(), tdt.Rows[fromCopy], Convert.ToDouble(row_import["qte"])))
                                     {
                                         continue;
                                     }

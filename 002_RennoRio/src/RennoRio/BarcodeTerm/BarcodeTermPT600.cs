@@ -92,8 +92,8 @@ namespace RennoRio.BarcodeTerm {
 
 		/// <summary>
 		/// Starts the external communication tool; Nothing launches it with no arguments, GetData
-		/// and Erase pass a generated command file. Returns false only when the tool path is empty,
-		/// missing, or the process fails to start; a timeout still returns true.
+		/// and Erase pass a generated command file. Returns false when the tool path is empty,
+		/// missing, the process fails to start, or the tool does not exit within the wait.
 		/// </summary>
 		bool LaunchPtComm(LaunchPtCommEnum cmdLine = LaunchPtCommEnum.Nothing, string fileExport = null) {
 			#region Get Setup Data for pt600.ini
@@ -173,14 +173,18 @@ namespace RennoRio.BarcodeTerm {
 				return false;
 			}
 
-			// Wait is in seconds, so the default of 60 gives a 60000 ms limit. The result is
-			// ignored: after a timeout the tool may still be running while the code goes on.
+			// Wait is in seconds, so the default of 60 gives a 60000 ms limit. After a timeout the
+			// tool may still be running, so its command file is kept and false is returned.
 			bool res1 = p.WaitForExit(wait * 1000);
 
 			// Erase never opened a wait window but still clears it; GetData clears the one opened
 			// before the start.
 			if (cmdLine == LaunchPtCommEnum.GetData || cmdLine == LaunchPtCommEnum.Erase) {
 				Wait.WaitStatic.WaitClear();
+			}
+
+			if (!res1) {
+				return false;
 			}
 
 			if (filetmp != null) {
@@ -225,7 +229,7 @@ namespace RennoRio.BarcodeTerm {
 			#endregion
 
 			#region Check if file exists
-			// The tool may exit or time out without writing the export, so the file is checked
+			// The tool may exit without writing the export, so the file is checked
 			// before import.
 			if (!Api.FileExists(filetmp)) {
 				Dialogs.Stop(Api.Iif_langue(Globals.Langue, 34));

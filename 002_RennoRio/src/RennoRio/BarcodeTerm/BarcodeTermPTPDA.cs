@@ -53,7 +53,7 @@ namespace RennoRio.BarcodeTerm
       MercatorApi.Api.DataRowResetContent(dataTable.Rows[0]);
 
       // Récupération de l'info ancien xxx.ini
-      if (MercatorApi.Api.FileExists(Globals.RepDataValue + "PTPDA.ini"))
+      if (MercatorApi.Api.FileExists(Globals.RepDataValue + "PTPDA." + _pocketId + ".ini"))
       {
         dataTable.Rows[0]["FOLDER"] = MercatorApi.Api.MemFileReadString(Globals.RepDataValue + "PTPDA." + _pocketId + ".ini", "FOLDER");
         dataTable.Rows[0]["LANGUAGE"] = MercatorApi.Api.MemFileReadString(Globals.RepDataValue + "PTPDA." + _pocketId + ".ini", "LANGUAGE");
@@ -496,7 +496,7 @@ namespace RennoRio.BarcodeTerm
       }
       else
       {
-        stockWhere += " And DESACTIVE = ";
+        stockWhere += " And DESACTIVE = 0 ";
       }
 
       // Calcul du script SQL de récupération des données

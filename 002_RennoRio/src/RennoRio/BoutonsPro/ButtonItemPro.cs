@@ -192,11 +192,30 @@ namespace RennoRio.BoutonsPro
             base.OnVisibleChanged(bVisible);
 
             // Hiding the item removes it from the parent's list for good. Showing it again does
-            // not add it back.
+            // not add it back. The remaining items are renumbered to their 1-based list positions,
+            // except a Cmd 0 item (the Edition menu), which keeps 0.
             if (bVisible == false)
             {
                 if (parentButton != null)
+                {
+                    bool wasCurrent = parentButton.SubItems.Contains(this) && parentButton.CommandId == Cmd;
+                    ButtonItemPro current = null;
+                    foreach (BaseItem b in parentButton.SubItems)
+                        if (b is ButtonItemPro && b != this && ((ButtonItemPro)b).Cmd == parentButton.CommandId)
+                            current = (ButtonItemPro)b;
                     parentButton.SubItems.Remove(this);
+                    for (int i = 0; i < parentButton.SubItems.Count; i++)
+                        if (parentButton.SubItems[i] is ButtonItemPro && ((ButtonItemPro)parentButton.SubItems[i]).Cmd != 0)
+                            ((ButtonItemPro)parentButton.SubItems[i]).Cmd = i + 1;
+                    if (wasCurrent)
+                    {
+                        ButtonItemPro first = parentButton.FirstEnabledSubItem();
+                        if (first != null)
+                            parentButton.UpdateFromChild(first);
+                    }
+                    else if (current != null)
+                        parentButton.CommandId = current.Cmd;
+                }
             }
         }
 

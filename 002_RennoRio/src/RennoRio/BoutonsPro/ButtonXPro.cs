@@ -319,7 +319,7 @@ namespace RennoRio.BoutonsPro
 				// narrows to 12.
 				if (this.Width <= MinSizeText)
 				{
-					this.Tooltip = this.Text;
+					if (this.IsTextVisible) this.Tooltip = this.Text;
 					this.Text = "";
 					this.IsTextVisible = false;
 					this.SubItemsExpandWidth = 12;

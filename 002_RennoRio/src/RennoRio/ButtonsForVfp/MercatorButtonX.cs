@@ -294,7 +294,10 @@ namespace RennoRio.ButtonsForVfp
             {
                 // The tooltip must be taken before Text is cleared, or it would be set to an empty
                 // string.
-                this.Tooltip = this.Text;
+                if (this.Text != "")
+                {
+                    this.Tooltip = this.Text;
+                }
                 this.Text = "";
                 IsTextVisible = false;
                 // The arrow area narrows from 16 to 12 pixels while the caption is hidden, and is

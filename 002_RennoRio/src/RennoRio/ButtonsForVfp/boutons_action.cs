@@ -106,10 +106,12 @@ namespace RennoRio.ButtonsForVfp
 		{
 			int Largeur;
 			int ecart;
-			// Only cancel and finish are placed. Each starts at the running offset. With a width
-			// of 120, cancel goes to 0 and finish to 120. The updown button is not moved here.
+			// The updown, cancel and finish buttons are placed in order. Each starts at the running
+			// offset. With a width of 120, updown goes to 0, cancel to 120 and finish to 240.
 			Largeur = PreResize(annuler);
 			ecart = 0;
+			updown.Left = ecart;
+			ecart += Largeur;
 			annuler.Left = ecart;
 			ecart += Largeur; 
 			valider.Left = ecart; ;

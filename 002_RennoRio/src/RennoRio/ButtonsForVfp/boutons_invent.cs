@@ -154,7 +154,7 @@ namespace RennoRio.ButtonsForVfp
                     return;
 
                 case 2:
-                    base.do_run(base.FormName + "\\lignes & " + base.FormName + "\\save");
+                    base.do_run(base.FormName + "\\lignes & " + base.FormName + "\\raz");
                     return;
             }
         }

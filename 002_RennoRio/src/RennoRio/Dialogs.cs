@@ -1807,11 +1807,11 @@ namespace RennoRio
         {
             if (Globals.CurrentUser["asscod"].ToString() != "")
             {
-                // Quotes are doubled so the depot code stays inside its SQL string literal.
-                whereClause += " AND assid = '" + Globals.CurrentUser["asscod"].ToString().Replace("'", "''") + "'";
+                // The depot list is stored ready for an IN clause, as in the other depot queries.
+                whereClause += " AND assid in (" + Globals.CurrentUser["asscod"].ToString() + ")";
             }
 
-            DataSet dsData = Api.Zselect(Globals.RepData, string.Format("SELECT trpcod, trplib FROM rpg WHERE ((langue=1 or langue={0}) AND (trptyp=0 or trptyp=3) {1}) ORDER BY trplib", Globals.Langue, whereClause));
+            DataSet dsData = Api.Zselect(Globals.RepData, string.Format("SELECT trpcod, trplib FROM rpg WHERE ((langue=1 or langue={0}) AND (trptyp=0 or trptyp=3) {1}) ORDER BY trplib", (int)Globals.Langue, whereClause));
             if (dsData == null) { return ""; }
             string contenu = "";
             foreach (DataRow row in dsData.Tables[0].Rows)

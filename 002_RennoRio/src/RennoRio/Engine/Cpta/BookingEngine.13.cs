@@ -799,10 +799,9 @@ namespace RennoRio.Engine.Cpta
                     && Convert.ToBoolean(SEQUENC[StringPool.GetString(102044)])
                     && LIGNES_C != null && journalType >= 3)
                 {
-                    int lineIndex = 0;
                     foreach (DataRow row in LIGNES_C.Rows)
                     {
-                        // Lines with a zero ledger id are skipped and do not advance lineIndex.
+                        // Lines with a zero ledger id are skipped.
                         if (Convert.ToInt64(row[StringPool.GetString(27796)]) != 0L)
                         {
                             // Outside type 3, one side marker negates the amount. Only a positive
@@ -824,8 +823,9 @@ namespace RennoRio.Engine.Cpta
                             else
                                 continue;
 
-                            // lineIndex counts only distributed lines, so both the rate lookup and
-                            // lineBase use that count, not the row's position.
+                            // lineIndex is the row's position, so both the rate lookup and
+                            // lineBase follow the line being distributed.
+                            int lineIndex = LIGNES_C.Rows.IndexOf(row);
                             double lineRate = GetConversion(lineIndex);
                             string lineCode = row[StringPool.GetString(27911)].ToString();
                             // Converted to base currency before the distribution lookup. For
@@ -886,7 +886,7 @@ namespace RennoRio.Engine.Cpta
                             }
 
                             // Distribution lines are numbered lineBase+20, +22, +24…. For example,
-                            // the second distributed line gives 220, 222 and so on.
+                            // the second row gives 220, 222 and so on.
                             int lineOffset = 20;
                             foreach (DataRow distRow in distribution.Tables[0].Rows)
                             {
@@ -935,7 +935,6 @@ namespace RennoRio.Engine.Cpta
                                     lineOffset += 2;
                                 }
                             }
-                            lineIndex++;
                         }
                     }
                 }
@@ -996,7 +995,7 @@ namespace RennoRio.Engine.Cpta
 
             if (Globals.OptionsValue.Contains(StringPool.GetString(46543)))
             {
-                bool hasRate = LIGNES_C.Columns.Contains(StringPool.GetString(29513));
+                bool hasRate = LIGNES_C != null && LIGNES_C.Columns.Contains(StringPool.GetString(29513));
                 // Prepares the analytic rows for SQL. The one named column is passed in separately
                 // from the rest.
                 Api.DataTableForSql(LIGNES_C_ANA, new string[] { StringPool.GetString(94101) });

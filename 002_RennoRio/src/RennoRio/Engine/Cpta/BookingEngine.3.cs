@@ -218,7 +218,7 @@ namespace RennoRio.Engine.Cpta
 			{
 				// The name is trimmed before it is used to instantiate the customizer.
 				if (bookingEngineCreated.ToUpper().EndsWith(".CS"))
-					bookingEngineCreated = bookingEngineCreated.Substring(0, bookingEngineCreated.Length - 4);
+					bookingEngineCreated = bookingEngineCreated.Substring(0, bookingEngineCreated.Length - 3);
 
 				CustomizerObject = _Divers.InstanciateObjectWithReflection(bookingEngineCreated, "BookingEngineCreated",
 					_Divers.Chaine(-179) + bookingEngineCreated);
@@ -260,7 +260,7 @@ namespace RennoRio.Engine.Cpta
 			// the condition below.
 			if (e.ProposedValue == null) return;
 
-			if (e.Column.ColumnName.ToUpper() == "PRODUIT_C" && e.Row[SIG.CATEGORIE_C] != DBNull.Value && e.ProposedValue != DBNull.Value)
+			if (e.Column.ColumnName.ToUpper() == "CATEGORIE_C" && e.Row[SIG.CATEGORIE_C] != DBNull.Value && e.ProposedValue != DBNull.Value)
 			{
 				// Convert.ToInt64 throws if the stored or proposed value is not numeric.
 				Int64 currentID = Convert.ToInt64(e.Row[SIG.CATEGORIE_C]);
@@ -272,7 +272,7 @@ namespace RennoRio.Engine.Cpta
 			}
 			else if (e.Column.ColumnName.ToUpper() == "PRODUIT_C" && e.Row[SIG.CATEGORIE_C] != DBNull.Value && e.ProposedValue != DBNull.Value)
 			{
-				String currentPROD = e.Row[SIG.CATEGORIE_C].ToString().TrimEnd();
+				String currentPROD = e.Row[e.Column].ToString().TrimEnd();
 				String newPROD = e.ProposedValue.ToString().TrimEnd();
 				if (currentPROD != "" && newPROD != currentPROD)
 				{
@@ -293,8 +293,8 @@ namespace RennoRio.Engine.Cpta
 
 		private void HandleRowDeleting(object sender, DataRowChangeEventArgs e)
 		{
-			// Convert.ToInt64 throws on DBNull, so every line deleted through this hook must carry
-			// a value in this column.
+			// Lines with no value in this column have no linked data and are deleted untouched.
+			if (e.Row[SIG.CATEGORIE_C] == DBNull.Value) return;
 			Int64 currentID2 = Convert.ToInt64(e.Row[SIG.CATEGORIE_C]);
 			bool somethingChanged = (currentID2 != 0);
 			// Lines whose value is zero have no linked data to clear, so the deletion goes ahead

@@ -188,7 +188,7 @@ namespace RennoRio.Engine.Cpta {
         /// below, the header rate from Conversion applies.
         /// </summary>
         public double GetConversion(DataRow drLignesC) {
-            int num = Convert.ToInt32(this.PIEDS_C[StringTable.StringPool.GetString(9782)]);
+            int num = (this.PIEDS_C == null) ? 0 : Convert.ToInt32(this.PIEDS_C[StringTable.StringPool.GetString(9782)]);
             if ((((this.LIGNES_C != null) && (drLignesC != null)) && ((num > 2) && this.Accounting.FieldListLignes.ContainsKey(StringTable.StringPool.GetString(29534))))) {
                 double num2 = Convert.ToDouble(drLignesC[StringTable.StringPool.GetString(29513)]);
                 // Same orientation rule as Conversion: the value is returned as is, or inverted in
@@ -209,7 +209,7 @@ namespace RennoRio.Engine.Cpta {
         /// rate.
         /// </summary>
         public double GetConversion(int rowIndex) {
-            int num = Convert.ToInt32(this.PIEDS_C[StringTable.StringPool.GetString(9782)]);
+            int num = (this.PIEDS_C == null) ? 0 : Convert.ToInt32(this.PIEDS_C[StringTable.StringPool.GetString(9782)]);
             if ((((this.LIGNES_C != null) && (num > 2)) && (Globals.EngineCpta.FieldListLignes.ContainsKey(StringTable.StringPool.GetString(29534)) && ((rowIndex >= 0) && (rowIndex < this.LIGNES_C.Rows.Count))))) {
                 double num2 = Convert.ToDouble(this.LIGNES_C.Rows[rowIndex][StringTable.StringPool.GetString(29513)]);
                 if ((Math.Round(num2, 10) > 0.0) && !this.IsExtendedMode) {

@@ -418,7 +418,7 @@ namespace RennoRio.Engine.Cpta {
                             // This takes the first match for the line key. The flag is read from
                             // the wide row of set 6.
                             DataRow[] dr1 = dsRequest.Tables[6].Select(string.Format(Pool.GetString(60406), rowLigne[Pool.GetString(27911)]));
-                            rowLigne[Pool.GetString(60365) + _locnum] = dr1[0][Pool.GetString(60365) + _locnum];
+                            rowLigne[Pool.GetString(60365) + _locnum] = dr1.Length == 0 ? (object)false : dr1[0][Pool.GetString(60365) + _locnum];
                         }
                         foreach (DataRow rowLigne in engine.LIGNES_C.Rows) {
                             DataRow[] dr1 = dsRequest.Tables[6].Select(string.Format(Pool.GetString(60433), loopnum, rowLigne[Pool.GetString(27911)]));
@@ -462,7 +462,7 @@ namespace RennoRio.Engine.Cpta {
             // This is done while table positions still match the batch order.
             if (Globals.OptionsValue.Contains(Pool.GetString(46543))) {
                 foreach (DataRow rowImport in dsRequest.Tables[9].Rows) {
-                    rowImport[Pool.GetString(27911)] = null;
+                    rowImport[Pool.GetString(27911)] = DBNull.Value;
                     dsRequest.Tables[Pool.GetString(26628)].ImportRow(rowImport);
                 }
             }

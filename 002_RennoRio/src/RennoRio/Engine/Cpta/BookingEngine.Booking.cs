@@ -340,10 +340,10 @@ namespace RennoRio.Engine.Cpta
             {
 
                 // Fallback when nothing matches: unless doNoReturnLastPerIfNotFound is true, the
-                // highest period code whose start precedes the first row's start is used instead.
+                // highest period code whose start precedes the requested date is used instead.
                 if (Accounting.lignesAnaSourceTable.Rows.Count > 0 && !doNoReturnLastPerIfNotFound)
                 {
-                    object obj = Accounting.lignesAnaSourceTable.Compute("Max(zzzz)", string.Format("date_min < {0}", Accounting.lignesAnaSourceTable.Rows[0]["date_min"]));
+                    object obj = Accounting.lignesAnaSourceTable.Compute("Max(zzzz)", string.Format("date_min < {0}", Api.DateTimeSelectString(date)));
                     // Compute returns DBNull when no row passes the filter, so both null and
                     // DBNull mean no fallback period exists.
                     if (obj != null && obj != DBNull.Value)

@@ -88,7 +88,7 @@ namespace RennoRio.Engine.Cpta
             // 1.00000004 rounds to 1 and is rejected.
             if (PIEDS_C["EXERCICE"].ToString() == Globals.ParamsMap["JOURNAL_DEVISE"])
             {
-                if (Math.Round(Conversion, 7) != 1)
+                if (Math.Round(Conversion, 7) == 1)
                 {
                     if (BookingFormInstance != null)
                     {
@@ -254,7 +254,7 @@ namespace RennoRio.Engine.Cpta
                                                         // than the footer DateEchu. DBNull or no match
                                                         // yields a date that fails the 1900 test below.
                                                         var dEchu = Api.ConvertToDateTime(LIGNES_C.Compute("MAX(DateEchu)",
-                                                            string.Format("DateEchu > {0} AND DateEchu2 < {0}",
+                                                            string.Format("DateEchu > {0} AND DateEchu2 < {1}",
                                                                 Api.DateTimeSelectString(new DateTime(1900, 1, 1)),
                                                                 Api.DateTimeSelectString(Convert.ToDateTime(PIEDS_C["DateEchu"])))));
                                                         if (dEchu > new DateTime(1900, 1, 1))

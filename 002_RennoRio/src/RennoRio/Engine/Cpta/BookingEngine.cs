@@ -837,7 +837,7 @@ namespace RennoRio.Engine.Cpta
                 // Only types up to 2 can be credits; higher types always report false. The result
                 // is the flag XOR (amount < 0). For example, flag false with -50 gives true, and
                 // flag true with -50 gives false. An amount of zero counts as non-negative.
-                if (this.Type <= 2)
+                if (this.Type <= 2 && this.PIEDS_C != null)
                 {
                     bool value = System.Convert.ToBoolean(this.SEQUENC[StringTable.StringPool.GetString(26513)]);
                     double num = System.Convert.ToDouble(this.PIEDS_C[StringTable.StringPool.GetString(26526)]);
@@ -858,8 +858,8 @@ namespace RennoRio.Engine.Cpta
                         return false;
                     }
                 }
-                // This is reached only for types above 2, because the four branches above cover
-                // every combination of flag and sign.
+                // This is reached only for types above 2 or when there is no footer row, because
+                // the four branches above cover every combination of flag and sign.
                 return false;
             }
         }

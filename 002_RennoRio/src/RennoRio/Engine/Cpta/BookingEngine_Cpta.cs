@@ -189,10 +189,11 @@ namespace RennoRio.Engine.Cpta
             else
             {
                 // With a row supplied, SignatureObject is not chosen again here and keeps its
-                // current value. The row's table is copied, so later changes never touch the
-                // caller's table. This path skips the confirmation prompts, the regime and
+                // current value. The row is copied into a new table of the same shape, so later
+                // changes never touch the caller's table. This path skips the confirmation prompts, the regime and
                 // currency updates and the after event.
-                cbLocal = row.Table.Copy();
+                cbLocal = row.Table.Clone();
+                cbLocal.ImportRow(row);
                 code = row[(nGenre_local == 1) ? StringTable.StringPool.GetString(31964) : StringTable.StringPool.GetString(31955)].ToString();
             }
 

@@ -82,7 +82,7 @@ FROM Public.C460300038
 					}
 					else
 					{
-						sb.AppendFormat(" Isnull(ja.[{0}],-1)+'~'+", fieldName);
+						sb.AppendFormat(" Convert(varchar(max),Isnull(ja.[{0}],-1))+'~'+", fieldName);
 					}
 				}
 				StringBuilder sb2 = new StringBuilder();
@@ -91,7 +91,7 @@ FROM Public.C460300038
 					// Drops the trailing '+' of the last "'~'+" so the fragment ends on a column
 					// expression and can be dropped straight into a select list.
 					sb.Length -= 1;
-					this.selectFromClause = "c" + ds.Tables[2].Rows[0]["dbname"].ToString() + StringTable.StringPool.GetString(276630) + ds.Tables[1].Rows[0]["dbname"].ToString() + "0001";
+					this.selectFromClause = "c" + ds.Tables[2].Rows[0]["OpenId1"].ToString() + StringTable.StringPool.GetString(276630) + ds.Tables[1].Rows[0]["dbname"].ToString() + "0001";
 				}
 				else
 				{
@@ -112,7 +112,7 @@ FROM Public.C460300038
 					}
 					else
 					{
-						sb2.AppendFormat(" Isnull(jat.[{0}],-1)+'~'+", fieldName);
+						sb2.AppendFormat(" Convert(varchar(max),Isnull(jat.[{0}],-1))+'~'+", fieldName);
 					}
 				}
 				if (sb2.Length > 0)

@@ -129,11 +129,11 @@ namespace RennoRio.Engine.Gescom
                         }
                     }
                 }
-                // These columns are added without a Contains check, so a second non-silent run on
-                // the same PIEDS table throws a DuplicateNameException.
-                DataColumn column = this.PIEDS.Table.Columns.Add("CLIF3BASETVA", typeof(double));
-                DataColumn column2 = this.PIEDS.Table.Columns.Add("CLIF3BASEPORT", typeof(double));
-                DataColumn column3 = this.PIEDS.Table.Columns.Add("CLIF3MONTPORT", typeof(double));
+                // Existing columns are reused, so a second non-silent run on the same PIEDS table
+                // keeps them.
+                DataColumn column = this.PIEDS.Table.Columns.Contains("CLIF3BASETVA") ? this.PIEDS.Table.Columns["CLIF3BASETVA"] : this.PIEDS.Table.Columns.Add("CLIF3BASETVA", typeof(double));
+                DataColumn column2 = this.PIEDS.Table.Columns.Contains("CLIF3BASEPORT") ? this.PIEDS.Table.Columns["CLIF3BASEPORT"] : this.PIEDS.Table.Columns.Add("CLIF3BASEPORT", typeof(double));
+                DataColumn column3 = this.PIEDS.Table.Columns.Contains("CLIF3MONTPORT") ? this.PIEDS.Table.Columns["CLIF3MONTPORT"] : this.PIEDS.Table.Columns.Add("CLIF3MONTPORT", typeof(double));
                 if (Globals.IsFreedelityAvailable && this.SEQUENC.Table.Columns.Contains("TOPFREEDELITY") && !this.LIGNES.Columns.Contains("QTEFREQUENCE"))
                 {
                     DataColumn column4 = this.LIGNES.Columns.Add("QTEFREQUENCE", typeof(long));
@@ -206,9 +206,9 @@ namespace RennoRio.Engine.Gescom
                     }
                 }
             }
-            // SEQUENC is read by name before Columns.Contains runs. If the CALLFUNCDEFINITIONPIED
-            // column is absent, the first read throws, so the existence check never helps.
-            if ((this.SEQUENC["CALLFUNCDEFINITIONPIED"].ToString() != "") && (this.SEQUENC.Table.Columns.Contains("CALLFUNCDEFINITIONPIED") && (this.SEQUENC["CALLFUNCDEFINITIONPIED"] != DBNull.Value)) && ((this.SEQUENC["CALLFUNCDEFINITIONPIED"].ToString() != "") && (this.SEQUENC["BINARYFUNCDEFINITIONPIED"] != DBNull.Value)))
+            // Columns.Contains runs before SEQUENC is read by name, so a table without the
+            // CALLFUNCDEFINITIONPIED column skips the footer script.
+            if (this.SEQUENC.Table.Columns.Contains("CALLFUNCDEFINITIONPIED") && (this.SEQUENC["CALLFUNCDEFINITIONPIED"].ToString() != "") && (this.SEQUENC["CALLFUNCDEFINITIONPIED"] != DBNull.Value) && ((this.SEQUENC["CALLFUNCDEFINITIONPIED"].ToString() != "") && (this.SEQUENC["BINARYFUNCDEFINITIONPIED"] != DBNull.Value)))
             {
                 string str5 = _Divers.Iif_langue(Globals.Langue, "Script pour définition des pieds impossible" + '\n' + '\n', "Unable to load footer creation script" + '\n' + '\n', "تعذر تحميل النص لمناطق القدمين" + '\n' + '\n') + '\n';
                 byte[] buffer3 = (byte[]) this.SEQUENC["BINARYFUNCDEFINITIONPIED"];

@@ -504,8 +504,17 @@ namespace RennoRio.Engine.Gescom
         public void ChangeQLiens(DataRow dr_ligne_parent, bool change_prix, double q_new, double q_previous)
         {
             // The parent is first set back to the old quantity so that multiplying by the ratio
-            // gives the new one. Example: new 6, previous 4 gives ratio 1.5 and 4 × 1.5 = 6. A
-            // previous quantity of 0 gives an infinite or NaN ratio.
+            // gives the new one. Example: new 6, previous 4 gives ratio 1.5 and 4 × 1.5 = 6. With
+            // a previous quantity of 0 no ratio exists, so only the parent takes the new quantity.
+            if (q_previous == 0)
+            {
+                dr_ligne_parent[AmountColumn] = q_new;
+                if (change_prix)
+                {
+                    ApplyPricingInfos(dr_ligne_parent);
+                }
+                return;
+            }
             dr_ligne_parent[AmountColumn] = q_previous;
             UpdateQuantities(dr_ligne_parent, change_prix, q_new/q_previous, true);
         }
@@ -535,9 +544,9 @@ namespace RennoRio.Engine.Gescom
             }
 
             // Child lines are found by DL_ID prefix: the range from the parent id up to the id
-            // followed by 'z' catches ids that start with it. The parent's own id falls in the
-            // range, so it is scaled again here.
-            foreach (DataRow dr_ligne in dr_ligne_parent.Table.Select(String.Format("DL_ID >= N'{0}' AND DL_ID < N'{0}z'", Api.UnquoteSql(dr_ligne_parent["DL_ID"].ToString()))))
+            // followed by 'z' catches ids that start with it. The parent's own id is excluded
+            // from the range.
+            foreach (DataRow dr_ligne in dr_ligne_parent.Table.Select(String.Format("DL_ID > '{0}' AND DL_ID < '{0}z'", Api.UnquoteSql(dr_ligne_parent["DL_ID"].ToString()))))
             {
                 dr_ligne[AmountColumn] = Math.Round(Convert.ToDouble(dr_ligne[AmountColumn]) * ratio, nDecQ);
 

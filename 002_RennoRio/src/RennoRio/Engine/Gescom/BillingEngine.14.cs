@@ -59,7 +59,7 @@ namespace RennoRio.Engine.Gescom
                                         // Only the first matching row is used when several exist
                                         // for the same customer.
                                         Discount = Convert.ToDouble(sqlDs.Tables[0].Rows[0]["REMISE"]);
-                                        if (!SearchOnly) Api.SmartReplace(PIEDS, "BON_CADRE", sqlDs.Tables[0].Rows[0]["BON_CADRE"].ToString().TrimEnd());
+                                        if (!SearchOnly) Api.SmartReplace(PIEDS, "BON_CADRE", sqlDs.Tables[0].Rows[0]["REF_BC"].ToString().TrimEnd());
                                         DisplayDialog = true;
                                     }
                                 }
@@ -377,6 +377,7 @@ namespace RennoRio.Engine.Gescom
                     {
                         using (SqlCommand cmd = new SqlCommand(sb.ToString()))
                         {
+                            if (transacToUse != null) cmd.Transaction = transacToUse;
                             if (connectionToUse == null)
                             {
                                 Api.SqlExec(Globals.RepDataValue, cmd);

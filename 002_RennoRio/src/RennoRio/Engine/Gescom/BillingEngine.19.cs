@@ -410,7 +410,10 @@ namespace RennoRio.Engine.Gescom
 				else
 				{
 					dInitialP = 1;
-					double.TryParse(Globals.ParamsMap[StringTable.StringPool.GetString(210050) + typeVa.ToString()], out dInitialP);
+					if (!double.TryParse(Globals.ParamsMap[StringTable.StringPool.GetString(210050) + typeVa.ToString()], out dInitialP))
+					{
+						dInitialP = 1;
+					}
 					Api.SmartReplace(dr_BillingLine, AmountColumn, (object)(dInitialP * (Convert.ToBoolean(SEQUENC[StringTable.StringPool.GetString(26513)]) ? -1 : 1)));
 				}
 			}
@@ -1090,10 +1093,10 @@ namespace RennoRio.Engine.Gescom
 															b = false;
 														}
 
-														// dolderP can be zero; the rounded non-zero check
-														// below keeps UpdateQuantities from using the
-														// resulting ratio.
-														dPrevCoef = dP / dolderP;
+														// dolderP can be zero; the ratio then stays 1, and
+														// the rounded non-zero check below keeps
+														// UpdateQuantities from being called.
+														dPrevCoef = Math.Round(dolderP, rndQ) != 0 ? dP / dolderP : 1;
 
 														if (dr_BillingLine.Table.Columns.Contains(StringTable.StringPool.GetString(151489))
 														    && dr_BillingLine.Table.Columns.Contains(StringTable.StringPool.GetString(151504))

@@ -74,7 +74,7 @@ namespace RennoRio.Engine.Gescom
                 if ((typeVa == Billing.TypeVAEnum.Purchase) && (Header != null))
                 {
                     // The same flow runs for suppliers, but it writes to FOU_ADR in the footer and
-                    // takes its label from FOU_ADR_VE_LIB.
+                    // takes its label from ADR_VE_LIB.
                     if (Header["ADR_NOM"].ToString() != Header["ADR_VE"].ToString())
                     {
                         if (Globals.ParamsMap[ Constants.cGERE_ADR_VE] == Constants.cOui ?
@@ -96,7 +96,7 @@ namespace RennoRio.Engine.Gescom
                                     foreach (MovableTextBox movableTextBox in list)
                                     {
                                         movableTextBox.TextWhenEnter = ds.Tables[0].Rows[0]["ADR_NOM"].ToString();
-                                        movableTextBox.labelTargetSig.Text = ds.Tables[0].Rows[0]["FOU_ADR_VE_LIB"].ToString();
+                                        movableTextBox.labelTargetSig.Text = ds.Tables[0].Rows[0]["ADR_VE_LIB"].ToString();
                                     }
                                 }
                             }

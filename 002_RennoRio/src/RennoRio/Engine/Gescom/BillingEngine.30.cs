@@ -43,7 +43,7 @@ namespace RennoRio.Engine.Gescom
 
 
                 // A line whose lookup returns no data set is skipped and keeps its current values.
-                if (ds == null) continue;
+                if (ds == null || ds.Tables[0].Rows.Count == 0) continue;
                 // Trailing spaces are trimmed from the char columns before the detail row is
                 // copied onto the line.
                 Api.TrimEndDataTable(ds.Tables[0]);

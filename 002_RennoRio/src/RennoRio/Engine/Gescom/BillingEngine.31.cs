@@ -480,7 +480,7 @@ namespace RennoRio.Engine.Gescom
 
 			// This value is derived from the stored converted value when both columns exist. The
 			// two lines below may then zero one of them for piece types other than 3.
-			if (PIED.Table.Columns.Contains(Resources2.StringTable.GetString(135884)) && PIED.Table.Columns.Contains(Resources2.StringTable.GetString(135854)))
+			if (PIED.Table.Columns.Contains(Resources2.StringTable.GetString(135884)) && PIED.Table.Columns.Contains(Resources2.StringTable.GetString(135854)) && Math.Round(CONV, 7) != 0)
 				Api.SmartReplace(PIED, Resources2.StringTable.GetString(135854), Math.Round(Convert.ToDouble(PIED[Resources2.StringTable.GetString(135884)]) / CONV, Globals.DEC_DEV_B), Globals.DEC_DEV_B);
 
 			if (billing.FieldListPieds.ContainsKey(Resources2.StringTable.GetString(220513)) &&

@@ -320,9 +320,9 @@ namespace RennoRio.Engine.Gescom
 
 			public PricingInfosA(bool readOnly)
 			{
-				// Any call to this overload makes the instance read-only, whatever value is
-				// passed, so every public setter below will throw.
-				this.readOnly = true;
+				// The value passed decides whether the instance is read-only, in which case
+				// every public setter below will throw.
+				this.readOnly = readOnly;
 			}
 
 			/// <summary>
@@ -441,9 +441,9 @@ namespace RennoRio.Engine.Gescom
 
 			public PricingInfosV(bool readOnly)
 			{
-				// Any call to this overload makes the instance read-only, whatever value is
-				// passed, so every public setter below will throw.
-				this.readOnly = true;
+				// The value passed decides whether the instance is read-only, in which case
+				// every public setter below will throw.
+				this.readOnly = readOnly;
 			}
 
 			/// <summary>

@@ -161,7 +161,7 @@ namespace RennoRio.Engine.Gescom
       // Already a multiple: returned as is. Otherwise the per-type parameter picks truncation
       // toward zero or rounding up in magnitude, e.g. qteNew -7, unite 3 gives -6 when truncating
       // and -9 otherwise.
-      if (Math.Abs(qteNew) % unite != 0.0) {
+      if (Math.Round(Math.Abs(qteNew) / unite, 5) % 1 != 0.0) {
         // The parameter key is built from the fixed prefix plus the current typeVa, so sale and
         // purchase documents can round differently.
         var _variable = Globals.ParamsMap[string.Concat(Resources2.StringTable.GetString(213832), this.typeVa)];

@@ -138,6 +138,7 @@ namespace RennoRio.Engine.Gescom
 
 			// Serial splitting is skipped for web use and when the caller ignores stock
 			// reservation. The line then keeps its own quantity.
+			bool serialLine = false;
 			if ( !StockReservatIgnore && !MercatorApi.Api.IsWeb )
 			{
 				if ( this.SerialsRequired )
@@ -150,6 +151,7 @@ namespace RennoRio.Engine.Gescom
 						// -1.
 						double Q = Math.Round(System.Convert.ToDouble(Ligne_Inventaire[Resources2.StringTable.GetString(539)]), Dcm) > 0 ? 1 : -1;
 						MercatorApi.Api.SmartReplace(Ligne_Inventaire, Resources2.StringTable.GetString(539), Q, Dcm);
+						serialLine = true;
 
 						List<Tools.SerialDescriptor> SerialData = null;
 
@@ -289,7 +291,9 @@ namespace RennoRio.Engine.Gescom
                             }
 
 			// Qte == double.MinValue means "use the amount column filled above". Any other value,
-			// 0 included, is written as the quantity.
+			// 0 included, is written as the quantity. A serial line keeps its one unit unless the
+			// value given is plus or minus one.
+			if (!serialLine || Qte == 1 || Qte == -1)
 			MercatorApi.Api.SmartReplace(Ligne_Inventaire, Resources2.StringTable.GetString(539),
               Qte == double.MinValue ? Convert.ToDouble(Ligne_Inventaire[Resources2.StringTable.GetString(214581)]) : Qte, Dcm);
 

@@ -156,8 +156,8 @@ namespace RennoRio.Engine.Gescom
                             int rowIndex;
                             if (lastRow == null)
                             {
-                                // The first item reuses the line being edited. Each later item
-                                // gets a new line appended after the previous successful one.
+                                // Until an item is accepted, the line being edited is reused. Each
+                                // later item gets a new line appended after the previous successful one.
                                 rowIndex = enterArgs.RowIndex;
                             }
                             else
@@ -168,7 +168,8 @@ namespace RennoRio.Engine.Gescom
                             if (parentEngine != null)
                                 if (!parentEngine.InsertItem (entry.Key , linesTable.Rows[rowIndex] , entry.Value , ignoreDispoOk))
                                 {
-                                    linesTable.Rows.Remove (linesTable.Rows[rowIndex]);
+                                    if (lastRow != null)
+                                        linesTable.Rows.Remove (linesTable.Rows[rowIndex]);
                                     continue;
                                 }
 
@@ -176,7 +177,8 @@ namespace RennoRio.Engine.Gescom
                             {
                                 if (!insertItemHandler.Invoke(entry.Key , linesTable.Rows[rowIndex] , entry.Value , ignoreDispoOk))
                                 {
-                                    linesTable.Rows.Remove (linesTable.Rows[rowIndex]);
+                                    if (lastRow != null)
+                                        linesTable.Rows.Remove (linesTable.Rows[rowIndex]);
                                     continue;
                                 }
                             }

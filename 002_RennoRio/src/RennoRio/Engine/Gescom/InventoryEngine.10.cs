@@ -421,6 +421,9 @@ namespace RennoRio.Engine.Gescom
                 }
                 return false;
             }
+            if (LotSubEngine != null)
+                LotSubEngine.ReleaseDocLock();
+
             // SEQUENC must be merged before InitializeEngine below, which reassigns the keys from
             // it.
             MercatorApi.Api.DataRowMerge(SEQUENC, ds.Tables[0].Rows[0]);

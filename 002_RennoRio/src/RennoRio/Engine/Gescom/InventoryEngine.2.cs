@@ -464,7 +464,7 @@ namespace RennoRio.Engine.Gescom
 			{
 				// Both values are sent as fixed-length Char, which matches the character columns
 				// they are compared with and assigned to.
-				sqlCommand.Parameters.AddWithValue("@DE_REFDEV", DrModif["DE_NO"]).SqlDbType = SqlDbType.Char;
+				sqlCommand.Parameters.AddWithValue("@DE_NO", DrModif["DE_NO"]).SqlDbType = SqlDbType.Char;
 				sqlCommand.Parameters.AddWithValue("@DE_NO_PARENT", DrModif["DE_NO_PARENT"]).SqlDbType = SqlDbType.Char;
 				bool flag = Api.SqlExec(Globals.RepDataValue, sqlCommand);
 			}

@@ -48,19 +48,20 @@ namespace RennoRio.Engine.Gescom
             {
                 using (SqlCommand cmd =
                     new SqlCommand(
-                        string.Format("DELETE FROM Systeme.dbo.Locks_d WHERE dbname = @db AND server_id = @server AND table_name='Pieds_d' AND ident = '{0}';",
-                            MercatorApi.Api.UnquoteSql(Globals.DatabaseNameValue + StringTable.StringPool.GetString(26478)))))
+                        "DELETE FROM Systeme.dbo.Locks_d WHERE dbname = @db AND server_id = @server AND table_name='Pieds_d' AND ident = @ident;"))
                 {
                     // The delete joins the caller's transaction when one is given, so releasing
                     // the lock commits or rolls back with the caller's work.
                     if (transacToUse != null)
                         cmd.Transaction = transacToUse;
 
-                    // The lock is keyed by the document id prefixed with "L", stored as a char
-                    // parameter.
-                    cmd.Parameters.AddWithValue("@server", "L" + HeaderBindingList[0]["id_doc"].ToString()).SqlDbType = SqlDbType.Char;
+                    // The lock is keyed by the document id prefixed with "L"; it and the database
+                    // name are passed as char parameters.
+                    cmd.Parameters.AddWithValue("@ident", "L" + HeaderBindingList[0]["id_doc"].ToString()).SqlDbType = SqlDbType.Char;
+                    cmd.Parameters.AddWithValue("@server", Globals.SpIdValue);
 
-                    SqlParameter pdb = cmd.Parameters.AddWithValue("@db", Globals.SpIdValue);
+                    SqlParameter pdb = cmd.Parameters.AddWithValue("@db", Globals.DatabaseNameValue + StringTable.StringPool.GetString(26478));
+                    pdb.SqlDbType = SqlDbType.Char;
                     if (connectionToUse == null)
                         MercatorApi.Api.SqlExec(Globals.RepDataValue, cmd);
                     else
@@ -471,10 +472,10 @@ namespace RennoRio.Engine.Gescom
 
             if (CUSTOMCLASS2 != "")
             {
-                // A class name ending in ".VB" has those four characters removed before it is
+                // A class name ending in ".VB" has those three characters removed before it is
                 // instantiated.
                 if (CUSTOMCLASS2.ToUpper().EndsWith(".VB"))
-                    CUSTOMCLASS2 = CUSTOMCLASS2.Substring(0, CUSTOMCLASS2.Length - 4);
+                    CUSTOMCLASS2 = CUSTOMCLASS2.Substring(0, CUSTOMCLASS2.Length - 3);
 
                 customizer = _Divers.InstanciateObjectWithReflection(CUSTOMCLASS2, "MercatorGescom.MyForms", "InventoryEngine(" + CUSTOMCLASS2);
                 if (customizer != null && customizer is ICustomizers.IInventoryEngineCreated)

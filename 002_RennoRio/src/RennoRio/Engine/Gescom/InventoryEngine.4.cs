@@ -259,7 +259,7 @@ and
                 // day is roughly 2 hours). An existing lock row for this document is refreshed
                 // with the new expiry and user; otherwise a row is inserted.
                 string fUpdateDocLocked = string.Format(@"
-						if exists(select top 1 * from sys.objects where type = 't' and name = 'docpass_lock') and exists(select top 1 * from docpass_lock where idDoc=@docident)
+						if exists(select top 1 * from sys.objects where type = 'U' and name = 'docpass_lock') and exists(select top 1 * from docpass_lock where idDoc=@docident)
 							update [docpass_lock] set expiration=getdate()+0.083333, empkey=@user where idDoc=@docident
 						else
 							insert into [docpass_lock] (foldId, expiration, empkey, idDoc) values (90,getdate()+0.083333,@user,@docident)

@@ -37,7 +37,7 @@ namespace RennoRio.Engine.Gescom
 
                 // Movements are counted from the last closing date up to the document date; the
                 // same filter is reused in each part of the query below.
-                string s = "d.DATEDU BETWEEN PRE_INV_CL_D_V3.DATECLOTURE AND @currentDate";
+                string s = "d.DATEDU BETWEEN PRE_INV_CL_D_V3.DATECLOTURE AND @pMercatorCurrClosingDate";
                 // With a warehouse code, the filter narrows to that warehouse and adds its
                 // parameter, which is only added on this path so the query never references an
                 // unbound name.

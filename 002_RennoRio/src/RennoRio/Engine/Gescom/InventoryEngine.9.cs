@@ -397,9 +397,9 @@ namespace RennoRio.Engine.Gescom
                     {
                         foreach (DataRow headerRow in HeaderBindingList)
                         {
-                            // Each pass appends the same statement built from the first header
-                            // row, so n header rows repeat it n times.
-                            queryUpdateDocIBU.AppendFormat(Resources2.StringTable.GetString(295418), Globals.DatabaseNameValue + Resources2.StringTable.GetString(26478), MercatorApi.Api.UnquoteSql("EUR" + HeaderBindingList[0][Resources2.StringTable.GetString(281121)].ToString()));
+                            // Each pass appends one statement built from the current header
+                            // row, so n header rows give n statements.
+                            queryUpdateDocIBU.AppendFormat(Resources2.StringTable.GetString(295418), Globals.DatabaseNameValue + Resources2.StringTable.GetString(26478), MercatorApi.Api.UnquoteSql("EUR" + headerRow[Resources2.StringTable.GetString(281121)].ToString()));
                             queryUpdateDocIBU.AppendLine();
                         }
                     }
@@ -411,7 +411,7 @@ namespace RennoRio.Engine.Gescom
                     {
                         foreach (DataRow headerRow in HeaderBindingList)
                         {
-                            queryUpdateDocIBU.AppendFormat(Resources2.StringTable.GetString(248868), MercatorApi.Api.UnquoteSql("EUR" + HeaderBindingList[0][Resources2.StringTable.GetString(281121)].ToString()));
+                            queryUpdateDocIBU.AppendFormat(Resources2.StringTable.GetString(248868), MercatorApi.Api.UnquoteSql("EUR" + headerRow[Resources2.StringTable.GetString(281121)].ToString()));
                         }
                     }
                 }

@@ -121,9 +121,9 @@ internal bool RecalculateAmounts ( System.Data.DataRow headerRow , System.Data.D
 					matchingRow [ StringTable.StringPool.GetString ( 539 ) ] = matchingRows . Length ;
 				}
 				
-				// This is assigned, not accumulated, so only the last serial's group survives
-				// here. For a group of 3 it gives 3 * 2 = 6, and a group of 1 gives 0.
-				duplicateCount = matchingRows . Length * ( matchingRows . Length - 1 ) ;
+				// This is accumulated over every serial's group. For a group of 3 it adds
+				// 3 * 2 = 6, and a group of 1 adds 0.
+				duplicateCount += matchingRows . Length * ( matchingRows . Length - 1 ) ;
 			}
 		}
 	}
@@ -156,7 +156,7 @@ internal bool RecalculateAmounts ( System.Data.DataRow headerRow , System.Data.D
 	}
 	
 	// Grand total
-	MercatorApi.Api.SmartReplace (PIEDS_D, StringTable.StringPool.GetString ( 265612 ), total, qtyDecimals);
+	MercatorApi.Api.SmartReplace (headerRow, StringTable.StringPool.GetString ( 265612 ), total, qtyDecimals);
 	
 	
 	// Lots / n°s de série

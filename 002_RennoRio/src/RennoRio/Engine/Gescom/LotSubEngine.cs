@@ -114,9 +114,9 @@ namespace RennoRio.Engine.Gescom
             }
             else if (rowSig.Table.Columns.Contains("lot"))
             {
-                // The line's quantity column is passed as the "id" parameter of this lookup.
+                // The line's identifier is passed as the "id" parameter of this lookup.
                 ds = Api.Zselect(Globals.RepDataValue, @"sl_z_liens_he_lignes_art",
-                    new MercatorSqlParam("id", row["qte"]),
+                    new MercatorSqlParam("id", row[StringTable.StringPool.GetString(27911)]),
                     new MercatorSqlParam("lot", rowSig["lot"], SqlDbType.Char)
                 );
 
@@ -669,6 +669,7 @@ namespace RennoRio.Engine.Gescom
                         if (dlg.DialogResult == DialogResult.No)
                         {
                             LIGNES.Rows.Remove(dl);
+                            continue;
                         }
                         else if (dlg.DialogResult != DialogResult.OK || ds.Tables[0].Rows.Count == 0)
                         {

@@ -237,19 +237,19 @@ namespace RennoRio.Engine.Gescom {
                 // QuantityCount 3 writes to the ordered-quantity column, customer for sales and
                 // supplier for returns; every other case writes to q_tmp.
                 if (TypeVADI==typectx.V && QuantityCount==3)
-                    sb.AppendFormat("insert into DOCTMP (id_art,id_depot,id_mplace,q_comm_cli_tmp,id_sql,ident_doc) values ('{0}','{1}','{2}',{3},@sql_id,@ident) \r\n",
+                    sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "insert into DOCTMP (id_art,id_depot,id_mplace,q_comm_cli_tmp,id_sql,ident_doc) values ('{0}','{1}','{2}',{3},@sql_id,@ident) \r\n",
                         MercatorApi.Api.UnquoteSql(Component.Key.Substring(0,10)),
                         MercatorApi.Api.UnquoteSql(Component.Key.Substring(10,10)),
                         MercatorApi.Api.UnquoteSql(Component.Key.Substring(20,10)),
                             Component.Value);
                 else if (TypeVADI==typectx.A && QuantityCount == 3)
-                    sb.AppendFormat("insert into DOCTMP (id_art,id_depot,id_mplace,q_comm_fou_tmp,id_sql,ident_doc) values ('{0}','{1}','{2}',{3},@sql_id,@ident) \r\n",
+                    sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "insert into DOCTMP (id_art,id_depot,id_mplace,q_comm_fou_tmp,id_sql,ident_doc) values ('{0}','{1}','{2}',{3},@sql_id,@ident) \r\n",
                         MercatorApi.Api.UnquoteSql(Component.Key.Substring(0,10)),
                         MercatorApi.Api.UnquoteSql(Component.Key.Substring(10,10)),
                         MercatorApi.Api.UnquoteSql(Component.Key.Substring(20,10)),
                             Component.Value);
                 else
-                    sb.AppendFormat("insert into DOCTMP (id_art,id_depot,id_mplace,q_tmp,id_sql,ident_doc) values ('{0}','{1}','{2}',{3},@sql_id,@ident) \r\n",
+                    sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "insert into DOCTMP (id_art,id_depot,id_mplace,q_tmp,id_sql,ident_doc) values ('{0}','{1}','{2}',{3},@sql_id,@ident) \r\n",
                         MercatorApi.Api.UnquoteSql(Component.Key.Substring(0,10)),
                         MercatorApi.Api.UnquoteSql(Component.Key.Substring(10,10)),
                         MercatorApi.Api.UnquoteSql(Component.Key.Substring(20,10)),

@@ -22,6 +22,8 @@ namespace RennoRio.Engine.Gescom
             {
                 GoCMD.CommandText = string.Format("DELETE {0}LOT WHERE CODE_DEVIS=@CODE_DEVIS AND POSTE_DEVIS=@POSTE_DEVIS", Globals.DatabaseNameValue + StringPool.GetString(26478)) + " AND POSTE_DEVIS IN ('', '0') AND PIED_D='' AND [CLEF]=@CLEF";
                 GoCMD.Parameters.AddWithValue("@CODE_DEVIS", DocLockIdent).SqlDbType = SqlDbType.Char;
+                GoCMD.Parameters.AddWithValue("@POSTE_DEVIS", PIEDS_D["POSTE_DEVIS"]);
+                GoCMD.Parameters.AddWithValue("@CLEF", SEQUENC["CLEF"]).SqlDbType = SqlDbType.Char;
                 SqlParameter oPar = GoCMD.Parameters.AddWithValue(StringPool.GetString(26502), Globals.SpIdValue);
                 if (!Api.SqlExec(GoCMD))
                 {
@@ -41,7 +43,7 @@ namespace RennoRio.Engine.Gescom
                 {
                     foreach (DataRow dr in BoundRows)
                     {
-                        GoCMD.CommandText += string.Format(@"EXEC {0}{2} {1}", dr["CODE_DEVIS"], dr["POSTE_DEVIS"], dr[StringPool.GetString(9782)]);
+                        GoCMD.CommandText += Environment.NewLine + string.Format(@"EXEC {0}{2} {1};", dr["CODE_DEVIS"], dr["POSTE_DEVIS"], dr[StringPool.GetString(9782)]);
                     }
                 }
                 if (GoCMD.CommandText != "")
@@ -63,7 +65,7 @@ namespace RennoRio.Engine.Gescom
                 }
                 else
                 {
-                    String strSQL = string.Format("SELECT isnull(MAX(LOT_D),0)+1 FROM {0}LOT WHERE [CLEF]=@CLEF AND CODE={1}{2}", 
+                    String strSQL = string.Format("SELECT isnull(MAX(LOT_D),0)+1 AS LOT_D FROM {0}LOT WHERE [CLEF]=@CLEF AND CODE={1}{2}", 
                     Globals.DatabaseNameValue + StringPool.GetString(26478), Globals.FiscalYearOffset, Globals.ParamsMap[@"GESTION_LOTS_TERTIAIRE"] == @"2" ? StringPool.GetString(4747) : StringPool.GetString(81429));
                     SqlCommand GoCMD = new SqlCommand(strSQL, PM_CONNEXION.Connection, PpoTRANSACTION);
                     try

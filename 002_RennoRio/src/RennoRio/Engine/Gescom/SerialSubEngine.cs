@@ -439,9 +439,9 @@ namespace RennoRio.Engine.Gescom
                             new MercatorSqlParam("art", numSerie, SqlDbType.Char));
                         if (dsm == null) return null;
 
-                        // This reads the first row of the result without checking it. It expects
-                        // the query to return a row for the article and serial entered.
-                        bool existentSerial2 = Convert.ToBoolean(dsm.Tables[0].Rows[0]["ComSer_Exist"]);
+                        // This reads the first row of the result. When the query returns no row
+                        // for the article and serial entered, the serial counts as unknown.
+                        bool existentSerial2 = dsm.Tables[0].Rows.Count > 0 && Convert.ToBoolean(dsm.Tables[0].Rows[0]["ComSer_Exist"]);
 
                         if (!existentSerial2 && supprSerial == 1)
                         {
@@ -766,10 +766,10 @@ namespace RennoRio.Engine.Gescom
                 // An empty selection from the browse form returns null without running the lookup.
                 if (selection.TrimEnd() != "")
                 {
-                    // The row is looked up by article, depot and the numSerie argument. The
-                    // selection from the browse form and the user id are sent as parameters too,
+                    // The row is looked up by article, depot and the selection from the browse
+                    // form. The numSerie argument and the user id are sent as parameters too,
                     // but the query text does not use them.
-                    commandD = "Select NUM_EXISTENCE_SERIE,* From EXIST_SERIE_AR WHERE CodeArt=@art and Dep=@dep AND NUM_EXISTENCE_SERIE=@ser";
+                    commandD = "Select NUM_EXISTENCE_SERIE,* From EXIST_SERIE_AR WHERE CodeArt=@art and Dep=@dep AND NUM_EXISTENCE_SERIE=@sel";
 
                     DataSet dse = Api.Zselect(Globals.RepDataValue, commandD, new MercatorSqlParam("art", codeArticle, SqlDbType.Char),
                         new MercatorSqlParam("dep", codeDepot, SqlDbType.Char),

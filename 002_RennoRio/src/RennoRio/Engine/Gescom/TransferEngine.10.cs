@@ -177,7 +177,7 @@ namespace RennoRio.Engine.Gescom
 			double total=0;
 			string article=line["SDK_I"].ToString();
 			bool found=false;
-			foreach (DataRow NEW_LIGNE in LIGNES_D.Rows) {
+			foreach (DataRow NEW_LIGNE in LIGNES_D2.Rows) {
 				// Only lines after the given one count; the line itself is skipped.
 				if (NEW_LIGNE == line) {
 					found=true;

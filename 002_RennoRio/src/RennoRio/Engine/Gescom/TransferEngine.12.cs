@@ -280,9 +280,8 @@ namespace RennoRio.Engine.Gescom {
 					Api.SmartReplace(r, "NP_BASEDEV", (object)CurrencyConversion);
 			}
 
-			// The total is always written to PIEDS_D, not drPieds, and it is rounded with the
-			// quantity decimals, not the currency decimals.
-			Api.SmartReplace(PIEDS_D, Globals.MONTANTBASEHTAVANTREMISE, nu_BaseHTAvecComposant, _N_Dec_Q);
+			// The total is written to drPieds, and it is rounded with the base currency decimals.
+			Api.SmartReplace(drPieds, Globals.MONTANTBASEHTAVANTREMISE, nu_BaseHTAvecComposant, _N_Dec_Dev_B);
 
 			// Lot and serial flags are updated only when the main header is being recalculated;
 			// for any other header they are left as they are.

@@ -369,7 +369,7 @@ namespace RennoRio.Engine.Gescom
             // The new line takes its date and depots from the footer, plus a fresh identifier.
             drLigne["DOCE_DDOC"] = PIEDS_D["DOCE_DDOC"];
             drLigne["DOCE_CDEPOT_1"] = PIEDS_D["DOCE_CDEPOT_1"];
-            drLigne["DOCE_CDEP"] = PIEDS_D["DOCE_CDEP"];
+            drLigne["DOCE_CDEPOT_2"] = PIEDS_D["DOCE_CDEPOT_2"];
             drLigne["DOCU_IDENT"] = Api.Ident();
             
             int rowIndex = -1;

@@ -87,6 +87,8 @@ namespace RennoRio.Engine.Gescom
                     {
                         using (SqlCommand cmd = new SqlCommand(sb.ToString()))
                         {
+                            if (transacToUse != null)
+                                cmd.Transaction = transacToUse;
                             if (connectionToUse == null)
                                 MercatorApi.Api.SqlExec(Globals.RepDataValue, cmd);
                             else

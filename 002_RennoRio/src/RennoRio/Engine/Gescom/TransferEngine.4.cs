@@ -108,6 +108,10 @@ namespace RennoRio.Engine.Gescom
 					{
 						using (SqlCommand sqlCommand3 = new SqlCommand(stringBuilder.ToString()))
 						{
+							if (transacToUse != null)
+							{
+								sqlCommand3.Transaction = transacToUse;
+							}
 							if (connectionToUse == null)
 							{
 								Api.SqlExec(Globals.RepDataValue, sqlCommand3);

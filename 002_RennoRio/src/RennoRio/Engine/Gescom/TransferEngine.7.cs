@@ -443,7 +443,7 @@ namespace RennoRio.Engine.Gescom
                             }
                             else if (hasNumericSerials == false)
                             {
-                                StrQuery.AppendFormat(" SELECT {0} AS 'QTE'", oRow2[Fields.QTE_S]);
+                                StrQuery.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " SELECT {0} AS 'QTE'", oRow2[Fields.QTE_S]);
                             }
                             else
                             {
@@ -457,7 +457,7 @@ namespace RennoRio.Engine.Gescom
                                 StrQuery.AppendLine(" FROM TNSERIE");
                                 StrQuery.AppendLine(" WHERE TNSERIE.CODE = TARTICLE.CODE");
                                 StrQuery.AppendLine(" AND TNSERIE.QTE_DIS >=");
-                                StrQuery.AppendFormat(" {0}", oRow2[Fields.QTE_S]);
+                                StrQuery.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " {0}", oRow2[Fields.QTE_S]);
                             }
                             StrQuery.AppendLine("  FROM TARTICLE");
                             // Each block ends with UNION ALL; the always-false SELECT added after

@@ -676,7 +676,7 @@ namespace RennoRio.Engine.Gescom
                 // Only these tables are scanned, and any that are missing from the data set are
                 // skipped. A change to a table not in this list does not mark the document as
                 // modified unless IsDirty is set.
-                foreach (string str in "LIGNES,LIGNES_RG,FRAISLIN,TAXELIN,REGLEMENTS".Split(new char[] { ',' }))
+                foreach (string str in "LIGNES,LIGNES_D,PIEDS_D,LIGNES_RG,FRAISLIN,TAXELIN,REGLEMENTS".Split(new char[] { ',' }))
                 {
                     if (this.DocumentData.Tables.Contains(str))
                     {

@@ -39,7 +39,7 @@ namespace RennoRio.Forms.Accounting
 			ds = Api.Zselect(Globals.RepDataValue, a,
 				new MercatorSqlParam("NIVEAUC", aa.Substring(1, 3).Trim(), SqlDbType.TinyInt),
 				new MercatorSqlParam("NUMCOMPTEENTITE", aa.Substring(4, 5).TrimEnd(), SqlDbType.Char),
-				new MercatorSqlParam("LIBELLECOMPTE", aa.Substring(9, 10).Trim(), SqlDbType.Decimal));
+				new MercatorSqlParam("LIBELLECOMPTE", aa.Substring(9, 10).Trim(), SqlDbType.Char));
 			if (ds == null) return;
 
 			if (ds.Tables[0].Rows.Count == 0)

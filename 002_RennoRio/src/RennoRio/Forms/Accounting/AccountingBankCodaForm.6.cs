@@ -258,6 +258,13 @@ namespace RennoRio.Forms.Accounting
 
             int bookingCount = 0;
             var bankLines = bankDataSet.Tables[StringTable.StringPool.GetString(1036783)].Select(StringTable.StringPool.GetString(1045066));
+            if (bankLines.Length == 0)
+            {
+                WaitStatic.WaitClear();
+                Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1047045), StringTable.StringPool.GetString(1047110), StringTable.StringPool.GetString(1047185)));
+                buttonXPro.Enabled = true;
+                return;
+            }
             // The last date in the sorted selection is used as the booking date for statement
             // types that are not split by date.
             var lastDate = Convert.ToDateTime(bankLines[bankLines.Length - 1][StringTable.StringPool.GetString(1037262)]);

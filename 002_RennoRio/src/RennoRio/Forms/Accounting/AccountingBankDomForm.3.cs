@@ -495,7 +495,7 @@ namespace RennoRio.Forms.Accounting
                                 // expiration reset or recalculated.
                                 if (Convert.ToInt32(order["parent_id"]) == 2 && !Convert.ToBoolean(order["recurrentPayment"]))
                                 {
-                                    command.Parameters.Add(new SqlParameter("params12", order["ID_Pers_1"])).SqlDbType = SqlDbType.Char;
+                                    command.Parameters.Add(new SqlParameter("@ID", order["ID_Pers_1"])).SqlDbType = SqlDbType.Char;
                                     if (updateExpiration)
                                     {
                                         var dueDate = Convert.ToDateTime(order["dueDate"]);
@@ -503,7 +503,7 @@ namespace RennoRio.Forms.Accounting
                                         // configured days; for example a due date of the 10th with
                                         // 30 days gives the 40th day counted from the start of
                                         // that month.
-                                        command.Parameters.Add(new SqlParameter("params0", dueDate.AddDays(daysForSignedOrders)));
+                                        command.Parameters.Add(new SqlParameter("@DateExpirMandat", dueDate.AddDays(daysForSignedOrders)));
                                     }
                                     if (!Api.SqlExec(command))
                                     {
@@ -634,14 +634,15 @@ namespace RennoRio.Forms.Accounting
                                                 invoiceNumber,
                                                 notFound
                                             });
-                                            // Invoice text is split on "/" and empty pieces are
+                                            // Invoice text is split into lines and empty pieces are
                                             // skipped; each piece is read as a five-character
                                             // code, a ten-character reference, and for foreign
                                             // currencies a ten-character heading starting at
                                             // position 15.
                                             string[] invoices = order["messageInvoice"].ToString().Split(new char[]
                                             {
-                                                '/'
+                                                '\r',
+                                                '\n'
                                             });
                                             foreach (string invoice in invoices)
                                             {

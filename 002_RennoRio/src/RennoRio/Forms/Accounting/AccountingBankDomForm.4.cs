@@ -256,11 +256,13 @@ namespace RennoRio.Forms.Accounting
                 set = Api.Zselect(Globals.RepDataValue, builder.ToString(), parameters);
                 if (set == null)
                 {
+                    WaitStatic.WaitClear();
                     return;
                 }
                 // An empty master table stops here and no form is opened.
                 if (set.Tables[0].Rows.Count == 0)
                 {
+                    WaitStatic.WaitClear();
                     Dialogs.Stop(Api.Iif_langue(Globals.Langue, 7));
                 }
                 else

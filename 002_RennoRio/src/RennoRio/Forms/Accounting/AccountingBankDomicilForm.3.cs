@@ -23,7 +23,7 @@ namespace RennoRio.Forms.Accounting
 			{
 				return false;
 			}
-			if (!promptForSave && !Dialogs.AnswerYesNo(Api.Iif_langue(Globals.Langue, 9)))
+			if (promptForSave && !Dialogs.AnswerYesNo(Api.Iif_langue(Globals.Langue, 9)))
 			{
 				return false;
 			}
@@ -242,7 +242,7 @@ namespace RennoRio.Forms.Accounting
 					return false;
 				}
 				string text = DomicilTable.Rows[i]["iban"].ToString().Trim();
-				if (text == "" || !ControlValidator.CheckIbanBic(text) || !text.Contains("NOTFOUND"))
+				if (text == "" || !ControlValidator.CheckIbanBic(text) || text.Contains("NOTFOUND"))
 				{
 					currencyManager.Position = i;
 					RefreshRecordState();
@@ -360,10 +360,10 @@ namespace RennoRio.Forms.Accounting
 			if (bankCodeBox.Text.Trim() == "")
 			{
 				// With an empty box, the highest purely numeric reference is proposed, padded to 8
-				// digits: 1234 becomes "00001234". If the query returns no dataset, "13" is used
-				// instead.
+				// digits: 1234 becomes "00001234". If the query returns no dataset or no numeric
+				// reference, "13" is used instead.
 				dataSet = Api.Zselect(Globals.RepDataValue, Globals.DatabaseNameValue + "select max(convert(int,accountnum)) as accountnum from ac_domic where accountnum = convert(varchar,convert(decimal,accountnum));");
-				if (dataSet == null)
+				if (dataSet == null || dataSet.Tables[0].Rows[0]["accountnum"] is DBNull)
 				{
 					bankCodeBox.Text = "13";
 				}

@@ -103,9 +103,9 @@ namespace RennoRio.Forms.Accounting
                 // The message id is cut to its first 30 characters.
                 string param = Api.Left("fromvb" + Api.NewId(), 30); // Max 30
                 strBatchInformation.AppendLine("   <MsgId>" + param + "</MsgId>");
-                // Date parts are written without zero padding. Month 3 is written as "3", not
-                // "03".
-                strBatchInformation.AppendFormat("   <CreDtTm>{0}-{1}-{2}T{3}:{4}:{5}</CreDtTm>", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                // Date parts are written with zero padding. Month 3 is written as "03", not
+                // "3".
+                strBatchInformation.AppendFormat("   <CreDtTm>{0}-{1:00}-{2:00}T{3:00}:{4:00}:{5:00}</CreDtTm>", DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
                 strBatchInformation.AppendLine(StringTable.StringPool.GetString(1081455));
                 // The count covers every debit row for this bank and run. It is the same set of
                 // rows that the groups below write out, provided the group filter splits them
@@ -198,7 +198,7 @@ namespace RennoRio.Forms.Accounting
                         string param2 = drPrelev["invrun_beneficwfb"].ToString();
                         strBatchInformation.AppendLine("     <MndtId>" + param2 + "</MndtId>");
                         DateTime date = Convert.ToDateTime(drPrelev["sli_dated"]);
-                        strBatchInformation.AppendFormat("     <DtOfSgntr>{0}-{1}-{2}</DtOfSgntr>", date.Year, date.Month, date.Day);
+                        strBatchInformation.AppendFormat("     <DtOfSgntr>{0}-{1:00}-{2:00}</DtOfSgntr>", date.Year, date.Month, date.Day);
                         #region "Creditor"
                         string cdtr = drPrelev["ADNR"].ToString();
                         // The creditor identification block is written only when the agency
@@ -230,7 +230,7 @@ namespace RennoRio.Forms.Accounting
                                     // first file that meets it, and later files leave it out.
                                     if (!alreadySent.Contains(drPrelev["nodom_bic"].ToString()))
                                     {
-                                        strBicInformation.AppendFormat("  <BIC id=\"{0}\" bic=\"{1}\"/>\n", drPrelev["citi_id"], Api.UnquoteSql(drEntet["banq_guid"].ToString()));
+                                        strBicInformation.AppendFormat("  <BIC id=\"{0}\" bic=\"{1}\"/>\n", drPrelev["citi_id"], Api.UnquoteSql(drPrelev["nodom_bic"].ToString()));
                                         alreadySent.Add(drPrelev["nodom_bic"].ToString());
                                     }
                                 }

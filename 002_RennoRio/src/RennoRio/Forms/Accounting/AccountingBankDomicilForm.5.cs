@@ -122,8 +122,8 @@ namespace RennoRio.Forms.Accounting
                 // columns. Each combination becomes one group block in the file.
                 DataTable groups = new DataView(DomicilTable, groupFilter, "", DataViewRowState.CurrentRows).ToTable(true, new string[] { StringTable.StringPool.GetString(1055856), StringTable.StringPool.GetString(60604), StringTable.StringPool.GetString(1074777) });
                 // Maps each item's _MAIN_FORMS value to the identifier generated for it. It is
-                // shared by every group in the file, and Dictionary.Add throws if the same
-                // _MAIN_FORMS value appears twice in one file.
+                // shared by every group in the file, and when the same _MAIN_FORMS value appears
+                // twice in one file only its first identifier is kept.
                 Dictionary<string, string> ite = new Dictionary<string, string>();
 
                 foreach (DataRow group in groups.Rows)
@@ -296,7 +296,8 @@ namespace RennoRio.Forms.Accounting
 
                         document.AppendLine(StringTable.StringPool.GetString(1085349));
 
-                        ite.Add(dr["_MAIN_FORMS"].ToString(), Dl);
+                        if (!ite.ContainsKey(dr["_MAIN_FORMS"].ToString()))
+                            ite.Add(dr["_MAIN_FORMS"].ToString(), Dl);
                     }
 
                     document.AppendLine(StringTable.StringPool.GetString(1085384));

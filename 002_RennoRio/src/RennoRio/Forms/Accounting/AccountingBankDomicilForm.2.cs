@@ -123,7 +123,7 @@ namespace RennoRio.Forms.Accounting
             if (rSearchResult != null)
             {
                 CurrencyManager oCm = (CurrencyManager)BindingContext[DomicilTable];
-                int iManagerPosition = oCm.Position;
+                DataRow rCurrent = ((DataRowView)oCm.Current).Row;
 
                 // Text is cut to the control's MaxLength so the bound value fits the field.
                 codeTextBox.Text = Api.Left(rSearchResult["JOURNAL"].ToString(), codeTextBox.MaxLength);
@@ -164,10 +164,10 @@ namespace RennoRio.Forms.Accounting
                 // Need to commit search results before changing other controls.
                 this.BindingContext[DomicilTable].EndCurrentEdit();
 
-                // The row is indexed by the position saved before EndCurrentEdit, so the values
-                // land on the record that was current when the search result arrived.
-                DomicilTable.Rows[iManagerPosition]["GLOBAL"] = iIsGlobal;
-                DomicilTable.Rows[iManagerPosition]["FULLKEY"] = rSearchResult[_oSig.Letter1 + "FULLKEY"];
+                // The row is taken before EndCurrentEdit, so the values land on the record that
+                // was current when the search result arrived.
+                rCurrent["GLOBAL"] = iIsGlobal;
+                rCurrent["FULLKEY"] = rSearchResult[_oSig.Letter1 + "FULLKEY"];
 
             }
             // Resetting the combo lets the same module be chosen again, and it fires this handler
@@ -209,7 +209,7 @@ namespace RennoRio.Forms.Accounting
                         if (oRows.Length > 0)
                         {
                             CurrencyManager oCm = (CurrencyManager)BindingContext[DomicilTable];
-                            DataRow rJournal = DomicilTable.Rows[oCm.Position];
+                            DataRow rJournal = ((DataRowView)oCm.Current).Row;
 
                             // For Belgium, a BBAN that passes the check-digit test is converted to
                             // an IBAN. Any other value, and every value in other countries, is
@@ -263,8 +263,8 @@ namespace RennoRio.Forms.Accounting
             // from the first bank row, which must then exist.
             if (DomicilTable.Rows.Count > 0)
             {
-                rNew["BBAN"] = DomicilTable.Rows[oCm.Position]["BBAN"];
-                rNew["IBAN"] = DomicilTable.Rows[oCm.Position]["IBAN"];
+                rNew["BBAN"] = ((DataRowView)oCm.Current)["BBAN"];
+                rNew["IBAN"] = ((DataRowView)oCm.Current)["IBAN"];
             }
             else
             {
@@ -317,18 +317,18 @@ namespace RennoRio.Forms.Accounting
             // row is removed.
             if (DomicilTable.Rows.Count == 1)
             {
-                if (!ConfirmDeleteRow(0))
+                if (!ConfirmDeleteRow(DomicilTable.Rows[0]))
                     return;
                 ClearBindings();
             }
             else
             {
                 CurrencyManager oCm = (CurrencyManager)BindingContext[DomicilTable];
-                int iCurrentPosition = oCm.Position;
+                DataRow rCurrent = ((DataRowView)oCm.Current).Row;
 
                 // The position moves to a neighbour before the removal so the binding is never
-                // left on the row being deleted. The saved index still points at the old row,
-                // because the rows after it have not shifted yet.
+                // left on the row being deleted. The row was taken before the move, so it is
+                // still the one removed.
                 if (oCm.Position > 0)
                     oCm.Position--;
                 else
@@ -336,22 +336,22 @@ namespace RennoRio.Forms.Accounting
 
                 // If the user cancels here, the position stays on the neighbour even though
                 // nothing was deleted.
-                if (!ConfirmDeleteRow(iCurrentPosition))
+                if (!ConfirmDeleteRow(rCurrent))
                     return;
             }
             RefreshRecordState();
         }
 
-        private bool ConfirmDeleteRow(int position)
+        private bool ConfirmDeleteRow(DataRow row)
         {
             // Save ID for delete.
-            if (DomicilTable.Rows[position]["JOURNAL"].ToString() != "")
+            if (row["JOURNAL"].ToString() != "")
             {
 
                 string bban = "";
                 // The record counts as linked to an account when its IBAN matches a bank row with
                 // a non-empty NUMCOMPTE.
-                DataRow[] oRows = dataSet.Tables[1].Select(string.Format("BBAN='{0}'", Api.UnquoteSql(DomicilTable.Rows[position]["IBAN"].ToString())));
+                DataRow[] oRows = dataSet.Tables[1].Select(string.Format("BBAN='{0}'", Api.UnquoteSql(row["IBAN"].ToString())));
                 if (oRows.Length > 0)
                 {
                     bban = oRows[0]["NUMCOMPTE"].ToString();
@@ -372,21 +372,21 @@ namespace RennoRio.Forms.Accounting
                     // Answer 3 cancels. Answer 1 deletes and also adds the JOURNAL key to
                     // ignoredKeys.
                     if (iRetour == 3) return false;
-                    if (iRetour == 1) ignoredKeys.Add(DomicilTable.Rows[position]["JOURNAL"].ToString());
+                    if (iRetour == 1) ignoredKeys.Add(row["JOURNAL"].ToString());
                 }
             }
 
             // Only rows that have a transportmodecode value are queued in deletedIds. Rows without
             // one are just removed from the table.
             string sIntPrimaryKey = "";
-            if (DomicilTable.Rows[position]["transportmodecode"] != System.DBNull.Value)
-                sIntPrimaryKey = DomicilTable.Rows[position]["transportmodecode"].ToString();
+            if (row["transportmodecode"] != System.DBNull.Value)
+                sIntPrimaryKey = row["transportmodecode"].ToString();
             if (sIntPrimaryKey != "")
                 deletedIds.Add(sIntPrimaryKey);
 
 
             // Removing
-            DomicilTable.Rows.RemoveAt(position);
+            DomicilTable.Rows.Remove(row);
             return true;
         }
 

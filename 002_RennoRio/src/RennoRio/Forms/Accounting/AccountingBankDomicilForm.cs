@@ -318,10 +318,7 @@ namespace RennoRio.Forms.Accounting
             // openPiecesItem keeps whatever enabled state it already had.
             if (cmLeDomiciliationt.Count > 0)
             {
-                // Position indexes DomicilTable.Rows directly, so this relies on the currency
-                // manager's list being in the same order as the table's rows; sorting or filtering
-                // the bound view would point at a different record.
-                bEnabled = DomicilTable.Rows[cmLeDomiciliationt.Position][StringPool.GetString(121882)].ToString() != "";
+                bEnabled = ((DataRowView) cmLeDomiciliationt.Current)[StringPool.GetString(121882)].ToString() != "";
                 openPiecesItem.Enabled = bEnabled;
             }
             isCurrentRecordLoaded = true;
@@ -419,7 +416,7 @@ namespace RennoRio.Forms.Accounting
 
             // Reads the same field that RefreshRecordState uses to enable openPiecesItem, so the
             // command is a no-op exactly when that item would be disabled.
-            string sIdLettrage = DomicilTable.Rows[cmLeDomiciliationt.Position][StringPool.GetString(121882)].ToString();
+            string sIdLettrage = ((DataRowView) cmLeDomiciliationt.Current)[StringPool.GetString(121882)].ToString();
             if (sIdLettrage != "")
             {
                 using (PiecesLieesForm frmList = new PiecesLieesForm(StringPool.GetString(29574), sIdLettrage))

@@ -311,10 +311,25 @@ namespace RennoRio.Forms.Accounting
                     // Detail rows with a zero amount are never inserted.
                     foreach (DataRow row in bankPayData.Tables[1].Select("montant<>0"))
                     {
-                        cmdDel.Parameters.AddWithValue("@tablette", row["ratio"]).SqlDbType = SqlDbType.TinyInt;
-                        cmdDel.Parameters.AddWithValue("@cpt", row["text"]).SqlDbType = SqlDbType.Char;
-                        var parameter1 = cmdDel.Parameters.AddWithValue("@refere", row["col"]);
+                        cmdDel.Parameters.AddWithValue("@tablette", row["tablette"]).SqlDbType = SqlDbType.TinyInt;
+                        cmdDel.Parameters.AddWithValue("@cpt", row["cpt"]).SqlDbType = SqlDbType.Char;
+                        cmdDel.Parameters.AddWithValue("@ratio", row["ratio"]);
+                        cmdDel.Parameters.AddWithValue("@text", row["text"]);
+                        cmdDel.Parameters.AddWithValue("@col", row["col"]);
+                        var parameter1 = cmdDel.Parameters.AddWithValue("@refere", row["refere"]);
                         cmdDel.Parameters.AddWithValue("@codeetbt", row[StringPool.GetString(27911)]).SqlDbType = SqlDbType.Char;
+                        cmdDel.Parameters.AddWithValue("@compagny", row["compagny"]);
+                        cmdDel.Parameters.AddWithValue("@exercice", row["exercice"]);
+                        cmdDel.Parameters.AddWithValue("@date", row["date"]);
+                        cmdDel.Parameters.AddWithValue("@montant", row["montant"]);
+                        cmdDel.Parameters.AddWithValue("@utilise", row["utilise"]);
+                        cmdDel.Parameters.AddWithValue("@lookup", row["lookup"]);
+                        cmdDel.Parameters.AddWithValue("@cptpre", row["cptpre"]);
+                        cmdDel.Parameters.AddWithValue("@interco", row["interco"]);
+                        cmdDel.Parameters.AddWithValue("@lettrage", row["lettrage"]);
+                        cmdDel.Parameters.AddWithValue("@typ", row["typ"]);
+                        cmdDel.Parameters.AddWithValue("@datebrut", row["datebrut"]);
+                        cmdDel.Parameters.AddWithValue("@refaff", row["refaff"]);
                         if (!Api.SqlExec(cmdDel))
                         {
                             Api.SafeRollback(transaction);

@@ -421,13 +421,13 @@ namespace RennoRio.Forms.Accounting
 												{
 													lPayDate = Convert.ToDateTime(lLocalMoRow["Date"]);
 												}
-												// The comparison uses the date minus Ech_Typ, but
-												// the value stored is the date without that offset.
+												// The comparison uses the date minus Ech_Typ, and
+												// the value stored is that same offset date.
 												// The date that results is then raised to today if
 												// it is earlier.
 												if (lPayDate.Date.AddDays(-Convert.ToInt32(lLocalMoRow["Ech_Typ"])) > lIPayDate)
 												{
-													lIPayDate = lPayDate;
+													lIPayDate = lPayDate.Date.AddDays(-Convert.ToInt32(lLocalMoRow["Ech_Typ"]));
 												}
 												lSbComm.Append((lSbComm.Length != 0 ? StringPool.GetString(5243) : "") + lLocalMoRow[StringPool.GetString(30386)].ToString());
 												if (lLocalMoRow["Relation"].ToString() != "")

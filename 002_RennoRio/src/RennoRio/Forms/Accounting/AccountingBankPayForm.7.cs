@@ -232,7 +232,11 @@ namespace RennoRio.Forms.Accounting
             // This query must return two tables. Table 1 is used below as the child side of a
             // relation.
             dts = Api.Zselect(Globals.RepDataValue, C1.ToString(), xp);
-            if (dts == null) return;
+            if (dts == null)
+            {
+                RennoRio.Wait.WaitStatic.WaitClear();
+                return;
+            }
 
             // An empty table 0 clears the wait window before the stop message, so the message is
             // not hidden behind it.

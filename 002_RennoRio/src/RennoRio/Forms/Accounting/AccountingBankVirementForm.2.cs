@@ -336,8 +336,8 @@ namespace RennoRio.Forms.Accounting
 
 			nameTextBox.Text = Api.Left(rowTiers [ sig.Letter1 + "Nature" + (sig.Module==_SigEnum.GEN ? "1" : "")].ToString(), nameTextBox.MaxLength);
 			addressTextBox2.Text = Api.Left(rowTiers [ sig.Letter1 + "SocialTitle"].ToString(), addressTextBox2.MaxLength);
-			zipTextBox.Text = Api.Left(rowTiers [ sig.Letter1 + "City"].ToString(), zipTextBox.MaxLength);
-			cityTextBox.Text = Api.Left(rowTiers [ sig.Letter1 + "Address"].ToString(), cityTextBox.MaxLength);
+			zipTextBox.Text = Api.Left(rowTiers [ sig.Letter1 + "Zip"].ToString(), zipTextBox.MaxLength);
+			cityTextBox.Text = Api.Left(rowTiers [ sig.Letter1 + "City"].ToString(), cityTextBox.MaxLength);
 
 			DataTable dtIban = StringTable.RecipientLists.LoadRecipientTable(sig.Module);
 			if (dtIban != null)

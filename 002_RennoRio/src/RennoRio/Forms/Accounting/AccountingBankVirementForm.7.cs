@@ -130,12 +130,9 @@ namespace RennoRio.Forms.Accounting
 								foreach (DataRow myclientfcumule in mylisteclientF.Rows)
 								{
 									mycount++;
-									// Picks the individual rows for one block. The format string
-									// has only six placeholders, so the direct-send right passed
-									// as a seventh argument is not part of the filter; rows that
-									// differ only by that value fall into every block that shares
-									// the other five values.
-									DataRow[] myactlist = virementTable.Select(string.Format("CODEBQE = '{0}' AND CLIENT = '{1}' AND CF_TOUTCUMULE = {2} AND IBAN = '{3}' AND CF_MOISPRELEVABLE = {4} AND DEL_EXECUTE = '{5}'", MercatorApi.Api.UnquoteSql(myclient["CODEBQE"].ToString()), MercatorApi.Api.UnquoteSql(myclient["CLIENT"].ToString()), Convert.ToBoolean(myclientfcumule["CF_TOUTCUMULE"]) ? StringTable.StringPool.GetString(81429) : StringTable.StringPool.GetString(4747), MercatorApi.Api.UnquoteSql(myclientfcumule["IBAN"].ToString()), Convert.ToBoolean(myclientfcumule["CF_MOISPRELEVABLE"]) ? StringTable.StringPool.GetString(81429) : StringTable.StringPool.GetString(4747), MercatorApi.Api.DateTimeSelectString(Convert.ToDateTime(myclientfcumule["DEL_EXECUTE"])), myclientfcumule["CF_DROITENVOIPAIEMENTDIRECT"]));
+									// Picks the individual rows for one block, matching all six
+									// values that define the block, the direct-send right included.
+									DataRow[] myactlist = virementTable.Select(string.Format("CODEBQE = '{0}' AND CLIENT = '{1}' AND CF_TOUTCUMULE = {2} AND IBAN = '{3}' AND CF_MOISPRELEVABLE = {4} AND DEL_EXECUTE = '{5}' AND ISNULL(CF_DROITENVOIPAIEMENTDIRECT, '') = '{6}'", MercatorApi.Api.UnquoteSql(myclient["CODEBQE"].ToString()), MercatorApi.Api.UnquoteSql(myclient["CLIENT"].ToString()), Convert.ToBoolean(myclientfcumule["CF_TOUTCUMULE"]) ? StringTable.StringPool.GetString(81429) : StringTable.StringPool.GetString(4747), MercatorApi.Api.UnquoteSql(myclientfcumule["IBAN"].ToString()), Convert.ToBoolean(myclientfcumule["CF_MOISPRELEVABLE"]) ? StringTable.StringPool.GetString(81429) : StringTable.StringPool.GetString(4747), MercatorApi.Api.DateTimeSelectString(Convert.ToDateTime(myclientfcumule["DEL_EXECUTE"])), MercatorApi.Api.UnquoteSql(myclientfcumule["CF_DROITENVOIPAIEMENTDIRECT"].ToString())));
 
 									myxml.AppendLine(@"<PmtInf>");
 									myxml.AppendLine(@"<PmtInfId>" + myclient["CLIENT"].ToString().Trim() + StringTable.StringPool.GetString(100433) + mycount.ToString() + @"</PmtInfId>");
@@ -242,13 +239,13 @@ namespace RennoRio.Forms.Accounting
 										if (myfield6 != MercatorApi.Api.Replicate(" ", 11))
 										{
 											if (myfield4 == "")
-												myxml.AppendLine(@"<Nm>" + myfield6 + StringTable.StringPool.GetString(1082575));
+												myxml.AppendLine(@"<Nm>" + System.Security.SecurityElement.Escape(myfield6) + StringTable.StringPool.GetString(1082575));
 											else 
 											{
 												myxml.AppendLine(@"<Cdtr>");
-												myxml.AppendLine(@"<Nm>" + myfield6 + StringTable.StringPool.GetString(1082575));
+												myxml.AppendLine(@"<Nm>" + System.Security.SecurityElement.Escape(myfield6) + StringTable.StringPool.GetString(1082575));
 												myxml.AppendLine(@"<PstlAdr>");
-												myxml.AppendLine(@"<AdrLine>" + myfield4 + StringTable.StringPool.GetString(28133));
+												myxml.AppendLine(@"<AdrLine>" + System.Security.SecurityElement.Escape(myfield4) + StringTable.StringPool.GetString(28133));
 												myxml.AppendLine(@"</PstlAdr>");
 												myxml.AppendLine(@"</Cdtr>");
 											}

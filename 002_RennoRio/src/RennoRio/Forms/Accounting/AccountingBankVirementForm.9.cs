@@ -92,7 +92,7 @@ namespace RennoRio.Forms.Accounting
 				{
 					using (SqlTransaction tran = cnn.Connection.BeginTransaction())
 					{
-						using (SqlCommand cmd = new SqlCommand("UPDATE " + tableName + " SET crdepivbancaire=@crdepivbancaire WHERE odno=@odno", cnn.Connection, tran))
+						using (SqlCommand cmd = new SqlCommand("UPDATE " + tableName + " SET crdepivbancaire=@crdepivbancaire, fmdt=@fmdt WHERE odno=@odno", cnn.Connection, tran))
 						{
 
 							successUpdate = true;

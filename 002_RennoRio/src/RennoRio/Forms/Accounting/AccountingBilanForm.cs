@@ -724,6 +724,7 @@ namespace RennoRio.Forms.Accounting
                     // The table is re-sorted so that copy, export and report output list the
                     // detail rows under their parent rather than at the end.
                     Api.DataTableSort(this.data, StringPool.GetString(457765));
+                    this.exportTable = null;
                     WaitStatic.WaitClear();
                 }
             }
@@ -768,8 +769,8 @@ namespace RennoRio.Forms.Accounting
         }
 
         /// <summary>
-        /// The table is built once and cached. Later copy and export calls reuse it as it stood
-        /// when it was first built.
+        /// The table is built once and cached. Later copy and export calls reuse it until detail
+        /// rows are loaded or a progress code is edited.
         /// </summary>
         private DataTable BuildExportTable()
         {
@@ -1951,6 +1952,7 @@ namespace RennoRio.Forms.Accounting
                 base.OnTextChanged(e);
                 this.form.hasChanges = true;
                 this.row[StringPool.GetString(30407)] = this.Text.TrimEnd();
+                this.form.exportTable = null;
             }
         }
 

@@ -65,6 +65,7 @@ namespace RennoRio.Forms.Accounting
 
             // The line table is a copy, so numbering and padding never touch the form's own table.
             tbl2 = dataSet.Tables[StringTable.StringPool.GetString(1193946)].Copy();
+            tbl2.TableName = StringTable.StringPool.GetString(1194725);
             // The number column is appended last. The padding rows below fill columns by position,
             // which depends on this order.
             tbl2.Columns.Add(StringTable.StringPool.GetString(74378), typeof(int));

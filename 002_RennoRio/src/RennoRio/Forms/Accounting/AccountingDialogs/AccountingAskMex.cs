@@ -152,7 +152,7 @@ namespace RennoRio.Forms.Accounting.AccountingDialogs
                 {
                     continue;
                 }
-                ((MexRadioControl) c).RadioValue = MexRadioControl.MexRadioValues.OnlyNew;
+                ((MexRadioControl) c).RadioValue = MexRadioControl.MexRadioValues.All;
             }
         }
 

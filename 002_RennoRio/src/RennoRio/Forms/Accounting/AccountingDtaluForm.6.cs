@@ -143,7 +143,7 @@ namespace RennoRio.Forms.Accounting
 			}
 
 			StringBuilder sb = new StringBuilder();
-			sb.AppendFormat("select 1 as c_Number, language as c_Code, case when language = '{0}' = 1 then 'X' end as c_Checked, ", Globals.Langue);
+			sb.AppendFormat("select 1 as c_Number, tbl.language as c_Code, case when tbl.language = '{0}' then 'X' end as c_Checked", Globals.Langue);
 			if (dsDtaluXml.Tables[StringTable.StringPool.GetString(1187480)].Columns.Contains(StringTable.StringPool.GetString(1187493)))
 			{
 				// Files from 2015 onward get a shorter select list. Built files store 0 here, so

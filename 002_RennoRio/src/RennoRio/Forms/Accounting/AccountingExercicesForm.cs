@@ -130,7 +130,7 @@ namespace RennoRio.Forms.Accounting
                 sqlConnection = this.connection;
             }
 
-            string commandText = "SELECT * FROM CptaExercices WHERE Num=@Num ORDER BY DateDebut";
+            string commandText = "SELECT * FROM CptaExercices WHERE Num=@Num ORDER BY DateDebut;SELECT * FROM CptaExercicesPeriodes WHERE Rang=@Num ORDER BY Num";
             using (SqlCommand sqlCommand = new SqlCommand(commandText, sqlConnection.Connection))
             {
                 // Two tables are expected back: table 0 holds the exercise header, table 1 its
@@ -417,8 +417,8 @@ namespace RennoRio.Forms.Accounting
         }
 
         /// <summary>
-        /// Builds a one-month row after the row at rowIndex − 1, stepping from that row's start
-        /// date. Example: rowIndex 3 with row 2 starting 1 Mar gives 2 Mar to 1 Apr. A negative
+        /// Builds a one-month row after the row at rowIndex − 1, stepping from that row's end
+        /// date. Example: rowIndex 3 with row 2 ending 1 Mar gives 2 Mar to 1 Apr. A negative
         /// index starts on the exercise start date.
         /// </summary>
         private DataRow CreatePeriodRow(DataTable table, int rowIndex)
@@ -432,7 +432,7 @@ namespace RennoRio.Forms.Accounting
             }
             else
             {
-                System.DateTime dateTime2 = System.Convert.ToDateTime(dataRow.Table.Rows[rowIndex - 1]["DateDebut"]);
+                System.DateTime dateTime2 = System.Convert.ToDateTime(dataRow.Table.Rows[rowIndex - 1]["DateFin"]);
                 dateTime = dateTime2.AddDays(1.0);
             }
             dataRow["DateDebut"] = dateTime;
@@ -450,6 +450,7 @@ namespace RennoRio.Forms.Accounting
             {
                 this.rowsDeleted = true;
                 dataTable.Rows.Remove(dataTable.Rows[this.grid.SelectedCells[0].RowIndex]);
+                this.RenumberRows();
             }
         }
 
@@ -783,7 +784,7 @@ namespace RennoRio.Forms.Accounting
         /// </summary>
         private bool Save(MercatorApi.MercatorSqlConnection sqlConnection, SqlTransaction sqlTransaction)
         {
-            string cmdText = "UPDATE CptaExercices Set (Clos,Verrou,Libelle,DateDebut,DateFin,zTimestamp)=(@Clos,@Verrou,@Libelle,@DateDebut,@DateFin,GETDATE()) WHERE (Num=@Num)";
+            string cmdText = "UPDATE CptaExercices Set Clos=@Clos,Verrou=@Verrou,Libelle=@Libelle,DateDebut=@DateDebut,DateFin=@DateFin,zTimestamp=GETDATE() WHERE (Num=@Num)";
             using (SqlCommand sqlCommand = new SqlCommand(cmdText, sqlConnection.Connection, sqlTransaction))
             {
                 // Num is sent as TinyInt, so an exercise number must fit in 0 to 255; period
@@ -792,13 +793,15 @@ namespace RennoRio.Forms.Accounting
                 sqlCommand.Parameters.Add("Libelle", System.Data.SqlDbType.Char).Value = this.dataSet.Tables[0].Rows[0]["Libelle"];
                 sqlCommand.Parameters.Add("DateDebut", System.Data.SqlDbType.DateTime).Value = this.dataSet.Tables[0].Rows[0]["DateDebut"];
                 sqlCommand.Parameters.Add("DateFin", System.Data.SqlDbType.DateTime).Value = this.dataSet.Tables[0].Rows[0]["DateFin"];
+                sqlCommand.Parameters.Add("Clos", System.Data.SqlDbType.Bit).Value = this.dataSet.Tables[0].Rows[0]["Clos"];
+                sqlCommand.Parameters.Add("Verrou", System.Data.SqlDbType.Bit).Value = this.dataSet.Tables[0].Rows[0]["Verrou"];
 
                 if (!MercatorApi.Api.SqlExec(sqlCommand))
                 {
                     return false;
                 }
 
-                sqlCommand.CommandText = "INSERT INTO CptaExercicesPeriodes (Num,Periodes,Libelle,DateDebut,DateFin,zNonMouvementne,zLettrage,zReportPropose,zReportPlafonne,zPasserOD,zValiderEntrees,zNonImmobilisation,zCheckValeur,zAutoriseCompte0,zAutoriseCompteNonSaisi,zAutoriseSomDebitCredit0,zValide,zAuPlusTardDes,zAutoriseOD,zReportRegularisationEcarts,zPliable,zMessage) VALUES (@Num,@Periodes,@Libelle,@DateDebut,@DateFin,@zNonMouvementne,@zLettrage,@zReportPropose,@zReportPlafonne,@zPasserOD,@zValiderEntrees,@zNonImmobilisation,@zCheckValeur,@zAutoriseCompte0,@zAutoriseCompteNonSaisi,@zAutoriseSomDebitCredit0,@zValide,@zAuPlusTardDes,@zAutoriseOD,@zReportRegularisationEcarts,@zPliable,@zMessage)";
+                sqlCommand.CommandText = "DELETE FROM CptaExercicesPeriodes WHERE Rang=@Num AND Num=@Periodes;INSERT INTO CptaExercicesPeriodes (Rang,Num,Libelle,DateDebut,DateFin,Periodes_1,Periodes_2,Periodes_3,Periodes_4,Periodes_P,Periodes_N) VALUES (@Num,@Periodes,@Libelle,@DateDebut,@DateFin,@z1,@z2,@z3,@z4,@zP,@zN)";
                 StringBuilder stringBuilder = new StringBuilder();
                 foreach (DataRow dataRow in this.dataSet.Tables[1].Rows)
                 {
@@ -823,15 +826,19 @@ namespace RennoRio.Forms.Accounting
                     {
                         return false;
                     }
-                    // Each saved period appends ",z<Num>=@z<Num>" to the text joined onto the
-                    // DELETE below, so that text grows by one fragment per row in grid order.
-                    stringBuilder.AppendFormat(",z{0}=@z{0}", dataRow["Num"]);
+                    // Each saved period appends " AND Num<>@n" plus its number to the text joined
+                    // onto the DELETE below, so that text grows by one fragment per row in grid order.
+                    stringBuilder.AppendFormat(" AND Num<>@n{0}", dataRow["Num"]);
                 }
                 // This runs after all INSERTs on the same transaction; if it fails, Save returns
                 // false and the caller decides whether to roll back.
-                sqlCommand.CommandText = "DELETE FROM CptaExercicesPeriodes WHERE (Num=@Num AND Periodes>=0" + stringBuilder.ToString();
+                sqlCommand.CommandText = "DELETE FROM CptaExercicesPeriodes WHERE (Rang=@Num" + stringBuilder.ToString() + ")";
                 sqlCommand.Parameters.Clear();
                 sqlCommand.Parameters.Add("Num", System.Data.SqlDbType.TinyInt).Value = this.dataSet.Tables[0].Rows[0]["Num"];
+                foreach (DataRow dataRow in this.dataSet.Tables[1].Rows)
+                {
+                    sqlCommand.Parameters.Add("n" + dataRow["Num"], System.Data.SqlDbType.TinyInt).Value = dataRow["Num"];
+                }
                 if (!MercatorApi.Api.SqlExec(sqlCommand))
                 {
                     return false;

@@ -1208,7 +1208,7 @@ namespace RennoRio.Forms.Accounting.AccountingIsaGo
             // The user must agree before a new session opens, and declining makes the caller
             // abort.
             if (!Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, "No active IsaGo session available.\r\n\r\nTo answer your request, Mercator needs to use IsaGo.\r\n\r\nWould you like Mercator to start a new session using IsaGo ?",
-                    "", "Fehlender Mercator-Dienst.")))
+                    "", "No active IsaGo session available.\r\n\r\nTo answer your request, Mercator needs to use IsaGo.\r\n\r\nWould you like Mercator to start a new session using IsaGo ?")))
                 return false;
             return BeginSession();
         }
@@ -1304,7 +1304,7 @@ namespace RennoRio.Forms.Accounting.AccountingIsaGo
                 DataRow[] rows2 = dtContracts.Select(string.Format(StringPool.GetString(1006658), rows[0][StringPool.GetString(1000495)]));
                 if (rows2.Length == 0)
                 {
-                    string msg = rows[0][StringPool.GetString(1032643)].ToString() + StringPool.GetString(5243) + _Divers.Iif_langue(Globals.Langue, "This contract number is not fitted with necessary information", "This contract number is not fitted with necessary information", "Le numéro de contrat indiqué n'est pas doté des informations nécessaires");
+                    string msg = rows[0][StringPool.GetString(1000495)].ToString() + StringPool.GetString(5243) + _Divers.Iif_langue(Globals.Langue, "This contract number is not fitted with necessary information", "This contract number is not fitted with necessary information", "Le numéro de contrat indiqué n'est pas doté des informations nécessaires");
                     if (!sbMessages.ToString().Contains(msg))
                         sbMessages.AppendLine(msg);
                     wrongFilesIgnored.Add(oneFile);

@@ -423,18 +423,22 @@ namespace RennoRio.Forms.Accounting
 				if (array != null)
 				{
 					StringBuilder stringBuilder = new StringBuilder();
+					StringBuilder docFilter = new StringBuilder();
+					List<MercatorSqlParam> prms = new List<MercatorSqlParam> { new MercatorSqlParam("NumPer1", array[0].Id, SqlDbType.Char), new MercatorSqlParam("NumPer2", array[1].Id, SqlDbType.Char) };
 					stringBuilder.AppendLine("SELECT D_JOURNAL.PIECE_DOC AS JOURNAL, D_JOURNAL.LIBELLE AS JOURNAL_LIB, ");
 					foreach (LibraryDocumentDialog.SelectedDocument item in libraryDocumentDialog.SelectedDocuments)
 					{
-						stringBuilder.AppendFormat("\t\t\tISNULL(SUM(CASE	WHEN JOURNAL = '{0}' THEN MONTANT_DEV1         ELSE 0 END),0) AS '{1}', \r\n", Api.UnquoteSql(item.Code), Api.UnquoteSql(item.Description), item.GroupNumber);
+						docFilter.AppendFormat("{0}@Doc{1}", (docFilter.Length > 0) ? ", " : "", prms.Count);
+						prms.Add(new MercatorSqlParam("Doc" + prms.Count, item.Code, SqlDbType.Char));
 					}
 					stringBuilder.Append("[TYPE_DOC], \r\n\t\t\t[PIECE_DOC], \r\n\t\t\t[LIBELLE], \r\n\t\t\t[DEVISE], \r\n\t\t\tCOMPTE = CASE WHEN ENC_DEB>0 THEN [COMPTE_SENS]+''+ENC_CPT ELSE [COMPTE]+'' END, \r\n\t\t\tMONTANT_DEV1 = CASE WHEN ENC_DEB>0 THEN ENC_DEB ELSE ENC_CRE END, \r\n\t\t\tMONTANT_DEV2 = CASE WHEN ENC_DEB>0 THEN ENC_DEB_EURO ELSE ENC_CRE_EURO END \r\n\r\n\t\tFROM D_JOURNAL \r\n\t\t".Replace("ANALYTIQUE.PERIODE", "JOURNAL.PERIODE").Replace("ANALYTIQUE." + Api.Replicate("JOURNAL.PERIODE", 6), "ANALYTIQUE."));
 					stringBuilder.AppendLine();
 					// The periods are bound as parameters, and BETWEEN includes both ends of the
 					// range.
 					stringBuilder.AppendLine("WHERE D_JOURNAL.PERIODE BETWEEN @NumPer1 AND @NumPer2");
+					stringBuilder.AppendLine("AND D_JOURNAL.JOURNAL IN (" + docFilter.ToString() + ")");
 					WaitStatic.WaitWindow(Api.Iif_langue(Globals.Langue, 4));
-					DataSet dataSet = Api.Zselect(Globals.RepDataValue, stringBuilder.ToString(), new MercatorSqlParam("NumPer1", array[0].Id, SqlDbType.Char), new MercatorSqlParam("NumPer2", array[1].Id, SqlDbType.Char));
+					DataSet dataSet = Api.Zselect(Globals.RepDataValue, stringBuilder.ToString(), prms);
 					// A null result returns without a message, and the wait window is still
 					// cleared first.
 					if (dataSet == null)

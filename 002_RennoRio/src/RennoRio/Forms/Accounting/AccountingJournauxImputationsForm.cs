@@ -626,7 +626,7 @@ namespace RennoRio.Forms.Accounting
 					if ( row[StringPool.GetString(1239135)] != DBNull.Value )
 						{
 						if ( !String.IsNullOrEmpty(row[StringPool.GetString(1239135)].ToString()) )
-							node.Cells[5].Text	= row[StringPool.GetString(1239135)].ToString() + StringPool.GetString(1235817) + Api.Transform(Convert.ToDouble(row[StringPool.GetString(60733)]),figMask);
+							node.Cells[5].Text	= row[StringPool.GetString(1239135)].ToString() + StringPool.GetString(1235817) + Api.Transform(Convert.ToDouble(row[StringPool.GetString(72176)]),figMask);
 						}
 					}
 				else if ( visible == VisibleCurrency.Secondary )
@@ -1064,9 +1064,15 @@ namespace RennoRio.Forms.Accounting
 
 				// The tree's parent must be this form for the casts to work; Create runs between
 				// BeginUpdate and EndUpdate so the page is painted once.
-				TreeControl.BeginUpdate();
-				((AccountingJournauxImputationsForm)TreeControl.Parent).Create( this );
-				((AccountingJournauxImputationsForm)TreeControl.Parent).tree.EndUpdate();
+				DevComponents.AdvTree.AdvTree treeControl	= TreeControl;
+				AccountingJournauxImputationsForm form	= (AccountingJournauxImputationsForm)treeControl.Parent;
+				treeControl.BeginUpdate();
+				form.Create( this );
+				if ( form.miCurrentBase.Checked )
+					form.AdjustCurrency( VisibleCurrency.Base );
+				else if ( form.miCurrentSecondary.Checked )
+					form.AdjustCurrency( VisibleCurrency.Secondary );
+				form.tree.EndUpdate();
 				}
 			}
 

@@ -133,8 +133,8 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                 if (DS.Tables[2].Rows.Count > 0)
                     if (Convert.ToInt32(DS.Tables[1].Rows[0][StringPool.GetString(74378)]) == Convert.ToInt32(DS.Tables[2].Rows[0][StringPool.GetString(74378)]))
                     { Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(496068), StringPool.GetString(496163), StringPool.GetString(496284))); return; }
-            int NoExerc20 = Convert.ToInt32(DS.Tables[2].Rows[0][StringPool.GetString(74378)]);
-            byte Provisoire = Convert.ToByte(DS.Tables[1].Rows[0][StringPool.GetString(74378)]);
+            int NoExerc20 = DS.Tables[2].Rows.Count > 0 ? Convert.ToInt32(DS.Tables[2].Rows[0][StringPool.GetString(74378)]) : -1;
+            byte Provisoire = DS.Tables[1].Rows.Count > 0 ? Convert.ToByte(DS.Tables[1].Rows[0][StringPool.GetString(74378)]) : (byte)0;
             RennoRio._Dialogs.DialogAskComboRet dlg = Dialogs.AskExercice(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(496399), StringPool.GetString(496478), StringPool.GetString(496587)), Provisoire);
             if (dlg == null) return;
 

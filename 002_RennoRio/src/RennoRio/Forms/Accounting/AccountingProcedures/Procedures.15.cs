@@ -30,11 +30,11 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			// The caller's query is kept only from its first "INTO " onward and put behind a fixed
 			// TransactionsSupp column. If the caller's text has no "INTO ", IndexOf returns -1 and
 			// Substring throws.
-			string /*Sql*/ reqSql = "SELECT CONVERT(VARCHAR(1996),0) AS TransactionsSupp" +
+			string /*Sql*/ reqSql = "SELECT CONVERT(VARCHAR(1996),0) AS TransactionsSupp " +
 				reqSqlFromExchangeEmitForm.Substring(reqSqlFromExchangeEmitForm.IndexOf("INTO ")) + StringTable.StringPool.GetString(1835);
-			// The query is cut just before the first "INTO ", dropping the space in front of it. A
+			// The query is cut just before the first "INTO ", keeping the space in front of it. A
 			// match at position 0 is left as it is.
-			int i = reqSql.IndexOf("INTO "); if (i > 0) { reqSql = reqSql.Substring(0, i - 1); }
+			int i = reqSql.IndexOf("INTO "); if (i > 0) { reqSql = reqSql.Substring(0, i); }
 			string reqIn = "UNION SELECT TransactionsSupp.* FROM TransactionsSupp WHERE TransactionsSupp.Exercice = 0 AND TransactionsSupp.Type = 0 ".Replace(StringTable.StringPool.GetString(113273), StringTable.StringPool.GetString(113282)).Replace(StringTable.StringPool.GetString(5503) + Api.Replicate(StringTable.StringPool.GetString(113282), 5), StringTable.StringPool.GetString(5503));
 			string /*Sql*/ TransactionsSupp;
 			if (!Globals.OptionsValue.Contains(StringTable.StringPool.GetString(46543))) { reqIn = reqIn.Replace(StringTable.StringPool.GetString(523512), ""); }
@@ -99,8 +99,8 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 				TransactionsDs.Tables[7].TableName = "TransactionsSuppAnaNames";
 				TransactionsDs.Tables[8].TableName = StringTable.StringPool.GetString(46543);
 			}
-			// This extra table carries the header: the identifier, the two exercise parameters,
-			// the user name, and Mix = 1.
+			// This extra table carries the header: the identifier, the user name, the two exercise
+			// parameters, and Mix = 1.
 			DataTable MercatorFirm = new DataTable("ExchangeFirmImportTable");
 			DataColumn Identif = MercatorFirm.Columns.Add("Ident", typeof(string));
 			DataColumn Firm = MercatorFirm.Columns.Add("Firm", typeof(string));
@@ -122,7 +122,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 					Row["Type"], Row["Description"], Row[StringTable.StringPool.GetString(26560)],
 					Convert.ToDateTime(Row["DtEcr"]).ToShortDateString());
 			}
-			MercatorFirm.Rows.Add("MERCATORTRAN", Globals.ParamIdentifMap["ExoLse"], Globals.NomUtilValue, Globals.ParamIdentifMap["ExoMcg"], 1);
+			MercatorFirm.Rows.Add("MERCATORTRAN", Globals.NomUtilValue, Globals.ParamIdentifMap["ExoLse"], Globals.ParamIdentifMap["ExoMcg"], 1);
 			string Path = null;
 			#region RepData
 			// Under the SPAN scheme, the archive is written to the group share. That is the server

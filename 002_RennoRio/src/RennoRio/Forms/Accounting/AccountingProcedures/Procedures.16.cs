@@ -165,7 +165,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 
 						// Rows with no ObjDate are removed before copying so they never reach the
 						// temporary table.
-						foreach(DataRow dataRow in ds.Tables[0].Select("ObjDate=null"))
+						foreach(DataRow dataRow in ds.Tables[0].Select("ObjDate is null"))
 							ds.Tables[0].Rows.Remove(dataRow);
 
 						SqlBulkCopy oBulkCpy=new System.Data.SqlClient.SqlBulkCopy(cnx.Connection);

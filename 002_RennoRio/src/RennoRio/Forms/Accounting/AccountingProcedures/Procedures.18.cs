@@ -651,6 +651,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                 Api.IsWeb = UpdateHtml;
                 WaitStatic.WaitClear();
             }
+            Api.IsWeb = UpdateHtml;
             return NbOfRows;
         }
     }

@@ -116,11 +116,10 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                         // 0 gives no point.
                         t_devisrpp = "999999999999" + (Convert.ToInt32(rw["Decimal"]) > 0 ? "." : "") + Api.Replicate("0", Convert.ToInt32(rw["Decimal"]));
                     }
-                    // Placeholder order differs from argument order: {5}{4} writes the account
-                    // label before its number, and {12}|{11} puts the positive amount in the Debit
-                    // column and the negative one in Credit. The header names stay fixed;
-                    // reordering either side changes which values land under them.
-                    tx.WriteLine(string.Format("{0}|{1}|{2}|{3}|{5}{4}|{6}|{7}|{8}|{9}|{10}|{12}|{11}||{13}|{14}|{15}|{16}|{17}",
+                    // Placeholder order differs from argument order: {12}|{11} puts the positive
+                    // amount in the Debit column and the negative one in Credit. The header names
+                    // stay fixed; reordering either side changes which values land under them.
+                    tx.WriteLine(string.Format("{0}|{1}|{2}|{3}|{4}|{5}|{6}|{7}|{8}|{9}|{10}|{12}|{11}|{13}|{14}|{15}|{16}|{17}",
                        rw["CodeJournal"],
                        rw["LibJournal"],
                        rw["EcrNum"],
@@ -132,8 +131,8 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                        "",
                        "",
                        rw["EcrLib"],
-                       Math.Round(t_montant, 2) < 0 ? Api.Transform(-t_montant, Globals.PictCpta).Replace("\t", "").Replace(".", ",") : "0.00",
-                       Math.Round(t_montant, 2) > 0 ? Api.Transform(t_montant, Globals.PictCpta).Replace("\t", "").Replace(".", ",") : "0.00",
+                       Math.Round(t_montant, 2) < 0 ? Api.Transform(-t_montant, Globals.PictCpta).Replace("\t", "").Replace(".", ",") : "0,00",
+                       Math.Round(t_montant, 2) > 0 ? Api.Transform(t_montant, Globals.PictCpta).Replace("\t", "").Replace(".", ",") : "0,00",
                        t_codeanal < 9999999999 && t_codeanal != 0 ? t_codeanal.ToString() : "",
                        "",
                        t_date,

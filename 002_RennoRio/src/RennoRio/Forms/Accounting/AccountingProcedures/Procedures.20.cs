@@ -830,6 +830,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                 Api.IsWeb = oldIsWeb;
                 RennoRio.Wait.WaitStatic.WaitClear();
             }
+            Api.IsWeb = oldIsWeb;
             return nbOk;
         }
     }

@@ -444,10 +444,10 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                         catch (Exception exc)
                         {
                             Api.IsWeb = initialWebStatus;
-                            // Any exception stops the whole loop. Feedback may still be empty, so
-                            // the stamping and commit below can still run for the documents
-                            // already saved.
+                            // Any exception stops the whole loop. Feedback is filled so the
+                            // stamping is skipped and the whole range is rolled back.
                             Dialogs.ShowException(StringTable.StringPool.GetString(561802), exc);
+                            feedback.Append(StringTable.StringPool.GetString(17220));
                             break;
                         }
                     }

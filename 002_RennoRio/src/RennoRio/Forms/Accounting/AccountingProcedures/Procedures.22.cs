@@ -89,10 +89,10 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             }
             BodyAccountingRecordLine.Replace(StringTable.StringPool.GetString(564257), StringTable.StringPool.GetString(564298) + Globals.DatabaseNameValue.ToUpper());
             BodyAccountingRecordLine.Replace(StringTable.StringPool.GetString(564351), Globals.DatabaseNameValue.ToLower() + StringTable.StringPool.GetString(564366));
-            // These two replacements act on the header builder after the line builder was filled,
-            // so the line script gets only the two replacements above.
-            BodyAccountingRecord.Replace(StringTable.StringPool.GetString(564391), Globals.DatabaseNameValue.ToLower() + StringTable.StringPool.GetString(564400));
-            BodyAccountingRecord.Replace(StringTable.StringPool.GetString(564419)
+            // These two replacements act on the line builder after it was filled, completing
+            // the line script's replacements.
+            BodyAccountingRecordLine.Replace(StringTable.StringPool.GetString(564391), Globals.DatabaseNameValue.ToLower() + StringTable.StringPool.GetString(564400));
+            BodyAccountingRecordLine.Replace(StringTable.StringPool.GetString(564419)
                , "BillingTableFieldListZOI" + Globals.DatabaseNameValue.ToLower() + StringTable.StringPool.GetString(564448));
 
             // IsWeb is forced to true while the scripts run and restored afterwards; if a call

@@ -199,12 +199,12 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			// current maximum.
 			if ( paramsToDico["ACTION"] != "COMPTABILITE" )
 				strUpdateSolde = "UPDATE ARCHIVECLIENTS SET CANGCOME = CMONTANT " +
-							", CMONTANT = @MONTANT, TAGPOSLI = @TAGPOSLI, CANGCOME = @CMONTANTANGCOME \r\n" +
+							", CMONTANT = @MONTANT, TAGPOSLI = @TAGPOSLI \r\n" +
 							" WHERE CSCLI = @CSCLI \r\n" +
 							" if ( @TAGPOSLI >= ISNULL((SELECT MAX(TAGEV) FROM ARCHIVECLIENTS WITH (NOLOCK) WHERE CSCLI = @CSCLI), 0) ) UPDATE ARCHIVECLIENTS SET TAGEV = @TAGPOSLI WHERE CSCLI = @CSCLI";
 			else
 				strUpdateSolde = "UPDATE ARCHIVECLIENTS SET CANGCOME = CMONTANT " +
-							", CMONTANT = @MONTANT, TAGEV = @TAGPOSLI, CANGCOME = @CMONTANTANGCOME \r\n" +
+							", CMONTANT = @MONTANT, TAGEV = @TAGPOSLI \r\n" +
 							" WHERE CSCLI = @CSCLI \r\n";
 
 			if ( liTagModif != long.MinValue )

@@ -173,7 +173,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			// 20 and CRE 5 give DEB 120 and CRE 55.
 			foreach (DataRow row in ds.Tables[5].Rows)
 			{
-				var rowsToGroup = ds.Tables[4].Select(string.Format("CMP={0}", row["CMP"]));
+				var rowsToGroup = ds.Tables[4].Select(string.Format("CMP='{0}'", row["CMP"].ToString().Replace("'", "''")));
 
 				if (rowsToGroup.Length > 0)
 				{

@@ -226,7 +226,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                                 // row's cadence step toto, lies within nfreq occurrences starting
                                 // at RANG_MIN, and comes after RANG_MAX. Example: rmin=2, toto=3,
                                 // nfreq=4 gives an upper bound of 2+3*3=11.
-                                if ((rmin + (rang - 1)) % toto == 0
+                                if ((rang - rmin) % toto == 0
                                     && rang >= rmin
                                     && rang <= rmin + (nfreq - 1) * toto
                                     && rang > rmax)

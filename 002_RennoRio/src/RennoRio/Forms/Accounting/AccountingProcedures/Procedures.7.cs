@@ -53,7 +53,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             string sql = @"
 SELECT *
 FROM {T_CPTE}
-WHERE CPDEBITDEPART = '0' AND CPCREDITDEPART = '0' AND CPFLAGSIMPUTABLE = 0
+WHERE (CPDEBITDEPART <> '0' OR CPCREDITDEPART <> '0') AND CPFLAGSIMPUTABLE = 0
 ";
             sql = sql.Replace(StringTable.StringPool.GetString(113273), StringTable.StringPool.GetString(113282))
                 .Replace(Environment.NewLine + Api.Replicate(StringTable.StringPool.GetString(113282), 4), Environment.NewLine);
@@ -115,7 +115,7 @@ VALUES (@p1, @p2, @p3)";
 
                         using (SqlCommand comm = new SqlCommand(sql2, conn.Connection, trans))
                         {
-                            comm.Parameters.AddWithValue("@p0", Globals.DatabaseNameValue);
+                            comm.Parameters.AddWithValue("@p0", ret.Tables[1].Rows[0]["CPCPTE"].ToString());
                             comm.Parameters.AddWithValue("@p1", exercice.Id.Substring(0, 3));
                             comm.Parameters.AddWithValue("@p2", ret.Tables[1].Rows[0]["CPCPTE"].ToString());
                             comm.Parameters.AddWithValue("@p3", ret.Tables[1].Rows[0]["CPLIBELLE"].ToString());

@@ -52,7 +52,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             // Normalise CRLF to LF first, so that a <<UNION>> marker followed by exactly six line
             // feeds is joined to the next part. For example, "<<UNION>>\n\n\n\n\n\nSELECT" becomes
             // "<<UNION>>SELECT". The second Replace only matches after the first has run.
-            string text2 = "exe\\sql\\5501.sql".Replace("\r\n", "\n").Replace("<<UNION>>" + MercatorApi.Api.Replicate("\n", 6), "<<UNION>>");
+            string text2 = MercatorApi.Api.FileToStr("exe\\sql\\5501.sql").Replace("\r\n", "\n").Replace("<<UNION>>" + MercatorApi.Api.Replicate("\n", 6), "<<UNION>>");
             RennoRio.Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.GEN);
             // Replace swaps every occurrence at once. Once a check below has filled
             // <<ZW_MAJ_TYPE>>, the later checks find nothing to replace. So the first field
@@ -227,7 +227,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             {
                 return;
             }
-            string text = "exe\\sql\\5506-Firstt.sql".Replace("\r\n", "\n").Replace("<<UNION>>" + MercatorApi.Api.Replicate("\n", 6), "<<UNION>>");
+            string text = MercatorApi.Api.FileToStr("exe\\sql\\5506-Firstt.sql").Replace("\r\n", "\n").Replace("<<UNION>>" + MercatorApi.Api.Replicate("\n", 6), "<<UNION>>");
             RennoRio.Wait.WaitStatic.WaitWindow(MercatorApi.Api.Iif_langue(Globals.Langue, 4));
             DataSet dataSet = MercatorApi.Api.Zselect(Globals.RepDataValue, text, new MercatorApi.MercatorSqlParam[]
             {

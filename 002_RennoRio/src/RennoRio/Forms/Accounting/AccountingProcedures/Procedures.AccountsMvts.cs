@@ -78,6 +78,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             foreach (DataColumn col in ds.Tables[tableName].Columns)
             {
                 if ((sig == null || sig.FieldList.ContainsKey(col.ColumnName.ToUpper()))
+                    && (tableName != StringTable.StringPool.GetString(26596) || Globals.EngineCptaInstance.FieldListPieds.ContainsKey(col.ColumnName.ToUpper()))
                     && !Api.StringArrayContains(fieldsNotInsert, col.ColumnName, true)
                     && col.ColumnName.ToUpper() != constraintField.ToUpper()
                     && col.ColumnName.ToUpper() != StringTable.StringPool.GetString(534501))

@@ -480,7 +480,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                                         }
                                     }
 
-                                    if (Globals.OptionsValue.Contains(StringPool.GetString(46543)))
+                                    if (Globals.OptionsValue.Contains(StringPool.GetString(46543)) && pDataSet.Tables.Contains(StringPool.GetString(26628)))
                                     {
                                         DataTable lTableDomligAnaInsert=pDataSet.Tables[StringPool.GetString(26628)].Clone();
                                         foreach (DataRow lDomLigAnaRow in pDataSet.Tables[StringPool.GetString(26628)].Select(string.Format(StringPool.GetString(533247),

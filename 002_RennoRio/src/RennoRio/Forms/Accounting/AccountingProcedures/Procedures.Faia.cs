@@ -780,12 +780,12 @@ _Divers.Iif_langue( Globals.Langue ,"Nota: Vai bloquear durante o teste?","Note:
                     if ( Convert.ToDecimal( rowI["Amount"] ) >= 0 )
                     {
                         currentLine.DebitCreditIndicator = FaiaFull.InvoiceStructureLineDebitCreditIndicator.C;
-                        salesTotalCredit += Convert.ToDecimal(rowI["Amount"]);
+                        salesTotalCredit += Math.Round(Convert.ToDecimal(rowI["Amount"]) * Convert.ToDecimal(rowI["faiaExchangeToEur"]), 2);
                     }
                     else
                     {
                         currentLine.DebitCreditIndicator = FaiaFull.InvoiceStructureLineDebitCreditIndicator.D;
-                        salesTotalDebit -= Convert.ToDecimal(rowI["Amount"]);
+                        salesTotalDebit -= Math.Round(Convert.ToDecimal(rowI["Amount"]) * Convert.ToDecimal(rowI["faiaExchangeToEur"]), 2);
                     }
 
                     masterInvoiceLines.Add(currentLine);
@@ -939,12 +939,12 @@ _Divers.Iif_langue( Globals.Langue ,"Nota: Vai bloquear durante o teste?","Note:
                         if (Convert.ToDecimal(rowI["Amount"]) >= 0)
                         {
                             currentLine.DebitCreditIndicator = FaiaFull.InvoiceStructureLineDebitCreditIndicator.D;
-                            supplierPaysTotalDebit += Convert.ToDecimal(rowI["Amount"]);
+                            supplierPaysTotalDebit += Math.Round(Convert.ToDecimal(rowI["Amount"]) * Convert.ToDecimal(rowI["faiaExchangeToEur"]), 2);
                         }
                         else
                         {
                             currentLine.DebitCreditIndicator = FaiaFull.InvoiceStructureLineDebitCreditIndicator.C;
-                            supplierPaysTotalCredit -= Convert.ToDecimal(rowI["Amount"]);
+                            supplierPaysTotalCredit -= Math.Round(Convert.ToDecimal(rowI["Amount"]) * Convert.ToDecimal(rowI["faiaExchangeToEur"]), 2);
                         }
 
                         masterPurchaseInvoiceLines.Add(currentLine);

@@ -80,7 +80,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             if (System.Math.Round(Convert.ToDouble(stUp[StringPool.GetString(26513)]) - Convert.ToDouble(stUp[StringPool.GetString(356393)]), dec) != 0)
             {
                 files.AppendLine("    <Account>");
-                files.AppendLine("      <CurrencyTypeCodeBase currencyCodeISO4217=\"" + stUp["r_intitulé"].ToString() + "\" />");
+                files.AppendLine("      <CurrencyTypeCodeBase currencyCodeISO4217=\"" + System.Security.SecurityElement.Escape(stUp["r_intitulé"].ToString()) + "\" />");
                 // The column checks matter because those columns exist only when the matching
                 // field patched the query; otherwise, or when the value is empty, CompteGen is
                 // used.

@@ -204,7 +204,7 @@ namespace RennoRio.Forms.Accounting
                 if (masterDetailsGrid.GridDetails.Columns[e.ColumnIndex].Name == "fldTmpPaymPerc")
                 {
                     ///  Bei Änderung der Prozente -> Faktor bleibt gleich
-                    masterDetailsGrid.GridDetails.Rows[e.RowIndex].Cells["fldPaymPerc"].Value = Math.Round((Convert.ToDouble(masterDetailsGrid.GridDetails.Rows[e.RowIndex].Cells["fldTmpPaymPerc"].Value) / Convert.ToDouble(masterDetailsGrid.GridDetails.Rows[e.RowIndex].Cells["fldAmountDebit"].Value)), Globals.DEC_DEV_C);
+                    masterDetailsGrid.GridDetails.Rows[e.RowIndex].Cells["fldPaymPerc"].Value = Math.Round((Convert.ToDouble(masterDetailsGrid.GridDetails.Rows[e.RowIndex].Cells["fldTmpPaymPerc"].Value) / 100.0), Globals.DEC_DEV_C);
                 }
                 else
                 {

@@ -240,9 +240,9 @@ namespace RennoRio.Forms.Accounting
         }
         else
         {
-          // The employee id stored on the master row is the maximum c02_format over that person's
+          // The employee id stored on the master row is the maximum n_id_employee over that person's
           // detail rows.
-          employeeId = Api.ConvertToInt32(reminderData.Tables[1].Compute("max(c02_format)", string.Format("c_per_name = '{0}'", personName)));
+          employeeId = Api.ConvertToInt32(reminderData.Tables[1].Compute("max(n_id_employee)", string.Format("c_per_name = '{0}'", personName)));
         }
         
         Api.SmartReplace(masterRow, "n_id_employee", employeeId);

@@ -98,10 +98,9 @@ namespace RennoRio.Forms.Accounting
                     foreach (
                         DataRow dr in
                             dsCat.Tables[0].Select(string.Format("CATEGORIE_CLIENT_LIBELLE <> '{0}'",
-                                                                 categorieDr["CATEGORIE_CLIENT_LIBELLE"])))
+                                                                 categorieDr["CATEGORIE_CLIENT_LIBELLE"].ToString().Replace("'", "''"))))
                     {
-                        // The category label is put between quotes without escaping, so a label
-                        // that holds a quote makes Select fail.
+                        // The category label is put between quotes with its quotes doubled.
                         dsCat.Tables[0].Rows.Remove(dr);
                     }
 
@@ -158,11 +157,11 @@ namespace RennoRio.Forms.Accounting
                                     // rows are removed with the customer code filter.
                                     DataSet ds2 = ds1.Copy();
                                     // The customer code comes from Api.UnquoteSql and is placed
-                                    // without quotes in the filter expression.
+                                    // between quotes in the filter expression.
                                     foreach (
                                         DataRow dr in
                                             ds2.Tables[0].Select(
-                                                string.Format("CODE_CLIENT = {0}",
+                                                string.Format("CODE_CLIENT <> '{0}'",
                                                               Api.UnquoteSql(row["CODE_TIERS"].ToString()))))
                                     {
                                         ds2.Tables[0].Rows.Remove(dr);
@@ -212,7 +211,7 @@ namespace RennoRio.Forms.Accounting
                             foreach (
                                 DataRow dr in
                                     ds2.Tables[0].Select(
-                                        string.Format("CODE_CLIENT = {0}",
+                                        string.Format("CODE_CLIENT <> '{0}'",
                                                       Api.UnquoteSql(row["CODE_TIERS"].ToString()))))
                             {
                                 ds2.Tables[0].Rows.Remove(dr);

@@ -151,7 +151,7 @@ namespace RennoRio.Forms.Accounting
             //initialiation du modèle
             entriesTable = new DataTable(StringPool.GetString(1272818));
             entriesTable.Columns.Add(StringPool.GetString(364804), typeof(string));
-            entriesTable.Columns.Add(StringPool.GetString(72183), typeof(float));
+            entriesTable.Columns.Add(StringPool.GetString(72183), typeof(double));
             // Regime is a short because the regime combo items carry short values starting at 1.
             entriesTable.Columns.Add("Regime", typeof(short));
             entriesTable.Columns.Add(StringPool.GetString(1272848), typeof(int));
@@ -230,7 +230,7 @@ namespace RennoRio.Forms.Accounting
             cBColumn.DataPropertyName = "Regime";
             cBColumn.DataSource = BaseComposantColumn;
             cBColumn.DisplayMember = StringPool.GetString(9685);
-            cBColumn.ValueMember = "E";
+            cBColumn.ValueMember = "ShortNumber";
             cBColumn.Width = 150;
             entriesGrid.Columns.Add(cBColumn);
 

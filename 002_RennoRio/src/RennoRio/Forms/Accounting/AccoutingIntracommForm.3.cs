@@ -139,7 +139,7 @@ namespace RennoRio.Forms.Accounting
             string Where;
             if (formKind == "ICL")
             {
-                Where = string.Format(" WHERE BCode='ICL' AND ICCustomer={0}", contactEmail.Text.Trim());
+                Where = contactEmail.Text.Trim();
 
             }
             else if (formKind == "ICA")
@@ -299,7 +299,7 @@ namespace RennoRio.Forms.Accounting
             {
                 return null;
             }
-            DataRow[] oFrom = Globals.CptaPeriodesTable.Select(string.Format("GSTART<={0}", Api.DateTimeSelectString(d1)));
+            DataRow[] oFrom = Globals.CptaPeriodesTable.Select(string.Format("GSTART<={0}", Api.DateTimeSelectString(d1)), "GSTART DESC");
             DataRow[] oThru = Globals.CptaPeriodesTable.Select(string.Format("GEND>={0}", Api.DateTimeSelectString(d2)));
             if (oThru.Length == 0)
             {

@@ -37,7 +37,7 @@ namespace RennoRio.Forms.Accounting
 				// Takes the number from the last file GetFiles returns, so the order it returns
 				// them in decides which number comes next; a name with no number gives 0 and the
 				// new file becomes Intracom_0001.
-				string s1 = Api.StrExtract(Api.JustFName(s[s.Length - 1]).ToLower(), "Intracom_", ".txt");
+				string s1 = Api.StrExtract(Api.JustFName(s[s.Length - 1]).ToLower(), "intracom_", ".txt");
 				Int32.TryParse(s1, out i);
 			}
 			
@@ -55,9 +55,8 @@ namespace RennoRio.Forms.Accounting
 			sb.AppendLine(this.formKind);
 
 			sb.AppendLine("<ORDRE>0</ORDRE>");
-			// Whole-unit total followed directly by the row count, both in one tag with no
-			// separator; e.g. 12345 and 3 give "123453".
-			sb.AppendFormat("<NBDOS>{0}{1}</NBDOS>", Api.Transform(TotalCA, "########0"), ds.Tables[0].Rows.Count);
+			// Number of BLOC entries written below, inserted here once the loop has counted them.
+			int nbdosPos = sb.Length;
 			sb.AppendLine("<NUMFLUX>001</NUMFLUX>");
 			sb.AppendLine("<NDECL>" + Api.NumOnly(this.taxNumber )+ "</NDECL>");
 
@@ -112,7 +111,7 @@ namespace RennoRio.Forms.Accounting
 								sb.AppendFormat("<CCODPAYS>{0}</CCODPAYS>", Api.Left(val, 2));
 							else
 								sb.AppendFormat("<CCODPAYS>{0}</CCODPAYS>", val.Substring(1, 1));
-							sb.AppendFormat("<CIDNUMTVA>{0}</CIDNUMTVA>", Api.Right(val, 4));
+							sb.AppendFormat("<CIDNUMTVA>{0}</CIDNUMTVA>", val.Substring(Math.Min(2, val.Length)));
 							sb.AppendLine("</COPE_TIER>");
 						}
 						sb.AppendLine("</BLOC>");
@@ -123,6 +122,7 @@ namespace RennoRio.Forms.Accounting
 
 			sb.AppendLine("</DETAILLE>");
 			sb.AppendLine("</ENVELOPPE>");
+			sb.Insert(nbdosPos, string.Format("<NBDOS>{0}</NBDOS>", n - 1));
 			Api.StrToFile(sb.ToString(), filename);
 			if (!Api.FileExists(filename))
 			{

@@ -58,7 +58,7 @@ if (annualYearPicker.Value > 0)
 			{
 
 				Fichier.AppendFormat(StringPool.GetString(1287728),
-					intracommType == IntracommType.Sale ? "S" : "S",
+					intracommType == IntracommType.Sale ? "S" : "A",
 					((ListControl)destinationComboBox).SelectedValue.ToString() == "0" ? "M" :
 					(((ListControl)destinationComboBox).SelectedValue.ToString() == "2" ? "J" : "X"));
 				Fichier.AppendLine(StringPool.GetString(1192733) + annualYearPicker.Value.ToString() + StringPool.GetString(1192754));

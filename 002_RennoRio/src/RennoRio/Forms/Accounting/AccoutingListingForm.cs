@@ -28,7 +28,7 @@ namespace RennoRio.Forms.Accounting
         }
 
         /// <summary>
-        /// Threshold applied in three places: the SQL HAVING clause, the per-row filter when
+        /// Threshold applied in three places: the filter after the merge in CreateListingTVATable, the per-row filter when
         /// writing the declaration, and the import filter. Change all three together, or the totals
         /// and the line count will disagree.
         /// </summary>
@@ -142,8 +142,8 @@ namespace RennoRio.Forms.Accounting
             // when a report or declaration is built, and they live only as long as the form.
             _ds_ListingTVA = new DataTable("TVA_LISTING");
             DataColumn dataColumn1 = _ds_ListingTVA.Columns.Add("CODE_TVA", typeof(string));
-            DataColumn dataColumn2 = _ds_ListingTVA.Columns.Add("MONTANT", typeof(float));
-            DataColumn dataColumn3 = _ds_ListingTVA.Columns.Add("TVA", typeof(float));
+            DataColumn dataColumn2 = _ds_ListingTVA.Columns.Add("MONTANT", typeof(double));
+            DataColumn dataColumn3 = _ds_ListingTVA.Columns.Add("TVA", typeof(double));
 
             _uiTableTVA.AutoGenerateColumns = false;
             _uiTableTVA.AllowUserToAddRows = false;
@@ -278,15 +278,14 @@ namespace RennoRio.Forms.Accounting
 											WHERE STATUT<>'D'
 											AND DATE_VALID BETWEEN @bd AND @ed
 											GROUP BY NUM_TVA
-											HAVING SUM(TOT_HTVA) >= @maxamount
 											ORDER BY NUM_TVA".Replace("\t", " ").Replace(" " + Api.Replicate(" ", 5), " ");
             var dsc = Api.Zselect(Globals.RepDataValue, req, new MercatorSqlParam("@maxamount", MAXAMOUNT), new MercatorSqlParam("@bd", new DateTime(_uiNUD_year.Value, 01, 01)), new MercatorSqlParam("@ed", new DateTime(_uiNUD_year.Value, 12, 31)));
             if (dsc == null)
                 return null;
 
             // Imported rows are added on top of the query. A code already present has its amount
-            // and VAT added to the existing row. A code absent from the query, including one below
-            // the threshold there, is imported as a row of its own.
+            // and VAT added to the existing row. A code absent from the query is imported as a row
+            // of its own.
             foreach (DataRow rw in _ds_ListingTVA.Rows)
             {
                 DataRow[] found = dsc.Tables[0].Select(String.Format(@"CODE_TVA = '{0}'", rw["CODE_TVA"]));
@@ -296,9 +295,15 @@ namespace RennoRio.Forms.Accounting
                 }
                 else
                 {
-                    found[0]["MONTANT"] = Convert.ToDouble(found[0]["MONTANT"]) + Api.ConvertToDouble(rw["MONTANT"]);
-                    found[0]["TVA"] = Convert.ToDouble(found[0]["TVA"]) + Api.ConvertToDouble(rw["TVA"]);
+                    found[0]["MONTANT"] = Api.ConvertToDouble(found[0]["MONTANT"]) + Api.ConvertToDouble(rw["MONTANT"]);
+                    found[0]["TVA"] = Api.ConvertToDouble(found[0]["TVA"]) + Api.ConvertToDouble(rw["TVA"]);
                 }
+            }
+
+            for (int i = dsc.Tables[0].Rows.Count - 1; i >= 0; i--)
+            {
+                if (Api.ConvertToDouble(dsc.Tables[0].Rows[i]["MONTANT"]) < MAXAMOUNT)
+                    dsc.Tables[0].Rows.RemoveAt(i);
             }
 
             return dsc;

@@ -56,7 +56,7 @@ namespace RennoRio.Forms.Accounting
                 string caption = _Divers.Iif_langue(Globals.Langue, "Accounting.Tva.TitleRequestPeriods",
                     "FormCptaEcr.SélectionnerPériodes", "FormCptaEcr.SélectionnerPériodes");
                 _Dialogs.DialogAskComboRet[] dialogAskComboRetArray = Dialogs.AskPeriods(caption,
-                    periodeNo[0]["Compte_No"].ToString(), periodeNo[0]["Compte_No"].ToString(), true, false);
+                    periodeNo[0]["tPeriodeCpta_No"].ToString(), periodeNo[0]["tPeriodeCpta_No"].ToString(), true, false);
                 if (dialogAskComboRetArray == null)
                     return;
                 periode_1 = dialogAskComboRetArray[0].Id;

@@ -158,8 +158,8 @@ namespace RennoRio.Forms.Accounting
 				StringBuilder strResult = new StringBuilder();
 				strResult.AppendFormat(StringPool.GetString(1306884), lastNameTextBox.Text);
 				strResult.AppendFormat(StringPool.GetString(1306977), firstNameTextBox.Text);
-				// SelectedValue must not be null here, since ToString is called on it.
-				strResult.AppendFormat(StringPool.GetString(1307058), comboBoxCountry.SelectedValue.ToString());
+				// A null SelectedValue is written as an empty text.
+				strResult.AppendFormat(StringPool.GetString(1307058), System.Convert.ToString(comboBoxCountry.SelectedValue));
 				strResult.AppendFormat(StringPool.GetString(1307151), employeeCountInput.Value);
 				strResult.AppendFormat(StringPool.GetString(1307232), companyTextBox.Text);
 				strResult.AppendFormat(StringPool.GetString(1307313), cityTextBox.Text);

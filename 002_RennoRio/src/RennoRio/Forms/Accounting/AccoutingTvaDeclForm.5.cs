@@ -46,7 +46,7 @@ namespace RennoRio.Forms.Accounting
 
                 if (avecDetail)
                 {
-                    // True until the first ChildEntryNode has been added. Until then, the row that
+                    // True until the first child row has been added. Until then, the row that
                     // already holds the parent's code, label and amount is reused, so the first
                     // detail shares a row with its parent line.
                     bool fSheetRowWritten = true;
@@ -56,7 +56,7 @@ namespace RennoRio.Forms.Accounting
                     foreach (object tn_ in node.Nodes)
                     {
                         Node node_ = (Node)tn_;
-                        // After the first entry row has been added, each later child gets a fresh
+                        // After the first child row has been added, each later child gets a fresh
                         // row. Its parent columns are left empty.
                         if (!fSheetRowWritten)
                         {
@@ -80,6 +80,7 @@ namespace RennoRio.Forms.Accounting
                         {
                             dRow[StringPool.GetString(23601)] = node_.Text;
                             dt.Rows.Add(dRow);
+                            fSheetRowWritten = false;
                             bFullList = true;
                         }
                     }

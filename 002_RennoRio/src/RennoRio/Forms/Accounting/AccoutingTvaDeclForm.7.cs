@@ -109,12 +109,12 @@ namespace RennoRio.Forms.Accounting
                 {
                     // Each row's CODE_CLIENT is expected to carry the rate after its fourth
                     // character. Codes shorter than four characters make Substring throw.
-                    foreach (DataRow dr in dataSet.Tables[0].Select(string.Format("CODE_LOOP = {0}", Country), "CODE_CLIENT"))
+                    foreach (DataRow dr in dataSet.Tables[0].Select(string.Format("CODE_LOOP = '{0}'", Country), "CODE_CLIENT"))
                     {
                         double Amount = Convert.ToDouble(dr["TOTAL_LCA"] != DBNull.Value ? dr["TOTAL_LCA"] : dr["NB_RECORDS"]);
                         // The matching "excluded" row is found through LIB_VAR equal to that rate
                         // suffix. If no such row exists, resRows[0] throws.
-                        DataRow[] resRows = dataSet.Tables[0].Select(string.Format("CODE_LOOP = {0} AND LIB_VAR = '{1}'", Country, dr["CODE_CLIENT"].ToString().Substring(4)));
+                        DataRow[] resRows = dataSet.Tables[0].Select(string.Format("CODE_LOOP = '{0}' AND LIB_VAR = '{1}'", Country, dr["CODE_CLIENT"].ToString().Substring(4)));
                         double AmountExcluded = Convert.ToDouble(resRows[0]["TOTAL_LCA"] != DBNull.Value ? resRows[0]["TOTAL_LCA"] : resRows[0]["NB_RECORDS"]);
                         // A country and rate is skipped only when both amounts round to 0.00.
                         if (System.Math.Round(Amount, 2) == 0 && System.Math.Round(AmountExcluded, 2) == 0)

@@ -77,11 +77,10 @@ namespace RennoRio.Forms.Accounting
             }
 
             System.DateTime now = System.DateTime.Now;
-            // The "?" in the format is a literal separator, not a specifier: the result is 8 date
-            // digits, "?", then HH:mm:ss, so Left(nowStr, 8) is the date and Substring(8) starts
-            // at the separator. Substring(8, 2) and the later offsets assume this exact layout;
-            // changing the format shifts every slice below.
-            String nowStr = now.ToString(@"yyyyMMdd?HH:mm:ss", CultureInfo.InvariantCulture);
+            // The result is 8 date digits followed by 6 time digits (HHmmss), so Left(nowStr, 8)
+            // is the date and Substring(8) is the time. Substring(8, 2) and the later offsets
+            // assume this exact layout; changing the format shifts every slice below.
+            String nowStr = now.ToString(@"yyyyMMddHHmmss", CultureInfo.InvariantCulture);
             string nowStrUtc = null;
             // The file name is built from the first identification parameter plus the local
             // timestamp, so two runs in the same second target the same path.
@@ -95,7 +94,7 @@ namespace RennoRio.Forms.Accounting
                 // both file names keep local time; nowStrUtc stays null unless this branch runs,
                 // and the second file is only built when it did.
                 System.DateTime utcNow = now.ToUniversalTime();
-                nowStrUtc = utcNow.ToString(@"yyyyMMdd?HH:mm:ss", CultureInfo.InvariantCulture);
+                nowStrUtc = utcNow.ToString(@"yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
                 if (Globals.ParamsMap.ContainsKey("DECL_TVA_REP") == true && Globals.Params["DECL_TVA_REP"] == "DESK")
                 {

@@ -313,6 +313,8 @@ namespace RennoRio.Forms.Action.ActionObjects
             
             #region columns
 
+            dataGridViewX.Columns.Clear();
+
             dataGridViewX.Columns.Add(StringPool.GetString(121681), _Divers.Iif_langue(Globals.Langue, StringPool.GetString(236936), StringPool.GetString(573469), StringPool.GetString(573484)));
             dataGridViewX.Columns[StringPool.GetString(121681)].Width = 68;
             dataGridViewX.Columns[StringPool.GetString(121681)].DataPropertyName = StringPool.GetString(121681);

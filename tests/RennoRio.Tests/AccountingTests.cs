@@ -1,0 +1,70 @@
+using System;
+using System.Data;
+using System.Globalization;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
+using System.Windows.Forms;
+using RennoRio.Forms.Accounting;
+using RennoRio.GridPro;
+using Xunit;
+
+// The tests set the shared Globals.Params, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RennoRio.Tests
+{
+    public class AccountingTests
+    {
+        static readonly Assembly Rr = typeof(_Divers).Assembly;
+        const BindingFlags Inst = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        [Fact]
+        public void EditedReminderPercentageBecomesTheFactorOfTheOpenItem()
+        {
+            Globals.Params["DEC_DEV_C"] = "2";
+            var form = (AccountingRemindersForm)FormatterServices.GetUninitializedObject(typeof(AccountingRemindersForm));
+            var grids = new MasterDetailsGrids();
+            typeof(AccountingRemindersForm).GetField("masterDetailsGrid", Inst).SetValue(form, grids);
+            foreach (var g in new DataGridView[] { grids.GridMaster, grids.GridDetails })
+            {
+                g.AllowUserToAddRows = false;
+                foreach (var c in new[] { "fldTmpPaymPerc", "fldTmpPaymValue", "fldPaymPerc", "fldAmountDebit", "ccr_checked", "invoiced",
+                                          "hours_total", "total_computed", "hours_value", "value_computed", "n_id_employee" })
+                    g.Columns.Add(c, c);
+                g.Rows.Add(50.0, 0.0, 0.0, 200.0, false, false, 0.0, 0.0, 0.0, 0.0, 0);
+            }
+            grids.GridMaster.CurrentCell = grids.GridMaster.Rows[0].Cells[0];
+            typeof(AccountingRemindersForm).GetMethod("RecalculateDetailAmounts", Inst)
+                .Invoke(form, new object[] { null, new DataGridViewCellEventArgs(0, 0) });
+            Assert.Equal(0.5, (double)grids.GridDetails.Rows[0].Cells["fldPaymPerc"].Value);
+        }
+
+        [Fact]
+        public void LedgerRecordAmountsReadTheDotDecimalWhateverTheCulture()
+        {
+            var old = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                string data = " 0000000042 " + "01 4000000000 " + "123.45".PadLeft(15) + " ";
+                object ledger = Activator.CreateInstance(Rr.GetType("Dialogs2.BookingLedger"), data);
+                var table = (DataTable)ledger.GetType().GetProperty("Table", Inst).GetValue(ledger);
+                Assert.Equal(-123.45, (double)table.Rows[0]["montant"]);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = old; }
+        }
+
+        [Fact]
+        public void AnAddedPeriodStartsTheDayAfterThePreviousPeriodEnds()
+        {
+            var type = typeof(AccountingExercicesForm);
+            var periods = new DataTable();
+            periods.Columns.Add("DateDebut", typeof(DateTime)); periods.Columns.Add("DateFin", typeof(DateTime));
+            periods.Rows.Add(new DateTime(2024, 1, 1), new DateTime(2024, 1, 31));
+            var row = (DataRow)type.GetMethod("CreatePeriodRow", Inst).Invoke(FormatterServices.GetUninitializedObject(type), new object[] { periods, 1 });
+            Assert.Equal(new DateTime(2024, 2, 1), row["DateDebut"]);
+            Assert.Equal(new DateTime(2024, 2, 29), row["DateFin"]);
+        }
+    }
+}

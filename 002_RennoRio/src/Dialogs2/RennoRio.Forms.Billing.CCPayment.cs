@@ -169,12 +169,12 @@ namespace Dialogs2
         private void amountInput_KeyDown(object sender,
             global::System.Windows.Forms.KeyEventArgs e)
         {
-            // Return reformats the value with the engine's display format, replacing any currency
-            // format, then moves to the next line or adds an empty one.
+            // Return reformats the value with the line's own display format, then moves to the
+            // next line or adds an empty one.
             if (e.KeyCode == global::System.Windows.Forms.Keys.Return)
             {
                 SetAmount(amountInput.Value,
-                    payments.Engine.DisplayFormat);
+                    amountInput.DisplayFormat);
                 payments.FocusOrAddEmptyNode();
             }
         }
@@ -213,6 +213,14 @@ namespace Dialogs2
             // popup, seeded with this amount and the negated outstanding delta.
             if (e.KeyChar == ' ')
             {
+                if (payments.MealVouchersPopup != null && !payments.MealVouchersPopup.IsDisposed &&
+                    payments.MealVouchersPopup.Visible)
+                {
+                    payments.MealVouchersPopup.PositionNearControl(amountInput);
+                    payments.MealVouchersPopup.BringToFront();
+                    return;
+                }
+                payments.MealVouchersPopup?.Dispose();
                 payments.MealVouchersPopup =
                     new RennoRio.Forms.Billing.BillingClasses.MealVouchersTouchPopup(amountInput.Value,
                         -payments.DeltaValue,

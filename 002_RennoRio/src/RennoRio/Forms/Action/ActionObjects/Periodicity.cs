@@ -78,8 +78,8 @@ namespace RennoRio.Forms.Action.ActionObjects {
         public Periodicity()
         {
             InitializeComponent();
-            dateTimeInput1.CustomFormat = Api.Iif(Globals.DateMdyFlag,"dd MM yyyy","MM dd yyyy");
-            dateTimeInput2.CustomFormat = Api.Iif(Globals.DateMdyFlag,"dd MM yyyy","MM dd yyyy");
+            dateTimeInput1.CustomFormat = Api.Iif(Globals.DateMdyFlag,"MM dd yyyy","dd MM yyyy");
+            dateTimeInput2.CustomFormat = Api.Iif(Globals.DateMdyFlag,"MM dd yyyy","dd MM yyyy");
             groupBoxDates.Text = _Divers.Iif_langue(Globals.Langue, "Période", "Period", "Période");
             groupBox1.Text = _Divers.Iif_langue(Globals.Langue, "Date de Fin - Date de fin", "Conclusion Date - Conclucsion Date", "Data Finale - Data Finale");
             groupBox2.Text = _Divers.Iif_langue(Globals.Langue, "Tous les auteurs", "All authors", "All authors");
@@ -129,8 +129,8 @@ namespace RennoRio.Forms.Action.ActionObjects {
                 // it is not a digit, TryParse leaves i at 0 and no panel is loaded.
                 int i = 1;bool Result = int.TryParse((Char1.Substring(1, 1)), out i);
                 if (i == 1) {
-                    // Kind 1 leaves the radio buttons as they are and relies on the daily button
-                    // being checked by default.
+                    // Kind 1 checks the daily button.
+                    this.radioButtonQuotidien.Checked = true;
                     var uDay = (Dialogs2.PageRangeControl)uCtrl[0];
                     uDay.LoadSettings(Char1);
                 }

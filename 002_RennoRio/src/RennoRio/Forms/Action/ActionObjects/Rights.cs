@@ -278,7 +278,7 @@ namespace RennoRio.Forms.Action.ActionObjects
         {
             // Commits any pending edit so the bound column reflects the current ticks before it is
             // compared with the cached value.
-            BindingContext[0].EndCurrentEdit();
+            BindingContext[_actionForm.DataSource].EndCurrentEdit();
             if (_SelectedForNode == _actionForm.DataSource.Rows[0][ibfoForUsers.Source].ToString())
                 return _ListSelectedUsers;
             List<string> users = new List<string>();
@@ -324,15 +324,15 @@ namespace RennoRio.Forms.Action.ActionObjects
         /// </summary>
         public Dictionary<string, string> SelectedUsersByTree(RightsTree tree)
         {
-            BindingContext[0].EndCurrentEdit();
+            BindingContext[_actionForm.DataSource].EndCurrentEdit();
             if (tree == RightsTree.UsersFor)
-                if (_SelectedForNode == _actionForm.DataSource.Rows[0][ibfoForUsers.Source].ToString())
+                if (SelectedUsersFor != null && _SelectedForNode == _actionForm.DataSource.Rows[0][ibfoForUsers.Source].ToString())
                     return SelectedUsersFor;
             if (tree == RightsTree.UsersView)
-                if (_SelectedViewNode == _actionForm.DataSource.Rows[0][bfoForUsersView.Source].ToString())
+                if (SelectedUsersView != null && _SelectedViewNode == _actionForm.DataSource.Rows[0][bfoForUsersView.Source].ToString())
                     return SelectedUsersView;
             if (tree == RightsTree.UsersModify)
-                if (_SelectedModifyNode == _actionForm.DataSource.Rows[0][bfoForUsersModify.Source].ToString())
+                if (SelectedUsersModify != null && _SelectedModifyNode == _actionForm.DataSource.Rows[0][bfoForUsersModify.Source].ToString())
                     return SelectedUsersModify;
 
             // UsersFor and _all both fall through to the "for" tree.

@@ -55,6 +55,9 @@ namespace RennoRio.Forms.Action.ActionProcedures
                 , string.Format(
                     "SELECT TOP(1) UNITE, COUNT(*) OVER (PARTITION BY 1) AS [COUNTROW] FROM {0} " +
 					"WHERE {0} IS NOT NULL AND {1} IS NOT NULL AND {0}<>'' AND {1}<>'' AND LTRIM(RTRIM({2}))<>'' " +
+					"ORDER BY {2}; " +
+					"SELECT * FROM {0} " +
+					"WHERE {0} IS NOT NULL AND {1} IS NOT NULL AND {0}<>'' AND {1}<>'' AND LTRIM(RTRIM({2}))<>'' " +
 					"ORDER BY {2}"
                     , sigForm.SigData.Module
                     , sp_index
@@ -63,7 +66,7 @@ namespace RennoRio.Forms.Action.ActionProcedures
             if (dataSet == null) return;
             Api.TrimEndDataSet(dataSet);
 
-            int countUnite = Convert.ToInt32(dataSet.Tables[0].Rows[0]["COUNTROW"]);
+            int countUnite = dataSet.Tables[0].Rows.Count == 0 ? 0 : Convert.ToInt32(dataSet.Tables[0].Rows[0]["COUNTROW"]);
             if (countUnite == 0)
             {
                 Dialogs.Stop(Api.Iif_langue(Globals.Langue, 7));

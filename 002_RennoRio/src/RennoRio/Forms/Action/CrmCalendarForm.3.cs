@@ -140,16 +140,16 @@ namespace RennoRio.Forms.Action
                 foreach (DataRow dr in OwnerTable.Select(ownerFilter))
                 {
                     if (ownerList.Length > 0)
-                        ownerList.Append(",");
-                    ownerList.AppendFormat("u.{0}_ID IN (3)", Api.UnquoteSql(dr[keyColumn].ToString()));
+                        ownerList.Append(" OR ");
+                    ownerList.Append("c.ID_CUST IN (3)".Replace(StringTable.StringPool.GetString(1390968), Api.UnquoteSql(dr[keyColumn].ToString())));
 
                     if (ownerNames.Length > 0)
-                        ownerNames.Append(",");
-                    ownerNames.AppendFormat("c.{0}_ID IN (4)", Api.UnquoteSql(dr[keyColumn].ToString()));
+                        ownerNames.Append(" OR ");
+                    ownerNames.Append("c.KEYNAME IN (4)".Replace(StringTable.StringPool.GetString(1390968), Api.UnquoteSql(dr[keyColumn].ToString())));
                 }
 
                 // With no owner rows selected, the condition becomes 1=1, so no owner restriction
-                // is applied; otherwise the comma-joined conditions are wrapped in parentheses.
+                // is applied; otherwise the OR-joined conditions are wrapped in parentheses.
                 if (ownerList.Length == 0)
                     ownerList.Append("1=1");
                 else

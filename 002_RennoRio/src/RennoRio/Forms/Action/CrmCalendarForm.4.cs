@@ -87,7 +87,7 @@ namespace RennoRio.Forms.Action
 
 
 			DateTime action_startime = Convert.ToDateTime(dr_appointment["action_startime"]);
-			DateTime action_endtime = Convert.ToDateTime(dr_appointment["action_endtime"]);
+			DateTime action_endtime = dr_appointment.Table.Columns.Contains("action_endtime") ? Convert.ToDateTime(dr_appointment["action_endtime"]) : action_startime;
 
 			// All-day actions span from midnight of the start date to the next midnight. Any
 			// stored end time is ignored.

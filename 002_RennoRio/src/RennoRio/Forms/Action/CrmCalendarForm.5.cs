@@ -56,8 +56,8 @@ namespace RennoRio.Forms.Action
                 // grouped by owner, the new action goes to the owner of the column that was
                 // clicked.
                 if (Globals.VersionNumber >= 850 &&
-                    (filterComboBox.SelectedValue.ToString() == EmptyConstants.Ressource ||
-                     filterComboBox.SelectedValue.ToString().StartsWith(Constant.Owner)) &&
+                    (filterComboBox.SelectedValue?.ToString() == EmptyConstants.Ressource ||
+                     filterComboBox.SelectedValue?.ToString().StartsWith(Constant.Owner) == true) &&
                     GroupByOwner && !string.IsNullOrEmpty(this.calendarView.SelectedOwner))
                 {
                     // Single quotes are doubled because the owner name is put inside a

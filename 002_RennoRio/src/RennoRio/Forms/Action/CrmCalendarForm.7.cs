@@ -209,15 +209,15 @@ namespace RennoRio.Forms.Action
 						if ( e.PropertyName == "StartTime" && ( MultipleDaysPosition == MultipleDaysPosition.Between || MultipleDaysPosition == MultipleDaysPosition.Last ) ) { return; }
 						// Likewise an end change only counts on a single-day or Last piece.
 						if ( e.PropertyName == "EndTime"   && ( MultipleDaysPosition == MultipleDaysPosition.Between || MultipleDaysPosition == MultipleDaysPosition.First ) ) { return; }
-						string sql = "UPDATE E_ACTION SET DATEDEB=@day,  WHERE IDCRM=@module AND IDACTION=@id RETURNING DATEFIN;";
+						string sql = "UPDATE E_ACTION SET DATEFIN=@day, WHERE IDCRM=@module AND IDACTION=@id;";
 						using ( SqlCommand cmd = new SqlCommand( sql ) )
 						{
 							string action = null;
 							cmd.Parameters.AddWithValue( "@day" , Id    ).SqlDbType = SqlDbType.Char;
 							cmd.Parameters.AddWithValue( "@module"   , Module   ).SqlDbType = SqlDbType.Char;
 							cmd.Parameters.AddWithValue( "@id"  , IdSig ).SqlDbType = SqlDbType.Char;
-							if ( e.PropertyName == "StartTime" ) { cmd.Parameters.AddWithValue( "@time", StartTime ); action = @"DATEDEB = @jour, HEUREDEB = @time"; }
-							else if ( e.PropertyName == "EndTime"   ) { cmd.Parameters.AddWithValue( "@time", EndTime ); action = @"DATEFIN = @jour, HEUREFIN = @time"; }
+							if ( e.PropertyName == "StartTime" ) { cmd.Parameters.AddWithValue( "@jour", StartTime.Date ); cmd.Parameters.AddWithValue( "@time", StartTime ); action = @"DATEDEB = @jour, HEUREDEB = @time"; }
+							else if ( e.PropertyName == "EndTime"   ) { cmd.Parameters.AddWithValue( "@jour", EndTime.Date ); cmd.Parameters.AddWithValue( "@time", EndTime ); action = @"DATEFIN = @jour, HEUREFIN = @time"; }
 							if ( action != null )
 							{
 								// The SET clause is chosen by which property changed, so one
@@ -251,7 +251,7 @@ namespace RennoRio.Forms.Action
 							cmd.Parameters.AddWithValue( "@action", IdSig ).SqlDbType = SqlDbType.Char;
 							// An owner key not found in the owner table falls back to the current
 							// user.
-							DataRow[] drs = CrmCalendarForm.OwnerTable.Select( string.Format( "AUTOID = {0}", OwnerKey ) );
+							DataRow[] drs = string.IsNullOrEmpty( OwnerKey ) ? new DataRow[ 0 ] : CrmCalendarForm.OwnerTable.Select( string.Format( "AUTOID = {0}", OwnerKey ) );
 							string user;
 							if ( drs.Length == 0 ) { user = Globals.UserIdValue; }
 							else { user = drs[ 0 ][ "IDUSER" ].ToString(); }

@@ -175,7 +175,7 @@ namespace RennoRio.Forms.Action
             this.calendarView.LicenseKey = "YOUR-LICENSE-KEY";
             this.calendarView.Location = new System.Drawing.Point(0, 84);
             this.calendarView.Name = "calendarView";
-            this.calendarView.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
+            this.calendarView.RightToLeft = System.Windows.Forms.RightToLeft.No;
             this.calendarView.Size = new System.Drawing.Size(865, 414);
             this.calendarView.TabIndex = 1;
             this.calendarView.Text = "calendarView";

@@ -133,7 +133,7 @@ namespace RennoRio.Forms.Action
                 String module = MercatorApi.Api.Left(sig.Module.ToString(), 5).ToLower();
                 if (Globals.CurrentUser.Table.Columns.Contains("sig_" + module + "_al"))
                 {
-                    sigColumns.Append((sigColumns.Length > 0 ? ", " : "") + "sig." + module + ".Caption");
+                    sigColumns.Append(", sig." + module + ".Caption");
                 }
             }
             #endregion
@@ -365,29 +365,32 @@ namespace RennoRio.Forms.Action
         /// </summary>
         private void LoadTasks(List<string> expandedKeys)
         {
+            List<MercatorApi.MercatorSqlParam> parameters = new List<MercatorApi.MercatorSqlParam>();
             StringBuilder userCodes = new StringBuilder();
             StringBuilder destUserCodes = new StringBuilder();
             // Any value starting with "show_" means several users, so the list is built from every
-            // real user row. Otherwise only the selected user is used.
+            // chosen real user row. Otherwise only the selected user is used.
             if (userComboBox.SelectedValue.ToString() != "show_all_users" && !userComboBox.SelectedValue.ToString().StartsWith("show_"))
             {
-                userCodes.AppendFormat("@user{0}", MercatorApi.Api.UnquoteSql(userComboBox.SelectedValue.ToString()));
-                destUserCodes.AppendFormat("@user{0}", MercatorApi.Api.UnquoteSql(userComboBox.SelectedValue.ToString()));
+                userCodes.AppendFormat("@user{0}", parameters.Count);
+                destUserCodes.AppendFormat("@user{0}", parameters.Count);
+                parameters.Add(new MercatorApi.MercatorSqlParam("@user" + parameters.Count, userComboBox.SelectedValue.ToString(), SqlDbType.Char));
             }
             else
             {
-                foreach (DataRow userRow in usersTable.Select("user not like 'show_%'"))
+                foreach (DataRow userRow in usersTable.Select("user not like 'show_%' and choise = true"))
                 {
                     if (userCodes.Length > 0)
                     {
                         userCodes.Append(", ");
                     }
-                    userCodes.AppendFormat("@user{0}", MercatorApi.Api.UnquoteSql(userRow["user"].ToString()));
+                    userCodes.AppendFormat("@user{0}", parameters.Count);
                     if (destUserCodes.Length > 0)
                     {
                         destUserCodes.Append(", ");
                     }
-                    destUserCodes.AppendFormat("@user{0}", MercatorApi.Api.UnquoteSql(userRow["user"].ToString()));
+                    destUserCodes.AppendFormat("@user{0}", parameters.Count);
+                    parameters.Add(new MercatorApi.MercatorSqlParam("@user" + parameters.Count, userRow["user"].ToString(), SqlDbType.Char));
                 }
                 // If no real user row exists, a literal placeholder is used so the IN clause is
                 // never empty, which would be invalid SQL.
@@ -459,12 +462,11 @@ namespace RennoRio.Forms.Action
                 {
                     columnExpressions.Append(", ub." + productLibDefault + " [productlib]");
                 }
-                // The token is kept in place and the expressions are added after it, so the column
-                // list grows behind @{factory}.
-                sql = sql.Replace("@{factory}", "@{factory}" + columnExpressions.ToString());
+                // The token is replaced by the expressions, so the column list grows where
+                // @{factory} stood.
+                sql = sql.Replace("@{factory}", columnExpressions.ToString());
                 
                 #region Where filters
-                List<MercatorApi.MercatorSqlParam> parameters = new List<MercatorApi.MercatorSqlParam>();
 
                 string where = "";
                 if (filterDone == FilterDone.OnlyDone)
@@ -514,10 +516,14 @@ namespace RennoRio.Forms.Action
                     where += " and priorite=@param07";
                     parameters.Add(new MercatorApi.MercatorSqlParam("@param07", priorityFilter, SqlDbType.Char));
                 }
-                // @{20140119A} is replaced only when at least one filter is set.
+                // @{20140119A} is replaced by the filters, or removed when none is set.
                 if (where != "")
                 {
                     sql = sql.Replace("@{20140119A}", where + " ");
+                }
+                else
+                {
+                    sql = sql.Replace("@{20140119A}", "");
                 }
                 #endregion
                 if (Globals.VersionNumber >= 850)
@@ -719,7 +725,7 @@ namespace RennoRio.Forms.Action
             if (userComboBox.SelectedValue.ToString() == "show_all_users")
             {
                 // The dialog edits the "choise" flags in usersTable. The label then lists every
-                // real user row, whatever was chosen.
+                // chosen real user row.
                 using (Dialogs2.SelectionDialog4 selectionDialog = new Dialogs2.SelectionDialog4(usersTable, false, false))
                 {
                     DialogResult dialogResult = selectionDialog.ShowDialog(Globals.ScreenWindow);
@@ -731,7 +737,7 @@ namespace RennoRio.Forms.Action
                     }
                 }
                 usersLabel.Text = "";
-                foreach (DataRow userRow in usersTable.Select("user not like 'show_%'"))
+                foreach (DataRow userRow in usersTable.Select("user not like 'show_%' and choise = true"))
                 {
                     usersLabel.Text += (usersLabel.Text != "" ? ", " : "") + userRow["name"].ToString();
                 }
@@ -998,9 +1004,9 @@ namespace RennoRio.Forms.Action
             // name and identical contents, across users.
             if (answer == 1)
             {
-                deleteSql = "DELETE FROM CRM.TASKS WHERE src_module=@src_module AND src_line=@name AND [user]=@usercode";
+                deleteSql = "DELETE FROM CRM.TASKS WHERE src_module=@src_module AND name=@name AND [user]=@usercode";
             } else {
-                deleteSql = "DELETE FROM CRM.TASKS WHERE src_module=@src_module AND src_line=@name AND contents=@contents";
+                deleteSql = "DELETE FROM CRM.TASKS WHERE src_module=@src_module AND name=@name AND contents=@contents";
             }
             using (SqlCommand command = new SqlCommand(deleteSql))
             {

@@ -80,7 +80,7 @@ namespace RennoRio.Forms.Billing.BillingDialogs
             {
                 // The linked article's code goes into the line's article code so the engine prices
                 // that article at the row's quantity.
-                nli[_bille.ART_CODE] = dr[_bille.USA_CODE];
+                nli[_bille.ART_CODE] = dr[_bille.ART_CODE];
                 nli[_bille.ART_Q] = dr[_bille.ART_Q];
 
                 // For other document kinds no price is written and PU keeps its previous value.

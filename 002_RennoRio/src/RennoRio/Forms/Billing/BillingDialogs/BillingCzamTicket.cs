@@ -37,9 +37,9 @@ namespace RennoRio.Forms.Billing.BillingDialogs
             foreach (char c in ticket1)
             {
                 // Every control character below a space, including CR and tab, becomes a line
-                // feed. "A\r\nB" therefore shows as "A", an empty line, then "B".
+                // break (CR LF). "A\r\nB" therefore shows as "A", an empty line, then "B".
                 if (c < ' ')
-                    s.Append("\n");
+                    s.Append("\r\n");
                 else
                     s.Append(c);
             }

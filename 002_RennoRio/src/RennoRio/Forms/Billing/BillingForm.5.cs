@@ -40,7 +40,7 @@ namespace RennoRio.Forms.Billing {
                     movableComboBox = (MovableComboBox)sender;
                     // Read-only combos leave the document untouched; the flag must be cleared on
                     // every early return or later changes would be ignored.
-                    if (movableComboBox.ReadOnly)
+                    if (movableComboBox.ReadOnly || movableComboBox.SelectedValue == null)
                     {
                         this.isUpdating = false;
                         return;
@@ -246,7 +246,7 @@ namespace RennoRio.Forms.Billing {
                         string question = _Divers.Iif_langue(Globals.Langue, "Ce client n'est pas dans le même domaine fiscal que celui pour lequel vous avez saisi les taux de TVA.", "This customer is in a different fiscal field than the one on which you entered you entered the VAT rates.", "此客戶是在不同的財政方面,而你輸入你輸入的增值稅率。") + _Divers.Iif_langue(Globals.Langue, " Dans l'affirmatif, les montants des lignes seront recalculés pour ses domaine fiscal.", " In the affirmative, the amounts of lines will be recalculated for its fiscal area.", " The amounts of lines in which the affirmative will be recalculated for its fiscal area.");
                         // From the combo the user may also cancel. When called in code, only yes
                         // or no is asked, converted to a number.
-                        num3 = sender != null ? Dialogs.AnswerYesNoCancel(question) : Convert.ToInt16(Dialogs.AnswerYesNo(question));
+                        num3 = sender != null ? Dialogs.AnswerYesNoCancel(question) : (Dialogs.AnswerYesNo(question) ? 1 : 2);
                     }
                     if (num3 == 2)
                     {

@@ -246,6 +246,8 @@ namespace RennoRio.Forms.Billing
                             }
                             foreach (DataRow line in engine.LIGNES.Rows)
                             {
+                                if (line.RowState == DataRowState.Deleted)
+                                    continue;
                                 // The lookup filter is built by concatenating ID_TARIF straight
                                 // into the expression, so it relies on that value being numeric;
                                 // an empty value leaves no operand after "=" and Select throws.
@@ -320,7 +322,7 @@ namespace RennoRio.Forms.Billing
                 else
                 {
                     // On the comparison tab, the action button requires the standard editor to own
-                    // that same tab; on any other tab it requires the comparison editor to own it.
+                    // that same tab; on any other tab it requires the standard editor to own it.
                     if (comparison.Editor.OwningTab == e.NewTab)
                     {
                         actionButton.Enabled = !engine.isLocked2
@@ -331,8 +333,8 @@ namespace RennoRio.Forms.Billing
                     else
                     {
                         actionButton.Enabled = !engine.isLocked2
-                            && comparison.Editor.OwningTab == e.NewTab
-                            && comparison.Editor.Enabled;
+                            && linesEditor.OwningTab == e.NewTab
+                            && linesEditor.Enabled;
                         ActiveLinesEditor2 = BillingFormActiveLinesEditor.Standard;
                     }
                 }

@@ -182,9 +182,9 @@ namespace RennoRio.Forms.Billing.BillingForms
                 if (grid.Rows[e.RowIndex].Cells["Pda"].Value!=DBNull.Value)
                 {
                     int i = Convert.ToInt32(grid.Rows[e.RowIndex].Cells["Pda"].Value);
-                    // Builds "{0:" plus an optional "+" plus i zeros from the row's Pda value; for
-                    // example Pda 3 gives "{0:+000". Only positive values add the "+".
-                    e.CellStyle.Format = "{0:" + Api.Iif(i > 0, "+", "") + Api.Replicate("0", i);
+                    // The row's Pda value is the number of decimals; for example Pda 3 gives
+                    // "0.000" and Pda 0 gives "0" with no decimal point.
+                    e.CellStyle.Format = "0" + Api.Iif(i > 0, ".", "") + Api.Replicate("0", i);
                 }
 
             if (grid.Columns[e.ColumnIndex].Name == "Skde")
@@ -193,7 +193,7 @@ namespace RennoRio.Forms.Billing.BillingForms
                     int i = Convert.ToInt32(grid.Rows[e.RowIndex].Cells["hvexist"].Value);
                     // Same scheme as Shkd but driven by the row's hvexist value, so each row can
                     // carry its own digit count.
-                    e.CellStyle.Format = "{0:" + Api.Iif(i > 0, "+", "") + Api.Replicate("0", i);
+                    e.CellStyle.Format = "0" + Api.Iif(i > 0, ".", "") + Api.Replicate("0", i);
                 }
         }
 

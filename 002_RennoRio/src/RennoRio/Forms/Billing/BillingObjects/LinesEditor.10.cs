@@ -93,7 +93,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
         {
             foreach (DataGridViewRow Row in grid.Rows)
             {
-                bool VisibleRow = Row.Cells["ProdId"].Value.ToString() == "";
+                bool VisibleRow = Row.Cells["ProdId"].Value.ToString() != "";
                 // Only rows whose visibility changes are touched, which leaves the current cell
                 // alone otherwise.
                 if (Row.Visible != VisibleRow)

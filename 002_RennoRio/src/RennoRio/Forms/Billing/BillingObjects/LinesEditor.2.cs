@@ -613,6 +613,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 										coltvac.DataPropertyName="cod_tva";
 										coltvac.DisplayMember="lib";
 										coltvac.ValueMember="livraison";
+										coltvac.DataSource = Engine.COD_TVA;
 										coltvac.Width=c.Width;
 										coltvac.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList; 
 										coltvac.ReadOnly=c.ReadOnly || niveau < c.Niveau2 || !MercatorController.General.IsDeptVisible(_login,c.Dept2);									

@@ -27,7 +27,12 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     {
                         if (e.FormattedValue.ToString() != "")
                         {
-                            double taux_tva = Convert.ToDouble(e.FormattedValue);
+                            double taux_tva;
+                            if (double.TryParse(e.FormattedValue.ToString(), out taux_tva) == false)
+                            {
+                                e.Cancel = true;
+                                return;
+                            }
 
                             // Stays null unless the footer marks TVA_DROIT as 1 and its table has
                             // a CODE_REGIME column, so the rate is then checked without a regime.

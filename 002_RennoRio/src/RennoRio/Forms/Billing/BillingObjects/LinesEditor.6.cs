@@ -212,7 +212,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                             // value is skipped to avoid dividing by zero.
                                                             if (Convert.ToDouble(emptyValue) != 0)
                                                             {
-                                                                Engine.LIGNES.Rows[previousRow.Index]["PXACH_HT"] = Math.Round(Convert.ToDouble(Engine.LIGNES.Rows[previousRow.Index]["PXACH_HT"]) * coefficient / Convert.ToDouble(emptyValue), decimals);
+                                                                Engine.LIGNES.Rows[rowIndexForPxVente]["PXACH_HT"] = Math.Round(Convert.ToDouble(Engine.LIGNES.Rows[rowIndexForPxVente]["PXACH_HT"]) * coefficient / Convert.ToDouble(emptyValue), decimals);
                                                             }
                                                         }
                                                     }
@@ -835,9 +835,9 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             }
                         }
                     }
-                    // The column name is lowercased before comparison, so this branch matches only
-                    // when AmountColumn is lowercase.
-                    if (!handled && grid.Columns[e.ColumnIndex].Name.ToLower() == Engine.AmountColumn)
+                    // The column name is compared without regard to case, so this branch matches
+                    // AmountColumn whatever its case.
+                    if (!handled && String.Equals(grid.Columns[e.ColumnIndex].Name, Engine.AmountColumn, StringComparison.OrdinalIgnoreCase))
                     {
                         if (grid.Columns.Contains("PUHT"))
                         {

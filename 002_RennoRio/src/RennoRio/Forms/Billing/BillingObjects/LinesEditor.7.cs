@@ -34,6 +34,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 			foreach(System.Data.DataRow dataRow in dataTable.Rows)
 			{
 				int rowValueIndex;
+				bool lineReserved = !(selectedDataRow == null && rowIndex< LinesTable.Rows.Count);
 				// The first imported row overwrites the line at rowIndex when that line exists.
 				// Every later row is appended after the last line written (selectedDataRow), so
 				// imported rows keep their source order.
@@ -53,7 +54,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
 						// When the engine refuses the article, the line reserved for it is
 						// removed. The continue skips the selection update, so a refused row never
 						// becomes the anchor for the next append.
-						LinesTable.Rows.Remove(LinesTable.Rows[rowValueIndex]);
+						if (lineReserved)
+							LinesTable.Rows.Remove(LinesTable.Rows[rowValueIndex]);
 						continue;
 					}
 					else

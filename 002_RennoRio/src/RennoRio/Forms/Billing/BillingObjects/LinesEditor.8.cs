@@ -100,7 +100,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 					{
 						if (grid.Columns[grid.CurrentCell.ColumnIndex].Name == "QUANTITE")
 						{
-							if (grid.CurrentCell.Value.ToString() != "")
+							if (Convert.ToString(grid.CurrentCell.Value) != "")
 							{
 								e.Handled = true;
 
@@ -122,7 +122,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 					{
                         if (grid.Columns[grid.CurrentCell.ColumnIndex].Name == "QUANTITE")
 						{
-							if (grid.CurrentCell.Value.ToString() != "")
+							if (Convert.ToString(grid.CurrentCell.Value) != "")
 							{
 								e.Handled = true;
 

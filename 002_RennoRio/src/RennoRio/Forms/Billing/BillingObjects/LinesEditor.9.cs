@@ -50,6 +50,10 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 DevComponents.DotNetBar.Controls.DataGridViewComboBoxExEditingControl depotCombo = (DevComponents.DotNetBar.Controls.DataGridViewComboBoxExEditingControl)e.Control;
                 depotCombo.Enabled = false;
             }
+            else if (e.Control is DevComponents.DotNetBar.Controls.DataGridViewComboBoxExEditingControl)
+            {
+                ((DevComponents.DotNetBar.Controls.DataGridViewComboBoxExEditingControl)e.Control).Enabled = true;
+            }
 
 
 
@@ -130,10 +134,6 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                                                 new MercatorApi.MercatorSqlParam("@code", grid.CurrentRow.Cells["charnum"].Value, SqlDbType.Char)
 
                                                                             );
-                                                                        // Set as soon as the lookup runs, even when no row
-                                                                        // comes back, so the measurement lookup below is not
-                                                                        // run a second time for the same cell.
-                                                                        providerChecked = true;
                                                                         if (result != null && result.Tables[0].Rows.Count > 0)
                                                                         {
                                                                             Api.TrimEndDataTable(result.Tables[0]);
@@ -144,6 +144,9 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                                                 // over; the value is entered through the provider
                                                                                 // popup.
                                                                                 codeReadOnly = true;
+                                                                                // Set only once the provider popup takes over, so the
+                                                                                // measurement lookup below still runs otherwise.
+                                                                                providerChecked = true;
 
                                                                                 // A single popup is kept for the control's lifetime
                                                                                 // and reloaded with the current line, so repeated
@@ -183,7 +186,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 }
 
                                 // The measurement lookup runs only when the provider branch did
-                                // not reach its stock query and did not already lock the code.
+                                // not already lock the code.
                                 if (!codeReadOnly && !providerChecked)
                                 {
                                     if (!column.ReadOnly)
@@ -374,9 +377,9 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
                         // The depot handler is attached only when DepotColumn exists, since the
                         // depot change needs it.
+                        combo.SelectedValueChanged -= new EventHandler(DepotComboSelectedValueChanged);
                         if (grid.Columns[grid.CurrentCell.ColumnIndex].Name == "zDepot" && DepotColumn != null)
                         {
-                            combo.SelectedValueChanged -= new EventHandler(DepotComboSelectedValueChanged);
                             combo.SelectedValueChanged += new EventHandler(DepotComboSelectedValueChanged);
                         }
 

@@ -628,7 +628,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     // continuing.
                     if (Math.Round(this.caisseControl.Value, 5) != Math.Round(Convert.ToDouble(this.Engine.PIEDS[Consts.S_DEVISE_F]), 5))
                     {
-                        if (Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue,
+                        if (!Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue,
                                                 "Vous ne positionnez pas la valeur mesurée en caisse. Cette valeur sera automatiquement effacée !\n" +
                                                 "Continuez ?",
                                                 "Non siete riportati il valore mesurato. Questo valore sarà automaticamente cancellato !\n" +

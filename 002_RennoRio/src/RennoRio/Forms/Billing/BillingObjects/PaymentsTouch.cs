@@ -698,7 +698,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // iterated.
             foreach (PayTerm pr in Globals.PayTerms)
             {
-                prpt = Globals.PayTerm.GetRetIsPaymentReady(position, pm.Amount, pm.ItemIndex, Engine.PIEDS["MODEREGLEMENT"].ToString(),
+                prpt = pr.GetRetIsPaymentReady(position, pm.Amount, pm.ItemIndex, Engine.PIEDS["MODEREGLEMENT"].ToString(),
                     HasPayTermColumns ? pm.selectedCode : null, Engine.DataSet, HasPayTermColumns, Globals.Langue);
                 if (prpt != null)
                 {

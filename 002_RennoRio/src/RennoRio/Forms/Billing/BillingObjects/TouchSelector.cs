@@ -115,13 +115,16 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 else if (this._niveau == TouchSelectorNiveau.ART && image != null && image is byte[])
                 {
                     Text = "";
-                    // The stream is disposed once Image.FromStream returns; a GDI+ image read from
-                    // a stream may need that stream kept open for later drawing.
+                    // The stream is disposed once Image.FromStream returns; the picture is copied
+                    // into a new bitmap so it no longer depends on that stream.
                     using (MemoryStream memorystream = new MemoryStream((byte[])(image)))
                     {
                         try
                         {
-                            this.Image = Image.FromStream(memorystream);
+                            using (Image imgStream = Image.FromStream(memorystream))
+                            {
+                                this.Image = new Bitmap(imgStream);
+                            }
                         }
                         catch
                         {
@@ -557,6 +560,13 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     if (ctl != this.TouchSelectorTop && ctl != this.TouchSelectorBack && ctl != this.TouchSelectorPlus && ctl != this.TouchSelectorMoins)
                     {
                         this.itemsPanel.Controls.Remove(ctl);
+                        ButtonTouchSelector oldButton = ctl as ButtonTouchSelector;
+                        Image oldImage = (oldButton != null) ? oldButton.Image : null;
+                        ctl.Dispose();
+                        if (oldImage != null)
+                        {
+                            oldImage.Dispose();
+                        }
                     }
                 }
                 // on génère les champs

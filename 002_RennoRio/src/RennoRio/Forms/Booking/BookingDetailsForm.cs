@@ -675,10 +675,10 @@ namespace RennoRio.Forms.Booking
 			{
 				return;
 			}
-			// Journal type 4 with sub-type 3 is shown from the detail table, so it is table 2 that
-			// must have rows. Every other type needs rows in table 0, and table 1 must always have
-			// at least one row for this check to run.
-			bool flag = System.Convert.ToInt32(dataSet.Tables[1].Rows[0][Dialogs2.StringPool.GetString(9782)]) == 4 && System.Convert.ToInt32(dataSet.Tables[1].Rows[0][Dialogs2.StringPool.GetString(27682)]) == 3;
+			// Journal type 4 with sub-type 3 is shown from the detail table when that table was
+			// queried, so it is table 2 that must have rows. Every other case needs rows in table 0,
+			// and table 1 must always have at least one row for this check to run.
+			bool flag = System.Convert.ToInt32(dataSet.Tables[1].Rows[0][Dialogs2.StringPool.GetString(9782)]) == 4 && System.Convert.ToInt32(dataSet.Tables[1].Rows[0][Dialogs2.StringPool.GetString(27682)]) == 3 && dataSet.Tables.Count > 2;
 			if ((!flag && dataSet.Tables[0].Rows.Count == 0) || (flag && dataSet.Tables[2].Rows.Count == 0))
 			{
 				Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 7));

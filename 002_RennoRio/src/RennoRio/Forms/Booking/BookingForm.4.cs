@@ -46,10 +46,14 @@ namespace RennoRio.Forms.Booking
 						                                                                       "Zurücksetzen der Zahlungsdifferenzierungsdaten."), Api.Iif_langue(Globals.Langue, 1));
 						if (Reponse == 1)
 						{
-							// Assumes the selected code exists in the period table. An empty
-							// result makes Rows[0] throw, and a quote in the code breaks the
-							// filter expression.
+							// An empty result ends the handling here, and a quote in the code
+							// breaks the filter expression.
 							DataRow[] Rows = Globals.CptaPeriodesTable.Select("CODE = '" + tb.SelectedValue + "'");
+							if (Rows.Length == 0)
+							{
+								isHandlingChange = false;
+								return;
+							}
 							DateTime EcheanceFournisseur = Convert.ToDateTime(bookingEngine.PIEDS_C["ECEANCE"]);
 							// Clamps the due date into the period window. With a window of 01/03
 							// to 31/03, a due date of 15/04 becomes 31/03 and 20/02 becomes 01/03.
@@ -127,7 +131,7 @@ namespace RennoRio.Forms.Booking
 				{
 					// Comparing as strings avoids treating boxed values of different types as a
 					// change.
-					if (tb.SelectedValue.ToString() != tb.SelectedValueWhenEnter.ToString())
+					if (tb.SelectedValue.ToString() != tb.SelectedValueWhenEnter.ToString() && linesEditor != null)
 						linesEditor.SaveLines(true);
 				}
 			}

@@ -83,6 +83,14 @@ namespace RennoRio.Forms.Booking
                     }
                 }
 
+                // With no currency selected there is nothing to convert; the lock is released
+                // before returning.
+                if (movableComboBox.SelectedValue == null)
+                {
+                    isLocked = false;
+                    return;
+                }
+
                 // In extended mode the rate is stored inverted: a quoted rate of 4 gives a
                 // conversion of 0.25.
                 if (bookingEngine.IsExtendedMode)

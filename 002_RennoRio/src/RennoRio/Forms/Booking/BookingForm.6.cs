@@ -72,7 +72,7 @@ namespace RennoRio.Forms.Booking
                             // configured discount article, and there are lines with TEXTE 'FAD' to
                             // split. The key "ARTICLE_C" or "ARTICLE_F" is chosen by document
                             // type.
-                            DataRow[] xr1 = bookingEngine.LIGNES_C.Select(String.Format("ARTICLE={0}", Globals.ParamsMap["ARTICLE" + (bookingEngine.Type == 1 ? "_C" : "_F")]));
+                            DataRow[] xr1 = bookingEngine.LIGNES_C.Select(String.Format("ARTICLE='{0}'", Api.UnquoteSql(Globals.ParamsMap["ARTICLE" + (bookingEngine.Type == 1 ? "_C" : "_F")])));
                             DataRow[] Lignes = bookingEngine.LIGNES_C.Select("TEXTE='FAD'");
                             if (xr1.Length == 0 && Lignes.Length > 0)
                             {

@@ -46,8 +46,8 @@ namespace RennoRio.Forms.Booking
 
         private void OnValidateButtonClick(object sender, EventArgs e)
         {
-            const string mySql = @"Select * From CASTLOCK where IDENT=@IDENT";
-            // Reads the CASTLOCK rows for the current session identifier. A null result leaves the
+            const string mySql = @"Select * From CASTLOCK where IDENT=@DOCUMENT";
+            // Reads the CASTLOCK rows for this booking's document lock identifier. A null result leaves the
             // form unchanged.
             var myData = MercatorApi.Api.Zselect(Globals.RepDataValue, mySql,
                 new MercatorApi.MercatorSqlParam("@IDENT", Globals.SpIdValue),
@@ -77,7 +77,7 @@ namespace RennoRio.Forms.Booking
                     // A lock exists, so the first row's NOM (trailing spaces trimmed) names the
                     // holder in a prompt shown in the language given by Globals.Langue.
                     if (Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, "{0} was locked by {1}.\n\nDo you want to reset this state ?", "{0} a été verrouillé par {1}.\n\nVoulez-vous remettre cette pièce à l'état normal ?", "{0} wurde gesperrt über {1}.\n\nMöchten Sie diesen Beleg auf normale Zustand zurückzuführen?"),
-                                myData.Tables[0].Rows[0]["NOM"].ToString().TrimEnd())))
+                                this.bookingEngine.Piece, myData.Tables[0].Rows[0]["NOM"].ToString().TrimEnd())))
                     {
                         // On confirmation, the lock is taken for this booking's document
                         // identifier.

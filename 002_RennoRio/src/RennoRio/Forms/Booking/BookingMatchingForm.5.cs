@@ -237,14 +237,18 @@ Update PIECETTES_C
                             if (!MercatorApi.Api.SqlExec(Globals.RepData, cmd)) return;
                         }
                 sSQL=@"
-Update PIECTTES_C
-    set PIEDS_C.CHAMP_CLETTRAGE_N = @CHAMP_CLETTRAGE_N,
-    PIEDS_C.DTF = GetDate()
+Update PIED
+    set PIED.CHAMP_CLETTRAGE_N = @CHAMP_CLETTRAGE_C,
+    PIED.DTF = GetDate()
     from Tiers_c TIERS, Pieces_T PIECES, PIEDS_C PIED
     where((pied.PIECE_C=pieces.PIECE_C)
       and(pied.CLIENT_C=pieces.CLIENT_C)
       and(PIED.PIECE_N = PIECES.PIECE_N)
-      and(TIERS.CLIENT_C=PIECES.CLIENT_C))
+      and(TIERS.CLIENT_C=PIECES.CLIENT_C)
+      and(PIED.PIECE_C=@piece_C)
+      and(PIED.PIECE_N=@piece_N)
+      and(PIED.CLIENT_C=@client_c)
+      and(PIED.HISTO_O_N=@HISTO_O_N))
 ";
 
             using (MercatorSqlConnection cox = new MercatorSqlConnection(Globals.RepDataValue, true))
@@ -304,7 +308,7 @@ Update PIECTTES_C
                             if (bookingEngine.PIEDS_C["PIECE_C"].ToString() == qfacturec)
                             if (Convert.ToInt64(bookingEngine.PIEDS_C["PIECE_N"]) == qpiecen)
                             {
-                                DataRow[] qlignes = bookingEngine.LIGNES_C.Select(string.Format("HISTO_N={0}", row["CLIENT_C"]));
+                                DataRow[] qlignes = bookingEngine.LIGNES_C.Select(string.Format("HISTO_N={0}", row["HISTO_O_N"]));
                                 if (qlignes.Length > 0)
                                 {
                                     // Events are blocked around the assignment so that changing
@@ -381,7 +385,7 @@ update [" + Globals.DatabaseName + @"].Pieces_T
         if (bookingEngine != null)
         {
             DataRow[] myRow = matchTable.Select(
-            string.Format(@"PIECES_C.Piece_N={0} and PIECES_C.PIECE_C='{1}' and PIEDS_C.CLIENT_C='{2}' and PedReferenceClient = '{3}'",
+            string.Format(@"TYPE={0} and PIECE_C='{1}' and PIECE_N={2} and CLIENT_C='{3}'",
                 bookingEngine.PIEDS_C["TYPE"],
                 bookingEngine.PIEDS_C["PIECE_C"],
                 bookingEngine.PIEDS_C["PIECE_N"],

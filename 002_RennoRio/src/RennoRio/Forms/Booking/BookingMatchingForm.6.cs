@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using MercatorApi;
@@ -31,7 +32,7 @@ namespace RennoRio.Forms.Booking
             // The counterpart is the opposite amount on an unmatched row that has no group and no
             // letter; only a single such candidate is marked, so zero or several candidates leave
             // the selection as it was.
-            DataRow[] l1 = matchTable.Select(string.Format("COUNTER_C={0} AND GROUP_C IS NULL AND LETTR_C=''", 
+            DataRow[] l1 = matchTable.Select(string.Format(CultureInfo.InvariantCulture, "COUNTER_C={0} AND GROUP_C IS NULL AND LETTR_C=''", 
                 -current_counterpart));
             if (l1.Length != 1)
                 return;

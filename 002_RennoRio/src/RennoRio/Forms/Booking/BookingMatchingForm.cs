@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Data;
 using System.Linq;
 using System.Reflection;
@@ -333,12 +334,12 @@ namespace RennoRio.Forms.Booking
                 // searched for.
                 if (creditInput.Value != 0)
                 {
-                    strbld.AppendFormat(StringTable.StringPool.GetString(1420731), creditInput.Value);
+                    strbld.AppendFormat(CultureInfo.InvariantCulture, StringTable.StringPool.GetString(1420731), creditInput.Value);
                 }
 
                 if (amountInput.Value != 0)
                 {
-                    strbld.AppendFormat(StringTable.StringPool.GetString(1420772), amountInput.Value);
+                    strbld.AppendFormat(CultureInfo.InvariantCulture, StringTable.StringPool.GetString(1420772), amountInput.Value);
                 }
 
                 // Exactly one of the two clauses is always appended, so the query's shape does not

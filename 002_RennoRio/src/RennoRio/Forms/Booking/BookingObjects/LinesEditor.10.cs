@@ -298,7 +298,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                         // If the previous account number is 1 and its trimmed description is not
                         // SIZE_OF_ACCOUNTSTYPES long, or there is no DESCRIPTION column, only Tab
                         // is sent. Otherwise the description is copied too.
-                        if(!grid.Columns.Contains("DESCRIPTION") || Convert.ToByte(grid.Rows[grid.CurrentRow.Index - 1].Cells["ACCOUNTNO"].Value) == 1 && grid.Rows[grid.CurrentRow.Index - 1].Cells["DESCRIPTION"].Value.ToString().TrimEnd().Length != int.Parse(Globals.ParamsMap["SIZE_OF_ACCOUNTSTYPES"]))
+                        if(!grid.Columns.Contains("DESCRIPTION") || MercatorApi.Api.ConvertToInt32(grid.Rows[grid.CurrentRow.Index - 1].Cells["ACCOUNTNO"].Value) == 1 && grid.Rows[grid.CurrentRow.Index - 1].Cells["DESCRIPTION"].Value.ToString().TrimEnd().Length != int.Parse(Globals.ParamsMap["SIZE_OF_ACCOUNTSTYPES"]))
                         {
                             System.Windows.Forms.SendKeys.Send("{TAB}");
                         }

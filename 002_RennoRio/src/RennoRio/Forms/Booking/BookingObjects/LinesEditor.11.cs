@@ -88,16 +88,16 @@ namespace RennoRio.Forms.Booking.BookingObjects
 
             }
 
-            // The displayed date and both underlying date fields are copied together, so the cell
-            // and the data row keep the same date.
+            // Both date fields of the row above are copied into the data row, and the row is
+            // redrawn so the bound grid shows the new date; the amount being typed is left alone.
             if (sLastChar == "\"") // In Date, take the date above
             {
                 // The first row has no row above, so the key does nothing there.
                 if (e.RowIndex > 0)
                 {
-                    grid.Rows[e.RowIndex].Cells["smalldebittext"].Value = grid.Rows[e.RowIndex - 1].Cells["smalldebittext"].Value;
                     bookingEngine.LIGNES_C.Rows[e.RowIndex]["DATE_ECRITURE"] = bookingEngine.LIGNES_C.Rows[e.RowIndex - 1]["DATE_ECRITURE"];
                     bookingEngine.LIGNES_C.Rows[e.RowIndex]["DATE_ECRITURE_NORMALISATION"] = bookingEngine.LIGNES_C.Rows[e.RowIndex - 1]["DATE_ECRITURE_NORMALISATION"];
+                    grid.InvalidateRow(e.RowIndex);
 
                     SendKeys.Send("{TAB}");
                 }

@@ -191,7 +191,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 								newColumn.HeaderText = Api.Iif_langue(Globals.Langue, movableColumn.TextD, movableColumn.TextE, movableColumn.TextN, movableColumn.TextF);
                                 newColumn.DataPropertyName = "comptecg";
 								var comboItemList = new List<TorlevikComboItem>();
-								comboItemList.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Auxiliaire", "General", "Auxiliaire"), TorlevikEnumerations.TableToProcess.WithAux));
+								comboItemList.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Auxiliaire", "Auxiliary", "Auxiliaire"), TorlevikEnumerations.TableToProcess.WithAux));
 								comboItemList.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Général", "General", "Algemeen"), TorlevikEnumerations.TableToProcess.WithoutAux));
 								comboItemList.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, "Par défaut", "Default", "Standaard"), TorlevikEnumerations.TableToProcess.Default));
                                 newColumn.DisplayMember = "Label";

@@ -281,9 +281,9 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 string selectActif = "";
                 if (sig.Module == _SigEnum.GEN)
                 {
-                    // This must stay the first piece of selectActif, because the query below cuts
-                    // the first 5 characters off it.
-                    selectActif += "WITH(NOLOCK) ";
+                    // This must stay the first piece of selectActif, because the table hint has to
+                    // come before the WHERE clause it opens.
+                    selectActif += "WITH(NOLOCK) WHERE 1=1 ";
                 }
                 if (sig.FieldList.ContainsKey(sig.Letter1 + "ACTIF"))
                 {
@@ -317,11 +317,10 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 // database here. InsertAccount then does the only check.
                 if (selectActif != "")
                 {
-                    // Substring(5) removes the leading "WITH(NOLOCK) AND" part of the built
-                    // conditions. When the module is not GEN, the first condition starts with "AND
-                    // ", so removing 5 characters leaves a leading space after the table name. In
-                    // both cases the account filter is then joined with AND.
-                    string select = string.Format("SELECT COUNT (1) AS NB FROM {0} " + selectActif.Substring(5) + " AND {1}_CMPTE=@compte", sig.Module, sig.Letter1);
+                    // For GEN the built text already opens the WHERE clause. For other modules the
+                    // first condition starts with "AND ", so a WHERE clause is opened before it.
+                    // In both cases the account filter is then joined with AND.
+                    string select = string.Format("SELECT COUNT (1) AS NB FROM {0} {2}AND {1}_CMPTE=@compte", sig.Module, sig.Letter1, selectActif.StartsWith("AND ") ? "WHERE 1=1 " + selectActif : selectActif);
                     DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, select, new MercatorApi.MercatorSqlParam("compte", compte, System.Data.SqlDbType.Char, 10));
                     // A null DataSet or a count of 0 both mean the account is unknown or filtered
                     // out for this user.

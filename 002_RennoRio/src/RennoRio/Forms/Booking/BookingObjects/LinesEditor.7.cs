@@ -205,7 +205,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 string normal = this.grid.Rows[rownumber].Cells["GENCODEMARCHE"].Value.ToString();
                 // The code is passed through Api.UnquoteSql before going into the filter. If no
                 // row matches, the flag stays false.
-                DataRow[] TVANormal = this.bookingEngine.TVACODES.Select(string.Format("CODE2 = {0}", Api.UnquoteSql(normal)));
+                DataRow[] TVANormal = this.bookingEngine.TVACODES.Select(string.Format("CODE2 = '{0}'", Api.UnquoteSql(normal)));
                 if (TVANormal.Length > 0)
                 {
                     variablemagiquebizard = (TVANormal[0][buildcolumn2].ToString() == "");

@@ -87,7 +87,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                         bookingEngine.LIGNES_C.Rows[r]["AMOUNT_EXP_CUR"] = "";
                         if (Globals.OptionsValue.Contains("exp_vattype"))
                         {
-                            bookingEngine.LIGNES_C.Rows[r]["exp_vattype"] = null;
+                            bookingEngine.LIGNES_C.Rows[r]["exp_vattype"] = DBNull.Value;
                         }
                         bookingEngine.LIGNES_C.Rows[r]["ISFC0"] = 0;
                         bookingEngine.LIGNES_C.Rows[r]["rate"] = 0;

@@ -285,8 +285,8 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 if (grid.Columns[e.ColumnIndex].Name == StringPool.GetString(114034))
                 {
                     // In mode 4 the cell stays locked when the column from mode 3 is absent or
-                    // blank. A null value in that column makes ToString throw.
-                    grid.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly = !grid.Columns.Contains(StringPool.GetString(61836)) || grid.Rows[e.RowIndex].Cells[StringPool.GetString(61836)].Value.ToString().TrimEnd() == "";
+                    // blank. A null value in that column counts as blank.
+                    grid.Rows[e.RowIndex].Cells[e.ColumnIndex].ReadOnly = !grid.Columns.Contains(StringPool.GetString(61836)) || Convert.ToString(grid.Rows[e.RowIndex].Cells[StringPool.GetString(61836)].Value).TrimEnd() == "";
                 }
             }
             if (grid.Columns[e.ColumnIndex].Name == StringPool.GetString(61836))

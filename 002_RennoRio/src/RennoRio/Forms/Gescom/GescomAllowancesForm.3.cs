@@ -51,7 +51,7 @@ namespace RennoRio.Forms.Gescom
 			{
 				// Releases this window's lock record in HSYSTEM; a read-only window never took the
 				// lock, so it must not delete one another editor may hold.
-				using (SqlCommand oCommand = new SqlCommand("DELETE FROM HSYSTEM WHERE " + Api.PROCESSCOMMAND + " = @" + Api.PROCESSCOMMAND))
+				using (SqlCommand oCommand = new SqlCommand("DELETE FROM HSYSTEM WHERE " + Api.PROCESSCOMMAND + " = @" + Api.PROCESSCOMMAND + " AND " + Api.PROCESS_ARG1 + " = @" + Api.PROCESS_ARG1))
 				{
 					oCommand.Parameters.AddWithValue("@" + Api.PROCESSCOMMAND, Globals.SpIdValue);
 

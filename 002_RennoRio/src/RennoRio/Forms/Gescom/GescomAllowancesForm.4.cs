@@ -277,7 +277,8 @@ namespace RennoRio.Forms.Gescom
 
                             // A row with a deactivation reason ignores clicks on this button,
                             // which matches the painter hiding it for such rows.
-                            if (grid.Rows[e.RowIndex].Cells["DEACTIVATEREASON"].Value.ToString() == "")
+                            if (grid.Rows[e.RowIndex].Cells["DEACTIVATEREASON"].Value != null
+                                && grid.Rows[e.RowIndex].Cells["DEACTIVATEREASON"].Value.ToString() == "")
                             {
                                 // With an empty code the button opens a search and fills the row;
                                 // with a code present it shows the existing record instead.
@@ -319,7 +320,8 @@ namespace RennoRio.Forms.Gescom
                             // A row that has a quantity or an item id does not react to this
                             // button; this must match the conditions under which UpdateButtonCells
                             // hides it.
-                            if (grid.Rows[e.RowIndex].Cells["QTEART"].Value.ToString() == "")
+                            if (grid.Rows[e.RowIndex].Cells["QTEART"].Value != null
+                                && grid.Rows[e.RowIndex].Cells["QTEART"].Value.ToString() == "")
                             {
                                 if (Convert.ToInt32(grid.Rows[e.RowIndex].Cells["IDART"].Value) == 0)
                                 {

@@ -444,6 +444,10 @@ namespace RennoRio.Forms.Gescom
             {
                 m_CanBeEdited = false;
             }
+            else
+            {
+                m_CanBeEdited = true;
+            }
 
             TabItem TabPied = null;
 
@@ -666,8 +670,8 @@ namespace RennoRio.Forms.Gescom
 
                     Grid.Focus();
                     // InsertAt pushes the current row down one place, so index minus one selects
-                    // the newly inserted row; with the current row at 0 this index becomes -1.
-                    Grid.CurrentCell = Grid.Rows[Grid.CurrentRow.Index - 1].Cells[0];
+                    // the newly inserted row; with the current row at 0 the first row is selected.
+                    Grid.CurrentCell = Grid.Rows[Math.Max(0, Grid.CurrentRow.Index - 1)].Cells[0];
                 }
             }
         }

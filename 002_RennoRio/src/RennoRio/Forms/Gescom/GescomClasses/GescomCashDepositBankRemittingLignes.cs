@@ -106,8 +106,8 @@ namespace RennoRio.Forms.Gescom.GescomClasses
             dataGridViewComboBoxExColumnParites.HeaderText = _Divers.Iif_langue(Globals.Langue, "Exchange rate", "Parité", "Paridad");
             dataGridViewComboBoxExColumnParites.DataPropertyName = "pacIds";
             dataGridViewComboBoxExColumnParites.DisplayMember = "xNum";
-            dataGridViewComboBoxExColumnParites.ValueMember = "xNum";
-            // The exchange rate list displays and stores xNum, taken from a copy of the rate
+            dataGridViewComboBoxExColumnParites.ValueMember = "pacIds";
+            // The exchange rate list displays xNum and stores pacIds, taken from a copy of the rate
             // table.
             dataGridViewComboBoxExColumnParites.DataSource = master.Tables[MercatorStrings.Tables.Cash.Deposits.CashDepositBankRemittingParite].Copy();
             dataGridViewComboBoxExColumnParites.Width = 70;
@@ -294,7 +294,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
                                      System.Convert.ToInt32(linesGrid.CurrentRow.Cells["monIds"].Value) == _lngFolToUsuIds))
                                 {
                                     DataRow[] rows = _master.Tables[MercatorStrings.Tables.Cash.Deposits.CashDepositBankRemittingParite].Select(
-                                        string.Format("monIds={0}",
+                                        string.Format("pacIds={0}",
                                         Api.UnquoteSql(linesGrid.CurrentRow.Cells["pacIds"].Value.ToString())));
                                     if (rows.Length > 0)
                                     {

@@ -120,9 +120,9 @@ namespace RennoRio.Forms.Gescom.GescomClasses
                                        TabIndex = iIndex
                                    };
                 btnDegre.Location = new Point(0, 46 + iIndex*(btnDegre.Size.Height + 5));
-                // Marks the denomination that matches the till parameter as selected, but this
-                // does not set _defReglement, so new lines carry no denomination until a button is
-                // clicked.
+                // Marks the denomination that matches the till parameter as selected. _defReglement
+                // stays null, so until a button is clicked new lines are the default currency line
+                // that CashAmountEditor builds from the global parameters and the till's decimals.
                 if (dr["value"].ToString() == Globals.ParamsMap["caisse"])
                 {
                     btnDegre.Image = Resources2.selected;
@@ -310,7 +310,8 @@ namespace RennoRio.Forms.Gescom.GescomClasses
                 // becomes the selected line that the next button press edits.
                 tree.SelectedNode = tree.Nodes[tree.Nodes.Count - 1];
                 var newLine = (CashAmountEditor)tree.SelectedNode.HostedControl;
-                newLine.SetLineLabel(this._currentRepart, this._repartLibelle);
+                if (this._currentRepart > 0)
+                    newLine.SetLineLabel(this._currentRepart, this._repartLibelle);
                 newLine.FocusAmount();
             }
         }

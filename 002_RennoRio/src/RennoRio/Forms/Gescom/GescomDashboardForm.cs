@@ -225,7 +225,7 @@ namespace RennoRio.Forms.Gescom
 			_Divers.AddCellsToNode(node , 7);
 
 			// The row type selects the background shade, one per level.
-			if (type < 9)
+			if (type < colors.Length)
 			{
 				node.Style = new DevComponents.DotNetBar.ElementStyle();
 				node.Style.BackColor = colors[type];
@@ -320,7 +320,7 @@ namespace RennoRio.Forms.Gescom
 				StringBuilder	sb = new StringBuilder();
 				List<MercatorSqlParam> sql_params = new List<MercatorSqlParam>();
 
-				sql_params.Add(new MercatorSqlParam("@depot",dr["Code"], SqlDbType.Char));
+				sql_params.Add(new MercatorSqlParam("@provenance",dr["Code"], SqlDbType.Char));
 				// Type 1 children are grouped by origin, type 2 by sub-family and type 3 by
 				// salesperson. The resulting rows get types 4, 5 and 9, and only type 9 carries
 				// the stock button.
@@ -333,7 +333,7 @@ namespace RennoRio.Forms.Gescom
 					sb.AppendLine(" Union");
 					sb.Append("select v.code_regroupement + ' - ' + RP.nom_regroupement AS Nom , v.code_regroupement AS Code , sum(Ventes_totalHT) as Montant , sum(Qte_vendue) as Qte , sum(Marges_HT) / nullif(sum(Qte_vendue),0)    as Marge , sum(Marges_HT) / nullif(sum(Ventes_totalHT),0) as Taux_marge , sum(Ventes_totalTTC) / nullif(sum(Ventes_totalHT),0)  as Coef , sum(Marges_HT) / nullif(sum(Qte_vendue),0) * 100 / nullif(sum(Ventes_totalTTC),0)  as Taux_marque ,    4 as Type , '' as Depot from Stats_Ventes_Provenances left JOIN V_Depots vp on vp.Code_Depot = Stats_Ventes_Provenances.Provenance left join V_regroupement as v on v.code_article = Ventes_code_article left join V_regroupement_principal as RP on RP.code_regroupement = v.code_regroupement ");
 					appendDateFilter(sb , sql_params);
-					sb.AppendLine(" and code_regroupement is not null and Provenance = @depot and ventes_mvt_type in (0,4) and ventes_remise_net_net > -1 And ventes_remise_net_net < 2 group by v.code_regroupement , RP.nom_regroupement order by Nom");
+					sb.AppendLine(" and code_regroupement is not null and Provenance = @provenance and ventes_mvt_type in (0,4) and ventes_remise_net_net > -1 And ventes_remise_net_net < 2 group by v.code_regroupement , RP.nom_regroupement order by Nom");
 				} else if (type == 2) {
 					sql_params.Add(new MercatorSqlParam("@depot_parent" , dr["Depot"] , SqlDbType.Char));
 					sb.AppendLine("select sf.Sous_famille_libelle AS Nom , Clientele_sous_famille AS Code , sum(Ventes_totalHT) as Montant , sum(Qte_vendue) as Qte , sum(Marges_HT) / nullif(sum(Qte_vendue),0)   as Marge , sum(Marges_HT) / nullif(sum(Ventes_totalHT),0) as Taux_marge , sum(Ventes_totalTTC) / nullif(sum(Ventes_totalHT),0)  as Coef , sum(Marges_HT) / nullif(sum(Qte_vendue),0) * 100 / nullif(sum(Ventes_totalTTC),0)  as Taux_marque ,    5 as Type , '' as Depot");
@@ -343,7 +343,7 @@ namespace RennoRio.Forms.Gescom
 					sb.AppendLine(" Union");
 					sb.Append(" select v.code_regroupement + ' - ' + RP.nom_regroupement AS Nom , v.code_regroupement AS Code , sum(Ventes_totalHT) as Montant , sum(Qte_vendue) as Qte , sum(Marges_HT) / nullif(sum(Qte_vendue),0)   as Marge , sum(Marges_HT) / nullif(sum(Ventes_totalHT),0) as Taux_marge , sum(Ventes_totalTTC) / nullif(sum(Ventes_totalHT),0)  as Coef , sum(Marges_HT) / nullif(sum(Qte_vendue),0) * 100 / nullif(sum(Ventes_totalTTC),0)  as Taux_marque ,    5 as Type , '' as Depot from Stats_Ventes_Sous_familles left join V_regroupement as v on v.code_article = Ventes_code_article left join V_regroupement_principal as RP on RP.code_regroupement = v.code_regroupement ");
 					appendDateFilter(sb , sql_params);
-					sb.AppendLine(" and code_regroupement is not null and Provenance = @depot and ventes_mvt_type in (0,4) and ventes_remise_net_net > -1 And ventes_remise_net_net < 2 group by v.code_regroupement , RP.nom_regroupement order by Nom");
+					sb.AppendLine(" and code_regroupement is not null and Provenance = @provenance and ventes_mvt_type in (0,4) and ventes_remise_net_net > -1 And ventes_remise_net_net < 2 group by v.code_regroupement , RP.nom_regroupement order by Nom");
 				} else if (type == 3) {
 					sql_params.Add(new MercatorSqlParam("@depot_parent" , dr["Depot"] , SqlDbType.Char));
 					sql_params.Add(new MercatorSqlParam("@code_parent" , dr["Code"] , SqlDbType.Char));
@@ -626,7 +626,7 @@ namespace RennoRio.Forms.Gescom
 
 			if (!string.IsNullOrEmpty(filt_depo))
 			{
-				sb.Append("begin select * into #Tab_ventes_500_primaires from Tab_ventes_500_primaires");
+				sb.Append("begin select * into #Tab_ventes_500_primaires from Tab_ventes_500_primaires end ");
 			}
 
 			if (type == DashboardType.TTC)

@@ -389,7 +389,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                             {
                                 string s = tb.Text.Substring(0, tb.Text.IndexOf("#"));
                                 string n = tb.Text.Substring(tb.Text.IndexOf("#") + 3, tb.Text.Length - tb.Text.IndexOf("#") - 3);
-                                condit.AppendFormat(" AND ({1} LIKE '{0}' OR {2} LIKE '{1}') ", Api.UnquoteSql(s), Api.UnquoteSql(n), dr["ColumnTable"]);
+                                condit.AppendFormat(" AND ({2} LIKE '{0}' OR {2} LIKE '{1}') ", Api.UnquoteSql(s), Api.UnquoteSql(n), dr["ColumnTable"]);
                             }
                             else
                             {

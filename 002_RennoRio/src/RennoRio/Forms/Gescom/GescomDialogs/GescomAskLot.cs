@@ -506,7 +506,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 
                 // Receipt quantities are negative, so signs are flipped around Min. Request -10
                 // against 4 free gives -Min(10, 4) = -4, and the remainder becomes -6.
-                if (m_type == LotTypeEnumVADI.Receipt)
+                if (m_type == LotTypeEnumVADI.Receipt || m_type == LotTypeEnumVADI.Transfer && m_c_ebq_col_before_supprime == "" && m_c_vadi_col_before_supprime != "")
                     dr[StringPool.GetString(210894)] = -Math.Min(-oriQ, dispoQ);
                 else
                     dr[StringPool.GetString(210894)] = Math.Min(oriQ, dispoQ);

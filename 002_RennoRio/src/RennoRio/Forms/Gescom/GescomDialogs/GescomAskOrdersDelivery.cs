@@ -276,7 +276,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 				{
 					// The origin row must match the origin sequence type and also be one of the
 					// grouped values of the chosen destination.
-					parmsFilter.AppendFormat("(Col_Valeur = '{0}') AND ( ", _typeSequencOrig);
+					parmsFilter.AppendFormat("(Col_Regroup LIKE '{0}') AND ( ", _typeSequencOrig);
 
 					for (int i = 0; i < choix.Length; i++)
 					{
@@ -298,7 +298,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
 			{
 				if (IsVuSeq)
 				{
-					OrigSequenceTree.DataSource = Api.DataTableFilter(dt_sequenc, "Col_Regroup LIKE " + _typeSequencOrig.ToString());	// dt_sequenc
+					OrigSequenceTree.DataSource = Api.DataTableFilter(dt_sequenc, "Col_Regroup LIKE '" + _typeSequencOrig.ToString() + "'");	// dt_sequenc
 					IsVuSeq = false;
 					OrigSequenceTree.AdvTree.Columns[0].Width.Absolute = 45;
 					OrigSequenceTree.AdvTree.Columns[1].Width.Absolute = OrigSequenceTree.Width - OrigSequenceTree.AdvTree.Columns[0].Width.Absolute - 35;

@@ -67,7 +67,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             // The third column is 1 for warehouses listed in the user's Fil_Stocks and 0
             // otherwise. When the user has no such filter, every warehouse gets 1. Rows are sorted
             // by libelle, so Rows[0] is the first warehouse alphabetically.
-            string sql = "select distinct idstock,libelle,adresse, " + Api.Iif(Globals.CurrentUser["Fil_Stocks"].ToString() != "", "case when stock.idstock in (" + Globals.CurrentUser["Fil_Stocks"].ToString() + ") then 1 else 0 end", "1") +
+            string sql = "select distinct idstock,libelle,adresse, " + Api.Iif(Globals.CurrentUser["Fil_Stocks"].ToString() != "", "case when stocks.idstock in (" + Globals.CurrentUser["Fil_Stocks"].ToString() + ") then 1 else 0 end", "1") +
                 " from stocks order by libelle";
             DataSet ds = Api.Zselect(Globals.RepDataValue, sql);
             // With no warehouses the dialog can only be cancelled. The date list stays unfilled

@@ -458,7 +458,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 											ndcmtArticle += Convert.ToInt32(dr[StringTable.StringPool.GetString(121920)]);
 
 										if (beTemplate.FieldListPieds.ContainsKey(StringTable.StringPool.GetString(618269)))
-											nbDocApprov += Convert.ToInt32(engine.PIEDS[StringTable.StringPool.GetString(618286)]);
+											nbDocApprov += Convert.ToInt32(dr[StringTable.StringPool.GetString(618286)]);
 
 										if (Globals.ParamsMap[StringTable.StringPool.GetString(618303)] == StringTable.StringPool.GetString(1878) && dr[StringTable.StringPool.GetString(30407)].ToString() != "")
 											il5.AppendFormat(StringTable.StringPool.GetString(618324), il5.Length == 0 ? "" : StringTable.StringPool.GetString(30448), dr[StringTable.StringPool.GetString(30407)]);

@@ -202,7 +202,8 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                             {
                                 // Kept inside the loop on purpose: a failing document shows its
                                 // error and the others are still processed.
-                                Dialogs.Stop(eng.lastError); // pas de break => le message sera affiché 1 fois par doc
+                                if (!ignoreUiAndReturnResult)
+                                    Dialogs.Stop(eng.lastError); // pas de break => le message sera affiché 1 fois par doc
                                 continue;
                             }
 

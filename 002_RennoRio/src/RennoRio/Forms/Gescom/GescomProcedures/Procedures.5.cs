@@ -37,6 +37,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             // where clause, ajoutée au SQL
             StringBuilder builder = whereClause.AppendFormat("where " + Tables.HST_DOC + ".HD_TYPEVA = @HD_TYPEVA",
                                              typeVA);
+            args.Add(new MercatorApi.MercatorSqlParam("HD_TYPEVA", typeVA.ToString()));
             // A period of a single day uses equality, so only one date parameter is bound. A
             // longer period uses BETWEEN, which includes both end dates.
             if (dates[0] != dates[1])
@@ -53,7 +54,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
             // This keeps only history rows that carry a document number.
             whereClause.Append(" and " + Tables.HST_DOC + ".NUMBER IS NOT NULL");
             // Select
-            string sql = whereClause.ToString() + string.Format(" order by " + Tables.HST_DOC + ".HD_NODOC, HD_DATFAC, {0}, HD_NUM, HD_TRI", typeVA);
+            string sql = "select * from " + Tables.HST_DOC + " " + whereClause.ToString() + string.Format(" order by " + Tables.HST_DOC + ".HD_NODOC, HD_DATFAC, {0}, HD_NUM, HD_TRI", typeVA);
 
             if (Globals.MainInstance.Customizer != null && Globals.MainInstance.Customizer is IStringUpdater)
             {

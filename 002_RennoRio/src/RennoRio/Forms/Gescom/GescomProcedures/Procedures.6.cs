@@ -387,7 +387,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                                         if (engine.FieldListPieds.ContainsKey(StringTable.StringPool.GetString(308198)))
                                             npack2 = npack2 + Convert.ToInt32(drwDeliv[StringTable.StringPool.GetString(121920)]);
                                         if (engine.FieldListPieds.ContainsKey(StringTable.StringPool.GetString(618269)))
-                                            npack2 = npack2 + Convert.ToInt32(engine2.PIEDS[StringTable.StringPool.GetString(618286)]);
+                                            npack2 = npack2 + Convert.ToInt32(drwDeliv[StringTable.StringPool.GetString(618286)]);
                                         if (Globals.ParamsMap[StringTable.StringPool.GetString(618303)] == StringTable.StringPool.GetString(1878))
                                             if (drwDeliv[StringTable.StringPool.GetString(30407)].ToString() != "")
                                                 cclines.AppendFormat(StringTable.StringPool.GetString(618324), cclines.Length == 0 ? "" : StringTable.StringPool.GetString(30448), drwDeliv[StringTable.StringPool.GetString(30407)]);

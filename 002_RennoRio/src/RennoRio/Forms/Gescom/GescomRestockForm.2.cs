@@ -231,7 +231,7 @@ namespace RennoRio.Forms.Gescom
                     {
                         // With an empty code the button opens a search list; with a code it shows
                         // that item's card instead.
-                        if (((DataGridView)itemsGrid).Rows[e.RowIndex].Cells[StringPool.GetString(4567)].Value.ToString().Trim() == "")
+                        if (Convert.ToString(((DataGridView)itemsGrid).Rows[e.RowIndex].Cells[StringPool.GetString(4567)].Value).Trim() == "")
                         {
                             DataRow drStock = sigStock.Search2("", this);
                             DataRow drRowInDataTable = RestockTable.Rows[e.RowIndex];

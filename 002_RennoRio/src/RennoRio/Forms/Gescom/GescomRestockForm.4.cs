@@ -149,9 +149,9 @@ namespace RennoRio.Forms.Gescom
             if (ds == null || ds.DataSetName != GescomRestock.REPORT_FLAG_NAME) return;
 
             currentFilePath = sqlFile;
-            // This reads SUPPLIER from the header before the merge below, so it holds the value
-            // from before the file was loaded.
-            askRestockResult.IdDepotValue = dataSet.Tables[GescomRestock.TABLE_RESTOCK].Rows[0]["SUPPLIER"].ToString();
+            // This reads SUPPLIER from the loaded file's header, so it holds the value from the
+            // file that was loaded.
+            askRestockResult.IdDepotValue = ds.Tables[GescomRestock.TABLE_RESTOCK].Rows[0]["SUPPLIER"].ToString();
 
             // The current cell is cleared before the rows are removed, so the grid is not left
             // pointing at a deleted row.

@@ -43,7 +43,7 @@ namespace RennoRio.Forms.Gescom
 					return;
 
 				/// load items
-				string cmdtext=string.Format("select ARTCOD,ARTLIA,ARTQST,ARTQRS,ARTQCD,ARTQFM,ARTQRP,ARTQAP,ARTCON from ARTICLE where MAG='{0}' and ARTQST<>0 order by ART.ARTCOD",identity);
+				string cmdtext=string.Format("select ARTCOD,ARTLIA,ARTQST,ARTQRS,ARTQCD,ARTQFM,ARTQRP,ARTQAP,ARTCON from ARTICLE where MAG='{0}' and ARTQST<>0 order by ARTCOD",identity);
 				using (SqlCommand cmd=new SqlCommand(cmdtext,msc.Connection))
 				{
 					if (!Api.SqlExec(cmd))

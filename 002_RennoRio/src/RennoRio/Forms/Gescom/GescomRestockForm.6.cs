@@ -75,7 +75,7 @@ namespace RennoRio.Forms.Gescom
                 AlCollate.Add("IDArt", sigStock.FieldList["IDArt"].Collation);
                 // IDArt is bulk copied with the stock field's collation, so later joins and
                 // comparisons on it match the database column.
-                if (!Api.BulkDataTable(DtTouseTmp, "#MagRestockItemCalc" + identity, con.Connection, null, AlCollate)) return false;
+                if (!Api.BulkDataTable(DtTouseTmp, "#MagRestockItemCalc", con.Connection, null, AlCollate)) return false;
 
                 cmd.CommandText = String.Format("if object_id('{0}..MagRestockItemCalc') is null " +
                                     "Select * into {0}..MagRestockItemCalc FROM #MagRestockItemCalc", 
@@ -166,7 +166,7 @@ namespace RennoRio.Forms.Gescom
                 cmd.CommandText = String.Format("if object_id('{0}..MagRestockItem') is not null drop table {0}..MagRestockItem", identity);
                 if (!Api.SqlExec(cmd)) return false;
 
-                if (!Api.BulkDataTable(DtTouse, "#MagRestockItem" + identity, con.Connection, null, AlCollate)) return false;
+                if (!Api.BulkDataTable(DtTouse, "#MagRestockItem", con.Connection, null, AlCollate)) return false;
 
                 cmd.CommandText = String.Format("if object_id('{0}..MagRestockItem') is null " +
                                     "Select * into {0}..MagRestockItem FROM #MagRestockItem",

@@ -383,14 +383,14 @@ namespace RennoRio.Forms.Hist
                 MercatorApi.Api.DataRowMerge(dri, dt.Rows[0]);
                 dt.Rows.Add(dri);
             }
-            // CurrentRow must not be null here. On a row at index 1 or lower that is also the last
+            // CurrentRow must not be null here. On a row at index 0 that is also the last
             // row, nothing moves.
             if (((DataGridView)dataGridView).CurrentRow.Index < ((DataGridView)dataGridView).Rows.Count - 1)
             {
                 ((DataGridView)dataGridView).CurrentCell = ((DataGridView)dataGridView).Rows[((DataGridView)dataGridView).CurrentRow.Index + 1].Cells[0];
                 ((DataGridView)dataGridView).CurrentCell = ((DataGridView)dataGridView).Rows[((DataGridView)dataGridView).CurrentRow.Index - 1].Cells[0];
             }
-            else if (((DataGridView)dataGridView).CurrentRow.Index > 1)
+            else if (((DataGridView)dataGridView).CurrentRow.Index > 0)
             {
                 ((DataGridView)dataGridView).CurrentCell = ((DataGridView)dataGridView).Rows[((DataGridView)dataGridView).CurrentRow.Index - 1].Cells[0];
                 ((DataGridView)dataGridView).CurrentCell = ((DataGridView)dataGridView).Rows[((DataGridView)dataGridView).CurrentRow.Index + 1].Cells[0];

@@ -354,7 +354,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
                         {
                             if (checkBoxFiltre.Checked)
                             {
-                                query = query + " AND " + sigwin.Filter + @"))";
+                                query = query + " AND (" + sigwin.Filter + @") ";
                             }
                         }
                     }

@@ -426,7 +426,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
           // The text box accepts a range written as start..end. Without "..", the whole trimmed
           // text is used as a single value.
           string startTxt = textBoxTiers.Text.Substring(0, textBoxTiers.Text.IndexOf(".."));
-          string endTxt = textBoxTiers.Text.Substring(textBoxTiers.Text.IndexOf("..") + 3, textBoxTiers.Text.Length - textBoxTiers.Text.IndexOf("..") - 3);
+          string endTxt = textBoxTiers.Text.Substring(textBoxTiers.Text.IndexOf("..") + 2, textBoxTiers.Text.Length - textBoxTiers.Text.IndexOf("..") - 2);
           query.AppendFormat(" AND (Mvt.Cpt_NoSeqEcr_Reftiers >= '{0}' Or Mvt.Vte_NoSeqEcr_Reftiers >= '{0}') AND (Mvt.Cpt_NoSeqEcr_Reftiers <= '{1}' Or Mvt.Vte_NoSeqEcr_Reftiers <= '{1}')",
             Api.UnquoteSql(startTxt),
             Api.UnquoteSql(endTxt));
@@ -442,7 +442,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
         if (textBoxTiers.Text.IndexOf("..") > -1)
         {
           string startTxt = textBoxTiers.Text.Substring(0, textBoxTiers.Text.IndexOf(".."));
-          string endTxt = textBoxTiers.Text.Substring(textBoxTiers.Text.IndexOf("..") + 3, textBoxTiers.Text.Length - textBoxTiers.Text.IndexOf("..") - 3);
+          string endTxt = textBoxTiers.Text.Substring(textBoxTiers.Text.IndexOf("..") + 2, textBoxTiers.Text.Length - textBoxTiers.Text.IndexOf("..") - 2);
           query.AppendFormat(" AND (Mvt.Vte_Ref >= '{0}' Or Mvt.Cpt_Ref >= '{0}') AND (Mvt.Vte_Ref <= '{1}' Or Mvt.Cpt_Ref <= '{1}')",
             Api.UnquoteSql(startTxt),
             Api.UnquoteSql(endTxt));
@@ -522,8 +522,8 @@ namespace RennoRio.Forms.Hist.HistDialogs
       query.AppendLine(" AND Mvt.Jou_Code_Reference <> 'L'");                        //-- lettrages non récupérés
 
       // This must stay the last fragment because it carries the ORDER BY clause. Globals.Langue is
-      // appended right after "ASC".
-      query.AppendFormat(" AND Mvt.Jou_Code_Reference='{0}' ORDER BY Mvt.Jou_Code_Reference, Mvt.Pie ASC{1}",
+      // passed as an extra argument but not placed in the text.
+      query.AppendFormat(" AND Mvt.Jou_Code_Reference='{0}' ORDER BY Mvt.Jou_Code_Reference, Mvt.Pie ASC",
       Api.UnquoteSql((listViewJournaux.SelectedItems[0].Text).PadRight(5)),
       Globals.Langue);
       selectionFilter = query.ToString();

@@ -542,7 +542,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
                     if (this.textBoxTiers.Text.IndexOf(":") > -1)
                     {
                         cod = this.textBoxTiers.Text.Substring(0, this.textBoxTiers.Text.IndexOf(":"));
-                        lib = this.textBoxTiers.Text.Substring(this.textBoxTiers.Text.IndexOf(":") + 3, this.textBoxTiers.Text.Length - this.textBoxTiers.Text.IndexOf(":") - 3);
+                        lib = this.textBoxTiers.Text.Substring(Math.Min(this.textBoxTiers.Text.IndexOf(":") + 3, this.textBoxTiers.Text.Length));
                         sbCreate.AppendFormat(", @tiers=N'{0}', @Mask='{1}'", MercatorApi.Api.UnquoteSql(cod), MercatorApi.Api.UnquoteSql(lib));
                     }
                     else if (this.textBoxTiers.Text != "")
@@ -637,7 +637,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
                         if (this.panelRight.textBoxRef.Text.IndexOf(":") > -1)
                         {
                             cod = this.panelRight.textBoxRef.Text.Substring(0, this.panelRight.textBoxRef.Text.IndexOf(":"));
-                            lib = this.panelRight.textBoxRef.Text.Substring(this.panelRight.textBoxRef.Text.IndexOf(":") + 3, this.panelRight.textBoxRef.Text.Length - this.panelRight.textBoxRef.Text.IndexOf(":") - 3);
+                            lib = this.panelRight.textBoxRef.Text.Substring(Math.Min(this.panelRight.textBoxRef.Text.IndexOf(":") + 3, this.panelRight.textBoxRef.Text.Length));
                             sbCreate.AppendFormat(", @NumRef=N'{0}', @LibRef=N'{1}'", MercatorApi.Api.UnquoteSql(cod), MercatorApi.Api.UnquoteSql(lib));
                         }
                         else if (this.panelRight.textBoxRef.Text != "")
@@ -680,7 +680,6 @@ namespace RennoRio.Forms.Hist.HistDialogs
                         .Replace("','000','0',63,0", "','000','0',103,0");
                     sbCreate.Insert(0, "BEGIN TRANSACTION ");
                     sbCreate.AppendLine();
-                    sbCreate.AppendLine("COMMIT TRANSACTION ");
                     sbCreate.AppendLine(temp);
                     sbCreate.Append(" COMMIT TRANSACTION");
                 }
@@ -707,7 +706,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             if (this.formType != HistFormTypes.V)
             {
                 //------ si pas un transfert
-                sbCreate.Replace(", @param1=63", ", @param1=67");
+                sbCreate.Replace(", @Param1=63", ", @Param1=67");
                 sbCreate.Replace("','000','0',103,0", "','000','0',107,0");
                 sbCreate.Replace("@CodeTyp='ECH'", "@CodeTyp='AVO'");
                 sbCreate.Replace("@CodeTyp='ECHCD'", "@CodeTyp='AVOCD'");

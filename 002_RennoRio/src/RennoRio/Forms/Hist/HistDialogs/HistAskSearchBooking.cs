@@ -650,12 +650,12 @@ namespace RennoRio.Forms.Hist.HistDialogs
          }
          
          // This rejects a search where the minimum amount is 0 while the maximum amount and both
-         // document bounds are still at 999999999.99, 0 and 999999999.
+         // document bounds are still at 999999999.99, 0 and 9999999999.
          if (doubleInputTotMin.Value == 0)
          {
              if (doubleInputTotMax.Value == 999999999.99 &&
                  integerInputDocMin.Value == 0 &&
-                 integerInputDocMax.Value == 999999999)
+                 integerInputDocMax.Value == 9999999999)
              {
                  this.doubleInputTotMin.Focus();
                  highlighter1.SetHighlightColor(this.doubleInputTotMin, eHighlightColor.Red);
@@ -665,9 +665,12 @@ namespace RennoRio.Forms.Hist.HistDialogs
 
          // This base condition is always present. Every later criterion is appended with " and ".
          whereClause = String.Format("wtype<>0 and valide<>0 and tlval <> '*'");
-         if (nodeSurType.CheckState != CheckState.Checked)
+         if (nodeSurType.CheckState != CheckState.Checked ||
+             Array.Exists(nodeTypeGroups, delegate(Node n) { return !n.Enabled; }) ||
+             Globals.CurrentUser["restrict_tp"].ToString() != "")
          {
-             // The type list is added only when the root is not fully checked. Each value is
+             // The type list is added when the root is not fully checked, or when some groups or
+             // types are not open to the user. Each value is
              // quoted, as in "ecriture.tp in ('1','5')".
              whereClause = whereClause + String.Format(" and ecriture.tp in ({0})", WhereType);
          }
@@ -750,7 +753,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
          {
              if (comboBoxDev.SelectedValue.ToString() != "")
              {
-                 whereClause = whereClause + " and m.dev =" + comboBoxDev.SelectedValue.ToString() + " ";
+                 whereClause = whereClause + " and m.dev ='" + comboBoxDev.SelectedValue.ToString() + "' ";
                  if (this.doubleInputTotMin.Value != 0)
                  {
                      whereClause += String.Format(" and abs(m.montant) >= {0}", MercatorApi.Api.Transform(doubleInputTotMin.Value, "m"));
@@ -776,7 +779,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
          {
              if (comboBoxDev.SelectedValue.ToString() != "")
              {
-                 whereClause = whereClause + " and m.dev =" + comboBoxDev.SelectedValue.ToString() + " ";
+                 whereClause = whereClause + " and m.dev ='" + comboBoxDev.SelectedValue.ToString() + "' ";
                  if (this.doubleInputTotMin.Value != 0)
                  {
                      whereClause += String.Format(" and m.montant <= -{0}", MercatorApi.Api.Transform(doubleInputTotMin.Value, "m"));
@@ -802,7 +805,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
          {   
              if (comboBoxDev.SelectedValue.ToString() != "")
              {
-                 whereClause = whereClause + " and m.dev =" + comboBoxDev.SelectedValue.ToString() + " ";
+                 whereClause = whereClause + " and m.dev ='" + comboBoxDev.SelectedValue.ToString() + "' ";
                  if (this.doubleInputTotMin.Value != 0)
                  {
                      whereClause += String.Format(" and m.montant >= {0}", MercatorApi.Api.Transform(doubleInputTotMin.Value, "m"));
@@ -831,7 +834,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
          if (textBoxComment.Text.IndexOf("##") > -1)
          {
              String LibelleEcr = textBoxComment.Text.Substring(0, textBoxComment.Text.IndexOf("##"));
-             String LibelleTit = textBoxComment.Text.Substring(textBoxComment.Text.IndexOf("##") + 3, textBoxComment.Text.Length - textBoxComment.Text.IndexOf("##") - 3);
+             String LibelleTit = textBoxComment.Text.Substring(textBoxComment.Text.IndexOf("##") + 2, textBoxComment.Text.Length - textBoxComment.Text.IndexOf("##") - 2);
 
              whereClause += String.Format(" and (m.libelle_ecriture like '%{0}%' or dbo.getmvtbys([ecriture].id)  like '%{1}%') ", MercatorApi.Api.UnquoteSql(LibelleEcr), MercatorApi.Api.UnquoteSql(LibelleTit));
          }

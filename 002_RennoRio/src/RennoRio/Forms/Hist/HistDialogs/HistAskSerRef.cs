@@ -122,7 +122,7 @@ public class HistAskSerRef : RennoRio._BaseClasses.BaseForm2007 {
          w += String.Format(" AND D_TIERSCOMPTABLE = '{0}' ", MercatorApi.Api.UnquoteSql(textBoxTiers.Text.Trim()));
 
       if (textBoxSerie.Text.IndexOf("..")>-1)
-         w += String.Format(" AND D_SERIE BETWEEN ('{0}') ",MercatorApi.Api.UnquoteSql(textBoxSerie.Text.Trim()));
+         w += String.Format(" AND D_SERIE BETWEEN '{0}' AND '{1}' ",MercatorApi.Api.UnquoteSql(textBoxSerie.Text.Substring(0,textBoxSerie.Text.IndexOf(".."))),MercatorApi.Api.UnquoteSql(textBoxSerie.Text.Substring(textBoxSerie.Text.IndexOf("..")+2)));
       else if (textBoxSerie.Text!="")
          w += String.Format(" AND D_SERIE = '{0}' ",MercatorApi.Api.UnquoteSql(textBoxSerie.Text.Trim()));
       else w += " AND (CD_SERIE <> 'BLI' AND CD_SERIE <> 'DIS') AND (CD_SOURCE IN ('FA','RF'))";

@@ -315,7 +315,7 @@ namespace RennoRio.Forms.Hist
                     List<DataRow> drs = new List<DataRow>();
                     foreach (DataRow dr in DtTmp.Rows)
                     {
-                        if (dr["Button"] != null)
+                        if (dr["Button"] != null && dr["Button"] != DBNull.Value)
                         {
                             if (((Bitmap)dr["Button"]).Tag != null)
                             {

@@ -1688,13 +1688,9 @@ namespace RennoRio.Forms.Inventory.InventoryObjects
 
         private void DataGridView_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
-            // A locked cell keeps its editor but disables it. This expects the editor to be a
-            // combo.
-            if (IsLockedQuantityCell())
-            {
-                DevComponents.DotNetBar.Controls.DataGridViewComboBoxExEditingControl comboBox = (DevComponents.DotNetBar.Controls.DataGridViewComboBoxExEditingControl)e.Control;
-                comboBox.Enabled = false;
-            }
+            // A locked cell keeps its editor but disables it, whatever the editor type. The grid
+            // reuses editors, so any other cell enables its editor again.
+            e.Control.Enabled = !IsLockedQuantityCell();
 
             if (DataGridViewXPro.CurrentCell != null)
                 if (((DataGridView)DataGridViewXPro).Columns.Contains(StringPool.GetString(4567)))

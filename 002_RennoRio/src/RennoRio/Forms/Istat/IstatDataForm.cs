@@ -924,8 +924,8 @@ namespace RennoRio.Forms.Istat {
 			if(filename == null) return;
 
 			// Any file with the same name already in the target folder is deleted first; when the
-			// target folder is the output folder itself, the copy is skipped.
-			if(MercatorApi.Api.FileExists(str + MercatorApi.Api.JustFName(filename))) {
+			// target folder is the output folder itself, the delete and the copy are skipped.
+			if((str + MercatorApi.Api.JustFName(filename)).ToUpper()!=filename.ToUpper() && MercatorApi.Api.FileExists(str + MercatorApi.Api.JustFName(filename))) {
 				if (!MercatorApi.Api.FileDelete(str + MercatorApi.Api.JustFName(filename))) {
 					return;
 				}

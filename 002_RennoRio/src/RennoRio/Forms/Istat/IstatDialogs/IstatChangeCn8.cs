@@ -163,17 +163,17 @@ namespace RennoRio.Forms.Istat.IstatDialogs
 
         void gridChanges_CellEnter(object sender, DataGridViewCellEventArgs e)
         {
-            // Remembers the value on entry to a "new"-suffixed column, so that CellValidated can
+            // Remembers the value on entry to a "new"- or "old"-suffixed column, so that CellValidated can
             // skip the lookup when nothing changed.
             if (e.ColumnIndex > -1)
                 if (e.RowIndex > -1)
-                    if (gridChanges.Columns[e.ColumnIndex].Name.EndsWith("new"))
+                    if (gridChanges.Columns[e.ColumnIndex].Name.EndsWith("new") || gridChanges.Columns[e.ColumnIndex].Name.EndsWith("old"))
                         if (gridChanges.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != DBNull.Value)
                             _lastText = gridChanges.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
         }
 
         /// <summary>
-        /// Runs only for columns whose name ends in "new" and only when the text differs from the
+        /// Runs only for columns whose name ends in "new" or "old" and only when the text differs from the
         /// value on entry. This avoids a catalogue query, and possibly a browse dialog, every time
         /// focus leaves a cell.
         /// </summary>
@@ -181,7 +181,7 @@ namespace RennoRio.Forms.Istat.IstatDialogs
         {
             if (e.ColumnIndex > -1)
                 if (e.RowIndex > -1)
-                    if (gridChanges.Columns[e.ColumnIndex].Name.EndsWith("new"))
+                    if (gridChanges.Columns[e.ColumnIndex].Name.EndsWith("new") || gridChanges.Columns[e.ColumnIndex].Name.EndsWith("old"))
                         if (gridChanges.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != DBNull.Value)
                             if (_lastText != gridChanges.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString())
                             {
@@ -200,14 +200,14 @@ namespace RennoRio.Forms.Istat.IstatDialogs
                                     gridChanges.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = old;
                                     // The label column name is built from the code column name:
                                     // "NC8new" becomes "NC8newlibelle".
-                                    gridChanges.Rows[e.RowIndex].Cells[colname.Replace("new", "newlibelle")].Value = neww;
+                                    gridChanges.Rows[e.RowIndex].Cells[colname + "libelle"].Value = neww;
                                 }
                                 else
                                 {
                                     // An unknown code clears both the code and its label, so the
                                     // row is dropped when OK is pressed.
                                     gridChanges.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = "";
-                                    gridChanges.Rows[e.RowIndex].Cells[colname.Replace("new", "newlibelle")].Value = "";
+                                    gridChanges.Rows[e.RowIndex].Cells[colname + "libelle"].Value = "";
                                 }
 
                                 gridChanges.InvalidateRow(e.RowIndex);
@@ -264,9 +264,10 @@ namespace RennoRio.Forms.Istat.IstatDialogs
                 string nolib = "--";
                 string nclib = "--";
 
-                DataSet ds = Api.Zselect(Globals.RepData, string.Format("SELECT LIBELLENC8 FROM STOCK WHERE [UTILISE] = 1 AND [LANGUE] = '{0}' AND CN8=@CN8 ORDER BY CN8", Globals.Langue),
+                DataSet ds = Api.Zselect(Globals.RepData, string.Format("SELECT LIBELLENC8 FROM STOCK WHERE [UTILISE] = 1 AND [LANGUE] = '{0}' AND CN8=@CN8 ORDER BY CN8; SELECT LIBELLENC8 FROM STOCK WHERE [UTILISE] = 1 AND [LANGUE] = @LANGUE AND CN8=@CN8_ ORDER BY CN8", Globals.Langue),
                     new MercatorSqlParam("CN8", nc8old, SqlDbType.Char),
-                    new MercatorSqlParam("CN8_", nc8new, SqlDbType.Char));
+                    new MercatorSqlParam("CN8_", nc8new, SqlDbType.Char),
+                    new MercatorSqlParam("LANGUE", Globals.Langue, SqlDbType.Char));
 
                 if (ds != null)
                 {

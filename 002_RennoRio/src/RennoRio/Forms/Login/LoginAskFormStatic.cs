@@ -38,13 +38,13 @@ namespace RennoRio.Forms.Login
                     FenStop.changePasswordButton.Text = _Divers.Iif_langue(Langue, FenStop.changePasswordButton.Text);
                     break;
                 case "F1":
-                    FenStop.passwordLabel.Text = "Cancel";
-                    FenStop.confirmLabel.Text = "Submit";
+                    FenStop.passwordLabel.Text = _Divers.Iif_langue(Langue, FenStop.passwordLabel.Text);
+                    FenStop.confirmLabel.Text = _Divers.Iif_langue(Langue, FenStop.confirmLabel.Text);
                     FenStop.changePasswordButton.Text = "Change Password";
                     break;
                 case "DE":
-                    FenStop.passwordLabel.Text = "Abbre.";
-                    FenStop.confirmLabel.Text = "Valider.";
+                    FenStop.passwordLabel.Text = _Divers.Iif_langue(Langue, FenStop.passwordLabel.Text);
+                    FenStop.confirmLabel.Text = _Divers.Iif_langue(Langue, FenStop.confirmLabel.Text);
                     FenStop.changePasswordButton.Text = "Modif.";
                     break;
             }

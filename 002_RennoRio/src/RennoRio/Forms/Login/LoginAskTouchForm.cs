@@ -91,12 +91,12 @@ namespace RennoRio.Forms.Login
 						try
 						{
 							buttonX.Image = _Divers.ResizeImage((Image)condition, new Size(buttonX.Width - 4, buttonX.Height - 4));
+							((Image)condition).Dispose();
 						}
 						catch
 						{
 							buttonX.Image = condition;
 						}
-						((Image)condition).Dispose();
 					}
 					else
 					{
@@ -160,10 +160,10 @@ namespace RennoRio.Forms.Login
 				return null;
 			}
 			Api.TrimEndDataTable(dataSet.Tables[0]);
-			// The extra row fills columns by position: LIBELLE2 stays null and LOGOASTREAM gets
-			// the localized text, so LOGOAPRES is null and no image loads; PIN is null, so its
+			// The extra row fills columns by position: only NOM gets the localized text, so
+			// LOGOASTREAM and LOGOAPRES are null and no image loads; PIN is null, so its
 			// button has no Tag and closing through it leaves SelectedValue null.
-			dataSet.Tables[0].Rows.Add(DBNull.Value, Api.Iif_langue(Globals.Langue, 1), DBNull.Value, DBNull.Value, DBNull.Value);
+			dataSet.Tables[0].Rows.Add(DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value, Api.Iif_langue(Globals.Langue, 1));
 			using LoginAskTouchForm loginAskTouchForm = new LoginAskTouchForm(dataSet.Tables[0]);
 			loginAskTouchForm.ShowDialog(Globals.ScreenWindow);
 			return loginAskTouchForm.SelectedValue;

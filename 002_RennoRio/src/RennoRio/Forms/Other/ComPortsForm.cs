@@ -186,7 +186,7 @@ namespace RennoRio.Forms.Other
 
         int rowIndex = Api.DataGridViewRowToDataTableRowIndex(this.grid.Rows[e.RowIndex]);
 
-        c.Enabled = (rowIndex >= 0 && rowIndex < this.comPortsTable.Rows.Count && Convert.ToInt32(this.grid.Rows[e.RowIndex].Cells["c17bfa871651086619d96a521e64eb231"].Value) > 0);
+        c.Enabled = (rowIndex >= 0 && rowIndex < this.comPortsTable.Rows.Count && this.grid.Rows[e.RowIndex].Cells["c17bfa871651086619d96a521e64eb231"].Value != System.DBNull.Value && Convert.ToInt32(this.grid.Rows[e.RowIndex].Cells["c17bfa871651086619d96a521e64eb231"].Value) > 0);
       }
     }
 
@@ -348,8 +348,12 @@ namespace RennoRio.Forms.Other
         {
           if (this.grid.SelectedCells[0].RowIndex < dt.Rows.Count)
           {
-            this.rowsDeleted = true;
-            dt.Rows.Remove(dt.Rows[this.grid.SelectedCells[0].RowIndex]);
+            int rowIndex = Api.DataGridViewRowToDataTableRowIndex(this.grid.Rows[this.grid.SelectedCells[0].RowIndex]);
+            if (rowIndex >= 0 && rowIndex < dt.Rows.Count)
+            {
+              this.rowsDeleted = true;
+              dt.Rows.Remove(dt.Rows[rowIndex]);
+            }
           }
         }
       }
@@ -436,7 +440,7 @@ namespace RennoRio.Forms.Other
             {
               // Rows left at id 0, the default for new rows, are never written, so a new port is
               // kept only once the user gives it an id from 1 to 99.
-              if (Convert.ToInt32(dr["c17bfa871651086619d96a521e64eb231"]) != 0)
+              if (dr["c17bfa871651086619d96a521e64eb231"] != System.DBNull.Value && Convert.ToInt32(dr["c17bfa871651086619d96a521e64eb231"]) != 0)
               {
                 command.Parameters.Add("@c693312eff524b5a235441abd763fcd2b", System.Data.SqlDbType.Char).Value = "c63eb5183f0b0002e2107118cf6281f97" + dr["c17bfa871651086619d96a521e64eb231"].ToString();
                 command.Parameters.Add("@cb3e2d4b72f7fc6ba38cbaf7cfb36ab4c", System.Data.SqlDbType.Char).Value = Forms.Param.ParamOptionsForm.ParamPosStem();
@@ -459,7 +463,7 @@ namespace RennoRio.Forms.Other
 
       foreach (DataRow dr in this.comPortsTable.Rows)
       {
-        if (Convert.ToInt32(dr["c17bfa871651086619d96a521e64eb231"]) != 0)
+        if (dr["c17bfa871651086619d96a521e64eb231"] != System.DBNull.Value && Convert.ToInt32(dr["c17bfa871651086619d96a521e64eb231"]) != 0)
         {
           Globals.MainInstance.UpdateParamPos("c63eb5183f0b0002e2107118cf6281f97" + dr["c17bfa871651086619d96a521e64eb231"].ToString(), this.get_CmdPos(dr));
         }

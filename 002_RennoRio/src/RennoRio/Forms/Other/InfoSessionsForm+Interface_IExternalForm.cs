@@ -36,6 +36,7 @@ namespace RennoRio.Forms.Other
 
             this.dgvOtherEnvSessions.AutoGenerateColumns = false;
             this.dgvOtherEnvSessions.DataSource = ds.Tables[0];
+            this.dgvOtherEnvSessions.Columns.Clear();
 
             int iCol = 0;
 
@@ -96,6 +97,7 @@ namespace RennoRio.Forms.Other
             // must stay in place. Cell formatting and message sending read them by column name,
             // and removing one throws on lookup.
             this.dgvSessions.DataSource = ds.Tables[0];
+            this.dgvSessions.Columns.Clear();
 
             int iCol = 0;
             

@@ -277,7 +277,8 @@ IF OBJECT_ID('tempdb.dbo.#MERCATORTMP_CNX_CHAT','u') IS NOT NULL
 
 SELECT 
     '0' AS [xmmchat], 
-    '1' AS [xmmchatstatus];
+    '1' AS [xmmchatstatus]
+INTO #MERCATORTMP_CNX_CHAT;
     
 UPDATE #MERCATORTMP_CNX_CHAT SET xmmchat='1';
 ";

@@ -257,6 +257,7 @@ namespace RennoRio.Forms.Other
                 // already-loaded DataSet.
                 ds = Api.Zselect(conn, sql);
                 if (ds == null) return;
+                ds.Tables[0].Columns.Add("value", typeof(object));
 
                 foreach (DataRow row1 in ds.Tables[0].Rows)
                 {

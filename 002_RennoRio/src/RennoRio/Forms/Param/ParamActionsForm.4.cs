@@ -232,7 +232,7 @@ namespace RennoRio.Forms.Param
 
         void PickFromList(object sender, EventArgs e)
         {
-            DataSet ds = Api.Zselect(Globals.RepData, "SELECT name FROM SYS.objects");
+            DataSet ds = Api.Zselect(Globals.RepData, "SELECT SUBSTRING(name, 5, LEN(name)) AS name FROM SYS.objects WHERE name LIKE 'exe[_]%'");
             if (ds != null)
             {
                 if (ds.Tables[0].Rows.Count == 0)
@@ -257,7 +257,7 @@ namespace RennoRio.Forms.Param
             {
                 // A name that no longer exists as a database object is cleared, which falls
                 // through to the creation path below.
-                DataSet hh = Api.Zselect(Globals.RepDataValue, "SELECT * FROM SYS.objects where name=@name", new MercatorSqlParam("@name", dbNameBox.Text, SqlDbType.Char));
+                DataSet hh = Api.Zselect(Globals.RepDataValue, "SELECT * FROM SYS.objects where name=@name", new MercatorSqlParam("@name", "exe_" + dbNameBox.Text, SqlDbType.Char));
                 // A null result means the query itself failed, so neither editing nor creation is
                 // attempted.
                 if (hh == null)

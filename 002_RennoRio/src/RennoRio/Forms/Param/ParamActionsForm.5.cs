@@ -41,6 +41,7 @@ namespace RennoRio.Forms.Param
             if (s_command != "" && !s_command.ToUpper().EndsWith("/COMPARE")) sb.AppendFormat(" where CSTCOMMAND = '{0}'", s_command.Replace("'", "''"));
             sb.AppendLine();
             sb.AppendLine("for xml auto");
+            sb.AppendLine("select * from ZPARAMACTIONQUIKCMD where CST_CODE_FAVORIS = @order");
 
             DataSet ds = Api.Zselect(RennoRio.Globals.RepDataValue, sb.ToString(), new MercatorSqlParam("@order", dataTable.Rows[cm.Position]["COMMAND"], SqlDbType.Char), new MercatorSqlParam("@swhere", MovableStatic.ShortModuleForAssemblies(dataTable.Rows[cm.Position]["COMMAND"].ToString().Substring(1))));
             if (ds == null) return;
@@ -163,9 +164,9 @@ namespace RennoRio.Forms.Param
             {
                 if (ds.Tables.Contains("ACT.Fichier"))
                 {
-                    if (ds.Tables["ACT.Fichier"].Rows.Count > 0 && File.Exists(scheminvisualise))
+                    if (ds.Tables["ACT.Fichier"].Rows.Count > 0)
                     {
-                        int resultat3quez = Dialogs.AnswerYesNoCancel(string.Format(_Divers.Iif_langue(Globals.Langue, "Il y a incohérence.\r\n Le fichier '{0}' existe déjà. Voulez vous l'écraser ?", "Key mismatched. The file '{0}' exits. Would you erese it ?", "Incoherencia existe un archivo '{0}'¿Desea reemplazarlo?"), scheminvisualise));
+                        int resultat3quez = !File.Exists(scheminvisualise) ? 1 : Dialogs.AnswerYesNoCancel(string.Format(_Divers.Iif_langue(Globals.Langue, "Il y a incohérence.\r\n Le fichier '{0}' existe déjà. Voulez vous l'écraser ?", "Key mismatched. The file '{0}' exits. Would you erese it ?", "Incoherencia existe un archivo '{0}'¿Desea reemplazarlo?"), scheminvisualise));
                         if (resultat3quez == 3) return;
                         else if (resultat3quez == 1)
                         {
@@ -206,7 +207,7 @@ namespace RennoRio.Forms.Param
                     {
                         using (SqlCommand sqlComm = new SqlCommand("DELETE from ZPARAMACTIONDetail WHERE CSTCOMMAND = @CSTCOMMAND", sqlco.Connection, sqlTrans))
                         {
-                            sqlComm.Parameters.AddWithValue("@CSTCOMMAND", newCommand).SqlDbType = SqlDbType.Char;
+                            sqlComm.Parameters.AddWithValue("@CSTCOMMAND", ds.Tables["ZPARAMACTION"].Rows[0]["COMMAND"].ToString()).SqlDbType = SqlDbType.Char;
                             if (!Api.SqlExec(sqlComm))
                             {
                                 Api.SafeRollback(sqlTrans); return;

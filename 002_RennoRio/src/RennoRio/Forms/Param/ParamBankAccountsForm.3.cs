@@ -72,7 +72,7 @@ namespace RennoRio.Forms.Param
                                 else if (defaultValue.ToUpper().IndexOf("[" + colonne.ColumnName.ToUpper() + "]") > -1
                                     || defaultValue.ToUpper().IndexOf("[" + colonne.ColumnName.ToUpper() + "]") > -1)
                                 {
-                                    SqlParameter param = cmd.Parameters.Add(new SqlParameter("[" + colonne.ColumnName, row[colonne.ColumnName]));
+                                    SqlParameter param = cmd.Parameters.Add(new SqlParameter("@" + colonne.ColumnName, row[colonne.ColumnName]));
                                 }
                             }
                             // The add-in hook runs after the column parameters are added and

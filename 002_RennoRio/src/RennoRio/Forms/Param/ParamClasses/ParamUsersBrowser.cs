@@ -192,7 +192,9 @@ namespace RennoRio.Forms.Param.ParamClasses
                 // Rows.Count and no table row behind it.
                 if (dataGridViewX1.CurrentRow.Index < dtUsersCodes.Rows.Count)
                 {
-                    dtUsersCodes.Rows.Remove(dtUsersCodes.Rows[dataGridViewX1.CurrentRow.Index]);
+                    DataRowView drv = dataGridViewX1.CurrentRow.DataBoundItem as DataRowView;
+                    if (drv != null)
+                        dtUsersCodes.Rows.Remove(drv.Row);
                 }
 
                 m_AreDataChanged = true;

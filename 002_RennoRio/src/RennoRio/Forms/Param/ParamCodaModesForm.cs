@@ -87,7 +87,7 @@ namespace RennoRio.Forms.Param{
       // form never saves, so it never reports a change.
       return(!ok &&
         (!inBankLink_ && buttonClose.Enabled &&
-        BuildCodaString()!=CodaModesBase));}
+        BuildCodaString().TrimEnd()!=CodaModesBase.TrimEnd()));}
     private void ButtonCancel_Click(Object sender,EventArgs e){
 			Close();}
     private void ButtonClose_Click(Object sender,EventArgs e){

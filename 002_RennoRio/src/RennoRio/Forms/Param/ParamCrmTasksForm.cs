@@ -63,9 +63,9 @@ namespace RennoRio.Forms.Param
         listTasksColumns = TasksColumn.ParseColumns(_listTasksColumnsOriginal);
 
       // Note content
-      if (ds.Tables[1].Rows.Count == 0)
+      if (ds.Tables[0].Rows.Count == 0)
       {
-        // Tables[1] is read here although the query is a single SELECT; with no row the note
+        // The single SELECT returns one table; with no row the note
         // defaults to the phoneNotes source.
         _noteSourceOriginal = "*phoneNotes";
       }
@@ -73,7 +73,7 @@ namespace RennoRio.Forms.Param
       {
         // The stored value holds either "{source}" or "(expression)"; both parts are extracted and
         // at most one is expected to be non-empty.
-        string full = ds.Tables[1].Rows[0]["tasksNoteContent"].ToString();
+        string full = ds.Tables[0].Rows[0]["tasksNoteContent"].ToString();
         _noteSourceOriginal = Api.StrExtract(full, "{", "}").TrimEnd();
         _noteSqlExprOriginal = Api.StrExtract(full, "(", ")").TrimEnd();
 

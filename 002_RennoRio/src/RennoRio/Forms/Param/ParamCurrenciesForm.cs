@@ -318,9 +318,9 @@ namespace RennoRio.Forms.Param
         {
             if (e.ColumnIndex > -1 && e.RowIndex > -1)
             {
-                for (int i = 1; i <= 2; i++)
+                for (int i = 1; i <= 1; i++)
                 {
-                    if (_DataGrid.Columns[e.ColumnIndex].Name == "DEVS_DEVDIV" + i.ToString())
+                    if (_DataGrid.Columns[e.ColumnIndex].Name == "DEVS_DEVDIV")
                     {
                         // fIgnoreChange is raised around every cell write made from this handler.
                         // Without it, each write would fire CellValueChanged again and start a new
@@ -333,7 +333,7 @@ namespace RennoRio.Forms.Param
                         if (_DataGrid.Rows[e.RowIndex].Cells["DEV_CODE"].Value.ToString().Trim() == "")
                         {
                             fIgnoreChange = true;
-                            _DataGrid.Rows[e.RowIndex].Cells["DEVS_DEVDIV" + i.ToString()].Value = false;
+                            _DataGrid.Rows[e.RowIndex].Cells["DEVS_DEVDIV"].Value = false;
                             fIgnoreChange = false;
                             return;
                         }
@@ -345,10 +345,10 @@ namespace RennoRio.Forms.Param
                             {
                                 if (ldr.Index != e.RowIndex)
                                 {
-                                    if (Convert.ToBoolean(ldr.Cells["DEVS_DEVDIV" + i.ToString()].Value))
+                                    if (Convert.ToBoolean(ldr.Cells["DEVS_DEVDIV"].Value))
                                     {
                                         fIgnoreChange = true;
-                                        ldr.Cells["DEVS_DEVDIV" + i.ToString()].Value = false;
+                                        ldr.Cells["DEVS_DEVDIV"].Value = false;
                                         fIgnoreChange = false;
                                     }
                                 }
@@ -537,7 +537,7 @@ namespace RennoRio.Forms.Param
                 DataTable lTable = (DataTable)_Grid2.DataSource;
                 DataRow lNewRow = lTable.NewRow();
                 lNewRow["DEVK_DATE"] = DateTime.Now.Date;
-                lNewRow["DEVK_DEVCOU"] = 1;
+                lNewRow[fMinimChanged ? "DEVK_DEVMIN" : "DEVK_DEVCOU"] = 1;
                 lTable.Rows.Add(lNewRow);
             }
         }
@@ -894,9 +894,9 @@ namespace RennoRio.Forms.Param
                             foreach (KeyValuePair<string, DataTable> lPair in _DicDevises)
                             {
                                 // History tables are written only when their key is found in the
-                                // DEV_CODE column of the grid's rows. Cached tables whose key is
+                                // DEV_DATEMAJ column of the grid's rows. Cached tables whose key is
                                 // not found there are left out of the batch without any message.
-                                if (lTable.Select(string.Format("DEV_CODE = '{0}'", MercatorApi.Api.UnquoteSql(lPair.Key))).Length != 0)
+                                if (lTable.Select(string.Format("DEV_DATEMAJ = '{0}'", MercatorApi.Api.UnquoteSql(lPair.Key))).Length != 0)
                                 {
                                     // One statement batch is built for each currency. It starts
                                     // with a fixed prefix, gets one formatted fragment per history

@@ -110,6 +110,12 @@ namespace RennoRio.Forms.Param
             AddControl(path, null);
         }
 
+        private static Type[] GetLoadableTypes(Assembly dll)
+        {
+            try { return dll.GetTypes(); }
+            catch (ReflectionTypeLoadException ex) { return Array.FindAll(ex.Types, t => t != null); }
+        }
+
         private void AddControl(string path, string selected)
         {
             // Only files with the expected extension are considered; anything else dropped is
@@ -140,7 +146,7 @@ namespace RennoRio.Forms.Param
 
             string selText = null;
 
-            foreach (Type type in dll.GetTypes())
+            foreach (Type type in GetLoadableTypes(dll))
             {
 
                 object mvc = null;

@@ -45,7 +45,7 @@ public class ParamDeliveriesForm : BaseForm, IExternalForm
 SELECT '' as zscan");
 			foreach (ApiLangues l in System.Enum.GetValues(typeof(ApiLangues)))
 				{
-				sbSelect.AppendFormat(",ziop_cle_{0}", l);
+				sbSelect.AppendFormat(",ziop_cle_{0} as code{0}", l);
 				}
 
 
@@ -57,7 +57,7 @@ FROM zt2_iop1;
 			foreach (ApiLangues l in System.Enum.GetValues(typeof(ApiLangues)))
 				{
 				sbSelect.AppendFormat(@"
-,ziop1_cle_{0}, ziop1_lib_{0}", l);
+ziop1_cle_{0}, ziop1_lib_{0},", l);
 				}
 
 			sbSelect.Remove(sbSelect.Length - 1, 1);

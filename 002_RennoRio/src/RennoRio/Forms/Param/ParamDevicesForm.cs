@@ -21,6 +21,7 @@ namespace RennoRio.Forms.Param
 
             string query = "select " +
                            "	ZdeviceId[Id], " +
+                           "	ZdeviceId[Count], " +
                            "	ZdeviceLabel[Label], " +
                            "	ZdeviceAllowedTimeBefore[WorkingTimeBefore], " +
                            "	ZdeviceAllowedTimeAfter[WorkingTimeAfter], " +
@@ -217,7 +218,7 @@ namespace RennoRio.Forms.Param
             System.Text.RegularExpressions.Regex regex;
             try
             {
-                regex = new System.Text.RegularExpressions.Regex(label.ToString().TrimEnd(new char[] { }), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                regex = new System.Text.RegularExpressions.Regex("^([0-9A-F]{2}){3,}$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             }
             catch (System.Exception ex)
             {
@@ -449,10 +450,10 @@ namespace RennoRio.Forms.Param
                                         }
 
                                         command.Parameters.Add("@ZdeviceId", System.Data.SqlDbType.Char, 10).Value = dr["Count"];
-                                        command.Parameters.Add("@ZdeviceLabel", System.Data.SqlDbType.Char).Value = dr["Id"];
-                                        command.Parameters.Add("@ZdeviceAllowedTimeBefore", System.Data.SqlDbType.Char).Value = dr["Label"] == System.DBNull.Value ? "" : dr["Label"];
-                                        command.Parameters.Add("@ZdeviceAllowedTimeAfter", System.Data.SqlDbType.TinyInt).Value = dr["Device"] == System.DBNull.Value ? 0 : dr["Device"];
-                                        command.Parameters.Add("@ZappareilId", System.Data.SqlDbType.SmallInt).Value = dr["WorkingTimeAfter"] == System.DBNull.Value ? 0 : dr["WorkingTimeAfter"];
+                                        command.Parameters.Add("@ZdeviceLabel", System.Data.SqlDbType.Char).Value = dr["Label"] == System.DBNull.Value ? "" : dr["Label"];
+                                        command.Parameters.Add("@ZdeviceAllowedTimeBefore", System.Data.SqlDbType.SmallInt).Value = dr["WorkingTimeBefore"] == System.DBNull.Value ? 0 : dr["WorkingTimeBefore"];
+                                        command.Parameters.Add("@ZdeviceAllowedTimeAfter", System.Data.SqlDbType.SmallInt).Value = dr["WorkingTimeAfter"] == System.DBNull.Value ? 0 : dr["WorkingTimeAfter"];
+                                        command.Parameters.Add("@ZappareilId", System.Data.SqlDbType.SmallInt).Value = dr["Device"] == System.DBNull.Value ? 0 : dr["Device"];
                                         command.Parameters.Add("@ZdeviceTypeId", System.Data.SqlDbType.SmallInt).Value = dr["WorkingTimeBefore"] == System.DBNull.Value ? 0 : dr["WorkingTimeBefore"];
 
                                         object customizer = this._customizer;

@@ -263,7 +263,7 @@ namespace RennoRio.Forms.Param
 				}
 
 				// Mise à jour des lignes modifiées ou insertion de nouvelles lignes 
-                StringBuilder sb = new StringBuilder("INSERT INTO T_FAMILLE(FML_IDENT,FML_COD,FML_IDENTPARFML) VALUES(@Ident,@Cod,@IdentParFml)  UPDATE T_FAMILLE SET FML_COD=@Cod,FML_IDENTPARFML=@IdentParFml WHERE FML_IDENT=@Ident");
+                StringBuilder sb = new StringBuilder("IF NOT EXISTS(SELECT 1 FROM T_FAMILLE WHERE FML_IDENT=@Ident) INSERT INTO T_FAMILLE(FML_IDENT,FML_COD,FML_IDENTPARFML) VALUES(@Ident,@Cod,@IdentParFml) ELSE UPDATE T_FAMILLE SET FML_COD=@Cod,FML_IDENTPARFML=@IdentParFml WHERE FML_IDENT=@Ident");
                 foreach (ApiLangues langue in Enum.GetValues(typeof(ApiLangues)))
                 {
                     // This test must be the same one used when binding @Lib parameters below, so

@@ -100,8 +100,8 @@ namespace RennoRio.Forms.Param
                     DataTable DT = null;
                     // Table i holds the stored selection and table i+1 the captions, so the query
                     // must return sales rows as tables 0 and 1 and purchase rows as tables 2 and
-                    // 3; a result with fewer tables fails here.
-                    if (DS.Tables[i].Rows.Count > 0)
+                    // 3; a missing table is treated as empty.
+                    if (DS.Tables.Count > i && DS.Tables[i].Rows.Count > 0)
                     {
                         if (DS.Tables[i].Rows[0]["Nodes"].ToString() != "")
                         {
@@ -175,7 +175,7 @@ namespace RennoRio.Forms.Param
                                                                                                 // The footer caption row gives the node text;
                                                                                                 // without one the raw field key is shown and no
                                                                                                 // tooltip is set.
-                                                                                                DataRow[] PRow = DS.Tables[1 + i].Select(string.Format("CodePied = '{0}'", Kvp.Key));
+                                                                                                DataRow[] PRow = DS.Tables.Count > 1 + i ? DS.Tables[1 + i].Select(string.Format("CodePied = '{0}'", Kvp.Key)) : new DataRow[0];
                                                                                                 // Stored names match either as written or in lower
                                                                                                 // case, so selections saved with lower-case names
                                                                                                 // still come back checked.

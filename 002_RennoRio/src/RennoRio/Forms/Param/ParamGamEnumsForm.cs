@@ -371,7 +371,7 @@ namespace RennoRio.Forms.Param
                 }
 
                 //MAJ
-                StringBuilder builder = new StringBuilder("UPDATE ZDONMENT SET MAX=@GAM,@LIB");
+                StringBuilder builder = new StringBuilder("UPDATE ZDONMENT SET MAX=@GAM,@LIB,DORDRE=@DORDRE where IDENT=@code\r\nif @@ROWCOUNT=0 insert into ZDONMENT (IDENT,NOM,MAX,DORDRE,@LIB\r\n) values (@code,@nomenum,@GAM,@DORDRE,@LIB )");
                 foreach (ApiLangues l in Enum.GetValues(typeof(ApiLangues)))
                 {
                     if (_dtgam.Columns.Contains(Table._LIB + l.ToString()))
@@ -381,6 +381,9 @@ namespace RennoRio.Forms.Param
                         builder.Replace(",@LIB ", ",@LIB" + l.ToString() + ",@LIB ");
                     }
                 }
+                builder.Replace(",@LIB,", ",");
+                builder.Replace(",@LIB\r\n", "\r\n");
+                builder.Replace(",@LIB ", " ");
                 using (SqlCommand sqlcmd = new SqlCommand(builder.ToString(), sqlconn.Connection, tran))
                 {
 

@@ -246,7 +246,7 @@ namespace RennoRio.Forms.Param
 
                 // add or update modified rows
 
-                string strUpdate = "update ZGROUPE set GRLIB=@GRLIB where GROUPE=@GROUPE";
+                string strUpdate = "if exists (select 1 from ZGROUPE where GROUPE=@GROUPE) update ZGROUPE set GRLIB=@GRLIB where GROUPE=@GROUPE else insert into ZGROUPE (GROUPE,GRLIB,TYPEGR) values (@GROUPE,@GRLIB,'ST')";
                 using (SqlCommand cmd = new SqlCommand(strUpdate, api.Connection, trans))
                 {
                     foreach (DataRow row in tableGrid.Rows)

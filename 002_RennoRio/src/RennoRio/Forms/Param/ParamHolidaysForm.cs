@@ -72,7 +72,7 @@ namespace RennoRio.Forms.Param
             // only the common set above.
             if (vLibConge == "France")
             {
-              vSbSql.AppendFormat("insert into pt_holidays (date, libelle) values ({0}, '{1}')\n", Api.DateTimeSqlString(new DateTime(i, 7, 21)), Api.Iif_langue(Globals.LangueDef, "Fete Nationale", "Bastille day", "Jahrestag der Unterzeichnung"));
+              vSbSql.AppendFormat("insert into pt_holidays (date, libelle) values ({0}, '{1}')\n", Api.DateTimeSqlString(new DateTime(i, 7, 14)), Api.Iif_langue(Globals.LangueDef, "Fete Nationale", "Bastille day", "Jahrestag der Unterzeichnung"));
             }
             else if (vLibConge == "Belgique")
             {
@@ -82,7 +82,7 @@ namespace RennoRio.Forms.Param
             else if (vLibConge == "Suisse")
             {
               vSbSql.AppendFormat("insert into pt_holidays (date, libelle) values ({0}, '8 Mai')\n", Api.DateTimeSqlString(new DateTime(i, 5, 8)));
-              vSbSql.AppendFormat("insert into pt_holidays (date, libelle) values ({0}, '{1}')\n", Api.DateTimeSqlString(new DateTime(i, 7, 14)), Api.Iif_langue(Globals.LangueDef, "Suisse - Fête nationale", "Suisse - National holiday", "Suisse - Nationalfeiertag"));
+              vSbSql.AppendFormat("insert into pt_holidays (date, libelle) values ({0}, '{1}')\n", Api.DateTimeSqlString(new DateTime(i, 8, 1)), Api.Iif_langue(Globals.LangueDef, "Suisse - Fête nationale", "Suisse - National holiday", "Suisse - Nationalfeiertag"));
             }
           }
 
@@ -112,7 +112,7 @@ namespace RennoRio.Forms.Param
                 new DateTime(2032, 3, 28) ,
                 new DateTime(2033, 4, 17) ,
                 new DateTime(2034, 4, 9) ,
-                new DateTime(2035, 4, 25) , 
+                new DateTime(2035, 3, 25) , 
                 new DateTime(2036, 4, 13) , 
                 new DateTime(2037, 4, 5) , 
                 new DateTime(2038, 4, 25) , 

@@ -318,7 +318,7 @@ namespace RennoRio.Forms.Param
                 {
                     // The pending text edit is pushed into the row before the binding is cleared,
                     // otherwise the last keystrokes would be lost on the switch.
-                    tbContenu.BindingContext[0].EndCurrentEdit();
+                    tbContenu.BindingContext[dataTable].EndCurrentEdit();
                     tbContenu.DataBindings.Clear();
                     tbContenu.Visible = false;
                     htmlEditor1.Visible = true;

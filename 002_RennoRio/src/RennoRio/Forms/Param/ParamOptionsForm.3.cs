@@ -352,9 +352,9 @@ namespace RennoRio.Forms.Param
 				{
 					caption = localCaption;
 				}
-				else if (row.Table.Columns.Contains(StringPool.GetString(1514891) + Globals.Langue) && row[StringPool.GetString(1486141) + Globals.Langue].ToString() != "")
+				else if (row.Table.Columns.Contains(StringPool.GetString(1514891) + Globals.Langue) && row[StringPool.GetString(1514891) + Globals.Langue].ToString() != "")
 				{
-					caption = row[StringPool.GetString(1486141) + Globals.Langue].ToString();
+					caption = row[StringPool.GetString(1514891) + Globals.Langue].ToString();
 				}
 				else if (row.Table.Columns.Contains(StringPool.GetString(1514908)))
 				{

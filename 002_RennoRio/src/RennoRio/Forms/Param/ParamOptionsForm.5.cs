@@ -104,8 +104,7 @@ namespace RennoRio.Forms.Param
             {
               StringBuilder sqlString = new StringBuilder();
 
-              // The batch opens a transaction but the shown code adds no commit, so the statement
-              // text sent by SqlExec is expected to carry its own end.
+              // The batch opens a transaction and commits it after the last operator row.
               sqlString.AppendLine("BEGIN TRANSACTION");
 
               int ix = 0;
@@ -147,6 +146,7 @@ namespace RennoRio.Forms.Param
                     break; // NOTA Limite actuelle
                 }
               }
+              sqlString.AppendLine("COMMIT TRANSACTION");
               using (SqlCommand comm = new SqlCommand(sqlString.ToString()))
               {
                 // A failed credentials write aborts the apply, while options written earlier in
@@ -413,10 +413,14 @@ namespace RennoRio.Forms.Param
                   ? tagnode.auxiliaryText
                   : copie);
               else if (tagnode.itemId == "SMTP_PORT")
-                Globals.SmtpPort = int.Parse((tagnode.auxiliaryText != null
+              {
+                int smtpPort;
+                if (int.TryParse((tagnode.auxiliaryText != null
                     ? tagnode.auxiliaryText
                     : copie)
-                  .Trim());
+                  .Trim(), out smtpPort))
+                  Globals.SmtpPort = smtpPort;
+              }
               else if (tagnode.itemId == "SMTP_FROM")
                 Globals.SmtpFromMail = (tagnode.auxiliaryText != null
                   ? tagnode.auxiliaryText

@@ -69,8 +69,6 @@ namespace RennoRio.Forms.Param
             else
                 q.Append("SELECT scom_code AS code, scom_lib AS lib, '' AS rubcom, '' AS rublib, '' AS rurcom, '' AS rurlib");
 
-            q.Append(" FROM tscom WHERE 1 = 1");
-
 #pragma warning disable 219
             foreach (ApiLangues i in Enum.GetValues(typeof(ApiLangues)))
             {
@@ -78,6 +76,8 @@ namespace RennoRio.Forms.Param
 
             }
 #pragma warning restore 219
+
+            q.Append(" FROM tscom WHERE 1 = 1");
 
             String s = q.ToString();
 
@@ -109,13 +109,13 @@ namespace RennoRio.Forms.Param
 
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {
-                    DataRow[] dra = Globals.ExternalGenTable.Select(string.Format("code = {0}", dr["rubcom"]));
+                    DataRow[] dra = Globals.ExternalGenTable.Select(string.Format("code = '{0}'", MercatorApi.Api.UnquoteSql(dr["rubcom"].ToString())));
                     dr["librub"] = (dra.Length > 0 ? dra[0]["lib"] : "");
 
                     // Shelf labels and the shelf column are not shown in MSHOP or MREST.
                     if (Globals.ApplicationKind != MercatorAppl.MSHOP && Globals.ApplicationKind != MercatorAppl.MREST)
                     {
-                        dra = Globals.ExternalGenTable.Select(string.Format("code = {0}", dr["rurcom"]));
+                        dra = Globals.ExternalGenTable.Select(string.Format("code = '{0}'", MercatorApi.Api.UnquoteSql(dr["rurcom"].ToString())));
                         dr["librur"] = (dra.Length > 0 ? dra[0]["lib"] : "");
                     }
                 }
@@ -276,8 +276,8 @@ namespace RennoRio.Forms.Param
         {
             if (dr != null)
             {
-                dataGridViewPro.Rows[RowIndex].Cells["rubcom" + suff].Value = dr["lib"];
-                dataGridViewPro.Rows[RowIndex].Cells["librub" + suff].Value = dr["code"];
+                dataGridViewPro.Rows[RowIndex].Cells[(suff == "cur" ? "rurcom" : "rubcom" + suff)].Value = dr["code"];
+                dataGridViewPro.Rows[RowIndex].Cells[(suff == "cur" ? "librur" : "librub" + suff)].Value = dr["lib"];
                 return true;
             }
             else
@@ -301,8 +301,8 @@ namespace RennoRio.Forms.Param
                 if (drr.Length == 0) return false;
                 else if (drr.Length == 1)
                 {
-                    dataGridViewPro.Rows[RowIndex].Cells["rubcom" + suff].Value = drr[0]["code"];
-                    dataGridViewPro.Rows[RowIndex].Cells["librub" + suff].Value = drr[0]["lib"];
+                    dataGridViewPro.Rows[RowIndex].Cells[(suff == "cur" ? "rurcom" : "rubcom" + suff)].Value = drr[0]["code"];
+                    dataGridViewPro.Rows[RowIndex].Cells[(suff == "cur" ? "librur" : "librub" + suff)].Value = drr[0]["lib"];
                     return true;
                 }
                 else
@@ -330,8 +330,8 @@ namespace RennoRio.Forms.Param
                         frmSeek.ShowDialog(Globals.ScreenWindow);
                         if (frmSeek.result != null)
                         {
-                            dataGridViewPro.Rows[RowIndex].Cells["rubcom" + suff].Value = frmSeek.result.Code;
-                            dataGridViewPro.Rows[RowIndex].Cells["librub" + suff].Value = frmSeek.result.Lib;
+                            dataGridViewPro.Rows[RowIndex].Cells[(suff == "cur" ? "rurcom" : "rubcom" + suff)].Value = frmSeek.result.Code;
+                            dataGridViewPro.Rows[RowIndex].Cells[(suff == "cur" ? "librur" : "librub" + suff)].Value = frmSeek.result.Lib;
                             return true;
                         }
                         else return false;

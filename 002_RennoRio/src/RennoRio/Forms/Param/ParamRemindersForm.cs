@@ -386,7 +386,7 @@ namespace RennoRio.Forms.Param
             foreach (TabPage page in parameterTabs.TabPages)
             {
                 ParamRemindersPanel panel = ((ParamRemindersPanel)(page.Controls[0]));
-                foreach (Control control in page.Controls)
+                foreach (Control control in panel.Controls)
                 {
                     if (control is RennoRio.Interfaces.IBindableControl)
                     {

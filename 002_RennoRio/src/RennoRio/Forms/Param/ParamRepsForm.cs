@@ -184,7 +184,7 @@ namespace RennoRio.Forms.Param
 			using (SqlTransaction myTrans = myConn.Connection.BeginTransaction())
 			{
 				// enlever d'abord les modifiés qui ne sont plus utilisés
-				using (SqlCommand myCmd = new SqlCommand("DELETE FROM tReps WHERE Cleu=@Cleu", myConn.Connection, myTrans))
+				using (SqlCommand myCmd = new SqlCommand("DELETE FROM Reps WHERE Cleu=@Cleu", myConn.Connection, myTrans))
 				{
 					foreach (String s in toDeleteWrems)
 					{
@@ -205,7 +205,7 @@ namespace RennoRio.Forms.Param
 				}
 
 
-				string requestString = "SELECT Cleu,Nom,urlRepertoire FROM Reps WHERE Cleu=@Cleu";
+				string requestString = "IF EXISTS (SELECT Cleu FROM Reps WHERE Cleu=@Cleu) UPDATE Reps SET Nom=@Nom WHERE Cleu=@Cleu ELSE INSERT INTO Reps (Cleu,Nom) VALUES (@Cleu,@Nom)";
 
 				// faire les modifications
 				using (SqlCommand myCmd = new SqlCommand(requestString, myConn.Connection, myTrans))

@@ -82,6 +82,10 @@ namespace RennoRio.Forms.Param
 		private void DeleteCurrentRow(object sender, EventArgs e)
 		{
 			CurrencyManager currencyManager = (CurrencyManager)this.BindingContext[bindingSource];
+			if (currencyManager.Position < 0)
+			{
+				return;
+			}
 			int num = Convert.ToInt32(sequenceTable.Rows[currencyManager.Position]["DEVICE_NUMBER"]);
 			if (!Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(959394), StringPool.GetString(959469), StringPool.GetString(959580)), StringPool.GetString(15361) + sequenceTable.Rows[currencyManager.Position]["DEVICE_TYPE"].ToString() + StringPool.GetString(15361))))
 			{

@@ -48,7 +48,7 @@ namespace RennoRio.Forms.Param
 
             // The selected value goes through UnquoteSql before it is placed in the
             // DataTable.Select expression.
-            DataRow[] rowsthis = detailTable.Select(String.Format("TARGET_KEY = {0}", Api.UnquoteSql(filterComboBox.SelectedValue.ToString())));
+            DataRow[] rowsthis = detailTable.Select(String.Format("TARGET_KEY = '{0}'", Api.UnquoteSql(filterComboBox.SelectedValue.ToString())));
 
             // Only the first matching detail row is used; with no match the current TARGET_VALUE
             // is left as it was.

@@ -194,7 +194,7 @@ namespace RennoRio.Forms.Param
                     if (Globals.MercatorComptaAvailable)
                     {
                         SigBase sig = _SigsStatic.SigByModule(_SigEnum.GEN);
-                        flag = !FillGridRow(sig.SearchInSelnoraOrLegacy(text, "Dialogs.WhereClauseS.ByField", base.Handle), e.RowIndex);
+                        flag = !FillGridRow(sig.SearchInSelnoraOrLegacy(text, sig.SearchDefaultWhereClause, base.Handle), e.RowIndex);
                     }
                     else
                     {

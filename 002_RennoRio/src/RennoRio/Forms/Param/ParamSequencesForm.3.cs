@@ -339,12 +339,12 @@ namespace RennoRio.Forms.Param
 
                 var newdoctype = "";
                 // The target key must follow the same shape as the source key for the copy to land
-                // under the new code; kinds other than C map to "Compta" for V and "Location"
-                // otherwise.
+                // under the new code; V maps to "Compta", A to "Location" and other kinds to the
+                // numeric type.
                 if (sequenceKind == SequencesEnum.C)
                     newdoctype = "Sequences|" + iPos + frm.SelectedCode.PadRight(5);
                 else
-                    newdoctype = "Sequences|" + (sequenceKind == SequencesEnum.V ? "Compta" : "Location") + frm.SelectedCode.PadRight(5);
+                    newdoctype = "Sequences|" + (sequenceKind == SequencesEnum.V ? "Compta" : (sequenceKind == SequencesEnum.A ? "Location" : iPos.ToString())) + frm.SelectedCode.PadRight(5);
 
                 // Collects the field names passed to the layout copy: booking keys for kind C,
                 // billing excluded names otherwise, plus the footer fields of the matching engine.

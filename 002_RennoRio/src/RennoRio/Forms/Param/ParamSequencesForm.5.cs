@@ -211,13 +211,13 @@ namespace RennoRio.Forms.Param
                         // DataSource is cleared before setting the members so the old binding does
                         // not try to resolve the new member names against the old table.
                         codeComboBox.DataSource = null;
-                        codeComboBox.DisplayMember = "Code";
-                        codeComboBox.ValueMember = "Num";
+                        codeComboBox.DisplayMember = "ZRUBNO_Va";
+                        codeComboBox.ValueMember = "ZRUBNO";
                         codeComboBox.DataSource = ds.Tables[0];
                         codeComboBox.Enabled = true;
                         // SelectedValue is set to the stored code only when a matching row exists;
                         // otherwise the combo falls back to the blank row.
-                        if (ds.Tables[0].Select(string.Format("Num = '{0}'", sequenceTable.Rows[position]["ZCbRubNOIN_C"])).Length > 0)
+                        if (ds.Tables[0].Select(string.Format("ZRUBNO = '{0}'", sequenceTable.Rows[position]["ZCbRubNOIN_C"])).Length > 0)
                         {
                             codeComboBox.SelectedValue = sequenceTable.Rows[position]["ZCbRubNOIN_C"];
                         }

@@ -574,9 +574,9 @@ namespace RennoRio.Forms.Param
 				foreach (DataRow row in dtToInsert.Rows)
 				{
 					// Matching is by keybdd alone, so a file row whose key is absent is inserted
-					// and any other row overwrites the existing one. With keybdd empty the filter
-					// string is incomplete and Select throws.
-					DataRow[] update = sequenceTable.Select(string.Format("keybdd = {0}", row["keybdd"]));
+					// and any other row overwrites the existing one. A row with keybdd empty is
+					// inserted as new.
+					DataRow[] update = row["keybdd"].ToString() == "" ? new DataRow[0] : sequenceTable.Select(string.Format("keybdd = {0}", row["keybdd"]));
 					if (update.Length == 0)
 					{
 						sequenceTable.ImportRow(row);

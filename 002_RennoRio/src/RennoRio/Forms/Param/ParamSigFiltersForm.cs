@@ -112,27 +112,29 @@ namespace RennoRio.Forms.Param
                 Globals.DefaultFlagB = true;
             }
 
-            // Every column is produced by CONVERT so the result tables have fixed types. With
-            // version 860 or later a ZOOM column is added to each module part as well.
+            // Table 0 carries the input length limits, then one table per module follows in
+            // registry order. With version 860 or later a ZOOM column is added to each module part as well.
             StringBuilder sb = new StringBuilder();
+            List<MercatorSqlParam> moduleParams = new List<MercatorSqlParam>();
             if (Globals.VersionNumber < 860)
             {
-                sb.AppendLine("select Module as MODULE, CONVERT(VARCHAR(50),'') AS INTITULE, CONVERT(VARCHAR(50),'') AS TEXTE ");
+                sb.AppendLine("select CONVERT(int, COL_LENGTH('_SIGFILTRE','COLUMN_FILTRECODE')) AS MaxLengthFiltre ");
             }
             else
             {
-                sb.AppendLine("select Module as MODULE, CONVERT(VARCHAR(50),'') AS INTITULE, CONVERT(VARCHAR(50),'') AS TEXTE,CONVERT(int,0) as ZOOM ");
+                sb.AppendLine("select CONVERT(int, COL_LENGTH('_SIGFILTRE','COLUMN_FILTRECODE')) AS MaxLengthFiltre, CONVERT(int, COL_LENGTH('_SIGFILTRE','ZOOM')) AS MaxLengthZoom ");
             }
 
             foreach (SigBase Sig in _SigsStatic.SigRegistry)
             {
 
                 sb.AppendFormat(@"
-				from {0}_SIGFILTRE {1} ", Sig.Module, Globals.VersionNumber >= 860 ? ",ZOOM" : "");
+				select COLUMN_FILTRECODE, Intitule AS COLUMN_INTITULE{1} from _SIGFILTRE where Module = @module{0} order by ORDRE ", moduleParams.Count, Globals.VersionNumber >= 860 ? ", ZOOM AS COLUMN_ZOOM" : "");
+                moduleParams.Add(new MercatorSqlParam("module" + moduleParams.Count, Sig.Module, SqlDbType.Char));
 
             }
 
-            dsSig = Api.Zselect(Globals.RepDataValue, sb.ToString());
+            dsSig = Api.Zselect(Globals.RepDataValue, sb.ToString(), moduleParams);
 
 
             if (dsSig == null)

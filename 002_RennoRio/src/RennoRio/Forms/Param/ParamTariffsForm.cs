@@ -624,14 +624,22 @@ namespace RennoRio.Forms.Param
                                     {
                                         row["IDENT"] = Api.Ident();
                                     }
+                                    if (row.RowState == DataRowState.Modified)
+                                    {
+                                        using (SqlCommand cmdDel = new SqlCommand("DELETE FROM TARIF WHERE IDENT=@IDENT1CLE", dbCnx.Connection, trWrite))
+                                        {
+                                            cmdDel.Parameters.Add("@IDENT1CLE", SqlDbType.Char, 10).Value = row["IDENT", DataRowVersion.Original];
+                                            if (!Api.SqlExec(cmdDel)) { Api.SafeRollback(trWrite); dbCnx.Connection.Close(); dbCnx.Connection.Dispose(); return; }
+                                        }
+                                    }
                                     cmdWrite.Parameters.Add("@IDENT1CLE", SqlDbType.Char, 10).Value = row["IDENT"];
                                     cmdWrite.Parameters.Add("@TARIF1", SqlDbType.Char).Value = row["TARIF1"];
                                     cmdWrite.Parameters.Add("@TARIF_TARIF", SqlDbType.Int).Value = row["TARIF_TARIF"];
                                     cmdWrite.Parameters.Add("@TARIF_TAUXTVA", SqlDbType.Char).Value = row["TARIF_TAUXTVA"];
-                                    // The rate percent is looked up where TAUXTVA_LIB equals the
+                                    // The rate percent is looked up where IDENT equals the
                                     // row's TARIF_TAUXTVA value. If there is no match, 0 is
                                     // stored.
-                                    DataRow[] dr = this.tva.Select(string.Format("TAUXTVA_LIB='{0}'", row["TARIF_TAUXTVA"]));
+                                    DataRow[] dr = this.tva.Select(string.Format("IDENT='{0}'", row["TARIF_TAUXTVA"]));
                                     cmdWrite.Parameters.Add("@TARIF_TAUXVA", SqlDbType.Int).Value = (dr.Length > 0) ? dr[0]["TAUXTVA_PERCENT"] : 0;
                                     cmdWrite.Parameters.Add("@TARIF_COMPTE", SqlDbType.Int).Value = row["TARIF_COMPTE"] == DBNull.Value ? 0 : row["TARIF_COMPTE"];
                                     cmdWrite.Parameters.Add("@TARIF_COMPTECHAT", SqlDbType.Int).Value = row["TARIF_COMPTEACHAT"] == DBNull.Value ? 0 : row["TARIF_COMPTEACHAT"];

@@ -218,6 +218,7 @@ namespace RennoRio.Forms.Param
                 }
 
                 var strUpdateCommand = "update GbCode set Libelle = @Libelle where Famille = 'DEVISE' and Ident = @Ident";
+                var strInsertCommand = "insert GbCode (Famille, Libelle, Ident) values ('DEVISE', @Libelle, @Ident)";
                 using (var cmd = new SqlCommand(strUpdateCommand, torlevikSqlConnection.Connection, sqlTransaction))
                 {
                     try
@@ -236,6 +237,7 @@ namespace RennoRio.Forms.Param
                                         {
                                             dr["IDENT"] = Api.Ident();
                                         }
+                                        cmd.CommandText = dr.RowState == DataRowState.Added ? strInsertCommand : strUpdateCommand;
                                         cmd.Parameters.Add("@Ident", SqlDbType.Char, 10).Value = dr["IDENT"];
 
                                         cmd.Parameters.Add("@Libelle", SqlDbType.Char).Value = dr["Libelle"];

@@ -309,7 +309,7 @@ namespace RennoRio.Forms.Param
                 _dr[StringTable.StringPool.GetString(4610)] = _dr[StringTable.StringPool.GetString(4610)].ToString().ToUpper().TrimEnd();
                 // A row with an empty key receives a generated identifier in its place.
                 if (_dr[StringTable.StringPool.GetString(4610)].ToString() == "")
-                    _dr[StringTable.StringPool.GetString(1571251)] = Api.Ident();
+                    _dr[StringTable.StringPool.GetString(4610)] = Api.Ident();
 
                 _dr[StringTable.StringPool.GetString(107768)] = _dr[StringTable.StringPool.GetString(107768)].ToString().ToUpper();
 

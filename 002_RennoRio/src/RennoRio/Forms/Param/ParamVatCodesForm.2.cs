@@ -23,11 +23,8 @@ namespace RennoRio.Forms.Param
 
             //Définition de la requête
             StringBuilder sSql = new StringBuilder();
-            if (categoryComboBox != null)
-            {
-                sSql.AppendLine("SELECT * FROM vat_codes");
-                sSql.AppendLine();
-            }
+            sSql.AppendLine("SELECT * FROM vat_codes");
+            sSql.AppendLine();
             // The message filter depends on legislation, code version and whether the category
             // combo exists; with any legislation other than "F" it is empty and all messages in
             // the current language are read.
@@ -40,6 +37,7 @@ namespace RennoRio.Forms.Param
             // Code_{0} is built from the current language, so the column name changes with
             // Globals.Langue.
             sSql.AppendFormat("SELECT Code_{0} AS Code FROM Vat_Rates WHERE (vat_country = '{1}' and {2} BETWEEN date_beg AND date_end) order by code_{0}", Globals.Langue, (categoryComboBox != null) ? "" : StringTable.StringPool.GetString(1599801), vatRateCondition);
+            sSql.AppendLine();
             sSql.AppendLine("SELECT * FROM vat_code_types ORDER BY 2");
             sSql.AppendLine(StringTable.StringPool.GetString(1599984));
 
@@ -320,14 +318,14 @@ namespace RennoRio.Forms.Param
             DataRow dr = dataTable.NewRow();
             Api.DataRowMerge(dr, dataTable.Rows[cm.Position]);
 
-            // 999 serves when the column reports no usable MaxLength; the copied label is cut to
-            // length - 1 characters before "Copie de " is put in front.
+            // 999 serves when the column reports no usable MaxLength; "Copie de " is put in front
+            // of the copied label and the result is cut to length characters.
             int length = 999;
             if (dataTable.Columns["label_" + Globals.Langue.ToString()].MaxLength > 2)
             {
                 length = dataTable.Columns["label_" + Globals.Langue.ToString()].MaxLength;
             }
-            dr["label_" + Globals.Langue.ToString()] = "Copie de " + Api.Left(dr["label_" + Globals.Langue.ToString()].ToString(), length - 1);
+            dr["label_" + Globals.Langue.ToString()] = Api.Left("Copie de " + dr["label_" + Globals.Langue.ToString()].ToString(), length);
             // The copy starts with an empty code so it is not taken for the source code.
             dr["code"] = "";
             dataTable.Rows.Add(dr);

@@ -227,6 +227,7 @@ namespace RennoRio.Forms.Param
                 { "Col1", "Col3", "Col5", "Col7", "Col9", "Col10", "Col11", "Col12", "Col13", "Col14" };
                 foreach (string col in SerieToCheck)
                 {
+                    if (!_imptable.Columns.Contains(col)) continue;
                     if (r3[col].ToString() != "")
                     {
                         // Every filled column reference must begin with the legislation code. The
@@ -239,6 +240,7 @@ namespace RennoRio.Forms.Param
                 }
                 foreach (string col in SerieToCheck)
                 {
+                    if (!_imptable.Columns.Contains(col)) continue;
                     if (col == "Col1" || col == "Col5" || col == "Col11" || col == "Col12")
                     {
                         // In these four columns, a reference made of the legislation code plus

@@ -172,6 +172,12 @@ namespace RennoRio.Forms.Param {
         }
 
         private void buttonSaveClose_Click(object sender, EventArgs e) {
+            // Commits the cell and row being edited so that their values count in HasChanges.
+            if (this.grid.DataSource != null) {
+                this.grid.EndEdit();
+                this.BindingContext[this.grid.DataSource].EndCurrentEdit();
+            }
+
             if (!this.HasChanges()) {
                 this.Close();
                 return; 

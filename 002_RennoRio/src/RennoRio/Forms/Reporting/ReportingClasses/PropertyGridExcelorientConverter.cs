@@ -24,7 +24,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             // The leading empty entry takes index 0, so the stored number for each real choice is
             // its position in the list.
             this._standardValues.Add("");
-            this._standardValues.AddRange(cote_str.Split(','));
+            this._standardValues.AddRange(cote_str.Split('|'));
         }
 
         public override bool GetStandardValuesSupported(ITypeDescriptorContext context)

@@ -26,7 +26,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             // The blank entry must be added first so that stored values keep their meaning;
             // reordering or inserting entries changes what every saved number refers to.
             int index = this._standardValues.Add("");
-            this._standardValues.AddRange(cote_str.Split(','));
+            this._standardValues.AddRange(cote_str.Split('|'));
         }
 
 

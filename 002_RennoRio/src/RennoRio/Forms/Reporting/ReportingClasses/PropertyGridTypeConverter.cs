@@ -128,7 +128,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             ArrayList _standardValues = new ArrayList();
             // The blank entry keeps index 0, so the first status has index 1.
             int index = _standardValues.Add("");
-            _standardValues.AddRange(_standardValue.Split(','));
+            _standardValues.AddRange(_standardValue.Split('|'));
 
             return _standardValues;
         }

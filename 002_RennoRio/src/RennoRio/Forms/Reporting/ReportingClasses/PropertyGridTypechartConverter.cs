@@ -18,9 +18,9 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             // Index 0 is the blank entry, so the chart types start at 1.
             int index = this._standardValues.Add("");
             this._standardValues.Add(_Divers.Iif_langue<string>(Globals.Langue, "Line", "Covariance", "Ligne"));
-            index = this._standardValues.Add(_Divers.Iif_langue<string>(Globals.Langue, "Pie", "Tarte", "Tarte plein"));
-            // This entry and the one before can show the same text in some languages; IndexOf then
-            // always returns the first of them.
+            index = this._standardValues.Add(_Divers.Iif_langue<string>(Globals.Langue, "Full pie", "Tarte plein", "Tarte plein"));
+            // This entry and the one before must show different text in every language, since
+            // IndexOf always returns the first matching entry.
             index = this._standardValues.Add(_Divers.Iif_langue<string>(Globals.Langue, "Pie", "Tarte", "Tarte"));
         }
 

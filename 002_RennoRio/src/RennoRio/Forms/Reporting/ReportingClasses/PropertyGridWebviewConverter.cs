@@ -22,7 +22,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
             // Index 0 must stay the blank entry; stored numbers are positions, so the order of the
             // texts must not change.
             this._standardValues.Add("");
-            this._standardValues.AddRange(cote_str.Split(','));
+            this._standardValues.AddRange(cote_str.Split('|'));
         }
 
         public override bool GetStandardValuesSupported(ITypeDescriptorContext context)

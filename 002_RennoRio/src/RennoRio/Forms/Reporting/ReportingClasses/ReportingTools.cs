@@ -99,7 +99,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
 			// Second half: all-documents reports with no SQL in the current language. These fall
 			// back to REQSQL00 and NAME00, so each report appears under only one of the two
 			// branches.
-			dataSet = MercatorApi.Api.Zselect(innerClause2, $"{b2}\nunion all select REQSQL00,NAME00,* from docum inner join reportings on docum.id_reporting=reportings.id where IDF0018 in ({b}) and IS_LEGACY=0 and (statelabel01=null or statelabel01<>'N') and IS_ALLDOCS<>0 and (REQSQL{Globals.Langue}='' or REQSQL{Globals.Langue}=null) \norder by libelle");
+			dataSet = MercatorApi.Api.Zselect(innerClause2, $"{b2}\nunion all select REQSQL00,NAME00,docum.* from docum inner join reportings on docum.id_reporting=reportings.id where IDF0018 in ({b}) and IS_LEGACY=0 and (statelabel01=null or statelabel01<>'N') and IS_ALLDOCS<>0 and (REQSQL{Globals.Langue}='' or REQSQL{Globals.Langue}=null) \norder by libelle");
 			if (dataSet == null)
 			{
 				return null;
@@ -651,13 +651,13 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
 		}
 
 		/// <summary>
-		/// True when the text starts with a "&lt;Lang&gt;" tag for any ApiLangues value.
+		/// True when the text starts with a "Lang=&gt;" marker for any ApiLangues value.
 		/// </summary>
 		private static bool IsMultilingualText(string text)
 		{
 			foreach (ApiLangues value in Enum.GetValues(typeof(ApiLangues)))
 			{
-				if (text.StartsWith("<" + value.ToString() + ">"))
+				if (text.StartsWith(value.ToString() + "=>"))
 				{
 					return true;
 				}

@@ -75,7 +75,7 @@ namespace RennoRio.Forms.Reporting.ReportingDialogs
             listView1.Columns.Add("", listView1.Width - 18, HorizontalAlignment.Left);
 
             //Charge liste des lignes disponibles pour l'utilisateur
-            string query = string.Format("SELECT " + (!onlySelnoraLabels ? "'_' AS {0}, P.ModuleIndex AS Module, M.ModuleName, M.ModuleDesc" : "") + " FROM _Params_MercatorReportingParamUser P LEFT OUTER JOIN _Params_MercatorSystemModule M ON P.ModuleIndex = M.ModuleIndex WHERE UserId = {1} AND ModuleType LIKE '%LABEL%' AND EnabledUser=1", Globals.Langue, sig.Module, Globals.CurrentUser["UserId"]) + Api.Iif(sig.Module == _SigEnum.STOCK && !fromRightClick, " AND (M.ModuleTables LIKE '%000000%'" + Api.Iif(Globals.CurrentUser["UserName"].ToString() != "", " OR M.ModuleTables LIKE '%" + Globals.CurrentUser["UserName"].ToString().Replace("'", "''")
+            string query = string.Format("SELECT " + (!onlySelnoraLabels ? "'_' AS {0}, P.ModuleIndex AS Module, M.ModuleName, M.ModuleDesc" : "") + " FROM _Params_MercatorReportingParamUser P LEFT OUTER JOIN _Params_MercatorSystemModule M ON P.ModuleIndex = M.ModuleIndex WHERE UserId = {2} AND ModuleType LIKE '%LABEL%' AND EnabledUser=1", Globals.Langue, sig.Module, Globals.CurrentUser["UserId"]) + Api.Iif(sig.Module == _SigEnum.STOCK && !fromRightClick, " AND (M.ModuleTables LIKE '%000000%'" + Api.Iif(Globals.CurrentUser["UserName"].ToString() != "", " OR M.ModuleTables LIKE '%" + Globals.CurrentUser["UserName"].ToString().Replace("'", "''")
                 + "%'", "") + ") ORDER BY Line", "");
 
             // Both replacements must match the query text exactly; if they do not, the query runs
@@ -219,7 +219,8 @@ namespace RennoRio.Forms.Reporting.ReportingDialogs
         }
 
         /// <summary>
-        /// Shared by both print buttons, so both apply the same depot check before closing with OK.
+        /// Shared by both print buttons, so both apply the same depot check before closing with OK,
+        /// or Yes for buttonChoix.
         /// </summary>
         private void ButtonChoix_Click(object sender, EventArgs e)
         {
@@ -228,11 +229,12 @@ namespace RennoRio.Forms.Reporting.ReportingDialogs
             {
                 if (DepotCombo.SelectedValue == null)
                 {
+                    this.DialogResult = DialogResult.None;
                     _Divers.FocusError(DepotCombo);
                     return;
                 }
             }
-            this.DialogResult = DialogResult.OK;
+            this.DialogResult = sender == buttonChoix ? DialogResult.Yes : DialogResult.OK;
         }
 
         #region Code généré par le Concepteur Windows Form
@@ -350,6 +352,7 @@ namespace RennoRio.Forms.Reporting.ReportingDialogs
             this.buttonChoix.Size = new System.Drawing.Size(77, 24);
             this.buttonChoix.TabIndex = 8;
             this.buttonChoix.Text = "Encours";
+            this.buttonChoix.Click += new System.EventHandler(this.ButtonChoix_Click);
             // DepotCombo
             this.DepotCombo.DisplayMember = "Text";
             this.DepotCombo.DrawMode = System.Windows.Forms.DrawMode.OwnerDrawFixed;

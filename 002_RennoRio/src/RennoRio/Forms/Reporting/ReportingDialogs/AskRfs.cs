@@ -60,16 +60,16 @@ namespace RennoRio.Forms.Reporting.ReportingDialogs
 
             // This batch returns three result sets, which land in Tables[0], Tables[1] and
             // Tables[2] in this order. The handlers index the tables by that position.
-            string query = @"SELECT * FROM ( SELECT  DISTINCT IIF(R.name='RFG','IAF-T','IAF-A') as nomSource,R.idReferenceFromGroup as idReferenceFromGroup, R.name as name FROM        ReferenceFromGroup R, ReferenceFromGroup R2 WHERE       R2.idParent = R.idReferenceFromGroup ORDER BY      nomSource) A
-				Where		nomSource='IAF-T'
+            string query = @"SELECT * FROM ( SELECT  DISTINCT IIF(R.name='RFG','IAF-T','IAF-A') as nomSource,R.idReferenceFromGroup as idReferenceFromGroup, R.name as name FROM        ReferenceFromGroup R, ReferenceFromGroup R2 WHERE       R2.idParent = R.idReferenceFromGroup) A
+				Where		nomSource='IAF-T' ORDER BY      nomSource
 
-				SELECT  DISTINCT IIF(R.name='RFG','IAF-T','IAF-A') as nomSource,R.idReferenceFromGroup as idparent,IIF(RC.name = null,null,RC.name) as name
+				SELECT  DISTINCT IIF(R.name='RFG','IAF-T','IAF-A') as nomSource,R.idReferenceFromGroup as idparent,RC.idReferenceFromItem as idReferenceFromGroup,IIF(RC.name = null,null,RC.name) as name
 				FROM        ReferenceFromItem RC, ReferenceFromGroup R, ReferenceFromGroup R2
 				WHERE       R2.idParent = R.idReferenceFromGroup
 				AND         RC.idReferenceFromGroup = R.idReferenceFromGroup
 				ORDER BY    RC.name
 
-				SELECT  DISTINCT IIF(R.name='RFG','IAF-T','IAF-A') as nomSource,R.idReferenceFromItem as idReferenceFromItem ,R.name as name FROM
+				SELECT  DISTINCT IIF(R.name='RFG','IAF-T','IAF-A') as nomSource,R.idReferenceFromItem as idReferenceFromGroup ,R.idsubParent as idparent ,R.name as name FROM
 				ReferenceFromItem R,
 				ReferenceFromItem R2
 				WHERE R2.idsubParent = R.idReferenceFromItem

@@ -418,7 +418,7 @@ namespace RennoRio.Forms.Sig
 				using (var cmd = new SqlCommand(query, Conn.Connection))
 				{
 					cmd.CommandTimeout = Globals.SqlTimeoutSeconds;
-					cmd.Parameters.Add("@Module", System.Data.SqlDbType.Char, 10).Value = sig.Module;
+					cmd.Parameters.Add("@Module", System.Data.SqlDbType.Char).Value = "##" + sig.Module;
 					string[] Fields = new string[] {"IDENT", "USERID", "MODULE", "UserOpt", "ORDREAFF", "UserMode", "Communication", "LIBELLE", "LIBELLE_1", "LIBELLE_2", "LIBELLE_3", "LIBELLE_4"};
 
 					// The insert runs only when no row already has the same module, USERID,

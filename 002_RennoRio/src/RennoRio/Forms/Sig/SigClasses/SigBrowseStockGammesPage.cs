@@ -235,6 +235,8 @@ namespace RennoRio.Forms.Sig.SigClasses
 			        colcpt++;
 		        }
 
+		        if(sb1[sb1.Length - 1] == ',')
+			        sb1.Length--;
 		        sb1.Append(" From Report, Intitule Where Report.Idintitule=Intitule.Idintitule" + sb2.ToString() + " "); // The choices made with combo sliders
 
 		        if(mode == SigBrowseStockGammesEnum.Stock)
@@ -301,6 +303,7 @@ namespace RennoRio.Forms.Sig.SigClasses
 	        mainGrid.DataSource = dsBinded.Tables[0];
 	        // Only Quantity mode lets the user type into cells.
 	        mainGrid.ReadOnly = mode != SigBrowseStockGammesEnum.Quantity; 
+	        mainGrid.Columns.Clear();
 
 	        // The first Cassicat row's Value is the caption of the Intitule column. An empty
 	        // Cassicat table throws here.

@@ -75,7 +75,7 @@ namespace RennoRio.Forms.Sig
             // edit will later put the row in the Modified state.
             __TMasterEdit.AcceptChanges();
 
-            Binding bTextEditor = this.textBoxX_Editor.DataBindings.Add(Fields.Editeur_SQL, __TMasterEdit, Fields.__Field, false, DataSourceUpdateMode.OnValidation);  
+            Binding bTextEditor = this.textBoxX_Editor.DataBindings.Add("Text", __TMasterEdit, Fields.Editeur_SQL, false, DataSourceUpdateMode.OnValidation);  
         }
         /// <summary>
         /// Builds a class from the class_sig_eid template, with the formula and the column copies
@@ -89,7 +89,7 @@ namespace RennoRio.Forms.Sig
             string sScript = t.ScriptBegin;
             // Double quotes in the formula are doubled so the text stays inside the generated
             // string literal instead of ending it early.
-            sScript += " query = \"" + textBoxX_Editor.Text.Replace("\"", "\"\"") + "\";";
+            sScript += " query = @\"" + textBoxX_Editor.Text.Replace("\"", "\"\"") + "\";";
             foreach (KeyValuePair<string, string> v in d)
                 if (v.Key.ToUpper() != this.__Sig.Letter1 + Fields.__Field)
                     sScript += " if (string.IsNullOrEmpty(source." + v.Key.ToLower() + ") == false) this." + v.Value + " = source." + v.Key + "." + v.Key.ToLower() + ";";
@@ -149,8 +149,8 @@ namespace RennoRio.Forms.Sig
         }
         private void textBoxX_Editor_KeyDown(object sender, KeyEventArgs e)
         {
-            // Key combinations with Alt or Ctrl do not count as edits.
-            if (!e.Alt && !e.Control)
+            // Key combinations with Alt or Ctrl do not count as edits, except Ctrl+V and Ctrl+X.
+            if (!e.Alt && (!e.Control || e.KeyCode == Keys.V || e.KeyCode == Keys.X))
                 textChanged = true;
         }
         private bool ThrowTheTowel()
@@ -199,6 +199,9 @@ namespace RennoRio.Forms.Sig
                 using (SqlCommand r = new SqlCommand("UPDATE Modules SET " + Fields.EDITEUR_SQL + " = @" + Fields.EDITEUR_SQL + ", " + Fields.EDITEUR_SQL_IDENTIFIER + " = @" + Fields.EDITEUR_SQL_IDENTIFIER + ", " + Fields.__TMPIGNORE + " = @" + Fields.__TMPIGNORE + " WHERE " + Fields.CODE_TABLE + " = '" + __Sig.Module.ToString() + "'", co.Connection))
                 {
                     r.CommandTimeout = Globals.SqlTimeoutSeconds;
+                    r.Parameters.Add(new SqlParameter("@" + Fields.EDITEUR_SQL, this.__TMasterEdit.Rows[0][Fields.EDITEUR_SQL]));
+                    r.Parameters.Add(new SqlParameter("@" + Fields.EDITEUR_SQL_IDENTIFIER, this.__TMasterEdit.Rows[0][Fields.EDITEUR_SQL_IDENTIFIER]));
+                    r.Parameters.Add(new SqlParameter("@" + Fields.__TMPIGNORE, this.__TMasterEdit.Rows[0][Fields.__TMPIGNORE]));
                     r.Transaction = t;
 
                     try
@@ -207,7 +210,7 @@ namespace RennoRio.Forms.Sig
                         // MASTER is only updated when the formula is not blank.
                         if (__TMasterEdit.Rows[0][Fields.EDITEUR_SQL].ToString().Trim() != "")
                         {                        
-                            r.CommandText = "UPDATE MASTER SET " + Fields.__TMPIGNORE + " = @" + Fields.__TMPIGNORE + ", " + Fields.EDITEUR_SQL + " = @" + Fields.EDITEUR_SQL + ", " + Fields.EDITEUR_SQL_IDENTIFIER + " = @" + Fields.EDITEUR_SQL_IDENTIFIER;
+                            r.CommandText = "UPDATE MASTER SET " + Fields.__TMPIGNORE + " = @" + Fields.__TMPIGNORE + ", " + Fields.EDITEUR_SQL + " = @" + Fields.EDITEUR_SQL + ", " + Fields.EDITEUR_SQL_IDENTIFIER + " = @" + Fields.EDITEUR_SQL_IDENTIFIER + " WHERE " + Fields.CODE_TABLE + " = @" + Fields.CODE_TABLE + " AND " + Fields.__FIELD + " = @" + Fields.__FIELD;
                             r.Parameters.Clear();
                             r.Parameters.Add(new SqlParameter("@" + Fields.__TMPIGNORE, this.__TMasterEdit.Rows[0][Fields.__TMPIGNORE]));
                             r.Parameters.Add(new SqlParameter("@" + Fields.EDITEUR_SQL_IDENTIFIER, this.__TMasterEdit.Rows[0][Fields.EDITEUR_SQL_IDENTIFIER]));

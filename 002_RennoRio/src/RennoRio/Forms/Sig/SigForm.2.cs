@@ -552,7 +552,10 @@ namespace RennoRio.Forms.Sig
                                 // throws. It can be null when the resource name is not found.
                                 try
                                 {
-                                    (c as MovableTextBox).ButtonCustom.Image = System.Drawing.Image.FromStream(s);
+                                    using (System.Drawing.Image img = System.Drawing.Image.FromStream(s))
+                                    {
+                                        (c as MovableTextBox).ButtonCustom.Image = new Bitmap(img);
+                                    }
                                 }
                                 finally
                                 {

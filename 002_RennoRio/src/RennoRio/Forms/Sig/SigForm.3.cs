@@ -175,6 +175,8 @@ namespace RennoRio.Forms.Sig
             // while it runs is ignored. It must be cleared on every exit path.
             if (isClosing) return;
             isClosing = true;
+            try
+            {
 
             RennoRio.MovableControls.MovableComboBox IList = (RennoRio.MovableControls.MovableComboBox) sender;
             // The method does nothing outside user edits, in filter mode, on read-only combos, or
@@ -214,7 +216,11 @@ namespace RennoRio.Forms.Sig
                 // combo finishes its own change before the row is edited.
                 if (vals.Count != 0) new RennoRio._BaseClasses.TimerOneShot(ApplyPendingValues, vals);
             }
-            isClosing = false;
+            }
+            finally
+            {
+                isClosing = false;
+            }
         }
 
         void ApplyPendingValues(object sender, EventArgs e)

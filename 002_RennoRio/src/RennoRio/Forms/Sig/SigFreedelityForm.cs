@@ -67,7 +67,7 @@ namespace RennoRio.Forms.Sig
             {
                 DataRow r = _SigTable.NewRow();
                 MercatorApi.Api.DataRowResetContent(r);
-                r["freeTable"] = "Module_" + _Sig.Module.ToString();
+                r["freeTable"] = _Sig.Module.ToString();
                 r["freeLib"] = _Sig.Letter1.ToLower() + (_Sig.Module == RennoRio.Sig._SigEnum.STOCK ? ".P" : "") + "_Name";
                 _SigTable.Rows.Add(r);
             }

@@ -511,9 +511,9 @@ order by
                 DialogAskComboRet[] result = Dialogs.AskUsers(_Divers.Iif_langue(Globals.Langue, "Afficher les actions des/la ressource(s)...", "Show actions beetween", "Ver Gestion entre a los recursos..."));
                 if (result == null) return;
 
-                // This is an inclusive range on ActIdUser, from the first chosen label to the
+                // This is an inclusive range on ActIdUser, from the first chosen id to the
                 // second.
-                string and = string.Format(" ActIdUser >= '{0}' AND ActIdUser <= '{1}' ", Api.UnquoteSql(result[0].Lib), Api.UnquoteSql(result[1].Lib));
+                string and = string.Format(" ActIdUser >= '{0}' AND ActIdUser <= '{1}' ", Api.UnquoteSql(result[0].Id), Api.UnquoteSql(result[1].Id));
                 FilterPrivate = FilterPrivate + "AND ResUser = " + and + " AND ResUser = ";
             }
 

@@ -208,6 +208,7 @@ namespace RennoRio.Forms.Sig.SigGrids
                     sqlCommandActions.Connection = mercatorSqlConnection.Connection;
                     sqlCommandActions.Parameters.AddWithValue( "@Letter" , _sigForm.DataSourceRow[ _sigForm.SigData.Letter1 + "tp_btn" ] ).SqlDbType = SqlDbType.Char;
                     sqlCommandActions.Parameters.AddWithValue( "@Module" , _sigForm.SigData.Module.ToString() ).SqlDbType = SqlDbType.Char;
+                    sqlCommandActions.Parameters.AddWithValue( "@Cd" , _actions._grid.CurrentRow.Cells[ "cd_action" ].Value ).SqlDbType = SqlDbType.Char;
                     if ( !Api.SqlExec( sqlCommandActions ) )
                     {
                         return;

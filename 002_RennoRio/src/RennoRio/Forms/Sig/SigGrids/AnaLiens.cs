@@ -343,6 +343,8 @@ namespace RennoRio.Forms.Sig.SigGrids
 
             foreach (DataRow dr in dt_source.Rows)
             {
+                if (dr.RowState == DataRowState.Deleted)
+                    continue;
                 montant += Convert.ToDouble(dr[_Divers.AmountColumn]);
             }
 
@@ -438,6 +440,8 @@ namespace RennoRio.Forms.Sig.SigGrids
             int seq = 1;
             foreach (DataRow dr in dtTmp.Rows)
             {
+                if (dr.RowState == DataRowState.Deleted)
+                    continue;
                 if (dr[_Divers.AnaCodeColumn].ToString().Trim() == "")
                     continue;
 

@@ -381,6 +381,7 @@ namespace RennoRio.Forms.Sig.SigGrids
             bool isFirstRow = true;
             foreach (DataRow row in dtGrid.Rows)
             {
+                if (row.RowState == DataRowState.Deleted) continue;
                 if (row[SigGridsResources.ArtLiensCode].ToString().Trim() != "")
                 {
                     if (!isFirstRow)
@@ -407,6 +408,7 @@ namespace RennoRio.Forms.Sig.SigGrids
             dtGrid.Columns[SigGridsResources.ArtLiensPrixTTC].ReadOnly = false;
             foreach (DataRow row in dtGrid.Rows)
             {
+                if (row.RowState == DataRowState.Deleted) continue;
                 DataRow[] foundRows;
                 foundRows = ds.Tables[0].Select(string.Format(SigGridsResources.ArtLiensCodeQuote_Code,
                     Api.UnquoteSql(row[SigGridsResources.ArtLiensCode].ToString())));
@@ -665,7 +667,8 @@ namespace RennoRio.Forms.Sig.SigGrids
             double totalHt = 0;
             DataTable dtGrid = (DataTable)_grid.DataSource;
             foreach (DataRow row in dtGrid.Rows)
-                totalHt += Math.Round(Convert.ToDouble(row[SigGridsResources.ArtLiensQStd]) * Convert.ToDouble(row[SigGridsResources.ArtLiensPrixTTC]), _decDevise);
+                if (row.RowState != DataRowState.Deleted && row[SigGridsResources.ArtLiensPrixTTC] != DBNull.Value)
+                    totalHt += Math.Round(Convert.ToDouble(row[SigGridsResources.ArtLiensQStd]) * Convert.ToDouble(row[SigGridsResources.ArtLiensPrixTTC]), _decDevise);
             _textBoxXTotalLine.Text = totalHt.ToString(SigGridsResources.ArtLiensA_at + Api.Iif(_decDevise > 0, SigGridsResources.ArtLiensQ_question, "") + Api.Replicate(SigGridsResources._0, _decDevise));
 
             if (TotalUpdated != null) TotalUpdated(this, new EventArgs());
@@ -753,6 +756,7 @@ namespace RennoRio.Forms.Sig.SigGrids
             int cpt = 1;
             foreach (DataRow row in dt.Rows)
             {
+                if (row.RowState == DataRowState.Deleted) continue;
                 // Rows without an article code are never saved.
                 if (row[SigGridsResources.ArtLiensCode].ToString().Trim() != "")
                 {

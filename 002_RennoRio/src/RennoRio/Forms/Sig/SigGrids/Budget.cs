@@ -246,6 +246,7 @@ order by littletri
             _grid.AllowRupture = false;
             _grid.DataSource = dt;
             _grid.ReadOnly = ReadOnly;
+            _grid.Columns.Clear();
 
             if (!sensBudget)
             {
@@ -411,7 +412,10 @@ order by littletri
 
             base.OnAfterRead(e);
             if (_panelRight != null)
+            {
+                _panelRight.FlagCheckBox.CheckedChangedEx -= new DevComponents.DotNetBar.Controls.CheckBoxXChangeEventHandler(_panelRight_c_pref_check_checkedChangedEx);
                 _panelRight.FlagCheckBox.CheckedChangedEx += new DevComponents.DotNetBar.Controls.CheckBoxXChangeEventHandler(_panelRight_c_pref_check_checkedChangedEx);
+            }
         }
 
         public override void OnBeforeWrite(EventArgs e)
@@ -509,7 +513,7 @@ order by littletri
 {0}_signe, {0}_qte, {0}_unite, {0}_ordre, 
 {0}_pu, {0}_titre, {0}_description, {0}_gratuit, {0}_cefp, {0}_reference, {0}_article, {0}_stkref)
 values (@p1, @p2, @p3, @p4, @p5, @p6,
-@p7,  @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17, @p18, @p19, @p20, @p21, @p22, @p23, @p24, @p25, @p26, @p30, @p31, @p32, @p33, @p34, @p35, @p36, @p37, @p38)"
+@p7,  @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17, @p18, @p19, @p20, @p21, @p22, @p23, @p24, @p25, @p26, @p27, @p28, @p29, @p30, @p31, @p32, @p33, @p34, @p35, @p36, @p37)"
                     , SF.Sig.Module.ToString().ToLower());
 
                     // The row tagged K88999999999 is the computed total and is never inserted; it

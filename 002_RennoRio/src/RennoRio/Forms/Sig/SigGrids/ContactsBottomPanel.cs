@@ -94,7 +94,7 @@ namespace RennoRio.Forms.Sig.SigGrids
                 }
                 // Fields the contact definition marks as not duplicable keep their new-record
                 // defaults instead of inheriting the record's value.
-                if (tactSig.FieldList.ContainsKey(dataColumn.ColumnName) && !tactSig.FieldList[dataColumn.ColumnName].IsDuplicable)
+                if (tactSig.FieldList.ContainsKey(tactSig.Letter1 + dataColumn.ColumnName.Substring(1)) && !tactSig.FieldList[tactSig.Letter1 + dataColumn.ColumnName.Substring(1)].IsDuplicable)
                 {
                     continue;
                 } String field2Name = dataColumn.ColumnName;

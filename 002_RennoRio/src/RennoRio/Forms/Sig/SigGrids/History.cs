@@ -85,7 +85,7 @@ namespace RennoRio.Forms.Sig.SigGrids
                 // caching anything, and the next fill tries again.
                 if (_mercatorOptionsGetAllRow == null)
                 {
-                    string sqry = "SELECT passw_thpva";
+                    string sqry = "SELECT passw_thpva,";
                     foreach (string s in new string[] { StringPool.GetString(625740), StringPool.GetString(625755), "a" })
                     {
                         // This builds nine "gestd_" columns for each of the three prefixes, 27 in
@@ -410,10 +410,10 @@ namespace RennoRio.Forms.Sig.SigGrids
                 hsql = iStringUpdater.StringUpdate(hsql);
             }
             
-            // Under DateMdyFlag the row limit is the text "200 percent"; otherwise the limit is
+            // Under DateMdyFlag the row limit is the text "100 percent"; otherwise the limit is
             // 1000 rows. The query text is expected to begin right after the "*".
             DataSet ds = Api.Zselect(Globals.RepData, "SELECT TOP "
-                       + Api.Iif(Globals.DateMdyFlag, "200 percent", "1000") + " *"
+                       + Api.Iif(Globals.DateMdyFlag, "100 percent", "1000") + " *"
                        + hsql);
                        
             // A failed or empty select returns early, so the previous DataSource and columns stay
@@ -736,7 +736,7 @@ namespace RennoRio.Forms.Sig.SigGrids
                 else if (row.Cells[StringPool.GetString(114985)].Value.ToString() == "D")
                     cmd = String.Format(StringPool.GetString(1720536),
                     row.Cells["ebg2use"].Value.ToString().PadRight(10),
-                    row.Cells[StringPool.GetString(281134)].Value.ToString().Replace(DataGridViewXPro.RuptureChar, "").PadRight(5), 
+                    row.Cells[StringPool.GetString(23601)].Value.ToString().Replace(DataGridViewXPro.RuptureChar, "").PadRight(5), 
                     row.Cells[StringPool.GetString(26560)].Value,
                     row.Cells["typen"].Value);
                 else if (row.Cells[StringPool.GetString(114985)].Value.ToString() == StringPool.GetString(29574))

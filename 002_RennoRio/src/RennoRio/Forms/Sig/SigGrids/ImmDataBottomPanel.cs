@@ -139,8 +139,13 @@ namespace RennoRio.Forms.Sig.SigGrids
 				// for mode 4, 12 for mode 5, else the mode value itself. From index 10 with mode 5
 				// the next line lands on index 22.
 				periodIndex = ((Globals.PeriodicityImmValue != 0) ? ((depreciationMode != 4) ? ((depreciationMode != 5) ? (periodIndex + depreciationMode) : (periodIndex + 12)) : (periodIndex + 6)) : (periodIndex + 4));
-				// The stepped index is used as a row position, so it must stay below the row count
-				// of PeriodesCptaImm or the lookup throws.
+				// The stepped index is used as a row position, so an index past the row count
+				// of PeriodesCptaImm stops the add.
+				if (periodIndex >= Globals.PeriodesCptaImm.Rows.Count)
+				{
+					Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Aucune période disponible", "Ningún período disponible", "No period available"));
+					return;
+				}
 				periodCode = Globals.PeriodesCptaImm.Rows[periodIndex]["ENDE_CODT"].ToString();
 				lineAmount = 0.0;
 			}

@@ -653,7 +653,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 
         private void Grid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            if (_grid.Columns.Contains(StringPool.GetString(26547)))
+            if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && _grid.Columns.Contains(StringPool.GetString(26547)))
             {
                 if (_grid.Rows[e.RowIndex].Cells[StringPool.GetString(26547)].Value != DBNull.Value)
                 {

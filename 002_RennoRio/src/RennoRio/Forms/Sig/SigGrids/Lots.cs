@@ -162,7 +162,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 
             icol = _grid.Columns.Add(ReDim.Lots.EDI_PRIX_TTC, (Globals.Langue == ReDim._FRANCAIS ? "P.U. TTC" : Globals.Langue == ReDim._ANGLAIS ? "N/U TTC" : "P.U. TTC"));
             _grid.Columns[ReDim.Lots.EDI_PRIX_TTC].Width = 73;
-            _grid.Columns[ReDim.Lots.EDI_PRIX_TTC].DataPropertyName = ReDim.Lots.EDI_PRIX_HT;
+            _grid.Columns[ReDim.Lots.EDI_PRIX_TTC].DataPropertyName = ReDim.Lots.EDI_PRIX_TTC;
             _grid.Columns[ReDim.Lots.EDI_PRIX_TTC].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
             _grid.Columns[ReDim.Lots.EDI_PRIX_TTC].DefaultCellStyle.Format = Globals.PictQ;
             _grid.Columns[ReDim.Lots.EDI_PRIX_TTC].ReadOnly = true;

@@ -128,7 +128,7 @@ namespace RennoRio.Forms.Sig.SigGrids
         if (Mode == GridGamEnum.Stock && _BottomPanel.FirstCombo.DataSource == null)
           stringBuilder1.Append("; SELECT DEP_CODE, '" + (Globals.CurrentUser["UTILISATEUR_LIER_DEPOT"].ToString() == "" || Globals.Params["DEP_DEFAUT"] == "0" ? "" : "*" + Api.UnquoteFox(Globals.CurrentUser["UTILISATEUR_LIER_DEPOT"].ToString()) + "*") + "' + DEP_DESIGNATION DISPLAY FROM SIG_DEP WHERE '1' = '1' ORDER BY 2 ");
         else if (Mode == GridGamEnum.Prices && _BottomPanel.ThirdCombo.DataSource == null)
-          stringBuilder1.AppendFormat("SELECT TAR_CODE FROM SIG_TARIF WHERE TAR_CODE LIKE '_{0}{1}%' ORDER BY CASE WHEN SUBSTRING(TAR_CODE, 4, 1) = '*' 2 ELSE CASE WHEN TAR_DEFAUT = '*' THEN 1 ELSE TAR_CODE END", Globals.Langue, Globals.ParamsMap["UTILISATEUR_EXPORTATION_EXE"] == "0" ? "G" : "J");
+          stringBuilder1.AppendFormat("SELECT TAR_CODE, TAR_DECIMAL FROM SIG_TARIF WHERE TAR_CODE LIKE '_{0}{1}%' ORDER BY CASE WHEN SUBSTRING(TAR_CODE, 4, 1) = '*' THEN '2' ELSE CASE WHEN TAR_DEFAUT = '*' THEN '1' ELSE TAR_CODE END END", Globals.Langue, Globals.ParamsMap["UTILISATEUR_EXPORTATION_EXE"] == "0" ? "G" : "J");
         DataSet prices = null;
         if (stringBuilder1.ToString() != "")
         {

@@ -321,14 +321,14 @@ namespace RennoRio.Forms.Sig.SigGrids
 
             // Clearing Other Registers
 
-            using (SqlCommand cmd = new SqlCommand("DELETE RELA WHERE numrela=@NS"))
+            using (SqlCommand cmd = new SqlCommand("DELETE RELA WHERE numsig=@NS"))
             {
                 cmd.Connection = connection;
                 cmd.Transaction = transaction;
                 // The relation rows of the current record are removed first and rewritten from the
                 // grid below, so deleted grid rows disappear from RELA. Everything runs on the
                 // caller's transaction, so a later failure can roll the delete back.
-                cmd.Parameters.AddWithValue("NS", Form.DataSource.Rows[0][Form.Smodule.Substring(0, 1) + "num"]);
+                cmd.Parameters.AddWithValue("NS", Form.DataSource.Rows[0]["tds"]);
                 if (!Api.SqlExec(cmd)) return false;
             }
             // Creation base sql command

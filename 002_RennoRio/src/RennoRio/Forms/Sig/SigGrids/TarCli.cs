@@ -609,6 +609,8 @@ internal static bool IsEditAllowed(SigBase f)
         foreach (DataRow r in dt.Rows)
         {
 
+                if (r.RowState == DataRowState.Deleted) continue;
+
                 // The key is re-stamped from the form before each insert, so rows added before the
                 // record had an id are stored under it.
                 r["clino"] = Form.DataSource.Rows[0]["clihno"];

@@ -40,7 +40,7 @@ namespace RennoRio.Forms.Sig.SigGrids
             PreFillWithData();
             SigForm f = this.Form as SigForm;
             // The tariff code is padded to 10 characters before it is put into the where clause.
-            string ssql = "MZSig\\TarPrest.sql" + string.Format(" where Prt_Cod = {0}", Api.UnquoteSql(f.DataSourceRow["Tar_Cod"].ToString().PadRight(10))) + "\r\n";
+            string ssql = "MZSig\\TarPrest.sql" + string.Format(" where Prt_Tar_Cod = {0}", Api.UnquoteSql(f.DataSourceRow["Tar_Cod"].ToString().PadRight(10))) + "\r\n";
 
             // A customizer may rewrite the SQL text before it runs.
             if (f.Sig.customizer != null) if (f.Sig.customizer is RennoRio.ICustomizers.IStringUpdater) ssql = ((RennoRio.ICustomizers.IStringUpdater)f.Sig.customizer).StringUpdate(ssql);
@@ -113,11 +113,11 @@ namespace RennoRio.Forms.Sig.SigGrids
             
             // colonnes des remises descrites
             // il peut y avoir 4 remises
-            for (int i = 1; i <= 4; i++)
+            for (int i = 0; i <= 3; i++)
             {
-                // The first discount column is named Prt_Rem, not Prt_Rem1. The loop probes
-                // Prt_Rem, Prt_Rem2, Prt_Rem3 and Prt_Rem4.
-                string sgt = (i == 1) ? "" : i.ToString();
+                // The first discount column is named Prt_Rem. The loop probes
+                // Prt_Rem, Prt_Rem1, Prt_Rem2 and Prt_Rem3.
+                string sgt = (i == 0) ? "" : i.ToString();
 
                 if (ds.Tables[0].Columns.Contains("Prt_Rem" + sgt))
                 {

@@ -157,7 +157,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 							{
 								var thisForm = (SigForm) Form;
 								var dico = new Dictionary<string, object>();
-								dico.Add("id_" + thisForm.Sig.Module.ToString().ToLower(), thisForm.DataSourceRow[thisForm.Sig.Module.ToString().Substring(0, 1) + "_id"]);
+								dico.Add("NU_" + Form.Smodule, thisForm.DataSourceRow[thisForm.Sig.Module.ToString().Substring(0, 1) + "_id"]);
 								buttons = new GridButtons(thisForm, this, "user_defined_sigpage", dico); 
 								buttons.Dock = DockStyle.Bottom;
 								Controls.Add(buttons); 
@@ -249,7 +249,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 			{
 				// Each row is stamped with the record id before insert, so rows added in the grid
 				// or kept from another record end up linked to the current record.
-				row["id_" + thisForm.Sig.Module.ToString().ToLower()] = thisForm.DataSourceRow[thisForm.Sig.Module.ToString().Substring(0, 1) + "_id"];
+				row["NU_" + Form.Smodule] = thisForm.DataSourceRow[thisForm.Sig.Module.ToString().Substring(0, 1) + "_id"];
 				row["NU_RECORD"] = cpt++;
 
 				using (var cmd = new SqlCommand(rows))
@@ -378,7 +378,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 			_lastIdFilled = newId;
 
 			if (buttons != null)
-				buttons.DicoForNewRow["id_" + Form.Smodule.ToLower()] = newId;
+				buttons.DicoForNewRow["NU_" + Form.Smodule] = newId;
 		}
 
 		internal static DataGridViewColumn CreateColumn(DataGridViewXPro dgv, DataColumn dc, string PalCnm)
@@ -658,7 +658,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 				// Zero counts as "no criterion", so a filter on a value of exactly 0 or false is
 				// not possible.
 				if (number != 0)
-					sb.AppendFormat(" AND {0} = '{1}'", dc.ColumnName, number.ToString());
+					sb.AppendFormat(" AND {0} = '{1}'", dc.ColumnName, number.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			}
 			else if (dc.DataType == typeof (Int16)
 				|| dc.DataType == typeof (Int32)

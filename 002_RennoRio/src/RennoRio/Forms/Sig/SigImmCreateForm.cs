@@ -292,8 +292,8 @@ namespace RennoRio.Forms.Sig
 			SetNumber_Click(null, null);//Au cas ou
 
 			// Each distinct Number value in the grid becomes one notice, together with its detail
-			// rows.
-			DataTable dtGridToCreate = MercatorApi.Api.DataTableSelectDistinct("Distinct", (DataTable)GridProL.DataSource, "Number", "Number"); ;
+			// rows. Number 0 marks rows that received no notice number, so it does not become a notice.
+			DataTable dtGridToCreate = MercatorApi.Api.DataTableSelectDistinct("Distinct", (DataTable)GridProL.DataSource, "Number", "Number<>0"); ;
 			
 			string numbers = "";
 			

@@ -142,7 +142,7 @@ namespace RennoRio.Forms.Sig.SigObjects
 
                 // The button state follows a per-module flag on the current user, whose column
                 // name joins "READONLY", the first 5 characters of the module name and a suffix.
-                var canEdit = Convert.ToBoolean(Globals.CurrentUser["READONLY" + Api.Left(_sigFormLink.Sig.Module.ToString(), 5) + Dialogs2.StringPool.GetString(577152)]);
+                var canEdit = !Convert.ToBoolean(Globals.CurrentUser["READONLY" + Api.Left(_sigFormLink.Sig.Module.ToString(), 5) + Dialogs2.StringPool.GetString(577152)]);
                 _buttonCreateActionLog.Enabled = canEdit;
                 _buttonDeleteActionLog.Enabled = canEdit;
 
@@ -157,6 +157,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                                            "       WA_MODULESACTIONS.ACTIONFLAG = ACTIONS.FLAG" +
                                            " WHERE " +
                                            "    EVENTS.IDENT='{0}'" +
+                                           "    AND EVENTS.EVFLAG = WA_MODULESACTIONS.ACTIONFLAG" +
                                            "    AND EVENTS.MODULE = '{1}'" +
                                            "    AND EVLOGINAME='{2}'" +
                                            "    AND WA_MODULESACTIONS.MODULE='{3}'" +
@@ -270,7 +271,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             if (answer == 1)
                 select = "DELETE FROM EVENTS WHERE IDENT=@IDENT AND EVFLAG=@EVFLAG AND MODULE=@MODULE";
             else
-                select = "UPDATE EVENTS SET DELETED='X',DELETEDDATE=GETIUTCDATE(),DELETEDID=@LOGIN WHERE IDENT=@IDENT AND EVFLAG=@EVFLAG AND MODULE=@MODULE";
+                select = "UPDATE EVENTS SET DELETED='X',DELETEDDATE=GETUTCDATE(),DELETEDID=@LOGIN WHERE IDENT=@IDENT AND EVFLAG=@EVFLAG AND MODULE=@MODULE";
 
             // Leaving early when no connection was obtained also skips the tree reload.
             using (MercatorSqlConnection con = new MercatorSqlConnection(Globals.RepDataValue, true))
@@ -284,11 +285,10 @@ namespace RennoRio.Forms.Sig.SigObjects
                     cmd.Parameters.AddWithValue("@IDENT", sigFormLink.DataSourceRow[sigFormLink.SigData.Letter1 + "IDENT"]).SqlDbType = SqlDbType.Char;
                     cmd.Parameters.AddWithValue("@MODULE", sigFormLink.SigData.Module).SqlDbType = SqlDbType.Char;
 
-                    // Only the parameters the chosen statement names are added: EVFLAG for the
-                    // DELETE, LOGIN for the UPDATE.
-                    if (answer == 1)
-                        cmd.Parameters.AddWithValue("@EVFLAG", dataRowNode.dataRow["EVFLAG"]).SqlDbType = SqlDbType.Char;
-                    else
+                    // Only the parameters the chosen statement names are added: EVFLAG for both
+                    // statements, LOGIN for the UPDATE.
+                    cmd.Parameters.AddWithValue("@EVFLAG", dataRowNode.dataRow["EVFLAG"]).SqlDbType = SqlDbType.Char;
+                    if (answer != 1)
                         cmd.Parameters.AddWithValue("@LOGIN", dataRowNode.dataRow["LOGIN"]).SqlDbType = SqlDbType.Char;
 
                     // The tree is reloaded only after the statement succeeds.

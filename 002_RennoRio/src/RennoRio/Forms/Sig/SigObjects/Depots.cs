@@ -222,8 +222,8 @@ namespace RennoRio.Forms.Sig.SigObjects
 
         /// <summary>
         /// An empty list checks "all" alone. Otherwise each depot is checked when its key followed
-        /// by ';' occurs in the list. For example, "12;" is also found inside "112;", so a key can
-        /// match as the suffix of a longer key.
+        /// by ';' occurs in the list as a whole entry. For example, "12;" is not found inside "112;",
+        /// so a key never matches as the suffix of a longer key.
         /// </summary>
         private void Refresh_Nodes(String Depots)
         {
@@ -240,7 +240,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             node_Tout.Checked = false;
             foreach (Node lo_Node in nodeArray)
             {
-                lo_Node.Checked = Depots.IndexOf(lo_Node.DataKeyString + ";") > -1;
+                lo_Node.Checked = (";" + Depots).IndexOf(";" + lo_Node.DataKeyString + ";") > -1;
             }
 
         }

@@ -702,7 +702,10 @@ namespace RennoRio.Forms.Sig.SigObjects
                         // discarded.
                         if (periodCount == int.MinValue)
                         {
-                            table.Rows.Clear();
+                            foreach (DataRow generatedRow in table.Select(StringPool.GetString(1758009)))
+                            {
+                                table.Rows.Remove(generatedRow);
+                            }
                             return false;
                         }
                     }

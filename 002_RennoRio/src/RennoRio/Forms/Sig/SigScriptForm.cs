@@ -264,7 +264,7 @@ namespace RennoRio.Forms.Sig
             string instanciateprops = dtClsScript.ScriptBegin;
             instanciateprops += 
 
-                "\r\npublic string Ident {  get { return \"" + textBoxTextModule.Text.Replace("\"", "\"\"") + "\"; }  }\r\n";  
+                "\r\npublic string Ident {  get { return @\"" + textBoxTextModule.Text.Replace("\"", "\"\"") + "\"; }  }\r\n";  
 
             foreach (KeyValuePair<string, string> kvp in dictname)
             {

@@ -185,10 +185,10 @@ namespace RennoRio.Forms.Sig
         {
             if (!e.Alt)
             {
-                if (!e.Control)
+                if (!e.Control || e.KeyCode == System.Windows.Forms.Keys.V || e.KeyCode == System.Windows.Forms.Keys.X)
                 {
-                    // Any key pressed without Alt or Control counts as an edit and forces
-                    // recompilation on Validation.
+                    // Any key pressed without Alt or Control, and Ctrl+V or Ctrl+X, counts as an
+                    // edit and forces recompilation on Validation.
                     _EditContent = true;
                 }
             }

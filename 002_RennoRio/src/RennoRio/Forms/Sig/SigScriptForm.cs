@@ -445,13 +445,13 @@ namespace RennoRio.Forms.Sig
 
 
         /// <summary>
-        /// This handler is wired to the script box. Any key without Alt or Ctrl, and Ctrl+V, marks
-        /// the row dirty. Other Ctrl and Alt shortcuts do not.
+        /// This handler is wired to the script box. Any key without Alt or Ctrl, and Ctrl+V or
+        /// Ctrl+X, marks the row dirty. Other Ctrl and Alt shortcuts do not.
         /// </summary>
         private void textBoxVariable_KeyDown(Object sender, KeyEventArgs e)
         {
             if ((!e.Alt && !e.Control) || (
-                (e.KeyCode == Keys.V && e.Modifiers == Keys.Control))
+                ((e.KeyCode == Keys.V || e.KeyCode == Keys.X) && e.Modifiers == Keys.Control))
                 )
                 fLieObjetsAuDataBinding = true;
         }

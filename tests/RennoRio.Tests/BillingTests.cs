@@ -1,6 +1,11 @@
 using System.Data;
+using System.Reflection;
 using System.Runtime.Serialization;
+using System.Windows.Forms;
+using DevComponents.DotNetBar.Controls;
 using RennoRio.Engine.Gescom;
+using RennoRio.Forms.Billing.BillingObjects;
+using RennoRio.GridPro;
 using Xunit;
 
 namespace RennoRio.Tests
@@ -39,6 +44,49 @@ namespace RennoRio.Tests
             engine.ChangeQLiens(lines.Rows[0], false, 5, 0);
             Assert.Equal(5.0, lines.Rows[0]["QTE"]);
             Assert.Equal(3.0, lines.Rows[1]["QTE"]);
+        }
+
+        const BindingFlags Inst = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        static LinesEditor EditorOn(DataGridViewXPro grid, DataTable lines)
+        {
+            var editor = (LinesEditor)FormatterServices.GetUninitializedObject(typeof(LinesEditor));
+            System.GC.SuppressFinalize(editor);
+            typeof(LinesEditor).GetField("grid", Inst).SetValue(editor, grid);
+            typeof(LinesEditor).GetField("LinesTable", Inst).SetValue(editor, lines);
+            return editor;
+        }
+
+        [Fact]
+        public void DetailsViewShowsTheLinesWithAProductAndHidesTheEmptyOnes()
+        {
+            var grid = new DataGridViewXPro { AllowUserToAddRows = false };
+            grid.Columns.Add("ProdId", "ProdId");
+            grid.Rows.Add("A"); grid.Rows.Add(""); grid.Rows.Add("B");
+            typeof(LinesEditor).GetMethod("ApplyRowVisibility", Inst).Invoke(EditorOn(grid, null), null);
+            Assert.Equal(new[] { true, false, true }, new[] { grid.Rows[0].Visible, grid.Rows[1].Visible, grid.Rows[2].Visible });
+        }
+
+        [Fact]
+        public void DepotEditorLockedOnAMovedLineIsEnabledAgainOnAFreeLine()
+        {
+            typeof(Globals).GetField("OptionsValue", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, ";BillingOrderLineEditor.CanChangeDepotOnLine;");
+            var lines = new DataTable();
+            lines.Columns.Add("MVT_ID", typeof(string));
+            lines.Rows.Add("M1"); lines.Rows.Add("");
+            var grid = new DataGridViewXPro { AllowUserToAddRows = false };
+            grid.Columns.Add(new DataGridViewComboBoxExColumn { Name = "zDepot" });
+            grid.Rows.Add(); grid.Rows.Add();
+            LinesEditor editor = EditorOn(grid, lines);
+            MethodInfo showing = typeof(LinesEditor).GetMethod("GridEditingControlShowing", Inst);
+            var combo = new DataGridViewComboBoxExEditingControl();
+            var e = new DataGridViewEditingControlShowingEventArgs(combo, new DataGridViewCellStyle());
+            grid.CurrentCell = grid.Rows[0].Cells[0];
+            showing.Invoke(editor, new object[] { grid, e });
+            Assert.False(combo.Enabled);
+            grid.CurrentCell = grid.Rows[1].Cells[0];
+            showing.Invoke(editor, new object[] { grid, e });
+            Assert.True(combo.Enabled);
         }
     }
 }

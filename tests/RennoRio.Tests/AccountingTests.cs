@@ -5,7 +5,9 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading;
 using System.Windows.Forms;
+using RennoRio.Engine.Cpta;
 using RennoRio.Forms.Accounting;
+using RennoRio.Forms.Booking.BookingObjects;
 using RennoRio.GridPro;
 using Xunit;
 
@@ -65,6 +67,32 @@ namespace RennoRio.Tests
             var row = (DataRow)type.GetMethod("CreatePeriodRow", Inst).Invoke(FormatterServices.GetUninitializedObject(type), new object[] { periods, 1 });
             Assert.Equal(new DateTime(2024, 2, 1), row["DateDebut"]);
             Assert.Equal(new DateTime(2024, 2, 29), row["DateFin"]);
+        }
+
+        [Fact]
+        public void TheDateKeyInTheAmountCopiesTheDateAboveAndLeavesTheAmountsAlone()
+        {
+            var ds = new DataSet();
+            ds.Tables.Add("piedcom").Columns.Add("IS_FACTURE", typeof(int));
+            ds.Tables["piedcom"].Rows.Add(0);
+            DataTable lines = ds.Tables.Add("lignecom");
+            lines.Columns.Add("DATE_ECRITURE", typeof(DateTime)); lines.Columns.Add("DATE_ECRITURE_NORMALISATION", typeof(DateTime));
+            lines.Rows.Add(new DateTime(2024, 3, 1), new DateTime(2024, 3, 1));
+            lines.Rows.Add(new DateTime(2024, 5, 9), new DateTime(2024, 5, 9));
+            var engine = FormatterServices.GetUninitializedObject(typeof(BookingEngine));
+            GC.SuppressFinalize(engine);
+            typeof(BookingEngine).GetField("dataSetStore", Inst).SetValue(engine, ds);
+            var editor = FormatterServices.GetUninitializedObject(typeof(LinesEditor));
+            GC.SuppressFinalize(editor);
+            var grid = new DataGridViewXPro { AllowUserToAddRows = false };
+            grid.Columns.Add("mnt", "mnt"); grid.Columns.Add("smalldebittext", "smalldebittext");
+            grid.Rows.Add(100.0, 100.0); grid.Rows.Add(25.0, 25.0);
+            grid.CurrentCell = grid.Rows[1].Cells["mnt"];
+            typeof(LinesEditor).GetField("grid", Inst).SetValue(editor, grid);
+            typeof(LinesEditor).GetField("bookingEngine", Inst).SetValue(editor, engine);
+            typeof(LinesEditor).GetMethod("HandleAmountKeyRefused", Inst).Invoke(editor, new object[] { grid.Columns["mnt"], new KeyPressedRefusedEventArgs(1, '"') });
+            Assert.Equal(new DateTime(2024, 3, 1), lines.Rows[1]["DATE_ECRITURE"]);
+            Assert.Equal(new object[] { 25.0, 25.0 }, new[] { grid.Rows[1].Cells[0].Value, grid.Rows[1].Cells[1].Value });
         }
     }
 }

@@ -94,5 +94,19 @@ namespace RennoRio.Tests
             Assert.Equal(new DateTime(2024, 3, 1), lines.Rows[1]["DATE_ECRITURE"]);
             Assert.Equal(new object[] { 25.0, 25.0 }, new[] { grid.Rows[1].Cells[0].Value, grid.Rows[1].Cells[1].Value });
         }
+
+        [Fact]
+        public void SpaceInTheAccountComboCopiesAnEmptyAccountTypeFromTheLineAbove()
+        {
+            var editor = FormatterServices.GetUninitializedObject(typeof(LinesEditor));
+            GC.SuppressFinalize(editor);
+            var grid = new DataGridViewXPro { AllowUserToAddRows = false };
+            grid.Columns.Add("ACCOUNTNO", "ACCOUNTNO"); grid.Columns.Add("DESCRIPTION", "DESCRIPTION");
+            grid.Rows.Add(DBNull.Value, "400000"); grid.Rows.Add((byte)2, "");
+            grid.CurrentCell = grid.Rows[1].Cells[0];
+            typeof(LinesEditor).GetField("grid", Inst).SetValue(editor, grid);
+            typeof(LinesEditor).GetMethod("HandleComboKeyPress", Inst).Invoke(editor, new object[] { new DevComponents.DotNetBar.Controls.ComboBoxEx(), new KeyPressEventArgs(' ') });
+            Assert.Equal(new object[] { DBNull.Value, "400000" }, new[] { grid.Rows[1].Cells[0].Value, grid.Rows[1].Cells[1].Value });
+        }
     }
 }

@@ -59,5 +59,52 @@ namespace RennoRio.Tests
                 Assert.Equal("OnlyNew", t.GetProperty("RadioValue", Inst).GetValue(c).ToString());
             }
         }
+    
+
+        static DataGridView RayonsGrid(object form)
+        {
+            var grid = new RennoRio.GridPro.DataGridViewXPro();
+            foreach (string c in new[] { "rubcom", "librub", "rurcom", "librur" }) grid.Columns.Add(c, c);
+            grid.Rows.Add();
+            form.GetType().GetField("dataGridViewPro", Inst).SetValue(form, grid);
+            return grid;
+        }
+
+        [Fact]
+        public void SectionFoundByTheAccountingSearchPutsItsCodeInTheCodeCell()
+        {
+            object form = FormatterServices.GetUninitializedObject(Rr.GetType("RennoRio.Forms.Param.ParamRayonsForm"));
+            GC.SuppressFinalize(form);
+            DataGridView grid = RayonsGrid(form);
+            var found = new DataTable();
+            found.Columns.Add("code"); found.Columns.Add("lib");
+            found.Rows.Add("12", "Fruits");
+            form.GetType().GetMethod("SearchRubriqueOrRayon", Inst).Invoke(form, new object[] { found.Rows[0], 0, "" });
+            Assert.Equal("12", grid.Rows[0].Cells["rubcom"].Value);
+            Assert.Equal("Fruits", grid.Rows[0].Cells["librub"].Value);
+        }
+
+        [Fact]
+        public void ShelfCodeFoundInTheGeneralTableFillsTheShelfCells()
+        {
+            object form = FormatterServices.GetUninitializedObject(Rr.GetType("RennoRio.Forms.Param.ParamRayonsForm"));
+            GC.SuppressFinalize(form);
+            DataGridView grid = RayonsGrid(form);
+            var gen = new DataTable();
+            gen.Columns.Add("code"); gen.Columns.Add("lib");
+            gen.Rows.Add("7", "Frais");
+            FieldInfo external = Rr.GetType("RennoRio.Globals").GetField("ExternalGenTable", BindingFlags.Static | BindingFlags.NonPublic);
+            external.SetValue(null, gen);
+            try
+            {
+                Assert.True((bool)form.GetType().GetMethod("SearchManualRubriqueOrRayon", Inst).Invoke(form, new object[] { "7", 0, "cur" }));
+            }
+            finally
+            {
+                external.SetValue(null, null);
+            }
+            Assert.Equal("7", grid.Rows[0].Cells["rurcom"].Value);
+            Assert.Equal("Frais", grid.Rows[0].Cells["librur"].Value);
+        }
     }
 }

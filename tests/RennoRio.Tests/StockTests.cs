@@ -1,7 +1,13 @@
+using System;
 using System.Data;
+using System.Drawing;
 using System.Reflection;
 using System.Runtime.Serialization;
+using DevComponents.AdvTree;
+using RennoRio._BaseClasses;
 using RennoRio.Engine.Gescom;
+using RennoRio.Forms.Gescom;
+using RennoRio.Forms.Gescom.GescomDialogs;
 using Xunit;
 
 namespace RennoRio.Tests
@@ -42,6 +48,47 @@ namespace RennoRio.Tests
             Assert.True((bool)typeof(TransferEngine).GetMethod("RecalculateLines", Inst).Invoke(engine, new object[] { other.Rows[0], lines }));
             Assert.Equal(10.33, other.Rows[0]["MONTANTBASEHTAVANTREMISE"]);
             Assert.Equal(0.0, pieds.Rows[0]["MONTANTBASEHTAVANTREMISE"]);
+        }
+
+        [Fact]
+        public void DashboardExpandAddsANodeForAnOriginRow()
+        {
+            var form = (GescomDashboardForm)FormatterServices.GetUninitializedObject(typeof(GescomDashboardForm));
+            GC.SuppressFinalize(form);
+            foreach (string f in new[] { "colors", "colorsAlt" }) typeof(GescomDashboardForm).GetField(f, Inst).SetValue(form, new Color[4]);
+            typeof(GescomDashboardForm).GetField("estTotaux", Inst).SetValue(form, new DevComponents.DotNetBar.ElementStyle());
+            typeof(GescomDashboardForm).GetField("tree", Inst).SetValue(form, new AdvTree());
+            var rows = new DataTable();
+            foreach (string c in new[] { "Qte", "Montant", "Marge", "Taux_marge", "Taux_marque", "Coef" }) rows.Columns.Add(c, typeof(double));
+            rows.Columns.Add("Nom"); rows.Columns.Add("Type", typeof(int));
+            rows.Rows.Add(1, 2, 3, 4, 5, 6, "Origin", 4);
+            var node = (Node)typeof(GescomDashboardForm).GetMethod("createLeafForDataRow", Inst).Invoke(form, new object[] { null, rows.Rows[0] });
+            Assert.Equal("Origin", node.Text);
+        }
+
+        [Fact]
+        public void OrderDeliveryDestinationNarrowsThenRestoresTheOriginList()
+        {
+            var seq = new DataTable();
+            seq.Columns.Add("Col_Valeur"); seq.Columns.Add("Col_Regroup");
+            seq.Rows.Add("A", "3"); seq.Rows.Add("B", "3"); seq.Rows.Add("D", "A"); seq.Rows.Add("E", "");
+            var dialog = (GescomAskOrdersDelivery)FormatterServices.GetUninitializedObject(typeof(GescomAskOrdersDelivery));
+            GC.SuppressFinalize(dialog);
+            var dest = new BindableComboTree { DisplayMembers = "Col_Valeur", ValueMember = "Col_Valeur", DataSource = seq };
+            var orig = new BindableComboTree();
+            orig.AdvTree.Columns.Add(new ColumnHeader()); orig.AdvTree.Columns.Add(new ColumnHeader());
+            Type baseType = typeof(GescomAskAutomaticProcedures);
+            baseType.GetField("dt_sequenc", Inst).SetValue(dialog, seq);
+            baseType.GetField("_typeSequencOrig", Inst).SetValue(dialog, 3);
+            baseType.GetField("DestSequenceTree", Inst).SetValue(dialog, dest);
+            baseType.GetField("OrigSequenceTree", Inst).SetValue(dialog, orig);
+            MethodInfo changed = typeof(GescomAskOrdersDelivery).GetMethod("comboBoxEditSequencDest_SelectedValueChanged", Inst);
+            dest.SelectedValue = "D";
+            changed.Invoke(dialog, new object[] { dest, EventArgs.Empty });
+            Assert.Equal(1, ((DataTable)orig.DataSource).Rows.Count);
+            dest.SelectedValue = "E";
+            changed.Invoke(dialog, new object[] { dest, EventArgs.Empty });
+            Assert.Equal(2, ((DataTable)orig.DataSource).Rows.Count);
         }
     }
 }

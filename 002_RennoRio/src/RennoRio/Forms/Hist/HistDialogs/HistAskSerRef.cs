@@ -115,7 +115,7 @@ public class HistAskSerRef : RennoRio._BaseClasses.BaseForm2007 {
       // ".." in the account box means a range, and the text before it is the lower bound.
       if (textBoxTiers.Text.IndexOf("..")>-1) {
          string tx1 = textBoxTiers.Text.Substring(0,textBoxTiers.Text.IndexOf(".."));
-         string tx2 = textBoxTiers.Text.Substring(textBoxTiers.Text.IndexOf("..")+3, textBoxTiers.Text.Length-textBoxTiers.Text.IndexOf("..")-3);
+         string tx2 = textBoxTiers.Text.Substring(textBoxTiers.Text.IndexOf("..")+2, textBoxTiers.Text.Length-textBoxTiers.Text.IndexOf("..")-2);
          w += String.Format(" AND (CD_TIERSCOMPTABLE BETWEEN '{0}' AND '{1}') ", MercatorApi.Api.UnquoteSql(tx1), MercatorApi.Api.UnquoteSql(tx2));
       }
       else if (textBoxTiers.Text!="")

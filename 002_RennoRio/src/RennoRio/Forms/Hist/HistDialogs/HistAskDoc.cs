@@ -555,7 +555,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
                     if (this.textBoxTiers.Text.IndexOf(":") > -1)
                     {
                         cod = this.textBoxTiers.Text.Substring(0, this.textBoxTiers.Text.IndexOf(":"));
-                        lib = this.textBoxTiers.Text.Substring(this.textBoxTiers.Text.IndexOf(":") + 3, this.textBoxTiers.Text.Length - this.textBoxTiers.Text.IndexOf(":") - 3);
+                        lib = this.textBoxTiers.Text.Substring(Math.Min(this.textBoxTiers.Text.IndexOf(":") + 3, this.textBoxTiers.Text.Length));
                         sbCreate.AppendFormat(", @AvecDoc=0, @CodeDoc='DEF', @CodeImp='000', @Param1=63, @Calcul=0, @Tiers=N'{0}', @Mask='{1}'", MercatorApi.Api.UnquoteSql(cod), MercatorApi.Api.UnquoteSql(lib));
                     }
                     else if (this.textBoxTiers.Text != "")
@@ -655,7 +655,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
                                 if (txt.Text.IndexOf(":") > -1)
                                 {
                                     cod = txt.Text.Substring(0, txt.Text.IndexOf(":"));
-                                    lib = txt.Text.Substring(txt.Text.IndexOf(":") + 3, txt.Text.Length - txt.Text.IndexOf(":") - 3);
+                                    lib = txt.Text.Substring(Math.Min(txt.Text.IndexOf(":") + 3, txt.Text.Length));
                                     sbCreate.AppendFormat(", @InfoNumLib{2}=N'{0}', @InfoChamp{2}=N'{1}'", MercatorApi.Api.UnquoteSql(cod), MercatorApi.Api.UnquoteSql(lib), dr["NumLib"]);
                                 }
                                 else if (txt.Text != "")

@@ -105,7 +105,7 @@ namespace RennoRio.Forms.Hist
             this.dataGridView.Columns["DATE"].Width = 68;
             this.dataGridView.Columns["DATE"].DataPropertyName = "DATE";
             this.dataGridView.Columns["DATE"].DefaultCellStyle.Format = Api.Iif(
-                Globals.DateMdyFlag, "dd/MM/yyyy", "MM/dd/yyyy");
+                Globals.DateMdyFlag, "MM/dd/yyyy", "dd/MM/yyyy");
 
 
             int c4 = dataGridView.Columns.Add(
@@ -293,8 +293,8 @@ namespace RennoRio.Forms.Hist
 
             System.Data.DataSet ds = Api.Zselect(Globals.RepDataValue,
                     Api.HistInventSelect +
-                    Api.Iif(Globals.DateMdyFlag, ",CONVERT(varchar(5),(B.DATEANNIV),105)"
-                    , ",CONVERT(varchar(5),(B.DATEANNIV),101)")
+                    Api.Iif(Globals.DateMdyFlag, ",CONVERT(varchar(5),(B.DATEANNIV),101)"
+                    , ",CONVERT(varchar(5),(B.DATEANNIV),105)")
                     +
                 "," + Globals.BaseInvents + ".X.LIBPIEC FROM (((((" + Globals.BaseInvents +
                 ".X LEFT OUTER JOIN " + Globals.BaseContact + ".A A ON (" + Globals.BaseInvents + ".X.NOENR = A" +

@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using MercatorApi;
+using RennoRio.Forms.Other;
+using RennoRio.Forms.Reporting.ReportingClasses;
+using RennoRio.Forms.Reporting.ReportingDialogs;
+using Xunit;
+
+namespace RennoRio.Tests
+{
+    public class ReportingTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        [Fact]
+        public void ReportDropDownsOfferEachChoiceAndStoreItsOwnPosition()
+        {
+            Globals.Langue = ApiLangues.F;
+            var lists = new Dictionary<TypeConverter, int> {
+                { new PropertyGridExcelorientConverter(), 3 }, { new PropertyGridExceloutputConverter(), 6 },
+                { new PropertyGridWebviewConverter(), 6 }, { new PropertyGridTypeConverter(), 16 }, { new PropertyGridTypechartConverter(), 4 } };
+            foreach (var list in lists)
+            {
+                var values = list.Key.GetStandardValues(null);
+                Assert.Equal(list.Value, values.Count);
+                for (int i = 0; i < values.Count; i++) Assert.Equal(i, list.Key.ConvertFrom(values[i]));
+            }
+        }
+
+        [Fact]
+        public void ParameterWithOneTextPerLanguageIsSeenAsMultilingual()
+        {
+            MethodInfo isMultilingual = typeof(ReportingTools).GetMethod("IsMultilingualText", Any);
+            Assert.True((bool)isMultilingual.Invoke(null, new object[] { "F=>Depot>>>FN=>Magazijn>>>N" }));
+            Assert.False((bool)isMultilingual.Invoke(null, new object[] { "Depot" }));
+        }
+
+        [Fact]
+        public void DeletingAComPortAfterSortingRemovesTheSelectedOne()
+        {
+            var table = new DataTable();
+            table.Columns.Add("port");
+            table.Rows.Add("com1"); table.Rows.Add("com2");
+            var grid = new RennoRio.GridPro.DataGridViewXPro { BindingContext = new BindingContext(), DataSource = table };
+            using (grid)
+            {
+                table.DefaultView.Sort = "port DESC";
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                object form = FormatterServices.GetUninitializedObject(typeof(ComPortsForm));
+                GC.SuppressFinalize(form);
+                typeof(ComPortsForm).GetField("grid", Any).SetValue(form, grid);
+                typeof(ComPortsForm).GetMethod("DeleteItem_Execute", Any).Invoke(form, new object[] { grid, EventArgs.Empty });
+                Assert.Equal("com1", Assert.Single(table.Rows.Cast<DataRow>())["port"]);
+            }
+        }
+
+        [Fact]
+        public void StockOnlyLabelButtonWaitsForADepotWhenTheDepotsAreShown()
+        {
+            var dialog = (AskLabel)FormatterServices.GetUninitializedObject(typeof(AskLabel));
+            typeof(DevComponents.DotNetBar.Metro.MetroForm).GetConstructor(Type.EmptyTypes).Invoke(dialog, null);
+            typeof(AskLabel).GetMethod("InitializeComponent", Any).Invoke(dialog, null);
+            using (dialog)
+            {
+                dialog.Show();
+                dialog.ComboBoxDepots.Visible = true;
+                dialog.ButtonChoix.PerformClick();
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+                dialog.ComboBoxDepots.Visible = false;
+                dialog.ButtonChoix.PerformClick();
+                Assert.Equal(DialogResult.Yes, dialog.DialogResult);
+            }
+        }
+    }
+}

@@ -40,9 +40,9 @@ namespace DevComponents.DotNetBar
         {
             // The expand part at the right (or the whole button with AutoExpandOnClick) opens the sub-items instead of clicking.
             if (HasSubItems && ShowSubItems && (AutoExpandOnClick || _downX >= Width - SubItemsExpandWidth)) { ShowSubItemsMenu(); return; }
-            base.OnClick(e);
             var form = FindForm();
             if (form != null && DialogResult != DialogResult.None) form.DialogResult = DialogResult;
+            base.OnClick(e);
         }
 
         /// <summary>Shows the sub-items as a drop-down menu under the button.</summary>

@@ -115,14 +115,14 @@ public class HistAskSerRef : RennoRio._BaseClasses.BaseForm2007 {
       // ".." in the account box means a range, and the text before it is the lower bound.
       if (textBoxTiers.Text.IndexOf("..")>-1) {
          string tx1 = textBoxTiers.Text.Substring(0,textBoxTiers.Text.IndexOf(".."));
-         string tx2 = textBoxTiers.Text.Substring(textBoxTiers.Text.IndexOf("..")+3, textBoxTiers.Text.Length-textBoxTiers.Text.IndexOf("..")-3);
+         string tx2 = textBoxTiers.Text.Substring(textBoxTiers.Text.IndexOf("..")+2, textBoxTiers.Text.Length-textBoxTiers.Text.IndexOf("..")-2);
          w += String.Format(" AND (CD_TIERSCOMPTABLE BETWEEN '{0}' AND '{1}') ", MercatorApi.Api.UnquoteSql(tx1), MercatorApi.Api.UnquoteSql(tx2));
       }
       else if (textBoxTiers.Text!="")
          w += String.Format(" AND D_TIERSCOMPTABLE = '{0}' ", MercatorApi.Api.UnquoteSql(textBoxTiers.Text.Trim()));
 
       if (textBoxSerie.Text.IndexOf("..")>-1)
-         w += String.Format(" AND D_SERIE BETWEEN ('{0}') ",MercatorApi.Api.UnquoteSql(textBoxSerie.Text.Trim()));
+         w += String.Format(" AND D_SERIE BETWEEN '{0}' AND '{1}' ",MercatorApi.Api.UnquoteSql(textBoxSerie.Text.Substring(0,textBoxSerie.Text.IndexOf(".."))),MercatorApi.Api.UnquoteSql(textBoxSerie.Text.Substring(textBoxSerie.Text.IndexOf("..")+2)));
       else if (textBoxSerie.Text!="")
          w += String.Format(" AND D_SERIE = '{0}' ",MercatorApi.Api.UnquoteSql(textBoxSerie.Text.Trim()));
       else w += " AND (CD_SERIE <> 'BLI' AND CD_SERIE <> 'DIS') AND (CD_SOURCE IN ('FA','RF'))";

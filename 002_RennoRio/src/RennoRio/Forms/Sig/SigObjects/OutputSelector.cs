@@ -91,8 +91,8 @@ public partial class OutputSelector : System.Windows.Forms.UserControl, IMovable
         methodColumnCombo.DataSource = Columns1;
         methodColumnCombo.HeaderText = _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(721199), StringTable.StringPool.GetString(721199), StringTable.StringPool.GetString(721199));
         methodColumnCombo.Width = 160;
-        methodColumnCombo.DataPropertyName = StringTable.StringPool.GetString(721199);
-        methodColumnCombo.Name = StringTable.StringPool.GetString(721199);
+        methodColumnCombo.DataPropertyName = StringTable.StringPool.GetString(561772);
+        methodColumnCombo.Name = StringTable.StringPool.GetString(561772);
         methodColumnCombo.DropDownStyle = ComboBoxStyle.DropDownList;
         int methodColumnComboIndex = mdgDataGridViewXPlus1.Columns.Add(methodColumnCombo);
 

@@ -188,6 +188,9 @@ namespace RennoRio.Forms.Sig.SigObjects
             if (dtMinFrom != DateTime.MinValue)
             {
                 startDateInput.Value = dtMinFrom;
+            }
+            if (dtMinTo != DateTime.MinValue)
+            {
                 endDateInput.Value = dtMinTo;
             }
             // The handlers are attached only after the initial values are set, so the defaults

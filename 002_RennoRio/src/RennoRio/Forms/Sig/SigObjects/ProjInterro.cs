@@ -241,7 +241,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             if (MyDate1 != DateTime.MinValue)
             {
                 startDateInput.Value = MyDate1;
-                endDateInput.Value = MyDate2;
+                if (MyDate2 != DateTime.MinValue) endDateInput.Value = MyDate2;
             }
             // The handlers are attached after the defaults are set, so setting the defaults does
             // not overwrite the shared remembered range.

@@ -555,7 +555,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             //Mise à jour ou insertion des grilles
             sql = "IF EXISTS (SELECT 1 FROM USERPROJ WHERE REFPROJ = @proj AND MODULE = @module AND TPS = @id) " +
                   "UPDATE USERPROJ SET TYPE_CES = @type_ces, RES_TYPE = @res_type, ONCHIFFRE = @onchiffre, PERSON = @person, DEB_TRAVAIL = @deb_travail, MODIFIED = @modified WHERE REFPROJ = @proj AND MODULE = @module AND TPS = @id " +
-                  "ELSE INSERT INTO USERPROJ (REFPROJ, MODULE, TPS, TYPE_CES, RES_TYPE, ONCHIFFRE, PERSON, DEB_TRAVAIL, MODIFIED) VALUES (@proj, @module, @id, @type_ces, @res_type, @onchiffre, @person, @deb_travail, @modified)";
+                  "ELSE INSERT INTO USERPROJ (REFPROJ, REFCOCK, MODULE, TPS, TYPE_CES, RES_TYPE, ONCHIFFRE, PERSON, DEB_TRAVAIL, MODIFIED) VALUES (@proj, @refcock, @module, @id, @type_ces, @res_type, @onchiffre, @person, @deb_travail, @modified)";
             // Every row is upserted, not only the changed ones. The first failure stops the loop
             // and returns false, leaving the caller's transaction to decide what happens next.
             foreach (DataRow row in ((DataTable)DataGridViewXPro1.DataSource).Rows)
@@ -567,6 +567,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                     cmd.Parameters.AddWithValue("@module", form.SigData.Module.ToString());
                     cmd.Parameters.AddWithValue("@proj", Form.DataSource.Rows[0][form.SigData.Letter1 + "REFPROJ"]);
                     cmd.Parameters.AddWithValue("@id", row["TPS"]);
+                    cmd.Parameters.AddWithValue("@refcock", Form.DataSource.Rows[0][form.SigData.Letter1 + "REFCOCK"]);
                     cmd.Parameters.AddWithValue("@type_ces", row["TYPE_CES"]);
                     // The resource type comes from the record row, so all rows are saved with the
                     // type chosen in the combo.

@@ -967,6 +967,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             // items are attached once instead of on every query.
             bool bol1 = this.primaryGrid.DataSource == null;
             this.primaryGrid.DataSource = rssql.Tables[0];
+            primaryGrid.Columns.Clear();
             primaryGrid.Columns.Add(new RupturableDataGridViewTextBoxColumn(StringPool.GetString(114985), ""));
             primaryGrid.Columns[StringPool.GetString(114985)].Width = 15;
             primaryGrid.Columns[StringPool.GetString(114985)].DataPropertyName = StringPool.GetString(114985);
@@ -1335,6 +1336,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             MercatorApi.Api.TrimEndDataTable(rssql.Tables[0]);
             secondaryGrid.AutoGenerateColumns = false;
             secondaryGrid.DataSource = rssql.Tables[0];
+            secondaryGrid.Columns.Clear();
             // Two suffixed groups of five columns each are built. The first group fills indexes
             // 0-4.
             foreach (string suffix in new string[] { StringPool.GetString(81429), StringPool.GetString(10191) })

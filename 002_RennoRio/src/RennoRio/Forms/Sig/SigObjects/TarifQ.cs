@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
 using DevComponents.Editors;
@@ -862,6 +863,9 @@ namespace RennoRio.Forms.Sig.SigObjects
                     "COLTARI", numericUpDownRows.Value);
             }
 
+            if (_regions == null)
+                return filter;
+
             for (var i = 1; i <= 32; i++)
             {
                 string numFct = i.ToString();
@@ -870,7 +874,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                 {
                     if (_OregonRate[i - 1].Value != 0)
                     {
-                        filter += string.Format("({0} = {1})",
+                        filter += string.Format(CultureInfo.InvariantCulture, "({0} = {1})",
                             "COLTARI2" + numFct, _OregonRate[i - 1].Value);
                     }
                 }
@@ -884,19 +888,19 @@ namespace RennoRio.Forms.Sig.SigObjects
                     {
                         if (Convert.ToDouble(dr["dp" + numFct]) != 0)
                         {
-                            filter += string.Format("({0} = {1})",
+                            filter += string.Format(CultureInfo.InvariantCulture, "({0} = {1})",
                                 "DPVPAX_APPLI" + columnsIndex, dr["dp" + numFct]);
                         }
 
                         if (Convert.ToDouble(dr["in" + numFct]) != 0)
                         {
-                            filter += string.Format("({0} = {1})",
+                            filter += string.Format(CultureInfo.InvariantCulture, "({0} = {1})",
                                 "TMPBFR_APPLI" + columnsIndex, dr["in" + numFct]);
                         }
 
                         if (Convert.ToDouble(dr["ex" + numFct]) != 0)
                         {
-                            filter += string.Format("({0} = {1})",
+                            filter += string.Format(CultureInfo.InvariantCulture, "({0} = {1})",
                                 "TMPJVG_APPLI" + columnsIndex, dr["ex" + numFct]);
                         }
                     }
@@ -941,6 +945,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             {
                 if (Convert.ToInt32(sigForm.DataSourceRow["COLTARI"]) != numericUpDownRows.Value)
                 {
+                    RefreshGridIfLoaded();
                     sigForm.DataSourceRow["COLTARI"] = numericUpDownRows.Value;
                     PlaceContent();
                 }

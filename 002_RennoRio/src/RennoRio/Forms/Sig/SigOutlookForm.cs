@@ -154,9 +154,11 @@ namespace RennoRio.Forms.Sig
                 {
                     signatureRow[StringPool.GetString(107768)] = string.Format(StringPool.GetString(1781363), signatureRow[StringPool.GetString(114985)].ToString() == StringPool.GetString(138199) ? StringPool.GetString(4593) : signatureRow[StringPool.GetString(114985)].ToString().ToLower().Substring(0, 1) + StringPool.GetString(71985));
                     string guid = MercatorApi.Api.GetGuidForAssemblies();
-                    // CompileSignature reads the current binding position and the text box, not
-                    // this loop's row. It runs before BindControls, so it sees whatever state the
-                    // binding manager has at that point.
+                    // CompileSignature reads the current binding position and the text box, so
+                    // both are set to this loop's row before it runs.
+                    CurrencyManager currencyManager = (CurrencyManager)this.BindingContext[this._signatureTable];
+                    currencyManager.Position = this._signatureTable.Rows.IndexOf(signatureRow);
+                    this.signatureTextBox.Text = signatureRow[StringPool.GetString(107768)].ToString();
                     byte[] assemblyBytes = this.CompileSignature(guid, false);
                     if (assemblyBytes == null)
                     {
@@ -176,6 +178,7 @@ namespace RennoRio.Forms.Sig
             // count decides whether editing is enabled.
             if (_signatureTable.Rows.Count > 0 && _moduleRows != null)
             {
+                this.BindingContext[this._signatureTable].Position = 0;
                 this.BindControls();
                 return;
             }
@@ -270,6 +273,10 @@ namespace RennoRio.Forms.Sig
 
         private void browseItem_Execute(object sender, System.EventArgs e)
         {
+            if (!this.ValidateCurrentSignature())
+            {
+                return;
+            }
             // Pushes pending text box edits to the row so the browse grid shows current values.
             this.BindingContext[this._signatureTable].EndCurrentEdit();
 
@@ -427,13 +434,13 @@ namespace RennoRio.Forms.Sig
 
         /// <summary>
         /// Any keystroke without Alt or Control counts as an edit, including arrows and function
-        /// keys. Shortcuts such as Ctrl+V do not.
+        /// keys. Control shortcuts do not, except Ctrl+V.
         /// </summary>
         private void signatureTextBox_KeyDown(object sender, KeyEventArgs e)
         {
             if (!e.Alt)
             {
-                if (!e.Control)
+                if (!e.Control || e.KeyCode == Keys.V)
                 {
                     _signatureModified = true;
                 }

@@ -167,6 +167,7 @@ namespace RennoRio.Forms.Sig
             b.Size = new System.Drawing.Size(110, 20);
 
             b.TabIndex = 6;
+            b.CheckedChangedEx += new DevComponents.DotNetBar.Controls.CheckBoxXChangeEventHandler(this.EventCheckBox);
 
             panelChecks.Controls.Add(b);
 

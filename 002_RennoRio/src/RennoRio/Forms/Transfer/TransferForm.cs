@@ -353,8 +353,8 @@ namespace RennoRio.Forms.Transfer
                 tab.Text = MercatorApi.Api.Iif_langue(Globals.Langue, tab._textD, tab._textE, tab._textN, tab._textF);
                 tab._niveau = Convert.ToInt32(dr["NIVEAU"]);
                 tab._dept = dr["DEPT"].ToString();
-                tab._requireAccounting = dr["REQUIRE_ACCOUNTING"].ToString().Trim() == "Y";
-                tab._requireGescom = dr["REQUIRE_GESCOM"].ToString().Trim() == "Y";
+                tab._requireAccounting = Convert.ToBoolean(dr["REQUIRE_ACCOUNTING"]);
+                tab._requireGescom = Convert.ToBoolean(dr["REQUIRE_GESCOM"]);
 
                 //---Couleurs FG BG pour l'onglet
                 MovableStatic.TabAndPageColor(dr, tab);

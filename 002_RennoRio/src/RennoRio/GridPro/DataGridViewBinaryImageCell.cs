@@ -32,11 +32,12 @@ namespace RennoRio.GridPro
             }
             if (blob != null)
             {
-                // The Bitmap is built while the stream is open; the stream is disposed on return,
-                // which GDI+ may still need for some formats.
+                // The Bitmap is copied while the stream is open, so it no longer needs the stream
+                // after it is disposed on return.
                 using (MemoryStream stream = new MemoryStream(blob))
+                using (Bitmap source = new Bitmap(stream))
                 {
-                    return new Bitmap(stream);
+                    return new Bitmap(source);
                 }
             }
             return Dialogs2.Resources2.no_image;

@@ -38,7 +38,7 @@ namespace RennoRio.GridPro
         /// digit limits. The initial limits here are set directly and are not derived from this
         /// string.
         /// </summary>
-        string __DisplayFormat = "0.00 #,##0 ### ### ### ### ###";
+        string __DisplayFormat = "### ### ### ##0.00";
         double __MaxValue = 2147483647d;
         double __MinValue = -2147483648d;
         readonly InputButtonSettings __ButtonFreeText = new InputButtonSettings();
@@ -226,6 +226,7 @@ namespace RennoRio.GridPro
             // must be assigned before any key reaches this control.
             if (e.Handled)
                 Column.OnKeyPressedRefused(Row, e.KeyChar);
+            base.OnKeyPress(e);
         }
 
         internal void ShowValuePopup()

@@ -65,7 +65,7 @@ namespace RennoRio.GridPro
                     }
                     catch (Exception ex)
                     {
-                        string message = string.Format((_Divers.Iif_langue(Globals.Langue, "Sorry, an error occured in custom formula.", "Sorry, an error occured in custom formula.", "Sorry, an error occured in custom formula.\r\r") + "{0} - {1}"), cll.ExpressionText);
+                        string message = string.Format((_Divers.Iif_langue(Globals.Langue, "Sorry, an error occured in custom formula.", "Sorry, an error occured in custom formula.", "Sorry, an error occured in custom formula.\r\r") + "{0} - "), cll.ExpressionText);
 
                         // Clearing the expression makes later reads return "" at the check above,
                         // so the error dialog is shown only once.

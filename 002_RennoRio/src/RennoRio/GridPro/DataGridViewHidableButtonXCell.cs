@@ -124,7 +124,10 @@ namespace RennoRio.GridPro
                             column.Image.Width, column.Image.Height);
 
                     // A new greyscale bitmap is made on every paint of a disabled cell.
-                    ButtonRenderer.DrawButton(graphics, cellBounds, MakeGrayscale(column.Image), icon, false, PushButtonState.Disabled);
+                    using (Image grayImage = MakeGrayscale(column.Image))
+                    {
+                        ButtonRenderer.DrawButton(graphics, cellBounds, grayImage, icon, false, PushButtonState.Disabled);
+                    }
                 }
                 else
                 {
@@ -139,13 +142,14 @@ namespace RennoRio.GridPro
         }
 
         /// <summary>
-        /// Returns a new bitmap of the same size and pixel format; the caller owns it and the
+        /// Returns a new bitmap of the same size and pixel format (32bpp ARGB for indexed sources); the caller owns it and the
         /// source image is left unchanged.
         /// </summary>
         public Image MakeGrayscale(Image image)
         {
             //create a blank bitmap the same size as original
-            Image newBitmap = new Bitmap(image.Width, image.Height, image.PixelFormat);
+            Image newBitmap = new Bitmap(image.Width, image.Height,
+                (image.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : image.PixelFormat);
 
             //create the image attributes
             ImageAttributes attributes = new ImageAttributes();
@@ -176,6 +180,7 @@ namespace RennoRio.GridPro
                             GraphicsUnit.Pixel,
                             attributes);
             }
+            attributes.Dispose();
 
             return newBitmap;
         }

@@ -6,6 +6,35 @@ namespace RennoRio.GridPro
         {
         }
 
+        private readonly System.Collections.Generic.Dictionary<string, System.Drawing.Image> images = new System.Collections.Generic.Dictionary<string, System.Drawing.Image>();
+
+        private System.Drawing.Image LoadCachedImage(string path)
+        {
+            System.Drawing.Image img;
+            if (!images.TryGetValue(path, out img))
+            {
+                img = RennoRio._BaseClasses.MercatorPictureBox.LoadImageFile(path);
+                images[path] = img;
+            }
+            return img;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                foreach (System.Drawing.Image img in images.Values)
+                {
+                    if (img != null)
+                    {
+                        img.Dispose();
+                    }
+                }
+                images.Clear();
+            }
+            base.Dispose(disposing);
+        }
+
         protected override object GetFormattedValue(object value, int rowIndex, ref System.Windows.Forms.DataGridViewCellStyle cellStyle, System.ComponentModel.TypeConverter valueTypeConverter, System.ComponentModel.TypeConverter formattedValueTypeConverter, System.Windows.Forms.DataGridViewDataErrorContexts context)
         {
             System.Drawing.Image r = null;
@@ -24,7 +53,7 @@ namespace RennoRio.GridPro
                         // directory), and only then under DefaultDirectory.
                         if (System.IO.File.Exists(st))
                         {
-                            r = RennoRio._BaseClasses.MercatorPictureBox.LoadImageFile(st);
+                            r = LoadCachedImage(st);
                         }
                         else if (dd != null)
                         {
@@ -32,7 +61,7 @@ namespace RennoRio.GridPro
                             // to it.
                             if (System.IO.File.Exists(MercatorApi.Api.AddBS(dd) + st))
                             {
-                                r = RennoRio._BaseClasses.MercatorPictureBox.LoadImageFile(MercatorApi.Api.AddBS(dd) + st);
+                                r = LoadCachedImage(MercatorApi.Api.AddBS(dd) + st);
                             }
                         }
                     }

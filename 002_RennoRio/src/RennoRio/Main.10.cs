@@ -87,8 +87,8 @@ namespace RennoRio {
             backgroundWorker=null;
             if (e!=null) {
                 // On any result other than "OK" a notice is shown and FlagFifty stays unset.
-                if (e.Result.ToString()!="OK") {
-                    _Divers.BuildNotice("L'initialisation de la base de données locale a échoué.",e.Result.ToString());
+                if (e.Error!=null || e.Result.ToString()!="OK") {
+                    _Divers.BuildNotice("L'initialisation de la base de données locale a échoué.",e.Error!=null ? e.Error.Message : e.Result.ToString());
                     return;
                 }
             }

@@ -64,7 +64,7 @@ namespace RennoRio
                 // next field sits between the "|" separators.
                 string d = MercatorApi.Api.StrExtract(par, Api.C_T_020300, "|");
                 string dd = MercatorApi.Api.StrExtract(par, "|", "|");
-                string mm = MercatorApi.Api.StrExtract(par, "", "");
+                string mm = MercatorApi.Api.StrExtract(par, "]", "]");
                 Forms.Accounting.AccoutingTvaDeclForm.ShowStatic(d, dd, mm);
             }
             else if (par.StartsWith(Api.C_T_020350)) // Declaration tva intracomm

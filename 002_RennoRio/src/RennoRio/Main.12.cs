@@ -179,7 +179,7 @@ namespace RennoRio
                     {
                         // OK means no quantity was entered, so -999999 is passed in its place. Yes
                         // passes the quantity from the input.
-                        string ttAddListeLigne = string.Format("addListeLigne({0},-999999,null,'{1}')", type_va,
+                        string ttAddListeLigne = string.Format("addListeLigne({0},{1},null,'{2}')", type_va,
                             (object)(labelPrinting.DialogResult == DialogResult.OK ? -999999 : labelPrinting.QuantityInput.Value), (object)Api.UnquoteFox(drLabelParam["module"].ToString()));
                         Globals.TunnelInstance.DoCmd(ttAddListeLigne, true, true);
                     }

@@ -203,6 +203,7 @@ namespace RennoRio
                 return;
             }
 
+            try
             {
                 var objectExternalForm = (IExternalForm) objectTemp;
 
@@ -220,9 +221,12 @@ namespace RennoRio
                 // form is still open. Dependencies the plug-in loads later cannot rely on it.
                 objectExternalForm.Show(Globals.ScreenWindow);
             }
-            ReleaseBeginInvoke();
-            formOpening = false;
-            _Divers.AssemblyResolveRemove();
+            finally
+            {
+                ReleaseBeginInvoke();
+                formOpening = false;
+                _Divers.AssemblyResolveRemove();
+            }
         }
 
         /// <summary>

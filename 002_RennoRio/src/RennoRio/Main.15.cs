@@ -297,7 +297,7 @@ namespace RennoRio {
             } else {
                 detailsOrNoDetails = StringPool.GetString(4747);
             }
-            string requeteDeReference = StringPool.GetString(764122) + detailsOrNoDetails + StringPool.GetString(764566) + whereClause + StringPool.GetString(764998);
+            string requeteDeReference = StringPool.GetString(764122) + detailsOrNoDetails + StringPool.GetString(764566) + whereClause.Replace("{", "{{").Replace("}", "}}") + StringPool.GetString(764998);
             string stringSql = string.Format(requeteDeReference, recordset2, recordset2.ToUpper(), type_VAP == StringPool.GetString(113909) ? StringPool.GetString(26582) : StringPool.GetString(26589), type_VAP == StringPool.GetString(113909) ? StringPool.GetString(171931) : StringPool.GetString(171924), type_VAP == StringPool.GetString(113909) ? StringPool.GetString(266700) : StringPool.GetString(266697));
             if (!string.IsNullOrEmpty(journal)) {
                 // The journal is padded to five characters before unquoting, the same way

@@ -320,7 +320,7 @@ namespace RennoRio
                             if (ds.Tables[0].Rows.Count > 0)
                             {
                                 sqlCommand.CommandText = string.Format(
-                                    "INSERT INTO {0} SELECT COM,CODE,LIBELLE,TAUXTVA,COMPTECGENERAL,COMPTES,NBMOISPAIEMENTAT,NBMOISPAIEMENTACQ,MASQUE,AUTOMATIQUE,PAYSTVA,CODETVAMESSAGE,BASE,HASHCODE FROM #TMP_{0}",
+                                    "INSERT INTO {0} SELECT COM,CODE,LIBELLE,TAUXTVA,COMPTECGENERAL,COMPTES,NBMOISPAIEMENTAT,NBMOISPAIEMENTACQ,MASQUE,AUTOMATIQUE,PAYSTVA,CODETVAMESSAGE,BASE,HASHCODE FROM #TMP_TVA_RATES_{0}",
                                     tva);
                                 if (!Api.SqlExec(sqlCommand))
                                 {

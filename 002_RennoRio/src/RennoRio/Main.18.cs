@@ -114,7 +114,7 @@ namespace RennoRio
 					}
 				}
 			}
-			else if (id == "" && Globals.ParamsMap.ContainsKey(StringTable.StringPool.GetString(772401)) && Globals.ParamsMap[StringTable.StringPool.GetString(772401)] == StringTable.StringPool.GetString(1878))
+			else if (id == "" && sigForm != null && Globals.ParamsMap.ContainsKey(StringTable.StringPool.GetString(772401)) && Globals.ParamsMap[StringTable.StringPool.GetString(772401)] == StringTable.StringPool.GetString(1878))
 			{
 				// With no record id and this parameter set, the form starts locked, and
 				// EnableFormAfterDelay unlocks it and opens the search dialog.

@@ -402,7 +402,7 @@ namespace RennoRio
             }
             else
             {
-                string sql = "select mar_UpdateSigDatasourceConnection(@modules)";
+                string sql = "select dbo.mar_UpdateSigDatasourceConnection(@modules)";
                 using (SqlCommand cfg = new SqlCommand(sql, permanentSqlConnection.Connection))
                 {
                     cfg.Parameters.AddWithValue("@modules", sModules).SqlDbType = SqlDbType.Char;

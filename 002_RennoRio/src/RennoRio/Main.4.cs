@@ -126,7 +126,7 @@ namespace RennoRio
 			{
 				dataSet.Tables[0].Columns.Remove("");
 			}
-			string text = Dialogs.AskList(_Divers.Iif_langue(Globals.Langue, "Choix famille", "Family choice", "Auswahl Familie"), dataSet.Tables[0].Rows[0]["ACT_NUM"].ToString(), dataSet.Tables[0]);
+			string text = Dialogs.AskList(_Divers.Iif_langue(Globals.Langue, "Choix famille", "Family choice", "Auswahl Familie"), dataSet.Tables[0].Rows[0]["CODE"].ToString(), dataSet.Tables[0]);
 			if (string.IsNullOrEmpty(text))
 			{
 				return null;

@@ -201,7 +201,7 @@ namespace RennoRio {
 				} else {
 					stra = "perm_seq_a";
 				}
-				if(Convert.ToBoolean(UsersDs.Tables[0].Rows[0][StrTab.admin]) == false | Convert.ToBoolean(UsersDs.Tables[0].Rows[0][stra]) == false) {
+				if(Convert.ToBoolean(UsersDs.Tables[0].Rows[0][StrTab.admin]) == false & Convert.ToBoolean(UsersDs.Tables[0].Rows[0][stra]) == false) {
 					//il n'est pas habilite
 					Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Vous n' êtes pas habilité(e) à travailler en séquence (V)", "you are not allowed to restaurant table edit (V)", "Sie sind nicht berechtigt, mit Sequenz (V) zu arbeiten"));
 					if(LocalConnection == true) {
@@ -321,8 +321,8 @@ namespace RennoRio {
 			using (SqlCommand cmd = new SqlCommand(StrTab.cst_query_update_users_login_time)) {
 				cmd.Parameters.AddWithValue(StrTab._id_pcroots_s, Globals.SessionIdValue).SqlDbType = SqlDbType.Char;
 				cmd.Parameters.AddWithValue(StrTab._id_user_s, Globals.CurrentUser["IDENT"]).SqlDbType = SqlDbType.Char;
-				SqlParameter param1 = cmd.Parameters.AddWithValue(StrTab.admin, Globals.CurrentUser[StrTab.operator_]);
-				SqlParameter param2 = cmd.Parameters.AddWithValue(StrTab.operator_, Globals.CurrentUser[StrTab.admin]);
+				SqlParameter param1 = cmd.Parameters.AddWithValue(StrTab.admin, Globals.CurrentUser[StrTab.admin]);
+				SqlParameter param2 = cmd.Parameters.AddWithValue(StrTab.operator_, Globals.CurrentUser[StrTab.operator_]);
 				bool ret = Api.SqlExec(con, cmd);
 			}
 			ChangeUser(Globals.UserIdValue, Globals.CurrentUser["NOM2"].ToString(), Convert.ToBoolean(Globals.CurrentUser["MULTI_USERS"]));

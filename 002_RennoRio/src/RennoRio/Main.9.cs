@@ -80,7 +80,7 @@ namespace RennoRio
             MercatorApi.Api.IsWeb = true;
             DataSet dsdefault = MercatorApi.Api.Zselect(this.SqlConnection, " SELECT top 1 ADR_IP FROM PROCESS WHERE not (ADR_IP IS NULL OR ADR_IP=\'\') and   LTRIM(RTRIM(WRK_NOMPOSTE)) <>\'\' ORDER BY ID DESC");
             MercatorApi.Api.IsWeb = brestoreisweb;
-            if (dsdefault != null)
+            if (dsdefault != null && dsdefault.Tables[0].Rows.Count > 0)
             {
                 // The default address comes from the newest PROCESS row with a non-empty address
                 // and workstation name. A value containing the checked marker is replaced by the
@@ -433,9 +433,9 @@ SELECT CODEAXE, ID FROM MULTI_COD WHERE ID=@DOSSIER ORDER BY CODEAXE
                         {
                             if (DsDossierResultat.Tables[2].Rows.Count > 0)
                             {
-                                MercatorApi.Api.TrimEndDataTable(DsDossierResultat.Tables[0]);
-                                Globals.MultiDossiersTable = DsDossierResultat.Tables[0];
-                                Globals.DataFiduBasePath = DsDossierResultat.Tables[1].Rows[0]["NOMBASE"].ToString().TrimEnd();
+                                MercatorApi.Api.TrimEndDataTable(DsDossierResultat.Tables[2]);
+                                Globals.MultiDossiersTable = DsDossierResultat.Tables[2];
+                                Globals.DataFiduBasePath = DsDossierResultat.Tables[0].Rows[0]["NOMBASE"].ToString().TrimEnd();
                                 Globals.MultiDossiersIdentValue = DsDossierResultat.Tables[2].Rows[0]["CODEAXE"].ToString() + DsDossierResultat.Tables[2].Rows[0]["ID"].ToString();
                             }
                         }

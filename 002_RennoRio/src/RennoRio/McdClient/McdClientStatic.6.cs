@@ -252,8 +252,8 @@ namespace RennoRio.McdClient
                                     // The level and type letter are taken from fixed positions in
                                     // the enum name. For example, "InV3" gives level "3" and
                                     // letter "V".
-                                    string level = entry.Key.ToString().Substring(2, 1);
-                                    string typeLetter = entry.Key.ToString().Substring(3, 1);
+                                    string level = entry.Key.ToString().Substring(3, 1);
+                                    string typeLetter = entry.Key.ToString().Substring(2, 1);
                                     // One type letter is imported only from version 850 on. The
                                     // others are imported on every version.
                                     if (typeLetter != StringTable.StringPool.GetString(820666) || Globals.VersionNumber >= 850)

@@ -203,7 +203,12 @@ public class McdConnector : IDisposable
             //Réception de la réponse
 
             byte[] buffReceive = new byte[6];
-            int iBytesReceived = m_socket.Receive(buffReceive);
+            int iBytesReceived = 0;
+            int iHeaderBytes;
+            while (iBytesReceived < 6 && (iHeaderBytes = m_socket.Receive(buffReceive, iBytesReceived, 6 - iBytesReceived, SocketFlags.None)) > 0)
+            {
+                iBytesReceived += iHeaderBytes;
+            }
             if (iBytesReceived < 6)
             {
                 return "<Error>" + command + "() : Invalid server response length [0]</Error>";
@@ -220,7 +225,7 @@ public class McdConnector : IDisposable
             }
             if (buffReceive[5] != buff[5])
             {
-                return string.Format("Got an answer for a different request (counter {0} instead of {1})", buffReceive[5], buff[5]);
+                return "<Error>" + command + string.Format("() : Got an answer for a different request (counter {0} instead of {1})</Error>", buffReceive[5], buff[5]);
             }
 
             int rceBytesCount = BitConverter.ToInt32(buffReceive, 1);
@@ -477,7 +482,7 @@ public class McdConnector : IDisposable
 
             try
             {
-                compressedBytes = CompressBytesToBytes(ms.GetBuffer());
+                compressedBytes = CompressBytesToBytes(ms.ToArray());
             }
             catch (Exception ex)
             {

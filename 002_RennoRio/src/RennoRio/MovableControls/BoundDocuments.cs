@@ -257,8 +257,7 @@ namespace RennoRio.MovableControls
                 type_VAC = billingForm.BillingEngine.TypeVA.ToString();
             }
 
-            // When there is no linked document number, the list is left as it is, so rows from an
-            // earlier fill stay visible.
+            // When there is no linked document number, the list is emptied.
             if (piece_liee != "")
             {
                 //on recharge dans le cas où l'on a reconstruit la liste
@@ -283,7 +282,7 @@ namespace RennoRio.MovableControls
                 piece_liee = "<#|>" + MercatorController.xFunctions.xLiees(this.type_VAC, Globals.Langue, this.piece_liee, true);
 
                 listViewEx1.VirtualMode = true;
-                listViewEx1.VirtualListSize = Regex.Matches(piece_liee, "<#|>").Count;
+                listViewEx1.VirtualListSize = Regex.Matches(piece_liee, Regex.Escape("<#|>")).Count;
                 // Both caches are reset whenever the list is rebuilt, so rows from a previous
                 // document are never shown at the new indexes.
                 itemsCache = new String[listViewEx1.VirtualListSize];
@@ -310,6 +309,12 @@ namespace RennoRio.MovableControls
 
 
                 }
+            }
+            else
+            {
+                listViewEx1.VirtualListSize = 0;
+                itemsCache = new String[0];
+                myCache = null;
             }
         }
 
@@ -384,13 +389,13 @@ namespace RennoRio.MovableControls
             int idx = item.LastIndexOf("<#>");
             if (idx == -1)
                 return;
-            Int64 docId = Api.ValSafeInt64(item.Substring(idx));
+            Int64 docId = Api.ValSafeInt64(item.Substring(idx + 3));
             item = item.Substring(0, idx);
             idx = item.LastIndexOf("<#>");
 
             if (idx == -1)
                 return;
-            String docType = item.Substring(idx + 1);
+            String docType = item.Substring(idx + 3);
 
             // The cast assumes a BillingForm. This handler is registered only when type_VAC is not
             // "VAC", and fillList always sets "VAC" for a BookingForm.

@@ -420,7 +420,7 @@ namespace RennoRio.MovableControls
                 result.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "USERCONTROL", "", "", "USERCONTROL", "USERCONTROL", "USERCONTROL", "select CODUTIL_CONTROL_NIVEAUHABILITATION + '/' + cast(NIVEAUHABILITATION_CONTROL as varchar)  from lnk_securite1 where codutil = @CODUTIL", 90, true));
                 result.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "NO_ECR", "", "", "", "", "", "", 34, false));
                 // Nom du porteur
-                result.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "Nom_du_porteur", "", "", "Cardholder_name", "Due_date", "Verklarungname", "libelle", 200, true));
+                result.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "Nom_du_porteur", "", "", "Cardholder_name", "Cardholder_name", "Verklarungname", "libelle", 200, true));
                 // SOLDE
                 result.Add(new Column(DataGridViewContentAlignment.MiddleRight, "", "", "", 0, 0, false, "SOLDE", "", "", "SOLDE", "SOLDE", "SOLDE", "DNEUDL1(CONNEXION).TEXTO1", 85, true));
                 // DEPENSES

@@ -306,7 +306,7 @@ namespace RennoRio.MovableControls
                         if (rememberResult)
                         {
                             // ajout dans le dictionnaire
-                            Tools.MovableStatic.dicoComboDataSources.Add(sqlQuery, ds.Tables[0]);
+                            Tools.MovableStatic.dicoComboDataSources.Add(sqlQuery, ds.Tables[0].Copy());
                         }
                         //
                         if (comboOrTree.Source == StringPool.GetString(978941))

@@ -38,12 +38,14 @@ namespace RennoRio.MovableControls.CommonObjects
                 // The named sources carry their own "as" alias, so the result column keeps the
                 // source name.
                 _sqlMember = "isnull(F_ARTSTOCK.AS_Stock,0) as IStock";
+                _refreshWhenDepotChange = true;
             }
             else if (column.SourceReadOnly == "IDispo")
             {
                 // Available stock is stock minus the quantities to replenish, allocated and
                 // reserved. A null counts as zero, so 10 in stock with 2, 3 and 1 gives 4.
                 _sqlMember = "isnull(F_ARTSTOCK.AS_Stock,0)-isnull(F_ARTSTOCK.AS_QteAAppro,0)-isnull(F_ARTSTOCK.AS_QteAllouee,0)-isnull(F_ARTSTOCK.AS_QteReserve,0) as IDispo";
+                _refreshWhenDepotChange = true;
             }
             else if (column.SourceReadOnly == "IControleHuit")
             {

@@ -130,7 +130,7 @@ namespace RennoRio.MovableControls.CommonObjects
                 // after it.
                 sysbAfterInsertItem.Insert(0, "SELECT L.ID_LIGNES, ");
 
-                sysbAfterInsertItem.Append(@" FROM LIGNES L LEFT JOIN STOCK S ON (S.ID_ARTICLE = L.ID_ARTICLE AND S.ID_DEPOT  = L.ID_DEPOT)");
+                sysbAfterInsertItem.Append(@" FROM LIGNES L ");
 
                 if (sysbAfterInsertItem.ToString().Contains("S."))
                     sysbAfterInsertItem.Append(@" LEFT JOIN STOCK S ON (S.ID_ARTICLE = L.ID_ARTICLE AND S.ID_DEPOT = L.ID_DEPOT) ");
@@ -338,6 +338,8 @@ namespace RennoRio.MovableControls.CommonObjects
                             if (rows.Length > 0)
                             {
                                 DataGridViewRow dgr_grid = Api.DataGridViewRowFromDataRow(grid, rows[0]);
+                                if (dgr_grid == null)
+                                    continue;
                                 for (int i = 1; i < ds.Tables[0].Columns.Count; i++)
                                 {
                                     dgr_grid.Cells[ds.Tables[0].Columns[i].ColumnName].Value = dr[i];

@@ -51,7 +51,7 @@ namespace RennoRio.MovableControls.CommonObjects
 			}
 			else
 			{
-				this._sqlMember = "sa." + column.SourceReadOnly.Replace("_g", "") + " from N33 sa";
+				this._sqlMember = "sa." + column.SourceReadOnly.Substring(0, column.SourceReadOnly.Length - 2) + " from N33 sa";
 				this._refreshWhenDepotChange = true;	
 			}
 			this.ReadOnly = true;

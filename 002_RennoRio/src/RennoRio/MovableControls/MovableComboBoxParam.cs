@@ -144,7 +144,8 @@ namespace RennoRio.MovableControls
             // The using block closes the resource stream after DrawImage has finished with it. The
             // image is fully drawn before the stream is released.
             using (imgStream)
-                e.Graphics.DrawImage(Image.FromStream(imgStream), new Point(this.Width - 17, 2 + (this.Height - 20) / 2));
+            using (Image img = Image.FromStream(imgStream))
+                e.Graphics.DrawImage(img, new Point(this.Width - 17, 2 + (this.Height - 20) / 2));
 
             // The brush follows ForeColor, so a stored foreground colour shows in the editor as
             // well.

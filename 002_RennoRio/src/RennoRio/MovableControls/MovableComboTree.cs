@@ -407,11 +407,11 @@ namespace RennoRio.MovableControls
         {
             base.OnLeave(e);
 
-            // Highlighting 
-            _form.Highlighter.SetHighlightColor(this, DevComponents.DotNetBar.Validator.eHighlightColor.None);
-
             if (_form != null)
             {
+                // Highlighting 
+                _form.Highlighter.SetHighlightColor(this, DevComponents.DotNetBar.Validator.eHighlightColor.None);
+
                 _form.AfterLeaveControl(this);
             }
         }
@@ -687,9 +687,6 @@ namespace RennoRio.MovableControls
                 { newRow["WD_LIBELLE"] = "(Non utilisé)"; }
                 
                 newRow["WD_DESCRIPTIF"] = "";
-                // This overwrites the "(Non utilisé)" label set just above, so the blank row
-                // always shows an empty label.
-                newRow["WD_LIBELLE"] = "";
                 
                 // Ajoute la ligne vide.
                 ds.Tables[0].Rows.Add(newRow);

@@ -71,7 +71,9 @@ namespace RennoRio.MovableControls {
                         // The image is decoded while the resource stream is open; the stream is
                         // closed right after this block.
                         using (Stream fileStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("RennoRio.Resources.show-table.png")) {
-                            this.ButtonCustom.Image = Image.FromStream(fileStream);
+                            using (Image img = Image.FromStream(fileStream)) {
+                                this.ButtonCustom.Image = new Bitmap(img);
+                            }
                         }
                         // Ctrl+Enter triggers the same handler as clicking the custom button,
                         // which opens the statement for the tax-code field.

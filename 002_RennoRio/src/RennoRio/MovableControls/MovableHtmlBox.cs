@@ -242,11 +242,11 @@ namespace RennoRio.MovableControls
                                     return;
                                 }
                 }
-                // End is passed to the form's EndKeyAction with no check, so a form must be
-                // assigned before the box can receive keys.
+                // End is passed to the form's EndKeyAction only when a form is assigned.
                 if (e.KeyCode == System.Windows.Forms.Keys.End)
                 {
-                    _form.EndKeyAction(e);
+                    if (_form != null)
+                        _form.EndKeyAction(e);
                     return;
                 }
             }
@@ -306,9 +306,10 @@ namespace RennoRio.MovableControls
                 protected override void OnLeave(EventArgs e)
                 {
                     base.OnLeave(e);
-                    // Clears the highlight set on entry; this needs both the form and its
-                    // Highlighter to be assigned.
-                    _form.Highlighter.SetHighlightColor(this, DevComponents.DotNetBar.Validator.eHighlightColor.None);
+                    // Clears the highlight set on entry, when both the form and its
+                    // Highlighter are assigned.
+                    if (_form != null && _form.Highlighter != null)
+                        _form.Highlighter.SetHighlightColor(this, DevComponents.DotNetBar.Validator.eHighlightColor.None);
                 }
             #endregion
 

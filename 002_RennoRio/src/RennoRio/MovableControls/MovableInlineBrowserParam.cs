@@ -155,7 +155,10 @@ namespace RennoRio.MovableControls
                 // The icon is centred by offsetting 24 pixels each way, which centres a 48x48
                 // image. For the default 160x80 size it is drawn at (56,16). On a control smaller
                 // than 48 pixels the offset goes negative and the icon is clipped.
-                e.Graphics.DrawImage(Image.FromStream(s), new Point(this.Width / 2 - 24, this.Height / 2 - 24));
+                using (Image icon = Image.FromStream(s))
+                {
+                    e.Graphics.DrawImage(icon, new Point(this.Width / 2 - 24, this.Height / 2 - 24));
+                }
             }
 
             using (SolidBrush foreBrush = new SolidBrush(this.ForeColor))

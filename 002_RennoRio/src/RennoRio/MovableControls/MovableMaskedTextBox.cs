@@ -64,7 +64,7 @@ namespace RennoRio.MovableControls
                 }
                 else if (_source == Qarc.qMemD01)
                 {
-                    Mask = "mm:ss";
+                    Mask = "99:99";
                 }
 
                 else if (_source == Qarc.qMemH01 || _source == Qarc.qMemH02)
@@ -107,7 +107,7 @@ namespace RennoRio.MovableControls
                 // InputMask after Source cannot replace them.
                 if (_source == Qarc.qMemD01)
                 {
-                    Mask = "mm:ss";
+                    Mask = "99:99";
                 }
                 else if (_source == Qarc.qMemH01 || _source == Qarc.qMemH02)
                 {

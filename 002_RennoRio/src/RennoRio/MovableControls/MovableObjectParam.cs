@@ -120,7 +120,10 @@ namespace RennoRio.MovableControls
             {
                 // The icon stays centred as long as Width/2-24 and Height/2-24 place it. That
                 // implies a 48-pixel image; on the default 160x80 size, it is drawn at (56, 16).
-                e.Graphics.DrawImage(Image.FromStream(stream), new Point(Width / 2 - 24, Height / 2 - 24));
+                using (Image image = Image.FromStream(stream))
+                {
+                    e.Graphics.DrawImage(image, new Point(Width / 2 - 24, Height / 2 - 24));
+                }
             }
             using (SolidBrush brush = new SolidBrush(ForeColor))
             {
@@ -1233,10 +1236,12 @@ namespace RennoRio.MovableControls
                 }
                 else if (ObjectType == "ComboQuery" || ObjectType == "Paragraphe")
                 {
-                    sq.Parameters.AddWithValue("@FormString", "");
+                    sq.Parameters.AddWithValue("@FormString",
+                                               ObjectType == "ComboQuery" ? Column.ListColumnsToCtl(Columns) : "");
                     sq.Parameters.AddWithValue("@Font", StringConverter.FromFont(Font));
                     SqlParameter sqTableau_Spacing = sq.Parameters.AddWithValue("@Tableau_Spacing", 0);
-                    SqlParameter sqObsolete = sq.Parameters.AddWithValue("@Obsolete", false);
+                    SqlParameter sqObsolete = sq.Parameters.AddWithValue("@Obsolete",
+                                                                         ObjectType == "Paragraphe" && ShowAllItems);
                 }
                 else
                     if (ObjectType == "Paragraph")

@@ -127,7 +127,8 @@ Assembly.GetExecutingAssembly().GetManifestResourceStream("RennoRio.Resources.Re
                 // centres it. At the default 160 by 80 size its top-left corner lands at (56, 16).
                 // If the control is smaller than 48 pixels in a dimension, that offset goes
                 // negative and the icon is clipped.
-                e.Graphics.DrawImage(Image.FromStream(stream), new Point(Width / 2 - 24, Height / 2 - 24));
+                using (Image image = Image.FromStream(stream))
+                    e.Graphics.DrawImage(image, new Point(Width / 2 - 24, Height / 2 - 24));
             }
 
             using (SolidBrush aSolidBrush = new SolidBrush(ForeColor))

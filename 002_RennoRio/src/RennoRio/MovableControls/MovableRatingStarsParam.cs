@@ -129,7 +129,8 @@ namespace RennoRio.MovableControls
             // The icon comes from an embedded resource and is drawn at (1,1) so it sits inside the
             // one pixel border.
             using (Stream b = Assembly.GetExecutingAssembly().GetManifestResourceStream(StringTable.StringPool.GetString(1815435)))
-                e.Graphics.DrawImage(Image.FromStream(b), new Point(1, 1));
+            using (Image i = Image.FromStream(b))
+                e.Graphics.DrawImage(i, new Point(1, 1));
 
             using (SolidBrush b = new SolidBrush(ForeColor))
                 e.Graphics.DrawString(Source, this.Font, b, 4, 3);

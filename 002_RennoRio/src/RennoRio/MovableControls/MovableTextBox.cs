@@ -330,7 +330,7 @@ namespace RennoRio.MovableControls
                 && !Text.StartsWith("BG") && !Text.StartsWith("CY")
                 && !Text.StartsWith("CZ") && !Text.StartsWith("DE")
                 && !Text.StartsWith("DK") && !Text.StartsWith("EE")
-                && !Text.StartsWith("EL")
+                && !Text.StartsWith("EL") && !Text.StartsWith("ES")
                 && !Text.StartsWith("FI")
                 && !Text.StartsWith("FR") && !Text.StartsWith("GB")
                 && !Text.StartsWith("GR") && !Text.StartsWith("HU")
@@ -397,9 +397,9 @@ namespace RennoRio.MovableControls
                 return;
             }
 
-            // The service address is multi-line. It is flattened with " - " here, so the later
-            // splits on "\n" only find the line breaks they add themselves.
-            address = Api.IsNull(address, "").Replace("\n", " - ");
+            // The service address is multi-line. Its line breaks are kept here, so the later
+            // splits on "\n" can find the separate address lines.
+            address = Api.IsNull(address, "");
             // A null sender marks the "check only" path. It only shows what the service returned
             // and writes nothing to the record.
             if (sender == null)

@@ -307,9 +307,9 @@ namespace RennoRio.MovableControls.Tools
             // This can be null when the item list is empty or while the binding is reset.
             if (comboBoxAdd.SelectedValue == null) return;
             List<Column> list = new List<Column>();
-            if (comboBoxAdd.SelectedValue.ToString() == "F_COMPTE_GENERAL")
+            if (comboBoxAdd.SelectedValue.ToString().StartsWith("F_COMPTE_GENERAL"))
             {
-                list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "F_COMPTE_GENERAL", "", "", "Bezeichnung", "Description", "Désignation", "Référence", 90, true));
+                list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, comboBoxAdd.SelectedValue.ToString(), "", "", "Bezeichnung", "Description", "Désignation", "Référence", 90, true));
                 list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, false, "_LIBRE", "", "", "", "", "", "", 34, false));
                 list.Add(new Column(DataGridViewContentAlignment.MiddleLeft, "", "", "", 0, 0, true, "LIG_1_LIBRE", "", "", "Ligne libre 1", "Line free n°1", "Freie Linie 1", "ex: Ceci est la ligne 1", 200, false));
             }

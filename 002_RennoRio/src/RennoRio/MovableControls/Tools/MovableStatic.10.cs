@@ -61,9 +61,9 @@ namespace RennoRio.MovableControls.Tools
 			if ( ret)
 			{
 				string stmp = "";
-				stmp += "SELECT	name";
-				stmp += "	,	w AS width";
-				stmp += "DELETE FROM ctltmp";
+				stmp += "SELECT	@name AS name_new";
+				stmp += "	,	@width AS width	,	@height AS height";
+				stmp += "	;	SELECT * FROM ctltmp";
 				MercatorSqlParam[] param = new MercatorSqlParam[]
 				{
 					new MercatorSqlParam("@name",			container.Name)

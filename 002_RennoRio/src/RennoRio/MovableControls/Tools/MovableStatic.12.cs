@@ -516,8 +516,8 @@ namespace RennoRio.MovableControls.Tools
                 return;
 
             // The selected code is embedded in a Select filter expression after passing through
-            // UnquoteSql.
-            DataRow[] rows = Globals.NotesTable.Select(string.Format("Code={0}", MercatorApi.Api.UnquoteSql(comboBoxNote.SelectedValue.ToString())));
+            // QuoteSql.
+            DataRow[] rows = Globals.NotesTable.Select(string.Format("Code={0}", MercatorApi.Api.QuoteSql(comboBoxNote.SelectedValue.ToString())));
             if (rows.Length > 0)
             {
                 if (controlNote is MovableHtmlBox)

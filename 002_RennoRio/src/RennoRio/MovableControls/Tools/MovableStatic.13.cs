@@ -60,7 +60,7 @@ namespace RennoRio.MovableControls.Tools
             if (movableControl.Parent is IMovableTabPage)
             {
                 IMovableTabPage page = (IMovableTabPage)movableControl.Parent;
-                TabItem tabItem = ((MovablePage) page)._tabItem;
+                TabItem tabItem = (TabItem) page.TabItem;
                 if (movableControl.Form.TabStrip.SelectedTab != tabItem)
                     tabItem.PerformClick();
                 movableControl.Focus();
@@ -70,7 +70,7 @@ namespace RennoRio.MovableControls.Tools
             if (movableControl.Parent.Parent is IMovableTabPage)
             {
                 IMovableTabPage page = (IMovableTabPage)movableControl.Parent.Parent;
-                TabItem tabItem = ((MovablePage) page)._tabItem;
+                TabItem tabItem = (TabItem) page.TabItem;
                 if (movableControl.Form.TabStrip.SelectedTab != tabItem)
                     tabItem.PerformClick();
                 movableControl.Focus();
@@ -244,7 +244,7 @@ namespace RennoRio.MovableControls.Tools
                 if (tabPage is MovablePage)
                     return ((MovablePage)
                         tabPage).touchNumKeyboard != null;
-                else
+                else if (tabPage != null)
                     return ((MovablePageFlow)
                         tabPage).touchNumKeyboard != null;
             }
@@ -264,7 +264,7 @@ namespace RennoRio.MovableControls.Tools
                 if (tabPage is MovablePage)
                     return ((MovablePage)
                         tabPage).touchKeyboard != null;
-                else
+                else if (tabPage != null)
                     return ((MovablePageFlow)
                         tabPage).touchKeyboard != null;
             }

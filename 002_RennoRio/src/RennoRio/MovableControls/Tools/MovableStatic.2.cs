@@ -39,7 +39,7 @@ namespace RennoRio.MovableControls.Tools
             sql = string.Format(sql,
                 MercatorApi.Api.Right(moduleOrig.Substring(1), 6),
                 deviceOrig == "" ? "" : (deviceOrig != null ? (" and (dev='" + deviceOrig.Replace("'", "''") + "')") : " and (dev is null)"),
-                deviceOrig == "" ? "" : (deviceOrig != null ? (" or (dev='" + deviceOrig.Replace("'", "''") + "')") : " or (dev is null)")
+                deviceOrig == "" ? "" : (deviceOrig != null ? (" and (dev='" + deviceOrig.Replace("'", "''") + "')") : " and (dev is null)")
                 );
 
             DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, sql, new MercatorApi.MercatorSqlParam("module", moduleOrig, SqlDbType.Char));
@@ -72,10 +72,11 @@ namespace RennoRio.MovableControls.Tools
                 // before the control's rows are changed, so the old ident still finds them.
                 foreach (DataRow rwAss in ds.Tables[1].Select(string.Format("idAssembly like '{0}_%' and idControl='{1}'", ShortModuleForAssemblies(moduleOrig.Substring(1)), idOri)))
                 {
-                    // The first four characters of the ident are kept, then the short destination
+                    // The first four characters of idAssembly are kept, then the short destination
                     // module name and the new control ident are added, for example "ABCD" + short
                     // module + idDest.
-                    rwAss["ident"] = rwAss["ident"].ToString().Substring(0, 4) + ShortModuleForAssemblies(moduleDest.Substring(1)) + idDest;
+                    rwAss["idAssembly"] = rwAss["idAssembly"].ToString().Substring(0, 4) + ShortModuleForAssemblies(moduleDest.Substring(1)) + idDest;
+                    rwAss["idControl"] = idDest;
                 }
             }
 

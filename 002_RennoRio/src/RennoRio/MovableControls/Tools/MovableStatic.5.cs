@@ -51,8 +51,8 @@ namespace RennoRio.MovableControls.Tools
                 }
                 // Pages of type MovablePageFlow sort by POSI alone, other forms by SMODULE then
                 // POSI. The creation order of controls follows this sort.
-                string wsql = String.Format("SELECT * FROM MOVABLECONTROLLIST (NOLOCK) WHERE SMODULE = @SMODULE and CTLPARAM={0} " + (Form.TabStrip.Tabs.Cast<TabItem>().Any(f => f.AttachedControl is MovablePageFlow) ? "ORDER BY POSI" : "ORDER BY SMODULE,POSI"), Globals.HelperInstance["NOLOCK"]);
-                DataSet wds = Api.Zselect(dbConn, wsql, new MercatorApi.MercatorSqlParam("@SMODULE", Form.Smodule, SqlDbType.Char));
+                string wsql = "SELECT * FROM MOVABLECONTROLLIST (NOLOCK) WHERE SMODULE = @SMODULE and CTLPARAM=@CTLPARAM " + (Form.TabStrip.Tabs.Cast<TabItem>().Any(f => f.AttachedControl is MovablePageFlow) ? "ORDER BY POSI" : "ORDER BY SMODULE,POSI");
+                DataSet wds = Api.Zselect(dbConn, wsql, new MercatorApi.MercatorSqlParam("@SMODULE", Form.Smodule, SqlDbType.Char), new MercatorApi.MercatorSqlParam("@CTLPARAM", wCtl, SqlDbType.Char));
                 // A failed select leaves the form untouched, with no SuspendLayout and no
                 // controls.
                 if (wds == null) return;

@@ -80,10 +80,9 @@ namespace RennoRio.MovableControls.Tools
                         // An empty source name means the control is bound to no column, so the
                         // browsers keep their current address.
                         if (movableControl.Source != "") {
-                            if (inlineBrowser.Form.DataSource.Columns.Contains(movableControl.Source)) {
-                                // Only the first row of the data source is read, so a form whose
-                                // data source has no rows would fail here rather than skip the
-                                // browser.
+                            if (inlineBrowser.Form.DataSource.Columns.Contains(movableControl.Source) && inlineBrowser.Form.DataSource.Rows.Count > 0) {
+                                // Only the first row of the data source is read; a form whose
+                                // data source has no rows skips the browser.
                                 if (inlineBrowser.Form.DataSource.Rows[0][movableControl.Source].ToString() != "") {
                                     inlineBrowser.Url = inlineBrowser.Form.DataSource.Rows[0][movableControl.Source].ToString();
                                 }

@@ -194,7 +194,7 @@ namespace RennoRio.MovableControls.Tools
                         if ((ExposeFieldName.Length == 4 && ExposeFieldName.EndsWith("_OFF")) ||
                             (ExposeFieldName.Length == 9 && ExposeFieldName.EndsWith("_READONLY")) ||
                             (ExposeFieldName.Length == 10 && ExposeFieldName.EndsWith("_PROTECTED")) ||
-                            (ExposeFieldName.Length == 9 && ExposeFieldName.EndsWith("_DEPOSIT")) ||
+                            (ExposeFieldName.Length == 8 && ExposeFieldName.EndsWith("_DEPOSIT")) ||
                             ExposeFieldName == "NEW" ||
                             ExposeFieldName == "CHF" ||
                             ExposeFieldName == "EUR" ||

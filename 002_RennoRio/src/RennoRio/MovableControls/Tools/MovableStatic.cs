@@ -215,7 +215,7 @@ namespace RennoRio.MovableControls.Tools {
             dt1.Columns.Add("LibDevice", typeof(string));
             // The "*" row is the default answer passed to AskList below and stands for creating
             // new settings.
-            DataRow dr1 = dt1.Rows.Add(new[] { _Divers.Iif_langue(Globals.Langue, "Création", "Aanmaken", "Create"), "*" });
+            DataRow dr1 = dt1.Rows.Add(new[] { "*", _Divers.Iif_langue(Globals.Langue, "Création", "Aanmaken", "Create") });
 
             foreach (DataRow dr in Globals.Devices.Rows)
                 dt1.Rows.Add(dr["idDevice"], dr["LibDevice"]);
@@ -242,9 +242,8 @@ namespace RennoRio.MovableControls.Tools {
                     //The user didn't select the default Device, so it's not the first customization with this device.
                     //We make a test to not have 2 times the same fieldsPar!
                     string sql =
-@"select top 1 *
-from [FIELDS " + (moduleWithoutDot ?? "").Replace("]", "]]") + @"]
-COMMIT
+@"select cast(case when exists(select 1
+from [FIELDS " + (moduleWithoutDot ?? "").Replace("]", "]]") + @"] where [idDevice] = @idSfield) then 1 else 0 end as bit)
 ";
 
                     DataSet ds0 = Api.Zselect(Globals.RepDataValue,

@@ -84,9 +84,9 @@ namespace RennoRio.MovableControls.Tools
                 {
                     if (SelectedObjects.Length > 0 && propertyName != null)
                     {
-                        // Renames are never recorded for undo. Without a snapshot, nothing is
-                        // recorded either.
-                        if (propertyName != "Name" && valuesBeforeChange != null)
+                        // Renames are never recorded for undo. Without a snapshot of the first
+                        // selected object, nothing is recorded either.
+                        if (propertyName != "Name" && valuesBeforeChange != null && valuesBeforeChange.ContainsKey(SelectedObjects[0]))
                         {
                             //ne marche pas pour les PropExposers des controls non positionnables qui sont sur les onglets non-TabItemFree
                             //=> pas bien grave
@@ -397,7 +397,8 @@ namespace RennoRio.MovableControls.Tools
             // The editor fills the height above a 75 px strip for the buttons. Each button is 75
             // px wide and centered around the middle. For a width of 400, OK spans 115 to 190 and
             // Cancel spans 216 to 291.
-            sqlEditor.Size = new Size(sqlEditor.Size.Width, Height - 75);
+            if (sqlEditor != null)
+                sqlEditor.Size = new Size(sqlEditor.Size.Width, Height - 75);
             buttonOk.Location = new Point(Width / 2 - 85, Height - 66);
             buttonCancel.Location = new Point(Width / 2 + 16, Height - 66);
         }

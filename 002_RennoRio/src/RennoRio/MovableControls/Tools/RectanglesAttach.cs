@@ -27,7 +27,10 @@ namespace RennoRio.MovableControls.Tools
             // stream null and Image.FromStream throw.
             using (System.IO.Stream str = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("RennoRio.Exposers.MovableControls.Resources.Attach_" + Orientation.ToString().ToLower() + ".png"))
             {
-                this.Image = Image.FromStream(str);
+                using (Image img = Image.FromStream(str))
+                {
+                    this.Image = new Bitmap(img);
+                }
             }
 
             // rect1 : Rectangle haut ou gauche

@@ -72,7 +72,8 @@ namespace RennoRio.MovableControls.Tools
                 // "RennoRio.MovableControls.Images.tool__ligne1.png", with a double underscore.
                 using (Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(String.Format("RennoRio.MovableControls.Images.tool_{0}.png", nom.ToLower())))
                 {
-                    this.listView.SmallImageList.Images.Add(Image.FromStream(s));
+                    using (Image img = Image.FromStream(s))
+                        this.listView.SmallImageList.Images.Add(new Bitmap(img));
 
                     // The image index points at the image just added. Images and items are added
                     // in step, so index n matches item n.

@@ -361,6 +361,7 @@ namespace RennoRio.Reporting
                         ActiveFormInstance = filledDataSetFromFormRet.Form;
                         string rp = MainReportingInstance.EditLayout(spfe.ToString(), reportFile, filledDataSetFromFormRet.DataSet, filledDataSetFromFormRet.Dico);
                         ActiveFormInstance = null;
+                        Api.StrToFile(rp, reportFile);
                         return;
                     }
                 }

@@ -290,26 +290,27 @@ namespace RennoRio.Sig
 		public override string RecordDeleteReqSql()
 		{
             string delsql = "";
-            if (Globals.MercatorOptions.IndexOf("+NIN+") > -1)
-                delsql += @"
+            string tmpHead = @"
                     IF OBJECT_ID('tempdb..#TMP_OK') IS NOT NULL DROP TABLE #TMP_OK
                     CREATE TABLE #TMP_OK (ID INT IDENTITY,  
                     sigType VARCHAR(5) COLLATE database_default NULL,
                     sigSerial BIGINT NULL)
 
-                    INSERT INTO #TMP_OK (sigType, sigSerial)
+                    INSERT INTO #TMP_OK (sigType, sigSerial)";
+            if (Globals.MercatorOptions.IndexOf("+NIN+") > -1)
+                delsql += tmpHead + @"
                     SELECT 'ins', insSerial FROM dbo.INS WHERE insAnalSerial =  AND insStockSerial IS NOT NULL
                     UNION ALL
                     SELECT 'exx', exxSerial FROM dbo.EXX WHERE exxAnalSerial =  AND exxStockSerial IS NOT NULL
                 ";
             if (Globals.MercatorOptions.IndexOf("+TAG+") > -1)
-                delsql += @"
-                    UNION ALL
+                delsql += (delsql == "" ? tmpHead : @"
+                    UNION ALL") + @"
                     SELECT 'art', artSerial FROM dbo.ART WHERE artAnalSerial =  AND artStockSerial IS NOT NULL
                 ";
             if (Globals.MercatorOptions.IndexOf("+NCK+") > -1)
-                delsql += @"
-                    UNION ALL
+                delsql += (delsql == "" ? tmpHead : @"
+                    UNION ALL") + @"
                     SELECT 'oft', oftSerial FROM dbo.OFT WHERE oftExaCaiSerial =  AND oftStockSerial IS NOT NULL
                 ";
             delsql += @"

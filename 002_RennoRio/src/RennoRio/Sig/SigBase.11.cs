@@ -45,7 +45,7 @@ namespace RennoRio.Sig
 			{
 				if ( Convert.ToBoolean( Globals.CurrentUser["PREFPoseAuto"]))
 				{
-					if ( ! Dialogs.AnswerYesNo(_Divers.Iif_langue(
+					if (Dialogs.AnswerYesNo(_Divers.Iif_langue(
 						Globals.Langue,
 						"Voulez vous effacer l'affaire initiale",
 						"Do you want to delete the initial record ?",
@@ -57,8 +57,7 @@ namespace RennoRio.Sig
 			else if (moduleKind == _SigEnum.XLEAD)
 			{
 				// The user is asked only when PREFPoseAuto is set, and ignoreConfirm is true only
-				// when that preference is set and the user answers No, which mirrors the condition
-				// used just above for TACT.
+				// when that preference is set and the user answers No.
 				bool ignoreConfirm = Convert.ToBoolean(Globals.CurrentUser["PREFPoseAuto"]) &&
 				                     ! Dialogs.AnswerYesNo(_Divers.Iif_langue(
 				                     	Globals.Langue,
@@ -234,17 +233,16 @@ namespace RennoRio.Sig
 							string sql = string.Format("SELECT TOP 1 1 recordIsPending FROM [{0}] {1}", moduleKind,
 							                           (where != "" ? " WHERE " + where + " " : ""));
 							if (sigForm.FilterCriteria != "")
-								sql += string.Format(" UNION ALL SELECT TOP 1 1 recordIsPending FROM [{0}] INNER JOIN REPAIRS ON [{0}].CODE=REPAIRS.GCODE {1}", moduleKind,
+								sql += string.Format("; SELECT TOP 1 1 recordIsPending FROM [{0}] INNER JOIN REPAIRS ON [{0}].CODE=REPAIRS.GCODE {1}", moduleKind,
 								                     (sigForm.FilterCriteria + (where != "" ? " AND " + where + " " : "")));
 							DataSet ds = Api.Zselect(cnx, sql);
 							if (ds != null)
 							{
-								// Rows[0] requires at least one row in the result; the code
-								// assumes Zselect yields one even when the table is empty.
-								if (!Convert.ToBoolean(ds.Tables[0].Rows[0]["recordIsPending"])) recordispending = true;
+								// An empty result means no record remains.
+								if (ds.Tables[0].Rows.Count == 0 || !Convert.ToBoolean(ds.Tables[0].Rows[0]["recordIsPending"])) recordispending = true;
 								if (ds.Tables.Count == 2)
 								{
-									if (!Convert.ToBoolean(ds.Tables[1].Rows[0]["recordIsPending"])) repairsrecordispending = true;
+									if (ds.Tables[1].Rows.Count == 0 || !Convert.ToBoolean(ds.Tables[1].Rows[0]["recordIsPending"])) repairsrecordispending = true;
 								}
 							}
 						}
@@ -365,9 +363,9 @@ namespace RennoRio.Sig
 				DataSet ds = Api.Zselect( Globals.RepDataValue, @"SELECT COUNT(*) FROM Documents WHERE ownercode=@ownercode", new MercatorApi.MercatorSqlParam("@ownercode", ownerCode, SqlDbType.VarChar));
 				// A failed count query blocks the record delete.
 				if(ds == null) return false;
-				// The prompt appears only when more than one document shares this owner code; with
-				// zero or one the delete goes ahead without asking.
-				if(Convert.ToInt32(ds.Tables[0].Rows[0][0]) <= 1) return true;
+				// The prompt appears when at least one document shares this owner code; with
+				// zero the delete goes ahead without asking.
+				if(Convert.ToInt32(ds.Tables[0].Rows[0][0]) == 0) return true;
 
 				int reponse = Dialogs.AnswerYesNoCancel(_Divers.Iif_langue(Globals.Langue, "Voulez vous effacer la pièce jointe", "Do you want to delete attached file", "Voulez vous effacer la pièce jointe"));
 

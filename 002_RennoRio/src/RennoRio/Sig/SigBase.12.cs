@@ -468,13 +468,13 @@ update a set a.ide_retail_site = @target from tanax AS a inner join cpt_{0} c on
 			if (Globals.OptionsValue.Contains("REF_AUT_STRUC"))
 			{
 				sb.AppendLine();
-				sb.AppendFormat("update BO__REQUEST_EXPORT SET REF_AUT_STRUC = @target where REF_AUT_STRUC = @source AND EXP_STRUC = {0} and REF_AUT_STRUC <> null", moduleKind);
+				sb.AppendFormat("update BO__REQUEST_EXPORT SET REF_AUT_STRUC = @target where REF_AUT_STRUC = @source AND EXP_STRUC = '{0}' and REF_AUT_STRUC IS NOT NULL", moduleKind);
 			}
 
 			if (Globals.OptionsValue.Contains("SIG_FROM"))
 			{
 				sb.AppendLine();
-				sb.AppendFormat("update fine__crbasic set SIG_FROM = @target where SIG_FROM = @source AND STRUCTUR_EXPORT = {0} and SIG_FROM <> null", moduleKind);
+				sb.AppendFormat("update fine__crbasic set SIG_FROM = @target where SIG_FROM = @source AND STRUCTUR_EXPORT = '{0}' and SIG_FROM IS NOT NULL", moduleKind);
 			}
 
 			sb.AppendLine();

@@ -144,10 +144,9 @@ namespace RennoRio.Sig
                     (_Divers.Iif_langue(Globals.Langue, 10000, 3000, 7000) ?? "").ToString(),
                     Localizer.GetString(917604));
 
-                // In the first language position this call uses 3018, not 10018 as in the other
-                // rows.
+                // In the first language position this call uses 10018, as in the other rows.
                 dsSource.Tables[1].Rows.Add(
-                    (_Divers.Iif_langue(Globals.Langue, 3018, 3018, 7018) ?? "").ToString(),
+                    (_Divers.Iif_langue(Globals.Langue, 10018, 3018, 7018) ?? "").ToString(),
                     Localizer.GetString(12086));
 
                 dsSource.Tables[1].Rows.Add(

@@ -333,27 +333,27 @@ namespace RennoRio.Sig
                     ii++;
                     if (multiple1000 == false && Globals.SqlMajorVersion < 11)
                     {
-                        _cmdSigs.CommandText = string.Format("DECLARE @a_rowId int;\r\nSELECT f_id FROM V_{0} WITH(UPDLOCK) WHERE @a_rowId = f_id", t);
+                        _cmdSigs.CommandText = string.Format("SELECT * FROM V_{0} WITH(UPDLOCK)", t);
                     }
                     else if (multiple1000 == false && Globals.SqlMajorVersion >= 11)
                     {
-                        _cmdSigs.CommandText = string.Format("SELECT f_id FROM V_{0} WITH(UPDLOCK)", t);
+                        _cmdSigs.CommandText = string.Format("SELECT * FROM V_{0} WITH(UPDLOCK)", t);
                     }
                     else if (Globals.SqlMajorVersion >= 11)
                     {
-                        _cmdSigs.CommandText = string.Format("SELECT TOP (@i_1000) * FROM V_{0} WITH(UPDLOCK) WHERE f_id>@i_n1000;", t);
+                        _cmdSigs.CommandText = string.Format("SELECT * FROM V_{0} WITH(UPDLOCK) ORDER BY f_id OFFSET @i_n1000 ROWS FETCH NEXT @i_1000 ROWS ONLY;", t);
                         _cmdSigs.Parameters.Clear();
                         SqlParameter _param = _cmdSigs.Parameters.AddWithValue("i_1000", 1000);
-                        // On version 11 and above, i_n1000 receives the pass counter (1, 2, 3...)
-                        // and is compared with f_id.
-                        SqlParameter _param1 = _cmdSigs.Parameters.AddWithValue("i_n1000", ii);
+                        // On version 11 and above, i_n1000 receives the number of rows already
+                        // read and is used as the offset.
+                        SqlParameter _param1 = _cmdSigs.Parameters.AddWithValue("i_n1000", (ii - 1) * 1000);
                     }
                     else
                     {
-                        _cmdSigs.CommandText = string.Format("SELECT TOP (@i_1000) * FROM V_{0} WITH(UPDLOCK);", t);
+                        _cmdSigs.CommandText = string.Format("SELECT TOP (@i_1000) * FROM V_{0} WITH(UPDLOCK) WHERE f_id NOT IN (SELECT TOP (@i_n1000) f_id FROM V_{0} ORDER BY f_id) ORDER BY f_id;", t);
                         _cmdSigs.Parameters.Clear();
                         SqlParameter _param2 = _cmdSigs.Parameters.AddWithValue("i_1000", 1000);
-                        SqlParameter _param3 = _cmdSigs.Parameters.AddWithValue("i_n1000", ii);
+                        SqlParameter _param3 = _cmdSigs.Parameters.AddWithValue("i_n1000", (ii - 1) * 1000);
                     }
 
                     dsSigs = Api.Zselect(sqlConnection, _cmdSigs);
@@ -475,9 +475,9 @@ namespace RennoRio.Sig
                                     }
                                     else if (fieldNameColumn.ColumnName.ToUpper().StartsWith(Letter1 + "_F"))
                                     {
-                                        if (fieldNameColumn.ColumnName.ToUpper() != Letter1 + "_F0")
+                                        if (fieldNameColumn.ColumnName.ToUpper() != Letter1 + "_F0" && fieldNameColumn.ColumnName.ToUpper() != Letter1 + "_FATHER")
                                         {
-                                            // Every _F column except _F0 is updated. Parameters
+                                            // Every _F column except _F0 and _FATHER is updated. Parameters
                                             // carry the row number as a suffix, for example
                                             // @x_f2_3 for column X_F2 on the third modified row.
                                             _requestModifySig.AppendFormat(" {0}=@{0}_{1},", fieldNameColumn.ColumnName.ToLower(), row_);
@@ -489,10 +489,9 @@ namespace RennoRio.Sig
                                 // removes the "T" of "SET" instead.
                                 _requestModifySig.Length -= 1;
 
-                                // The WHERE parameter has no row number, so each command in the
-                                // batch binds its own @..._F0_whereId. This relies on
-                                // IncrementNameOfParameters being false.
-                                _requestModifySig.AppendFormat(" WHERE {0}_F0=@{0}_F0_whereId", Letter1.ToLower(), row_);
+                                // The WHERE parameter carries the row number like the SET
+                                // parameters and binds the _F0 parameter added below.
+                                _requestModifySig.AppendFormat(" WHERE {0}_f0=@{0}_f0_{1}", Letter1.ToLower(), row_);
 
                                 using (var _cmdModifySig = new SqlCommand(_requestModifySig.ToString(), sqlConnection))
                                 {

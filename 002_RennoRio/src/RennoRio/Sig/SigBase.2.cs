@@ -202,7 +202,7 @@ namespace RennoRio.Sig
 						// keyField builds an update list of "COL=excluded.COL," pairs. The
 						// module's CTL column is left out of the pair list. The trailing comma is
 						// removed once all rows have been read.
-						this.keyField = "update instrument set taba_nom='" + module.ToString() + "'";
+						this.keyField = "update instrument set taba_nom='" + module.ToString() + "',";
 						string str4 = "";
 						StringBuilder builder = new StringBuilder();
 						StringBuilder builder2 = new StringBuilder();
@@ -296,7 +296,7 @@ namespace RennoRio.Sig
 						}
 					}
 				}
-				if (isStock)
+				if (isStock && (ds != null))
 				{
 					SigStock stock = (SigStock)this;
 					stock.ArtliensFields = new Dictionary<string, FieldDescriptor>();
@@ -314,7 +314,7 @@ namespace RennoRio.Sig
 						stock.DispoFields.Add(str8, new FieldDescriptor(Convert.ToInt32(row3[StringTable.StringPool.GetString(270835)]), Convert.ToInt32(row3[StringTable.StringPool.GetString(270824)]), row3["COLUMN_NAME"].ToString().Trim(), row3["IS_NULLABLE"].ToString().Trim()));
 					}
 				}
-				if (flag3)
+				if (flag3 && (ds != null))
 				{
 					SigStock stock2 = (SigStock)this;
 					stock2.ArtfouFields = new Dictionary<string, FieldDescriptor>();

@@ -58,9 +58,8 @@ namespace RennoRio.Sig
                 return "";
             }
 
-            // Unlike NewIdFlash, a DBNull value here is not caught, so Convert.ToInt64 will throw
-            // when the column holds no value.
-            Int64 index = Convert.ToInt64(ds.Tables[0].Rows[0][LocalStrings.ResourceStrings.GetString(1864145)]) + 1 + internalIncrementForChronoFlash;
+            // As in NewIdFlash, a DBNull value here starts numbering at 1 plus the offset.
+            Int64 index = (ds.Tables[0].Rows[0][LocalStrings.ResourceStrings.GetString(1864145)] == DBNull.Value ? 0 : Convert.ToInt64(ds.Tables[0].Rows[0][LocalStrings.ResourceStrings.GetString(1864145)])) + 1 + internalIncrementForChronoFlash;
 
             if (Globals.ParamsMap.ContainsKey(LocalStrings.ResourceStrings.GetString(1516462)))
             {
@@ -168,11 +167,11 @@ namespace RennoRio.Sig
             }
 
             // passe par le customizer si l'interface INewSigId est ajoutee
-            if (customizer != null && customizer is RennoRio.ICustomizers.INewSigId)
+            if (customizer != null && customizer is RennoRio.ICustomizers.INewSigId && dataSourceRow != null)
             {
                 // The offset is passed to the customizer through a temporary column on the row. It
-                // is removed afterwards so the table keeps its own schema. Here dataSourceRow must
-                // not be null, or this throws.
+                // is removed afterwards so the table keeps its own schema. The customizer is only
+                // called when a source row is given.
                 if (dataSourceRow.Table.Columns.Contains(LocalStrings.ResourceStrings.GetString(1864674)) == false)
                 {
                     DataColumn col = dataSourceRow.Table.Columns.Add(LocalStrings.ResourceStrings.GetString(1864674), typeof(int));

@@ -442,7 +442,7 @@ namespace RennoRio.Sig
                             {
                                 cmd.Parameters.AddWithValue("@" + dc.ColumnName.ToUpper(), sigForm.SourceTable.Rows[0][dc]).SqlDbType = SqlDbType.Char;
                             }
-                            else if (dc.ColumnName.ToUpper() == Letter1 + "TimeStamp")
+                            else if (dc.ColumnName.ToUpper() == (Letter1 + "TimeStamp").ToUpper())
                             {
                                 cmd.Parameters.AddWithValue("@MODIFTAG", ModifTagCurrent(true));
                             }

@@ -82,7 +82,7 @@ INSERT INTO @TMP_newTable (zzrowidbrowse) SELECT {0}zzrowidbrowse FROM {1}", mod
 
                     if (sigForm.SigCode.ToUpper().StartsWith("AND"))
                     {
-                        stq.Append(@"SELECT zzrowidbrowse FROM @TMP_newTable{0}");
+                        stq.AppendFormat(@"SELECT zzrowidbrowse FROM @TMP_newTable{0}", filter);
                     }
                     else
                     {

@@ -107,7 +107,7 @@ namespace RennoRio.Sig {
           // Zero means "not filled" for double and integer boxes, so a search for a value of
           // exactly zero cannot be expressed here.
           if (doubleBox.Value != 0d && doubleBox.Source != "" && !sources.Contains(doubleBox.Source)) {
-            where.AppendFormat(LocalStrings.ResourceStrings.GetString(1734670), prefix + doubleBox.Source, doubleBox.Value.ToString());
+            where.AppendFormat(LocalStrings.ResourceStrings.GetString(1734670), prefix + doubleBox.Source, doubleBox.Value.ToString(System.Globalization.CultureInfo.InvariantCulture));
             sources.Add(doubleBox.Source);
           }
         } else if (control is MovableIntegerBox) {

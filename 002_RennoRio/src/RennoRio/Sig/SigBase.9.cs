@@ -194,11 +194,11 @@ namespace RennoRio.Sig
 
                 if (Module == _SigEnum.STOCK)
                 {
-                    whereKey = "( [ART_CDART101]=@2 or [ART_BARCODE922] =@2 ";
+                    whereKey = "( [ART_CDART101] like '{0}' or [ART_BARCODE922] like '{0}' ";
                 }
                 else
                 {
-                    whereKey = "((" + Letter1 + "KEY34 = @2" + ")";
+                    whereKey = "((" + Letter1 + "KEY34 like '{0}'" + ")";
                 }
 
                 // For each of the three tag slots, the slot joins the search as soon as one
@@ -213,7 +213,7 @@ namespace RennoRio.Sig
                         {
                             if (Globals.ParamsMap[VarKey] != "")
                             {
-                                whereKey += " or (" + Letter1 + "TAG" + i.ToString() + " = @2 )";
+                                whereKey += " or (" + Letter1 + "TAG" + i.ToString() + " like '{0}' )";
                                 break;
                             }
                         }
@@ -222,7 +222,7 @@ namespace RennoRio.Sig
 
                 if (Module == _SigEnum.GEN || Module == _SigEnum.ANA)
                 {
-                    whereKey = whereKey + " or (" + Letter1 + "EXTERNALCODE = @2 )";
+                    whereKey = whereKey + " or (" + Letter1 + "EXTERNALCODE like '{0}' )";
                 }
 
                 // Closes the parenthesis opened with the first key condition, so every alternative
@@ -304,8 +304,8 @@ namespace RennoRio.Sig
                 // The trailing % makes the key a prefix pattern; for example "ABC" becomes "ABC%".
                 key += "%";
 
-                // String.Format only changes whereKey where it contains a {0} placeholder; the key
-                // condition itself is bound through @2 in the browse.
+                // String.Format fills each {0} placeholder in whereKey with the quoted key
+                // pattern.
                 whereKey = String.Format(whereKey, Api.UnquoteSql(key));
 
                 if (_fieldList.ContainsKey(Letter1 + "ISABLOCKED185"))

@@ -341,7 +341,7 @@ FROM Cpts where Pe_Id = @Pe_Id";
                     if (!string.IsNullOrEmpty(userCode))
                     {
                         // Quotes are doubled before the folder code is embedded into the SQL text.
-                        sql = sql.Replace(" FROM Cpts where", " FROM Cpts where Cpt_Dosscode = '" + userCode.Replace("'", "''") + "' and ");
+                        sql = sql.Replace("FROM Cpts where", "FROM Cpts where Cpt_Dosscode = '" + userCode.Replace("'", "''") + "' and ");
                         sql = sql.Replace(" from cpts where", " from cpts where Cpt_Dosscode = '" + userCode.Replace("'", "''") + "' and ");                  
                     }
                     // The parameter is CHAR(10), matching the width of the CLIENTS key.
@@ -597,13 +597,13 @@ GO
                 {
                     if (Globals.MercatorComptaAvailable)
                     {
-                        // With WSS in the options, "select TOP 1 " becomes "SELECT", so the view
+                        // With WSS in the options, "select TOP 1 " becomes "SELECT ", so the view
                         // returns every customer instead of one row.
                         text = text + "\r\n            GO\r\n            " + @"
 CREATE VIEW RIBS
 AS
 select TOP 1 CLIENTS.rcli_id as c_id,'CLI' as f_id,rcli_rib_1 AS rib_1,rcli_rib_2 AS rib_2,rcli_rib_3 AS rib_3,rcli_rib_4 AS rib_4,rcli_iban,rcli_bic from CLIENTS
-".Replace("select TOP 1 ", Globals.OptionsValue.Contains (";WSS;") ? "SELECT" :  "select TOP 1 ");
+".Replace("select TOP 1 ", Globals.OptionsValue.Contains (";WSS;") ? "SELECT " :  "select TOP 1 ");
                     }
                 }
                 return text;

@@ -208,8 +208,6 @@ create index SIGENAEXPORT on SIG(EXP_B, SDF_T);
 create index SIGENADEP on SIG(DEP);
 create index SIGENAMSG_T on SIG(MSG_T);
 
-create index SIGFACTID on SIG(FAC_F_N);
-
 ";
                 // The same two pooled-string replacements as the other record types are applied to
                 // this script.

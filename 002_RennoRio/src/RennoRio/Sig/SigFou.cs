@@ -299,8 +299,6 @@ create index SIGENAEXPORT on SIG(EXP_B, SDF_T);
 create index SIGENADEP on SIG(DEP);
 create index SIGENAMSG_T on SIG(MSG_T);
 
-create index SIGFACTID on SIG(FAC_F_N);
-
 ";
                 // The result is reassigned rather than returned straight away, because the
                 // flag-dependent block below may append to it.

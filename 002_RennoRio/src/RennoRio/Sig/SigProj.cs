@@ -174,7 +174,7 @@ namespace RennoRio.Sig
             // Runs only when the accounting component is present. Without it, PROJ1 keeps no
             // compta column.
             if (Globals.MercatorComptaAvailable)
-                myStringBuilder.AppendLine("ALTER TABLE PROJ1 ADD PROJ1ComptaAffect INT NOT NULL DEFAULT 0");
+                myStringBuilder.AppendLine("IF COL_LENGTH('PROJ1', 'PROJ1ComptaAffect') IS NULL ALTER TABLE PROJ1 ADD PROJ1ComptaAffect TINYINT NOT NULL DEFAULT 0");
             // AppendLine puts the base script on its own line, so the statements around it stay
             // separate.
             myStringBuilder.AppendLine(base.BuildScript(createLog));
@@ -196,12 +196,12 @@ namespace RennoRio.Sig
 
 
             // With accounting present, the old ProjCta column is dropped only if it exists.
-            // Zproj2AlcCta is then always added, with DEFAULT 0 NOT NULL so existing rows get 0.
+            // Zproj2AlcCta is then added if missing, with DEFAULT 0 NOT NULL so existing rows get 0.
             if (Globals.MercatorComptaAvailable)
             {
                 if (Api.ZfieldExists(StringTable.StringPool.GetString(26611), StringTable.StringPool.GetString(58315)))
                     myStringBuilder.AppendLine("ALTER TABLE PROJ2 DROP COLUMN ProjCta");
-                myStringBuilder.AppendLine("ALTER TABLE PROJ2 ADD Zproj2AlcCta Numeric(4,0) DEFAULT 0 NOT NULL");
+                myStringBuilder.AppendLine("IF COL_LENGTH('PROJ2', 'Zproj2AlcCta') IS NULL ALTER TABLE PROJ2 ADD Zproj2AlcCta Numeric(4,0) DEFAULT 0 NOT NULL");
             }
 
             return myStringBuilder.ToString();
@@ -305,12 +305,12 @@ IF OBJECT_ID('PROJ1', 'U') IS NOT NULL
 BEGIN
   IF EXISTS (SELECT * FROM PROJ1)
   BEGIN
-    DELETE FROM PROJ1;	DELETE FROM PROJ2;	DELETE FROM PROJ3;	DELETE FROM PROJ4;
-    DELETE FROM PROJ5;	DELETE FROM PROJ6;	DELETE FROM PROJ7;
     DELETE FROM PROJT1;	DELETE FROM PROJT2;	DELETE FROM PROJT3;
+    DELETE FROM PROJ2;	DELETE FROM PROJ3;	DELETE FROM PROJ4;
+    DELETE FROM PROJ5;	DELETE FROM PROJ6;	DELETE FROM PROJ7;	DELETE FROM PROJ1;
   END
 
-DROP TABLE PROJ1 	DROP TABLE PROJ2 	DROP TABLE PROJ3 	DROP TABLE PROJ4 	DROP TABLE PROJ5 	DROP TABLE PROJ6	DROP TABLE PROJ7	DROP TABLE PROJT1 	DROP TABLE PROJT2 	DROP TABLE PROJT3
+DROP TABLE PROJT1 	DROP TABLE PROJT2 	DROP TABLE PROJT3 	DROP TABLE PROJ2 	DROP TABLE PROJ3 	DROP TABLE PROJ4 	DROP TABLE PROJ5 	DROP TABLE PROJ6	DROP TABLE PROJ7	DROP TABLE PROJ1
 END
 
 CREATE TABLE [dbo].[PROJ1] (
@@ -346,7 +346,7 @@ CREATE TABLE [dbo].[PROJ1] (
 
     CONSTRAINT [CKF_PROJT_IdSigTop] CHECK
     (
-        ([ProjIdSigTop]>(0) AND EXISTS(SELECT ProjIdSig FROM PROJ1 pt WHERE pt.ProjIdSig = @ProjIdSig)) OR ([ProjIdSigTop]=(0))
+        ([ProjIdSigTop]>(0)) OR ([ProjIdSigTop]=(0))
     ),
     CONSTRAINT [CKF_PROJT_STATUS] CHECK([ZproStatus] IN (0,1,2,3,4,5)),
     CONSTRAINT [CKF_PROJT_CdRbrqCsMn] CHECK([ZproCdRbrqCsMn] IN (0,1,2,3,4,5)),
@@ -354,6 +354,7 @@ CREATE TABLE [dbo].[PROJ1] (
     CONSTRAINT [CKF_PROJT_NumExrSc] CHECK([ZproNumExrSc] IN (0,1,2,3,4,5)),
     CONSTRAINT [CKF_PROJT_NumSrceSc] CHECK([ZproNumSrceSc] BETWEEN 0 AND " + ApiConst.CSA + @"),
 
+    CONSTRAINT [UQ_PROJ1_ProjCod] UNIQUE([ProjCod]),
     CONSTRAINT [PK_PROJ1] PRIMARY KEY([IdSig] ASC)
 );
 /* */
@@ -582,6 +583,7 @@ Une PSGX
 GO
 
 
+IF OBJECT_ID('PROJT1', 'U') IS NULL
 CREATE TABLE [dbo].[PROJT1] (
     [PROJ1Cod]                  VARCHAR (15)   NOT NULL,
     [Zlang]                     VARCHAR (7)    NOT NULL,
@@ -598,6 +600,7 @@ CREATE TABLE [dbo].[PROJT1] (
     CONSTRAINT [FK_PROJT1_PROJ1] FOREIGN KEY ([PROJ1Cod]) REFERENCES [PROJ1] ([ProjCod])
 ) ON [DefaultFileGroup]
 GO
+IF OBJECT_ID('PROJT2', 'U') IS NULL
 CREATE TABLE [dbo].[PROJT2] (
     [IdSig]                     int            NOT NULL,
     [Zlang]                     VARCHAR (7)    NOT NULL,
@@ -607,6 +610,7 @@ CREATE TABLE [dbo].[PROJT2] (
     CONSTRAINT [FK_PROJT2_PROJ3] FOREIGN KEY ([IdSig]) REFERENCES [PROJ3] ([IdSig])
 ) ON [DefaultFileGroup]
 GO
+IF OBJECT_ID('PROJT3', 'U') IS NULL
 CREATE TABLE [dbo].[PROJT3] (
     [IdSig]                     int            NOT NULL,
     [Zlang]                     VARCHAR (7)    NOT NULL,

@@ -53,6 +53,10 @@ namespace RennoRio.Sig
      // assigns nothing.
      if (eanNv.Length == 13)
      {
+      long lMax = 0;
+      long.TryParse(Api.Left(eanNv, 12), out lMax);
+      lMax++;
+      eanNv = lMax.ToString().PadLeft(12, '0') + xFunctions.xEan13CheckDigit(lMax.ToString());
       // Only the first 12 digits are kept as ProchainEAN, so the check digit is recomputed on the
       // next increment.
       Globals.ParamsMap["ProchainEAN"] = Api.Left(eanNv, 12);
@@ -80,6 +84,9 @@ namespace RennoRio.Sig
       Globals.TunnelInstance.DoCmd(expResult, true);
       return;
      }
+     eanCour = eanCour.Trim();
+     if (eanCour.Length == 13)
+      eanCour = Api.Left(eanCour, 12);
     }
 
     long lEan = 0;

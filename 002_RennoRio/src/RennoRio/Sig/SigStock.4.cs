@@ -174,11 +174,10 @@ namespace RennoRio.Sig
                         }
                     }
                 }
-                // Drops only the trailing space of the last ", " separator. The comma stays and is
-                // closed by the next appended assignment. If no column in the table matches
-                // _fieldList and neither STK_PU_T nor STK_UC exists, this cuts the final character
-                // of "set ".
-                sb.Length = sb.Length - 1;
+                // Drops the trailing ", " separator, since every following fragment supplies its
+                // own leading comma or keyword. If no column in the table matches _fieldList and
+                // neither STK_PU_T nor STK_UC exists, this cuts the final two characters of "set ".
+                sb.Length = sb.Length - 2;
                 if (_fieldList.ContainsKey("STK_PU_T"))
                 {
                     // Unit price is the total price over the unit. For example, STK_PU_T 12 with
@@ -189,9 +188,9 @@ namespace RennoRio.Sig
                 {
                     sb.AppendFormat(", STK_PUHT               = STK_PU_T / STK_UC", new object[0]);
                 }
-                // The trailing "where " is completed or removed by the replacements at the end of
+                // The trailing "where    " is completed or removed by the replacements at the end of
                 // the method.
-                sb.AppendFormat(" from ( {1} ) {0} where ", alias, sqlSelect);
+                sb.AppendFormat(" from ( {1} ) {0} where    ", alias, sqlSelect);
                 if (headAlias != null)
                 {
                     if (headTable.Columns.Contains("QQWORKINGUNIT"))
@@ -213,7 +212,7 @@ namespace RennoRio.Sig
                                 }
                             }
                         }
-                        sb.Length = sb.Length - 1;
+                        sb.Length = sb.Length - 2;
                         // STK_UNIT becomes the working unit divided by STK_UC. For example,
                         // QQWORKINGUNIT 24 with STK_UC 6 gives 4.
                         sb.AppendFormat(",                        STK_UNIT                = {0}.QQWORKINGUNIT / STK_UC, STK_NUM_AUTORISATION = {0}.NUM_RAVITO", headAlias, alias, sqlSelect);
@@ -299,7 +298,7 @@ namespace RennoRio.Sig
                         }
                     }
                     sb.Length = sb.Length - 1;
-                    sb.AppendFormat(",                    STK_NUM_AUTORISATION    = {0}.NUM_RAVITO,                    STK_UNIT                = {0}.QQWORKINGUNIT / STK_UC", headAlias);
+                    sb.AppendFormat(",                    STK_NUM_AUTORISATION    = {0}.NUM_RAVITO", headAlias);
                 }
                 sb.AppendLine("\n");
                 sb.Append("update SIGSTOCK set ");

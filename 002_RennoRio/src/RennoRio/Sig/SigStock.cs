@@ -212,6 +212,7 @@ namespace RennoRio.Sig
             int r = 0;
             using (SqlCommand pCommande = new SqlCommand(sql, oConnection))
             {
+                pCommande.CommandType = CommandType.StoredProcedure;
                 pCommande.CommandTimeout = Globals.SqlTimeoutSeconds;
                 pCommande.Parameters.AddWithValue("@user", Globals.DEC_DEV_B);
                 try

@@ -198,8 +198,7 @@ CREATE TABLE [dbo].[TACT2] (
     [TactRessType]              tinyint             NOT NULL DEFAULT 0,
     [TactRessId]               int                 NOT NULL DEFAULT 0,
 
-    CONSTRAINT [PK_TACT2] PRIMARY KEY([IdSig] ASC),
-    CONSTRAINT [FK_TACT2_TactRessType] FOREIGN KEY([TactRessType]) REFERENCES [TACT1]([IdSig])
+    CONSTRAINT [PK_TACT2] PRIMARY KEY([IdSig] ASC)
 ) ON [DefaultFileGroup];
 /* */
 

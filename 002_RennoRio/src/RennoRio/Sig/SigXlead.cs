@@ -86,29 +86,31 @@ namespace RennoRio.Sig
         {
             string source = "";
 
-            // Returns 0 for any invoice row with a prospect that belongs to @p2, not only invoices
-            // of this prospect.
+            // Returns 0 for any invoice row of this prospect (@p3 = 0) or of the prospects
+            // belonging to @p2 (@p3 = 1).
             if (Globals.MercatorOptions.IndexOf("#GESCOM#") > -1)
                 source +=
               "   SELECT	0" +
               "   FROM FACTV1" +
-              "   WHERE LedIdSig > 0" +
-              "       AND ZtblIdUti = @p2";
+              "   WHERE (LedIdSig = @p2 AND @p3 = 0)" +
+              "      OR (LedIdSig IN (SELECT IdSig FROM XLEAD1 WHERE ZtblIdUti = @p2) AND @p3 = 1)";
 
-            // Any ACTI1 or TMCHR2 row with EntIdSigLia > 0 returns a row.
+            // Any ACTI1 or TMCHR2 row linked to the prospect(s) being deleted returns a row.
             if (Globals.MercatorOptions.IndexOf("#PROD#") > -1)
                 source +=
               "   UNION" +
               "   SELECT	0" +
               "   FROM ACTI1" +
-              "   WHERE EntIdSigLia > 0";
+              "   WHERE (EntIdSigLia = @p2 AND @p3 = 0)" +
+              "      OR (EntIdSigLia IN (SELECT IdSig FROM XLEAD1 WHERE ZtblIdUti = @p2) AND @p3 = 1)";
 
             if (Globals.MercatorOptions.IndexOf("#TIMERS#") > -1)
                 source +=
               "   UNION" +
               "   SELECT	0" +
               "   FROM TMCHR2" +
-              "   WHERE EntIdSigLia > 0";
+              "   WHERE (EntIdSigLia = @p2 AND @p3 = 0)" +
+              "      OR (EntIdSigLia IN (SELECT IdSig FROM XLEAD1 WHERE ZtblIdUti = @p2) AND @p3 = 1)";
 
             source +=
             "  UNION" +
@@ -119,6 +121,10 @@ namespace RennoRio.Sig
             "            OR" +
             "            (VfBln = @p1 AND VfInt IN (SELECT IdSig FROM XLEAD1 WHERE ZtblIdUti = @p2) AND @p3 = 1)" +
             "           )";
+
+            source = source.TrimStart();
+            if (source.StartsWith("UNION"))
+                source = source.Substring(5);
 
             return source;
         }

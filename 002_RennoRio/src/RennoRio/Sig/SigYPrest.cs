@@ -122,6 +122,9 @@ namespace RennoRio.Sig
             "            (VfBln = @p1 AND VfInt IN (SELECT p1.IdSig FROM YPREST1 p1 WHERE p1.ZtblIdUti = @p1) AND @p3 = 1)" +
             "           )";
 
+            source = source.TrimStart();
+            if (source.StartsWith("UNION", StringComparison.OrdinalIgnoreCase))
+                source = source.Substring(5);
             return source;
         }
         #endregion

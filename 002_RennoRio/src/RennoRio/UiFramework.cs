@@ -38,7 +38,7 @@ namespace RennoRio
 
             /// <summary>
             /// Indeterminate means the parent's Enabled state has not been read yet. Checked and
-            /// Unchecked hold the value seen at the first popup open.
+            /// Unchecked hold the value seen at the current popup open.
             /// </summary>
             CheckState _cachedContainerIsNotNull = CheckState.Indeterminate;
 
@@ -151,15 +151,15 @@ namespace RennoRio
             protected override void OnPopupOpen(PopupOpenEventArgs e)
             {
                 base.OnPopupOpen(e);
+                this._cachedContainerIsNotNull = CheckState.Indeterminate;
                 foreach (BaseItem bi in this.SubItems)
                 {
                     if (bi is MenuElement)
                     {
                         MenuElement me = (MenuElement)bi;
-                        // The parent's Enabled state is read only at the first popup open and
-                        // cached for the lifetime of this element. If the parent was disabled
-                        // then, the children's delegates are never consulted on later opens, even
-                        // after the parent is enabled again.
+                        // The parent's Enabled state is read once per popup open and cached for
+                        // the remaining sub items of that open. If the parent is disabled, the
+                        // children's delegates are not consulted for that open.
                         if (this._cachedContainerIsNotNull == CheckState.Indeterminate)
                             this._cachedContainerIsNotNull = this.Enabled ? CheckState.Checked : CheckState.Unchecked;
                         // Sub items without a delegate, such as those created by Add, keep the

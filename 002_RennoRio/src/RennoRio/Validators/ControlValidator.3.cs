@@ -170,7 +170,7 @@ namespace RennoRio.Validators
                 else
                 {
                     // Gestion de "ctNom1"
-                    if (c.Source.Length == 7)
+                    if (c.Source.Length == 6)
                     {
                         if (c.Source.EndsWith("Nom1"))
                         {
@@ -463,11 +463,11 @@ namespace RennoRio.Validators
 
             if (e.ControlToValidate is MovableTextBox)
             {
-                // Top 2 is enough to tell no match, exactly one match and several matches apart;
-                // the pick list only ever holds two rows.
+                // All matches are read to tell no match, exactly one match and several matches apart;
+                // the pick list holds every matching row.
                 DataSet tb = Api.Zselect(Globals.RepData, String.Format(@"
 Select
-  Top 2 TcCode,TcLib
+  TcCode,TcLib
 From
   {0}Vicol With UR
 Where ?TcCode Like @Lib", Globals.Langue),

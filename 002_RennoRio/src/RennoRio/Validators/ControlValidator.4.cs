@@ -312,6 +312,7 @@ namespace RennoRio.Validators
                 // Letters become two-digit numbers, 'A' = 10 up to 'Z' = 35, so "BE" becomes
                 // "1114"; digits map to 0-9.
                 if (char.IsLetter(ch)) value = (int)(ch - 65) + 10;
+                else if (!char.IsDigit(ch)) return false;
                 else value = (int)(ch - 48);
 
                 digits.Append(value);

@@ -156,9 +156,9 @@ namespace RennoRio.Validators
 							}
 						}
 					}
-					else if (textBox.Form.DataSource.Columns.Contains("Documentaire_Depot"))
+					else if (textBox.Form.DataSource.Rows.Count>0 && textBox.Form.DataSource.Columns.Contains("Documentaire_Depot"))
 					{
-						// Unlike the SigForm branch, this reads row 0 with no row count check.
+						// Like the SigForm branch, this reads row 0 only when a row exists.
 						if (textBox.Form.DataSource.Rows[0]["Documentaire_Depot"].ToString()!="")
 						{
 							lieu=textBox.Form.DataSource.Rows[0]["Documentaire_Depot"].ToString();
@@ -167,7 +167,7 @@ namespace RennoRio.Validators
 				}
 								
 				ShowSeekBrowseAndFill(value,
-					textBox.Form.DataSource.Rows[0],
+					textBox.Form.DataSource.Rows.Count>0 ? textBox.Form.DataSource.Rows[0] : null,
 					source,
 					sourceLib,
 					sourceSeekName,
@@ -279,7 +279,7 @@ namespace RennoRio.Validators
 						}
 					}
 							
-					if (sourceSeekName!=null && lieu!=null)
+					if (sourceSeekName!=null && lieu!=null && dataSourceRow!=null)
 					{
 						if (formSeekBrowse.result.Record["Lib"].ToString()==StringTable.StringPool.GetString(249857))
 						{

@@ -511,7 +511,7 @@ namespace RennoRio.Validators
                 // The icon is chosen from the flag value after the toggle, so the image follows
                 // the new state.
                 using (Stream _Stream =
-                Assembly.GetExecutingAssembly().GetManifestResourceStream("RennoRio.Forms.Image." + MercatorApi.Api.Iif(!Convert.ToBoolean(_TextBox.Form.DataSource.Rows[0][_TextBox.Source.Replace("    .", "Anexo")]), "attach.png", "paperclip.png")+ ".png"))
+                Assembly.GetExecutingAssembly().GetManifestResourceStream("RennoRio.Forms.Image." + MercatorApi.Api.Iif(!Convert.ToBoolean(_TextBox.Form.DataSource.Rows[0][_TextBox.Source.Replace("    .", "Anexo")]), "attach.png", "paperclip.png")))
                 {
                     _TextBox.ButtonCustom.Image = Image.FromStream(_Stream);
                 }

@@ -100,6 +100,7 @@ namespace RennoRio.Widgets
                         Pen p = new Pen(Color.LightGray);
                         g.DrawRectangle(p, rect);
                     }
+                    WidgetContainer.ReleaseDC(this.Handle, hdc);
                 }
 
             }
@@ -107,6 +108,9 @@ namespace RennoRio.Widgets
 
         [DllImport("User32.dll")]
         static internal extern IntPtr GetDCEx(IntPtr ptr, IntPtr r, int flag);
+
+        [DllImport("User32.dll")]
+        static private extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
         //*******************************************************************//
         protected override void Dispose(bool disposing)
         {

@@ -118,13 +118,13 @@ namespace RennoRio._BaseClasses
 
 			// BindingContext is null until the control has one, such as before it is placed on a
 			// form; skipping the commit then avoids a null reference.
-			if (null != BindingContext)
+			if (null != BindingContext && DataBindings.Count > 0 && null != DataBindings[0].BindingManagerBase)
 			{
 				// Pushes every selection change straight into the current row of the first binding
 				// manager, so the bound data takes a pick at once rather than only when focus
 				// leaves the control. Any edit open on that row is committed here, before
 				// BeginEdit or CancelEdit on this control can affect it.
-				BindingContext[0].EndCurrentEdit();
+				DataBindings[0].BindingManagerBase.EndCurrentEdit();
 			}
 		}
 		#endregion

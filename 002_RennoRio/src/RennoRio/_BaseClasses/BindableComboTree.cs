@@ -121,7 +121,7 @@ namespace RennoRio._BaseClasses
             }
             else if (_bindedProperty == "SelectedValue")
             {
-                this.Text = "SelectedValue";
+                this.Text = "";
             }
 
             // Disabled until the next CreateBinding, so nothing can be typed while no source is

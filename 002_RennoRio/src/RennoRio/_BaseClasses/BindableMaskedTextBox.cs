@@ -104,7 +104,7 @@ namespace RennoRio._BaseClasses
                         // '9' in a mask accepts a digit or a space, so the mask takes 12 digits in
                         // three groups of four, e.g. 1234.5678.9012. The dots are literals and are
                         // not typed by the user.
-                        this.Mask = "9999.9999.9999";
+                        this.Mask = @"9999\.9999\.9999";
                     }
                 }
                 else if (value == StandardMaskEnum.BeBank)

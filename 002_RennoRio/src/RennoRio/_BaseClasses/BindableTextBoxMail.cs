@@ -28,7 +28,10 @@ namespace RennoRio._BaseClasses
 			Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("torlevik.actjpg.gif");
 			try
 			{
-				ButtonCustom.Image = Image.FromStream(manifestResourceStream);
+				using (Image streamImage = Image.FromStream(manifestResourceStream))
+				{
+					ButtonCustom.Image = new Bitmap(streamImage);
+				}
 			}
 			finally
 			{

@@ -25,7 +25,7 @@ namespace RennoRio._BaseClasses
 		private bool edited;
 		private string filter="";
 		private LabelX myLabel; 
-		private bool enableSearch=true;
+		private bool enableSearch=false;
 		public BindableTextBoxTargetSig()
 		{
 			CharacterCasing=CharacterCasing.Upper;
@@ -205,14 +205,14 @@ namespace RennoRio._BaseClasses
 				base.ButtonCustom.Image=Resources2._catch;
 				if (base.FindForm().Modal)
 				{
-					enableSearch = base.ButtonCustom.Enabled;
+					if (base.ButtonCustom.Enabled) enableSearch = true;
 					base.ButtonCustom.Enabled = false;
 				}
 			}
 			else
 			{
 				base.ButtonCustom.Image=Resources2.zoom;
-				if (base.FindForm().Modal) base.ButtonCustom.Enabled = enableSearch;
+				if (base.FindForm().Modal && enableSearch) { base.ButtonCustom.Enabled = true; enableSearch = false; }
 			}
 
 		}

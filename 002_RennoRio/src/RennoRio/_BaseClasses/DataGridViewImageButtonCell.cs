@@ -103,11 +103,12 @@ namespace RennoRio._BaseClasses
 
             Image image;
             PushButtonState state;
-            // Cells created by the image column, or the row under the pointer, draw the hot image
-            // with the current state. Others draw the normal image as Normal.
+            // Cells created by the image column draw the image for the current state, the row under
+            // the pointer draws the hot image; both use the current state. Others draw the normal
+            // image as Normal.
             if (_containedInImageButtonColumn || _hotRow == rowIndex)
             {
-                image = ButtonImageHot;
+                image = _containedInImageButtonColumn ? ButtonImage : ButtonImageHot;
                 state = ButtonState;
             }
             else

@@ -9,8 +9,8 @@ namespace RennoRio._BaseClasses
     {
         public DataGridViewImageButtonColumn(Image buttonImageHot, Image buttonImageNormal, Image buttonImageDisabled)
         {
-            // Template cells are flagged as column-owned, so Paint always takes the hot-image path
-            // for them.
+            // Template cells are flagged as column-owned, so Paint draws the image of their current
+            // state.
             this.CellTemplate = new DataGridViewImageButtonCell(buttonImageHot, buttonImageNormal, buttonImageDisabled, true);
         }
     }

@@ -83,11 +83,11 @@ namespace RennoRio._BaseClasses
       if (_sameCheck == true) return;
 
       _sameCheck = true;
-      // The rule follows the selected node, not the node in the event, so a check made by code
-      // with no selection leaves the all node and the depots unchanged.
-      if (adv_depots.SelectedNode != null)
+      // The rule follows the node whose check changed in the event, whether or not it is selected.
+      DevComponents.AdvTree.Node checkedNode = e.Cell.Parent;
+      if (checkedNode != null)
       {
-        if (adv_depots.SelectedNode == AllNode)
+        if (checkedNode == AllNode)
         {
           // Checking the all node clears every depot; checking a depot clears the all node, so
           // both never stay checked together.
@@ -100,7 +100,7 @@ namespace RennoRio._BaseClasses
           }
         }
         else
-          if (adv_depots.SelectedNode.Checked == true)
+          if (checkedNode.Checked == true)
           {
             AllNode.Checked = false;
           }

@@ -357,6 +357,7 @@ namespace RennoRio._BaseClasses
             FilterKeyPress(e, this, m_MinValue, m_MaxValue, _DecimalPlacesNumber, _PageLenght);
             if (e.Handled)
                 OnKeyPressRefused(e.KeyChar);
+            base.OnKeyPress(e);
         }
 
         /// <summary>
@@ -684,7 +685,7 @@ namespace RennoRio._BaseClasses
         {
             if (m_IsEditInProcess)
             {
-                Value = 0;
+                m_OldIEditableValue = Value;
                 m_IsEditInProcess = false;
             }
         }

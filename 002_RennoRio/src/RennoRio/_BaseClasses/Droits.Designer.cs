@@ -240,6 +240,32 @@ namespace RennoRio._BaseClasses
                 BindingContext[this].EndCurrentEdit();
         }
 
+        /// <summary>
+        /// Découpe la chaine des droits en entrées clef (30 car.) + "|" + suffixe éventuel
+        /// </summary>
+        private static string[] SplitDroits(string k)
+        {
+            List<string> parts = new List<string>();
+            int i = 0;
+            while (i < k.Length)
+            {
+                int p = k.IndexOf('|', Math.Min(i + 30, k.Length));
+                if (p < 0)
+                {
+                    parts.Add(k.Substring(i));
+                    break;
+                }
+                int end = p + 1;
+                if (string.CompareOrdinal(k, end, "TypeExclus", 0, 10) == 0)
+                    end += 10;
+                else if (string.CompareOrdinal(k, end, "Exclus", 0, 6) == 0)
+                    end += 6;
+                parts.Add(k.Substring(i, end - i));
+                i = end;
+            }
+            return parts.ToArray();
+        }
+
         protected override void OnParentChanged(EventArgs e)
         {
             base.OnParentChanged(e);
@@ -349,7 +375,7 @@ namespace RennoRio._BaseClasses
                 else
                 {
                     topNode.Checked = false;
-                    string[] parts = k.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] parts = SplitDroits(k);
                     // on lcoke les clef
                     foreach (string L in parts)
                     {

@@ -290,12 +290,13 @@ namespace RennoRio._BaseClasses
             else
             {
                 // Inline path: exceptions are not caught here, no progress handler is called, no
-                // blocker is shown, and the completion handler receives no result, no error and
-                // not-cancelled.
-                this.doWorkEventHandler(this, new DoWorkEventArgs(argument));
+                // blocker is shown, and the completion handler receives the DoWork result, no error
+                // and not-cancelled.
+                DoWorkEventArgs l_DoWorkEventArgs = new DoWorkEventArgs(argument);
+                this.doWorkEventHandler(this, l_DoWorkEventArgs);
                 if (this.runWorkerCompletedEventHandler != null)
                 {
-                    this.runWorkerCompletedEventHandler(this, new RunWorkerCompletedEventArgs(null, null, false));
+                    this.runWorkerCompletedEventHandler(this, new RunWorkerCompletedEventArgs(l_DoWorkEventArgs.Result, null, false));
                 }
             }
         }

@@ -69,9 +69,9 @@ namespace RennoRio._BaseClasses
 					case 127: return StringTable.StringPool.GetString(277046);
 					case 173: return "BINARY";
 					case 189: return "TIMESTAMP";
-					// The length is printed as stored, so for NCHAR it is the byte length from
-					// syscolumns rather than the character count.
-					case 239: return "NCHAR(" + this._Length.ToString() + ")";
+					// The length in syscolumns is in bytes, so for NCHAR it is halved to give the
+					// character count.
+					case 239: return "NCHAR(" + (this._Length / 2).ToString() + ")";
 					case 241: return "XML";
 
 					case 165:
@@ -87,7 +87,7 @@ namespace RennoRio._BaseClasses
 
 					case 231:
 						if (this._Length == Int32.MaxValue) return "NVARCHAR(MAX)";
-						else return "NVARCHAR(" + this._Length.ToString() + ")";
+						else return "NVARCHAR(" + (this._Length / 2).ToString() + ")";
 
 				}
 				// Xtypes not listed, such as NVARCHAR's neighbours or user types, yield an empty

@@ -166,7 +166,7 @@ namespace RennoRio._BaseClasses
                 }
 
                 string Value2 = value;
-                if (this._fullPathDir == null) this._fullPathDir = GetPictureDirectory();
+                this._fullPathDir = GetPictureDirectory();
                 // The comparison ignores case, so a value under the picture directory is stored
                 // relative to it. For example, with the directory "D:\DATA\BMP\", the value
                 // "d:\data\bmp\cars\a.png" becomes "cars\a.png".
@@ -194,7 +194,7 @@ namespace RennoRio._BaseClasses
                         else
                             this.Image = ErrorImage;
                     }
-                    else if (Value2.StartsWith(@"\\") || Value2.Length > 2 && Value2.Substring(1, 2) == @".\")
+                    else if (Value2.StartsWith(@"\\") || Value2.Length > 2 && (Value2.Substring(1, 2) == @".\" || Value2.Substring(1, 2) == @":\"))
                     {
                         Image = MercatorPictureBox.LoadImageFile(Value2);
                     }
@@ -243,7 +243,8 @@ namespace RennoRio._BaseClasses
             System.IO.FileStream file = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             try
             {
-                return Image.FromStream(file);
+                using (Image img = Image.FromStream(file))
+                    return new Bitmap(img);
             }
             finally
             {
@@ -449,9 +450,10 @@ namespace RennoRio._BaseClasses
                     {
                         using (System.IO.MemoryStream ms = new System.IO.MemoryStream(File))
                             this.Image = System.Drawing.Image.FromStream(ms);
-                        // Setting Value afterwards reads the file store again and raises the Value
-                        // events.
-                        this.Value = path;
+                        // In Binary mode the bytes go to BinaryValue. Otherwise setting Value
+                        // afterwards reads the file store again and raises the Value events.
+                        if (this._dataTypes == TorlevikPictureBoxDataTypes.Binary) this.BinaryValue = File;
+                        else this.Value = path;
                     }
                     else
                         throw new ApplicationException(_Divers.Iif_langue(Globals.Langue, "Impossible to read source file. ", "Impossible de lire le fichier source. ", "Impossible de lire le fichier source. ") + "\n\n" + path + ".");
@@ -513,7 +515,7 @@ namespace RennoRio._BaseClasses
             string FileName;
             // Uses the same path rules as the Value setter. Database file-store paths never reach
             // here, because the popup disables this item for them.
-            if (this._PropValue.StartsWith(@"\\") || this._PropValue.Length > 2 && this._PropValue.Substring(1, 2) == @".\")
+            if (this._PropValue.StartsWith(@"\\") || this._PropValue.Length > 2 && (this._PropValue.Substring(1, 2) == @".\" || this._PropValue.Substring(1, 2) == @":\"))
                 FileName = this._PropValue;
             else
                 FileName = Api.AddBS(GetPictureDirectory()) + this._PropValue;
@@ -713,9 +715,10 @@ namespace RennoRio._BaseClasses
                 this.ContextMenu.MenuItems[3].Visible = false;
                 this.ContextMenu.MenuItems[6].Enabled = this.Image != null;
                 this.ContextMenu.MenuItems[4].Visible = false;
-                // Paste is enabled only when the clipboard holds a non-null bitmap.
-                this.ContextMenu.MenuItems[7].Enabled =
-                    System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent("System.Drawing.Bitmap")
+                // Paste is enabled only when the control is not read-only and the clipboard holds
+                // a non-null bitmap.
+                this.ContextMenu.MenuItems[7].Enabled = !_ReadOnly
+                    && System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent("System.Drawing.Bitmap")
                     && System.Windows.Forms.Clipboard.GetDataObject().GetData("System.Drawing.Bitmap") != null;
             }
 

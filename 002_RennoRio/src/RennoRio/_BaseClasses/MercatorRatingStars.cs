@@ -105,8 +105,8 @@ namespace RennoRio._BaseClasses
                 m_PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
 
             // Commits the pending edit on the binding manager that BindingContext returns for this
-            // control.
-            if (this.BindingContext != null)
+            // control, unless an IEditableObject edit is in progress.
+            if (this.BindingContext != null && !editing)
                 this.BindingContext[this].EndCurrentEdit();
         }
 

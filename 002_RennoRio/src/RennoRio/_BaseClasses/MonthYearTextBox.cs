@@ -65,7 +65,7 @@ namespace RennoRio._BaseClasses
                 if (x < 1 || x > maxFirstArgument(y))
                     return "0";
 
-                return a.ToString().PadLeft(2, '0') + "/" + b.ToString().PadLeft(4, '0'); 
+                return a.Trim().PadLeft(2, '0') + "/" + b.Trim().PadLeft(4, '0'); 
             }
         }
 
@@ -86,9 +86,8 @@ namespace RennoRio._BaseClasses
                     return;
                 }
 
-                int x = int.Parse(a.Trim());
-                int y = int.Parse(b.Trim());
-                if (x < 1 || x > maxFirstArgument(y))
+                int x, y;
+                if (!int.TryParse(a.Trim(), out x) || !int.TryParse(b.Trim(), out y) || x < 1 || x > maxFirstArgument(y))
                     e.Cancel = true;
             }
             base.OnValidating(e);

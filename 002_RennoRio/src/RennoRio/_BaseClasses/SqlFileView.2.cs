@@ -76,10 +76,10 @@ namespace RennoRio._BaseClasses
 							sql += " and p_hide = 0";
 						else if (filesMasks != null && filesMasks.Length > 0)
 						{
-							sql += " and vue_sql in (";
+							sql += " and vue_sql in (select ";
 							foreach (string path in filesMasks)
 								sql += string.Format("'{0}' union select ", Api.UnquoteSql(path.Replace("\\", Api.SqlMainFileChar.ToString()).Replace("/", "//")));
-							sql += ")";
+							sql = sql.Substring(0, sql.Length - " union select ".Length) + ")";
 						}
 						
 						// The closing parenthesis and the final select on tmp close the query

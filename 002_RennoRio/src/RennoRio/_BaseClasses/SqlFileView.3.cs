@@ -10,6 +10,9 @@ namespace RennoRio._BaseClasses
 {
 	public partial class SqlFileView : System.Windows.Forms.UserControl, IPieceFolderView
 	{
+		[DllImport("user32.dll", EntryPoint = "DestroyIcon")]
+		private static extern bool DestroyShellIcon(IntPtr handle);
+
 		/// <summary>
 		/// Returns the shell icon for the file's extension. Only the last small icon and the last
 		/// large icon are kept, each keyed by its extension, so alternating extensions call the
@@ -52,13 +55,15 @@ namespace RennoRio._BaseClasses
 				SHGetFileInfo(filename, 0u, ref info, (uint)Marshal.SizeOf(info), flags);
 				if (size == SqlFileView.IconSize.Small)
 				{
-					// The returned Icon wraps the shell handle directly. The cached icon is
+					// The returned Icon is an owned copy of the shell handle. The cached icon is
 					// replaced on the next lookup for a different extension.
-					cachedSmallIcon = Icon.FromHandle(info.OwnerHandle);
+					cachedSmallIcon = (Icon)Icon.FromHandle(info.OwnerHandle).Clone();
+					DestroyShellIcon(info.OwnerHandle);
 					fileIconName = extension;
 					return cachedSmallIcon;
 				}
-				cachedLargeIcon = Icon.FromHandle(info.OwnerHandle);
+				cachedLargeIcon = (Icon)Icon.FromHandle(info.OwnerHandle).Clone();
+				DestroyShellIcon(info.OwnerHandle);
 				folderIconName = extension;
 				return cachedLargeIcon;
 			}
@@ -408,11 +413,11 @@ namespace RennoRio._BaseClasses
 							// copy goes in sorted order.
 							if (e.InsertPosition == -1)
 							{
-								InsertNodeSorted(e.NewParentNode.Nodes, copy);
+								InsertNodeSorted(e.NewParentNode != null ? e.NewParentNode.Nodes : this.Nodes, copy);
 							}
 							else
 							{
-								e.NewParentNode.Nodes.Insert(e.InsertPosition, copy);
+								(e.NewParentNode != null ? e.NewParentNode.Nodes : this.Nodes).Insert(e.InsertPosition, copy);
 							}
 							HasChanges = true;
 						}

@@ -456,9 +456,9 @@ namespace RennoRio._BaseClasses
                 private void	OnCreateJobClick(object	sender,System.EventArgs e)
                 {
                         string		now=_Divers.Iif_langue(Globals.Langue,"New dir","Nouveau répert","Neuer Ordner");
-                        // With the invariant culture, the slashes and colons in the pattern always
-                        // come out as "/" and ":", whatever the user's regional settings.
-                        string		filename=now+" "+DateTime.Now.ToString("yyyy/MM/dd_HH:mm:ss",DateTimeFormatInfo.InvariantInfo)+".sql";
+                        // With the invariant culture, the pattern always comes out the same,
+                        // whatever the user's regional settings.
+                        string		filename=now+" "+DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss",DateTimeFormatInfo.InvariantInfo)+".sql";
                         SqlFileNode	currentItem=new SqlFileNode(Api.NewId(),this.FilePath2,filename,0,DateTime.Now,(string)null);
                         if(this.Nodes.Count==0)
                         {

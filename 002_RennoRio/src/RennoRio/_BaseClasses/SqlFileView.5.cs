@@ -63,7 +63,7 @@ namespace RennoRio._BaseClasses
 
 			private void DownloadToVirtualUi(object sender, EventArgs e)
 			{
-				if (Download())
+				if (LocalCopyPath != null || Download(true))
 				{
 					if (Globals.VirtualUI != null)
 					{
@@ -95,7 +95,7 @@ namespace RennoRio._BaseClasses
 					}
 					if (LocalCopyPath == null)
 					{
-						if (!Download())
+						if (!Download(true))
 						{
 							return;
 						}
@@ -122,7 +122,7 @@ namespace RennoRio._BaseClasses
 			{
 				if (LocalCopyPath == null)
 				{
-					if (!Download())
+					if (!Download(true))
 					{
 						return;
 					}
@@ -137,7 +137,7 @@ namespace RennoRio._BaseClasses
 			{
 				if (LocalCopyPath == null)
 				{
-					if (!Download())
+					if (!Download(true))
 					{
 						return;
 					}
@@ -179,7 +179,7 @@ namespace RennoRio._BaseClasses
 						SqlFileNode xSqlNode = (SqlFileNode)xNode;
 						// Short-circuit: a node with a local copy is not downloaded again.
 						// Download throws if called twice.
-						if (xSqlNode.LocalCopyPath != null || xSqlNode.Download())
+						if (xSqlNode.LocalCopyPath != null || xSqlNode.Download(true))
 						{
 							if (File.Exists(xSqlNode.LocalCopyPath))
 							{

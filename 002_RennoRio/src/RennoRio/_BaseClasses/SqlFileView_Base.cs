@@ -124,7 +124,8 @@ namespace RennoRio._BaseClasses
                                 continue;
                             }
                             version =
-                                new Version(versionInfo.FileVersion);
+                                new Version(versionInfo.FileMajorPart, versionInfo.FileMinorPart,
+                                            versionInfo.FileBuildPart, versionInfo.FilePrivatePart);
                         }
                         // The division is integer division, so the size is truncated before
                         // Math.Round sees it. For example, 1535 bytes gives 1 and 1023 bytes gives

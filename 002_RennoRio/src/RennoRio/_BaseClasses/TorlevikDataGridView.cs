@@ -92,10 +92,11 @@ namespace RennoRio._BaseClasses
                     if (!ignoreReplaceZero)
                         if ((DataSource is System.Data.DataTable))
                         {
-                            System.Data.DataTable dt = (System.Data.DataTable)DataSource;
-                            // Uses e.RowIndex as the table row index, which holds only while the
-                            // grid is unsorted and unfiltered over the same DataTable.
-                            dt.Rows[e.RowIndex][Columns[e.ColumnIndex].Name] = 0;
+                            // Resolves the table row through the grid row's bound item, so sorting
+                            // and filtering of the view do not change which record is written.
+                            System.Data.DataRowView drv = Rows[e.RowIndex].DataBoundItem as System.Data.DataRowView;
+                            if (drv != null)
+                                drv.Row[Columns[e.ColumnIndex].Name] = 0;
                         }
                 }
             }

@@ -221,15 +221,22 @@ namespace MercatorTasks
                 if (sendLogEnum == SendLogEnum.Always || (sendLogEnum == SendLogEnum.ErrorsOnly && currentLogContainsErrors))
                 {
                     //In the log file : each log line is already prepended with the current time (see Log() method).
-                    Smtp smtpLog = SmtpFactory();
-                    smtpLog.Subject = "MercatorTasks Log";
-                    smtpLog.Message = currentLog.ToString();
-                    RennoRio.Globals.MercatorTasksToMain?.OnBeforeSendMail(smtpLog);
+                    try
+                    {
+                        Smtp smtpLog = SmtpFactory();
+                        smtpLog.Subject = "MercatorTasks Log";
+                        smtpLog.Message = currentLog.ToString();
+                        RennoRio.Globals.MercatorTasksToMain?.OnBeforeSendMail(smtpLog);
 
-                    if (!smtpLog.SendMail())
-                        Log("Log mail : " + smtpLog.Error, true);
-                    else
-                        Log("Log mail OK !");
+                        if (!smtpLog.SendMail())
+                            Log("Log mail : " + smtpLog.Error, true);
+                        else
+                            Log("Log mail OK !");
+                    }
+                    catch (Exception errMail)
+                    {
+                        Log("Log mail : " + errMail.Message, true);
+                    }
                 }
             }
         }

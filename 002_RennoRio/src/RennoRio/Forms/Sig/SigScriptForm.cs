@@ -531,8 +531,8 @@ namespace RennoRio.Forms.Sig
                             StringBuilder sb = new StringBuilder();
 
                             cmd.CommandText =
-                                "INSERT INTO SigNomParam(Guid, Nom, LibSigns, Designe, Cs, Id) " +
-                                "SELECT @Guid, @Nom, @LibSigns, @Designe, @Cs, ISNULL(MAX(Id) + 1, 1) FROM SigNomParam";
+                                "INSERT INTO Sig" + theSig.Module.ToString() + "NomParam(Guid, Nom, LibSigns, Designe, Cs, Id) " +
+                                "SELECT @Guid, @Nom, @LibSigns, @Designe, @Cs, ISNULL(MAX(Id) + 1, 1) FROM Sig" + theSig.Module.ToString() + "NomParam";
 
                             foreach (DataRow dr in theDataTableSignParam.Rows)
                             {
@@ -540,11 +540,11 @@ namespace RennoRio.Forms.Sig
                                 if (dr["Nom"].ToString().Trim() != "" || dr["Designe"].ToString().Trim() != "")
                                 {
                                     cmd.Parameters.Clear();
-                                    ( cmd.Parameters.AddWithValue("@Guid", dr["Nom"]) ).SqlDbType= SqlDbType.Char;
-                                    (cmd.Parameters.AddWithValue("@Nom", dr["LibSigns"])).SqlDbType = SqlDbType.Char;
-                                    (cmd.Parameters.AddWithValue("@LibSigns", dr["Designe"])).SqlDbType = SqlDbType.VarChar;
-                                    (cmd.Parameters.AddWithValue("@Designe", dr["Cs"])).SqlDbType = SqlDbType.Char;
-                                    SqlParameter p=cmd.Parameters.AddWithValue("@Cs", dr["Guid"]);
+                                    ( cmd.Parameters.AddWithValue("@Guid", dr["Guid"]) ).SqlDbType= SqlDbType.Char;
+                                    (cmd.Parameters.AddWithValue("@Nom", dr["Nom"])).SqlDbType = SqlDbType.Char;
+                                    (cmd.Parameters.AddWithValue("@LibSigns", dr["LibSigns"])).SqlDbType = SqlDbType.VarChar;
+                                    (cmd.Parameters.AddWithValue("@Designe", dr["Designe"])).SqlDbType = SqlDbType.Char;
+                                    SqlParameter p=cmd.Parameters.AddWithValue("@Cs", dr["Cs"]);
                                     
                                     if (!Api.SqlExec(cmd))
                                     {

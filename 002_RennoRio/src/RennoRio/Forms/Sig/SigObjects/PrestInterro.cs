@@ -386,6 +386,7 @@ namespace RennoRio.Forms.Sig.SigObjects
 			// handlers.
 			bool bFirstTime = this.Grid.DataSource == null;
 			this.Grid.DataSource = ds.Tables[0];
+			this.Grid.Columns.Clear();
 			int ic = this.Grid.Columns.Add(new RupturableDataGridViewTextBoxColumn("DOC", _Divers.Iif_langue(Globals.Langue, "Doc Date", "Date doc", "Date doc")));
 			this.Grid.Columns[ic].Width = 50;
 			this.Grid.Columns[ic].DataPropertyName = "DOC";

@@ -563,6 +563,7 @@ namespace RennoRio.Forms.Sig.SigObjects
             // successful load. It guards the one-time handler wiring further down.
             bool _First = this.Grid.DataSource == null;
             this.Grid.DataSource = _dataset.Tables[0];
+            this._Grid.Columns.Clear();
             int _ColType = this._Grid.Columns.Add(new RennoRio.GridPro.RupturableDataGridViewTextBoxColumn(SqlTables.Registre.TYPE_MODULE, ""));
             this._Grid.Columns[SqlTables.Registre.TYPE_MODULE].Width = 15;
             this._Grid.Columns[SqlTables.Registre.TYPE_MODULE].DataPropertyName = SqlTables.Registre.TYPE_MODULE;

@@ -624,7 +624,7 @@ namespace RennoRio._BaseClasses
                                 // export.
                                 if(sfn.LocalCopyPath==null)
                                 {
-                                        if(sfn.Download()==false)
+                                        if(sfn.Download(true)==false)
                                         {
                                                 continue;
                                         }

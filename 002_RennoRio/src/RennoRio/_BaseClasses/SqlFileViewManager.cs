@@ -195,7 +195,7 @@ namespace RennoRio._BaseClasses
 									FileVersionInfo FileVersion = FileVersionInfo.GetVersionInfo(sfni.LocalCopyPath);
 									if (!String.IsNullOrEmpty(FileVersion.FileVersion))
 									{
-										version = new Version(FileVersion.FileVersion);
+										version = new Version(FileVersion.FileMajorPart, FileVersion.FileMinorPart, FileVersion.FileBuildPart, FileVersion.FilePrivatePart);
 									}
 								}
 

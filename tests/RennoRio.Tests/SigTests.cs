@@ -106,5 +106,59 @@ namespace RennoRio.Tests
                 Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        static object Tariff(Type type)
+        {
+            object q = FormatterServices.GetUninitializedObject(type);
+            GC.SuppressFinalize(q);
+            type.GetField("switchButton1", Inst).SetValue(q, new SwitchButton());
+            type.GetField("numericUpDownRows", Inst).SetValue(q, new DevComponents.Editors.IntegerInput());
+            type.GetField("_OregonRate", Inst).SetValue(q, Array.ConvertAll(new int[32], i => new _BaseClasses.DoubleInputReadOnlyPro()));
+            return q;
+        }
+
+        [Fact]
+        public void TariffWithoutTierRowsFiltersOnTheTierCountAlone()
+        {
+            Type type = Rr.GetType("RennoRio.Forms.Sig.SigObjects.TarifQ");
+            Assert.Equal("", type.GetMethod("Filter").Invoke(Tariff(type), null));
+        }
+
+        [Fact]
+        public void TariffTierCountChangeKeepsThePricesTypedBefore()
+        {
+            var record = new DataTable();
+            record.Columns.Add("COLTARI", typeof(int));
+            foreach (string c in new[] { "DPVPAX_APPLI1", "TMPBFR_APPLI1", "TMPJVG_APPLI1" }) record.Columns.Add(c, typeof(double));
+            record.Rows.Add(1, 1.0, 1.0, 1.0);
+            var regions = new DataTable();
+            for (int i = 1; i <= 32; i++) regions.Columns.Add("ColumnsIndex" + i, typeof(int)).DefaultValue = 0;
+            foreach (string c in new[] { "dp1", "in1", "ex1" }) regions.Columns.Add(c, typeof(double));
+            DataRow tier = regions.Rows.Add();
+            tier["ColumnsIndex1"] = 1; tier["dp1"] = 5.0; tier["in1"] = 6.0; tier["ex1"] = 7.0;
+            Type formType = Rr.GetType("RennoRio.Forms.Sig.SigForm");
+            object form = FormatterServices.GetUninitializedObject(formType);
+            GC.SuppressFinalize(form);
+            formType.GetField("SourceTable", Inst).SetValue(form, record);
+            var grid = new DataGridViewXPro();
+            foreach (string c in new[] { "Desc", "ShortCode", "RawColumn1" }) grid.Columns.Add(c, c);
+            Type type = Rr.GetType("RennoRio.Forms.Sig.SigObjects.TarifQ");
+            object q = Tariff(type);
+            object[] fields = { "__Form", form, "_regions", regions, "_regionsCursor", new DataTable(), "grid1", grid, "labelX1", new _BaseClasses.LabelX(),
+                "_OregonRectangle", Array.ConvertAll(new int[32], i => new _BaseClasses.MercatorRectangle()), "_valueFromDataSource", true };
+            for (int i = 0; i < fields.Length; i += 2) type.GetField((string)fields[i], Inst).SetValue(q, fields[i + 1]);
+            type.GetMethod("numericUpDownRows_ValueChanged", Inst).Invoke(q, new object[] { null, EventArgs.Empty });
+            Assert.Equal(new object[] { 0, 5.0, 6.0, 7.0 }, record.Rows[0].ItemArray);
+        }
+
+        [Fact]
+        public void PastingASignatureWithCtrlVMarksItEdited()
+        {
+            Type type = Rr.GetType("RennoRio.Forms.Sig.SigOutlookForm");
+            object form = FormatterServices.GetUninitializedObject(type);
+            GC.SuppressFinalize(form);
+            type.GetMethod("signatureTextBox_KeyDown", Inst).Invoke(form, new object[] { null, new KeyEventArgs(Keys.Control | Keys.V) });
+            Assert.True((bool)type.GetField("_signatureModified", Inst).GetValue(form));
+        }
     }
 }

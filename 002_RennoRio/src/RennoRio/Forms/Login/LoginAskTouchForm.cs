@@ -57,8 +57,9 @@ namespace RennoRio.Forms.Login
 					if (dr["LOGOASTREAM"] != DBNull.Value)
 					{
 						using (MemoryStream ms = new MemoryStream((byte[])dr["LOGOASTREAM"]))
+						using (Image img = Image.FromStream(ms))
 						{
-							condition = Image.FromStream(ms);
+							condition = new Bitmap(img);
 						}
 					}
 					else if (cSupervisorFile != "")

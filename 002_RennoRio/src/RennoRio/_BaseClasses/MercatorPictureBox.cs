@@ -293,8 +293,9 @@ namespace RennoRio._BaseClasses
                 try
                 {
                     using (System.IO.MemoryStream stream = new System.IO.MemoryStream((byte[])value))
+                    using (System.Drawing.Image source = System.Drawing.Image.FromStream(stream))
                     {
-                        System.Drawing.Image img = System.Drawing.Image.FromStream(stream);
+                        System.Drawing.Image img = new Bitmap(source);
                         if (this.Image == img) return;
                         this.Image = img;
                     }

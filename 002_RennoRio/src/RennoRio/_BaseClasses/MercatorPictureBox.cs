@@ -645,7 +645,7 @@ namespace RennoRio._BaseClasses
             }
             else if (this._dataTypes == TorlevikPictureBoxDataTypes.String)
             {
-                if (this._fullPathDir == null) this._fullPathDir = GetPictureDirectory();
+                this._fullPathDir = GetPictureDirectory();
                 string sFile = Dialogs.PutFile
                 (
                     _Divers.Iif_langue(Globals.Langue, "Image files (*.jpg,*.gif,*.png)", "Image files (*.jpg,*.gif,*.png)", "Image files (*.jpg,*.gif,*.png)") + "|*.jpg;*.gif;*.png".Replace("|*", _Divers.Iif_langue(Globals.Langue, "|*", "|*", "|*")),

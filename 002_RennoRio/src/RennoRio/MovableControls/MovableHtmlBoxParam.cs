@@ -131,7 +131,8 @@ namespace RennoRio.MovableControls
                 // The icon is 48x48 by this offset: its top-left sits 24 px left of and above the
                 // centre, so on the default 160x80 box it is drawn at (56, 16). A box smaller than
                 // 48 px in either direction gets a negative offset and the icon is clipped.
-                e.Graphics.DrawImage(Image.FromStream(s), new Point(Width / 2 - 24, Height / 2 - 24));
+                using (Image image = Image.FromStream(s))
+                    e.Graphics.DrawImage(image, new Point(Width / 2 - 24, Height / 2 - 24));
             }
 
             // The source text is drawn at a fixed 4,3 inset over the icon, with no clipping or

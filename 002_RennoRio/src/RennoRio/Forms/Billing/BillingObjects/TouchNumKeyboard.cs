@@ -73,11 +73,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 {
                     _Form = value;
                     IMovableTabPage tPage = RennoRio.MovableControls.Tools.MovableStatic.ParentTabPage(this);
-                    // Any parent that is not a MovablePage is cast to MovablePageFlow; another
-                    // page type throws InvalidCastException here.
+                    // Any other page is cast to MovablePageFlow; another page type throws
+                    // InvalidCastException here. Without a page nothing is registered.
                     if (tPage is RennoRio.MovableControls.Tools.MovablePage)
                         ((RennoRio.MovableControls.Tools.MovablePage)tPage).touchNumKeyboard = this;
-                    else
+                    else if (tPage != null)
                         ((RennoRio.MovableControls.Tools.MovablePageFlow)tPage).touchNumKeyboard = this;
                 }
             }

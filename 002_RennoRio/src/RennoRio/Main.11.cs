@@ -355,18 +355,24 @@ namespace RennoRio
             // When hosted in VFP the form must be created on the shared interop thread's main
             // form, so the open is marshalled there with a synchronous Invoke before the flags are
             // reset.
-            if (Globals.HostedInVfpFlag)
+            try
             {
-                ModuleActionHandler emi = new ModuleActionHandler(OpenReportingForm);
-                object res = ComInteropSharedThead.Tools.ThreadMainForm.Invoke(emi,
-                    new object[] { sModule });
+                if (Globals.HostedInVfpFlag)
+                {
+                    ModuleActionHandler emi = new ModuleActionHandler(OpenReportingForm);
+                    object res = ComInteropSharedThead.Tools.ThreadMainForm.Invoke(emi,
+                        new object[] { sModule });
+                }
+                else
+                    OpenReportingForm(sModule);
             }
-            else
-                OpenReportingForm(sModule);
-            // The cursor and the guard are reset only after the open finishes; an exception in
-            // OpenReportingForm leaves formOpening set and blocks later calls.
-            Cursor.Current = Cursors.Default;
-            formOpening = false;
+            finally
+            {
+                // The cursor and the guard are reset after the open finishes, also when
+                // OpenReportingForm throws.
+                Cursor.Current = Cursors.Default;
+                formOpening = false;
+            }
         }
 
         private void OpenReportingForm(string sModule2)

@@ -336,7 +336,7 @@ namespace RennoRio {
                 } else {
                     detailsOrNoDetails = StringPool.GetString(4747);
                 }
-                string originFields = string.Format(StringPool.GetString(766122), Api.UnquoteSql(journal), Api.DateTimeSqlString(dt), !string.IsNullOrEmpty(complSql) ? StringPool.GetString(256766) + complSql + StringPool.GetString(16911) : "", recordset2);
+                string originFields = string.Format(StringPool.GetString(766122), Api.UnquoteSql(journal), Api.DateTimeSqlString(dt), !string.IsNullOrEmpty(complSql) ? StringPool.GetString(256766) + complSql.Replace("{", "{{").Replace("}", "}}") + StringPool.GetString(16911) : "", recordset2);
                 string queryBase = StringPool.GetString(764122) + detailsOrNoDetails + StringPool.GetString(766233) + originFields + StringPool.GetString(766665);
                 stringSql = string.Format(queryBase, recordset2, type_vapc == StringPool.GetString(113909) ? StringPool.GetString(171931) : StringPool.GetString(171924), type_vapc == StringPool.GetString(113909) ? StringPool.GetString(171931) : StringPool.GetString(171924), type_vapc == StringPool.GetString(113909) ? StringPool.GetString(266700) : StringPool.GetString(266697));
             }

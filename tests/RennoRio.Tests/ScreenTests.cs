@@ -1,11 +1,18 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
+using RennoRio._BaseClasses;
 using RennoRio.BoutonsPro;
+using RennoRio.McdClient;
 using Xunit;
 
 namespace RennoRio.Tests
@@ -105,6 +112,75 @@ namespace RennoRio.Tests
             }
             Assert.Equal("7", grid.Rows[0].Cells["rurcom"].Value);
             Assert.Equal("Frais", grid.Rows[0].Cells["librur"].Value);
+        }
+
+        public class FormFailingToShow : RennoRio.Interfaces.IExternalForm
+        {
+            public void Show() { }
+            public void Show(IWin32Window owner) { throw new InvalidOperationException("load"); }
+            public void Close() { }
+            public string Name { get; set; }
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void WindowThatThrowsWhileOpeningDoesNotBlockLaterWindows()
+        {
+            var main = (Main)FormatterServices.GetUninitializedObject(typeof(Main));
+            GC.SuppressFinalize(main);
+            Assert.Throws<InvalidOperationException>(() => main.ShowExternalForm(typeof(ScreenTests).Assembly.Location, typeof(FormFailingToShow).FullName, null, null));
+            Assert.True(main.MayWeOpenASig());
+            Assert.Throws<ArgumentException>(() => main.ShowReportingForm("NoSuchModule"));
+            Assert.True(main.MayWeOpenASig());
+        }
+
+        [Fact]
+        public void MenuOpenedWhileDisabledAsksItsItemsAgainOnceEnabled()
+        {
+            var parent = new MenuElement("parent");
+            var child = new MenuElement("child", (System.Drawing.Image)null, me => false, null);
+            parent.SubItems.Add(child);
+            MethodInfo open = typeof(MenuElement).GetMethod("OnPopupOpen", Inst);
+            parent.Enabled = false;
+            open.Invoke(parent, new object[] { new PopupOpenEventArgs() });
+            parent.Enabled = true;
+            open.Invoke(parent, new object[] { new PopupOpenEventArgs() });
+            Assert.False(child.Enabled);
+        }
+
+        [Fact]
+        public void McdReplyHeaderInTwoPiecesIsReadAndAReplyToAnotherRequestIsAnError()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            using (var client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp) { ReceiveTimeout = 10000 })
+            {
+                client.Connect(listener.LocalEndpoint);
+                using (Socket server = listener.AcceptSocket())
+                {
+                    object connector = FormatterServices.GetUninitializedObject(typeof(McdConnector));
+                    typeof(McdConnector).GetField("m_socket", Inst).SetValue(connector, client);
+                    MethodInfo exec = typeof(McdConnector).GetMethods(Inst).Single(m => m.Name == "McdExec4" && m.GetParameters().Length == 5);
+                    byte[] body = Encoding.UTF8.GetBytes("<Type><OK/></Type>");
+                    Func<byte, byte, object> exchange = (sent, answered) =>
+                    {
+                        Task reply = Task.Run(() =>
+                        {
+                            server.Receive(new byte[6]);
+                            server.Send(new byte[] { 1, (byte)body.Length, 0, 0 });
+                            Thread.Sleep(300);
+                            server.Send(new byte[] { 0, answered });
+                            server.Send(body);
+                        });
+                        object result = exec.Invoke(connector, new object[] { "Test", null, null, null, new byte[] { 1, 0, 0, 0, 0, sent } });
+                        reply.Wait();
+                        return result;
+                    };
+                    Assert.Null(exchange(7, 7));
+                    Assert.StartsWith("<Error>", (string)exchange(8, 9));
+                }
+            }
+            listener.Stop();
         }
     }
 }

@@ -83,6 +83,13 @@ namespace MercatorTasks.Tests
         }
 
         [Fact]
+        public void GraphLogMailWithoutItsSecretsIsLoggedAsAnError()
+        {
+            string output = Run("\"" + WriteIni("SendLog=1\r\nSmtpOffice365Graph=1\r\n") + "\"");
+            Assert.Contains("Log mail : SendMailOffice365GraphParameters SQL error", output);
+        }
+
+        [Fact]
         public void SendLogOutsideItsValuesMailsNothing()
         {
             // 5 matches none of Never, Always, ErrorsOnly: the run logs its error but mails nothing.

@@ -57,9 +57,9 @@ namespace RennoRio.Sig
 			else if (moduleKind == _SigEnum.XLEAD)
 			{
 				// The user is asked only when PREFPoseAuto is set, and ignoreConfirm is true only
-				// when that preference is set and the user answers No.
+				// when that preference is set and the user answers Yes.
 				bool ignoreConfirm = Convert.ToBoolean(Globals.CurrentUser["PREFPoseAuto"]) &&
-				                     ! Dialogs.AnswerYesNo(_Divers.Iif_langue(
+				                     Dialogs.AnswerYesNo(_Divers.Iif_langue(
 				                     	Globals.Langue,
 				                     	"Voulez vous effacer la manif initiale",
 				                     	"Do you want to delete the initial record ?",

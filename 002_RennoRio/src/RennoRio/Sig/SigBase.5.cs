@@ -435,10 +435,8 @@ namespace RennoRio.Sig
                         foreach (DataColumn dc in sigForm.SourceTable.Columns)
                         {
                             // Key and lookup-key columns are sent as Char parameters; AddWithValue
-                            // would otherwise infer a Unicode type from the string value. The
-                            // comparison uses the upper-cased column name, so it matches only when
-                            // Letter1 + "Id" is itself upper case.
-                            if (dc.ColumnName.ToUpper() == Letter1 + "Id" || dc.ColumnName.ToUpper().StartsWith(Letter1 + "LuId"))
+                            // would otherwise infer a Unicode type from the string value.
+                            if (dc.ColumnName.ToUpper() == (Letter1 + "Id").ToUpper() || dc.ColumnName.ToUpper().StartsWith((Letter1 + "LuId").ToUpper()))
                             {
                                 cmd.Parameters.AddWithValue("@" + dc.ColumnName.ToUpper(), sigForm.SourceTable.Rows[0][dc]).SqlDbType = SqlDbType.Char;
                             }

@@ -266,8 +266,6 @@ create index SIGENAEXPORT on SIG(EXP_B, SDF_T);
 create index SIGENADEP on SIG(DEP);
 create index SIGENAMSG_T on SIG(MSG_T);
 
-create index SIGFACTID on SIG(FAC_F_N);
-
 ";
 
                 // The raw script is rewritten with pooled strings before it is returned; the same

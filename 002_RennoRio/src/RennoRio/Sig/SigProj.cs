@@ -155,6 +155,9 @@ namespace RennoRio.Sig
 
             // The caller runs this text as one statement, so every added block must keep the same
             // column count for UNION.
+            source = source.TrimStart();
+            if (source.StartsWith("UNION"))
+                source = source.Substring(5);
             return source;
         }
         #endregion

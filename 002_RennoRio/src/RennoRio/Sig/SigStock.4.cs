@@ -258,7 +258,7 @@ namespace RennoRio.Sig
                                 }
                             }
                         }
-                        sb.Length = sb.Length - 1;
+                        sb.Length = sb.Length - 2;
                         sb.AppendFormat(",                        STK_NUM_AUTORISATION    = {1}.{0}_RAVITO, NUM_RAVITO = {1}.{0}_NUMRAVITO from SIGSTOCK {1}", headAlias, alias, sqlSelect);
                     }
                 }
@@ -281,7 +281,7 @@ namespace RennoRio.Sig
                             }
                         }
                     }
-                    sb.Length = sb.Length - 1;
+                    sb.Length = sb.Length - 2;
                     sb.AppendFormat(",                    STK_UNIT                = {0}.QQWORKINGUNIT / STK_UC,                    STK_NUM_AUTORISATION    = {0}.NUM_RAVITO", headAlias);
                 }
                 else
@@ -297,7 +297,7 @@ namespace RennoRio.Sig
                             }
                         }
                     }
-                    sb.Length = sb.Length - 1;
+                    sb.Length = sb.Length - 2;
                     sb.AppendFormat(",                    STK_NUM_AUTORISATION    = {0}.NUM_RAVITO", headAlias);
                 }
                 sb.AppendLine("\n");
@@ -312,7 +312,7 @@ namespace RennoRio.Sig
                         }
                     }
                 }
-                sb.Length = sb.Length - 1;
+                sb.Length = sb.Length - 2;
                 if (_fieldList.ContainsKey("STK_PU_T"))
                 {
                     sb.AppendFormat(", STK_PU                 = STK_PU_T / STK_UNIT", new object[0]);

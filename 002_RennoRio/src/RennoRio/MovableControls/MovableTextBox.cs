@@ -104,7 +104,7 @@ namespace RennoRio.MovableControls
                     ButtonCustom.Shortcut = (eShortcut)(Keys.Control | Keys.Return);
                     using (Stream stream = (Stream)Assembly.GetExecutingAssembly().GetManifestResourceStream(("RennoRio.Resources.email.png")))
                     {
-                        ButtonCustom.Image = Image.FromStream(stream);
+                        using (Image img = Image.FromStream(stream)) ButtonCustom.Image = new Bitmap(img);
                     }
                     // The handler is added on every assignment of Source. Setting Source twice
                     // attaches the handler twice. Release removes only one of them.
@@ -117,7 +117,7 @@ namespace RennoRio.MovableControls
                     ButtonCustom.Shortcut = (eShortcut)(Keys.Control | Keys.Return);
                     using (Stream stream = (Stream)Assembly.GetExecutingAssembly().GetManifestResourceStream(("RennoRio.Resources.globe2.png")))
                     {
-                        ButtonCustom.Image = Image.FromStream(stream);
+                        using (Image img = Image.FromStream(stream)) ButtonCustom.Image = new Bitmap(img);
                     }
                     this.ButtonCustomClick += new EventHandler(MovableTextBox_ButtonCustomUrlClick);
                 }
@@ -784,7 +784,7 @@ namespace RennoRio.MovableControls
                             MercatorApi.Api.Iif(Convert.ToBoolean(Form.DataSource.Rows[0][Source.Replace("VAT_NO", "VAT_VALID")])
                             == false, "fail32", "wiipee32") + ".png")))
                         {
-                            ButtonCustom.Image = Image.FromStream(stream);
+                            using (Image img = Image.FromStream(stream)) ButtonCustom.Image = new Bitmap(img);
                         }
                     }
                 }

@@ -50,7 +50,7 @@ namespace RennoRio.Validators
                             using(Stream _Stream =
                             Assembly.GetExecutingAssembly().GetManifestResourceStream("RennoRio.Forms.Image.arquivo.png"))
                             {
-                                _TextBox.ButtonCustom.Image = Image.FromStream(_Stream);
+                                using (Image img = Image.FromStream(_Stream)) _TextBox.ButtonCustom.Image = new Bitmap(img);
                             }
                             
                             _TextBox.ButtonCustom.Visible = true;
@@ -513,7 +513,7 @@ namespace RennoRio.Validators
                 using (Stream _Stream =
                 Assembly.GetExecutingAssembly().GetManifestResourceStream("RennoRio.Forms.Image." + MercatorApi.Api.Iif(!Convert.ToBoolean(_TextBox.Form.DataSource.Rows[0][_TextBox.Source.Replace("    .", "Anexo")]), "attach.png", "paperclip.png")))
                 {
-                    _TextBox.ButtonCustom.Image = Image.FromStream(_Stream);
+                    using (Image img = Image.FromStream(_Stream)) _TextBox.ButtonCustom.Image = new Bitmap(img);
                 }
             }
         }

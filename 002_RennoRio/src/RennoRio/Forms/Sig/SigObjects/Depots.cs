@@ -197,11 +197,10 @@ namespace RennoRio.Forms.Sig.SigObjects
             // it, the handler would re-enter on every node it changes.
             mb_ByPass = true;
 
-            // This relies on the checked node also being the selected node. A check made without
-            // selecting the node is not reconciled.
-            if (adv_Liste.SelectedNode != null)
+            // The rule follows the node whose check changed in the event, whether or not it is selected.
+            if (e.Cell.Parent != null)
             {
-                if (adv_Liste.SelectedNode == node_Tout)
+                if (e.Cell.Parent == node_Tout)
                 {
                     if (node_Tout.Checked)
                     {
@@ -213,7 +212,7 @@ namespace RennoRio.Forms.Sig.SigObjects
                 }
                 else
                 {
-                    if (adv_Liste.SelectedNode.Checked) node_Tout.Checked = false;
+                    if (e.Cell.Parent.Checked) node_Tout.Checked = false;
                 }
             }
 

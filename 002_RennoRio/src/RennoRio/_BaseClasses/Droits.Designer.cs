@@ -158,9 +158,9 @@ namespace RennoRio._BaseClasses
 
             setFromCode = true;
 
-            if (tree.SelectedNode != null)
+            if (e.Cell.Parent != null)
             {
-                if (tree.SelectedNode == topNode)
+                if (e.Cell.Parent == topNode)
                 {
                     if (m_IdProprio == "")
                     {
@@ -187,11 +187,11 @@ namespace RennoRio._BaseClasses
                     // si ce n'est pas topnode on est sur un autre noeud
 
                     // si il est check on decoche topnode
-                    if (tree.SelectedNode.Checked)
+                    if (e.Cell.Parent.Checked)
                     {
                         topNode.Checked = false;
 
-                        foreach (Node subNode in tree.SelectedNode.Nodes)
+                        foreach (Node subNode in e.Cell.Parent.Nodes)
                             subNode.Checked = true;
                     }
                 }

@@ -208,6 +208,7 @@ this.ContextMenu = new ContextMenu();	//disable the right click context menus
             {
                 e.Handled = true;//disable key
             }
+            base.OnKeyPress(e);
         }
 
         protected override void OnKeyUp(KeyEventArgs e)

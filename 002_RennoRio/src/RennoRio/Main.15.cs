@@ -297,7 +297,7 @@ namespace RennoRio {
             } else {
                 detailsOrNoDetails = StringPool.GetString(4747);
             }
-            string requeteDeReference = StringPool.GetString(764122) + detailsOrNoDetails + StringPool.GetString(764566) + whereClause + StringPool.GetString(764998);
+            string requeteDeReference = StringPool.GetString(764122) + detailsOrNoDetails + StringPool.GetString(764566) + whereClause.Replace("{", "{{").Replace("}", "}}") + StringPool.GetString(764998);
             string stringSql = string.Format(requeteDeReference, recordset2, recordset2.ToUpper(), type_VAP == StringPool.GetString(113909) ? StringPool.GetString(26582) : StringPool.GetString(26589), type_VAP == StringPool.GetString(113909) ? StringPool.GetString(171931) : StringPool.GetString(171924), type_VAP == StringPool.GetString(113909) ? StringPool.GetString(266700) : StringPool.GetString(266697));
             if (!string.IsNullOrEmpty(journal)) {
                 // The journal is padded to five characters before unquoting, the same way
@@ -336,7 +336,7 @@ namespace RennoRio {
                 } else {
                     detailsOrNoDetails = StringPool.GetString(4747);
                 }
-                string originFields = string.Format(StringPool.GetString(766122), Api.UnquoteSql(journal), Api.DateTimeSqlString(dt), !string.IsNullOrEmpty(complSql) ? StringPool.GetString(256766) + complSql + StringPool.GetString(16911) : "", recordset2);
+                string originFields = string.Format(StringPool.GetString(766122), Api.UnquoteSql(journal), Api.DateTimeSqlString(dt), !string.IsNullOrEmpty(complSql) ? StringPool.GetString(256766) + complSql.Replace("{", "{{").Replace("}", "}}") + StringPool.GetString(16911) : "", recordset2);
                 string queryBase = StringPool.GetString(764122) + detailsOrNoDetails + StringPool.GetString(766233) + originFields + StringPool.GetString(766665);
                 stringSql = string.Format(queryBase, recordset2, type_vapc == StringPool.GetString(113909) ? StringPool.GetString(171931) : StringPool.GetString(171924), type_vapc == StringPool.GetString(113909) ? StringPool.GetString(171931) : StringPool.GetString(171924), type_vapc == StringPool.GetString(113909) ? StringPool.GetString(266700) : StringPool.GetString(266697));
             }

@@ -158,9 +158,9 @@ namespace RennoRio._BaseClasses
 
             setFromCode = true;
 
-            if (tree.SelectedNode != null)
+            if (e.Cell.Parent != null)
             {
-                if (tree.SelectedNode == topNode)
+                if (e.Cell.Parent == topNode)
                 {
                     if (m_IdProprio == "")
                     {
@@ -187,11 +187,11 @@ namespace RennoRio._BaseClasses
                     // si ce n'est pas topnode on est sur un autre noeud
 
                     // si il est check on decoche topnode
-                    if (tree.SelectedNode.Checked)
+                    if (e.Cell.Parent.Checked)
                     {
                         topNode.Checked = false;
 
-                        foreach (Node subNode in tree.SelectedNode.Nodes)
+                        foreach (Node subNode in e.Cell.Parent.Nodes)
                             subNode.Checked = true;
                     }
                 }
@@ -238,6 +238,32 @@ namespace RennoRio._BaseClasses
             // force l'event de prise en compte des modifs
             if (BindingContext != null)
                 BindingContext[this].EndCurrentEdit();
+        }
+
+        /// <summary>
+        /// Découpe la chaine des droits en entrées clef (30 car.) + "|" + suffixe éventuel
+        /// </summary>
+        private static string[] SplitDroits(string k)
+        {
+            List<string> parts = new List<string>();
+            int i = 0;
+            while (i < k.Length)
+            {
+                int p = k.IndexOf('|', Math.Min(i + 30, k.Length));
+                if (p < 0)
+                {
+                    parts.Add(k.Substring(i));
+                    break;
+                }
+                int end = p + 1;
+                if (string.CompareOrdinal(k, end, "TypeExclus", 0, 10) == 0)
+                    end += 10;
+                else if (string.CompareOrdinal(k, end, "Exclus", 0, 6) == 0)
+                    end += 6;
+                parts.Add(k.Substring(i, end - i));
+                i = end;
+            }
+            return parts.ToArray();
         }
 
         protected override void OnParentChanged(EventArgs e)
@@ -349,7 +375,7 @@ namespace RennoRio._BaseClasses
                 else
                 {
                     topNode.Checked = false;
-                    string[] parts = k.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] parts = SplitDroits(k);
                     // on lcoke les clef
                     foreach (string L in parts)
                     {

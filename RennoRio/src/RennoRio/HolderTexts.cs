@@ -5,7 +5,7 @@ using System.Resources;
 namespace RennoRio
 {
     /// <summary>
-    /// The texts of the constant holders in this folder (labels, messages, SQL and format pieces) are
+    /// The texts of the constant holders (labels, messages, SQL and format pieces) are
     /// kept in each holder's text resource, which is not shipped, so each reads as null;
     /// names (columns, tables, keys, parameters) are written in the holders as their own names.
     /// </summary>

@@ -1,7 +1,7 @@
 namespace RennoRio.Engine.Gescom
 {
     /// <summary>
-    /// Column names of the document rows that the validation code (BillingEngine_Equal) reads: each is its
+    /// Column names of the document rows that the validation code (BillingEngine.TransformEqual) reads: each is its
     /// own name.
     /// </summary>
     internal static class Lib

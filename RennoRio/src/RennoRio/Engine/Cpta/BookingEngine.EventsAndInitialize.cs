@@ -88,12 +88,12 @@ namespace RennoRio.Engine.Cpta
 
 		public event EventHandler AfterSave
 		{
-			add { this.savedHandler += value; }
-			remove { this.savedHandler -= value; }
+			add { this.afterSaveHandler += value; }
+			remove { this.afterSaveHandler -= value; }
 		}
 		internal void RaiseAfterSave()
 		{
-			if (this.savedHandler != null) this.savedHandler(this, new EventArgs());
+			if (this.afterSaveHandler != null) this.afterSaveHandler(this, new EventArgs());
 		}
 
 		public event DuringSaveEventHandler DuringSave
@@ -104,22 +104,22 @@ namespace RennoRio.Engine.Cpta
 
 		public event EventHandler BeforeUpdateAmounts
 		{
-			add { this.cancelledHandler += value; }
-			remove { this.cancelledHandler -= value; }
+			add { this.beforeUpdateAmountsHandler += value; }
+			remove { this.beforeUpdateAmountsHandler -= value; }
 		}
 		internal void RaiseBeforeUpdateAmounts()
 		{
-			if (this.cancelledHandler != null) this.cancelledHandler(this, new EventArgs());
+			if (this.beforeUpdateAmountsHandler != null) this.beforeUpdateAmountsHandler(this, new EventArgs());
 		}
 
 		public event EventHandler AfterUpdateAmounts
 		{
-			add { this.deletedHandler += value; }
-			remove { this.deletedHandler -= value; }
+			add { this.afterUpdateAmountsHandler += value; }
+			remove { this.afterUpdateAmountsHandler -= value; }
 		}
 		internal void RaiseAfterUpdateAmounts()
 		{
-			if (this.deletedHandler != null) this.deletedHandler(this, new EventArgs());
+			if (this.afterUpdateAmountsHandler != null) this.afterUpdateAmountsHandler(this, new EventArgs());
 		}
 
 		public event RegimeChangedByCustomerSupplierEventHandler RegimeChangedByCustomerSupplier
@@ -151,12 +151,12 @@ namespace RennoRio.Engine.Cpta
 
 		public event EventHandler BookingFormLoaded
 		{
-			add { this.resetHandler += value; }
-			remove { this.resetHandler -= value; }
+			add { this.bookingFormLoadedHandler += value; }
+			remove { this.bookingFormLoadedHandler -= value; }
 		}
 		internal void RaiseBookingFormLoaded()
 		{
-			if (this.resetHandler != null) this.resetHandler(this, new EventArgs());
+			if (this.bookingFormLoadedHandler != null) this.bookingFormLoadedHandler(this, new EventArgs());
 		}
 
 		#endregion
@@ -164,8 +164,8 @@ namespace RennoRio.Engine.Cpta
 
 		public event EventHandler Disposed
 		{
-			add { this.committedHandler += value; }
-			remove { this.committedHandler -= value; }
+			add { this.disposedHandler += value; }
+			remove { this.disposedHandler -= value; }
 		}
 		/// <summary>
 		/// Closes first, so Disposed handlers always see a closed engine. The Tag is disposed last,
@@ -174,7 +174,7 @@ namespace RennoRio.Engine.Cpta
 		public void Dispose()
 		{
 			if (!this.IsClosed) this.Close();
-			if (this.committedHandler != null) this.committedHandler(this, new EventArgs());
+			if (this.disposedHandler != null) this.disposedHandler(this, new EventArgs());
 			if (this.Tag != null && this.Tag is IDisposable) ((IDisposable)this.Tag).Dispose();
 		}
 

@@ -392,8 +392,8 @@ namespace RennoRio.Engine.Cpta
 
         internal event EventHandler Refreshed
         {
-            add { loadedHandler += value; }
-            remove { loadedHandler -= value; }
+            add { refreshedHandler += value; }
+            remove { refreshedHandler -= value; }
         }
         /// <summary>
         /// The handler is checked for null because an event with no subscribers has a null
@@ -401,8 +401,8 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         internal void RaiseRefreshed()
         {
-            if (loadedHandler != null)
-                this.loadedHandler(this, new EventArgs());
+            if (refreshedHandler != null)
+                this.refreshedHandler(this, new EventArgs());
         }
 
         internal event AfterAppendLineEventHandler AfterAppendLine
@@ -424,18 +424,18 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         public event EventHandler BeforeAppendLineAna
         {
-            // This public event is stored in the refreshedHandler field and raised only through
+            // This public event is stored in the beforeAppendLineAnaHandler field and raised only through
             // RaiseBeforeAppendLineAna.
-            add { refreshedHandler += value; }
-            remove { refreshedHandler -= value; }
+            add { beforeAppendLineAnaHandler += value; }
+            remove { beforeAppendLineAnaHandler -= value; }
         }
         /// <summary>
         /// Raised before the analytic line is actually added, with empty arguments.
         /// </summary>
         internal void RaiseBeforeAppendLineAna()
         {
-            if (this.refreshedHandler != null)
-                this.refreshedHandler(this, new EventArgs());
+            if (this.beforeAppendLineAnaHandler != null)
+                this.beforeAppendLineAnaHandler(this, new EventArgs());
         }
         /// <summary>
         /// Gestionnaire d'événements invoqués en réponse à l'ajout d'une ligne analytique.
@@ -492,31 +492,31 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         public event EventHandler BeforeClose
         {
-            // This event is stored in the validatedHandler field and raised only through
+            // This event is stored in the beforeCloseHandler field and raised only through
             // RaiseBeforeClose.
-            add { validatedHandler += value; }
-            remove { validatedHandler -= value; }
+            add { beforeCloseHandler += value; }
+            remove { beforeCloseHandler -= value; }
         }
         /// <summary>
         /// Raised before AfterClose when closing, and uses empty arguments.
         /// </summary>
         internal void RaiseBeforeClose()
         {
-            if (this.validatedHandler != null)
-                this.validatedHandler(this, new EventArgs());
+            if (this.beforeCloseHandler != null)
+                this.beforeCloseHandler(this, new EventArgs());
         }
         /// <summary>
         /// Gestionnaire d'événements invoqués en réponse à la fermeture
         /// </summary>
         public event EventHandler AfterClose
         {
-            add { closedHandler += value; }
-            remove { closedHandler -= value; }
+            add { afterCloseHandler += value; }
+            remove { afterCloseHandler -= value; }
         }
         internal void RaiseAfterClose()
         {
-            if (this.closedHandler != null)
-                this.closedHandler(this, new EventArgs());
+            if (this.afterCloseHandler != null)
+                this.afterCloseHandler(this, new EventArgs());
         }
 
         /// <summary>

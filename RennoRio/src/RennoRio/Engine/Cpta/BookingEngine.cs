@@ -200,17 +200,17 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         private BookingEngine.InitializedEventHandler initializedHandler;
         /// <summary>
-        /// loadedHandler
+        /// refreshedHandler
         /// </summary>
-        private System.EventHandler loadedHandler;
+        private System.EventHandler refreshedHandler;
         /// <summary>
         /// afterAppendLineHandler
         /// </summary>
         private BookingEngine.AfterAppendLineEventHandler afterAppendLineHandler;
         /// <summary>
-        /// refreshedHandler
+        /// beforeAppendLineAnaHandler
         /// </summary>
-        private System.EventHandler refreshedHandler;
+        private System.EventHandler beforeAppendLineAnaHandler;
         /// <summary>
         /// afterAppendLineAnaHandler
         /// </summary>
@@ -224,13 +224,13 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         private BookingEngine.AfterApplyCustomerSupplierEventHandler afterApplyCustomerSupplierHandler;
         /// <summary>
-        /// validatedHandler
+        /// beforeCloseHandler
         /// </summary>
-        private System.EventHandler validatedHandler;
+        private System.EventHandler beforeCloseHandler;
         /// <summary>
-        /// closedHandler
+        /// afterCloseHandler
         /// </summary>
-        private System.EventHandler closedHandler;
+        private System.EventHandler afterCloseHandler;
         /// <summary>
         /// beforeInsertAccountHandler
         /// </summary>
@@ -260,21 +260,21 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         private BookingEngine.BeforeSaveEventHandler beforeSaveHandler;
         /// <summary>
-        /// savedHandler
+        /// afterSaveHandler
         /// </summary>
-        private System.EventHandler savedHandler;
+        private System.EventHandler afterSaveHandler;
         /// <summary>
         /// duringSaveHandler
         /// </summary>
         private BookingEngine.DuringSaveEventHandler duringSaveHandler;
         /// <summary>
-        /// cancelledHandler
+        /// beforeUpdateAmountsHandler
         /// </summary>
-        private System.EventHandler cancelledHandler;
+        private System.EventHandler beforeUpdateAmountsHandler;
         /// <summary>
-        /// deletedHandler
+        /// afterUpdateAmountsHandler
         /// </summary>
-        private System.EventHandler deletedHandler;
+        private System.EventHandler afterUpdateAmountsHandler;
         /// <summary>
         /// regimeChangedByCustomerSupplierHandler
         /// </summary>
@@ -288,13 +288,13 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         private BookingEngine.CurrencyChangedEventHandler currencyChangedHandler;
         /// <summary>
-        /// resetHandler
+        /// bookingFormLoadedHandler
         /// </summary>
-        private System.EventHandler resetHandler;
+        private System.EventHandler bookingFormLoadedHandler;
         /// <summary>
-        /// committedHandler
+        /// disposedHandler
         /// </summary>
-        private System.EventHandler committedHandler;
+        private System.EventHandler disposedHandler;
         /// <summary>
         /// IsInitialized
         /// </summary>

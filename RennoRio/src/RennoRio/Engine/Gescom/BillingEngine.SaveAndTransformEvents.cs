@@ -49,18 +49,18 @@ public event DuringSaveEventHandler DuringSave
 }
 
 /// <summary>
-/// This event uses committedHandler as its backing field, so any code that raises committedHandler
+/// This event uses initiateCompareHandler as its backing field, so any code that raises initiateCompareHandler
 /// elsewhere also fires InitiateCompare.
 /// </summary>
 public event EventHandler InitiateCompare
 {
-    add    { committedHandler += value; }
-    remove { committedHandler -= value; }
+    add    { initiateCompareHandler += value; }
+    remove { initiateCompareHandler -= value; }
 }
 
 internal void RaiseInitiateCompare()
 {
-if (committedHandler != null) committedHandler(this, new EventArgs());
+if (initiateCompareHandler != null) initiateCompareHandler(this, new EventArgs());
 }
 
 

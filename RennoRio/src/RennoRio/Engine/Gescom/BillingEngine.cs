@@ -163,7 +163,7 @@ namespace RennoRio.Engine.Gescom
 
         private DuringSaveEventHandler duringSaveHandler;
 
-        private EventHandler committedHandler;
+        private EventHandler initiateCompareHandler;
 
         private BeforeCompareEventHandler beforeCompareHandler;
 

@@ -376,31 +376,31 @@ namespace RennoRio.Engine.Gescom
 		}
 
 		/// <summary>
-		/// This event is stored in resetHandler, which is also what RaiseTransfFormLoaded invokes.
+		/// This event is stored in transfFormLoadedHandler, which is also what RaiseTransfFormLoaded invokes.
 		/// </summary>
 		public event EventHandler TransfFormLoaded
 		{
 			add
 			{
-				EventHandler eventHandler = resetHandler;
+				EventHandler eventHandler = transfFormLoadedHandler;
 				EventHandler value2;
 				do
 				{
 					value2 = eventHandler;
 					EventHandler value3 = (EventHandler)Delegate.Combine(value2, value);
-					eventHandler = Interlocked.CompareExchange(ref resetHandler, value3, value2);
+					eventHandler = Interlocked.CompareExchange(ref transfFormLoadedHandler, value3, value2);
 				}
 				while ((object)eventHandler != value2);
 			}
 			remove
 			{
-				EventHandler eventHandler = resetHandler;
+				EventHandler eventHandler = transfFormLoadedHandler;
 				EventHandler value2;
 				do
 				{
 					value2 = eventHandler;
 					EventHandler value3 = (EventHandler)Delegate.Remove(value2, value);
-					eventHandler = Interlocked.CompareExchange(ref resetHandler, value3, value2);
+					eventHandler = Interlocked.CompareExchange(ref transfFormLoadedHandler, value3, value2);
 				}
 				while ((object)eventHandler != value2);
 			}
@@ -408,9 +408,9 @@ namespace RennoRio.Engine.Gescom
 
 		internal void RaiseTransfFormLoaded()
 		{
-			if (resetHandler != null)
+			if (transfFormLoadedHandler != null)
 			{
-				resetHandler(this, new EventArgs());
+				transfFormLoadedHandler(this, new EventArgs());
 			}
 		}
 

@@ -110,7 +110,7 @@ namespace RennoRio.Engine.Gescom
 
     private EventHandler afterCloseHandler;
 
-    private EventHandler resetHandler;
+    private EventHandler transfFormLoadedHandler;
 
     internal int lineIndex = -1;
 

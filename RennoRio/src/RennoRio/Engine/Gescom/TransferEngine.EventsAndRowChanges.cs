@@ -371,32 +371,32 @@ namespace RennoRio.Engine.Gescom
         }
 
         /// <summary>
-        /// This event stores its handlers in closingHandler, and RaiseFormLoaded invokes that same
+        /// This event stores its handlers in transfFormLoadedHandler, and RaiseFormLoaded invokes that same
         /// field. Adding to and raising it must keep using that one field.
         /// </summary>
         public event EventHandler TransfFormLoaded
         {
             add
             {
-                EventHandler eventHandler = closingHandler;
+                EventHandler eventHandler = transfFormLoadedHandler;
                 EventHandler eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler;
                     EventHandler value2 = (EventHandler)Delegate.Combine(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref closingHandler, value2, eventHandler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref transfFormLoadedHandler, value2, eventHandler2);
                 }
                 while (eventHandler != eventHandler2);
             }
             remove
             {
-                EventHandler eventHandler = closingHandler;
+                EventHandler eventHandler = transfFormLoadedHandler;
                 EventHandler eventHandler2;
                 do
                 {
                     eventHandler2 = eventHandler;
                     EventHandler value2 = (EventHandler)Delegate.Remove(eventHandler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref closingHandler, value2, eventHandler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref transfFormLoadedHandler, value2, eventHandler2);
                 }
                 while (eventHandler != eventHandler2);
             }
@@ -407,9 +407,9 @@ namespace RennoRio.Engine.Gescom
         /// </summary>
         internal void RaiseFormLoaded()
         {
-            if (this.closingHandler != null)
+            if (this.transfFormLoadedHandler != null)
             {
-                this.closingHandler(this, new EventArgs());
+                this.transfFormLoadedHandler(this, new EventArgs());
             }
         }
 

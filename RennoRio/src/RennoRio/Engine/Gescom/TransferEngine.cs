@@ -71,7 +71,7 @@ namespace RennoRio.Engine.Gescom
         private EventHandler afterSave;
         private EventHandler beforeClose;
         private EventHandler afterClose;
-        private EventHandler closingHandler;
+        private EventHandler transfFormLoadedHandler;
         private LinesPastedImportedEventHandler linesPastedImported;
         internal bool SkipSave;
         private DataRow currentRow;

@@ -6,7 +6,7 @@ namespace RennoRio.Engine.Cpta
 
     public partial class BookingEngine : IEngine, IDisposable
     {
-        internal bool ValidateEntry(string code, bool option, bool extraOption)
+        internal bool ValidateEntry(string code, bool silent, bool keepCurrency)
         {
             // TrimEnd with an empty char array trims trailing whitespace, so a code made only of
             // spaces counts as blank. A null code throws here.
@@ -38,16 +38,16 @@ namespace RennoRio.Engine.Cpta
                     }
                 }
             }
-            return this.ApplyCustomerSupplier2(code, option, null, extraOption);
+            return this.ApplyCustomerSupplier2(code, silent, null, keepCurrency);
         }
 
         /// <summary>
         /// This overload never applies the blank-code check and always passes false as the last
         /// argument.
         /// </summary>
-        internal bool ValidateEntry(string code, bool option, DataRow row)
+        internal bool ValidateEntry(string code, bool silent, DataRow row)
         {
-            return this.ApplyCustomerSupplier2(code, option, row, false);
+            return this.ApplyCustomerSupplier2(code, silent, row, false);
         }
     }
 }

@@ -624,19 +624,19 @@ namespace RennoRio.Engine.Gescom
         }
 
         /// <summary>
-        /// secondOption defaults to false and the third argument to null.
+        /// silent defaults to false and the third argument to null.
         /// </summary>
-        internal void GenerateDocument(bool firstOption)
+        internal void GenerateDocument(bool cancelable)
         {
-            InitializeBilling(firstOption, false, null);
+            InitializeBilling(cancelable, false, null);
         }
 
         /// <summary>
         /// The third argument to InitializeBilling is always null from these shortcuts.
         /// </summary>
-        internal void GenerateDocument(bool firstOption, bool secondOption)
+        internal void GenerateDocument(bool cancelable, bool silent)
         {
-            InitializeBilling(firstOption, secondOption, null);
+            InitializeBilling(cancelable, silent, null);
         }
 
     }

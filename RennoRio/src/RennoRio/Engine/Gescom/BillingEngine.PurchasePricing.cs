@@ -350,9 +350,9 @@ namespace RennoRio.Engine.Gescom
         /// <summary>
         /// Passes false as the last argument to CreateDocument.
         /// </summary>
-        internal static BillingEngine OpenEngine(Billing.TypeVAEnum typeVA, int type, string id, string journal, long piece, bool flag, BillingEngine.ContextEnum context)
+        internal static BillingEngine OpenEngine(Billing.TypeVAEnum typeVA, int type, string id, string journal, long piece, bool forceSavePrt, BillingEngine.ContextEnum context)
         {
-            return CreateDocument(typeVA, type, id, journal, piece, flag, context, false);
+            return CreateDocument(typeVA, type, id, journal, piece, forceSavePrt, context, false);
         }
         #endregion
     }

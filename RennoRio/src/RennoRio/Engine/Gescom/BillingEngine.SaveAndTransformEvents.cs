@@ -184,12 +184,12 @@ RaiseAfterTransform(direction, false, null);
 }
 
 /// <summary>
-/// flag and form are passed to AfterTransformEventArgs unchanged; the short overload sends false
+/// toAlreadyOpenDocument and form are passed to AfterTransformEventArgs unchanged; the short overload sends false
 /// and null, so handlers must allow a null form.
 /// </summary>
-internal void RaiseAfterTransform(TransformDirection direction, bool flag, Forms.Billing.BillingForm form)
+internal void RaiseAfterTransform(TransformDirection direction, bool toAlreadyOpenDocument, Forms.Billing.BillingForm form)
 {
-if (afterTransformHandler != null) afterTransformHandler(this, new AfterTransformEventArgs(direction, flag, form));
+if (afterTransformHandler != null) afterTransformHandler(this, new AfterTransformEventArgs(direction, toAlreadyOpenDocument, form));
 }
 
 
@@ -250,9 +250,9 @@ public event UpdateAmountsEventHandler BeforeUpdateAmounts
 /// <summary>
 /// A new args object is built on each call, so values handlers set on it are not read back here.
 /// </summary>
-internal void RaiseBeforeUpdateAmounts(DataRow row, DataTable table, bool flag)
+internal void RaiseBeforeUpdateAmounts(DataRow headerRow, DataTable linesTable, bool appliedToBaseData)
 {
-if (beforeUpdateAmountsHandler != null) beforeUpdateAmountsHandler(this, new UpdateAmountsEventArgs(row, table, flag));
+if (beforeUpdateAmountsHandler != null) beforeUpdateAmountsHandler(this, new UpdateAmountsEventArgs(headerRow, linesTable, appliedToBaseData));
 }
 
 
@@ -268,9 +268,9 @@ public event UpdateAmountsEventHandler AfterUpdateAmounts
 /// Same arguments as the before-event, but on a separate handler list, so an add-in must subscribe
 /// to each one it wants.
 /// </summary>
-internal void RaiseAfterUpdateAmounts(DataRow row, DataTable table, bool flag)
+internal void RaiseAfterUpdateAmounts(DataRow headerRow, DataTable linesTable, bool appliedToBaseData)
 {
-if (afterUpdateAmountsHandler != null) afterUpdateAmountsHandler(this, new UpdateAmountsEventArgs(row, table, flag));
+if (afterUpdateAmountsHandler != null) afterUpdateAmountsHandler(this, new UpdateAmountsEventArgs(headerRow, linesTable, appliedToBaseData));
 }
 
 

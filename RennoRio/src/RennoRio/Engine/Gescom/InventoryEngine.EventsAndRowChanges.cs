@@ -138,13 +138,14 @@ namespace RennoRio.Engine.Gescom
 		}
 
 		/// <summary>
-		/// The same args type serves header and line recalculations, told apart by isHeaderLine.
+		/// The same args type serves the before and after notifications; appliedToBaseData tells
+		/// whether the engine's own header row and lines table were recalculated.
 		/// </summary>
-		internal void RaiseBeforeUpdateAmounts(DataRow lineData, DataTable tableData, bool isHeaderLine)
+		internal void RaiseBeforeUpdateAmounts(DataRow headerRow, DataTable linesTable, bool appliedToBaseData)
 		{
 			if (beforeUpdateAmountsHandler != null)
 			{
-				beforeUpdateAmountsHandler(this, new UpdateAmountsEventArgs(lineData, tableData, isHeaderLine));
+				beforeUpdateAmountsHandler(this, new UpdateAmountsEventArgs(headerRow, linesTable, appliedToBaseData));
 			}
 		}
 
@@ -176,11 +177,11 @@ namespace RennoRio.Engine.Gescom
 			}
 		}
 
-		internal void RaiseAfterUpdateAmounts(DataRow lineData, DataTable tableData, bool isHeaderLine)
+		internal void RaiseAfterUpdateAmounts(DataRow headerRow, DataTable linesTable, bool appliedToBaseData)
 		{
 			if (afterUpdateAmountsHandler != null)
 			{
-				afterUpdateAmountsHandler(this, new UpdateAmountsEventArgs(lineData, tableData, isHeaderLine));
+				afterUpdateAmountsHandler(this, new UpdateAmountsEventArgs(headerRow, linesTable, appliedToBaseData));
 			}
 		}
 

@@ -130,11 +130,11 @@ namespace RennoRio.Engine.Gescom
         /// The same argument type serves both the before and after notifications, so one handler
         /// method can subscribe to both.
         /// </summary>
-        internal void RaiseBeforeUpdateAmounts(DataRow row, DataTable table, bool flag)
+        internal void RaiseBeforeUpdateAmounts(DataRow headerRow, DataTable linesTable, bool appliedToBaseData)
         {
             if (this.beforeUpdateAmounts != null)
             {
-                this.beforeUpdateAmounts(this, new TransferEngine.UpdateAmountsEventArgs(row, table, flag));
+                this.beforeUpdateAmounts(this, new TransferEngine.UpdateAmountsEventArgs(headerRow, linesTable, appliedToBaseData));
             }
         }
 
@@ -167,14 +167,14 @@ namespace RennoRio.Engine.Gescom
         }
 
         /// <summary>
-        /// Raised with the same row, table and flag as RaiseBeforeUpdateAmounts, so a handler can
+        /// Raised with the same header row, lines table and flag as RaiseBeforeUpdateAmounts, so a handler can
         /// compare its state before and after the recalculation.
         /// </summary>
-        internal void RaiseAfterUpdateAmounts(DataRow row, DataTable table, bool flag)
+        internal void RaiseAfterUpdateAmounts(DataRow headerRow, DataTable linesTable, bool appliedToBaseData)
         {
             if (this.afterUpdateAmounts != null)
             {
-                this.afterUpdateAmounts(this, new TransferEngine.UpdateAmountsEventArgs(row, table, flag));
+                this.afterUpdateAmounts(this, new TransferEngine.UpdateAmountsEventArgs(headerRow, linesTable, appliedToBaseData));
             }
         }
 

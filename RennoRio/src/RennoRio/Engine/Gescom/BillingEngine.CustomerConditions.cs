@@ -13,10 +13,10 @@ namespace RennoRio.Engine.Gescom
 		/// Vérifie s'il faut appliquer les conditions commerciales.  Renseigne les valeurs de en-tête à partir des conditions commerciales.
 		/// </summary>
 		/// <param name="PCustomer">Code tiers</param>
-		/// <param name="PTwoBillingRow">DataRow recupéré sur le tiers. Si null, la requête dans la base est demandé</param>
-		/// <param name="POneBillingRow">DataRow dont est repris le code tiers. Si renseigné, les valeurs du tiers ne sont pas réappliquées</param>
+		/// <param name="PCustomerRow">DataRow recupéré sur le tiers. Si null, la requête dans la base est demandé</param>
+		/// <param name="PSourceRow">DataRow dont est repris le code tiers. Si renseigné, les valeurs du tiers ne sont pas réappliquées</param>
 		/// <param name="PDisplayMessage">Si faux, la devise du tiers est appliquée</param>
-		internal bool ApplyCustomerSupplier3(string PCustomer, DataRow PTwoBillingRow, DataRow POneBillingRow, bool PDisplayMessage)
+		internal bool ApplyCustomerSupplier3(string PCustomer, DataRow PCustomerRow, DataRow PSourceRow, bool PDisplayMessage)
 		{
 			lastError = null; hasError = false;
 
@@ -37,7 +37,7 @@ namespace RennoRio.Engine.Gescom
 
 			// The before-apply event fires only for a bare code. A handler that cancels it blanks
 			// the code, which ends in the module table being removed and true returned.
-			if (POneBillingRow == null && PTwoBillingRow == null )
+			if (PSourceRow == null && PCustomerRow == null )
 			{
 				PCustomer = PCustomer.TrimEnd();
 				if (PCustomer != "")
@@ -51,15 +51,15 @@ namespace RennoRio.Engine.Gescom
 				}
 			}
 
-			if (POneBillingRow == null)
+			if (PSourceRow == null)
 			{
 				if (PCustomer != "")
 				{
-					if (PTwoBillingRow != null)
+					if (PCustomerRow != null)
 					{
 						// A supplied party row wins over the code argument: the code is re-read
 						// from that row's customer or supplier column.
-						PCustomer = PTwoBillingRow[typeVa == Billing.TypeVAEnum.Sale ? "AT_CodeCli" : "AT_CodeFou"].ToString().TrimEnd();
+						PCustomer = PCustomerRow[typeVa == Billing.TypeVAEnum.Sale ? "AT_CodeCli" : "AT_CodeFou"].ToString().TrimEnd();
 					}
 					else
 					{
@@ -79,7 +79,7 @@ namespace RennoRio.Engine.Gescom
 						else
 						{
 							Api.TrimEndDataTable(LDs.Tables[0]);
-							PTwoBillingRow = LDs.Tables[0].Rows[0];
+							PCustomerRow = LDs.Tables[0].Rows[0];
 						}
 					}
 
@@ -92,19 +92,19 @@ namespace RennoRio.Engine.Gescom
 							// Each refusal below sets lastError to empty and blanks the code.
 							// Later checks test for a non-empty code, so the user is never asked
 							// again after one refusal.
-							if (PTwoBillingRow.Table.Columns.Contains("VerrouNonLivre") &&
-								PTwoBillingRow.Table.Columns.Contains("CommentaireVerrou"))
+							if (PCustomerRow.Table.Columns.Contains("VerrouNonLivre") &&
+								PCustomerRow.Table.Columns.Contains("CommentaireVerrou"))
 							{
-								if (Convert.ToBoolean(PTwoBillingRow["VerrouNonLivre"]))
+								if (Convert.ToBoolean(PCustomerRow["VerrouNonLivre"]))
 								{
 									if (
 										!Dialogs.AnswerYesNo(
 											string.Format(
 
 												_Divers.Iif_langue(Globals.Langue, "{0} a un verrouillage de la gestion des créances.\r\n\r\nCe client ne peut pas etre facturé tant que sa situation financière n'est pas régularisée.\r\n\r\nContinuer la facturation ?", "{0} has accounts receivable locking.\r\n\r\nThis customer cannot be billed until his financial situation is settled.\r\n\r\nContinue the billing ?", Resources2.StringTable.GetString(31223)),
-												PTwoBillingRow["RaisonSoc"]) +
-											(PTwoBillingRow["CommentaireVerrou"].ToString() != ""
-												? "\r\n\r\n" + PTwoBillingRow["CommentaireVerrou"].ToString()
+												PCustomerRow["RaisonSoc"]) +
+											(PCustomerRow["CommentaireVerrou"].ToString() != ""
+												? "\r\n\r\n" + PCustomerRow["CommentaireVerrou"].ToString()
 												: "") + "\r\n\r\n" +
 
 											_Divers.Iif_langue(Globals.Langue, "Confirmation de la facturation sur ce client ?", "Confirmation of billing on this customer ?", Resources2.StringTable.GetString(31342))))
@@ -116,16 +116,16 @@ namespace RennoRio.Engine.Gescom
 								}
 							}
 
-							if (PCustomer != "" && PTwoBillingRow.Table.Columns.Contains("VerrouNonEnCompte"))
+							if (PCustomer != "" && PCustomerRow.Table.Columns.Contains("VerrouNonEnCompte"))
 							{
-								if (Convert.ToBoolean(PTwoBillingRow["VerrouNonEnCompte"]))
+								if (Convert.ToBoolean(PCustomerRow["VerrouNonEnCompte"]))
 								{
 									if (
 										!Dialogs.AnswerYesNo(
 											string.Format(
 
 												_Divers.Iif_langue(Globals.Langue, "{0} a un verrouillage de la gestion des créances.\r\n\r\nCe client ne peut pas etre facturé tant que sa situation financière n'est pas régularisée.\r\n\r\nContinuer la facturation ?", "{0} has accounts receivable locking.\r\n\r\nThis customer cannot be billed until his financial situation is settled.\r\n\r\nContinue the billing ?", Resources2.StringTable.GetString(31563)),
-												PTwoBillingRow["RaisonSoc"]) + "\r\n\r\n" +
+												PCustomerRow["RaisonSoc"]) + "\r\n\r\n" +
 
 											_Divers.Iif_langue(Globals.Langue, "Confirmation de la facturation sur ce client ?", "Confirmation of billing on this customer ?", Resources2.StringTable.GetString(31342))))
 
@@ -136,12 +136,12 @@ namespace RennoRio.Engine.Gescom
 								}
 							}
 
-							if (PCustomer != "" && PTwoBillingRow.Table.Columns.Contains("EnAlerte"))
+							if (PCustomer != "" && PCustomerRow.Table.Columns.Contains("EnAlerte"))
 							{
-								if (PTwoBillingRow["EnAlerte"].ToString() != "")
+								if (PCustomerRow["EnAlerte"].ToString() != "")
 								{
-									if (!Dialogs.AnswerOkCancel(PTwoBillingRow["EnAlerte"].ToString(), Globals.StyleName, Globals.Langue.ToString(),
-										PTwoBillingRow["Tiers"].ToString().TrimEnd() + "\r\n" + PTwoBillingRow["RaisonSoc"].ToString().TrimEnd()))
+									if (!Dialogs.AnswerOkCancel(PCustomerRow["EnAlerte"].ToString(), Globals.StyleName, Globals.Langue.ToString(),
+										PCustomerRow["Tiers"].ToString().TrimEnd() + "\r\n" + PCustomerRow["RaisonSoc"].ToString().TrimEnd()))
 									{
 										lastError = "";
 										PCustomer = "";
@@ -153,19 +153,19 @@ namespace RennoRio.Engine.Gescom
 						{
 							// Purchases check the receipt lock and the supplier alert field
 							// instead of the sales lock, account lock and alert fields.
-							if (PTwoBillingRow.Table.Columns.Contains("VerrouNonReception") &&
-								PTwoBillingRow.Table.Columns.Contains("CommentaireVerrou"))
+							if (PCustomerRow.Table.Columns.Contains("VerrouNonReception") &&
+								PCustomerRow.Table.Columns.Contains("CommentaireVerrou"))
 							{
-								if (Convert.ToBoolean(PTwoBillingRow["VerrouNonReception"]))
+								if (Convert.ToBoolean(PCustomerRow["VerrouNonReception"]))
 								{
 									if (
 										!Dialogs.AnswerYesNo(
 											string.Format(
 
 												_Divers.Iif_langue(Globals.Langue, "{0} a un verrouillage de la gestion des dettes.\r\n\r\nCe fournisseur ne peut pas etre facturé tant que sa situation financière n'est pas régularisée\r\n\r\nContinuer la facturation ?", "{0} has a debt management lock.\r\n\r\nThis supplier cannot be billed until his financial situation is settled.\r\n\r\nContinue the billing ?", Resources2.StringTable.GetString(31874)),
-												PTwoBillingRow["RaisonSoc"]) +
-											(PTwoBillingRow["CommentaireVerrou"].ToString() != ""
-												? "\r\n\r\n" + PTwoBillingRow["CommentaireVerrou"].ToString()
+												PCustomerRow["RaisonSoc"]) +
+											(PCustomerRow["CommentaireVerrou"].ToString() != ""
+												? "\r\n\r\n" + PCustomerRow["CommentaireVerrou"].ToString()
 												: "") + "\r\n\r\n" +
 
 											_Divers.Iif_langue(Globals.Langue, "Confirmation de la facturation sur ce client ?", "Confirmation of billing on this customer ?", Resources2.StringTable.GetString(31342))))
@@ -177,12 +177,12 @@ namespace RennoRio.Engine.Gescom
 								}
 							}
 
-							if (PCustomer != "" && PTwoBillingRow.Table.Columns.Contains("EnAlerteAF"))
+							if (PCustomer != "" && PCustomerRow.Table.Columns.Contains("EnAlerteAF"))
 							{
-								if (PTwoBillingRow["EnAlerteAF"].ToString() != "")
+								if (PCustomerRow["EnAlerteAF"].ToString() != "")
 								{
-									if (!Dialogs.AnswerOkCancel(PTwoBillingRow["EnAlerteAF"].ToString(), Globals.StyleName, Globals.Langue.ToString(),
-										PTwoBillingRow["Tiers"].ToString().TrimEnd() + "\r\n" + PTwoBillingRow["RaisonSoc"].ToString().TrimEnd()))
+									if (!Dialogs.AnswerOkCancel(PCustomerRow["EnAlerteAF"].ToString(), Globals.StyleName, Globals.Langue.ToString(),
+										PCustomerRow["Tiers"].ToString().TrimEnd() + "\r\n" + PCustomerRow["RaisonSoc"].ToString().TrimEnd()))
 									{
 										lastError = "";
 										PCustomer = "";
@@ -197,28 +197,28 @@ namespace RennoRio.Engine.Gescom
 			{
 				// With a document row given, its code is used as stored, not trimmed, and the
 				// header is not rewritten; only the price column is refreshed.
-				PCustomer = POneBillingRow[typeVa == Billing.TypeVAEnum.Sale ? "AT_CodeCli" : "AT_CodeFou"].ToString();
+				PCustomer = PSourceRow[typeVa == Billing.TypeVAEnum.Sale ? "AT_CodeCli" : "AT_CodeFou"].ToString();
 			}
 
 			if (PCustomer != "")
 			{
-				if (POneBillingRow == null)
+				if (PSourceRow == null)
 				{
 					// The party table is renamed to the module name and replaces any earlier copy.
 					// A copy is added because a DataTable can belong to only one DataSet, so
 					// adding the row's own table could throw.
-					PTwoBillingRow.Table.TableName = signature.Module.ToString();
+					PCustomerRow.Table.TableName = signature.Module.ToString();
 
 					if (WorkingData.Tables.Contains(signature.Module.ToString()))
 						WorkingData.Tables.Remove(signature.Module.ToString());
-					WorkingData.Tables.Add(PTwoBillingRow.Table.Copy());
+					WorkingData.Tables.Add(PCustomerRow.Table.Copy());
 
 					// pour les pieds de document
-					Api.SmartReplace(PIEDS, typeVa == Billing.TypeVAEnum.Sale ? "87" : "88", PTwoBillingRow[typeVa == Billing.TypeVAEnum.Sale ? "AT_CodeCli" : "AT_CodeFou"]);
+					Api.SmartReplace(PIEDS, typeVa == Billing.TypeVAEnum.Sale ? "87" : "88", PCustomerRow[typeVa == Billing.TypeVAEnum.Sale ? "AT_CodeCli" : "AT_CodeFou"]);
 
 					// The regime-changed event is raised only when the value really differs.
 					var VAvALettrageJ =  Convert.ToInt32(PIEDS[Resources2.StringTable.GetString(26779)]);
-					PIEDS[Resources2.StringTable.GetString(26779)] = PTwoBillingRow[signature.Letter1 + "_NbrePostDat"];
+					PIEDS[Resources2.StringTable.GetString(26779)] = PCustomerRow[signature.Letter1 + "_NbrePostDat"];
 					var VAavALettrageJ = Convert.ToInt32(PIEDS[Resources2.StringTable.GetString(26779)]);
 					if (VAvALettrageJ != VAavALettrageJ)
 					{
@@ -228,7 +228,7 @@ namespace RennoRio.Engine.Gescom
 					if (typeVa == Billing.TypeVAEnum.Sale)
 					{
 						var vPrevNoBarif = Convert.ToInt32(PIEDS["BV_NENTCOD"]);
-						var vNoBarif = Convert.ToInt32(PTwoBillingRow[Resources2.StringTable.GetString(151727)]);
+						var vNoBarif = Convert.ToInt32(PCustomerRow[Resources2.StringTable.GetString(151727)]);
 
 						// A price list with a non-empty restriction applies only if that text
 						// contains the header value; otherwise the document falls back to price
@@ -255,43 +255,43 @@ namespace RennoRio.Engine.Gescom
 
 						// A representative set on the current user overrides the party's
 						// representative.
-						PIEDS[Resources2.StringTable.GetString(151768)] = Globals.CurrentUser[Resources2.StringTable.GetString(151768)].ToString() != "" ? Globals.CurrentUser[Resources2.StringTable.GetString(151768)] : PTwoBillingRow["BV_REPRESENT"];
+						PIEDS[Resources2.StringTable.GetString(151768)] = Globals.CurrentUser[Resources2.StringTable.GetString(151768)].ToString() != "" ? Globals.CurrentUser[Resources2.StringTable.GetString(151768)] : PCustomerRow["BV_REPRESENT"];
 					}
 
-					PIEDS[Resources2.StringTable.GetString(151798)] = PTwoBillingRow[signature.Letter1 + "_REGIVA"];
-					PIEDS[Resources2.StringTable.GetString(122015)] = PTwoBillingRow[signature.Letter1 + "_REGIMECOD"];
-					PIEDS[Resources2.StringTable.GetString(121994)] = PTwoBillingRow[signature.Letter1 + "_ASTVA"];
+					PIEDS[Resources2.StringTable.GetString(151798)] = PCustomerRow[signature.Letter1 + "_REGIVA"];
+					PIEDS[Resources2.StringTable.GetString(122015)] = PCustomerRow[signature.Letter1 + "_REGIMECOD"];
+					PIEDS[Resources2.StringTable.GetString(121994)] = PCustomerRow[signature.Letter1 + "_ASTVA"];
 
 					// The due date is recomputed from the document date only when this sequence
 					// flag equals 1.
 					if (Convert.ToInt32(SEQUENC[Resources2.StringTable.GetString(9782)]) == 1)
 					{
-						PIEDS[Resources2.StringTable.GetString(60604)] = Api.AddDate(Convert.ToDateTime(PIEDS[Resources2.StringTable.GetString(33195)]), PTwoBillingRow[signature.Letter1 + Resources2.StringTable.GetString(151856)].ToString());
+						PIEDS[Resources2.StringTable.GetString(60604)] = Api.AddDate(Convert.ToDateTime(PIEDS[Resources2.StringTable.GetString(33195)]), PCustomerRow[signature.Letter1 + Resources2.StringTable.GetString(151856)].ToString());
 					}
 
 					// These optional columns are copied only when both the header and the party
 					// table have them, so older schemas are skipped silently.
 					if (PIEDS.Table.Columns.Contains("NJOURECH"))
 					{
-						if (PTwoBillingRow.Table.Columns.Contains(signature.Letter1 + "_EDITECH"))
+						if (PCustomerRow.Table.Columns.Contains(signature.Letter1 + "_EDITECH"))
 						{
-							PIEDS["NJOURECH"] = PTwoBillingRow[signature.Letter1 + "_EDITECH"];
+							PIEDS["NJOURECH"] = PCustomerRow[signature.Letter1 + "_EDITECH"];
 						}
 					}
 
 					if (PIEDS.Table.Columns.Contains("BR_CONDPAIEMENT"))
 					{
-						if (PTwoBillingRow.Table.Columns.Contains(signature.Letter1 + "_CONDPAIEMENT"))
+						if (PCustomerRow.Table.Columns.Contains(signature.Letter1 + "_CONDPAIEMENT"))
 						{
-							PIEDS["BR_CONDPAIEMENT"] = PTwoBillingRow[signature.Letter1 + "_CONDPAIEMENT"];
+							PIEDS["BR_CONDPAIEMENT"] = PCustomerRow[signature.Letter1 + "_CONDPAIEMENT"];
 						}
 					}
 
 					if (PIEDS.Table.Columns.Contains("BA_CONDLIVRAISON"))
 					{
-						if (PTwoBillingRow.Table.Columns.Contains(signature.Letter1 + "_CONDILIV"))
+						if (PCustomerRow.Table.Columns.Contains(signature.Letter1 + "_CONDILIV"))
 						{
-							PIEDS["BA_CONDLIVRAISON"] = PTwoBillingRow[signature.Letter1 + "_CONDILIV"];
+							PIEDS["BA_CONDLIVRAISON"] = PCustomerRow[signature.Letter1 + "_CONDILIV"];
 						}
 					}
 
@@ -299,24 +299,24 @@ namespace RennoRio.Engine.Gescom
 					// PRIMOGEN.
 					if (SEQUENC["PRIMOGEN"].ToString() == "")
 					{
-						PIEDS["PRIMOGEN"] = PTwoBillingRow[signature.Letter1 + "_PRIMOGEN"];
+						PIEDS["PRIMOGEN"] = PCustomerRow[signature.Letter1 + "_PRIMOGEN"];
 					}
 
 					if (Globals.OptionsValue.Contains(Resources2.StringTable.GetString(32914)))
 					{
 						if (PIEDS.Table.Columns.Contains("BC_TAUXENT"))
 						{
-							if (PTwoBillingRow.Table.Columns.Contains(signature.Letter1 + "_TAUXENT"))
+							if (PCustomerRow.Table.Columns.Contains(signature.Letter1 + "_TAUXENT"))
 							{
-								PIEDS["BC_TAUXENT"] = PTwoBillingRow[signature.Letter1 + "_TAUXENT"];
+								PIEDS["BC_TAUXENT"] = PCustomerRow[signature.Letter1 + "_TAUXENT"];
 							}
 						}
 
 						if (PIEDS.Table.Columns.Contains("BC_TAUXSOR"))
 						{
-							if (PTwoBillingRow.Table.Columns.Contains(signature.Letter1 + "_TAUXSOR"))
+							if (PCustomerRow.Table.Columns.Contains(signature.Letter1 + "_TAUXSOR"))
 							{
-								PIEDS["BC_TAUXSOR"] = PTwoBillingRow[signature.Letter1 + "_TAUXSOR"];
+								PIEDS["BC_TAUXSOR"] = PCustomerRow[signature.Letter1 + "_TAUXSOR"];
 							}
 						}
 
@@ -325,9 +325,9 @@ namespace RennoRio.Engine.Gescom
 						{
 							if (PIEDS.Table.Columns.Contains("BC_NBDECIMA"))
 							{
-								if (PTwoBillingRow.Table.Columns.Contains(signature.Letter1 + "_NBDECIMA"))
+								if (PCustomerRow.Table.Columns.Contains(signature.Letter1 + "_NBDECIMA"))
 								{
-									PIEDS["BC_NBDECIMA"] = PTwoBillingRow[signature.Letter1 + "_NBDECIMA"];
+									PIEDS["BC_NBDECIMA"] = PCustomerRow[signature.Letter1 + "_NBDECIMA"];
 								}
 							}
 						}
@@ -335,12 +335,12 @@ namespace RennoRio.Engine.Gescom
 
 					if (PIEDS.Table.Columns.Contains(Resources2.StringTable.GetString(12464)))
 					{
-						PIEDS[Resources2.StringTable.GetString(12464)] = PTwoBillingRow[signature.Letter1 + Resources2.StringTable.GetString(152014)];
+						PIEDS[Resources2.StringTable.GetString(12464)] = PCustomerRow[signature.Letter1 + Resources2.StringTable.GetString(152014)];
 					}
 
 					if (Globals.OptionsValue.Contains(Resources2.StringTable.GetString(152029)) && typeVa == Billing.TypeVAEnum.Sale)
 					{
-						PIEDS[Resources2.StringTable.GetString(152044)] = PTwoBillingRow[Resources2.StringTable.GetString(152061)];
+						PIEDS[Resources2.StringTable.GetString(152044)] = PCustomerRow[Resources2.StringTable.GetString(152061)];
 					}
 
 					// Currency is applied only when PDisplayMessage is false.
@@ -359,16 +359,16 @@ namespace RennoRio.Engine.Gescom
 
 						var vOldCoursDevise = Convert.ToDouble(PIEDS[Resources2.StringTable.GetString(29513)]);
 						var vOldCodeDevi = PIEDS[Resources2.StringTable.GetString(33167)].ToString();
-						PIEDS[Resources2.StringTable.GetString(33167)] = PTwoBillingRow[signature.Letter1 + "_DEVISE"];
+						PIEDS[Resources2.StringTable.GetString(33167)] = PCustomerRow[signature.Letter1 + "_DEVISE"];
 						// With ConverInv set, the stored rate is the inverse of the looked-up
 						// rate. For example, 1.25 becomes 0.8.
 						if (!ConverInv)
 						{
-							PIEDS[Resources2.StringTable.GetString(29513)] = xFunctions.xCours(PTwoBillingRow[signature.Letter1 + "_DEVISE"].ToString(), Convert.ToDateTime(PIEDS[Resources2.StringTable.GetString(33195)]));
+							PIEDS[Resources2.StringTable.GetString(29513)] = xFunctions.xCours(PCustomerRow[signature.Letter1 + "_DEVISE"].ToString(), Convert.ToDateTime(PIEDS[Resources2.StringTable.GetString(33195)]));
 						}
 						else
 						{
-							PIEDS[Resources2.StringTable.GetString(29513)] = 1 / xFunctions.xCours(PTwoBillingRow[signature.Letter1 + "_DEVISE"].ToString(), Convert.ToDateTime(PIEDS[Resources2.StringTable.GetString(33195)]));
+							PIEDS[Resources2.StringTable.GetString(29513)] = 1 / xFunctions.xCours(PCustomerRow[signature.Letter1 + "_DEVISE"].ToString(), Convert.ToDateTime(PIEDS[Resources2.StringTable.GetString(33195)]));
 						}
 
 						var vNewCodeDevi = PIEDS[Resources2.StringTable.GetString(33167)].ToString();

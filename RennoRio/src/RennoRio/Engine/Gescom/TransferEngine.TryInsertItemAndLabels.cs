@@ -16,19 +16,19 @@ namespace RennoRio.Engine.Gescom
             DataRow DataItem,
             DataRow LineRow,
             string Filter,
-            double QuantityModifier,
+            double Quantity,
             bool isExternCdc,
             bool skipLots,
-            DataRow OrderedLine,
+            DataRow LotRow,
             bool skipSerials,
-            RennoRio.Engine.Gescom.Tools.SerialDescriptor IsSerialized
+            RennoRio.Engine.Gescom.Tools.SerialDescriptor Serial
             )
         {
             // maxRowIndex is reset only on a top-level call; recursive calls pass a serial
             // descriptor or a lot row and must keep the index reached by their caller.
-            if (OrderedLine == null)
+            if (LotRow == null)
             {
-                if (IsSerialized == null)
+                if (Serial == null)
                 {
                     maxRowIndex = -1;
                 }
@@ -87,7 +87,7 @@ namespace RennoRio.Engine.Gescom
             MercatorApi.Api.SmartReplace(LineRow, "CODE", DataItem[Fields.TYPE_A].ToString().TrimEnd());
             MercatorApi.Api.SmartReplace(LineRow, Fields.TYPE, TypeArticle);
             // double.MinValue marks a quantity that was not given, which falls back to 1.
-            MercatorApi.Api.SmartReplace(LineRow, Fields.QTE_S, QuantityModifier == double.MinValue ? 1.0 : QuantityModifier, N_DEC_Q);
+            MercatorApi.Api.SmartReplace(LineRow, Fields.QTE_S, Quantity == double.MinValue ? 1.0 : Quantity, N_DEC_Q);
 
             #region colonnes additionnelles
             MercatorApi.Api.SmartReplace(LineRow, Fields.CODE_UN, Convert.ToDouble(DataItem[Fields.QTEUV_A]), DEC_DEV_B);
@@ -109,10 +109,10 @@ namespace RennoRio.Engine.Gescom
 
 
                         List<SerialDescriptor> aSerialDescriptorResult = null;
-                        if (IsSerialized != null)
+                        if (Serial != null)
                         {
                             aSerialDescriptorResult = new List<SerialDescriptor>();
-                            aSerialDescriptorResult.Add(IsSerialized);
+                            aSerialDescriptorResult.Add(Serial);
                         }
                         else
                         {
@@ -216,7 +216,7 @@ namespace RennoRio.Engine.Gescom
                             {
                                 bool isAppend = false;
                                 DataSet oLotsFinal = LotEngine.SelectLots(
-                                    LineRow, DataItem, OrderedLine, null, TypeArticle, isAppend, Type);
+                                    LineRow, DataItem, LotRow, null, TypeArticle, isAppend, Type);
                                 // A null result means the lot selection was cancelled; the line is
                                 // cleared and the insert fails.
                                 if (oLotsFinal == null)
@@ -249,7 +249,7 @@ namespace RennoRio.Engine.Gescom
                                         MercatorApi.Api.DataRowMerge(LineRow.Table.Rows[LPOSNew], currentRow, false, "NO_O");
                                         // Each further lot gets a cloned line inserted again with
                                         // that lot's quantity and the lot row passed as
-                                        // OrderedLine, which keeps that call from resetting
+                                        // LotRow, which keeps that call from resetting
                                         // maxRowIndex.
                                         if (
                                             !TryInsertItem(

@@ -172,18 +172,17 @@ namespace RennoRio.Engine.Gescom {
 		}
 
 		/// <summary>
-		/// -1.7976931348623157E+308 equals double.MinValue. It is passed as defaultQ whenever no
-		/// quantity is given.
+		/// double.MinValue is passed as defaultQ whenever no quantity is given.
 		/// </summary>
 		public bool InsertItem(string idItem, DataRow dr_ligne) {
-			return InsertItem(idItem, dr_ligne, -1.7976931348623157E+308);
+			return InsertItem(idItem, dr_ligne, double.MinValue);
 		}
 
 		/// <summary>
 		/// A row index outside LIGNES_D throws before any check runs.
 		/// </summary>
 		public bool InsertItem(string idItem, int rowIndexLigne) {
-			return InsertItem(idItem, LIGNES_D.Rows[rowIndexLigne], -1.7976931348623157E+308);
+			return InsertItem(idItem, LIGNES_D.Rows[rowIndexLigne], double.MinValue);
 		}
 
 		public bool InsertItem(string idItem, DataRow dr_ligne, double defaultQ) {
@@ -240,7 +239,7 @@ namespace RennoRio.Engine.Gescom {
 		/// Inserts straight from a stock row, with no lookup and no blank-id check.
 		/// </summary>
 		public bool InsertItem(DataRow dr_stock, DataRow dr_ligne) {
-			return TryInsertItem(dr_stock, dr_ligne, null, -1.7976931348623157E+308, false, false, null, false, null);
+			return TryInsertItem(dr_stock, dr_ligne, null, double.MinValue, false, false, null, false, null);
 		}
 
 		public bool InsertItem(DataRow dr_stock, DataRow dr_ligne, double defaultQ) {

@@ -73,7 +73,7 @@ namespace RennoRio.Engine.Cpta
 
             int nGenre_local = Convert.ToInt32(SEQUENC[StringTable.StringPool.GetString(9782)]);
 
-            ExerciseCode = null;
+            PartyVatCode = null;
             DataTable cbLocal = null;
 
             // Select customer or supplier chosen
@@ -254,9 +254,9 @@ namespace RennoRio.Engine.Cpta
                     {
                         if (cbLocal.Rows[0][StringTable.StringPool.GetString(32293)].ToString() != "")
                         {
-                            // ExerciseCode is only ever set here from a non-blank column.
+                            // PartyVatCode is only ever set here from a non-blank column.
                             // Otherwise it stays null, as cleared at the start.
-                            ExerciseCode = cbLocal.Rows[0][StringTable.StringPool.GetString(32293)].ToString();
+                            PartyVatCode = cbLocal.Rows[0][StringTable.StringPool.GetString(32293)].ToString();
                         }
                     }
                 }
@@ -290,7 +290,7 @@ namespace RennoRio.Engine.Cpta
                     {
                         if (cbLocal.Rows[0][StringTable.StringPool.GetString(32650)].ToString() != "")
                         {
-                            ExerciseCode = cbLocal.Rows[0][StringTable.StringPool.GetString(32650)].ToString();
+                            PartyVatCode = cbLocal.Rows[0][StringTable.StringPool.GetString(32650)].ToString();
                         }
                     }
                 }

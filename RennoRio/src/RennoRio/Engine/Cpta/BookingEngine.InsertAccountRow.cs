@@ -203,15 +203,15 @@ namespace RennoRio.Engine.Cpta {
 						double dTAUXTVA = 0;
 						bool drcritflag = true;
 						if (i_NOSENST > 0 && i_NOSENST < 6 && BookingFormInstance != null) {
-							// A usable ExerciseCode wins. Otherwise the account's ANALTVAn code is
+							// A usable PartyVatCode wins. Otherwise the account's ANALTVAn code is
 							// used, where n comes from CALCULECHANGETVA (1 to 5). An empty result
 							// means no VAT.
-							string code_tva = (!string.IsNullOrEmpty(ExerciseCode)) ? TVACODES.Select(string.Format("TVAPK='{0}'", MercatorApi.Api.UnquoteSql(ExerciseCode))).Length > 0 ? ExerciseCode : MercatorController.xFunctions.xLookupLocalString(TVACODES, string.Format("TVAPK='{0}'", MercatorApi.Api.UnquoteSql(dr_sig["ANALTVA" + i_NOSENST.ToString()].ToString())), "TVAPK").TrimEnd() : MercatorController.xFunctions.xLookupLocalString(TVACODES, string.Format("TVAPK='{0}'", MercatorApi.Api.UnquoteSql(dr_sig["ANALTVA" + i_NOSENST.ToString()].ToString())), "TVAPK").TrimEnd();
+							string code_tva = (!string.IsNullOrEmpty(PartyVatCode)) ? TVACODES.Select(string.Format("TVAPK='{0}'", MercatorApi.Api.UnquoteSql(PartyVatCode))).Length > 0 ? PartyVatCode : MercatorController.xFunctions.xLookupLocalString(TVACODES, string.Format("TVAPK='{0}'", MercatorApi.Api.UnquoteSql(dr_sig["ANALTVA" + i_NOSENST.ToString()].ToString())), "TVAPK").TrimEnd() : MercatorController.xFunctions.xLookupLocalString(TVACODES, string.Format("TVAPK='{0}'", MercatorApi.Api.UnquoteSql(dr_sig["ANALTVA" + i_NOSENST.ToString()].ToString())), "TVAPK").TrimEnd();
 							MercatorApi.Api.SmartReplace(dr_lignes_c, "CODE_TVA", code_tva);
 							if (code_tva != "") {
 								drcrit = TVACODES.Select(string.Format("TVAPK='{0}'", MercatorApi.Api.UnquoteSql(code_tva)));
 								// Assumes the code from the previous step exists in TVACODES. The
-								// ExerciseCode path checked this, and the lookup path can only
+								// PartyVatCode path checked this, and the lookup path can only
 								// return an existing key.
 								dTAUXTVA = Convert.ToDouble(drcrit[0]["TVATAUX"]);
 								if (NatureGenAux == 2) {

@@ -71,8 +71,8 @@ namespace RennoRio.Engine.Cpta {
             if (this.IsReadOnlyMode) {
                 builder.Append(StringTable.StringPool.GetString(28144));
             }
-            if (!string.IsNullOrEmpty(this.journalOverride)) {
-                builder.Append(StringTable.StringPool.GetString(28189) + this.journalOverride + StringTable.StringPool.GetString(28226));
+            if (!string.IsNullOrEmpty(this.accountCode)) {
+                builder.Append(StringTable.StringPool.GetString(28189) + this.accountCode + StringTable.StringPool.GetString(28226));
             }
             if (!string.IsNullOrEmpty(this.ReportTitle)) {
                 builder.Append(StringTable.StringPool.GetString(28265)
@@ -101,8 +101,8 @@ namespace RennoRio.Engine.Cpta {
             if (this.IsExtendedMode) {
                 builder.Append(StringTable.StringPool.GetString(28735));
             }
-            if (!string.IsNullOrEmpty(this.ExtraNoteOne)) {
-                builder.Append(StringTable.StringPool.GetString(28784) + this.ExtraNoteOne + StringTable.StringPool.GetString(28809));
+            if (!string.IsNullOrEmpty(this.dlIdHeader)) {
+                builder.Append(StringTable.StringPool.GetString(28784) + this.dlIdHeader + StringTable.StringPool.GetString(28809));
             }
             if (this.IsTaxIncluded) {
                 builder.Append(StringTable.StringPool.GetString(28836));
@@ -116,22 +116,22 @@ namespace RennoRio.Engine.Cpta {
             if (!string.IsNullOrEmpty(this.JournalCode)) {
                 builder.Append(StringTable.StringPool.GetString(29062) + this.JournalCode + StringTable.StringPool.GetString(29085));
             }
-            if (!string.IsNullOrEmpty(this.ExerciseCode)) {
-                builder.Append(StringTable.StringPool.GetString(29110) + this.ExerciseCode + StringTable.StringPool.GetString(29133));
+            if (!string.IsNullOrEmpty(this.PartyVatCode)) {
+                builder.Append(StringTable.StringPool.GetString(29110) + this.PartyVatCode + StringTable.StringPool.GetString(29133));
             }
             if (!string.IsNullOrEmpty(this.ExtraReference)) {
                 builder.Append(StringTable.StringPool.GetString(29158)
                         + this.ExtraReference + StringTable.StringPool.GetString(29195));
             }
-            if (this.PieceYear != 0) {
-                builder.Append(StringTable.StringPool.GetString(29234) + this.PieceYear.ToString() + StringTable.StringPool.GetString(29267));
+            if (this.niveauWhenOpen != 0) {
+                builder.Append(StringTable.StringPool.GetString(29234) + this.niveauWhenOpen.ToString() + StringTable.StringPool.GetString(29267));
             }
-            if (this.PeriodNumber != 0) {
-                builder.Append(StringTable.StringPool.GetString(29302) + this.PeriodNumber.ToString() + StringTable.StringPool.GetString(29339));
+            if (this.nivPaiemWhenOpen != 0) {
+                builder.Append(StringTable.StringPool.GetString(29302) + this.nivPaiemWhenOpen.ToString() + StringTable.StringPool.GetString(29339));
             }
-            if (this.LineCount != 0) {
+            if (this.nivDomWhenOpen != 0) {
                 builder.Append(StringTable.StringPool.GetString(29378)
-                        + this.LineCount.ToString() + StringTable.StringPool.GetString(29411));
+                        + this.nivDomWhenOpen.ToString() + StringTable.StringPool.GetString(29411));
             }
             return builder.ToString();
         }

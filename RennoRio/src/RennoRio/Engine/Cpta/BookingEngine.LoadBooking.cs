@@ -468,11 +468,11 @@ namespace RennoRio.Engine.Cpta {
             }
             // Set 5 holds single-row summary values. It is read before the removals below make it
             // unreachable.
-            engine.ExtraNoteOne = dsRequest.Tables[5].Rows[0][Pool.GetString(60528)].ToString();
+            engine.dlIdHeader = dsRequest.Tables[5].Rows[0][Pool.GetString(60528)].ToString();
             engine.BalanceTotal = Convert.ToInt64(dsRequest.Tables[5].Rows[0][Pool.GetString(27796)]);
-            engine.PieceYear = Convert.ToInt32(dsRequest.Tables[5].Rows[0][Pool.GetString(24437)]);
-            engine.PeriodNumber = Convert.ToInt32(dsRequest.Tables[5].Rows[0][Pool.GetString(60553)]);
-            engine.LineCount = Convert.ToInt32(dsRequest.Tables[5].Rows[0][Pool.GetString(60570)]);
+            engine.niveauWhenOpen = Convert.ToInt32(dsRequest.Tables[5].Rows[0][Pool.GetString(24437)]);
+            engine.nivPaiemWhenOpen = Convert.ToInt32(dsRequest.Tables[5].Rows[0][Pool.GetString(60553)]);
+            engine.nivDomWhenOpen = Convert.ToInt32(dsRequest.Tables[5].Rows[0][Pool.GetString(60570)]);
             engine.ExtraReference = dsRequest.Tables[5].Rows[0][Pool.GetString(45518)].ToString();
 
             // Tax-included follows from the same field as the balance total: any positive value.
@@ -790,7 +790,7 @@ namespace RennoRio.Engine.Cpta {
                 }
                 // Printing is disabled whenever analytic rows were regrouped, even when none
                 // matched.
-                engine.IsPrintEnabled = false;
+                engine.HasDeletedRows = false;
             }
 
             // Tax-included entries in edit mode lock the totals fields, so they stay consistent

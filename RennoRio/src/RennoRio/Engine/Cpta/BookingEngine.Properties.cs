@@ -137,7 +137,7 @@ namespace RennoRio.Engine.Cpta
             set
             {
                 // Setting null first detaches OnRowDeleted from the tables that were subscribed,
-                // so a released DataSet no longer sets IsPrintEnabled on this instance.
+                // so a released DataSet no longer sets HasDeletedRows on this instance.
                 if (value == null)
                 {
                     if (dataSetStore != null)
@@ -174,11 +174,11 @@ namespace RennoRio.Engine.Cpta
 
         public RennoRio.Sig.SigBase SigCliFou { get => SignatureObject; }
 
-        internal string AccountCode { get => journalOverride; 
+        internal string AccountCode { get => accountCode; 
             // The account is stored first, so AccountIdDefault already reflects the new value
             // while the lookup below runs.
             set {
-                journalOverride = value; 
+                accountCode = value; 
                 // A null or blank account clears the derived client code and both report texts,
                 // and skips the database lookup entirely.
                 if (MercatorApi.Api.IsNull(value) == "")
@@ -226,17 +226,17 @@ namespace RennoRio.Engine.Cpta
         /// <summary>
         /// Compte comptable par défault
         /// </summary>
-        public string AccountIdDefault { get => journalOverride; }
+        public string AccountIdDefault { get => accountCode; }
         public string AccountLibDefault { get => ReportTitle; }
         public string AccountSigDefault { get => ReportSubtitle; }
 
         /// <summary>
-        /// A non-empty ExerciseCode always takes precedence. The value stored through the setter is
-        /// returned only when ExerciseCode is null or empty, so setting ClientCode may not change
+        /// A non-empty PartyVatCode always takes precedence. The value stored through the setter is
+        /// returned only when PartyVatCode is null or empty, so setting ClientCode may not change
         /// what is read back.
         /// </summary>
-        internal string ClientCode { get => !string.IsNullOrEmpty(ExerciseCode) ? ExerciseCode : sessionKey; 
-            set => sessionKey = value; }
+        internal string ClientCode { get => !string.IsNullOrEmpty(PartyVatCode) ? PartyVatCode : accountVatCode; 
+            set => accountVatCode = value; }
 
         /// <summary>
         /// Identifiant de TVA encadrée par défaut, à partir du compte comptable en cours
@@ -293,7 +293,7 @@ namespace RennoRio.Engine.Cpta
                 // This flag is raised by OnRowDeleted. Deleted rows are not matched by the
                 // row-state test below, so this flag is what reports a deletion as a pending
                 // change.
-                if (IsPrintEnabled)
+                if (HasDeletedRows)
                     return true;
 
                 // Scans the same four tables that the Data setter watches, and stops at the first
@@ -318,7 +318,7 @@ namespace RennoRio.Engine.Cpta
         /// <summary>
         /// Identifiant de l'en-tête de la pièce
         /// </summary>
-        public string DlIdHeader { get => ExtraNoteOne; }
+        public string DlIdHeader { get => dlIdHeader; }
 
         //Types Pièces
         /// <summary>
@@ -367,12 +367,12 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         private void OnRowDeleted(object sender, DataRowChangeEventArgs e)
         {
-            IsPrintEnabled = true;
+            HasDeletedRows = true;
         }
 
-        public int NiveauWhenOpen => PieceYear;
-        public int NivPaiemWhenOpen => PeriodNumber;
-        public int NivDomWhenOpen => LineCount;
+        public int NiveauWhenOpen => niveauWhenOpen;
+        public int NivPaiemWhenOpen => nivPaiemWhenOpen;
+        public int NivDomWhenOpen => nivDomWhenOpen;
         public string IdGescomWhenOpen => ExtraReference;
 
         #endregion

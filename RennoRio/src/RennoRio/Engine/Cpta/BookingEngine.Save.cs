@@ -505,7 +505,7 @@ namespace RennoRio.Engine.Cpta
                 RemoveFirstLine();
                 DataSet.AcceptChanges();
 
-                IsPrintEnabled = false;
+                HasDeletedRows = false;
 
                 // Only @dblRegNo appears in the SQL. The other parameters are added but not used
                 // by this statement.

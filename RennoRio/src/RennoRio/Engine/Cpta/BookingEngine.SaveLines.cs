@@ -158,9 +158,9 @@ namespace RennoRio.Engine.Cpta
             {
                 StringBuilder cmdPied = new StringBuilder();
                 // The extra note part applies only to journal types 1 and 2, and only when
-                // ExtraNoteOne is set. The same test guards its parameters below, and both must
+                // dlIdHeader is set. The same test guards its parameters below, and both must
                 // change together.
-                if (!String.IsNullOrEmpty(ExtraNoteOne) && journalType <= 2)
+                if (!String.IsNullOrEmpty(dlIdHeader) && journalType <= 2)
                 {
                     cmdPied.AppendFormat(StringPool.GetString(81496),
                         _Divers.Iif_langue(Globals.Langue, StringPool.GetString(81962), StringPool.GetString(82138), StringPool.GetString(82308))
@@ -189,10 +189,10 @@ namespace RennoRio.Engine.Cpta
                     cmdDelete.Parameters.AddWithValue(StringPool.GetString(58946), this.PIEDS_C[StringPool.GetString(23601)]).SqlDbType = SqlDbType.Char;
                     cmdDelete.Parameters.AddWithValue(StringPool.GetString(58963), this.PIEDS_C[StringPool.GetString(26560)]);
 
-                    if (!String.IsNullOrEmpty(ExtraNoteOne) && journalType <= 2)
+                    if (!String.IsNullOrEmpty(dlIdHeader) && journalType <= 2)
                     {
                         cmdDelete.Parameters.AddWithValue(StringPool.GetString(83374), BalanceTotal);
-                        cmdDelete.Parameters.AddWithValue(StringPool.GetString(83409), ExtraNoteOne);
+                        cmdDelete.Parameters.AddWithValue(StringPool.GetString(83409), dlIdHeader);
                     }
 
                     if (!Api.SqlExec(cmdDelete))
@@ -347,7 +347,7 @@ namespace RennoRio.Engine.Cpta
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(58963), PIEDS_C[StringPool.GetString(26560)]);
                     // When no note is given, a fresh identifier from Api.Ident stands in, so this
                     // parameter is never empty.
-                    cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(83409), String.IsNullOrEmpty(ExtraNoteOne) ? Api.Ident() : ExtraNoteOne);
+                    cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(83409), String.IsNullOrEmpty(dlIdHeader) ? Api.Ident() : dlIdHeader);
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(72091), JournalCode);
                     if (journalType == 1)
                         cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85145), PIEDS_C[StringPool.GetString(30987)]).SqlDbType = SqlDbType.Char;
@@ -362,11 +362,11 @@ namespace RennoRio.Engine.Cpta
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85256), Api.Left(PIEDS_C[StringPool.GetString(69911)].ToString(), Accounting.maxTextLength)).SqlDbType = SqlDbType.Char;
                     // One special value is stored as an empty string.
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85279), (PIEDS_C[StringPool.GetString(85288)].ToString() != StringPool.GetString(85295)) ? PIEDS_C[StringPool.GetString(85288)].ToString() : "").SqlDbType = SqlDbType.Char;
-                    cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85336), PieceYear);
+                    cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85336), niveauWhenOpen);
                     if (Accounting.FieldListLignes.ContainsKey(StringPool.GetString(45381)))
-                        cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85351), PeriodNumber);
+                        cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85351), nivPaiemWhenOpen);
                     if (Accounting.FieldListLignes.ContainsKey(StringPool.GetString(45446)))
-                        cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85370), LineCount);
+                        cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85370), nivDomWhenOpen);
                     // The open item is written as line 1 of the entry.
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85385), 1);
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85398), journalType);
@@ -1277,8 +1277,8 @@ namespace RennoRio.Engine.Cpta
                 {
                     StringBuilder sqlCleanup = new StringBuilder();
                     sqlCleanup.AppendFormat(StringPool.GetString(107359), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter);
-                    if (ExtraNoteOne.TrimEnd() != "")
-                        sqlCleanup.AppendFormat(StringPool.GetString(107533), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter, EngineIdentifier + ExtraNoteOne, Globals.SpIdValue);
+                    if (dlIdHeader.TrimEnd() != "")
+                        sqlCleanup.AppendFormat(StringPool.GetString(107533), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter, EngineIdentifier + dlIdHeader, Globals.SpIdValue);
                     foreach (DataRow row in LIGNES_C.Rows)
                         sqlCleanup.AppendFormat(StringPool.GetString(107533), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter, EngineIdentifier + row[StringPool.GetString(27911)].ToString(), Globals.SpIdValue);
                     sqlCleanup.AppendFormat(StringPool.GetString(107620), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter, EngineIdentifier, Globals.SpIdValue);

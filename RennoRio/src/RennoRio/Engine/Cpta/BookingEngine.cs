@@ -76,9 +76,9 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         internal RennoRio.Sig.SigBase SignatureObject;
         /// <summary>
-        /// journalOverride
+        /// accountCode
         /// </summary>
-        private string journalOverride;
+        private string accountCode;
         /// <summary>
         /// ReportTitle
         /// </summary>
@@ -88,9 +88,9 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         internal string ReportSubtitle;
         /// <summary>
-        /// sessionKey
+        /// accountVatCode
         /// </summary>
-        private string sessionKey;
+        private string accountVatCode;
         /// <summary>
         /// Journal2
         /// </summary>
@@ -124,9 +124,9 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         internal string EngineIdentifier;
         /// <summary>
-        /// IsPrintEnabled
+        /// HasDeletedRows
         /// </summary>
-        internal bool IsPrintEnabled;
+        internal bool HasDeletedRows;
         /// <summary>
         /// IsTaxIncluded
         /// </summary>
@@ -172,21 +172,21 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         internal string JournalCode;
         /// <summary>
-        /// ExerciseCode
+        /// PartyVatCode
         /// </summary>
-        internal string ExerciseCode;
+        internal string PartyVatCode;
         /// <summary>
-        /// PieceYear
+        /// niveauWhenOpen
         /// </summary>
-        internal int PieceYear;
+        internal int niveauWhenOpen;
         /// <summary>
-        /// PeriodNumber
+        /// nivPaiemWhenOpen
         /// </summary>
-        internal int PeriodNumber;
+        internal int nivPaiemWhenOpen;
         /// <summary>
-        /// LineCount
+        /// nivDomWhenOpen
         /// </summary>
-        internal int LineCount;
+        internal int nivDomWhenOpen;
         /// <summary>
         /// BalanceTotal
         /// </summary>
@@ -313,9 +313,9 @@ namespace RennoRio.Engine.Cpta
         private System.DateTime tagTime;
 
         /// <summary>
-        /// ExtraNoteOne
+        /// dlIdHeader
         /// </summary>
-        internal string ExtraNoteOne = "";
+        internal string dlIdHeader = "";
         /// <summary>
         /// ExtraNoteTwo
         /// </summary>
@@ -386,10 +386,10 @@ namespace RennoRio.Engine.Cpta
             this.IsTaxIncluded = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114514), StringTable.StringPool.GetString(114567)) == StringTable.StringPool.GetString(81429));
             string text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28189), StringTable.StringPool.GetString(28226));
             // An empty extracted value keeps the field's earlier value, so a missing setting never
-            // clears a default such as the empty ExtraNoteOne.
+            // clears a default such as the empty dlIdHeader.
             if (text != "")
             {
-                this.journalOverride = text;
+                this.accountCode = text;
             }
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28265), StringTable.StringPool.GetString(28304));
             if (text != "")
@@ -426,7 +426,7 @@ namespace RennoRio.Engine.Cpta
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28784), StringTable.StringPool.GetString(28809));
             if (text != "")
             {
-                this.ExtraNoteOne = text;
+                this.dlIdHeader = text;
             }
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(29006), StringTable.StringPool.GetString(29033));
             if (text != "")
@@ -441,7 +441,7 @@ namespace RennoRio.Engine.Cpta
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(29110), StringTable.StringPool.GetString(29133));
             if (text != "")
             {
-                this.ExerciseCode = text;
+                this.PartyVatCode = text;
             }
             this.IsProRata = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114622), StringTable.StringPool.GetString(114651)) == StringTable.StringPool.GetString(81429));
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(29158), StringTable.StringPool.GetString(29195));
@@ -454,17 +454,17 @@ namespace RennoRio.Engine.Cpta
             {
                 // int.Parse throws on non-numeric text, so a malformed year, period or line count
                 // stops the whole construction.
-                this.PieceYear = int.Parse(text);
+                this.niveauWhenOpen = int.Parse(text);
             }
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(29302), StringTable.StringPool.GetString(29339));
             if (text != "")
             {
-                this.PeriodNumber = int.Parse(text);
+                this.nivPaiemWhenOpen = int.Parse(text);
             }
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(29378), StringTable.StringPool.GetString(29411));
             if (text != "")
             {
-                this.LineCount = int.Parse(text);
+                this.nivDomWhenOpen = int.Parse(text);
             }
             // This constructor always uses the shared default accounting and never an external
             // one.

@@ -159,11 +159,11 @@ namespace RennoRio.Engine.Gescom
                 return -1;
             }
 
-            // Checking if the engine is locked
+            // Checking if the engine is closed
 
-            if (isLocked)
+            if (isClosed)
             {
-                // A locked engine refuses new lines and returns -1, leaving the tables untouched.
+                // A closed engine refuses new lines and returns -1, leaving the tables untouched.
                 lastError = "z1235";
                 return -1;
             }

@@ -36,7 +36,7 @@ namespace RennoRio.Engine.Gescom
 				return (false);
 			}
 
-			if(isLocked)
+			if(isClosed)
 			{
 				lastError = Resources2.StringTable.GetString(122338);
 				return (false);

@@ -464,10 +464,9 @@ namespace RennoRio.Engine.Gescom
         /// </summary>
         public void Dispose()
         {
-            // Close runs only while the engine is not locked, and it runs before Disposed
-            // subscribers are told. Handlers therefore see an engine that is already closed unless
-            // isLocked was set.
-            if (!isLocked) Close();
+            // Close runs only while the engine is not yet closed, and it runs before Disposed
+            // subscribers are told. Handlers therefore always see a closed engine.
+            if (!isClosed) Close();
             // Subscribers are called before Tag and SavedInstallment are released, so a handler
             // can still reach both of them here.
             if (disposed != null) disposed(this, new EventArgs());

@@ -123,7 +123,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "Fatal error:\n";
                 return;
             }
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "Fatal error: table has changed.";
                 return;
@@ -146,7 +146,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "Fatal error:\n";
                 return false;
             }
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "Fatal error: table has changed.";
                 return false;

@@ -29,7 +29,7 @@ namespace RennoRio.Engine.Gescom
 
 			// Serial order generation cannot pick up commercial terms, so the call fails instead
 			// of changing the header mid-run.
-			if (isLocked)
+			if (isClosed)
 			{
 				lastError = "Il n'est pas possible de recupérer les conditions commerciales\r\nlors d'une génération de commande en série";
 				return false;

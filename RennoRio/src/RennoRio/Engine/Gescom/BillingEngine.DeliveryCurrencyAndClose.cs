@@ -101,7 +101,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "E_CHCLOSE";
                 return false;
@@ -237,7 +237,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "E_CHCLOSE";
                 return false;
@@ -271,13 +271,13 @@ namespace RennoRio.Engine.Gescom
         }
 
         /// <summary>
-        /// Runs at most once, because isLocked is set at the end and checked at the start. The SQL
+        /// Runs at most once, because isClosed is set at the end and checked at the start. The SQL
         /// steps run on connectionToUse and transacToUse when these are given, and otherwise on the
         /// default data connection.
         /// </summary>
         public void Close(MercatorApi.MercatorSqlConnection connectionToUse, SqlTransaction transacToUse)
         {
-            if (isLocked) return;
+            if (isClosed) return;
 
             lastError = null;
             hasError = false;
@@ -414,8 +414,8 @@ namespace RennoRio.Engine.Gescom
                 bec.BillingEngineClosed(this);
             }
             billing = null;
-            // isLocked makes later calls on this engine return E_CHCLOSE or do nothing.
-            isLocked = true;
+            // isClosed makes later calls on this engine return E_CHCLOSE or do nothing.
+            isClosed = true;
         }
 
         /// <summary>

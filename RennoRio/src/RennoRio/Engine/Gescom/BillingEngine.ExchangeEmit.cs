@@ -34,8 +34,8 @@ namespace RennoRio.Engine.Gescom
                 return;
             }
 
-            // A locked document is never sent; the caller gets a message through lastError.
-            if (isLocked)
+            // A closed engine sends nothing; the caller gets a message through lastError.
+            if (isClosed)
             {
                 lastError = Langue.sect_ajustes_au_calcul;
                 return;

@@ -25,7 +25,7 @@ namespace RennoRio.Engine.Gescom
 			}
 			else
 			{
-				if (this.isLocked)
+				if (this.isClosed)
 				{
 					this.lastError = Resources2.StringTable.GetString(122338);
 				}

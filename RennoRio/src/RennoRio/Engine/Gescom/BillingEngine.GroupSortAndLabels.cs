@@ -23,7 +23,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "Data source failure";
                 return false;
             }
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "Previous error prevent calculation";;
                 return false;
@@ -214,7 +214,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "Data source failure";
                 return false;
             }
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "Previous error prevent calculation";
                 return false;
@@ -329,7 +329,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "Data source failure";
                 return false;
             }
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "Previous error prevent calculation";
                 return false;
@@ -367,17 +367,17 @@ namespace RennoRio.Engine.Gescom
         /// </summary>
         public bool Bouclage
         {
-            get { return IncludeAs; }
+            get { return bouclage; }
         }
 
         public string JournalForBouclage
         {
-            get { return Comment2; }
+            get { return journalForBouclage; }
         }
 
         public int TypeForBouclage
         {
-            get { return DueDays; }
+            get { return typeForBouclage; }
         }
 
         public object Customizer
@@ -439,33 +439,33 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return lastValue;
+                return tagValue;
             }
             set
             {
-                lastValue = value;
+                tagValue = value;
             }
         }
         public string TagString
         {
             get
             {
-                return pendingCode;
+                return tagText;
             }
             set
             {
-                pendingCode = value;
+                tagText = value;
             }
         }
         public DateTime TagDateTime
         {
             get
             {
-                return createdAt;
+                return tagDateTime;
             }
             set
             {
-                createdAt = value;
+                tagDateTime = value;
             }
         }
     }

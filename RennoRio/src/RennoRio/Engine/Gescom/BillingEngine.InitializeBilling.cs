@@ -25,9 +25,9 @@ namespace RennoRio.Engine.Gescom
         {
             if (!silent)
             {
-                this.Comment2 = this.Journal;
-                this.DueDays = this.Type;
-                this.IncludeAs = Convert.ToBoolean(this.SEQUENC["TIERSTTC"]);
+                this.journalForBouclage = this.Journal;
+                this.typeForBouclage = this.Type;
+                this.bouclage = Convert.ToBoolean(this.SEQUENC["TIERSTTC"]);
             }
             // Stores this engine in the working data under a fixed key so code holding only the
             // DataSet can reach it. Re-initializing replaces the entry instead of throwing on a
@@ -174,7 +174,7 @@ namespace RennoRio.Engine.Gescom
                 }
             }
             // The update-line script is loaded and test-run against a blank row in the same way.
-            // Its method is kept in ValidateMethod.
+            // Its method is kept in CallUpdateLigneMethod.
             if (((this.SEQUENC["CALLFUNCUPDATELIGNE"].ToString() != "") && (this.SEQUENC["CALLFUNCUPDATELIGNE"] != DBNull.Value)) && ((this.SEQUENC["CALLFUNCUPDATELIGNE"].ToString() != "") && (this.SEQUENC["BINARYFUNCUPDATELIGNE"] != DBNull.Value)))
             {
                 string str3 = _Divers.Iif_langue(Globals.Langue, "Script pour initialisation des lignes completes impossible" + '\n' + '\n', "Unable to load load/update line initialization script" + '\n' + '\n', "ورقة لتهيئة خالية لا يمكن تحميل البند" + '\n' + '\n') + '\n';
@@ -192,10 +192,10 @@ namespace RennoRio.Engine.Gescom
                     {
                         Assembly assembly2 = Assembly.Load(buffer2);
                         Type type2 = assembly2.GetType("MercatorTunnel." + str4, true, false);
-                        this.ValidateMethod = type2.GetMethod("CallUpdateLigne");
+                        this.CallUpdateLigneMethod = type2.GetMethod("CallUpdateLigne");
                         DataRow row3 = this.LIGNES.NewRow();
                         Api.DataRowResetContent(row3);
-                        object obj2 = this.ValidateMethod.Invoke(null, new object[] { this, row3 });
+                        object obj2 = this.CallUpdateLigneMethod.Invoke(null, new object[] { this, row3 });
                         double num3 = Convert.ToDouble(obj2);
                     }
                     catch (Exception exception2)
@@ -235,10 +235,10 @@ namespace RennoRio.Engine.Gescom
                 {
                     Assembly assembly3 = Assembly.Load(buffer3);
                     Type type3 = assembly3.GetType("MercatorTunnel." + str6, true, false);
-                    this.PrintMethod = type3.GetMethod("CallDefinitionPied");
+                    this.CallDefinitionPiedMethod = type3.GetMethod("CallDefinitionPied");
                     DataRow row4 = this.dataSet.Tables["PIEDS4Script"].NewRow();
                     Api.DataRowResetContent(row4);
-                    object obj3 = this.PrintMethod.Invoke(null, new object[] { this, row4 });
+                    object obj3 = this.CallDefinitionPiedMethod.Invoke(null, new object[] { this, row4 });
                     double num4 = Convert.ToDouble(obj3);
                 }
                 catch (Exception exception3)

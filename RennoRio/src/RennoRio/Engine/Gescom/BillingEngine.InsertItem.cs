@@ -119,7 +119,7 @@ namespace RennoRio.Engine.Gescom {
 				lastError = "Aucune document initialisé actuellement. Utilisez ngc.Read.";
 				return false;
 			}
-			if (isLocked) {
+			if (isClosed) {
 				lastError = "Stop" + "[" + "-2914" + "]";
 				return false;
 			}

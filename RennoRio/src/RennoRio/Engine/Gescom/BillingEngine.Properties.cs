@@ -807,7 +807,7 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return this.PrintMethod;
+                return this.CallDefinitionPiedMethod;
             }
         }
 

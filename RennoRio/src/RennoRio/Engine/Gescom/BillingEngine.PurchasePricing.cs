@@ -30,7 +30,7 @@ namespace RennoRio.Engine.Gescom
                 this.lastError = "DataSet incorrect";
                 return null;
             }
-            if (this.isLocked)
+            if (this.isClosed)
             {
                 this.lastError = "Engine existant";
                 return null;

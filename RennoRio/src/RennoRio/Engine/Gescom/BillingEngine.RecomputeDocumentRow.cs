@@ -132,7 +132,7 @@ namespace RennoRio.Engine.Gescom
 				// the running total.
 				if (!Convert.ToBoolean(Row[Resources2.StringTable.GetString(209494)]))
 				{
-					if (ValidateMethod == null)
+					if (CallUpdateLigneMethod == null)
 					{
 						// Remise cascade
 						double R1 = 1, R2 = 1, R3 = 1;
@@ -147,7 +147,7 @@ namespace RennoRio.Engine.Gescom
 					}
 					else
 						Api.SmartReplace(Row, Resources2.StringTable.GetString(140156),
-							Convert.ToDouble(ValidateMethod.Invoke(null, new object[] { this, Row })), NDEC);
+							Convert.ToDouble(CallUpdateLigneMethod.Invoke(null, new object[] { this, Row })), NDEC);
 				}
 
 				// Each line copies the footer value only when both field lists declare the column

@@ -227,7 +227,7 @@ namespace RennoRio.Engine.Gescom
             {
                 text.Append(" DealIsExact");
             }
-            if (IncludeAs)
+            if (bouclage)
             {
                 text.Append(" Check_PrixMoinsCher");
             }
@@ -236,17 +236,17 @@ namespace RennoRio.Engine.Gescom
                 text.Append(" CentraleCheckMoinsCher");
             }
 
-            if (!string.IsNullOrEmpty(Comment2))
+            if (!string.IsNullOrEmpty(journalForBouclage))
             {
-                text.Append("StockFilter = \"" + Comment2 + "\"  /!\\ However KEYFACT \n");
+                text.Append("StockFilter = \"" + journalForBouclage + "\"  /!\\ However KEYFACT \n");
             }
             if (!string.IsNullOrEmpty(Reference))
             {
                 text.Append("stockSort = \"" + Reference + "\" \n");
             }
-            if (DueDays != 0)
+            if (typeForBouclage != 0)
             {
-                text.Append("_RecalculRemises = " + DueDays.ToString() + "\n");
+                text.Append("_RecalculRemises = " + typeForBouclage.ToString() + "\n");
             }
 
             return text.ToString();

@@ -34,7 +34,7 @@ namespace RennoRio.Engine.Gescom
 				lastError = Resources2.StringTable.GetString(122211);
 				return null;
 			}
-			if (isLocked)
+			if (isClosed)
 			{
 				lastError = Resources2.StringTable.GetString(122338);
 				return null;

@@ -33,7 +33,7 @@ namespace RennoRio.Engine.Gescom
                 this.lastError = StringTable.StringPool.GetString(122211);
                 return false;
             }
-            if (this.isLocked)
+            if (this.isClosed)
             {
                 this.lastError = StringTable.StringPool.GetString(122338);
                 return false;

@@ -27,7 +27,7 @@ namespace RennoRio.Engine.Gescom
 				lastError = StringTable.StringPool.GetString(122211);
 				return false;
 			}
-			if (isLocked) {
+			if (isClosed) {
 				lastError = StringTable.StringPool.GetString(122338);
 				return false;
 			}
@@ -116,7 +116,7 @@ namespace RennoRio.Engine.Gescom
 				lastError = StringTable.StringPool.GetString(122211);
 				return false;
 			}
-			if (isLocked) {
+			if (isClosed) {
 				lastError = StringTable.StringPool.GetString(122338);
 				return false;
 			}
@@ -313,7 +313,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = StringTable.StringPool.GetString(122211);
                 return false;
             }
-            if (isLocked) {
+            if (isClosed) {
                 lastError = StringTable.StringPool.GetString(122338);
                 return false;
             }

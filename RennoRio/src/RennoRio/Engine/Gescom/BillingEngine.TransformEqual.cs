@@ -18,7 +18,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "Données incomplètes pour la transformation";
                 return false;
             }
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "Impossible de transformer un document en cours de création";
                 return false;

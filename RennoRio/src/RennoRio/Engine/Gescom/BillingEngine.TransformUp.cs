@@ -33,7 +33,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "EngineBilling_TransformMustBeSmallestInvoiceWarning";
                 return false;

@@ -23,7 +23,7 @@ namespace RennoRio.Engine.Gescom {
 				return false;
 			}
 						
-			if (isLocked) {
+			if (isClosed) {
 				lastError = "Document not saved. TransformUp() did not proceed.\n";
 				return false;
 			}

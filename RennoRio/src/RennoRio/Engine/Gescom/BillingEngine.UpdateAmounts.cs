@@ -81,9 +81,8 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            // While isLocked is set, the call is refused rather than recomputing amounts during an
-            // update.
-            if (isLocked)
+            // Once the engine is closed, the call is refused rather than recomputing amounts.
+            if (isClosed)
             {
                 lastError =
                     "Le module de récupération des tarifs est occupé pour le calcul des montants (Table IPROVA et CPARAM)";

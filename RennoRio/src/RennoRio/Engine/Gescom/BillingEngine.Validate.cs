@@ -51,7 +51,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "Corruption de la source de données !";
                 return false ;
             }
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "La facture doit être sauvegardée avant d'être importée dans un document client !";
                 return false;

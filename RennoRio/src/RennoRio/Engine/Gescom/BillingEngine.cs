@@ -31,7 +31,7 @@ namespace RennoRio.Engine.Gescom
 
         private static Billing.TypeVAEnum DefaultVatType;
 
-        private bool isLocked;
+        private bool isClosed;
 
         private bool IsNew2;
 
@@ -39,11 +39,11 @@ namespace RennoRio.Engine.Gescom
 
         internal string lastError;
 
-        private bool IncludeAs;
+        private bool bouclage;
 
-        private string Comment2;
+        private string journalForBouclage;
 
-        private int DueDays = 0;
+        private int typeForBouclage = 0;
 
         internal object customizer;
 
@@ -109,9 +109,9 @@ namespace RennoRio.Engine.Gescom
 
         internal MethodInfo InitMethod = null;
 
-        internal MethodInfo ValidateMethod = null;
+        internal MethodInfo CallUpdateLigneMethod = null;
 
-        internal MethodInfo PrintMethod = null;
+        internal MethodInfo CallDefinitionPiedMethod = null;
 
         internal List<BillingDocDescriptor> DocDescriptors = null;
 
@@ -227,21 +227,21 @@ namespace RennoRio.Engine.Gescom
 
         private DataRow currentRow;
 
-        private object lastValue;
+        private object tagValue;
 
-        private string pendingCode;
+        private string tagText;
 
-        private DateTime createdAt;
+        private DateTime tagDateTime;
 
         /// <summary>
-        /// IsCatalogued is always the opposite of inTTC in this constructor.
+        /// IsCatalogued is always the opposite of isNew in this constructor.
         /// </summary>
-        internal BillingEngine(Billing.TypeVAEnum typeVA, bool inTTC, ContextEnum context)
+        internal BillingEngine(Billing.TypeVAEnum typeVA, bool isNew, ContextEnum context)
         {
             typeVa = typeVA;
-            IsFlagged = inTTC;
+            IsFlagged = isNew;
             this.context = context;
-            IsCatalogued = !inTTC;
+            IsCatalogued = !isNew;
             if (typeVa == Billing.TypeVAEnum.Sale)
             {
                 billing = Globals.EngineBillingVInstance;
@@ -273,12 +273,12 @@ namespace RennoRio.Engine.Gescom
             IsFlagged = Api.StrExtract(write, ";;taxexcl=", ";") == "Y";
             // This overrides the value computed from ParamsMap in the field initializer.
             IsSimplified = Api.StrExtract(write, ";;withtax=", ";") == "Y";
-            IncludeAs = Api.StrExtract(write, ";;contextNoOrder=", ";") == "Y";
+            bouclage = Api.StrExtract(write, ";;contextNoOrder=", ";") == "Y";
             IsCatalogued = Api.StrExtract(write, ";;customerTvaNonApplicable=", ";") == "Y";
             string text2 = Api.StrExtract(write, ";;fichier=", ";");
             if (text2 != "")
             {
-                Comment2 = text2;
+                journalForBouclage = text2;
             }
             text2 = Api.StrExtract(write, ";;journal=", ";");
             if (text2 != "")
@@ -288,8 +288,8 @@ namespace RennoRio.Engine.Gescom
             text2 = Api.StrExtract(write, ";;piece=", ";");
             if (text2 != "")
             {
-                // The "piece" value is parsed to an int and stored in DueDays.
-                DueDays = Api.ValSafeInt(text2);
+                // The "piece" value is parsed to an int and stored in typeForBouclage.
+                typeForBouclage = Api.ValSafeInt(text2);
             }
         }
 

@@ -173,8 +173,8 @@ namespace RennoRio.Engine.Gescom
                 }
             }
 
-            // PiedsIdent is taken from the current user and must be set before Reload.
-            __this.PiedsIdent = Globals.CurrentUser[Resources2.StringTable.GetString(17453)].ToString();
+            // userName is taken from the current user and must be set before Reload.
+            __this.userName = Globals.CurrentUser[Resources2.StringTable.GetString(17453)].ToString();
             __this.Reload(true);
             return __this;
         }
@@ -211,7 +211,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = Resources2.StringTable.GetString(281404);
                 return false;
             }
-            if (IsLocked)
+            if (isClosed)
             {
                 lastError = Resources2.StringTable.GetString(281540);
                 return false;

@@ -119,7 +119,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "NotInitialized";
                 return false;
             }
-            if (IsLocked)
+            if (isClosed)
             {
                 lastError = "DataImported";
                 return false;

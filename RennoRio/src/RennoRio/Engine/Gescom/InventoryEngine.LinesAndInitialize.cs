@@ -30,9 +30,9 @@ namespace RennoRio.Engine.Gescom
 
         public void Close(MercatorApi.MercatorSqlConnection connectionToUse, SqlTransaction transacToUse)
         {
-            // Close runs once: IsLocked is set at the end, so a second call returns at once, and
+            // Close runs once: isClosed is set at the end, so a second call returns at once, and
             // every line operation refused afterwards reports the locked message.
-            if (IsLocked)
+            if (isClosed)
                 return;
 
             lastError = null;
@@ -116,7 +116,7 @@ namespace RennoRio.Engine.Gescom
                 ((ICustomizers.IInventoryEngineClosed)customizer).InventoryEngineClosed(this);
 
             DiversData = null;
-            IsLocked = true;
+            isClosed = true;
 
         }
 
@@ -149,7 +149,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = StringTable.StringPool.GetString(281404);
                 return -1;
             }
-            if (IsLocked)
+            if (isClosed)
             {
                 lastError = StringTable.StringPool.GetString(281540);
                 return -1;
@@ -218,7 +218,7 @@ namespace RennoRio.Engine.Gescom
                 return;
             }
 
-            if (IsLocked)
+            if (isClosed)
             {
                 lastError = StringTable.StringPool.GetString(281540);
                 return;
@@ -243,7 +243,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (IsLocked)
+            if (isClosed)
             {
                 lastError = StringTable.StringPool.GetString(281834);
                 return false;

@@ -154,9 +154,9 @@ and
                 Inv.WorkingDataSet = XDataSet;
 
 
-                // The header ident is kept in PiedsIdent before its column is removed from the
+                // The header ident is kept in userName before its column is removed from the
                 // working table.
-                Inv.PiedsIdent = Inv.PIEDS_D["ident"].ToString();
+                Inv.userName = Inv.PIEDS_D["ident"].ToString();
                 Inv.PIEDS_D.Table.Columns.Remove("ident");
                 XDataSet.Tables[TableName.PIEDS_D.ToString()].Columns.Remove(Resources2.StringTable.GetString(285107));
 

@@ -23,7 +23,7 @@ namespace RennoRio.Engine.Gescom
 				lastError = Resources2.StringTable.GetString(281404);
 				return false;
 			}
-			if (IsLocked) {
+			if (isClosed) {
 				lastError = Resources2.StringTable.GetString(281540);
 				return false;
 			}

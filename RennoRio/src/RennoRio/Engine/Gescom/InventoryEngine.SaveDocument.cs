@@ -70,7 +70,7 @@ namespace RennoRio.Engine.Gescom
 
             // A base number is fetched, and lots are checked, only for a transformed document.
             // Otherwise IdSinaEntete keeps whatever PIEDS_D already holds.
-            if (IsTransformed)
+            if (isNewDocument)
             {
                 //Id commande
                 long baseId;
@@ -391,7 +391,7 @@ namespace RennoRio.Engine.Gescom
                 queryUpdateDocIBU.AppendLine(Resources2.StringTable.GetString(119413));
                 UpdateDocIBU.Parameters.AddWithValue("@IDDoc", DocLockIdent).SqlDbType = System.Data.SqlDbType.Char;
                 UpdateDocIBU.Parameters.AddWithValue("@Nature", Globals.SpIdValue);
-                if (IsTransformed)
+                if (isNewDocument)
                 {
                     if (withFinalization && HeaderBindingList != null && !isReadOnly && !isLoaded)
                     {
@@ -446,7 +446,7 @@ namespace RennoRio.Engine.Gescom
 
             if (withFinalization)
             {
-                IsTransformed = false;
+                isNewDocument = false;
             }
             // A executer qu'en fin de transaction ...
             using (SqlCommand sqlcommand = new SqlCommand("", mercatorSqlConnection.Connection, trans))
@@ -456,7 +456,7 @@ namespace RennoRio.Engine.Gescom
                 // same instance skips it.
                 if (withFinalization && !IsDocLocked)
                 {
-                    IsTransformed = false;
+                    isNewDocument = false;
                     sqlcommand.Parameters.Clear();
                     sqlcommand.CommandText = string.Format(Resources2.StringTable.GetString(285986), Globals.DatabaseNameValue + Resources2.StringTable.GetString(26478));
                     sqlcommand.Parameters.AddWithValue("@IDDoc", DocLockIdent).SqlDbType = System.Data.SqlDbType.Char;

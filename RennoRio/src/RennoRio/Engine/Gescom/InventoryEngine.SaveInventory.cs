@@ -31,7 +31,7 @@ namespace RennoRio.Engine.Gescom
 				return false;
 			}
             
-            if (IsLocked)
+            if (isClosed)
 			{
 			    lastError = "@Enregistrement en cours";
 			    return false;

@@ -21,7 +21,7 @@ namespace RennoRio.Engine.Gescom
 	    /// </summary>
 	    private void ClearLineStatus()
 	    {
-            if (IsTransformed)
+            if (isNewDocument)
             {
                 PIEDS_D[StringTable.StringPool.GetString(26560)] = 0;
                 foreach (DataRow row_d in LIGNES_D.Rows)
@@ -57,7 +57,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (IsLocked)
+            if (isClosed)
             {
                 lastError = StringTable.StringPool.GetString(281540);
                 return false;
@@ -97,7 +97,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (IsLocked)
+            if (isClosed)
             {
                 lastError = StringTable.StringPool.GetString(281540);
                 return false;
@@ -141,7 +141,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (IsLocked)
+            if (isClosed)
             {
                 lastError = StringTable.StringPool.GetString(281540);
                 return false;
@@ -263,7 +263,7 @@ namespace RennoRio.Engine.Gescom
             PIEDS_D[StringTable.StringPool.GetString(281121)] = qty_auto;
             PIEDS_D[StringTable.StringPool.GetString(9782)] = newType;
             PIEDS_D[StringTable.StringPool.GetString(70291)] = Globals.UserIdValue;
-            PiedsIdent = Globals.CurrentUser[StringTable.StringPool.GetString(17453)].ToString();
+            userName = Globals.CurrentUser[StringTable.StringPool.GetString(17453)].ToString();
             // A fixed moment, when set, takes the place of the clock so that the date and the time
             // text agree. The time text uses the invariant culture, so it does not depend on the
             // user's locale.
@@ -274,7 +274,7 @@ namespace RennoRio.Engine.Gescom
 
             // Once this flag is set, ClearLineStatus will reset the status column again on later
             // calls.
-            IsTransformed = true;
+            isNewDocument = true;
             IsDocLocked = false;
 
             // With a form attached, clearing the tabs is left to refresh the display. Without a
@@ -309,7 +309,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (IsLocked)
+            if (isClosed)
             {
                 lastError = StringTable.StringPool.GetString(281540);
                 return false;
@@ -353,7 +353,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (IsLocked)
+            if (isClosed)
             {
                 lastError = StringTable.StringPool.GetString(281540);
                 return false;
@@ -444,10 +444,10 @@ namespace RennoRio.Engine.Gescom
             PIEDS_D[StringTable.StringPool.GetString(281121)] = qty_auto;
             PIEDS_D[StringTable.StringPool.GetString(9782)] = newType;
             PIEDS_D[StringTable.StringPool.GetString(70291)] = Globals.UserIdValue;
-            PiedsIdent = Globals.CurrentUser[StringTable.StringPool.GetString(17453)].ToString();
+            userName = Globals.CurrentUser[StringTable.StringPool.GetString(17453)].ToString();
             PIEDS_D[StringTable.StringPool.GetString(26560)] = 0;
 
-            IsTransformed = true;
+            isNewDocument = true;
             IsDocLocked = false;
 
             // Serial completion may need user interaction, so it is skipped in web mode.
@@ -497,7 +497,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (IsLocked)
+            if (isClosed)
             {
                 lastError = StringTable.StringPool.GetString(281540);
                 return false;

@@ -20,7 +20,7 @@ namespace RennoRio.Engine.Gescom
 {
   public partial class InventoryEngine : IEngineGescom, RennoRio.Interfaces.IEngine, IDisposable
   {
-    private bool IsLocked;
+    private bool isClosed;
 
     private bool IsDocLocked;
 
@@ -48,7 +48,7 @@ namespace RennoRio.Engine.Gescom
 
     internal bool LockConflict;
 
-    private string PiedsIdent;
+    private string userName;
 
     internal BindingList<DataRow> HeaderBindingList;
 
@@ -60,7 +60,7 @@ namespace RennoRio.Engine.Gescom
 
     internal long savedNumber;
 
-    internal bool IsTransformed;
+    internal bool isNewDocument;
 
     internal bool createdForExistingInventory;
 
@@ -126,9 +126,9 @@ namespace RennoRio.Engine.Gescom
 
     internal InventoryEngine(bool isNew, InventoryEngine.ContextEnum context)
     {
-        // A new document starts with IsTransformed set, and IsNew reports this same flag; an
+        // A new document starts with isNewDocument set, and IsNew reports this same flag; an
         // engine created for an existing inventory starts with it cleared.
-        this.IsTransformed = isNew;
+        this.isNewDocument = isNew;
         this.createdForExistingInventory = !isNew;
         this.context = context;
         // Every engine shares the one global Diverse instance rather than holding its own.
@@ -262,7 +262,7 @@ namespace RennoRio.Engine.Gescom
         }
     }
 
-    public string UserName { get { return this.PiedsIdent; } }
+    public string UserName { get { return this.userName; } }
 
     public string DocLockIdent
     {
@@ -360,7 +360,7 @@ namespace RennoRio.Engine.Gescom
 
     public long SavedNumber { get { return this.savedNumber; } }
 
-    public bool IsNew { get { return this.IsTransformed; } }
+    public bool IsNew { get { return this.isNewDocument; } }
 
     public bool CreatedForExistingInventory { get { return this.createdForExistingInventory; } }
 
@@ -461,9 +461,9 @@ namespace RennoRio.Engine.Gescom
 
     public void Dispose()
     {
-        // The document is closed only when this engine does not hold the lock; the Disposed event
+        // Close runs only when the engine is not already closed; the Disposed event
         // is raised after that close, and Tag is disposed last, only if it implements IDisposable.
-        if (!this.IsLocked)
+        if (!this.isClosed)
         {
             this.Close();
         }

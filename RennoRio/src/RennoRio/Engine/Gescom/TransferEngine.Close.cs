@@ -12,11 +12,11 @@ namespace RennoRio.Engine.Gescom
 		/// <summary>
 		/// Ends the transfer session: releases the bound row locks and document locks, optionally
 		/// recalculates stock values, then notifies listeners and marks the engine closed. Runs at
-		/// most once per instance, because isLocked is set at the end.
+		/// most once per instance, because isClosed is set at the end.
 		/// </summary>
 		public void Close(MercatorSqlConnection connectionToUse, SqlTransaction transacToUse)
 		{
-			if (isLocked)
+			if (isClosed)
 			{
 				return;
 			}
@@ -141,7 +141,7 @@ namespace RennoRio.Engine.Gescom
 				}
 				ExtraData = null;
 				// Any later call to Close returns immediately.
-				isLocked = true;
+				isClosed = true;
 			}
 		}
 

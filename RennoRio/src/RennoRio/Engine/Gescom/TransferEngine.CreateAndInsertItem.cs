@@ -206,7 +206,7 @@ namespace RennoRio.Engine.Gescom {
 				lastError = "erreur interne : InitiateNew a retourné une erreur";
 				return false;
 			}
-			if (isLocked) {
+			if (isClosed) {
 				lastError = "Terminé_par_utilisateur";
 				return false;
 			}

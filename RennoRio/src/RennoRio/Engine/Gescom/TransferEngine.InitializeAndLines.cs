@@ -17,7 +17,7 @@ namespace RennoRio.Engine.Gescom
         {
             engineType = Type;
 
-            isEnabled = Convert.ToBoolean(SEQUENC["LSTT_TAUXPRIXDERIVATIFDEVISE"]);
+            bouclage = Convert.ToBoolean(SEQUENC["LSTT_TAUXPRIXDERIVATIFDEVISE"]);
 
             // The engine is stored in the dataset's extended properties so code holding only the
             // DataSet can get back to it; a reopened list replaces the old entry.
@@ -355,7 +355,7 @@ namespace RennoRio.Engine.Gescom
                 return -1;
             }
 
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "Liste de transfert déja fermée";
                 return -1;
@@ -428,7 +428,7 @@ namespace RennoRio.Engine.Gescom
                 return;
             }
 
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "Liste de transfert déja fermée";
                 return;

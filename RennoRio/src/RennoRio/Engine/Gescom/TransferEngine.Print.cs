@@ -39,8 +39,8 @@ namespace RennoRio.Engine.Gescom
 				return false;
 			}
 
-			// Output is refused while the engine is locked.
-			if (isLocked)
+			// Output is refused once the engine is closed.
+			if (isClosed)
 			{
 				lastError = "4.x - A NE PAS TRADUIRE - isInDoBeforePrint IS TRUE";
 				return false;

@@ -37,7 +37,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = Resources2.StringTable.GetString(281702);
                 return false;
             }
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = Resources2.StringTable.GetString(281834);
                 return false;

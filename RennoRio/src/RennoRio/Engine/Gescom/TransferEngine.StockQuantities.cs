@@ -200,7 +200,7 @@ namespace RennoRio.Engine.Gescom
 				lastError="Un jeu de document doit être défini pour pouvoir appeler cette fonction";
 				return false;
 			}
-			if (isLocked) {
+			if (isClosed) {
 				lastError="Opération impossible sur le document en cours de calcul";
 				return false;
 			}
@@ -226,7 +226,7 @@ namespace RennoRio.Engine.Gescom
 				lastError="Un jeu de document doit être défini pour pouvoir appeler cette fonction";
 				return false;
 			}
-			if (isLocked) {
+			if (isClosed) {
 				lastError="Opération impossible sur le document en cours de calcul";
 				return false;
 			}

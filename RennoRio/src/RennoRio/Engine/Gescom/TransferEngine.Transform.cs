@@ -29,7 +29,7 @@ namespace RennoRio.Engine.Gescom
         return false;
       }
 
-      if (isLocked)
+      if (isClosed)
       {
         lastError = StringTable.StringPool.GetString(281834);
         return false;
@@ -197,7 +197,7 @@ namespace RennoRio.Engine.Gescom
         return false;
       }
 
-      if (isLocked)
+      if (isClosed)
       {
         lastError = StringTable.StringPool.GetString(281834);
         return false;
@@ -255,7 +255,7 @@ namespace RennoRio.Engine.Gescom
         return false;
       }
 
-      if (isLocked)
+      if (isClosed)
       {
         lastError = StringTable.StringPool.GetString(281834);
         return false;
@@ -415,7 +415,7 @@ namespace RennoRio.Engine.Gescom
         return false;
       }
 
-      if (isLocked)
+      if (isClosed)
       {
         lastError = StringTable.StringPool.GetString(281834);
         return false;

@@ -371,7 +371,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "DataSet::LIGNES_D == null";
                 return false;
             }
-            if (isLocked)
+            if (isClosed)
             {
                 lastError = "LogicNP has required disconnetion";
                 return false;

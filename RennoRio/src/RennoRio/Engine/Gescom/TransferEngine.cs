@@ -19,10 +19,10 @@ namespace RennoRio.Engine.Gescom
 
     public partial class TransferEngine : IEngineGescom, IEngine, IDisposable
     {
-        private bool isLocked;
+        private bool isClosed;
         private bool documentLocked;
         internal string lastError;
-        private bool isEnabled;
+        private bool bouclage;
         private int engineType;
         internal object Customizer2;
         internal TransferForm Form;
@@ -347,9 +347,9 @@ namespace RennoRio.Engine.Gescom
 
         public void Dispose()
         {
-            // A locked engine skips Close. Closed-state work is therefore left out while the lock
-            // holds, but Disposed is still raised and Tag is still disposed.
-            if (!this.isLocked)
+            // An engine already closed skips Close, but Disposed is still raised and Tag is still
+            // disposed.
+            if (!this.isClosed)
             {
                 this.Close();
             }
@@ -377,7 +377,7 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return this.isEnabled;
+                return this.bouclage;
             }
         }
 

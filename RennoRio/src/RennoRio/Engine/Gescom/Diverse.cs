@@ -149,7 +149,7 @@ namespace RennoRio.Engine.Gescom
         /// <summary>
         /// This returns the year passed as exerciceFin, and 0 before InitializeTables.
         /// </summary>
-        internal int LoadDepth { get { return _exercice; } }
+        internal int ExerciceFin { get { return _exercice; } }
 
         /// <summary>
         /// Each call replaces the whole set. The given tables are renamed and added to the new set,

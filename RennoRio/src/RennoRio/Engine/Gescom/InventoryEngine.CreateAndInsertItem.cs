@@ -9,20 +9,20 @@ namespace RennoRio.Engine.Gescom
     {
         internal static InventoryEngine Create(int type, InventoryEngine.ContextEnum context)
         {
-            InventoryEngine __this = new InventoryEngine(true, context);
+            InventoryEngine engine = new InventoryEngine(true, context);
             // Without both labels the engine cannot work, so it returns early with a message and
             // no data set.
-            if (__this.DiversData == null || __this.DiversData.firstLabel == null || __this.DiversData.secondLabel == null)
+            if (engine.DiversData == null || engine.DiversData.firstLabel == null || engine.DiversData.secondLabel == null)
             {
-                __this.SetMessage(Resources2.StringTable.GetString(282610));
-                return __this;
+                engine.SetMessage(Resources2.StringTable.GetString(282610));
+                return engine;
             }
             // Only types 0 and 1 are accepted; the type also selects a per-type rights field and a
             // parameter row.
             if (type < 0 || type > 1)
             {
-                __this.SetMessage(Resources2.StringTable.GetString(33551));
-                return __this;
+                engine.SetMessage(Resources2.StringTable.GetString(33551));
+                return engine;
             }
             // Any of these rights flags, including the one per type, blocks creation.
             if (Convert.ToBoolean(Globals.CurrentUser[Resources2.StringTable.GetString(282711)]) || Convert.ToBoolean(
@@ -30,8 +30,8 @@ namespace RennoRio.Engine.Gescom
                 || Convert.ToBoolean(Globals.CurrentUser[Resources2.StringTable.GetString(282728) + type.ToString()])
             )
             {
-                __this.SetMessage(Resources2.StringTable.GetString(115934));
-                return __this;
+                engine.SetMessage(Resources2.StringTable.GetString(115934));
+                return engine;
             }
             StringBuilder sb = new StringBuilder();
             sb.AppendLine(Resources2.StringTable.GetString(286112));
@@ -46,20 +46,20 @@ namespace RennoRio.Engine.Gescom
             DataSet ds = Api.Zselect(Globals.RepDataValue, sb.ToString(), new MercatorSqlParam(Resources2.StringTable.GetString(1439), 7 + type));
             if (ds == null)
             {
-                __this.lastError = Api.GetLastError();
-                return __this;
+                engine.lastError = Api.GetLastError();
+                return engine;
             }
             Api.TrimEndDataSet(ds);
             ds.Tables[0].TableName = Resources2.StringTable.GetString(267708);
             ds.Tables[1].TableName = Resources2.StringTable.GetString(267723);
             ds.Tables[2].TableName = Resources2.StringTable.GetString(26678);
             ds.Tables[3].TableName = Resources2.StringTable.GetString(142680);
-            __this.WorkingDataSet = ds;
+            engine.WorkingDataSet = ds;
             // No parameter row for this type means the document cannot be set up.
             if (ds.Tables[Resources2.StringTable.GetString(26678)].Rows.Count == 0)
             {
-                __this.SetMessage(Resources2.StringTable.GetString(58976) + type + Resources2.StringTable.GetString(17223));
-                return __this;
+                engine.SetMessage(Resources2.StringTable.GetString(58976) + type + Resources2.StringTable.GetString(17223));
+                return engine;
             }
             // The user's level must reach both level columns of the parameter row; falling short
             // of either refuses the document.
@@ -68,8 +68,8 @@ namespace RennoRio.Engine.Gescom
                 || Convert.ToInt32(Globals.CurrentUser[Resources2.StringTable.GetString(24437)]) < Convert.ToInt32(ds.Tables[Resources2.StringTable.GetString(26678)].Rows[0][Resources2.StringTable.GetString(68565)])
             )
             {
-                __this.SetMessage(Resources2.StringTable.GetString(59980));
-                return __this;
+                engine.SetMessage(Resources2.StringTable.GetString(59980));
+                return engine;
             }
             String idResponsable = "";
             // The responsible-person prompt and duplicate check need a dialog, so they are skipped
@@ -78,14 +78,14 @@ namespace RennoRio.Engine.Gescom
             {
                 if (Convert.ToBoolean(ds.Tables[Resources2.StringTable.GetString(26678)].Rows[0][Resources2.StringTable.GetString(69735)]))
                 {
-                    idResponsable = Dialogs.AskString(_Divers.Iif_langue(Globals.Langue, Resources2.StringTable.GetString(69840), Resources2.StringTable.GetString(69863), Resources2.StringTable.GetString(69888)), "", false, __this.DiversData.FieldListPieds[Resources2.StringTable.GetString(69911)].Length, true);
+                    idResponsable = Dialogs.AskString(_Divers.Iif_langue(Globals.Langue, Resources2.StringTable.GetString(69840), Resources2.StringTable.GetString(69863), Resources2.StringTable.GetString(69888)), "", false, engine.DiversData.FieldListPieds[Resources2.StringTable.GetString(69911)].Length, true);
                     // A null answer means the prompt was cancelled; the working data set is
                     // dropped so the engine cannot be used for a half-built document.
                     if (idResponsable == null)
                     {
-                        __this.lastError = Resources2.StringTable.GetString(69720);
-                        __this.WorkingDataSet = null;
-                        return __this;
+                        engine.lastError = Resources2.StringTable.GetString(69720);
+                        engine.WorkingDataSet = null;
+                        return engine;
                     }
                     // This flag enables the duplicate check: when the lookup finds a non-blank
                     // value for this responsible person, creation is refused.
@@ -95,9 +95,9 @@ namespace RennoRio.Engine.Gescom
                         {
                             string s1 = _Divers.Iif_langue(Globals.Langue, Resources2.StringTable.GetString(69951), Resources2.StringTable.GetString(70014), Resources2.StringTable.GetString(70061));
                             Dialogs.Stop(s1);
-                            __this.lastError = Resources2.StringTable.GetString(69720);
-                            __this.WorkingDataSet = null;
-                            return __this;
+                            engine.lastError = Resources2.StringTable.GetString(69720);
+                            engine.WorkingDataSet = null;
+                            return engine;
                         }
                     }
                 }
@@ -136,16 +136,16 @@ namespace RennoRio.Engine.Gescom
             dr[Resources2.StringTable.GetString(33195)] = dateTime;
             // Called after all header defaults are written and before the line columns are
             // extended and the document is reloaded.
-            __this.EnsureUniqueConstraint();
+            engine.EnsureUniqueConstraint();
 
             // Extra line columns are added only when the option is on and, for the first two, when
             // the related column already exists. Existing rows get "" rather than DBNull.
             if (Globals.OptionsValue.Contains(Resources2.StringTable.GetString(58306)))
             {
-                if (__this.LIGNES_D.Columns.Contains(Resources2.StringTable.GetString(58315)))
+                if (engine.LIGNES_D.Columns.Contains(Resources2.StringTable.GetString(58315)))
                 {
-                    DataColumn dc = __this.LIGNES_D.Columns.Add(Resources2.StringTable.GetString(70350), typeof(string));
-                    foreach (DataRow dr2 in __this.LIGNES_D.Rows)
+                    DataColumn dc = engine.LIGNES_D.Columns.Add(Resources2.StringTable.GetString(70350), typeof(string));
+                    foreach (DataRow dr2 in engine.LIGNES_D.Rows)
                     {
                         dr2[Resources2.StringTable.GetString(70350)] = "";
                     }
@@ -154,10 +154,10 @@ namespace RennoRio.Engine.Gescom
 
             if (Globals.OptionsValue.Contains(Resources2.StringTable.GetString(58649)))
             {
-                if (__this.LIGNES_D.Columns.Contains(Resources2.StringTable.GetString(58658)))
+                if (engine.LIGNES_D.Columns.Contains(Resources2.StringTable.GetString(58658)))
                 {
-                    DataColumn dc = __this.LIGNES_D.Columns.Add(Resources2.StringTable.GetString(70367), typeof(string));
-                    foreach (DataRow dr3 in __this.LIGNES_D.Rows)
+                    DataColumn dc = engine.LIGNES_D.Columns.Add(Resources2.StringTable.GetString(70367), typeof(string));
+                    foreach (DataRow dr3 in engine.LIGNES_D.Rows)
                     {
                         dr3[Resources2.StringTable.GetString(70367)] = "";
                     }
@@ -166,17 +166,17 @@ namespace RennoRio.Engine.Gescom
 
             if (Globals.OptionsValue.Contains(Resources2.StringTable.GetString(3193)))
             {
-                DataColumn dc = __this.LIGNES_D.Columns.Add(Resources2.StringTable.GetString(286841), typeof(string));
-                foreach (DataRow dr4 in __this.LIGNES_D.Rows)
+                DataColumn dc = engine.LIGNES_D.Columns.Add(Resources2.StringTable.GetString(286841), typeof(string));
+                foreach (DataRow dr4 in engine.LIGNES_D.Rows)
                 {
                     dr4[Resources2.StringTable.GetString(286841)] = "";
                 }
             }
 
             // userName is taken from the current user and must be set before Reload.
-            __this.userName = Globals.CurrentUser[Resources2.StringTable.GetString(17453)].ToString();
-            __this.Reload(true);
-            return __this;
+            engine.userName = Globals.CurrentUser[Resources2.StringTable.GetString(17453)].ToString();
+            engine.Reload(true);
+            return engine;
         }
 
         public bool InsertItem(string idItem, DataRow dr_ligne)

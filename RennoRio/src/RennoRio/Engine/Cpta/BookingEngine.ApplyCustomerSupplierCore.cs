@@ -86,7 +86,7 @@ namespace RennoRio.Engine.Cpta
                 DataSet dstemp = null;
                 if (code != "")
                 {
-                    dstemp = MercatorApi.Api.Zselect(Globals.RepData, string.Format(StringTable.StringPool.GetString(30872), AnaFilter + ((object)SignatureObject.Module).ToString(), SignatureObject.Letter1, (!string.IsNullOrEmpty(AnaFilter) ? StringTable.StringPool.GetString(5728) : SignatureObject.FieldsListForSelectRtrimNoBytes)), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(30963), code));
+                    dstemp = MercatorApi.Api.Zselect(Globals.RepData, string.Format(StringTable.StringPool.GetString(30872), AnaFilter + SignatureObject.Module.ToString(), SignatureObject.Letter1, (!string.IsNullOrEmpty(AnaFilter) ? StringTable.StringPool.GetString(5728) : SignatureObject.FieldsListForSelectRtrimNoBytes)), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(30963), code));
 
                     if (dstemp == null)
                     {
@@ -199,13 +199,13 @@ namespace RennoRio.Engine.Cpta
 
             if (code != "")
             {
-                cbLocal.TableName = ((object)SignatureObject.Module).ToString();
+                cbLocal.TableName = SignatureObject.Module.ToString();
 
                 // Any table left by a previously applied party is removed first, because
                 // DataSet.Tables.Add throws on a duplicate table name.
-                if (Data.Tables.Contains(((object)SignatureObject.Module).ToString()))
+                if (Data.Tables.Contains(SignatureObject.Module.ToString()))
                 {
-                    Data.Tables.Remove(((object)SignatureObject.Module).ToString());
+                    Data.Tables.Remove(SignatureObject.Module.ToString());
                 }
 
                 // A copy is added because a DataTable can belong to only one DataSet. Adding
@@ -386,7 +386,7 @@ namespace RennoRio.Engine.Cpta
                     int oldModRegLTemp = Convert.ToInt32(PIEDS_C[StringTable.StringPool.GetString(26779)]);
                     // A party regime of 6 is stored on the entry as 1. Every other value is copied
                     // unchanged.
-                    PIEDS_C[StringTable.StringPool.GetString(26779)] = Convert.ToInt16(cbCol[((object)SignatureObject.Letter1).ToString() + StringTable.StringPool.GetString(33152)]) == 6 ? (object)1 : cbCol[((object)SignatureObject.Letter1).ToString() + StringTable.StringPool.GetString(33152)];
+                    PIEDS_C[StringTable.StringPool.GetString(26779)] = Convert.ToInt16(cbCol[SignatureObject.Letter1.ToString() + StringTable.StringPool.GetString(33152)]) == 6 ? (object)1 : cbCol[SignatureObject.Letter1.ToString() + StringTable.StringPool.GetString(33152)];
                     int newModRegLTemp = Convert.ToInt32(PIEDS_C[StringTable.StringPool.GetString(26779)]);
 
                     // The regime event fires only on a real change, with the old and new values
@@ -400,17 +400,17 @@ namespace RennoRio.Engine.Cpta
                     if (keepCurrency == false)
                     {
                         string confLocalOld = PIEDS_C[StringTable.StringPool.GetString(33167)].ToString();
-                        PIEDS_C[StringTable.StringPool.GetString(33167)] = cbCol[((object)SignatureObject.Letter1).ToString() + StringTable.StringPool.GetString(33180)];
+                        PIEDS_C[StringTable.StringPool.GetString(33167)] = cbCol[SignatureObject.Letter1.ToString() + StringTable.StringPool.GetString(33180)];
 
                         // The rate is read for the entry date. With ConverInv set, the reciprocal
                         // is stored, so a looked-up 0.8 becomes 1.25.
                         if (ConverInv == false)
                         {
-                            PIEDS_C[StringTable.StringPool.GetString(29513)] = MercatorController.xFunctions.xCours(cbCol[((object)SignatureObject.Letter1).ToString() + StringTable.StringPool.GetString(33180)].ToString(), Convert.ToDateTime(PIEDS_C[StringTable.StringPool.GetString(33195)]));
+                            PIEDS_C[StringTable.StringPool.GetString(29513)] = MercatorController.xFunctions.xCours(cbCol[SignatureObject.Letter1.ToString() + StringTable.StringPool.GetString(33180)].ToString(), Convert.ToDateTime(PIEDS_C[StringTable.StringPool.GetString(33195)]));
                         }
                         else
                         {
-                            PIEDS_C[StringTable.StringPool.GetString(29513)] = 1d / MercatorController.xFunctions.xCours(cbCol[((object)SignatureObject.Letter1).ToString() + StringTable.StringPool.GetString(33180)].ToString(), Convert.ToDateTime(PIEDS_C[StringTable.StringPool.GetString(33195)]));
+                            PIEDS_C[StringTable.StringPool.GetString(29513)] = 1d / MercatorController.xFunctions.xCours(cbCol[SignatureObject.Letter1.ToString() + StringTable.StringPool.GetString(33180)].ToString(), Convert.ToDateTime(PIEDS_C[StringTable.StringPool.GetString(33195)]));
                         }
 
                         string confLocal = PIEDS_C[StringTable.StringPool.GetString(33167)].ToString();

@@ -35,7 +35,7 @@ namespace RennoRio.Engine.Gescom
                             Dialogs.AnswerYesNo((_Divers.Iif_langue(Globals.Langue, "Voulez-vous mettre à jour l'adresse client avec le nom ",
                                 "Do you want to update the client address with the name "
                                 , "¿Desea actualizar la dirección del cliente con el nombre "))
-                            + Client["ADR_VE"].ToString() + Constants.cInterrogation) : (Globals.ParamsMap[ Constants.cGERE_ADR_VE] == Constants.cNon ? false : true))
+                            + Client["ADR_VE"].ToString() + Constants.cInterrogation) : (Globals.ParamsMap[ Constants.cGERE_ADR_VE] != Constants.cNon))
                         {
                             DataSet ds=  Api.Zselect(Globals.RepDataValue, Constants.cSEL_ADR_VE,
                             new MercatorSqlParam("@ADR_VE", Client["ADR_VE"], SqlDbType.Char) );
@@ -81,7 +81,7 @@ namespace RennoRio.Engine.Gescom
                             Dialogs.AnswerYesNo((_Divers.Iif_langue(Globals.Langue, "Voulez-vous mettre à jour l'adresse du fournisseur avec le nom ",
                                 "Do you want to update the supplier address with the name "
                                 , "¿Desea actualizar la dirección del proveedor con el nombre "))
-                            + Header["ADR_VE"].ToString() + Constants.cInterrogation) : (Globals.ParamsMap[ Constants.cGERE_ADR_VE] == Constants.cNon ? false : true))
+                            + Header["ADR_VE"].ToString() + Constants.cInterrogation) : (Globals.ParamsMap[ Constants.cGERE_ADR_VE] != Constants.cNon))
                         {
                             DataSet ds = Api.Zselect(Globals.RepDataValue, Constants.cSEL_ADR_VE,
                                 new MercatorSqlParam("@ADR_VE", Header["ADR_VE"], SqlDbType.Char));

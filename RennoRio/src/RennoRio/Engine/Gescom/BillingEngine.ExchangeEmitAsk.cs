@@ -40,7 +40,7 @@ namespace RennoRio.Engine.Gescom
 							// sending; Yes and the checkbox state become the send's two flags.
 							if (formChoiceEchangeEmit.DialogResult == DialogResult.No || formChoiceEchangeEmit.DialogResult == DialogResult.Yes)
 							{
-								this.ExchangeEmit((formChoiceEchangeEmit.DialogResult == DialogResult.Yes) ? true : false, formChoiceEchangeEmit.OptionCheckBox.Checked);
+								this.ExchangeEmit(formChoiceEchangeEmit.DialogResult == DialogResult.Yes, formChoiceEchangeEmit.OptionCheckBox.Checked);
 							}
 						}
 					}

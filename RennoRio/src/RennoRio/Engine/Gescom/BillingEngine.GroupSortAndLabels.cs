@@ -178,7 +178,7 @@ namespace RennoRio.Engine.Gescom
                 // gives 7.50. Skipped when the quantity rounds to zero, to avoid dividing by zero;
                 // the summed PrixHT is then kept.
                 if (System.Math.Round(System.Convert.ToDouble(dr2[AmountColumn]), NDecQu) != 0)
-                dr2["PrixHT"] = (double)System.Math.Round((System.Convert.ToDouble(dr2["MontantHTFVL"])/System.Convert.ToDouble(dr2[AmountColumn])), NDecPu);
+                dr2["PrixHT"] = System.Math.Round((System.Convert.ToDouble(dr2["MontantHTFVL"])/System.Convert.ToDouble(dr2[AmountColumn])), NDecPu);
 
                 LIGNES.Rows.Add(dr2);
             }

@@ -320,9 +320,9 @@ namespace RennoRio.Engine.Gescom
                 }
                 else if (Math.Round(Globals.TAUX_EUR, 7) != 0.0)
                 {
-                    Api.SmartReplace(this.PIEDS, "CLIF3BASETVA", Math.Round((double) (Convert.ToDouble(this.PIEDS["CLIF3BASEPORT"]) / Globals.TAUX_EUR), Globals.DEC_EURO), Globals.DEC_EURO);
-                    Api.SmartReplace(this.PIEDS, "CLIF3BASEPORT", Math.Round((double) (Convert.ToDouble(this.PIEDS["CLIF3BASENORT"]) / Globals.TAUX_EUR), Globals.DEC_EURO), Globals.DEC_EURO);
-                    Api.SmartReplace(this.PIEDS, "CLIF3MONTPORT", Math.Round((double) (Convert.ToDouble(this.PIEDS["CLIF"]) / Globals.TAUX_EUR), Globals.DEC_EURO), Globals.DEC_EURO);
+                    Api.SmartReplace(this.PIEDS, "CLIF3BASETVA", Math.Round((Convert.ToDouble(this.PIEDS["CLIF3BASEPORT"]) / Globals.TAUX_EUR), Globals.DEC_EURO), Globals.DEC_EURO);
+                    Api.SmartReplace(this.PIEDS, "CLIF3BASEPORT", Math.Round((Convert.ToDouble(this.PIEDS["CLIF3BASENORT"]) / Globals.TAUX_EUR), Globals.DEC_EURO), Globals.DEC_EURO);
+                    Api.SmartReplace(this.PIEDS, "CLIF3MONTPORT", Math.Round((Convert.ToDouble(this.PIEDS["CLIF"]) / Globals.TAUX_EUR), Globals.DEC_EURO), Globals.DEC_EURO);
                 }
                 else
                 {

@@ -56,7 +56,7 @@ namespace RennoRio.Engine.Gescom
                     if (e.BillingEngine.PIEDS["CUR_CODE"].ToString() != PIEDS["CUR_CODE"].ToString()) continue;
                     // Rounding to 7 places lets conversion factors that differ only by
                     // floating-point noise still count as equal.
-                    if (Math.Round(e.BillingEngine.Conversion - Conversion, 7) != (double)0) continue;
+                    if (Math.Round(e.BillingEngine.Conversion - Conversion, 7) != 0) continue;
                     b = e;
                     break;
                 }
@@ -104,7 +104,7 @@ namespace RennoRio.Engine.Gescom
                 if (PIEDS.Table.Columns.Contains("CR_MT"))
                 {
                     var h = Convert.ToDouble(PIEDS["CR_MT"]);
-                    if (Math.Round(h, (int) NDec) != (double)0)
+                    if (Math.Round(h, NDec) != 0)
                     {
                         f = AskInstallment(AskingInstallmentEventArgs.AskingInstallmentEnum.Deduct,
                             _Divers.Iif_langue(Globals.Langue, "Déduction à imputer sur l'échéancier d'origine :",
@@ -115,7 +115,7 @@ namespace RennoRio.Engine.Gescom
                         // The deduction may not exceed the amount due. With NDec 2, h 100.00 and f
                         // 100.004 the difference rounds to 0 and is accepted, while f 100.01 is
                         // refused.
-                        if (Math.Round(f - h, (int) NDec) > 0)
+                        if (Math.Round(f - h, NDec) > 0)
                         {
                             Dialogs.Stop(_Divers.Iif_langue(Globals.Langue,
                                 "Le montant à déduire doit être inférieur ou égal au montant dù !", "",

@@ -28,7 +28,7 @@ namespace RennoRio.Engine.Gescom
             // Clears any earlier error so a false return always reflects this call.
             this.lastError = null;
             this.hasError = false;
-            if (this.WorkingData == null || (!this.WorkingData.Tables.Contains(StringTable.StringPool.GetString(122198) + ((object)this.typeVa).ToString()) || !this.WorkingData.Tables.Contains(StringTable.StringPool.GetString(26678))))
+            if (this.WorkingData == null || (!this.WorkingData.Tables.Contains(StringTable.StringPool.GetString(122198) + this.typeVa.ToString()) || !this.WorkingData.Tables.Contains(StringTable.StringPool.GetString(26678))))
             {
                 this.lastError = StringTable.StringPool.GetString(122211);
                 return false;

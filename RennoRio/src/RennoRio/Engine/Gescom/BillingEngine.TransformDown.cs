@@ -54,7 +54,7 @@ namespace RennoRio.Engine.Gescom
 					if (TIERS != null) {
 						if (TIERS[signature.Letter1 + StringTable.StringPool.GetString(254085)].ToString() != "") {
 							if (TIERS[signature.Letter1 + StringTable.StringPool.GetString(254085)].ToString() != PIEDS[StringTable.StringPool.GetString(23601)].ToString()) {
-								if ((int) xFunctions.xLookUpInt(StringTable.StringPool.GetString(26678), StringTable.StringPool.GetString(94174), TIERS[signature.Letter1 + StringTable.StringPool.GetString(254085)].ToString(), StringTable.StringPool.GetString(9782)) >= Type) {
+								if (xFunctions.xLookUpInt(StringTable.StringPool.GetString(26678), StringTable.StringPool.GetString(94174), TIERS[signature.Letter1 + StringTable.StringPool.GetString(254085)].ToString(), StringTable.StringPool.GetString(9782)) >= Type) {
 									if (
 										Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(254102), StringTable.StringPool.GetString(254123),
 											StringTable.StringPool.GetString(254152)) + TIERS[signature.Letter1 + StringTable.StringPool.GetString(254085)].ToString() +
@@ -338,7 +338,7 @@ namespace RennoRio.Engine.Gescom
                     {
                         if (TIERS[signature.Letter1 + StringTable.StringPool.GetString(254085)].ToString() != PIEDS[StringTable.StringPool.GetString(23601)].ToString())
                         {
-                            if ((int)xFunctions.xLookUpInt(StringTable.StringPool.GetString(26678), StringTable.StringPool.GetString(94174), TIERS[signature.Letter1 + StringTable.StringPool.GetString(254085)].ToString(), StringTable.StringPool.GetString(9782)) == Type)
+                            if (xFunctions.xLookUpInt(StringTable.StringPool.GetString(26678), StringTable.StringPool.GetString(94174), TIERS[signature.Letter1 + StringTable.StringPool.GetString(254085)].ToString(), StringTable.StringPool.GetString(9782)) == Type)
                             {
                                 if (Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(254102), StringTable.StringPool.GetString(254123),
                                     StringTable.StringPool.GetString(254152)) + TIERS[signature.Letter1 + StringTable.StringPool.GetString(254085)].ToString() +

@@ -325,7 +325,7 @@ namespace RennoRio.Engine.Gescom
         {
            // The source document is opened in import context and always closed at the end, whether
            // or not lines were imported.
-           BillingEngine g = BillingEngine.OpenEngine(typeVA, type, id, journal, (long)piece, false, BillingEngine.ContextEnum.Import);
+           BillingEngine g = BillingEngine.OpenEngine(typeVA, type, id, journal, piece, false, BillingEngine.ContextEnum.Import);
 
             if (g.WorkingData != null)
             {

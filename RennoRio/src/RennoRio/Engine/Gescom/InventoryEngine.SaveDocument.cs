@@ -15,8 +15,8 @@ namespace RennoRio.Engine.Gescom
         /// </summary>
         private bool SaveDocument(MercatorApi.MercatorSqlConnection mercatorSqlConnection, SqlTransaction trans, bool withFinalization)
         {
-            int kDecQ = (int)Globals.N_DEC_Q;
-            int kDecDeviseB = (int)Globals.DEC_DEV_B;
+            int kDecQ = Globals.N_DEC_Q;
+            int kDecDeviseB = Globals.DEC_DEV_B;
 
             using (SqlCommand command = new SqlCommand("", mercatorSqlConnection.Connection, trans))
             {

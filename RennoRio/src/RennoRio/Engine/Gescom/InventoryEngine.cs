@@ -469,7 +469,7 @@ namespace RennoRio.Engine.Gescom
         }
         if (this.disposedHandler != null)
         {
-            this.disposedHandler((object)this, new EventArgs());
+            this.disposedHandler(this, new EventArgs());
         }
         if (this.Tag == null)
             return;

@@ -302,7 +302,7 @@ namespace RennoRio.Engine.Gescom {
 
 			if (SerialsRequired) {
 				if (drPieds == this.PIEDS_D) {
-					serialEngine.HasSerials = (LIGNES_D.Select(Globals.FLT_KC_SERIES) != null && LIGNES_D.Select(Globals.FLT_KC_SERIES).Length > 0) ? true : false;
+					serialEngine.HasSerials = (LIGNES_D.Select(Globals.FLT_KC_SERIES) != null && LIGNES_D.Select(Globals.FLT_KC_SERIES).Length > 0);
 				}
 			} else {
 				if (serialEngine != null) {

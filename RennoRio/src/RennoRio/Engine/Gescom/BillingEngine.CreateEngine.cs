@@ -52,7 +52,7 @@ namespace RennoRio.Engine.Gescom
 				return _self;
 			}
 			// typeVA 0 and Purchase are checked against separate user rights.
-			if ((((int)typeVA== 0) && Convert.ToBoolean(Globals.CurrentUser[ Resources2.StringTable.GetString(265686) ])==false)
+			if (((typeVA == Billing.TypeVAEnum.Sale) && Convert.ToBoolean(Globals.CurrentUser[ Resources2.StringTable.GetString(265686) ])==false)
 				|| ((typeVA== Billing.TypeVAEnum.Purchase) && (Convert.ToBoolean(Globals.CurrentUser[ Resources2.StringTable.GetString(265701) ])==false)))
 			{
 				_self.SetStopMessage( Resources2.StringTable.GetString(62280) );
@@ -97,7 +97,7 @@ namespace RennoRio.Engine.Gescom
 			sql.AppendLine(	 Resources2.StringTable.GetString(266063));
 			sql.AppendLine(	 Resources2.StringTable.GetString(266201));
 			sql.AppendFormat(	 Resources2.StringTable.GetString(176854),Globals.Langue,(Globals.OptionsValue.Contains( Resources2.StringTable.GetString(177122) ) && (!Globals.HostedInVfpFlag)?Resources2.StringTable.GetString(177135):""));
-			if ((((int)typeVA== 0) && (Globals.MercatorComptaAvailable)) && (Globals.EngineBillingVInstance.FieldListLignes. ContainsKey(	Resources2.StringTable.GetString(142654))))
+			if (((typeVA == Billing.TypeVAEnum.Sale) && (Globals.MercatorComptaAvailable)) && (Globals.EngineBillingVInstance.FieldListLignes. ContainsKey(	Resources2.StringTable.GetString(142654))))
 			{
 				sql.AppendFormat(	Resources2.StringTable.GetString(177150),Globals.Langue);
 			}
@@ -113,10 +113,10 @@ namespace RennoRio.Engine.Gescom
 			sql.AppendLine(	 Resources2.StringTable.GetString(266404));
 			sql.AppendLine(	 Resources2.StringTable.GetString(266550));
 			sql.AppendFormat(	Resources2.StringTable.GetString(266585) 
-				+ RennoRio.Sig._SigsStatic.SigByModule((int)typeVA== 0 ? RennoRio.Sig._SigEnum.CLI : RennoRio.Sig._SigEnum.FOU).FieldsListForSelectRtrimNoBytes 
+				+ RennoRio.Sig._SigsStatic.SigByModule(typeVA == Billing.TypeVAEnum.Sale ? RennoRio.Sig._SigEnum.CLI : RennoRio.Sig._SigEnum.FOU).FieldsListForSelectRtrimNoBytes 
 				+  Resources2.StringTable.GetString(266606) ,
-				((int)typeVA== 0 ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589)),
-				((int)typeVA== 0 ? Resources2.StringTable.GetString(266700) : Resources2.StringTable.GetString(266697)) );
+				(typeVA == Billing.TypeVAEnum.Sale ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589)),
+				(typeVA == Billing.TypeVAEnum.Sale ? Resources2.StringTable.GetString(266700) : Resources2.StringTable.GetString(266697)) );
 			sql.AppendLine(	 Resources2.StringTable.GetString(45122));
 			sql.AppendLine(	 Resources2.StringTable.GetString(266703));
 			if (_self.billing.FieldListLignes. ContainsKey(	Resources2.StringTable.GetString(138604)))
@@ -127,7 +127,7 @@ namespace RennoRio.Engine.Gescom
 			{
 				sql.AppendLine(Resources2.StringTable.GetString(178012));
 			}
-			if (((int)typeVA== 0))
+			if ((typeVA == Billing.TypeVAEnum.Sale))
 			{
 				sql.AppendLine(	 Resources2.StringTable.GetString(178107));
 			}
@@ -163,7 +163,7 @@ namespace RennoRio.Engine.Gescom
 				resultData = Api.Zselect( Globals.RepData, sql.ToString(), new MercatorSqlParam(Resources2.StringTable.GetString(1439),
 					docType,SqlDbType.Int), new MercatorSqlParam(Resources2.StringTable.GetString(58946),
 					thirdPartyId,SqlDbType.Char), new MercatorSqlParam(Resources2.StringTable.GetString(115690), 
-					(int)typeVA== 0 ? 1 : 2,SqlDbType.Int ));
+					typeVA == Billing.TypeVAEnum.Sale ? 1 : 2,SqlDbType.Int ));
 				if (	resultData== null)
 				{
 					// On a query failure, the API's last error is kept and WorkingData stays
@@ -228,7 +228,7 @@ namespace RennoRio.Engine.Gescom
 				}
 				else
 				{
-				resultData.Tables[6].TableName	 = ((int)typeVA== 0 ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589));
+				resultData.Tables[6].TableName	 = (typeVA == Billing.TypeVAEnum.Sale ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589));
 				}
 				if ((resultData.Tables[5].Columns.Contains(	Resources2.StringTable.GetString(180302))))
 				{
@@ -260,7 +260,7 @@ namespace RennoRio.Engine.Gescom
 			// The restricted-access login is requested only in interactive, non-web use and
 			// outside these site and option cases. A failed login clears WorkingData.
 			if (!Api.IsWeb && (! _self.IsContextAutomaticProcedure()) && Convert.ToBoolean(resultData.Tables[Resources2.StringTable.GetString(26678)].Rows[0][	 Resources2.StringTable.GetString(266904)])
-				&& (Globals.NomSiteValue != Resources2.StringTable.GetString(23992)) && (!Globals.OptionsValue.Contains( Resources2.StringTable.GetString(23985) )) && (!Globals.Main.Login( (((int)typeVA== 0 ? LoginModeEnum.RestrictGescom
+				&& (Globals.NomSiteValue != Resources2.StringTable.GetString(23992)) && (!Globals.OptionsValue.Contains( Resources2.StringTable.GetString(23985) )) && (!Globals.Main.Login( ((typeVA == Billing.TypeVAEnum.Sale ? LoginModeEnum.RestrictGescom
 				: LoginModeEnum.RestrictGescomPurchase)))))
 			{
 				_self.lastError	 = Resources2.StringTable.GetString(69720); 
@@ -417,15 +417,15 @@ namespace RennoRio.Engine.Gescom
 			// Table 3 is removed after the header has taken its values, so it is not kept in
 			// WorkingData.
 			resultData.Tables.Remove(resultData.Tables[Resources2.StringTable.GetString(266860)]);
-			_self.signature= ((int)typeVA== 0) ? RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI): RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU);
+			_self.signature= (typeVA == Billing.TypeVAEnum.Sale) ? RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI): RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU);
 
 			// The table is absent when its result set came back empty and was dropped above. In
 			// that case no customer or supplier defaults are applied.
-			if(resultData.Tables.Contains((((int)typeVA== 0) ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589))))
+			if(resultData.Tables.Contains(((typeVA == Billing.TypeVAEnum.Sale) ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589))))
 			{
-				piedsRow[ ((int)typeVA== 0 ? Resources2.StringTable.GetString(78909) : Resources2.StringTable.GetString(78922))] =
-					resultData.Tables[(((int)typeVA== 0) ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589))].Rows[0][((int)typeVA== 0 ? Resources2.StringTable.GetString(31964) : Resources2.StringTable.GetString(31955) )];
-				bool applied= _self.ApplyCustomerSupplier3(null, resultData.Tables[(((int)typeVA == 0) ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589))].Rows[0], null,false);
+				piedsRow[ (typeVA == Billing.TypeVAEnum.Sale ? Resources2.StringTable.GetString(78909) : Resources2.StringTable.GetString(78922))] =
+					resultData.Tables[((typeVA == Billing.TypeVAEnum.Sale) ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589))].Rows[0][(typeVA == Billing.TypeVAEnum.Sale ? Resources2.StringTable.GetString(31964) : Resources2.StringTable.GetString(31955) )];
+				bool applied= _self.ApplyCustomerSupplier3(null, resultData.Tables[((typeVA == Billing.TypeVAEnum.Sale) ? Resources2.StringTable.GetString(26582) : Resources2.StringTable.GetString(26589))].Rows[0], null,false);
 			}
 			if (Globals.OptionsValue.Contains(Resources2.StringTable.GetString( 58306 )))
 			{
@@ -451,7 +451,7 @@ namespace RennoRio.Engine.Gescom
 					}
 				}
 			}
-			if ((((int)typeVA==0)) && Globals.OptionsValue.Contains(	Resources2.StringTable.GetString(179126) )
+			if (((typeVA == Billing.TypeVAEnum.Sale)) && Globals.OptionsValue.Contains(	Resources2.StringTable.GetString(179126) )
 				&& _self.LIGNES.Columns.Contains(	Resources2.StringTable.GetString(179137) ))
 			{
 				DataColumn	column = _self.LIGNES.Columns.Add( Resources2.StringTable.GetString(267075) ,typeof(string));
@@ -460,7 +460,7 @@ namespace RennoRio.Engine.Gescom
 					row[ Resources2.StringTable.GetString(267075)]= "";
 				}
 			}
-			if ((((int)typeVA==0))
+			if (((typeVA == Billing.TypeVAEnum.Sale))
 				&& _self.LIGNES.Columns.Contains(	Resources2.StringTable.GetString(131735) ))
 			{
 				DataColumn	column = _self.LIGNES.Columns.Add( Resources2.StringTable.GetString(267094) ,typeof(string));

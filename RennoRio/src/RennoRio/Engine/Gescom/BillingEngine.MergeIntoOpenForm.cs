@@ -34,9 +34,9 @@ namespace RennoRio.Engine.Gescom
                 if (c is BillingForm)
                 {
                     var e = (BillingForm) c;
-                    // Only forms whose formMode is 0 are considered. Each engine must also have
+                    // Only forms whose formMode is Normal are considered. Each engine must also have
                     // PIEDS2 rows, because [0] is read from both on the next lines.
-                    if ((int) e.formMode != 0) continue;
+                    if (e.formMode != Forms.Billing.BillingClasses.BillingFormMode.Normal) continue;
                     if (e.BillingEngine.PIEDS2 == null) continue;
                     if (PIEDS2 == null) continue;
                     if (e.BillingEngine.typeVa != typeVa) continue;
@@ -47,7 +47,7 @@ namespace RennoRio.Engine.Gescom
                     // For typeVa 0 the TAUX_DEVISE rate must match, otherwise TAUXFDEV must match.
                     // The rates are compared as text, so 1.5 and 1.50 stored differently would not
                     // match.
-                    if ((int) typeVa == 0
+                    if (typeVa == Billing.TypeVAEnum.Sale
                         ? e.BillingEngine.PIEDS2[0]["TAUX_DEVISE"].ToString() !=
                           PIEDS2[0]["TAUX_DEVISE"].ToString()
                         : e.BillingEngine.PIEDS2[0]["TAUXFDEV"].ToString() !=
@@ -87,7 +87,7 @@ namespace RennoRio.Engine.Gescom
                         return true;
                     }
 
-            if ((int) typeVa == 0)
+            if (typeVa == Billing.TypeVAEnum.Sale)
                 if (Convert.ToInt32(PIEDS["CTX_N0"]) != Convert.ToInt32(b.BillingEngine.PIEDS["CTX_N0"]))
                     if (
                         !Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue,

@@ -162,7 +162,7 @@ namespace RennoRio.Engine.Gescom
 				sql = sql + StringTable.StringPool.GetString(24320) + Globals.CurrentUser[StringTable.StringPool.GetString(24301)].ToString() + StringTable.StringPool.GetString(24373);
 			}
 			// The sequence suffix applies only when typeVa is 0.
-			if((int)typeVa == 0) {
+			if(typeVa == Billing.TypeVAEnum.Sale) {
 				ParamSequencesForm.AppendSuffix(ref sql);
 			}
 			// A fixed moment, when set, replaces the clock. The same date is used both for the
@@ -224,7 +224,7 @@ namespace RennoRio.Engine.Gescom
 						if(TypeVAP == Billing.TypeVAPEnum.Proforma) {
 							continue;
 						}
-						if(docType <= (Globals.Params[StringTable.StringPool.GetString(142566) + ((int)typeVa == 0 ? StringTable.StringPool.GetString(29574) : StringTable.StringPool.GetString(10194))] == StringTable.StringPool.GetString(1878) ? 3 : 2)) {
+						if(docType <= (Globals.Params[StringTable.StringPool.GetString(142566) + (typeVa == Billing.TypeVAEnum.Sale ? StringTable.StringPool.GetString(29574) : StringTable.StringPool.GetString(10194))] == StringTable.StringPool.GetString(1878) ? 3 : 2)) {
 							continue;
 						}
 					}

@@ -452,7 +452,7 @@ namespace RennoRio.Engine.Cpta
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(29234), StringTable.StringPool.GetString(29267));
             if (text != "")
             {
-                // int.Parse throws on non-numeric text, so a malformed year, period or line count
+                // int.Parse throws on non-numeric text, so a malformed level value
                 // stops the whole construction.
                 this.niveauWhenOpen = int.Parse(text);
             }
@@ -477,25 +477,25 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         private static string CacheSqlText = null;
         /// <summary>
-        /// CacheCommandType
+        /// CacheTypePiece
         /// </summary>
-        private static int CacheCommandType = -1;
+        private static int CacheTypePiece = -1;
         /// <summary>
-        /// CacheFilterA
+        /// CacheNoPiece
         /// </summary>
-        private static string CacheFilterA = null;
+        private static string CacheNoPiece = null;
         /// <summary>
-        /// CacheFilterB
+        /// CacheCustomerJournal
         /// </summary>
-        private static string CacheFilterB = null;
+        private static string CacheCustomerJournal = null;
         /// <summary>
-        /// CacheFilterC
+        /// CacheSupplierJournal
         /// </summary>
-        private static string CacheFilterC = null;
+        private static string CacheSupplierJournal = null;
         /// <summary>
-        /// CacheFilterD
+        /// CachePreviousExercise
         /// </summary>
-        private static string CacheFilterD = null;
+        private static string CachePreviousExercise = null;
         /// <summary>
         /// CacheResult
         /// </summary>
@@ -510,41 +510,41 @@ namespace RennoRio.Engine.Cpta
             // call cannot match a stale key; the key fields are never compared against one
             // another.
             CacheSqlText = null;
-            CacheCommandType = -1;
-            CacheFilterA = null;
+            CacheTypePiece = -1;
+            CacheNoPiece = null;
             CacheResult = null;
-            CacheFilterB = null;
-            CacheFilterC = null;
-            CacheFilterD = null;
+            CacheCustomerJournal = null;
+            CacheSupplierJournal = null;
+            CachePreviousExercise = null;
         }
 
         /// <summary>
         /// Gets the cached data set.
         /// </summary>
         /// <param name="query">The query.</param>
-        /// <param name="mode">The mode.</param>
-        /// <param name="tableNames">The table names.</param>
-        /// <param name="joinList">The join list.</param>
-        /// <param name="whereList">The where list.</param>
-        /// <param name="cptaName">The name of the accounting.</param>
+        /// <param name="typePiece">The piece type.</param>
+        /// <param name="noPiece">The piece number.</param>
+        /// <param name="customerJournal">The default customer journal.</param>
+        /// <param name="supplierJournal">The default supplier journal.</param>
+        /// <param name="previousExercise">The previous exercise.</param>
         /// <returns>System.Data.DataSet.</returns>
-        private static System.Data.DataSet GetCachedDataSet(System.Text.StringBuilder query, int mode, string tableNames, string joinList, string whereList, string cptaName)
+        private static System.Data.DataSet GetCachedDataSet(System.Text.StringBuilder query, int typePiece, string noPiece, string customerJournal, string supplierJournal, string previousExercise)
         {
-            // A hit needs all six keys to match exactly: the query text, the mode, the table list,
-            // the join list, the where list and the accounting name. Two strings that are both
-            // null count as equal, so a fresh cache whose keys are all null can match a null
-            // table, join, where and accounting name only if the query text and mode also match.
-            // CacheCommandType starts at -1 and is reset to -1, so an empty cache misses for any
-            // non-negative mode.
-            if (query.ToString() == CacheSqlText && mode == CacheCommandType)
+            // A hit needs all six keys to match exactly: the query text, the piece type, the piece
+            // number, the two default journals and the previous exercise. Two strings that are both
+            // null count as equal, so a fresh cache whose keys are all null can match null piece
+            // number, journals and exercise only if the query text and piece type also match.
+            // CacheTypePiece starts at -1 and is reset to -1, so an empty cache misses for any
+            // non-negative piece type.
+            if (query.ToString() == CacheSqlText && typePiece == CacheTypePiece)
             {
-                if (tableNames == CacheFilterA)
+                if (noPiece == CacheNoPiece)
                 {
-                    if (joinList == CacheFilterB)
+                    if (customerJournal == CacheCustomerJournal)
                     {
-                        if (whereList == CacheFilterC)
+                        if (supplierJournal == CacheSupplierJournal)
                         {
-                            if (cptaName == CacheFilterD)
+                            if (previousExercise == CachePreviousExercise)
                             {
                                 // Hands out a copy, never the cached DataSet itself, so a caller
                                 // that edits its rows cannot change what the next hit returns.
@@ -562,28 +562,28 @@ namespace RennoRio.Engine.Cpta
         /// Stores the cached data set.
         /// </summary>
         /// <param name="query">The query.</param>
-        /// <param name="mode">The mode.</param>
-        /// <param name="tableNames">The table names.</param>
-        /// <param name="joinList">The join list.</param>
-        /// <param name="whereList">The where list.</param>
-        /// <param name="cptaName">The name of the accounting.</param>
+        /// <param name="typePiece">The piece type.</param>
+        /// <param name="noPiece">The piece number.</param>
+        /// <param name="customerJournal">The default customer journal.</param>
+        /// <param name="supplierJournal">The default supplier journal.</param>
+        /// <param name="previousExercise">The previous exercise.</param>
         /// <param name="resultingDataSet">The resulting data set.</param>
-        private static void StoreCachedDataSet(System.Text.StringBuilder query, int mode, string tableNames, string joinList, string whereList, string cptaName, System.Data.DataSet resultingDataSet)
+        private static void StoreCachedDataSet(System.Text.StringBuilder query, int typePiece, string noPiece, string customerJournal, string supplierJournal, string previousExercise, System.Data.DataSet resultingDataSet)
         {
-            // A mode of 3 is never cached and leaves the previous entry as it is. Every other mode
+            // A piece type of 3 is never cached and leaves the previous entry as it is. Every other type
             // overwrites the single shared slot, so only the last query is remembered, across all
             // engine instances.
-            if (mode != 3)
+            if (typePiece != 3)
             {
                 CacheSqlText = query.ToString();
-                CacheCommandType = mode;
-                CacheFilterA = tableNames;
-                CacheFilterB = joinList;
-                CacheFilterC = whereList;
+                CacheTypePiece = typePiece;
+                CacheNoPiece = noPiece;
+                CacheCustomerJournal = customerJournal;
+                CacheSupplierJournal = supplierJournal;
                 // Stores the caller's DataSet by reference. If the caller changes it after
                 // storing, later hits copy the changed data.
                 CacheResult = resultingDataSet;
-                CacheFilterD = cptaName;
+                CachePreviousExercise = previousExercise;
             }
         }
         #endregion

@@ -21,21 +21,21 @@ namespace RennoRio.Engine.Gescom
         //-------------------------------------------------------------------------
         internal static void ClearCache()
         {
-            // Index -1 and null text ensure no later lookup matches until a new set is stored.
-            CachedCode = null;
-            CachedIndex = -1;
-            CachedLabel = null;
+            // Doc type -1 and null text ensure no later lookup matches until a new set is stored.
+            CachedQuery = null;
+            CachedDocType = -1;
+            CachedThirdPartyId = null;
             CachedDataSet = null;
         }
-        private static DataSet GetCachedDataSet(StringBuilder query, int index, string label, Billing.TypeVAEnum typeVA)
+        private static DataSet GetCachedDataSet(StringBuilder query, int docType, string thirdPartyId, Billing.TypeVAEnum typeVA)
         {
-            // A hit needs the query text, index, label and VAT type to match the last stored call.
-            // A copy is returned so callers cannot change the cached set.
-            if (query.ToString() == CachedCode &&
-                index == CachedIndex)
+            // A hit needs the query text, document type, third party and VAT type to match the last
+            // stored call. A copy is returned so callers cannot change the cached set.
+            if (query.ToString() == CachedQuery &&
+                docType == CachedDocType)
             {
-                if (label == CachedLabel &&
-                    typeVA == DefaultVatType)
+                if (thirdPartyId == CachedThirdPartyId &&
+                    typeVA == CachedTypeVa)
                     return CachedDataSet.Copy();
             }
             return null;
@@ -44,12 +44,12 @@ namespace RennoRio.Engine.Gescom
         /// This replaces all four cache keys and the stored set together, so any lookup is compared
         /// only against the latest call.
         /// </summary>
-        private static void SetCachedDataSet(StringBuilder query, int index, string label, Billing.TypeVAEnum typeVA, DataSet dataSet)
+        private static void SetCachedDataSet(StringBuilder query, int docType, string thirdPartyId, Billing.TypeVAEnum typeVA, DataSet dataSet)
         {
-            CachedCode = query.ToString();
-            CachedIndex = index;
-            CachedLabel = label;
-            DefaultVatType = typeVA;
+            CachedQuery = query.ToString();
+            CachedDocType = docType;
+            CachedThirdPartyId = thirdPartyId;
+            CachedTypeVa = typeVA;
             CachedDataSet = dataSet;
         }
 

@@ -257,18 +257,18 @@ namespace RennoRio.Engine.Gescom
                         return;
                     }
 
-                    // The name is the invariant timestamp yyyyMMdd-HHmmss followed by OpenCount
+                    // The name is the invariant timestamp yyyyMMdd-HHmmss followed by ExportFileCounter
                     // padded to three digits; a count of 7 gives a name ending in "007.zip". This
                     // keeps names distinct within the same second.
                     string zipfilename = tmpXmlDir + @"\" + DateTime.Now.ToString(@"yyyyMMdd-HHmmss", System.Globalization.DateTimeFormatInfo.InvariantInfo)
-                        + OpenCount.ToString().PadLeft(3, '0') + @".zip";
+                        + ExportFileCounter.ToString().PadLeft(3, '0') + @".zip";
 
-                    OpenCount++;
+                    ExportFileCounter++;
 
                     // The counter wraps from 999 back to 0, so the suffix always stays three
                     // digits long.
-                    if (OpenCount > 999)
-                        OpenCount = 0;
+                    if (ExportFileCounter > 999)
+                        ExportFileCounter = 0;
 
                     // on zippe le fichier xml en l'écrasant
                     if (!Zipper.ZipFile(tmpXmlPath, zipfilename, true))

@@ -29,7 +29,7 @@ namespace RennoRio.Engine.Gescom
 
         internal int SelectedIndex = -1;
 
-        private static Billing.TypeVAEnum DefaultVatType;
+        private static Billing.TypeVAEnum CachedTypeVa;
 
         private bool isClosed;
 
@@ -293,15 +293,15 @@ namespace RennoRio.Engine.Gescom
             }
         }
 
-        private static string CachedCode = null;
+        private static string CachedQuery = null;
 
-        private static int CachedIndex = -1;
+        private static int CachedDocType = -1;
 
-        private static string CachedLabel = null;
+        private static string CachedThirdPartyId = null;
 
         private static DataSet CachedDataSet = null;
 
-        private static int OpenCount = 0;
+        private static int ExportFileCounter = 0;
 
         /// <summary>
         /// Builds a deposit invoice for the given amount on this document's customer and saves it

@@ -691,7 +691,7 @@ namespace RennoRio.Engine.Crm
 			return ActionEngine.LoadExisting(id, module, id_sig, null);
 		}
 		
-		internal static ActionEngine LoadExisting(string idValue, _SigEnum module, string id_siggg, string idCtlBdf)
+		internal static ActionEngine LoadExisting(string id, _SigEnum module, string id_sig, string idCtlBdf)
 		{
 			var e = new ActionEngine(ContextEnum.UserInterface);
 			string moduleString;
@@ -722,9 +722,9 @@ namespace RennoRio.Engine.Crm
 			}
 	
 			e.DataContent = MercatorApi.Api.Zselect(Globals.RepDataValue, sql,
-				new MercatorSqlParam("id", idValue, SqlDbType.Char),
+				new MercatorSqlParam("id", id, SqlDbType.Char),
 				new MercatorSqlParam("@module", (module == _SigEnum._none ? "" : module.ToString()), SqlDbType.Char),
-				new MercatorSqlParam("@id_sig", id_siggg, SqlDbType.Char),
+				new MercatorSqlParam("@id_sig", id_sig, SqlDbType.Char),
 				new MercatorSqlParam(StringTable.StringPool.GetString(117803), Globals.UserIdValue, SqlDbType.Char, 10));
 			if (e.DataContent == null)
 			{

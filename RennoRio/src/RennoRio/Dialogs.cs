@@ -56,7 +56,7 @@ namespace RennoRio
         /// </summary>
         public static void Stop(string Message)
         {
-            if (Globals.FlagSeventeen)
+            if (Globals.ConsoleModeFlag)
             {
                 Console.WriteLine(Message);
                 return;

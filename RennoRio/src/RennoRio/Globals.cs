@@ -438,7 +438,7 @@ namespace RennoRio
 
       static internal DevComponents.DotNetBar.StyleManager StyleManagerInstance = new DevComponents.DotNetBar.StyleManager();
 
-      static internal int CounterA = 0;
+      static internal int InitThreadId = 0;
       static internal int CounterB = 0;
 
       public static RennoRio.Interfaces.IFidelConnector FidelConnector = null;
@@ -831,13 +831,13 @@ namespace RennoRio
       static internal bool HolidaysTableFlag = false;
       public static bool HolidaysTableExists { get { return HolidaysTableFlag; } }
 
-      static internal bool FlagTwelve = false;
-      static internal bool FlagEighteen = false;
+      static internal bool CommonUsersFlag = false;
+      static internal bool CommonDevFlag = false;
 
       static internal bool IsSqlAzureFlag = false;
       public static bool IsSqlAzure { get { return IsSqlAzureFlag; } }
 
-      static internal bool FlagSeventeen = false;
+      static internal bool ConsoleModeFlag = false;
 
       public static System.Drawing.Color FlatBaseColor { get { return MetroColorTable.FlatBaseColor; } }
 

@@ -38,7 +38,7 @@ namespace RennoRio
             Globals.MainInstance = this;
             Globals.DesignModeFlag = false;
             // Records the thread that ran initialization.
-            Globals.CounterA = Thread.CurrentThread.ManagedThreadId;
+            Globals.InitThreadId = Thread.CurrentThread.ManagedThreadId;
             // ReSharper disable once UnusedVariable
             var temp = DevComponents.Editors.DateTimeAdv.DateTimeGroup.MinDateTime;
             Language = Api.ApiLangueParse(apiLangue);

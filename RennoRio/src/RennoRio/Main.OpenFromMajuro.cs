@@ -35,8 +35,8 @@ namespace RennoRio
             Globals.MainDirectory = MercatorApi.Api.AddBS(mainDir);
             Globals.HostedInVfpFlag = false;
 
-            Globals.FlagTwelve = commonUsers;
-            Globals.FlagEighteen = commonDev;
+            Globals.CommonUsersFlag = commonUsers;
+            Globals.CommonDevFlag = commonDev;
 
             Globals.MultiOptions = multiOptions;
 

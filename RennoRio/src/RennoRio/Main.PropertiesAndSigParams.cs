@@ -373,11 +373,11 @@ namespace RennoRio
             _SigsStatic.SigRegistry = new List<SigBase>();
             DataTable transparentConfig = null;
 
-            // The period table is loaded only when not running as Multi and when FlagSeventeen is
+            // The period table is loaded only when not running as Multi and when ConsoleModeFlag is
             // false; otherwise signatures are created with a null config.
             if (Globals.RunningPartValue != RunningPartEnum.Multi)
             {
-                if (Globals.FlagSeventeen == false)
+                if (Globals.ConsoleModeFlag == false)
                 {
                     transparentConfig = _Divers.LoadPeriodTable();
                 }

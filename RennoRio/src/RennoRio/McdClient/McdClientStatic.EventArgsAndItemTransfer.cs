@@ -140,7 +140,7 @@ namespace RennoRio.McdClient
 
         private static bool RunMcdTransfer(McdBaseDicoKeyEnum key, string[] tableNames, McdItemDescriptor item, StringBuilder sbErr, ExclusiveBackgroundWorker worker, McdConnector connector, MercatorSqlConnection sqlConnection, string mcdQuery, string sqlImport)
         {
-            if (Globals.FlagSeventeen)
+            if (Globals.ConsoleModeFlag)
                 Console.WriteLine(DateTime.Now.ToString("HH:mm:ss,fff") + " DoBaseImport — "
                              + key);
 

@@ -19,7 +19,7 @@ namespace RennoRio.McdClient
             McdConnector mcdConnector, MercatorSqlConnection mercatorSqlConnection, 
             string ZSelectWithoutUnitNumberAndUnitlessMnemonics, string ZSelectWithUnitNumberFormat)
         {
-            if (Globals.FlagSeventeen == true) { Console.WriteLine(DateTime.Now.ToString(StringTable.StringPool.GetString(829175)) + StringTable.StringPool.GetString(113282) + findKey.ToString()); }
+            if (Globals.ConsoleModeFlag == true) { Console.WriteLine(DateTime.Now.ToString(StringTable.StringPool.GetString(829175)) + StringTable.StringPool.GetString(113282) + findKey.ToString()); }
 
             ZSelectWithoutUnitNumberAndUnitlessMnemonics = ZSelectWithoutUnitNumberAndUnitlessMnemonics 
                 + StringTable.StringPool.GetString(829192) + findKey.ToString() + StringTable.StringPool.GetString(829213);

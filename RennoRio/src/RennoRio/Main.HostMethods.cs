@@ -61,7 +61,7 @@ namespace RennoRio
                 {
                     if (objectToUpdate.ToString() == "CustomizerElementSig")
                     {
-                        firstStringCustomizer = customizer;
+                        elementSigCustomizer = customizer;
                         return;
                     }
                 }
@@ -69,7 +69,7 @@ namespace RennoRio
                 {
                     if (objectToUpdate.ToString() == "CustomizerSha1")
                     {
-                        dataObject = customizer;
+                        sha1Customizer = customizer;
                         return;
                     }
                 }
@@ -77,7 +77,7 @@ namespace RennoRio
                 {
                     if (objectToUpdate.ToString() == "CustomizerDispos")
                     {
-                        contextObject = customizer;
+                        disposCustomizer = customizer;
                         return;
                     }
                 }
@@ -85,7 +85,7 @@ namespace RennoRio
                 {
                     if (objectToUpdate.ToString() == "CustomizerDownloadYX")
                     {
-                        fourthStringCustomizer = customizer;
+                        downloadYXCustomizer = customizer;
                         return;
                     }
                 }

@@ -45,10 +45,10 @@ namespace RennoRio
     private int displayWidth;
     private MercatorApi.ApiLangues languages;
     internal object Customizer = null;
-    internal object firstStringCustomizer = null;
-    internal object dataObject = null;
-    internal object contextObject = null;
-    internal object fourthStringCustomizer = null;
+    internal object elementSigCustomizer = null;
+    internal object sha1Customizer = null;
+    internal object disposCustomizer = null;
+    internal object downloadYXCustomizer = null;
     private bool formOpening = false;
     static Main()
     {

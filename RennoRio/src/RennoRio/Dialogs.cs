@@ -2067,7 +2067,7 @@ namespace RennoRio
         {
             // The registry subkey is derived from the current working directory, so installations
             // run from different directories keep separate remembered folders.
-            string sSoft = _Divers.c55c41b4b8213ec276be10149d8d13f23(System.IO.Directory.GetCurrentDirectory());
+            string sSoft = _Divers.RegistrySubKeyForFolder(System.IO.Directory.GetCurrentDirectory());
             if (suffix.Trim() != "")
             {
                 // Backslashes in the suffix are doubled before it is appended, so the suffix stays

@@ -296,7 +296,7 @@ namespace RennoRio
         {
             // The registry path is built from the current directory, with MultiDossiersID appended
             // when set, so each installation and folder set keeps separate values.
-            string chemin = c55c41b4b8213ec276be10149d8d13f23(Directory.GetCurrentDirectory());
+            string chemin = RegistrySubKeyForFolder(Directory.GetCurrentDirectory());
 
             if (!string.IsNullOrEmpty(Globals.MultiDossiersID)) chemin += StringPool.GetString(24849) + Globals.MultiDossiersID.Replace(StringPool.GetString(24849), StringPool.GetString(115331));
 
@@ -313,7 +313,7 @@ namespace RennoRio
 
         public static void WriteCurrentUserKey(string keyName, string valeur)
         {
-            string chemin = c55c41b4b8213ec276be10149d8d13f23(Directory.GetCurrentDirectory());
+            string chemin = RegistrySubKeyForFolder(Directory.GetCurrentDirectory());
 
             if (!string.IsNullOrEmpty(Globals.MultiDossiersID)) chemin += StringPool.GetString(24849) + Globals.MultiDossiersID.Replace(StringPool.GetString(24849), StringPool.GetString(115331));
 

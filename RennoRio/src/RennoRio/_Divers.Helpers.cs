@@ -251,13 +251,13 @@ namespace RennoRio
         }
 
         /// <summary>Registry subkey (under Software) that keeps the remembered folders of an installation folder.</summary>
-        internal static string c55c41b4b8213ec276be10149d8d13f23(string directory)
+        internal static string RegistrySubKeyForFolder(string directory)
         {
             return Globals.AppName + "\\" + directory.Replace(":", "").Replace("\\", "_").Trim('_');
         }
 
         /// <summary>Label of a barcode terminal kind: its name (no translation is held for it).</summary>
-        internal static string Plxl_res(string name, string langue)
+        internal static string BarcodeTermKindLabel(string name, string langue)
         {
             return name;
         }

@@ -60,7 +60,7 @@ namespace RennoRio.BarcodeTerm
             else
             {
                 // Remplir _text à partir de la langue
-                _text = _Divers.Plxl_res(_barcodeTermEnum.ToString(), Globals.Langue.ToString());
+                _text = _Divers.BarcodeTermKindLabel(_barcodeTermEnum.ToString(), Globals.Langue.ToString());
             }
 
             // The customizer is looked up by a fixed type name. When it is absent the terminal

@@ -16,9 +16,9 @@ internal class RecordCountInfo
 	}
 
 	[CompilerGenerated]
-	internal void SetRecordCount(int a)
+	internal void SetRecordCount(int value)
 	{
-		recordCount = a;
+		recordCount = value;
 	}
 
 	internal RecordCountInfo()

@@ -2307,7 +2307,7 @@ namespace RennoRio
         {
             if (root == Api.SqlFilePathRoots.Tablexe)
                 throw new ApplicationException("Mauvais code root");
-            using (Dialogs2.SqlFileDialog f = new Dialogs2.SqlFileDialog((string)null, root))
+            using (Dialogs2.SqlFileDialog f = new Dialogs2.SqlFileDialog(null, root))
             {
                 f.Description.Text = Text;
                 DialogResult retVal = f.ShowDialog(Globals.ScreenWindow);

@@ -133,12 +133,12 @@ namespace RennoRio
 
 		public void  ShowBillingExisting (string  typeVA, int  type, string  id, string  journal, long  piece)
 		{
-			this.ShowBillingExisting (typeVA, type, id, journal, piece, "", (string)null);
+			this.ShowBillingExisting (typeVA, type, id, journal, piece, "", null);
 		}
 
 		public void  ShowBillingExisting (string  typeVA, int  type, string  id, string  journal, long  piece, string  dl_id)
 		{
-			this.ShowBillingExisting (typeVA, type, id, journal, piece, dl_id, (string)null);
+			this.ShowBillingExisting (typeVA, type, id, journal, piece, dl_id, null);
 		}
 
 		public void  ShowBillingExisting (string  typeVA, int  type, string  id, string  journal, long  piece, string  dl_id, string  uniqueIdForNextPrev)
@@ -264,7 +264,7 @@ namespace RennoRio
 
 		public void  ShowBillingExistingWithOri (string  typeVA, int  type, string  id, string  journal, long  piece, bool  isOri)
 		{
-			this.ShowBillingExistingWithOri (typeVA, type, id, journal, piece, "", (string)null, isOri);
+			this.ShowBillingExistingWithOri (typeVA, type, id, journal, piece, "", null, isOri);
 		}
 
 		public void  ShowBillingExistingWithOri (string  typeVA, int  type, string  id, string  journal, long  piece, string  dl_id, string  uniqueIdForNextPrev, bool  isOri)

@@ -309,7 +309,7 @@ namespace RennoRio {
         }
 
         public void ShowHistByJournal(string type_vapc, string journal) {
-            ShowHistByJournal(type_vapc, journal, (string)null);
+            ShowHistByJournal(type_vapc, journal, null);
         }
 
         public void ShowHistByJournal(string type_vapc, string journal, string complSql) {

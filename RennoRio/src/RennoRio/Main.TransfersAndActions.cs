@@ -644,7 +644,7 @@ namespace RennoRio {
 				// sModule, so padded input throws here, unlike ShowActionNew.
 				module = (_SigEnum)Enum.Parse(typeof(_SigEnum), sModule);
 			}
-			ShowActionExisting(id, module, id_sig, (string)null, null);
+			ShowActionExisting(id, module, id_sig, null, null);
 		}
 		/// <summary>
 		/// Show an existing act event form based on parameters passed in argument<br/>

@@ -317,7 +317,7 @@ namespace RennoRio
         }
         public static void ForceClose()
         {
-            ForceClose((string)null);
+            ForceClose(null);
         }
         public static void ForceClose(string msg)
         {
@@ -350,7 +350,7 @@ namespace RennoRio
         }
         public static void Kill()
         {
-            Kill((string)null);
+            Kill(null);
         }
         public static void Kill(string msg)
         {

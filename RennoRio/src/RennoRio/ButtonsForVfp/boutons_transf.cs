@@ -354,7 +354,7 @@ namespace RennoRio.ButtonsForVfp
 			this.PdaButton.TabIndex = 1;
 			this.PdaButton.Text = Dialogs2.StringPool.GetString(2244510);
 			this.PdaButton.Text0 = Dialogs2.StringPool.GetString(2244510);
-			this.PdaButton.TextAlignment = (eButtonTextAlignment)0;
+			this.PdaButton.TextAlignment = eButtonTextAlignment.Left;
 			this.PdaButton.TextE = Dialogs2.StringPool.GetString(2244551);
 			this.PdaButton.TextN = Dialogs2.StringPool.GetString(2244551);
 			this.PdaButton.ClickInButton += new MercatorButtonX.ClickInButtonHandler(this.gunClickInButton);

@@ -63,12 +63,12 @@ namespace RennoRio.McdClient
             // kinds start unselected and each descriptor's _selected mirrors the table.
             foreach (KeyValuePair<McdBaseDicoKeyEnum, McdItemDescriptor> keyValuePair in descriptors)
             {
-                if (!dataTable2.Columns.Contains(((object)keyValuePair.Key).ToString()))
+                if (!dataTable2.Columns.Contains(keyValuePair.Key.ToString()))
                 {
-                    dataTable2.Columns.Add(((object)keyValuePair.Key).ToString(), typeof(bool));
-                    dataTable2.Rows[0][((object)keyValuePair.Key).ToString()] = (object)false;
+                    dataTable2.Columns.Add(keyValuePair.Key.ToString(), typeof(bool));
+                    dataTable2.Rows[0][keyValuePair.Key.ToString()] = false;
                 }
-                keyValuePair.Value._selected = System.Convert.ToBoolean(dataTable2.Rows[0][((object)keyValuePair.Key).ToString()]);
+                keyValuePair.Value._selected = System.Convert.ToBoolean(dataTable2.Rows[0][keyValuePair.Key.ToString()]);
             }
             return dataTable2;
         }
@@ -177,7 +177,7 @@ namespace RennoRio.McdClient
             // revision starts as the current hour, padded to two digits (e.g. 9 becomes "09"),
             // only to build the query; LoadExportTable then overwrites it with the stored
             // revision, or 0 when no row is found.
-            DataTable dataTable = McdClientStatic.LoadExportTable(string.Format(StringTable.StringPool.GetString(729182), (object)revision.ToString().PadLeft(2, '0')), dictionary, out descriptors, out revision);
+            DataTable dataTable = McdClientStatic.LoadExportTable(string.Format(StringTable.StringPool.GetString(729182), revision.ToString().PadLeft(2, '0')), dictionary, out descriptors, out revision);
             // The option is in seconds and is scaled to milliseconds, e.g. 30 becomes 30000; zero,
             // negative or unparsable values leave the previous default in place.
             int num1 = MercatorApi.Api.ValSafeInt(dictionary[StringTable.StringPool.GetString(726650)]) * 1000;

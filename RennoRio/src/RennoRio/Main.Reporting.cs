@@ -135,7 +135,7 @@ namespace RennoRio
                     if (!Convert.ToBoolean(drLabelParam["ext"]) && Globals.TunnelInstance != null)
                     {
                         string ttAddListeLigne = string.Format("addListeLigne({0},\"{1}\",null)",
-                         (object)labelPrinting.QuantityInput.Value, (object)sModule, Api.UnquoteFox(drLabelParam["module"].ToString()));
+                         labelPrinting.QuantityInput.Value, sModule, Api.UnquoteFox(drLabelParam["module"].ToString()));
                         Globals.TunnelInstance.DoCmd(ttAddListeLigne, true, true);
                     }
                     else
@@ -180,7 +180,7 @@ namespace RennoRio
                         // OK means no quantity was entered, so -999999 is passed in its place. Yes
                         // passes the quantity from the input.
                         string ttAddListeLigne = string.Format("addListeLigne({0},{1},null,'{2}')", type_va,
-                            (object)(labelPrinting.DialogResult == DialogResult.OK ? -999999 : labelPrinting.QuantityInput.Value), (object)Api.UnquoteFox(drLabelParam["module"].ToString()));
+                            (labelPrinting.DialogResult == DialogResult.OK ? -999999 : labelPrinting.QuantityInput.Value), Api.UnquoteFox(drLabelParam["module"].ToString()));
                         Globals.TunnelInstance.DoCmd(ttAddListeLigne, true, true);
                     }
                     else
@@ -188,7 +188,7 @@ namespace RennoRio
                         {
                             string ttAddListeLigne = string.Format("addListeLigne2({0},I.cbMarq,I.numserie) from dbo_E_STOCK I " +
                              "where ?C({0},'x')=ut_msg_string and ?D({1})=ut_msg_string",
-                             (object)Api.ZCollation("type_va"), (object)Api.ZCollation("val(" + type_va, ")"));
+                             Api.ZCollation("type_va"), Api.ZCollation("val(" + type_va, ")"));
                             int i = 1;
                             // The lines string holds #-delimited segments of the form "qty=key",
                             // and extraction stops at the first empty segment. For example,
@@ -198,8 +198,8 @@ namespace RennoRio
                             while (l != "")
                             {
                                 ttAddListeLigne += string.Format(";{0}={0}*{1}+{2}", Api.StrExtract(l, Api.StrParser.After, "="),
-                                (object)(labelPrinting.DialogResult == DialogResult.Yes ? labelPrinting.QuantityInput.Value.ToString() : Api.StrExtract(l, Api
-                                .StrParser.Before, "=")), (object)i, (object)Api.StrExtract(l, Api.StrParser.After, "="));
+                                (labelPrinting.DialogResult == DialogResult.Yes ? labelPrinting.QuantityInput.Value.ToString() : Api.StrExtract(l, Api
+                                .StrParser.Before, "=")), i, Api.StrExtract(l, Api.StrParser.After, "="));
                                 ++i;
                                 l = Api.StrExtract(lines, "#", "#", i);
                             }

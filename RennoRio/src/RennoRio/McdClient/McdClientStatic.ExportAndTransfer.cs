@@ -40,7 +40,7 @@ namespace RennoRio.McdClient
         {
             revision = 0;
             DataSet dataSet = MercatorApi.Api.Zselect(Globals.RepDataValue, query);
-            DataTable dataTable2 = (DataTable)null;
+            DataTable dataTable2 = null;
             if (dataSet != null && dataSet.Tables[0].Rows.Count > 0)
             {
                 DataSet dataSet2 = MercatorApi.Api.DataSetFromXmlString(dataSet.Tables[0].Rows[0][StringTable.StringPool.GetString(1450)].ToString());
@@ -106,7 +106,7 @@ namespace RennoRio.McdClient
                 stringBuilder.AppendLine(StringTable.StringPool.GetString(812164));
                 stringBuilder.AppendLine(StringTable.StringPool.GetString(812203));
                 Globals.TunnelInstance.DoCmd(stringBuilder.ToString());
-                string str = ((object)Globals.TunnelInstance.EvalProp(StringTable.StringPool.GetString(812240))).ToString();
+                string str = Globals.TunnelInstance.EvalProp(StringTable.StringPool.GetString(812240)).ToString();
                 // An empty property value means the tunnel reported no error.
                 if (str != "")
                     errors.AppendLine(StringTable.StringPool.GetString(811923) + str);
@@ -138,12 +138,12 @@ namespace RennoRio.McdClient
             // test the same tunnel and StarterFlag condition.
             if (Globals.TunnelInstance != null && !Globals.StarterFlag)
             {
-                sql.AppendFormat(StringTable.StringPool.GetString(812259), (object)pair.Key);
-                sql.AppendFormat(StringTable.StringPool.GetString(812308), (object)pair.Value);
+                sql.AppendFormat(StringTable.StringPool.GetString(812259), pair.Key);
+                sql.AppendFormat(StringTable.StringPool.GetString(812308), pair.Value);
             }
             else
             {
-                sql.AppendFormat(StringTable.StringPool.GetString(812365), (object)pair.Value, (object)pair.Key);
+                sql.AppendFormat(StringTable.StringPool.GetString(812365), pair.Value, pair.Key);
             }
         }
 
@@ -191,7 +191,7 @@ namespace RennoRio.McdClient
             {
                 if (!mcdConnector.ConnectToServer(dictionary[StringTable.StringPool.GetString(726669)], dictionary[StringTable.StringPool.GetString(726690)]))
                 {
-                    errors.AppendFormat(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(813020), StringTable.StringPool.GetString(813085), StringTable.StringPool.GetString(813160)), (object)dictionary[StringTable.StringPool.GetString(726669)]);
+                    errors.AppendFormat(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(813020), StringTable.StringPool.GetString(813085), StringTable.StringPool.GetString(813160)), dictionary[StringTable.StringPool.GetString(726669)]);
                     return false;
                 }
                 // Export and import share the same option checks, timeout and connection; only the
@@ -212,11 +212,11 @@ namespace RennoRio.McdClient
             // direct query; 2 selects export and 1 import in both branches.
             if (Globals.HostedInVfpFlag)
             {
-                string str = string.Format(StringTable.StringPool.GetString(813233), (object)(isExport ? 2 : 1));
+                string str = string.Format(StringTable.StringPool.GetString(813233), (isExport ? 2 : 1));
                 Globals.TunnelInstance.DoCmd(str, true);
                 return Globals.TunnelInstance.DataTableFromXml(StringTable.StringPool.GetString(813673));
             }
-            DataSet dataSet = MercatorApi.Api.Zselect(connection, string.Format(StringTable.StringPool.GetString(813694), (object)(isExport ? 2 : 1)));
+            DataSet dataSet = MercatorApi.Api.Zselect(connection, string.Format(StringTable.StringPool.GetString(813694), (isExport ? 2 : 1)));
             // A failed query gives null rather than an empty table.
             return dataSet == null ? (DataTable)null : dataSet.Tables[0];
         }

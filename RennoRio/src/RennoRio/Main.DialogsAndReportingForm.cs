@@ -277,8 +277,7 @@ namespace RennoRio
                 return "";
             // The date comes back as day/month/year without zero padding, e.g. 5 March 2024 gives
             // "5/3/2024"; an empty string means the prompt was cancelled.
-            string ret = string.Format("{0}/{1}/{2}", dates[0].Day, dates[0].Month, dates[0].Year);
-            return ret;
+            return string.Format("{0}/{1}/{2}", dates[0].Day, dates[0].Month, dates[0].Year);
 
         }
         public string DialogAskDates(string Message, DateTime date1, DateTime date2)

@@ -186,8 +186,7 @@ namespace RennoRio {
                         // The keys are split on '|' without trimming. An empty keyFields yields a
                         // single empty key.
                         string[] keys = keyFields.Split('|');
-                        string result = histForm.NextPrev(dir, keys);
-                        return result;
+                        return histForm.NextPrev(dir, keys);
                     }
                 }
             }
@@ -393,8 +392,7 @@ namespace RennoRio {
                 object result = RennoRio.ComInteropSharedThead.Tools.ThreadMainForm.Invoke(new Main.CloseAllFormsDelegate(_Divers.CloseAllFormsByType), t, hfType);
                 return Convert.ToBoolean(result);
             }
-            bool ret = _Divers.CloseAllFormsByType(t, hfType);
-            return ret;
+            return _Divers.CloseAllFormsByType(t, hfType);
         }
         #endregion
 

@@ -578,8 +578,7 @@ namespace RennoRio
 
         public string ThreadInfo()
         {
-            string msgThread = string.Format("Thread msg {0} in {1}", DateTime.Now, Thread.CurrentThread.ManagedThreadId);
-            return msgThread;
+            return string.Format("Thread msg {0} in {1}", DateTime.Now, Thread.CurrentThread.ManagedThreadId);
         }
 
         public void ReplaceLogo(string fullPath)

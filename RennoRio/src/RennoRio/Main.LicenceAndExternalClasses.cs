@@ -354,8 +354,7 @@ namespace RennoRio
         public object InstanciateExternalClass(string AssemblyPath, string ClassFullName,
             object Param1, object Param2)
         {
-            object o = InstanciateExternalClass(AssemblyPath, ClassFullName, new object[] { Param1, Param2 });
-            return o;
+            return InstanciateExternalClass(AssemblyPath, ClassFullName, new object[] { Param1, Param2 });
         }
 
         public object InstanciateExternalClass(string AssemblyPath, string ClassFullName,
@@ -367,8 +366,7 @@ namespace RennoRio
         public object InstanciateExternalClass(string AssemblyPath, string ClassFullName,
             object Param1, object Param2, object Param3, object Param4)
         {
-            object o = InstanciateExternalClass(AssemblyPath, ClassFullName, new object[] { Param1, Param2, Param3, Param4 });
-            return o;
+            return InstanciateExternalClass(AssemblyPath, ClassFullName, new object[] { Param1, Param2, Param3, Param4 });
         }
 
         public object InstanciateExternalClass(string AssemblyPath, string ClassFullName,

@@ -488,8 +488,7 @@ namespace RennoRio
             {
                 return null;
             }
-            SigForm sigForm = sig.Read(ds.Tables[0]);
-            return sigForm;
+            return sig.Read(ds.Tables[0]);
         }
         #endregion ShowSigInThread
 

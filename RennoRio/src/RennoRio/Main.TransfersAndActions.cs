@@ -352,8 +352,7 @@ namespace RennoRio {
 			if(transferEngine.DocumentData == null)
 				return null;
 			
-			TransferForm frm = OpenTransferForm(transferEngine.Type, transferEngine, false);
-			return frm;
+			return OpenTransferForm(transferEngine.Type, transferEngine, false);
 			
 		}
 		

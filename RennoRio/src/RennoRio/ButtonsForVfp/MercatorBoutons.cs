@@ -185,8 +185,7 @@ namespace RennoRio.ButtonsForVfp
             catch { }
             // The result is alpha 180 followed by R, G and B, comma separated, for example "180,
             // 113, 113, 113". If the lookup throws, the grey default is used.
-            string formColorString0 = "180, " + color.R.ToString() + ", " + color.G.ToString() + ", " + color.B.ToString() + "";
-            return formColorString0;
+            return "180, " + color.R.ToString() + ", " + color.G.ToString() + ", " + color.B.ToString() + "";
         }
 
         public void save_config()

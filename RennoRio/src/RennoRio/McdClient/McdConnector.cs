@@ -274,8 +274,7 @@ public class McdConnector : IDisposable
             if (bufferData[0] == 75 && bufferData[1] == 79 && bufferData[2] == 61) //KO=
             {
                 string dsXmlString = BytesToString(bufferData, Encoding.UTF8);
-                string ret = "<Error>" + command + "() : Response from server = " + dsXmlString.Substring(3, dsXmlString.Length - 3) + "</Error>";
-                return ret;
+                return "<Error>" + command + "() : Response from server = " + dsXmlString.Substring(3, dsXmlString.Length - 3) + "</Error>";
             }
 
             if (bufferData[0] == 60 && bufferData[1] == 84 && bufferData[2] == 121 && bufferData[3] == 112 && bufferData[4] == 101 && bufferData[5] == 62) //<Type>

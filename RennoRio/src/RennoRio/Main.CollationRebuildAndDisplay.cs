@@ -362,15 +362,15 @@ namespace RennoRio
         {
             string result = Pos.Evaluate(Globals.ParamPosMap["AfficheurParamMessageAccueil"]);
             // The cursor runs over displayText, which is the message repeated 20 times. This keeps
-            // Substring in range while screenHandle stays below the message length. For example,
+            // Substring in range while displayOffset stays below the message length. For example,
             // with a 10-character message and a width of 20, displayText has 220 characters and
             // the furthest start is 9.
-            result += displayText.Substring(screenHandle, displayWidth) + Api.Replicate(" ", displayWidth);
-            screenHandle++;
+            result += displayText.Substring(displayOffset, displayWidth) + Api.Replicate(" ", displayWidth);
+            displayOffset++;
             // Wrap after one full message length so the scroll loops seamlessly over the repeated
             // text.
-            if (screenHandle >= Globals.ParamPosMap["AfficheurParamMessageAccueil"].Length)
-                screenHandle = 0;
+            if (displayOffset >= Globals.ParamPosMap["AfficheurParamMessageAccueil"].Length)
+                displayOffset = 0;
 
             // A port setting that contains "A.P.V." at least twice sends the text through the
             // plugin instead of opening the display port.

@@ -46,7 +46,7 @@ namespace RennoRio
         {
             get
             {
-                return cachedLabel;
+                return styleName;
             }
             set
             {
@@ -54,20 +54,20 @@ namespace RennoRio
                 // Globals, while ChangeStyle still receives the full value.
                 if (value.StartsWith(StringPool.GetString(5658)))
                 {
-                    cachedLabel = StringPool.GetString(5658);
+                    styleName = StringPool.GetString(5658);
                 }
                 else
                 {
                     if (value.StartsWith(StringPool.GetString(5669)))
                     {
-                        cachedLabel = StringPool.GetString(5669);
+                        styleName = StringPool.GetString(5669);
                     }
                     else
                     {
-                        cachedLabel = value;
+                        styleName = value;
                     }
                 }
-                Globals.StyleName = cachedLabel;
+                Globals.StyleName = styleName;
 
                 _Divers.ChangeStyle(value);
             }
@@ -76,11 +76,11 @@ namespace RennoRio
         {
             get
             {
-                return isActive;
+                return theme3DEnabled;
             }
             set
             {
-                isActive = value;
+                theme3DEnabled = value;
                 Globals.Theme3DEnabled = value;
             }
         }

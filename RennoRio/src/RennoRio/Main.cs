@@ -37,10 +37,10 @@ namespace RennoRio
       }
     }
 
-    private string cachedLabel = "RennoRio";
-    private bool isActive = true;
+    private string styleName = "RennoRio";
+    private bool theme3DEnabled = true;
 
-    private int screenHandle;
+    private int displayOffset;
     private string displayText;
     private int displayWidth;
     private MercatorApi.ApiLangues languages;

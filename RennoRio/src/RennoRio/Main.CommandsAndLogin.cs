@@ -52,11 +52,11 @@ namespace RennoRio
 				// target form. The result is not used in either case.
 				RennoRio.Sig.SigStock sig = (RennoRio.Sig.SigStock)RennoRio.Sig._SigsStatic.SigByModule(Sig._SigEnum.STOCK);Form f = WonTopForm();if (f is RennoRio.Forms.Billing.BillingForm)
 				{
-					bool b1 = sig.ExternalFileInsertItem((RennoRio.Forms.Billing.BillingForm) f);
+					sig.ExternalFileInsertItem((RennoRio.Forms.Billing.BillingForm) f);
 				}
 				else
 				{
-					bool b2 = sig.ExternalFileInsertItem(null);
+					sig.ExternalFileInsertItem(null);
 				}
 			}
 			else if (str == "local"+Globals.wsCfgMsg+"billing"+Globals.wsCfgMsg+"explodeservicecoltax")

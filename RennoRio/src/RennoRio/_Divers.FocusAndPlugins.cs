@@ -70,7 +70,7 @@ namespace RennoRio
             if (!js.ToUpper().Contains(".DLL")) return;
             if (pluginInstance != null && pluginMethod != null)
             {
-                var result1 = pluginMethod.Invoke(pluginInstance, new object[] { ctrl });
+                pluginMethod.Invoke(pluginInstance, new object[] { ctrl });
                 return;
             }
             // Keeps the setting up to and including ".DLL", for example "pos.dll,Ns.Cls,x" gives

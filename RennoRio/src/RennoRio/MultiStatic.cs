@@ -182,16 +182,16 @@ namespace RennoRio
              * Indicage du SQL pour mettre à jour les champs
              */
             StringBuilder intro = new StringBuilder();
-            StringBuilder sb = intro.Append(ApiSqlCmd.INSERT_LOG_EDIT);
+            intro.Append(ApiSqlCmd.INSERT_LOG_EDIT);
 
             // This date is the "no next date" value that ProcessFiduAction sends. For it, only
             // INSERT_LOG_EDIT is run and no row is copied.
             if (new_moment_1 != new DateTime(1900, 1, 1))
             {
-                StringBuilder sb2 = intro.Append(ApiSqlCmd.ADD_FIELDS_2);
+                intro.Append(ApiSqlCmd.ADD_FIELDS_2);
                 foreach (DataRow RR in rw.Tables[0].Rows)
                 {
-                    StringBuilder sb3 = intro.Append(RR["nom"].ToString() + ApiSqlCmd.UPDATE_MEMO_C06);
+                    intro.Append(RR["nom"].ToString() + ApiSqlCmd.UPDATE_MEMO_C06);
                 }
 
                 // Drops the trailing ", " left by the last column. This is only valid because the
@@ -207,7 +207,7 @@ namespace RennoRio
                     string sNom = RR["nom"].ToString();
                     if (sNom.ToUpper() == "ID_C726")
                     {
-                        StringBuilder sb4 = intro.Append(Dialogs2.StringPool.GetString(2291877));
+                        intro.Append(Dialogs2.StringPool.GetString(2291877));
                     }
                     else if (sNom.ToLower() == "ident_c160")
                     {
@@ -215,44 +215,44 @@ namespace RennoRio
                     }
                     else if (sNom.ToUpper() == "MEMO_C726")
                     {
-                        StringBuilder sb5 = intro.Append("'DateF' , ");
+                        intro.Append("'DateF' , ");
                     }
                     else if (sNom.ToUpper() == "N_EPOCH_C726")
                     {
-                        StringBuilder sb6 = intro.Append("?n_moment_1 , ");
+                        intro.Append("?n_moment_1 , ");
                     }
                     else if (sNom.ToUpper() == "N_ORDRE_EX")
                     {
-                        StringBuilder sb7 = intro.Append("?n_moment_1 , ");
+                        intro.Append("?n_moment_1 , ");
                     }
                     else if (sNom.ToUpper() == "N_ORDRE_CORR")
                     {
-                        StringBuilder sb8 = intro.Append("?n_moment_1 , ");
+                        intro.Append("?n_moment_1 , ");
                     }
                     else if (sNom.ToUpper() == Dialogs2.StringPool.GetString(115179))
                     {
-                        StringBuilder sb9 = intro.Append(Dialogs2.StringPool.GetString(2291957));
+                        intro.Append(Dialogs2.StringPool.GetString(2291957));
                     }
                     else if (sNom.ToUpper() == Dialogs2.StringPool.GetString(115194))
                     {
-                        StringBuilder sb10 = intro.Append(Dialogs2.StringPool.GetString(2291966));
+                        intro.Append(Dialogs2.StringPool.GetString(2291966));
                     }
                     else if (sNom.ToUpper() == Dialogs2.StringPool.GetString(115209))
                     {
-                        StringBuilder sb11 = intro.Append(Dialogs2.StringPool.GetString(2291977));
+                        intro.Append(Dialogs2.StringPool.GetString(2291977));
                     }
                     else
                     {
-                        StringBuilder sb12 = intro.Append(RR["nom"].ToString() + ApiSqlCmd.UPDATE_MEMO_C06);
+                        intro.Append(RR["nom"].ToString() + ApiSqlCmd.UPDATE_MEMO_C06);
                     }
                 }
 
                 // As above, this removes the separator after the last value. Every branch in the
                 // loop must end its text with a two-character separator.
-                StringBuilder sb13 = intro.Remove(intro.Length - 2, 2);
+                intro.Remove(intro.Length - 2, 2);
                 intro.Append(ApiSqlCmd.ADD_BASE_REQ2);
 
-                StringBuilder sb15 = intro.Append(ApiSqlCmd.UPDATE_DATE);
+                intro.Append(ApiSqlCmd.UPDATE_DATE);
             }
 
             using (SqlCommand SqlCmd = new SqlCommand(intro.ToString(), SqlConn.Connection))

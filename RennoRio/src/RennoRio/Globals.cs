@@ -831,7 +831,7 @@ namespace RennoRio
       static internal bool HolidaysTableFlag = false;
       public static bool HolidaysTableExists { get { return HolidaysTableFlag; } }
 
-      static internal bool CommonUsersFlag = false;
+      static internal bool FlagTwelve = false;
       static internal bool CommonDevFlag = false;
 
       static internal bool IsSqlAzureFlag = false;

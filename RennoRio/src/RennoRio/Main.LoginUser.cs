@@ -261,7 +261,7 @@ namespace RennoRio {
 						if(UsersDs != null && UsersDs.Tables[0].Rows.Count > 0 && Convert.ToBoolean(UsersDs.Tables[0].Rows[0][StrTab.actenvs])) {
 							Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Vous n'avez pas les droits , vous ne pouvez pas vous connecter comme administrateur des environnements", "You do not have rights, you can not log on as administrator of environments", "Sie nicht berechtigt sind, dürfen Sie nicht als Administrator der Umgebungen angemeldet werden"));
 							Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Le login du compte master a été mémorisé dans les logs de l'application", "The master account login has been saved in the logs of the application", "Die Login-Konto gespeicherten Master wurden in den Logs der berühmten"));
-						} else if(Globals.CommonUsersFlag) {
+						} else if(Globals.FlagTwelve) {
 							using(SqlCommand cmd = new SqlCommand(StrTab.cst_query_update_users_pwd)) {
 								cmd.Parameters.AddWithValue("PWD", cryptedPass).SqlDbType = SqlDbType.Char;
 								cmd.Parameters.AddWithValue(StrTab._id_user_s, Globals.CurrentUser[StrTab.id_user]).SqlDbType = SqlDbType.Char;
@@ -272,7 +272,7 @@ namespace RennoRio {
 				}
 			}
 			if(LoginMode != LoginModeEnum.InSequenceV && LoginMode != LoginModeEnum.InSequenceA && LoginMode != LoginModeEnum.OpenCashDrawer) {
-				if (Globals.CommonUsersFlag == true) {
+				if (Globals.FlagTwelve == true) {
 					string stmd5 = Api.Xsha1(Globals.UserIdValue.PadRight(10) + StrTab.id_dept + Globals.MultiOptions + (Globals.FlagSixtyOne ? StrTab.id_cisoc : "") + StrTab.UMD5_salt + Globals.LegacyVersionValue);
 					PleaseLoginAutoLogUser = stmd5;
 				} else {
@@ -290,7 +290,7 @@ namespace RennoRio {
 						cmd.Parameters.AddWithValue(StrTab._id_user_s, Globals.UserIdValue).SqlDbType = SqlDbType.Char;
 						bool ret = Api.SqlExec(con, cmd);
 					}
-					if (Globals.CommonUsersFlag == true) {
+					if (Globals.FlagTwelve == true) {
 						using(SqlCommand cmd = new SqlCommand(StrTab.cst_query_UpdateSetLkeyonID_USER)) {
 							cmd.Parameters.AddWithValue("l_key", PleaseLoginAutoLogUser).SqlDbType = SqlDbType.Char;
 							cmd.Parameters.AddWithValue(StrTab._id_user_s, Globals.UserIdValue).SqlDbType = SqlDbType.Char;

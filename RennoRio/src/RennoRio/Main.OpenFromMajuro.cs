@@ -35,7 +35,7 @@ namespace RennoRio
             Globals.MainDirectory = MercatorApi.Api.AddBS(mainDir);
             Globals.HostedInVfpFlag = false;
 
-            Globals.CommonUsersFlag = commonUsers;
+            Globals.FlagTwelve = commonUsers;
             Globals.CommonDevFlag = commonDev;
 
             Globals.MultiOptions = multiOptions;

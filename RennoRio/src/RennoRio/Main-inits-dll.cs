@@ -18,7 +18,7 @@ namespace RennoRio
     {
         private void HandleDiversCheck(object sender, EventArgs e)
         {
-            var rrrr = _Divers.IsThreeDThemeUsed();
+            _Divers.IsThreeDThemeUsed();
         }
 
         internal void SaveVatTable(TypeVAEnum N_TVA)
@@ -176,7 +176,7 @@ namespace RennoRio
                     {
                         using (var withBlock1 = new DialogSqlErrorDetails(e.Title, e.ExceptionMsg, e.SmartMsg, e.LocalMsg, e.Exception, e.Command))
                         {
-                            DialogResult R1 = withBlock1.ShowDialog(Globals.iw);
+                            withBlock1.ShowDialog(Globals.iw);
                         }
                     }
                 }

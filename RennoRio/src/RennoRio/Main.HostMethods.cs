@@ -245,7 +245,7 @@ namespace RennoRio
 
             // The form is created on the main UI thread, because this method may be called from
             // another thread.
-            object av1 = Tools.ThreadMainForm.Invoke(av);
+            Tools.ThreadMainForm.Invoke(av);
 
         }
 

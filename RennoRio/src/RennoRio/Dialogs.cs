@@ -56,7 +56,7 @@ namespace RennoRio
         /// </summary>
         public static void Stop(string Message)
         {
-            if (Globals.FlagSeventeen)
+            if (Globals.ConsoleModeFlag)
             {
                 Console.WriteLine(Message);
                 return;
@@ -2067,7 +2067,7 @@ namespace RennoRio
         {
             // The registry subkey is derived from the current working directory, so installations
             // run from different directories keep separate remembered folders.
-            string sSoft = _Divers.c55c41b4b8213ec276be10149d8d13f23(System.IO.Directory.GetCurrentDirectory());
+            string sSoft = _Divers.RegistrySubKeyForFolder(System.IO.Directory.GetCurrentDirectory());
             if (suffix.Trim() != "")
             {
                 // Backslashes in the suffix are doubled before it is appended, so the suffix stays
@@ -2307,7 +2307,7 @@ namespace RennoRio
         {
             if (root == Api.SqlFilePathRoots.Tablexe)
                 throw new ApplicationException("Mauvais code root");
-            using (Dialogs2.SqlFileDialog f = new Dialogs2.SqlFileDialog((string)null, root))
+            using (Dialogs2.SqlFileDialog f = new Dialogs2.SqlFileDialog(null, root))
             {
                 f.Description.Text = Text;
                 DialogResult retVal = f.ShowDialog(Globals.ScreenWindow);

@@ -36,7 +36,7 @@ namespace RennoRio
             Globals.HostedInVfpFlag = false;
 
             Globals.FlagTwelve = commonUsers;
-            Globals.FlagEighteen = commonDev;
+            Globals.CommonDevFlag = commonDev;
 
             Globals.MultiOptions = multiOptions;
 

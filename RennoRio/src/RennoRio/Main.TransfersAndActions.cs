@@ -352,8 +352,7 @@ namespace RennoRio {
 			if(transferEngine.DocumentData == null)
 				return null;
 			
-			TransferForm frm = OpenTransferForm(transferEngine.Type, transferEngine, false);
-			return frm;
+			return OpenTransferForm(transferEngine.Type, transferEngine, false);
 			
 		}
 		
@@ -644,7 +643,7 @@ namespace RennoRio {
 				// sModule, so padded input throws here, unlike ShowActionNew.
 				module = (_SigEnum)Enum.Parse(typeof(_SigEnum), sModule);
 			}
-			ShowActionExisting(id, module, id_sig, (string)null, null);
+			ShowActionExisting(id, module, id_sig, null, null);
 		}
 		/// <summary>
 		/// Show an existing act event form based on parameters passed in argument<br/>

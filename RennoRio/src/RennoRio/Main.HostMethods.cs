@@ -61,7 +61,7 @@ namespace RennoRio
                 {
                     if (objectToUpdate.ToString() == "CustomizerElementSig")
                     {
-                        firstStringCustomizer = customizer;
+                        elementSigCustomizer = customizer;
                         return;
                     }
                 }
@@ -69,7 +69,7 @@ namespace RennoRio
                 {
                     if (objectToUpdate.ToString() == "CustomizerSha1")
                     {
-                        dataObject = customizer;
+                        sha1Customizer = customizer;
                         return;
                     }
                 }
@@ -77,7 +77,7 @@ namespace RennoRio
                 {
                     if (objectToUpdate.ToString() == "CustomizerDispos")
                     {
-                        contextObject = customizer;
+                        disposCustomizer = customizer;
                         return;
                     }
                 }
@@ -85,7 +85,7 @@ namespace RennoRio
                 {
                     if (objectToUpdate.ToString() == "CustomizerDownloadYX")
                     {
-                        fourthStringCustomizer = customizer;
+                        downloadYXCustomizer = customizer;
                         return;
                     }
                 }
@@ -245,7 +245,7 @@ namespace RennoRio
 
             // The form is created on the main UI thread, because this method may be called from
             // another thread.
-            object av1 = Tools.ThreadMainForm.Invoke(av);
+            Tools.ThreadMainForm.Invoke(av);
 
         }
 
@@ -578,8 +578,7 @@ namespace RennoRio
 
         public string ThreadInfo()
         {
-            string msgThread = string.Format("Thread msg {0} in {1}", DateTime.Now, Thread.CurrentThread.ManagedThreadId);
-            return msgThread;
+            return string.Format("Thread msg {0} in {1}", DateTime.Now, Thread.CurrentThread.ManagedThreadId);
         }
 
         public void ReplaceLogo(string fullPath)

@@ -43,16 +43,16 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             {
                 return;
             }
-            string text = Dialogs.PutFile("archive.fisc", _Divers.Iif_langue(Globals.Langue, "نسخة الفيسك الفائقة | *.fisc", "Superfisc Export | *.fisc", "Exportation Fisc Super | *.fisc"), "", "", Globals.Langue, 999999, "");
+            string fileName = Dialogs.PutFile("archive.fisc", _Divers.Iif_langue(Globals.Langue, "نسخة الفيسك الفائقة | *.fisc", "Superfisc Export | *.fisc", "Exportation Fisc Super | *.fisc"), "", "", Globals.Langue, 999999, "");
             // An empty path means the save dialog was cancelled, so nothing is queried or written.
-            if (text == "")
+            if (fileName == "")
             {
                 return;
             }
             // Normalise CRLF to LF first, so that a <<UNION>> marker followed by exactly six line
             // feeds is joined to the next part. For example, "<<UNION>>\n\n\n\n\n\nSELECT" becomes
             // "<<UNION>>SELECT". The second Replace only matches after the first has run.
-            string text2 = MercatorApi.Api.FileToStr("exe\\sql\\5501.sql").Replace("\r\n", "\n").Replace("<<UNION>>" + MercatorApi.Api.Replicate("\n", 6), "<<UNION>>");
+            string sql = MercatorApi.Api.FileToStr("exe\\sql\\5501.sql").Replace("\r\n", "\n").Replace("<<UNION>>" + MercatorApi.Api.Replicate("\n", 6), "<<UNION>>");
             RennoRio.Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.GEN);
             // Replace swaps every occurrence at once. Once a check below has filled
             // <<ZW_MAJ_TYPE>>, the later checks find nothing to replace. So the first field
@@ -60,24 +60,24 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             // exported.
             if (sig.FieldList.ContainsKey("MAJ_TYPE"))
             {
-                text2 = text2.Replace("<<ZW_MAJ_TYPE>>", "1 AS LAST_CHANGE_TYPE");
+                sql = sql.Replace("<<ZW_MAJ_TYPE>>", "1 AS LAST_CHANGE_TYPE");
             }
             if (sig.FieldList.ContainsKey("TELCFC_CLI11"))
             {
-                text2 = text2.Replace("<<ZW_MAJ_TYPE>>", "TELCFC_CLI11 AS LAST_CHANGE_TYPE");
+                sql = sql.Replace("<<ZW_MAJ_TYPE>>", "TELCFC_CLI11 AS LAST_CHANGE_TYPE");
             }
             if (sig.FieldList.ContainsKey("MAJ_UTILIS"))
             {
-                text2 = text2.Replace("<<ZW_MAJ_TYPE>>", "MAJ_UTILIS AS LAST_CHANGE_USER");
+                sql = sql.Replace("<<ZW_MAJ_TYPE>>", "MAJ_UTILIS AS LAST_CHANGE_USER");
             }
             if (sig.FieldList.ContainsKey("CNUSER"))
             {
-                text2 = text2.Replace("<<ZW_MAJ_TYPE>>", "CNUSER AS LAST_CHANGE_USER");
+                sql = sql.Replace("<<ZW_MAJ_TYPE>>", "CNUSER AS LAST_CHANGE_USER");
             }
             RennoRio.Wait.WaitStatic.WaitWindow(MercatorApi.Api.Iif_langue(Globals.Langue, 4));
             // The year goes in as TinyInt, so it must stay within 0 to 255, matching the byte used
             // for the preselection.
-            DataSet dataSet = MercatorApi.Api.Zselect(Globals.RepDataValue, text2, new MercatorApi.MercatorSqlParam[]
+            DataSet dataSet = MercatorApi.Api.Zselect(Globals.RepDataValue, sql, new MercatorApi.MercatorSqlParam[]
             {
                 new MercatorApi.MercatorSqlParam("@EXERCICE", parameters.NumericId, SqlDbType.TinyInt)
             });
@@ -93,9 +93,9 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             MercatorApi.Api.TrimEndDataTable(dataSet.Tables[0]);
             RennoRio.Wait.WaitStatic.WaitClear();
             StringBuilder stringBuilder = new StringBuilder();
-            StringBuilder value = stringBuilder.AppendLine("<report>");
-            StringBuilder value2 = stringBuilder.AppendLine("<reportman>");
-            StringBuilder value3 = stringBuilder.AppendLine("<version code=\"\" trace=\"\">");
+            stringBuilder.AppendLine("<report>");
+            stringBuilder.AppendLine("<reportman>");
+            stringBuilder.AppendLine("<version code=\"\" trace=\"\">");
             stringBuilder.AppendLine("<action>");
             string pictCpta = Globals.PictCpta;
             // "###" is removed from the account picture before it is used to build the account
@@ -112,11 +112,10 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                     stringBuilder.AppendLine("<status>");
                     stringBuilder.AppendLine("<succ/>");
                     stringBuilder.AppendLine("<comm value=\"" + dataRow[0].ToString() + "\"/>");
-                    string str2 = string.Format("0" + pictCpta + "#####", dataRow[4]).Replace("#", "0");
-                    value2.AppendLine("<head tabfis=\"A\" codcpt=\"" + str2 + "\">");
-                    string str3 = string.Format("0" + pictCpta + "#####", dataRow[10]).Replace("#", "0");
-                    value2.AppendLine("<head tabfis=\"B\" codcpt=\"" + str3 + "\">");
-                    StringBuilder value4 = stringBuilder;
+                    string accountCodeA = string.Format("0" + pictCpta + "#####", dataRow[4]).Replace("#", "0");
+                    stringBuilder.AppendLine("<head tabfis=\"A\" codcpt=\"" + accountCodeA + "\">");
+                    string accountCodeB = string.Format("0" + pictCpta + "#####", dataRow[10]).Replace("#", "0");
+                    stringBuilder.AppendLine("<head tabfis=\"B\" codcpt=\"" + accountCodeB + "\">");
                     string nameTag = "<name>";
                     string name;
                     // Each tag falls back to ECR_LIB when its preferred column is absent or holds
@@ -131,43 +130,40 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                     }
                     // Text goes through TransfXml before it is placed between tags, which keeps
                     // row content from being written raw into the markup.
-                    value4.AppendLine(nameTag + MercatorApi.Api.TransfXml(name, 100) + "</name>");
-                    StringBuilder value5 = stringBuilder;
-                    string value6 = "<nickname>";
-                    string value7;
+                    stringBuilder.AppendLine(nameTag + MercatorApi.Api.TransfXml(name, 100) + "</name>");
+                    string nicknameTag = "<nickname>";
+                    string nickname;
                     if (dataRow.Table.Columns.Contains("MAJ_TYPE") && dataRow["G_TRIG"].ToString() != "")
                     {
-                        value7 = dataRow["G_TRIG"].ToString();
+                        nickname = dataRow["G_TRIG"].ToString();
                     }
                     else
                     {
-                        value7 = dataRow["ECR_LIB"].ToString();
+                        nickname = dataRow["ECR_LIB"].ToString();
                     }
-                    value5.AppendLine(value6 + MercatorApi.Api.TransfXml(value7, 100) + "</nickname>");
-                    StringBuilder value8 = stringBuilder;
-                    string value9 = "<address>";
-                    string value10;
+                    stringBuilder.AppendLine(nicknameTag + MercatorApi.Api.TransfXml(nickname, 100) + "</nickname>");
+                    string addressTag = "<address>";
+                    string address;
                     if (dataRow.Table.Columns.Contains("MAJ_UTILIS") && dataRow["ADRESSE"].ToString() != "")
                     {
-                        value10 = dataRow["ADRESSE"].ToString();
+                        address = dataRow["ADRESSE"].ToString();
                     }
                     else
                     {
-                        value10 = dataRow["ECR_LIB"].ToString();
+                        address = dataRow["ECR_LIB"].ToString();
                     }
-                    value8.AppendLine(value9 + MercatorApi.Api.TransfXml(value10, 100) + "</address>");
-                    StringBuilder value11 = stringBuilder;
-                    string value12 = "<city>";
-                    string value13;
+                    stringBuilder.AppendLine(addressTag + MercatorApi.Api.TransfXml(address, 100) + "</address>");
+                    string cityTag = "<city>";
+                    string city;
                     if (dataRow.Table.Columns.Contains("CNUSER") && dataRow["G_VILLE"].ToString() != "")
                     {
-                        value13 = dataRow["G_VILLE"].ToString();
+                        city = dataRow["G_VILLE"].ToString();
                     }
                     else
                     {
-                        value13 = dataRow["ECR_LIB"].ToString();
+                        city = dataRow["ECR_LIB"].ToString();
                     }
-                    value11.AppendLine(value12 + MercatorApi.Api.TransfXml(value13, 100) + "</city>");
+                    stringBuilder.AppendLine(cityTag + MercatorApi.Api.TransfXml(city, 100) + "</city>");
                     stringBuilder.AppendLine("</data>");
                 }
             }
@@ -179,15 +175,15 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                     disposable.Dispose();
                 }
             }
-            StringBuilder value28 = stringBuilder.AppendLine("<possibilities testandtestbal=\"true\"/>");
+            stringBuilder.AppendLine("<possibilities testandtestbal=\"true\"/>");
             // The closing date is always today's date, not a date taken from the chosen fiscal
             // year.
-            StringBuilder value30 = stringBuilder.AppendLine("<closingdate><![CDATA[" + AccountingBilanForm.FormatDateCompact(DateTime.Today) + "]]></closingdate>");
-            StringBuilder value31 = stringBuilder.AppendLine("<language><![CDATA[" + _Divers.Iif_langue(Globals.Langue, "FR", "FR", "FR") + parameters.Lib + "]]></language>");
+            stringBuilder.AppendLine("<closingdate><![CDATA[" + AccountingBilanForm.FormatDateCompact(DateTime.Today) + "]]></closingdate>");
+            stringBuilder.AppendLine("<language><![CDATA[" + _Divers.Iif_langue(Globals.Langue, "FR", "FR", "FR") + parameters.Lib + "]]></language>");
             stringBuilder.AppendLine("</report>");
-            MercatorApi.Api.StrToFile(stringBuilder.ToString(), text);
+            MercatorApi.Api.StrToFile(stringBuilder.ToString(), fileName);
             // Display is offered only if the file actually exists after writing.
-            if (File.Exists(text))
+            if (File.Exists(fileName))
             {
                 if (Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, "العرض على الشاشة؟", "Display?", "Afficher à l'écran ?")))
                 {
@@ -196,7 +192,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                         // Process.Start opens the file with whatever program Windows associates
                         // with its extension. A missing association or a launch failure is
                         // reported to the user instead of being thrown.
-                        Process process = Process.Start(text);
+                        Process.Start(fileName);
                     }
                     catch (System.Exception ex)
                     {

@@ -124,7 +124,7 @@ namespace RennoRio.Forms.Accounting
 			base.Icon = (System.Drawing.Icon)b.GetObject(StringTable.StringPool.GetString(9451));
 			((Control)this).Name = StringTable.StringPool.GetString(1071940);
 			((Control)this).Text = StringTable.StringPool.GetString(555998);
-			((Form)this).FormClosing += new FormClosingEventHandler(OnFormClosing2);
+			((Form)this).FormClosing += new FormClosingEventHandler(OnFormClosing);
 			((Form)this).Load += new System.EventHandler(BuildGridColumns);
 			((Control)this).Resize += new System.EventHandler(OnFormResizeLayoutButtons);
 			blueButton.ResumeLayout(false);

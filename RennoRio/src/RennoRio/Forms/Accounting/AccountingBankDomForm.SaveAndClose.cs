@@ -131,7 +131,7 @@ namespace RennoRio.Forms.Accounting
       return false;
     }
 
-    private void OnFormClosing2(object sender, FormClosingEventArgs e)
+    private void OnFormClosing(object sender, FormClosingEventArgs e)
     {
       if (HasUnsavedChanges())
       {
@@ -221,7 +221,7 @@ namespace RennoRio.Forms.Accounting
           SqlTrans.Commit();
           SqlConnection.Connection.Close();
           SqlConnection.Connection.Dispose();
-          // Marks the data as saved so OnFormClosing2 lets the form close without asking.
+          // Marks the data as saved so OnFormClosing lets the form close without asking.
           isInitialized = true;
           this.Close();
         }

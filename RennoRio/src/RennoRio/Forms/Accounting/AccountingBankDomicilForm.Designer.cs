@@ -626,8 +626,8 @@ namespace RennoRio.Forms.Accounting
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "AccountingBankDomicilForm";
             this.Text = "Descriptif de domiciliation bancaire";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing3);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.OnFormClosed4);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.OnFormClosed);
             this.Load += new System.EventHandler(this.SetupFormControls);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.HandleEndKeyDown);
             this.configButton.ResumeLayout(false);

@@ -188,7 +188,7 @@ namespace RennoRio.Forms.Accounting
 			Close();
 		}
 
-		private void OnFormClosing3(object sender, FormClosingEventArgs e)
+		private void OnFormClosing(object sender, FormClosingEventArgs e)
 		{
 			// Closing with unsaved changes needs confirmation. Answering no keeps the form open.
 			if (HasPendingChanges() && !Dialogs.AnswerYesNo(Api.Iif_langue(Globals.Langue, 8)))
@@ -197,7 +197,7 @@ namespace RennoRio.Forms.Accounting
 			}
 		}
 
-		private void OnFormClosed4(object sender, FormClosedEventArgs e)
+		private void OnFormClosed(object sender, FormClosedEventArgs e)
 		{
 			configButton.save_config();
 		}

@@ -718,8 +718,8 @@ namespace RennoRio.Forms.Accounting {
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "AccountingBankVirementForm";
             this.Text = "Virement bancaire";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing4);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.OnFormClosed5);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.OnFormClosed);
             this.Load += new System.EventHandler(this.OnLoadForm);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnEndKeyDown);
             this.layoutControl.ResumeLayout(false);

@@ -363,7 +363,7 @@ namespace RennoRio.Forms.Accounting
 			}
 
 		}
-		private void OnFormClosing4(object sender,FormClosingEventArgs e)
+		private void OnFormClosing(object sender,FormClosingEventArgs e)
 		{
 			if(HasUnsavedChanges())
 			{
@@ -386,7 +386,7 @@ namespace RennoRio.Forms.Accounting
 			this.Close();
 		}
 		
-		private void OnFormClosed5(object sender, FormClosedEventArgs e)
+		private void OnFormClosed(object sender, FormClosedEventArgs e)
 		{
 			this.layoutControl.save_config();
 		}

@@ -176,7 +176,7 @@ namespace RennoRio.Forms.Accounting
         }
 
         /// <summary>Close the form, asking the user before it if something need to be saved</summary><remarks>Ferme la fenêtre, en demandant à l'utilisateur au préalable si quelque chose doit être sauvegardé</remarks>
-        private void OnFormClosing5 (object sender, FormClosingEventArgs e)
+        private void OnFormClosing (object sender, FormClosingEventArgs e)
         {
             // Closing is cancelled only when there are pending changes and the user answers no;
             // otherwise the form closes without saving.

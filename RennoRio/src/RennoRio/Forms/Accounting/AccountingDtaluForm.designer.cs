@@ -363,7 +363,7 @@ namespace RennoRio.Forms.Accounting
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "AccountingDtaluForm";
             this.Text = "Fichier Json";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing5);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing);
             this.Load += new System.EventHandler(this.LoadTree);
             this.bluePanel.ResumeLayout(false);
             this.bluePanel.PerformLayout();

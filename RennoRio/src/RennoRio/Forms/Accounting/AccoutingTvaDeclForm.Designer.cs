@@ -1484,7 +1484,7 @@ namespace RennoRio.Forms.Accounting
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$Icon")));
             this.Name = "AccoutingTvaDeclForm";
             this.Text = "Déclaration CA3";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing6);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing);
             this.Load += new System.EventHandler(this.OnFormLoad);
             this.Resize += new System.EventHandler(this.RepositionButtons);
             this.tabControl.ResumeLayout(false);

@@ -129,7 +129,7 @@ namespace RennoRio.Forms.Accounting
 		/// <summary>
 		/// Vérifie si les modifications ont été sauvegardées.
 		/// </summary>
-		private void OnFormClosing6(object sender, FormClosingEventArgs e)
+		private void OnFormClosing(object sender, FormClosingEventArgs e)
 		{
 			if(HasModifiedRows()==true)
 			{

@@ -250,13 +250,13 @@ namespace RennoRio.Forms.Accounting
 					Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "L'IBAN est incorrect ou non introduit", "De IBAN is incorrect of ontbreekt", "Die IBAN ist falsch oder fehlt"), this);
 					return false;
 				}
-				string text2 = DomicilTable.Rows[i]["cre"].ToString();
-				if (ControlValidator.HasValidCheckDigit(text2))
+				string creditorAccount = DomicilTable.Rows[i]["cre"].ToString();
+				if (ControlValidator.HasValidCheckDigit(creditorAccount))
 				{
-					text2 = xFunctions.xIbanFromBban(text2) + "NOTFOUND" + xFunctions.xBicBe(text2);
+					creditorAccount = xFunctions.xIbanFromBban(creditorAccount) + "NOTFOUND" + xFunctions.xBicBe(creditorAccount);
 				}
-				string text3 = DomicilTable.Rows[i]["bicbe"].ToString();
-				if (text3 != "" && text3.Trim() != "NOTFOUND" && !ControlValidator.HasValidCheckDigit(text3))
+				string creditorId = DomicilTable.Rows[i]["bicbe"].ToString();
+				if (creditorId != "" && creditorId.Trim() != "NOTFOUND" && !ControlValidator.HasValidCheckDigit(creditorId))
 				{
 					currencyManager.Position = i;
 					RefreshRecordState();
@@ -281,8 +281,8 @@ namespace RennoRio.Forms.Accounting
 					Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "La date d'échéance doit être introduite", "Er moet een vervaldatum worden ingevoerd", "Die Öffnungsdatum muss eingegeben werden"));
 					return false;
 				}
-				string text4 = DomicilTable.Rows[i]["mandate"].ToString();
-				if (text4 != "" && !ControlValidator.IsValidCode(text4))
+				string mandateId = DomicilTable.Rows[i]["mandate"].ToString();
+				if (mandateId != "" && !ControlValidator.IsValidCode(mandateId))
 				{
 					currencyManager.Position = i;
 					RefreshRecordState();

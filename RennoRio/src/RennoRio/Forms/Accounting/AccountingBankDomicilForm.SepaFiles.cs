@@ -187,16 +187,16 @@ namespace RennoRio.Forms.Accounting
                         strBatchInformation.AppendLine("   <PmtId>");
                         // Each debit receives a new instruction id, cut to its first 35
                         // characters.
-                        string param3 = Api.Left("fromvb" + Api.NewId(), 35); // Max 35
-                        strBatchInformation.AppendLine("    <InstrId>" + param3 + "</InstrId>");
+                        string instructionId = Api.Left("fromvb" + Api.NewId(), 35); // Max 35
+                        strBatchInformation.AppendLine("    <InstrId>" + instructionId + "</InstrId>");
                         strBatchInformation.AppendLine(StringTable.StringPool.GetString(1082997));
                         // The amount is formatted with the "F2" pattern, so 12.5 becomes "12.50".
-                        string param1 = Api.Transform(Convert.ToDouble(drPrelev["montant_total_prelev"]), "F2");
-                        strBatchInformation.AppendFormat("   <InstdAmt Ccy=\"{0}\">{1}</InstdAmt>", drPrelev["banq_devise"], param1);
+                        string instructedAmount = Api.Transform(Convert.ToDouble(drPrelev["montant_total_prelev"]), "F2");
+                        strBatchInformation.AppendFormat("   <InstdAmt Ccy=\"{0}\">{1}</InstdAmt>", drPrelev["banq_devise"], instructedAmount);
                         strBatchInformation.AppendLine("   <DrctDbtTx>");
                         strBatchInformation.AppendLine("    <MndtRltdInf>");
-                        string param2 = drPrelev["invrun_beneficwfb"].ToString();
-                        strBatchInformation.AppendLine("     <MndtId>" + param2 + "</MndtId>");
+                        string mandateId = drPrelev["invrun_beneficwfb"].ToString();
+                        strBatchInformation.AppendLine("     <MndtId>" + mandateId + "</MndtId>");
                         DateTime date = Convert.ToDateTime(drPrelev["sli_dated"]);
                         strBatchInformation.AppendFormat("     <DtOfSgntr>{0}-{1:00}-{2:00}</DtOfSgntr>", date.Year, date.Month, date.Day);
                         #region "Creditor"
@@ -281,10 +281,10 @@ namespace RennoRio.Forms.Accounting
                         strBatchInformation.AppendLine("     <IBAN>" + remHead + "</IBAN>");
                         strBatchInformation.AppendLine(StringTable.StringPool.GetString(1084868));
                         strBatchInformation.AppendLine(StringTable.StringPool.GetString(1084887));
-                        string param8 = drPrelev["slip_comprem"].ToString();
+                        string remittanceReference = drPrelev["slip_comprem"].ToString();
                         // A remittance reference that contains any digits is sent as a structured
                         // REMI reference, holding those digits only.
-                        if (Api.NumOnly(param8) != "")
+                        if (Api.NumOnly(remittanceReference) != "")
                         {
                             strBatchInformation.AppendLine("    <Strd>");
                             strBatchInformation.AppendLine("     <RfrdDocInf>");
@@ -293,7 +293,7 @@ namespace RennoRio.Forms.Accounting
                             strBatchInformation.AppendLine("        <Prtry>REMI</Prtry>");
                             strBatchInformation.AppendLine("       </CdOrPrtry>");
                             strBatchInformation.AppendLine("      </Tp>");
-                            strBatchInformation.AppendLine("      <Nb>" + Api.NumOnly(param8) + "</Nb>");
+                            strBatchInformation.AppendLine("      <Nb>" + Api.NumOnly(remittanceReference) + "</Nb>");
                             strBatchInformation.AppendLine(StringTable.StringPool.GetString(1085207));
                             strBatchInformation.AppendLine(StringTable.StringPool.GetString(1085244));
                             strBatchInformation.AppendLine("    </Strd>");
@@ -303,18 +303,18 @@ namespace RennoRio.Forms.Accounting
                             // Otherwise the free text is idtva and polnum joined by a space and
                             // trimmed, limited to 140 characters. When both are empty, no
                             // remittance block is written.
-                            string param9 = Api.TransfXml((drPrelev["idtva"].ToString() + " " + drPrelev["polnum"].ToString()).Trim(), 140);
-                            if (param9 != "")
+                            string remittanceText = Api.TransfXml((drPrelev["idtva"].ToString() + " " + drPrelev["polnum"].ToString()).Trim(), 140);
+                            if (remittanceText != "")
                             {
                                 strBatchInformation.AppendLine("    <Strd>");
-                                strBatchInformation.AppendLine(StringTable.StringPool.GetString(1085309) + param9 + StringTable.StringPool.GetString(1085332));
+                                strBatchInformation.AppendLine(StringTable.StringPool.GetString(1085309) + remittanceText + StringTable.StringPool.GetString(1085332));
                                 strBatchInformation.AppendLine("    </Strd>");
                             }
                         }
                         strBatchInformation.AppendLine(StringTable.StringPool.GetString(1085349));
                         // citi_id must be unique within one batch, because Dictionary.Add throws
                         // when a key is added a second time.
-                        refLignes.Add(drPrelev["citi_id"].ToString(), param3);
+                        refLignes.Add(drPrelev["citi_id"].ToString(), instructionId);
                     }
                     strBatchInformation.AppendLine(StringTable.StringPool.GetString(1085384));
                 }

@@ -206,26 +206,26 @@ namespace RennoRio.Forms.Accounting
                         document.AppendLine(StringTable.StringPool.GetString(1084549));
                         string Ori = dr["N_DOCUM"].ToString();
 
-                        string temp3;
-                        string temp4;
+                        string textAfterDot;
+                        string textBeforeDot;
                         // The test is "> 0", so a dot in the first position counts as no dot. For
-                        // "12.A", temp3 is "A" and temp4 is "12" with the pooled characters
-                        // removed.
+                        // "12.A", textAfterDot is "A" and textBeforeDot is "12" with the pooled
+                        // characters removed.
                         if (Ori.IndexOf(".") > 0)
                         {
-                            temp3 = Ori.Substring(Ori.IndexOf(".") + 1);
-                            temp4 = Api.Left(Ori, Ori.IndexOf(".")).Replace(StringTable.StringPool.GetString(5243), "").Replace(StringTable.StringPool.GetString(100433), "");
+                            textAfterDot = Ori.Substring(Ori.IndexOf(".") + 1);
+                            textBeforeDot = Api.Left(Ori, Ori.IndexOf(".")).Replace(StringTable.StringPool.GetString(5243), "").Replace(StringTable.StringPool.GetString(100433), "");
                         }
                         else
                         {
                             // This placeholder is written whenever the document number has no
                             // usable dot.
-                            temp3 = "Non disponibile";
-                            temp4 = Ori.Replace(StringTable.StringPool.GetString(100433), "");
+                            textAfterDot = "Non disponibile";
+                            textBeforeDot = Ori.Replace(StringTable.StringPool.GetString(100433), "");
                         }
                         document.AppendLine(StringTable.StringPool.GetString(1084603));
                         document.AppendLine(StringTable.StringPool.GetString(1084628));
-                        document.AppendLine(StringTable.StringPool.GetString(1084661) + temp3 + StringTable.StringPool.GetString(1082575));
+                        document.AppendLine(StringTable.StringPool.GetString(1084661) + textAfterDot + StringTable.StringPool.GetString(1082575));
                         document.AppendLine(StringTable.StringPool.GetString(1084682));
                         document.AppendLine(StringTable.StringPool.GetString(1084717));
                         document.AppendLine(StringTable.StringPool.GetString(1084744));
@@ -233,7 +233,7 @@ namespace RennoRio.Forms.Accounting
                         document.AppendLine(StringTable.StringPool.GetString(1084780));
                         document.AppendLine(StringTable.StringPool.GetString(1084801));
                         document.AppendLine(StringTable.StringPool.GetString(1084828));
-                        document.AppendLine(StringTable.StringPool.GetString(1084845) + temp4 + StringTable.StringPool.GetString(1031802));
+                        document.AppendLine(StringTable.StringPool.GetString(1084845) + textBeforeDot + StringTable.StringPool.GetString(1031802));
                         document.AppendLine(StringTable.StringPool.GetString(1084868));
                         document.AppendLine(StringTable.StringPool.GetString(1084887));
 
@@ -259,12 +259,12 @@ namespace RennoRio.Forms.Accounting
                         {
                             // Address and street number are joined, trimmed, and passed through
                             // TransfXml with a limit of 140.
-                            string s7 = Api.TransfXml((dr["_INDIRIZZO"].ToString() + StringTable.StringPool.GetString(5243) + dr["_CIVICO"].ToString()).Trim(), 140);
+                            string addressLine = Api.TransfXml((dr["_INDIRIZZO"].ToString() + StringTable.StringPool.GetString(5243) + dr["_CIVICO"].ToString()).Trim(), 140);
                             // Once the pooled separator is removed, the value must be exactly 20
                             // characters, end in "IT", and have characters 3 through 16 numeric.
                             // StartsWith is tested on the value before removal, so a leading
                             // separator fails the check.
-                            if (s7.Replace(StringTable.StringPool.GetString(5243), "").Length == 20 && s7.StartsWith("IT") && s7.Replace(StringTable.StringPool.GetString(5243), "").EndsWith("IT") && Api.IsNumeric(s7.Replace(StringTable.StringPool.GetString(5243), "").Substring(3, 14)))
+                            if (addressLine.Replace(StringTable.StringPool.GetString(5243), "").Length == 20 && addressLine.StartsWith("IT") && addressLine.Replace(StringTable.StringPool.GetString(5243), "").EndsWith("IT") && Api.IsNumeric(addressLine.Replace(StringTable.StringPool.GetString(5243), "").Substring(3, 14)))
                             {
                                 document.AppendLine(StringTable.StringPool.GetString(1084916));
                                 document.AppendLine(StringTable.StringPool.GetString(1084939));
@@ -276,7 +276,7 @@ namespace RennoRio.Forms.Accounting
                                 document.AppendLine(StringTable.StringPool.GetString(1087890));
                                 // The separators are stripped before writing, matching the form
                                 // the length check validated.
-                                document.AppendLine(StringTable.StringPool.GetString(1087913) + s7.Replace(StringTable.StringPool.GetString(5243), "") + StringTable.StringPool.GetString(1087936));
+                                document.AppendLine(StringTable.StringPool.GetString(1087913) + addressLine.Replace(StringTable.StringPool.GetString(5243), "") + StringTable.StringPool.GetString(1087936));
                                 document.AppendLine(StringTable.StringPool.GetString(1085207));
                                 document.AppendLine(StringTable.StringPool.GetString(1085244));
                                 document.AppendLine(StringTable.StringPool.GetString(1085267));
@@ -285,10 +285,10 @@ namespace RennoRio.Forms.Accounting
                             {
                                 // When the joined address is empty, the whole block is omitted
                                 // rather than written empty.
-                                if (s7 != "")
+                                if (addressLine != "")
                                 {
                                     document.AppendLine(StringTable.StringPool.GetString(1084916));
-                                    document.AppendLine(StringTable.StringPool.GetString(1085309) + s7 + StringTable.StringPool.GetString(1085332));
+                                    document.AppendLine(StringTable.StringPool.GetString(1085309) + addressLine + StringTable.StringPool.GetString(1085332));
                                     document.AppendLine(StringTable.StringPool.GetString(1085267));
                                 }
                             }

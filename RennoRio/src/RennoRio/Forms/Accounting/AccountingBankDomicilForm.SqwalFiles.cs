@@ -17,7 +17,7 @@ namespace RennoRio.Forms.Accounting
         /// returns only the files that CreateFile validated. An empty list comes back when a BBAN
         /// conflict is found or the query yields no dataset.
         /// </summary>
-        private List<XmlFileDescriptor> BuildDirectDebitFiles(bool sternSilent)
+        private List<XmlFileDescriptor> BuildDirectDebitFiles(bool silent)
         {
             List<XmlFileDescriptor> ret = new List<XmlFileDescriptor>();
 
@@ -313,9 +313,9 @@ namespace RennoRio.Forms.Accounting
 
             Progress.ProgressDestroy();
 
-            // The closing message is suppressed when sternSilent is true, for example when the
+            // The closing message is suppressed when silent is true, for example when the
             // caller reports results itself.
-            if (sternSilent == false)
+            if (silent == false)
                 Dialogs.Stop(Api.Iif_langue(Globals.Langue, 25), this);
 
             // On this path the form always closes, even when every account was skipped and the

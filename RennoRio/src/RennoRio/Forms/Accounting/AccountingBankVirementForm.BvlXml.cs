@@ -16,7 +16,7 @@ namespace RennoRio.Forms.Accounting
 {
 	public partial class AccountingBankVirementForm : BaseForm, IEditMenuNew, IEditMenuDelete, IEditMenuNewDuplicateDelete, IPrintableForm, IStandardPrintableForm
 	{
-		private List<XmlFileDescriptor> BuildXmlFileList(bool Docreate)
+		private List<XmlFileDescriptor> BuildXmlFileList(bool silent)
 		{
 			List<XmlFileDescriptor> Fichiers = new List<XmlFileDescriptor>();
 			
@@ -348,9 +348,9 @@ namespace RennoRio.Forms.Accounting
 			}
 			
 			Progress.ProgressDestroy();
-			// When Docreate is false, a message is still shown after the build. The files are
+			// When silent is false, a message is shown after the build. The files are
 			// created in either case.
-			if (!Docreate)
+			if (!silent)
 				Dialogs.Stop(MercatorApi.Api.Iif_langue(Globals.Langue, 25), this);
 
 			// The form closes on this path even when the list is empty. The early returns above

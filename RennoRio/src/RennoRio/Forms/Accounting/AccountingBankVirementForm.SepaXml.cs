@@ -18,7 +18,7 @@ namespace RennoRio.Forms.Accounting
         IEditMenuNewDuplicateDelete, IPrintableForm, IStandardPrintableForm
     {
         #region Générations
-        private List<XmlFileDescriptor> BuildVirementXmlFiles(bool firstCall)
+        private List<XmlFileDescriptor> BuildVirementXmlFiles(bool silent)
         {
             var xmlFilenamesList = new List<XmlFileDescriptor>();
 
@@ -353,8 +353,8 @@ namespace RennoRio.Forms.Accounting
 
             Progress.ProgressDestroy();
 
-            // The closing message is shown only when firstCall is false.
-            if (!(firstCall))
+            // The closing message is shown only when silent is false.
+            if (!(silent))
             {
                 Dialogs.Stop(Api.Iif_langue(Globals.Langue, 25), this);
             }

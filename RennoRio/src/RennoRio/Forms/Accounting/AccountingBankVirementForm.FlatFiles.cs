@@ -18,7 +18,7 @@ namespace RennoRio.Forms.Accounting
         /// Builds one fixed-layout transfer file for each selected company, bank and date group. It
         /// first checks that no output file would be shared, then writes a file per group.
         /// </summary>
-        private void GenerateVirementReport()
+        private void BuildFlatTransferFiles()
         {
             // Check
             Dictionary<string, string> dicIdentConditions = new Dictionary<string, string>();

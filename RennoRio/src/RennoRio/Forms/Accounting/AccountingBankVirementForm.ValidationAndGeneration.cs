@@ -258,7 +258,7 @@ namespace RennoRio.Forms.Accounting
                 }
                 if (Globals.ParamsMap["FORMAT_VIREMENTS"] == "BVL")
                 {
-                    this.GenerateVirementReport();
+                    this.BuildFlatTransferFiles();
                 }
             }
         }

@@ -102,9 +102,9 @@ namespace RennoRio.Forms.Accounting
 		/// Returns false when no row was picked or the type is 0 or less. The marker column is
 		/// cleared in every case.
 		/// </summary>
-		private bool FillRowFromSig(DataRow foo, int rowIndex)
+		private bool FillRowFromSig(DataRow foundRow, int rowIndex)
 		{
-			if (foo != null)
+			if (foundRow != null)
 			{
 				int accountType = Convert.ToInt32(bankGrid.Rows[rowIndex].Cells[StringPool.GetString(30352)].Value);
 
@@ -114,10 +114,10 @@ namespace RennoRio.Forms.Accounting
 
 					// Source columns are found by the type's Letter1 prefix plus a fixed suffix,
 					// so each account type reads its own columns.
-					bankGrid.Rows[rowIndex].Cells[StringPool.GetString(1037063)].Value = foo[sig.Letter1 + StringPool.GetString(71963)];
+					bankGrid.Rows[rowIndex].Cells[StringPool.GetString(1037063)].Value = foundRow[sig.Letter1 + StringPool.GetString(71963)];
 					// Cut to the MaxLength of the target table column, so the value fits when it
 					// is stored.
-					bankGrid.Rows[rowIndex].Cells[StringPool.GetString(71970)].Value = Api.Left(foo[sig.Letter1 + StringPool.GetString(71985)].ToString(), CodaTable.Columns[StringPool.GetString(71970)].MaxLength);
+					bankGrid.Rows[rowIndex].Cells[StringPool.GetString(71970)].Value = Api.Left(foundRow[sig.Letter1 + StringPool.GetString(71985)].ToString(), CodaTable.Columns[StringPool.GetString(71970)].MaxLength);
 					bankGrid.Rows[rowIndex].Cells[StringPool.GetString(23601)].Value = "";
 					return true;
 				}
@@ -239,26 +239,26 @@ namespace RennoRio.Forms.Accounting
 						{
 							// Quotes in the text are escaped before it goes into the Select filter
 							// expression.
-							foreach (DataRow foo in bankDataSet.Tables[StringPool.GetString(1036783)].Select(
+							foreach (DataRow matchingRow in bankDataSet.Tables[StringPool.GetString(1036783)].Select(
 								string.Format(StringPool.GetString(1037672),
 								Api.UnquoteSql(bankGrid.Rows[e.RowIndex].Cells[StringPool.GetString(27826)].Value.ToString()),
 								bankGrid.Rows[e.RowIndex].Cells[StringPool.GetString(74378)].Value,
 								bankGrid.Rows[e.RowIndex].Cells[StringPool.GetString(1036827)].Value)))
 							{
-								foo[StringPool.GetString(1037294)] = !Convert.ToBoolean(bankGrid.Rows[e.RowIndex].Cells[StringPool.GetString(1037294)].Value);
+								matchingRow[StringPool.GetString(1037294)] = !Convert.ToBoolean(bankGrid.Rows[e.RowIndex].Cells[StringPool.GetString(1037294)].Value);
 							}
 						}
 						else
 						{
 							if (Convert.ToBoolean(bankGrid.Rows[e.RowIndex].Cells[StringPool.GetString(1037309)].Value))
 							{
-								foreach (DataRow foo in bankDataSet.Tables[StringPool.GetString(1036783)].Select(
+								foreach (DataRow matchingRow in bankDataSet.Tables[StringPool.GetString(1036783)].Select(
 									string.Format(StringPool.GetString(1037797),
 									Api.UnquoteSql(bankGrid.Rows[e.RowIndex].Cells[StringPool.GetString(27826)].Value.ToString()),
 									bankGrid.Rows[e.RowIndex].Cells[StringPool.GetString(74378)].Value,
 									bankGrid.Rows[e.RowIndex].Cells[StringPool.GetString(1036827)].Value)))
 								{
-									foo[StringPool.GetString(1037294)] = !Convert.ToBoolean(bankGrid.Rows[e.RowIndex].Cells[StringPool.GetString(1037294)].Value);
+									matchingRow[StringPool.GetString(1037294)] = !Convert.ToBoolean(bankGrid.Rows[e.RowIndex].Cells[StringPool.GetString(1037294)].Value);
 								}
 							}
 						}

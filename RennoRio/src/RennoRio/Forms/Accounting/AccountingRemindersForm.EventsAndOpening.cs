@@ -21,18 +21,18 @@ namespace RennoRio.Forms.Accounting
 		/// Builds the dated output file path for one generated reminder file and creates the
 		/// folders it needs; a folder that cannot be created is not reported here.
 		/// </summary>
-		private string BuildOutputPath(string fileName, string permanentDirectory, string attachmentDirectory, bool attachment)
+		private string BuildOutputPath(string customerCode, string label, string reportModel, bool attachment)
 		{
 			string text;
 			// Attachments go under a fixed base folder; other files go under the configured data
 			// folder, or under Globals.RepData when that parameter is missing or empty.
 			if (attachment)
 			{
-				text = Api.AddBS(StringPool.GetString(1249986) + Api.CleanRep(fileName.Trim()));
+				text = Api.AddBS(StringPool.GetString(1249986) + Api.CleanRep(customerCode.Trim()));
 			}
 			else
 			{
-				text = Api.AddBS(Api.Iif(Globals.Params.ContainsKey(StringPool.GetString(115705)) && Globals.Params[StringPool.GetString(115705)] != "", Globals.Params[StringPool.GetString(115705)], Globals.RepData)) + StringPool.GetString(235161) + Api.CleanRep(fileName.Trim());
+				text = Api.AddBS(Api.Iif(Globals.Params.ContainsKey(StringPool.GetString(115705)) && Globals.Params[StringPool.GetString(115705)] != "", Globals.Params[StringPool.GetString(115705)], Globals.RepData)) + StringPool.GetString(235161) + Api.CleanRep(customerCode.Trim());
 			}
 			try
 			{
@@ -55,22 +55,22 @@ namespace RennoRio.Forms.Accounting
 				text = Api.AddBS(text + str);
 			}
 			bool flag = Api.DirectoryCreate(text);
-			string str2;
-			// With no attachment directory, the prefix is chosen by language from
-			// permanentDirectory; otherwise the attachment directory is flattened into the prefix
-			// by replacing one separator string with another.
-			if (!(attachmentDirectory != ""))
+			string prefix;
+			// With no report model, the prefix is chosen by language from label; otherwise the
+			// report model is flattened into the prefix by replacing one separator string with
+			// another.
+			if (!(reportModel != ""))
 			{
-				str2 = _Divers.Iif_langue(permanentDirectory, StringPool.GetString(1248793), StringPool.GetString(1248812), StringPool.GetString(1248837));
+				prefix = _Divers.Iif_langue(label, StringPool.GetString(1248793), StringPool.GetString(1248812), StringPool.GetString(1248837));
 			}
 			else
 			{
-				str2 = attachmentDirectory.Replace(StringPool.GetString(5243), StringPool.GetString(115331)) + StringPool.GetString(115331);
+				prefix = reportModel.Replace(StringPool.GetString(5243), StringPool.GetString(115331)) + StringPool.GetString(115331);
 			}
 			// The timestamp uses the invariant culture so the name does not change with the user's
 			// regional settings.
-			string text2 = str2 + DateTime.Now.ToString(StringPool.GetString(139523), DateTimeFormatInfo.InvariantInfo);
-			return Api.AddBS(text) + Api.CleanRep(text2) + StringPool.GetString(139819);
+			string fileName = prefix + DateTime.Now.ToString(StringPool.GetString(139523), DateTimeFormatInfo.InvariantInfo);
+			return Api.AddBS(text) + Api.CleanRep(fileName) + StringPool.GetString(139819);
 		}
 
 		/// <summary>

@@ -18,18 +18,18 @@ namespace RennoRio.Forms.Accounting
             if (!_Divers.ValidateHasRows())
                 return;
 
-            string str1;
+            string countryCode;
             if (string.IsNullOrEmpty(num_tva))
             {
                 // Without an explicit VAT number, the country code and number come from the
                 // company parameters. Otherwise the country is taken from the first two characters
                 // of the number, such as "BE" or "LU".
-                str1 = Globals.ParamsMap["Tva_Code_Assujetti"];
+                countryCode = Globals.ParamsMap["Tva_Code_Assujetti"];
                 num_tva = Globals.ParamIdentifMap["Tva_Assujetti_TVA_Number"];
             }
             else
-                str1 = Api.Left(num_tva, 2);
-            if (!_Divers.ValidateSelection(str1, false))
+                countryCode = Api.Left(num_tva, 2);
+            if (!_Divers.ValidateSelection(countryCode, false))
                 return;
             DateTime dateTime;
             DataRow[] periodeNo;
@@ -77,7 +77,7 @@ namespace RennoRio.Forms.Accounting
                     Globals.CptaPeriodesTable,
                     string.Format("tPeriodeCpta_No = {0}", periode_2), "tPeriodeCpta_DateFin");
                 // Belgian returns for periods ending in 2015 or later require version 850.
-                if (str1 == "BE" && lookupLocalDateTime.Year >= 2015 && Globals.VersionNumber < 850)
+                if (countryCode == "BE" && lookupLocalDateTime.Year >= 2015 && Globals.VersionNumber < 850)
                 {
                     Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Accounting.Tva.OldVersionCaseStop",
                         "Idx_Comptab-Jrn_Num_Txt_1", "Idx_Comptab-Jrn_Num_Txt_1"));
@@ -104,7 +104,7 @@ namespace RennoRio.Forms.Accounting
                 DataSet ds = Api.Zselect(
                     Globals.RepDataValue, "Accounting_Tva_Calculate",
                     new MercatorSqlParam("TvaAnx1Anx2Key", num),
-                    new MercatorSqlParam("CodeAssujetti", str1, SqlDbType.Char));
+                    new MercatorSqlParam("CodeAssujetti", countryCode, SqlDbType.Char));
                 if (ds == null)
                     return;
                 bool flag;
@@ -140,17 +140,17 @@ namespace RennoRio.Forms.Accounting
                     flag = false;
 
                 WaitStatic.WaitWindow(Api.Iif_langue(Globals.Langue, 4));
-                string str2;
+                string annexQuery;
                 // When the user chose to recalculate (button 2), rows come back with Selected '0'
                 // instead of 'Y'. This changes which rows the Belgian filter below treats as
                 // selected.
                 if (!flag)
-                    str2 =
+                    annexQuery =
                         "Select *, 'Y' AS Selected From dbo.AccountingAnx1Anx2(@DatabaseName, '2000-01-01', getdate(), @CodeAssujetti, @Period1, @Period2)";
                 else
-                    str2 =
+                    annexQuery =
                         "Select *, '0' AS Selected From dbo.AccountingAnx1Anx2(@DatabaseName, '2000-01-01', getdate(), @CodeAssujetti, @Period1, @Period2)";
-                string cmdText = str2 + "\r\n\r\n" +
+                string cmdText = annexQuery + "\r\n\r\n" +
                                  "Select distinct TvaAnx2_Key [TvaAr_XAnx2_Key] From TvaAnx2 Where TvaAnx2_AccountingKey = @CodeAssujetti";
                 MercatorSqlConnection mercatorSqlConnection =
                     new MercatorSqlConnection(Globals.RepDataValue, true);
@@ -169,7 +169,7 @@ namespace RennoRio.Forms.Accounting
                         cmd.Parameters.Add("@Period1", SqlDbType.Char, 6).Value = periode_1;
                         cmd.Parameters.Add("@Period2", SqlDbType.Char, 6).Value = periode_2;
                         cmd.Parameters.Add("@DatabaseName", SqlDbType.NVarChar).Value = string.Format("{0}", Globals.DatabaseNameValue);
-                        cmd.Parameters.Add("@CodeAssujetti", SqlDbType.VarChar).Value = str1 ?? string.Empty;
+                        cmd.Parameters.Add("@CodeAssujetti", SqlDbType.VarChar).Value = countryCode ?? string.Empty;
                         ds = Api.Zselect(mercatorSqlConnection.Connection, cmd);
                         if (ds == null)
                         {
@@ -191,7 +191,7 @@ namespace RennoRio.Forms.Accounting
                 // version 850 on, for a quarter ending in March, June, September or December of
                 // 2015 or later, and only when the server reports old corrections. In every other
                 // case those lines are removed and the corrections flag is cleared for the form.
-                if (!corrections || Globals.VersionNumber < 850 || str1 == "LU" || lookupLocalDateTime.Month != 3 && lookupLocalDateTime.Month !=
+                if (!corrections || Globals.VersionNumber < 850 || countryCode == "LU" || lookupLocalDateTime.Month != 3 && lookupLocalDateTime.Month !=
                     6 && lookupLocalDateTime.Month != 9 && lookupLocalDateTime.Month != 12 || lookupLocalDateTime.Year < 2015)
                 {
                     foreach (DataRow row in ds.Tables[0].Select("[TvaDeclConversion_DeclKey] IN(49,62)"))
@@ -199,9 +199,9 @@ namespace RennoRio.Forms.Accounting
                     corrections = false;
                 }
                 string filter1 = null;
-                if (str1 == "BE" && lookupLocalDateTime.Year < 2015)
+                if (countryCode == "BE" && lookupLocalDateTime.Year < 2015)
                     filter1 = "[Selected] = 'Y'  OR [TvaDeclConversion_DeclKey] = 9998";
-                else if (str1 == "BE" && lookupLocalDateTime.Year >= 2015)
+                else if (countryCode == "BE" && lookupLocalDateTime.Year >= 2015)
                     filter1 =
                         "[Selected] = 'Y'  OR [TvaDeclConversion_DeclKey] = 9998  OR [TvaDeclConversion_DeclKey] = 8900";
                 if (filter1 != null)
@@ -236,7 +236,7 @@ namespace RennoRio.Forms.Accounting
                     }
                 }
 
-                if (str1 != "LU")
+                if (countryCode != "LU")
                 {
                     DataColumn column =
                         ds.Tables[0].Columns.Add("DeclRatioPartCol", typeof(int));
@@ -303,7 +303,7 @@ namespace RennoRio.Forms.Accounting
 
                 WaitStatic.WaitClear();
                 AccoutingTvaDeclForm accoutingTvaDeclForm = new AccoutingTvaDeclForm(ds, headerTitle, periode_1, periode_2,
-                    num, str1, num_tva, corrections, lookupLocalDateTime);
+                    num, countryCode, num_tva, corrections, lookupLocalDateTime);
                 accoutingTvaDeclForm.Show(Globals.ScreenWindow);
             }
         }

@@ -31,7 +31,7 @@ namespace RennoRio.Forms.Accounting
 			detailGrids = new RennoRio.GridPro.MasterDetailsGrids();
 			blueButton.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)amountInput).BeginInit();
-			((Control)this).SuspendLayout();
+			this.SuspendLayout();
 			blueButton.Controls.Add(amountLabel);
 			blueButton.Controls.Add(amountInput);
 			blueButton.Controls.Add(actionButtonFour);
@@ -119,17 +119,17 @@ namespace RennoRio.Forms.Accounting
 			((System.Windows.Forms.ContainerControl)this).AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
 			((System.Windows.Forms.ContainerControl)this).AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			((System.Windows.Forms.Form)this).ClientSize = new System.Drawing.Size(1074, 473);
-			((Control)this).Controls.Add(detailGrids);
-			((Control)this).Controls.Add(blueButton);
+			this.Controls.Add(detailGrids);
+			this.Controls.Add(blueButton);
 			base.Icon = (System.Drawing.Icon)b.GetObject(StringTable.StringPool.GetString(9451));
-			((Control)this).Name = StringTable.StringPool.GetString(1071940);
-			((Control)this).Text = StringTable.StringPool.GetString(555998);
-			((Form)this).FormClosing += new FormClosingEventHandler(OnFormClosing);
-			((Form)this).Load += new System.EventHandler(BuildGridColumns);
-			((Control)this).Resize += new System.EventHandler(OnFormResizeLayoutButtons);
+			this.Name = StringTable.StringPool.GetString(1071940);
+			this.Text = StringTable.StringPool.GetString(555998);
+			this.FormClosing += new FormClosingEventHandler(OnFormClosing);
+			this.Load += new System.EventHandler(BuildGridColumns);
+			this.Resize += new System.EventHandler(OnFormResizeLayoutButtons);
 			blueButton.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)amountInput).EndInit();
-			((Control)this).ResumeLayout(false);
+			this.ResumeLayout(false);
 		}
 
 		/// <summary>

@@ -791,7 +791,7 @@ namespace RennoRio.Forms.Accounting
                 {
                     Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Ecritures non effectuées car customers sans délégation", "Bookings not executed because of custumers without delegation", "Wegen Kundenangecarries ohne Buchungen nicht vorgenommen") + skipped.ToString());
                 }
-                ((Form)this).Close();
+                this.Close();
                 // The domiciliation list is opened only when at least one order was written.
                 if (anyOrder)
                 {

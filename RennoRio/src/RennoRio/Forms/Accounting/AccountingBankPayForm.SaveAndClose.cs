@@ -144,12 +144,12 @@ namespace RennoRio.Forms.Accounting
                         rowEcr["krimpkey"] = libLreb;
                         // Only suppliers carry an exportable value; other accounts get 0.
                         rowEcr["exportable"] = col == 3 ? frm.SelectedRow["fou_exportable"] : (object)0;
-                        rowEcr["valorisable"] = (object)0;
-                        rowEcr["lettrage"] = (object)false;
-                        rowEcr["valregl"] = (object)0;
+                        rowEcr["valorisable"] = 0;
+                        rowEcr["lettrage"] = false;
+                        rowEcr["valregl"] = 0;
                         // January 1, 1900 serves as the "no settlement" date for a new line.
                         rowEcr["dateregl"] = new DateTime(1900, 1, 1);
-                        rowEcr["hors_ech"] = (object)false;
+                        rowEcr["hors_ech"] = false;
                         bankPayData.Tables[0].Rows.Add(rowEcr);
                     }
                     else

@@ -1102,8 +1102,7 @@ namespace RennoRio.Forms.Accounting
         /// </summary>
         internal static string FormatDateCompact(DateTime datex)
         {
-            string ret = datex.Year.ToString() + StringPool.GetString(100433) + datex.Month.ToString().PadLeft(2, '0') + StringPool.GetString(100433) + datex.Day.ToString().PadLeft(2, '0');
-            return ret;
+            return datex.Year.ToString() + StringPool.GetString(100433) + datex.Month.ToString().PadLeft(2, '0') + StringPool.GetString(100433) + datex.Day.ToString().PadLeft(2, '0');
         }
 
         /// <summary>
@@ -1854,8 +1853,7 @@ namespace RennoRio.Forms.Accounting
 
             internal DevComponents.AdvTree.ColumnHeader CreateHeader()
             {
-                DevComponents.AdvTree.ColumnHeader ch = new DevComponents.AdvTree.ColumnHeader(this.text) { SortingEnabled = false, Width = { Absolute = this.width } };
-                return ch;
+                return new DevComponents.AdvTree.ColumnHeader(this.text) { SortingEnabled = false, Width = { Absolute = this.width } };
             }
         }
 

@@ -24,22 +24,22 @@ namespace RennoRio.Forms.Accounting
 				return;
 			}
 			Api.TrimEndDataTable(ds.Tables[0]);
-			string rows = _Divers.Iif_langue(Globals.Langue, "Select a bank account", "Sélectionner un compte en banque", "Banktaakaard opzoeken");
-			string aa = Dialogs.AskList(rows, ds.Tables[0].Rows[0]["COMPTE"].ToString(), ds.Tables[0]);
-			if (aa == "" || aa == null) return;
+			string prompt = _Divers.Iif_langue(Globals.Langue, "Select a bank account", "Sélectionner un compte en banque", "Banktaakaard opzoeken");
+			string selection = Dialogs.AskList(prompt, ds.Tables[0].Rows[0]["COMPTE"].ToString(), ds.Tables[0]);
+			if (selection == "" || selection == null) return;
 
-			string a = "select distinct C.į, F.NUMCOMPTE as RC1COMPTE, VALVIACCMU, VALVIACCC2, NUMCOMPTEENTITE, NROMETACC, NROMETACONTREP, DATECREATIONC, "
+			string query = "select distinct C.į, F.NUMCOMPTE as RC1COMPTE, VALVIACCMU, VALVIACCC2, NUMCOMPTEENTITE, NROMETACC, NROMETACONTREP, DATECREATIONC, "
 				+ "NIVEAUC, NUMC, CODEJO, F1.ENTITE, F.PrefixeCommToCompte PrefixeCommToCompte "
 				+ "from  ##NOMTABLE## C "
 				+ "left outer join FAMILLECOMPTE F on F.į = C.RC1COMPTE "
 				+ "left outer join FAMILLECOMPTE F1 on F1.į = C.#ENTITE# "
 				+ "where NUMCOMPTEENTITE like @NUMCOMPTEENTITE + '%' and LIBELLECOMPTE = @LIBELLECOMPTE and NIVEAUC = @NIVEAUC";
 
-			a = a.Replace("##NOMTABLE##", " ").Replace("#ENTITE#" + Api.Replicate(" ", 5), "#ENTITE#");
-			ds = Api.Zselect(Globals.RepDataValue, a,
-				new MercatorSqlParam("NIVEAUC", aa.Substring(1, 3).Trim(), SqlDbType.TinyInt),
-				new MercatorSqlParam("NUMCOMPTEENTITE", aa.Substring(4, 5).TrimEnd(), SqlDbType.Char),
-				new MercatorSqlParam("LIBELLECOMPTE", aa.Substring(9, 10).Trim(), SqlDbType.Char));
+			query = query.Replace("##NOMTABLE##", " ").Replace("#ENTITE#" + Api.Replicate(" ", 5), "#ENTITE#");
+			ds = Api.Zselect(Globals.RepDataValue, query,
+				new MercatorSqlParam("NIVEAUC", selection.Substring(1, 3).Trim(), SqlDbType.TinyInt),
+				new MercatorSqlParam("NUMCOMPTEENTITE", selection.Substring(4, 5).TrimEnd(), SqlDbType.Char),
+				new MercatorSqlParam("LIBELLECOMPTE", selection.Substring(9, 10).Trim(), SqlDbType.Char));
 			if (ds == null) return;
 
 			if (ds.Tables[0].Rows.Count == 0)

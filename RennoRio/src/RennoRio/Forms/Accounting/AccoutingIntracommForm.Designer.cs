@@ -589,7 +589,7 @@ namespace RennoRio.Forms.Accounting
             this.validateButton.Style = eDotNetBarStyle.StyleManagerControlled;
             this.validateButton.TabIndex = 0;
             this.validateButton.Text = "Cloturer";
-            this.validateButton.Click += new EventHandler(this.PrepareReport);
+            this.validateButton.Click += new EventHandler(this.RunCheck);
             this.blueProControl.Controls.Add(this.actionButton);
             this.blueProControl.Dock = DockStyle.Bottom;
             this.blueProControl.Location = new Point(0, 0x164);

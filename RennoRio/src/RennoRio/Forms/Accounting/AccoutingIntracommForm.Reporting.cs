@@ -19,12 +19,12 @@ namespace RennoRio.Forms.Accounting
 	public partial class AccoutingIntracommForm : BaseForm, IPreviousFiduString
     {
         // ------------------------------------------------------------------------
-        private void PrepareReport(object sender, EventArgs e)
+        private void RunCheck(object sender, EventArgs e)
         {
-            isDirty = false;
-            // Callers treat isDirty == true as "check passed". It stays false on every early
-            // return, including a null period range, an unknown form kind or a failed query, so
-            // RunListing, RunStandard and RunSecondary then stop.
+            checkPassed = false;
+            // checkPassed stays false on every early return, including a null period range, an
+            // unknown form kind or a failed query, so RunListing, RunStandard and RunSecondary then
+            // stop.
             string[] referag = GetPeriodRange();
             if (referag == null)
                 return;
@@ -59,7 +59,7 @@ namespace RennoRio.Forms.Accounting
                 if (sender != null)
                     Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1281351), StringPool.GetString(1281410), StringPool.GetString(1281485)));
                 // The check passes only when the check query returns no rows.
-                isDirty = true;
+                checkPassed = true;
                 return;
             }
             string reportname = Globals.MainDir + StringPool.GetString(1281558);
@@ -84,8 +84,8 @@ namespace RennoRio.Forms.Accounting
         {
             // The check runs first. Its own report is printed only when it finds rows, and in that
             // case the listing is not produced.
-            PrepareReport(null, null);
-            if (!isDirty)
+            RunCheck(null, null);
+            if (!checkPassed)
                 return;
             DataSet rapportintracomm = BuildReport();
             if (rapportintracomm == null)
@@ -223,8 +223,8 @@ namespace RennoRio.Forms.Accounting
         // ------------------------------------------------------------------------
         private void RunStandard(object sender, EventArgs e)
         {
-            PrepareReport(null, null);
-            if (!isDirty)
+            RunCheck(null, null);
+            if (!checkPassed)
                 return;
             // The file form exports the file. The declaration form exports the declaration. Any
             // other kind does nothing.
@@ -240,8 +240,8 @@ namespace RennoRio.Forms.Accounting
         private void RunSecondary(object sender, EventArgs e)
         {
             // Only the declaration form has a secondary export.
-            PrepareReport(null, null);
-            if (!isDirty)
+            RunCheck(null, null);
+            if (!checkPassed)
                 return;
             if (formKind == StringPool.GetString(361300))
                 ExportIntracommReport();

@@ -14,7 +14,7 @@ namespace RennoRio.Forms.Accounting
         private string taxNumber;
         private IntracommType intracommType;
         private DataTable entriesTable;
-        private bool isDirty;
+        private bool checkPassed;
         private System.ComponentModel.IContainer components;
         private _BaseClasses.TabControlClassic mainTabs;
         private TabPage partnerTab;

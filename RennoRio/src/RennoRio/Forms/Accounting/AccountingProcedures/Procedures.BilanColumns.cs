@@ -11,7 +11,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
         /// Returns one column, or two when a comparison is selected. The first heading is always at
         /// index 0, and both are 140 wide.
         /// </summary>
-        private static List<AccountingBilanForm.ColumnDescriptor> BuildColumns(BalanceSelectionForm cls, string language)
+        private static List<AccountingBilanForm.ColumnDescriptor> BuildColumns(BalanceSelectionForm selectionForm, string language)
         {
             var columns = new List<AccountingBilanForm.ColumnDescriptor>();
 
@@ -19,19 +19,19 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             // shown. Otherwise each side shows its tree text, or a fallback label plus the
             // exercise name when that tree is empty. Other modes show a start–end date range
             // formatted with invariant culture, so month names don't follow the user's culture.
-            string accounting1 = (cls.SelectionMode == 0) ? (
-                (cls.PeriodTree.SelectedValue.ToString() == "" && cls.PeriodTreeCopy.SelectedValue.ToString()== "") ? cls.ExerciseCombo.Text : (cls.PeriodTree.SelectedValue.ToString()== "" ?  _Divers.Iif_langue(language, "No. of groups", "No. of groups", "No. comptes / Groupes") + @" " + cls.ExerciseCombo.Text : cls.PeriodTree.Text) + " - " + (cls.PeriodTreeCopy.SelectedValue.ToString() == "" ? _Divers.Iif_langue(language, "No. of Accounts", "No. / Plans", "No. comptes / Plans") + @" " + cls.ExerciseCombo.Text : cls.PeriodTreeCopy.Text)
-                ) : cls.ExerciseStartPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo) + " - " + cls.ExerciseEndPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo);
+            string accounting1 = (selectionForm.SelectionMode == 0) ? (
+                (selectionForm.PeriodTree.SelectedValue.ToString() == "" && selectionForm.PeriodTreeCopy.SelectedValue.ToString()== "") ? selectionForm.ExerciseCombo.Text : (selectionForm.PeriodTree.SelectedValue.ToString()== "" ?  _Divers.Iif_langue(language, "No. of groups", "No. of groups", "No. comptes / Groupes") + @" " + selectionForm.ExerciseCombo.Text : selectionForm.PeriodTree.Text) + " - " + (selectionForm.PeriodTreeCopy.SelectedValue.ToString() == "" ? _Divers.Iif_langue(language, "No. of Accounts", "No. / Plans", "No. comptes / Plans") + @" " + selectionForm.ExerciseCombo.Text : selectionForm.PeriodTreeCopy.Text)
+                ) : selectionForm.ExerciseStartPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo) + " - " + selectionForm.ExerciseEndPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo);
             columns.Add(new AccountingBilanForm.ColumnDescriptor(accounting1, 140, "firstColumn"));
 
-            if (cls.SecondarySelectCheck.Checked)
+            if (selectionForm.SecondarySelectCheck.Checked)
             {
                 // Same rules as the first heading, using the secondary controls so the comparison
                 // column is labelled the same way.
-                string accounting2 = (cls.SelectionMode == 0) ? (
-                    (cls.SecondaryTree.SelectedValue.ToString() == "" && cls.SecondaryTreeCopy.SelectedValue.ToString()== "") ? cls.SecondaryCombo.Text : (cls.SecondaryTree.SelectedValue.ToString()== "" ?  _Divers.Iif_langue(language, "No. of groups", "No. of groups", "No. comptes / Groupes") + @" " + cls.SecondaryCombo.Text : cls.SecondaryTree.Text) +
-                     " - " + (cls.SecondaryTreeCopy.SelectedValue.ToString() == "" ? _Divers.Iif_langue(language, "No. of Accounts", "No. / Plans", "No. comptes / Plans") + @" " + cls.SecondaryCombo.Text : cls.SecondaryTreeCopy.Text)
-                ) : cls.SecondaryStartPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo) + " - " + cls.SecondaryEndPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo);
+                string accounting2 = (selectionForm.SelectionMode == 0) ? (
+                    (selectionForm.SecondaryTree.SelectedValue.ToString() == "" && selectionForm.SecondaryTreeCopy.SelectedValue.ToString()== "") ? selectionForm.SecondaryCombo.Text : (selectionForm.SecondaryTree.SelectedValue.ToString()== "" ?  _Divers.Iif_langue(language, "No. of groups", "No. of groups", "No. comptes / Groupes") + @" " + selectionForm.SecondaryCombo.Text : selectionForm.SecondaryTree.Text) +
+                     " - " + (selectionForm.SecondaryTreeCopy.SelectedValue.ToString() == "" ? _Divers.Iif_langue(language, "No. of Accounts", "No. / Plans", "No. comptes / Plans") + @" " + selectionForm.SecondaryCombo.Text : selectionForm.SecondaryTreeCopy.Text)
+                ) : selectionForm.SecondaryStartPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo) + " - " + selectionForm.SecondaryEndPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo);
              columns.Add(new AccountingBilanForm.ColumnDescriptor(accounting2, 140, "secondColumn"));
             }
 

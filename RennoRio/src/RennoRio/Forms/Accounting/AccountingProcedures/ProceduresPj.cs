@@ -14,9 +14,9 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 {
 	public static partial class Procedures
 	{
-		private static void ShowAccountingBilan(BalanceSelectionForm buttonEx)
+		private static void ShowAccountingBilan(BalanceSelectionForm selectionForm)
 		{
-			string type_mode = ((ListControl)buttonEx.ResultCombo).SelectedValue.ToString();
+			string type_mode = ((ListControl)selectionForm.ResultCombo).SelectedValue.ToString();
 			// The base query is taken from the pool with a pattern rewritten, then one prefix
 			// followed by six repeats of a token is collapsed back to the bare prefix. The
 			// secondary query below gets the same rewrite, and the optional reference block
@@ -50,11 +50,11 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			// Selection mode 0 filters by the chosen period nodes, appending to the marker and
 			// keeping it. Any other mode replaces the marker with a date range taken from the
 			// start and end pickers.
-			if ((int)buttonEx.SelectionMode == 0)
+			if ((int)selectionForm.SelectionMode == 0)
 			{
 				s_ageb_cpte_filter = "";
-				if (buttonEx.PeriodTree.SelectedValue.ToString() != "") { s_ageb_cpte_filter += string.Format(StringPool.GetString(442463), buttonEx.PeriodTree.SelectedValue); }
-				if (buttonEx.PeriodTreeCopy.SelectedValue.ToString() != "") { s_ageb_cpte_filter += string.Format(StringPool.GetString(442613), buttonEx.PeriodTreeCopy.SelectedValue); }
+				if (selectionForm.PeriodTree.SelectedValue.ToString() != "") { s_ageb_cpte_filter += string.Format(StringPool.GetString(442463), selectionForm.PeriodTree.SelectedValue); }
+				if (selectionForm.PeriodTreeCopy.SelectedValue.ToString() != "") { s_ageb_cpte_filter += string.Format(StringPool.GetString(442613), selectionForm.PeriodTreeCopy.SelectedValue); }
 				if (s_ageb_cpte_filter != "")
 				{
 					sql = sql.Replace(StringPool.GetString(442763), StringPool.GetString(442763) + s_ageb_cpte_filter);
@@ -62,7 +62,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			}
 			else
 			{
-				sql = sql.Replace(StringPool.GetString(442763), string.Format(StringPool.GetString(442812), Api.DateTimeSqlString(buttonEx.ExerciseStartPicker.Value), Api.DateTimeSqlString(buttonEx.ExerciseEndPicker.Value)));
+				sql = sql.Replace(StringPool.GetString(442763), string.Format(StringPool.GetString(442812), Api.DateTimeSqlString(selectionForm.ExerciseStartPicker.Value), Api.DateTimeSqlString(selectionForm.ExerciseEndPicker.Value)));
 			}
 			bool yAgeb_ref = false;
 			// The reference block is appended only when all four parameters exist and are
@@ -97,7 +97,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			}
 			sql += StringPool.GetString(456738);
 			string s_format_sql2 = "";
-			if (buttonEx.SecondarySelectCheck.Checked == true)
+			if (selectionForm.SecondarySelectCheck.Checked == true)
 			{
 				s_format_sql2 = StringPool.GetString(456827).Replace(StringPool.GetString(113273), StringPool.GetString(113282)).Replace(StringPool.GetString(5503) + Api.Replicate(StringPool.GetString(113282), 6), StringPool.GetString(5503));
 				if (type_mode != StringPool.GetString(10194))
@@ -114,11 +114,11 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 							;
 					}
 				}
-				if ((int)buttonEx.SelectionMode == 0)
+				if ((int)selectionForm.SelectionMode == 0)
 				{
 					s_ageb_cpte_filter = "";
-					if (buttonEx.SecondaryTree.SelectedValue.ToString() != "") { s_ageb_cpte_filter += string.Format(StringPool.GetString(442463), buttonEx.SecondaryTree.SelectedValue); }
-					if (buttonEx.SecondaryTreeCopy.SelectedValue.ToString() != "") { s_ageb_cpte_filter += string.Format(StringPool.GetString(442613), buttonEx.SecondaryTreeCopy.SelectedValue); }
+					if (selectionForm.SecondaryTree.SelectedValue.ToString() != "") { s_ageb_cpte_filter += string.Format(StringPool.GetString(442463), selectionForm.SecondaryTree.SelectedValue); }
+					if (selectionForm.SecondaryTreeCopy.SelectedValue.ToString() != "") { s_ageb_cpte_filter += string.Format(StringPool.GetString(442613), selectionForm.SecondaryTreeCopy.SelectedValue); }
 					if (s_ageb_cpte_filter != "")
 					{
 						s_format_sql2 = s_format_sql2.Replace(StringPool.GetString(442911), StringPool.GetString(442911) + s_ageb_cpte_filter);
@@ -126,16 +126,16 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 				}
 				else
 				{
-					s_format_sql2 = s_format_sql2.Replace(StringPool.GetString(442911), string.Format(StringPool.GetString(442812), Api.DateTimeSqlString(buttonEx.SecondaryStartPicker.Value), Api.DateTimeSqlString(buttonEx.SecondaryEndPicker.Value)));
+					s_format_sql2 = s_format_sql2.Replace(StringPool.GetString(442911), string.Format(StringPool.GetString(442812), Api.DateTimeSqlString(selectionForm.SecondaryStartPicker.Value), Api.DateTimeSqlString(selectionForm.SecondaryEndPicker.Value)));
 				}
 			}
 			P.Wait.WaitStatic.WaitWindow(Api.Iif_langue(Globals.Langue, 4));
 			List<A.MercatorSqlParam> pa = new List<A.MercatorSqlParam>();
 			pa.Add(new A.MercatorSqlParam(StringPool.GetString(442981), Globals.Params[StringPool.GetString(249840)], SqlDbType.Char));
-			pa.Add(new A.MercatorSqlParam(StringPool.GetString(355336), ((ListControl)buttonEx.ExerciseCombo).SelectedValue, SqlDbType.TinyInt));
-			if (buttonEx.SecondarySelectCheck.Checked == true)
+			pa.Add(new A.MercatorSqlParam(StringPool.GetString(355336), ((ListControl)selectionForm.ExerciseCombo).SelectedValue, SqlDbType.TinyInt));
+			if (selectionForm.SecondarySelectCheck.Checked == true)
 			{
-				pa.Add(new A.MercatorSqlParam(StringPool.GetString(443017), ((ListControl)buttonEx.SecondaryCombo).SelectedValue, SqlDbType.TinyInt));
+				pa.Add(new A.MercatorSqlParam(StringPool.GetString(443017), ((ListControl)selectionForm.SecondaryCombo).SelectedValue, SqlDbType.TinyInt));
 			}
 			if (yAgeb_ref == true)
 			{
@@ -198,7 +198,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			}
 			// This repeats the primary mapping for the comparison period in Tables[2]. The label
 			// is rewritten against the second amount column instead of the first.
-			if (buttonEx.SecondarySelectCheck.Checked == true)
+			if (selectionForm.SecondarySelectCheck.Checked == true)
 			{
 				foreach (DataRow mr in ds.Tables[2].Rows)
 				{
@@ -245,7 +245,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			// A comparison row that matches an existing row by code and first column only
 			// contributes its second amount. A row with no match is imported as a new row with its
 			// first amount set to 0, so it shows only in the comparison column.
-			if (buttonEx.SecondarySelectCheck.Checked == true)
+			if (selectionForm.SecondarySelectCheck.Checked == true)
 			{
 				foreach (DataRow csr in ds.Tables[2].Rows)
 				{
@@ -318,7 +318,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 						string t_converted_nature = NormalizeLabel(rfr[StringPool.GetString(443291)].ToString()).Replace(StringPool.GetString(457709), StringPool.GetString(443396));
 						double _DBAmount = Api.ConvertToDouble(ds.Tables[0].Compute(StringPool.GetString(443319), StringPool.GetString(443342) + t_converted_nature));
 						double _CRAmount = 0;
-						if (buttonEx.SecondarySelectCheck.Checked == true)
+						if (selectionForm.SecondarySelectCheck.Checked == true)
 						{
 							t_converted_nature = NormalizeLabel(rfr[StringPool.GetString(443291)].ToString()).Replace(StringPool.GetString(457709), StringPool.GetString(443409));
 							_CRAmount = Api.ConvertToDouble(ds.Tables[0].Compute(StringPool.GetString(443373), StringPool.GetString(443342) + t_converted_nature));
@@ -363,8 +363,8 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 				 StringPool.GetString(445909)
 			 );
 			AccountingBilanForm f
-				= new AccountingBilanForm(AccountingBilanForm.BilanType.Interne, Rfu_lib, BuildColumns(buttonEx, type_mode),
-					ds.Tables[0], false, AccountingBilanForm.BilanLegalSubtype._none, type_mode, buttonEx.SelectionMode, null);
+				= new AccountingBilanForm(AccountingBilanForm.BilanType.Interne, Rfu_lib, BuildColumns(selectionForm, type_mode),
+					ds.Tables[0], false, AccountingBilanForm.BilanLegalSubtype._none, type_mode, selectionForm.SelectionMode, null);
 			f.Show(Globals.ScreenWindow);
 		}
 

@@ -19,7 +19,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             // shown. Otherwise each side shows its tree text, or a fallback label plus the
             // exercise name when that tree is empty. Other modes show a start–end date range
             // formatted with invariant culture, so month names don't follow the user's culture.
-            string accounting1 = (selectionForm.SelectionMode == 0) ? (
+            string accounting1 = (selectionForm.SelectionMode == BilanSelection.ByPeriods) ? (
                 (selectionForm.PeriodTree.SelectedValue.ToString() == "" && selectionForm.PeriodTreeCopy.SelectedValue.ToString()== "") ? selectionForm.ExerciseCombo.Text : (selectionForm.PeriodTree.SelectedValue.ToString()== "" ?  _Divers.Iif_langue(language, "No. of groups", "No. of groups", "No. comptes / Groupes") + @" " + selectionForm.ExerciseCombo.Text : selectionForm.PeriodTree.Text) + " - " + (selectionForm.PeriodTreeCopy.SelectedValue.ToString() == "" ? _Divers.Iif_langue(language, "No. of Accounts", "No. / Plans", "No. comptes / Plans") + @" " + selectionForm.ExerciseCombo.Text : selectionForm.PeriodTreeCopy.Text)
                 ) : selectionForm.ExerciseStartPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo) + " - " + selectionForm.ExerciseEndPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo);
             columns.Add(new AccountingBilanForm.ColumnDescriptor(accounting1, 140, "firstColumn"));
@@ -28,7 +28,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
             {
                 // Same rules as the first heading, using the secondary controls so the comparison
                 // column is labelled the same way.
-                string accounting2 = (selectionForm.SelectionMode == 0) ? (
+                string accounting2 = (selectionForm.SelectionMode == BilanSelection.ByPeriods) ? (
                     (selectionForm.SecondaryTree.SelectedValue.ToString() == "" && selectionForm.SecondaryTreeCopy.SelectedValue.ToString()== "") ? selectionForm.SecondaryCombo.Text : (selectionForm.SecondaryTree.SelectedValue.ToString()== "" ?  _Divers.Iif_langue(language, "No. of groups", "No. of groups", "No. comptes / Groupes") + @" " + selectionForm.SecondaryCombo.Text : selectionForm.SecondaryTree.Text) +
                      " - " + (selectionForm.SecondaryTreeCopy.SelectedValue.ToString() == "" ? _Divers.Iif_langue(language, "No. of Accounts", "No. / Plans", "No. comptes / Plans") + @" " + selectionForm.SecondaryCombo.Text : selectionForm.SecondaryTreeCopy.Text)
                 ) : selectionForm.SecondaryStartPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo) + " - " + selectionForm.SecondaryEndPicker.Value.ToString(Globals.DateMdyFlag ? "d MMM yyyy" : "yyyy-MM-dd", System.Globalization.DateTimeFormatInfo.InvariantInfo);

@@ -155,7 +155,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                 // start/end date range. This must run after the comparison block and the
                 // unknown-account block are appended, so that their copies of the marker are
                 // rewritten too.
-                if (selectionForm.SelectionMode == 0)
+                if (selectionForm.SelectionMode == BilanSelection.ByPeriods)
                 {
                     string periodFilter = string.Empty;
                     if (selectionForm.PeriodTree.SelectedValue.ToString() != "")
@@ -181,7 +181,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                 // only runs when the comparison block was appended to the query.
                 if (selectionForm.SecondarySelectCheck.Checked)
                 {
-                    if (selectionForm.SelectionMode == 0)
+                    if (selectionForm.SelectionMode == BilanSelection.ByPeriods)
                     {
                         string periodFilter2 = string.Empty;
                         if (Convert.ToString(selectionForm.SecondaryTree.SelectedValue) != "")

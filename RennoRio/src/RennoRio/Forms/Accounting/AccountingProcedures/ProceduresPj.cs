@@ -50,7 +50,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 			// Selection mode 0 filters by the chosen period nodes, appending to the marker and
 			// keeping it. Any other mode replaces the marker with a date range taken from the
 			// start and end pickers.
-			if ((int)selectionForm.SelectionMode == 0)
+			if (selectionForm.SelectionMode == BilanSelection.ByPeriods)
 			{
 				s_ageb_cpte_filter = "";
 				if (selectionForm.PeriodTree.SelectedValue.ToString() != "") { s_ageb_cpte_filter += string.Format(StringPool.GetString(442463), selectionForm.PeriodTree.SelectedValue); }
@@ -114,7 +114,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 							;
 					}
 				}
-				if ((int)selectionForm.SelectionMode == 0)
+				if (selectionForm.SelectionMode == BilanSelection.ByPeriods)
 				{
 					s_ageb_cpte_filter = "";
 					if (selectionForm.SecondaryTree.SelectedValue.ToString() != "") { s_ageb_cpte_filter += string.Format(StringPool.GetString(442463), selectionForm.SecondaryTree.SelectedValue); }

@@ -160,20 +160,20 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 		#region Bindable
 
-		private void UpdateComboHighlight(object co1, EventArgs e)
+		private void UpdateComboHighlight(object sender, EventArgs e)
 		{
-			var cb = (BindableComboBox)co1;
+			var cb = (BindableComboBox)sender;
 			ValidationHighlighter.SetHighlightColor(cb, ReadOnly ? DevComponents.DotNetBar.Validator.eHighlightColor.Custom : DevComponents.DotNetBar.Validator.eHighlightColor.Blue);
 			PosDisplayPending = true;
 		}
 
-		private void OnPaymentSelectionChanged(object co1, EventArgs e)
+		private void OnPaymentSelectionChanged(object sender, EventArgs e)
 		{
 			// SI on modifie les champs du pieds alors qu'on est en train de lire le pieds, ne pas suivre l'évènement
 			if (isInitialized | ReadOnly)
 				return;
 			isInitialized = true;
-			var cb = (BindableComboBox)co1;
+			var cb = (BindableComboBox)sender;
 			// Line numbers come from the last character of the control name, which holds for
 			// Cb_Pa1 to Cb_Pa9.
 			var cd = (BindableComboBox)inputsPanel.Controls["Cd_Pa" + Api.Right(cb.Name, 1)];
@@ -235,25 +235,25 @@ namespace RennoRio.Forms.Billing.BillingObjects
 			isInitialized = false;
 		}
 
-		private void ClearComboHighlight(object co1, EventArgs e)
+		private void ClearComboHighlight(object sender, EventArgs e)
 		{
 			// Passage d'un bindablecombobox
-			var cb = (BindableComboBox)co1;
+			var cb = (BindableComboBox)sender;
 			ValidationHighlighter.SetHighlightColor(cb, DevComponents.DotNetBar.Validator.eHighlightColor.None);
 		}
 
-		private void HighlightAmountInput(object co1, EventArgs e)
+		private void HighlightAmountInput(object sender, EventArgs e)
 		{
 			// Passage du bindableDoubleInput
-			var be = (BindableDoubleInput)co1;
+			var be = (BindableDoubleInput)sender;
 			ValidationHighlighter.SetHighlightColor(be, ReadOnly ? DevComponents.DotNetBar.Validator.eHighlightColor.Custom : DevComponents.DotNetBar.Validator.eHighlightColor.Blue);
 			PosDisplayPending = true;
 		}
 
-		private void OnAmountInputValidated(object co1, EventArgs e)
+		private void OnAmountInputValidated(object sender, EventArgs e)
 		{
 			// Passage du bindableDoubleInput
-			var be = (BindableDoubleInput)co1;
+			var be = (BindableDoubleInput)sender;
 			ValidationHighlighter.SetHighlightColor(be, DevComponents.DotNetBar.Validator.eHighlightColor.None);
 			if (!ReadOnly)
 				UpdateAmounts();
@@ -263,13 +263,13 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 		#region Pa_PaHe_Resize
 
-		private void PositionDivider(object co1, EventArgs e)
+		private void PositionDivider(object sender, EventArgs e)
 		{
 			headerPanel.Top = captionLabel.Top + captionLabel.Height + 12;
 			ResizeDivider(null, null);
 		}
 
-		private void ResizeDivider(object co1, EventArgs e)
+		private void ResizeDivider(object sender, EventArgs e)
 		{
 			headerPanel.Height = Height - headerPanel.Top - 1;
 		}
@@ -278,10 +278,10 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 		#region Bindable KeyDown
 
-		private void OnComboKeyDown(object co1, KeyEventArgs e)
+		private void OnComboKeyDown(object sender, KeyEventArgs e)
 		{
 			// Passage d'un bindablecombobox
-			var cb = (BindableComboBox)co1;
+			var cb = (BindableComboBox)sender;
 			var be = (BindableDoubleInput)inputsPanel.Controls["Be_Pa" + Api.Right(cb.Name, 1)];
 			var cd = (BindableComboBox)inputsPanel.Controls["Cd_Pa" + Api.Right(cb.Name, 1)];
 			if (e.KeyCode == Keys.Return)
@@ -408,11 +408,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 			}
 		}
 
-		private void OnComboEnterFocusAmount(object co1, KeyEventArgs e)
+		private void OnComboEnterFocusAmount(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Return)
 			{
-				var cd = (BindableComboBox)co1;
+				var cd = (BindableComboBox)sender;
 				var be = (BindableDoubleInput)inputsPanel.Controls["Be_Pa" + Api.Right(cd.Name, 1)];
 				e.Handled = true;
 				be.Focus();
@@ -420,11 +420,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 		}
 
 		// Sur un bindabledoubleinput, on passe au cbpa suivant [ou au premier s'il n'y en a plus]
-		private void OnAmountKeyDown(object co1, KeyEventArgs e)
+		private void OnAmountKeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.KeyCode == Keys.Return)
 			{
-				var be = (BindableDoubleInput)co1;
+				var be = (BindableDoubleInput)sender;
 				BindableComboBox cb;
 				// Enter on an amount moves to the next line's method; firstAmountInput goes to
 				// firstPaymentLabel instead.

@@ -76,7 +76,7 @@ namespace RennoRio.Forms.Billing {
 			}
 		}
 
-		internal static DataSet LoadBillingData(int billingType, string journal, string selectSql, bool option1, bool option2, bool option3) {
+		internal static DataSet LoadBillingData(int billingType, string journal, string selectSql, bool withoutDisplay, bool excludeLettering, bool simulationTransform) {
 			using (MercatorSqlConnection connection = new MercatorSqlConnection(Globals.RepDataValue, true)) {
 				if (connection.Connection == null) {
 					return null;
@@ -92,7 +92,7 @@ namespace RennoRio.Forms.Billing {
 					.Replace(StringPool.GetString(940239), StringPool.GetString(940252))
 					.Replace(StringPool.GetString(940269), StringPool.GetString(940290));
 
-				DataTable source = _Divers.LoadFilteredTable(billingType, journal, option1, option2, option3);
+				DataTable source = _Divers.LoadFilteredTable(billingType, journal, withoutDisplay, excludeLettering, simulationTransform);
 
 				using (SqlCommand command = new SqlCommand(insertSql)) {
 					command.Connection = connection.Connection;

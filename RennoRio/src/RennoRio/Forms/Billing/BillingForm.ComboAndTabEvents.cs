@@ -372,7 +372,7 @@ namespace RennoRio.Forms.Billing
         {
             TimerOneShot timer = (TimerOneShot)sender;
             DataGridViewXPro grid = (DataGridViewXPro)timer.Tag;
-            bool focused = grid.Focus();
+            grid.Focus();
         }
 
         void OnPrintPreviewClick(object sender, EventArgs e)

@@ -451,7 +451,7 @@ namespace RennoRio.Forms.Billing {
 				actionForm.valider.PerformClickInButton();
 			}
 
-			bool focus = valider.Focus();
+			valider.Focus();
 			// The valider click is made only when the state built from the tab validation result
 			// is not active. The action form's own valider is clicked first when one exists.
 			if (!state.isActive) {

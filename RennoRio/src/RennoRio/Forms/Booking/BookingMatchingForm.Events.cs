@@ -335,7 +335,7 @@ namespace RennoRio.Forms.Booking
         {
             if (e.KeyCode == Keys.Return)
             {
-                bool aaa = accountNameBox.Focus();
+                accountNameBox.Focus();
             }
         }
 
@@ -351,7 +351,7 @@ namespace RennoRio.Forms.Booking
                 {
                     moduleComboBox.SelectedValue = mercatorComboItem.ByteNumber;
 
-                    bool aaa = accountNameBox.Focus();
+                    accountNameBox.Focus();
 
                     return;
                 }

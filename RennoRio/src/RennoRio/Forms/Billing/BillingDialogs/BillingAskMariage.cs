@@ -256,7 +256,7 @@ namespace RennoRio.Forms.Billing.BillingDialogs
             // End confirms from anywhere; moving focus first lets the field being edited validate.
             if (e.KeyCode == Keys.End)
             {
-                bool check_focus = buttonItem2.Focus();
+                buttonItem2.Focus();
                 buttonItem2.PerformClick();
             }
         }
@@ -330,7 +330,7 @@ namespace RennoRio.Forms.Billing.BillingDialogs
         {
             if (e.KeyCode == Keys.Return)
             {
-                bool check_focus = dvg.Focus();
+                dvg.Focus();
                 if (_for3)
                 {
                     // Assumes the table has at least one row; an empty table would throw here.
@@ -352,7 +352,7 @@ namespace RennoRio.Forms.Billing.BillingDialogs
                 // editable column.
                 if (dvg.CurrentRow == dvg.Rows[dvg.Rows.Count - 1])
                 {
-                    bool check_focus = buttonItem2.Focus();
+                    buttonItem2.Focus();
                     buttonItem2.PerformClick();
                 }
                 else

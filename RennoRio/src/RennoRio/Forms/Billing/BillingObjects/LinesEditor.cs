@@ -272,11 +272,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // focus.
             if ((enterStopDescriptor == null) || (enterStopDescriptor.column1Name == null) || !(((DataGridView)grid).Columns.Contains(enterStopDescriptor.column1Name)))
             {
-                bool focus = Focus();
+                Focus();
             }
             else
             {
-            bool focus2 = Focus();
+            Focus();
                 // The current cell is set later through a one-shot timer rather than right away,
                 // after the Focus call.
                 TimerOneShot cd = new TimerOneShot(FocusCurrentCellDeferred);
@@ -475,7 +475,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // The row is appended at the end, so the new line is always the last one whatever row
             // was current.
             LinesTable.Rows.Add(dataRow);
-            bool focus = ((Control)Grid).Focus();
+            ((Control)Grid).Focus();
             // Totals are refreshed only after the row is in the table so that it is counted.
             RefreshTotals();
             // Moving to the first cell of the last row is done on a best effort basis; any failure
@@ -524,7 +524,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         // Inserting at the current index pushes the current line down by one, so
                         // the new line takes its old index.
                         LinesTable.Rows.InsertAt(dataRow, ((DataGridView)Grid).CurrentRow.Index);
-                        bool focus = ((Control)Grid).Focus();
+                        ((Control)Grid).Focus();
                         RefreshTotals();
                         ((DataGridView)Grid).CurrentCell = ((DataGridView)Grid).Rows[((DataGridView)Grid).CurrentRow.Index - 1].Cells[0];
                     }
@@ -626,8 +626,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             ((DataGridView)Grid).CurrentCell = null;
             // The rows come from Select as an array, so removing them from the table does not
             // disturb the loop.
-            DataRow[] array2 = array;
-            foreach (DataRow dataRow in array2)
+            foreach (DataRow dataRow in array)
             {
                 LinesTable.Rows.Remove(dataRow);
             }

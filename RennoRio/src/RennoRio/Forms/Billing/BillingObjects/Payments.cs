@@ -615,7 +615,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                 "Le paiement est superieur au montant de la pièce ! Baissez les paiements !",
                                                 "Pagamento eccedente !Abbassare i pagamenti !",
                                                 "Zuviel bezahlt!"));
-                bool isFocus = this.controlToFocusIfChechReturnsError.Focus();
+                this.controlToFocusIfChechReturnsError.Focus();
                 return false;
             }
 
@@ -636,7 +636,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                 "Sie legen einen in die Geldbörse eingegebenen Wert nicht fest. Er wird automatisch gelöscht!\n" +
                                                 "Fortfahren?")))
                         {
-                            bool isFocus = this.controlToFocusIfChechReturnsError.Focus();
+                            this.controlToFocusIfChechReturnsError.Focus();
                             return false;
                         }
                     }
@@ -657,7 +657,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                 "Sie werden einen negativer Abzug in Ihrer Kasse vornehmen!\n" +
                                                 "Fortfahren?")))
                     {
-                        bool isFocus1 = this.controlToFocusIfChechReturnsError.Focus();
+                        this.controlToFocusIfChechReturnsError.Focus();
                         return false;
                     }
                 }

@@ -304,7 +304,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 				}
 				else
 				{
-					bool l_Focus = nextControl.Focus();
+					nextControl.Focus();
 				}
 
 				return;
@@ -402,7 +402,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 							l_Focus = be;
 						}
 
-						bool L_Focus = l_Focus.Focus();
+						l_Focus.Focus();
 					}
 				}
 			}
@@ -449,7 +449,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 		{
 			var to = (TimerOneShot)sender;
 			var c = (Control)to.Tag;
-			bool l_focus = c.Focus();
+			c.Focus();
 		}
 
 		#endregion

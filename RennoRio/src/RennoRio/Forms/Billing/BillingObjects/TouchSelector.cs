@@ -215,7 +215,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             // grid's current row in step with SelectedRow, so the next click sees
                             // a filled row and appends.
                             this._touchSelector.billingEngine.BillingForm.LinesEditor.Grid.CurrentCell = this._touchSelector.billingEngine.BillingForm.LinesEditor.Grid.Rows[iLigne].Cells[0];
-                            bool bFocus = this._touchSelector.billingEngine.BillingForm.LinesEditor.Grid.Focus();
+                            this._touchSelector.billingEngine.BillingForm.LinesEditor.Grid.Focus();
 
                             // si l'on valorise automatiquement le champ Quantités alors on fait appel à l'évenement approprié
                             if (Globals.ParamsMap.ContainsKey(StringPool.GetString(860253)))
@@ -250,7 +250,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             // on le fait sur le niveau ARTICLE
                             this._touchList.dataRow = this._touchList.billingEngine.LIGNES.Rows[iLigne];
                             this._touchList.billingEngine.BillingForm.LinesEditor.Grid.CurrentCell = this._touchList.billingEngine.BillingForm.LinesEditor.Grid.Rows[iLigne].Cells[0];
-                            bool bFocus = this._touchList.billingEngine.BillingForm.LinesEditor.Grid.Focus();
+                            this._touchList.billingEngine.BillingForm.LinesEditor.Grid.Focus();
 
                             // si l'on valorise automatiquement le champ Quantités alors on fait appel à l'évenement approprié
                             if (Globals.ParamsMap.ContainsKey(StringPool.GetString(860253)))

@@ -46,18 +46,17 @@ namespace RennoRio.Forms.Booking.BookingObjects
             // needs.
             linesMenuItem2.Enabled =
                 !(_Divers.GetSurroundingCheckedRows(grid) == null);
-            ToolStripMenuItem obj = lineMenuItem;
-            bool cd;
+            bool lineEnabled;
             // Line editing also requires that this booking's type be the one active in the shared
             // engine, so the editor is never opened on another booking type.
             if (!bookingEngine.IsReadOnlyMode &&
                 OwnerForm.actionButtonX.Enabled &&
                 Globals.EngineCptaInstance.DataSetMode == bookingEngine.Type &&
                 grid.CurrentCell != null)
-                cd = grid.CurrentCell.RowIndex > -1;
+                lineEnabled = grid.CurrentCell.RowIndex > -1;
             else
-                cd = false;
-            obj.Enabled = cd;
+                lineEnabled = false;
+            lineMenuItem.Enabled = lineEnabled;
             lineSubMenuItem.Enabled = lineMenuItem.Enabled;
             addLineMenuItem.Enabled = !bookingEngine.IsReadOnlyMode &&
                                       OwnerForm.actionButtonX.Enabled;
@@ -65,31 +64,29 @@ namespace RennoRio.Forms.Booking.BookingObjects
             // The import entry may not exist on every instance, hence the null check.
             if (importMenuItem != null)
                 importMenuItem.Enabled = addLineMenuItem.Enabled;
-            ToolStripMenuItem obj2 = deleteLineMenuItem;
-            bool dy;
+            bool deleteEnabled;
             // Deletion is allowed only where the column exists and the current row's value matches
             // the given string; a missing column would otherwise throw on the cell lookup.
             if (!bookingEngine.IsReadOnlyMode &&
                 grid.Columns.Contains(StringTable.StringPool.GetString(27826)) && grid.CurrentRow != null && grid.CurrentRow.Index > -1)
-                dy = grid.CurrentRow.Cells[StringTable.StringPool.GetString(27826)].Value
+                deleteEnabled = grid.CurrentRow.Cells[StringTable.StringPool.GetString(27826)].Value
                     .ToString() == StringTable.StringPool.GetString(4273);
             else
-                dy = false;
-            obj2.Enabled = dy;
+                deleteEnabled = false;
+            deleteLineMenuItem.Enabled = deleteEnabled;
             if (checkMenuItem != null)
             {
-                ToolStripMenuItem obj3 = checkMenuItem;
-                bool dv;
+                bool checkEnabled;
                 // Disabled while the owner form is loading, because the row values are not final
                 // yet.
                 if (!OwnerForm.isLoading && !bookingEngine.IsReadOnlyMode &&
                     grid.CurrentRow != null &&
                     grid.CurrentRow.Index > -1)
-                    dv = Convert.ToBoolean(grid.Rows[grid.CurrentRow.Index]
+                    checkEnabled = Convert.ToBoolean(grid.Rows[grid.CurrentRow.Index]
                         .Cells[StringTable.StringPool.GetString(72163)].Value);
                 else
-                    dv = false;
-                obj3.Enabled = dv;
+                    checkEnabled = false;
+                checkMenuItem.Enabled = checkEnabled;
             }
 
             // A column entry only makes sense for a bound column with a visible header; the
@@ -126,8 +123,8 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 grid.InvalidateRow(grid.CurrentCell.RowIndex);
                 // Moving focus to the button and back to the grid makes the grid commit the new
                 // cell value before AcceptChanges runs.
-                bool flag = OwnerForm.bleuButton.Focus();
-                bool flag2 = grid.Focus();
+                OwnerForm.bleuButton.Focus();
+                grid.Focus();
                 // Toggling a check mark is a view choice, not an edit: if the booking was
                 // unmodified before, AcceptChanges keeps it unmodified so the check alone does not
                 // mark the booking as changed.
@@ -148,8 +145,8 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 }
             }
 
-            bool flag = OwnerForm.bleuButton.Focus();
-            bool flag2 = grid.Focus();
+            OwnerForm.bleuButton.Focus();
+            grid.Focus();
             if (!isModified)
                 bookingEngine.Data.AcceptChanges();
         }
@@ -240,8 +237,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 // Clone gives the same schema with no rows, so ImportRow keeps the columns and row
                 // states.
                 dataTable = bookingEngine.LIGNES_C.Clone();
-                DataRow[] array2 = array;
-                foreach (DataRow dataRow in array2)
+                foreach (DataRow dataRow in array)
                     dataTable.ImportRow(dataRow);
             }
 

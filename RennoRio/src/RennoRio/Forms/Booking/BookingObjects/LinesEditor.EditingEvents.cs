@@ -24,7 +24,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                                 // The pending edit is committed and the Enter logic runs on the
                                 // current cell before a line is added, so the new line follows
                                 // up-to-date data.
-                                var blablabla = grid.EndEdit();
+                                grid.EndEdit();
                                 HandleEnterPressed(sender, new GridPro.DataGridViewCellEventArgsForEnterPressed(grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex));
                                 AddLine(grid.CurrentRow.Index);
 
@@ -44,7 +44,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                     {
                         if(grid.CurrentCell != null)
                         {
-                            var blabla = grid.EndEdit();
+                            grid.EndEdit();
                             HandleEnterPressed(sender, new GridPro.DataGridViewCellEventArgsForEnterPressed(grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex));
                             OpenBookingSearch(null, null);
                             e.Handled = true;
@@ -71,7 +71,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                                     // read-only.
                                     if(Convert.ToBoolean(grid.Rows[grid.CurrentRow.Index].Cells["ANALYTIC"].Value))
                                     {
-                                        var blabla = grid.EndEdit();
+                                        grid.EndEdit();
                                         HandleEnterPressed(sender, new GridPro.DataGridViewCellEventArgsForEnterPressed(grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex));
                                         EditBookingRow(grid.CurrentCell.RowIndex);
                                         e.Handled = true;
@@ -135,7 +135,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                     // own End navigation runs and CurrentCell can become null before EndKeyAction
                     // uses it.
                     e.Handled = true; //on le fait en tout premier sinon on passe de telle sorte que GridG.CurrentCell devient null
-                    var blabla = grid.EndEdit();
+                    grid.EndEdit();
                     OwnerForm.EndKeyAction(e);
                 }
             }
@@ -332,7 +332,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
         {
             var oTimerOneShot = (_BaseClasses.TimerOneShot)sender;
             var index = Convert.ToInt32(oTimerOneShot.Tag);
-            var blabla = grid.EndEdit();
+            grid.EndEdit();
 
             var acCode = bookingEngine.LIGNES_C.Rows[index]["ACCOUNTNO"];
             var dcaCode = bookingEngine.LIGNES_C.Rows[index]["DCACODE"];
@@ -345,7 +345,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 
             // InsertAccount refills the row from the chosen account and can overwrite the account
             // number and the debit/credit code, so both are saved first and put back after it.
-            var blabla2 = bookingEngine.InsertAccount(null, (System.Data.DataRow)null, bookingEngine.LIGNES_C.Rows[index]);
+            bookingEngine.InsertAccount(null, (System.Data.DataRow)null, bookingEngine.LIGNES_C.Rows[index]);
             bookingEngine.LIGNES_C.Rows[index]["ACCOUNTNO"] = acCode;
             bookingEngine.LIGNES_C.Rows[index]["DCACODE"] = dcaCode;
 

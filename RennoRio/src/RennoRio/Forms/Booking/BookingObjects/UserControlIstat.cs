@@ -114,7 +114,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
             // calling Focus in the constructor would have no visible target yet.
             new TimerOneShot(delegate (object o, EventArgs e)
             {
-                bool flag = this.grid.Focus();
+                this.grid.Focus();
             });
         }
 
@@ -348,7 +348,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                             row["f_col1"] = this._bookingEngine.IsBatchMode;
                         }
                         this._bookingEngine.LIGNES_ISTAT.Rows.InsertAt(row, this.grid.CurrentRow.Index);
-                        bool flag = this.grid.Focus();
+                        this.grid.Focus();
                         // The inserted row takes the current index, which pushes the previous
                         // current row down; the cell one row above the new current index is the
                         // new line.

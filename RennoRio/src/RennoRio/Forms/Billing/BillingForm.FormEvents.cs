@@ -260,7 +260,7 @@ namespace RennoRio.Forms.Billing {
 		/// In Param mode only layout changes count, and answering No to the prompt cancels the
 		/// close. In other modes the prompt is skipped while an action form is attached.
 		/// </summary>
-		private void OnFormClosing8(object sender, FormClosingEventArgs e) {
+		private void HandleFormClosing(object sender, FormClosingEventArgs e) {
 			if (formMode == BillingFormMode.Param) {
 				if (MovableStatic.Modif) {
 					if (!Saved) {
@@ -287,7 +287,7 @@ namespace RennoRio.Forms.Billing {
 		/// Teardown order matters here. The fictive line is checked and the event handler removed
 		/// before engine.Close. The bouclage timer only captures engine data for later.
 		/// </summary>
-		private void OnFormClosed7(object sender, FormClosedEventArgs e) {
+		private void HandleFormClosed(object sender, FormClosedEventArgs e) {
 			if (formMode == BillingFormMode.Param) {
 				MovableStatic.EndParam();
 				return;

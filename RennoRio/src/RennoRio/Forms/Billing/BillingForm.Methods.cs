@@ -459,7 +459,7 @@ namespace RennoRio.Forms.Billing
 
             var args = new FormClosingEventArgs(CloseReason.UserClosing, false);
             // Runs the normal closing checks so that a refused close also cancels the delete.
-            OnFormClosing8(this, args);
+            HandleFormClosing(this, args);
             if (args.Cancel)
             {
                 return;

@@ -105,8 +105,8 @@ namespace RennoRio.Forms.Billing
             InitializeComponent();
             Load += new EventHandler(BillingFormLoad);
             Load += new EventHandler(OnFormLoad);
-            FormClosing += new FormClosingEventHandler(OnFormClosing8);
-            FormClosed += new FormClosedEventHandler(OnFormClosed7);
+            FormClosing += new FormClosingEventHandler(HandleFormClosing);
+            FormClosed += new FormClosedEventHandler(HandleFormClosed);
         }
 
         #region Propriétés

@@ -264,7 +264,7 @@ namespace RennoRio.Forms.Booking
             // The normal closing checks run first with a fresh argument object so that any handler
             // can veto the delete by setting Cancel.
             FormClosingEventArgs closingArgs = new FormClosingEventArgs(CloseReason.UserClosing, false);
-            OnFormClosing9(this, closingArgs);
+            HandleFormClosing(this, closingArgs);
             if (closingArgs.Cancel)
                 return;
             if (!isNew)

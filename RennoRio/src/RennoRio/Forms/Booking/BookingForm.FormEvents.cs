@@ -107,7 +107,7 @@ namespace RennoRio.Forms.Booking
 				((BookingTabItem)pageTabs.SelectedTab).Page.FocusFirstControl();
 
 		}
-		private void OnFormClosing9(object sender, FormClosingEventArgs e)
+		private void HandleFormClosing(object sender, FormClosingEventArgs e)
 		{
 			// In layout mode only unsaved layout changes prompt; in normal mode unsaved data does.
 			// A "No" answer cancels the close.
@@ -125,7 +125,7 @@ namespace RennoRio.Forms.Booking
 						e.Cancel=true;
 			}
 		}
-		private void OnFormClosed8(object sender, FormClosedEventArgs e)
+		private void HandleFormClosed(object sender, FormClosedEventArgs e)
 		{
 			if(formMode==BookingFormMode.Param)
 				MovableStatic.EndParam();

@@ -34,7 +34,7 @@ namespace RennoRio.Forms.Booking
         /// mode lays out the tabs for editing colors and order, and skips the user filters, event
         /// wiring and touch registration.
         /// </summary>
-        private void OnFormLoad2(object sender, EventArgs e)
+        private void BuildPagesOnLoad(object sender, EventArgs e)
         {
             string sql = _Divers.GetDeviceStatus(StringPool.GetString(4744) + moduleName, formMode == BookingFormMode.Param);
             if (formMode != BookingFormMode.Param)

@@ -90,10 +90,10 @@ namespace RennoRio.Forms.Booking
 				if (bookingEngine.PIEDS_C != null) dataTable = bookingEngine.PIEDS_C.Table;
 			}
 			InitializeComponent();
-			Load += new EventHandler(OnFormLoad2);
+			Load += new EventHandler(BuildPagesOnLoad);
 			Load += new EventHandler(OnFormLoad);
-			FormClosing += new FormClosingEventHandler(OnFormClosing9);
-			FormClosed += new FormClosedEventHandler(OnFormClosed8);
+			FormClosing += new FormClosingEventHandler(HandleFormClosing);
+			FormClosed += new FormClosedEventHandler(HandleFormClosed);
 		}
 
 		#region Aides

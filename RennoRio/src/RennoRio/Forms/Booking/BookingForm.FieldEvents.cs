@@ -103,7 +103,7 @@ namespace RennoRio.Forms.Booking
 							// Only the ELEC accounting mode marks the lines dirty at this point.
 							// OPERN does so only when the rules were applied.
 							if (Globals.ParamsMap["COMPTABILITE_MODE"] == "ELEC" && linesEditor != null)
-								linesEditor.SaveLines(true);
+								linesEditor.ReloadVatCodes(true);
 						}
 
 						if (PieceCorrected) {
@@ -111,7 +111,7 @@ namespace RennoRio.Forms.Booking
 							// the new rate is looked up at that date.
 							ConfirmExchangeRateChange();
 							if (Globals.ParamsMap["COMPTABILITE_MODE"] == "OPERN" && linesEditor != null)
-								linesEditor.SaveLines(true);
+								linesEditor.ReloadVatCodes(true);
 						}
 					}
 				}
@@ -132,7 +132,7 @@ namespace RennoRio.Forms.Booking
 					// Comparing as strings avoids treating boxed values of different types as a
 					// change.
 					if (tb.SelectedValue.ToString() != tb.SelectedValueWhenEnter.ToString() && linesEditor != null)
-						linesEditor.SaveLines(true);
+						linesEditor.ReloadVatCodes(true);
 				}
 			}
 		}
@@ -167,7 +167,7 @@ namespace RennoRio.Forms.Booking
 		private void OnRegimeChangedByCustomerSupplier(object sender, BookingEngine.RegimeChangedByCustomerSupplierEventArgs e)
 		{
 			if (linesEditor != null)
-				linesEditor.SaveLines(false);
+				linesEditor.ReloadVatCodes(false);
 		}		
 
 		#endregion

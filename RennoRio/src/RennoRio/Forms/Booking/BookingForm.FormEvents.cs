@@ -336,7 +336,7 @@ namespace RennoRio.Forms.Booking
 							ok=bookingEngine.PeriodFromDate(b.Value);
 
 							if(Globals.ParamsMap["NATURE"]=="Cpta" && linesEditor!=null)
-								linesEditor.SaveLines(true);
+								linesEditor.ReloadVatCodes(true);
 						}
 
 						// Answer 3 (cancel) or a failed period extension restores the date the box
@@ -371,7 +371,7 @@ namespace RennoRio.Forms.Booking
 
 			if(Globals.ParamsMap["NATURE"]==StringPool.GetString(30349)
 				|| Convert.ToBoolean(bookingEngine.SEQUENC["AVEC_CHG_DATE"]))
-				linesEditor?.SaveLines(true);
+				linesEditor?.ReloadVatCodes(true);
 
 			isDateChanging=false;
 		}

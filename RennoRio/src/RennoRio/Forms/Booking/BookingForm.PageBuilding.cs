@@ -332,7 +332,7 @@ namespace RennoRio.Forms.Booking
                 // Lines are saved and the combo handler is called once with null arguments so the
                 // initial state matches the loaded booking. Any handler reached this way must
                 // accept a null sender.
-                linesEditor.SaveLines(true);
+                linesEditor.ReloadVatCodes(true);
                 OnComboSelectedValueChanged(null, null);
                 // Debit values are rounded again when the display format changes; this applies
                 // only to the double text box column type.

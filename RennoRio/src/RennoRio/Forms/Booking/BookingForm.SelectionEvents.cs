@@ -318,7 +318,7 @@ namespace RennoRio.Forms.Booking
             if (linesEditor != null)
             {
                 // Lines are saved before totals are recalculated so the totals reflect the edits.
-                linesEditor.SaveLines(false);
+                linesEditor.ReloadVatCodes(false);
             }
 
             RefreshAmounts();

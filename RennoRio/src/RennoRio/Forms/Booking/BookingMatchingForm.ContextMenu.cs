@@ -219,16 +219,16 @@ namespace RennoRio.Forms.Booking
             {
                 DialogResult dr = frm.ShowDialog(Globals.iw);
 
-                long matri = 0;
+                long ledgerId = 0;
                 // A new booking is only built when the dialog was confirmed and its context has a
                 // non-zero ledger id.
                 if (frm.DialogResult == DialogResult.OK)
                     if (frm.dataContext != null)
-                        matri = frm.dataContext.LedgerId;
-                if (matri != 0)
+                        ledgerId = frm.dataContext.LedgerId;
+                if (ledgerId != 0)
                 {
                     // Dialog box asking for the journal of the new matching space
-                    var forj = Dialogs.AskJournal(
+                    var journalChoice = Dialogs.AskJournal(
                         _Divers.Iif_langue(Globals.Langue, "Nouvel espace de lettrage", "New matching space", "New matching space"),
                         RennoRio._Dialogs.AskPieceEnum.C, 4, false,
                         "Créez un espace de lettrage pour y ajouter les opérations sélectionnées."
@@ -236,7 +236,7 @@ namespace RennoRio.Forms.Booking
 
                     // Cancelling the journal choice resets the letters on this account, so rows
                     // kept for the new booking do not stay reserved.
-                    if (forj == null)
+                    if (journalChoice == null)
                     {
                         using (var resetCmd = new SqlCommand("UPDATE JMOUV_C SET LETTR_C=\'RAP\',LPOIN_C=0 WHERE RECAP_C=@RECAP_C"))
                         {
@@ -247,7 +247,7 @@ namespace RennoRio.Forms.Booking
                     }
 
                     // Journal for new operation
-                    BookingEngine b = BookingEngine.Open(4, forj.Journal, false, "", BookingEngine.ContextEnum.Matching);
+                    BookingEngine b = BookingEngine.Open(4, journalChoice.Journal, false, "", BookingEngine.ContextEnum.Matching);
                     // When the journal cannot be opened the same reset runs and the engine is
                     // released before returning.
                     if (b.Data == null)
@@ -272,7 +272,7 @@ namespace RennoRio.Forms.Booking
                         b.InsertAccount(RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI), frm.accountNameBox.Text, ligne);
                     else if (module == 3)
                         b.InsertAccount(RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU), frm.accountNameBox.Text, ligne);
-                    ligne["RECONB_C"] = matri;
+                    ligne["RECONB_C"] = ledgerId;
                     bool done = b.UpdateAmounts();
 
                     if (frm.dataContext != null)
@@ -299,7 +299,7 @@ namespace RennoRio.Forms.Booking
                         cmd.Parameters.AddWithValue(Dialogs2.StringPool.GetString(83409), ligne[Dialogs2.StringPool.GetString(27911)]);
                         cmd.Parameters.AddWithValue(Dialogs2.StringPool.GetString(58946), b.PIEDS_C[Dialogs2.StringPool.GetString(23601)].ToString());
 
-                        cmd.Parameters.AddWithValue(Dialogs2.StringPool.GetString(92662), matri);
+                        cmd.Parameters.AddWithValue(Dialogs2.StringPool.GetString(92662), ledgerId);
 
                         // If the update fails, the engine is disposed and no booking form opens,
                         // so the prepared line is discarded.
@@ -315,7 +315,7 @@ namespace RennoRio.Forms.Booking
                     ligne[Dialogs2.StringPool.GetString(85496)] = true;
                     // Display operation
                     var f = new BookingForm(
-                        Dialogs2.StringPool.GetString(420442) + forj.Journal,
+                        Dialogs2.StringPool.GetString(420442) + journalChoice.Journal,
                         RennoRio.Forms.Booking.BookingClasses.BookingFormMode.Normal, b, "");
 
                     // The booking form is modeless and takes over the engine, so b is not disposed

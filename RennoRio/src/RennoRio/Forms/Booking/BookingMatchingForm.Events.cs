@@ -175,7 +175,7 @@ namespace RennoRio.Forms.Booking
                             // The new state comes from the clicked row, so every line of the group
                             // ends up with the same value even if the group was partly ticked
                             // before.
-                            bool aaa = !Convert.ToBoolean(gridView.Rows[e.RowIndex].Cells["CHECKED"].Value);
+                            bool newChecked = !Convert.ToBoolean(gridView.Rows[e.RowIndex].Cells["CHECKED"].Value);
 
                             foreach ( DataGridViewRow r in gridView.Rows)
                             {
@@ -183,7 +183,7 @@ namespace RennoRio.Forms.Booking
                                 {
                                     int rr = Api.DataGridViewRowToDataTableRowIndex(r);
 
-                                    matchTable.Rows[rr]["CHECKED"] = aaa;
+                                    matchTable.Rows[rr]["CHECKED"] = newChecked;
                                     // Ticking or unticking a group also clears POINTAGE on each of
                                     // its lines, so the "V" marker in PIECE_POINTAGE disappears
                                     // for the whole group.

@@ -18,7 +18,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
         /// linked value is blank, or opens the record when that value is set. Header clicks have
         /// index -1 and are ignored.
         /// </summary>
-        private void HandleCellClick2(object sender, DataGridViewCellEventArgs e)
+        private void HandleCellSuperClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.ColumnIndex == -1)
                 return;
@@ -159,7 +159,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                     if (this.grid.Columns.Contains("AUXILIAIRE"))
                         if (this.grid.Columns.Contains("LIBELLE"))
                         {
-                            AddLine(e.RowIndex);
+                            ShowRowAnalysis(e.RowIndex);
                         }
             }
 
@@ -172,7 +172,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
         /// Builds the analytic lines for one grid row and shows them. Reads MONTANT, AUXILIAIRE,
         /// LIBELLE and GENCODEMARCHE from that row, so those columns must exist.
         /// </summary>
-        internal void AddLine(int rownumber)
+        internal void ShowRowAnalysis(int rownumber)
         {
             // On Type 3, leave with a message unless the grid has both BCALC and GENCODEMARCHE,
             // because both are read further down for Mode 3.
@@ -196,19 +196,19 @@ namespace RennoRio.Forms.Booking.BookingObjects
             // Set only in Mode 3, when the VAT code row matching GENCODEMARCHE has an empty
             // CODENORMAL1/CODENORMAL2 for the amount's sign. It decides whether BCALC is
             // subtracted below.
-            bool variablemagiquebizard = false;
+            bool subtractBcalc = false;
             if (this.Mode == 3)
             {
                 // A zero or negative amount reads CODENORMAL1 and a positive one reads
                 // CODENORMAL2.
-                string buildcolumn2 = Convert.ToDouble(this.grid.Rows[rownumber].Cells["MONTANT"].Value) <= 0 ? "CODENORMAL1" : "CODENORMAL2";
+                string codeNormalColumn = Convert.ToDouble(this.grid.Rows[rownumber].Cells["MONTANT"].Value) <= 0 ? "CODENORMAL1" : "CODENORMAL2";
                 string normal = this.grid.Rows[rownumber].Cells["GENCODEMARCHE"].Value.ToString();
                 // The code is passed through Api.UnquoteSql before going into the filter. If no
                 // row matches, the flag stays false.
                 DataRow[] TVANormal = this.bookingEngine.TVACODES.Select(string.Format("CODE2 = '{0}'", Api.UnquoteSql(normal)));
                 if (TVANormal.Length > 0)
                 {
-                    variablemagiquebizard = (TVANormal[0][buildcolumn2].ToString() == "");
+                    subtractBcalc = (TVANormal[0][codeNormalColumn].ToString() == "");
                 }
             }
             int rowindex = rownumber;
@@ -238,7 +238,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
             :
             1
             )
-            - (this.bookingEngine.Type == 3 ? (variablemagiquebizard == true ? Convert.ToDouble(this.grid.Rows[rownumber].Cells["BCALC"].Value) : 0) : 0))
+            - (this.bookingEngine.Type == 3 ? (subtractBcalc == true ? Convert.ToDouble(this.grid.Rows[rownumber].Cells["BCALC"].Value) : 0) : 0))
             , this.bookingEngine.GetConversion(rownumber)
             )
             ;

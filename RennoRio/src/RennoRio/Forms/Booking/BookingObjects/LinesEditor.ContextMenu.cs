@@ -259,7 +259,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                     grid.CurrentCell.RowIndex, null);
         }
 
-        private void AddLine2(object sender, EventArgs e)
+        private void InsertLoadedLine(object sender, EventArgs e)
         {
             // Same guards as EditLine; the true flag asks the engine to insert a new line at the
             // current row instead of editing it.

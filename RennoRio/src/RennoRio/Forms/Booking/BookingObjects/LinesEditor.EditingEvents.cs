@@ -22,11 +22,11 @@ namespace RennoRio.Forms.Booking.BookingObjects
                             if(!button.Disable)
                             {
                                 // The pending edit is committed and the Enter logic runs on the
-                                // current cell before a line is added, so the new line follows
+                                // current cell before the row's analysis opens, so it shows
                                 // up-to-date data.
                                 grid.EndEdit();
                                 HandleEnterPressed(sender, new GridPro.DataGridViewCellEventArgsForEnterPressed(grid.CurrentCell.ColumnIndex, grid.CurrentCell.RowIndex));
-                                AddLine(grid.CurrentRow.Index);
+                                ShowRowAnalysis(grid.CurrentRow.Index);
 
                                 e.Handled = true;
                             }

@@ -410,19 +410,19 @@ namespace RennoRio.Forms.Booking.BookingObjects
 						if (currentColumn == grid.Columns[e.ColumnIndex])
 						{
 
-							string nano = grid.Rows[e.RowIndex].Cells[StringPool.GetString(948970)].Value.ToString().TrimEnd();
+							string destinationCode = grid.Rows[e.RowIndex].Cells[StringPool.GetString(948970)].Value.ToString().TrimEnd();
 
 
 							DataRow Data_row_pour_modif = bookingEngine.LIGNES_C.Rows[e.RowIndex];
 
-							if (nano != "")
+							if (destinationCode != "")
 							{
 
 								RennoRio.Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.DEST);
 
 								DataRow Data_row;
 
-								Data_row = sig.Search(nano, "", OwnerForm);
+								Data_row = sig.Search(destinationCode, "", OwnerForm);
 
 								// Same pattern as projects: no match clears both destination
 								// fields and blocks Enter.

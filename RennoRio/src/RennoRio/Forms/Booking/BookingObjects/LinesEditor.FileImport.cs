@@ -422,15 +422,15 @@ namespace RennoRio.Forms.Booking.BookingObjects
                     }
                     else
                     {
-                        string nomia = MercatorController.xFunctions.xNom("BDELIVERY_ADR", dr["BDELIVERY_ADR"].ToString());
-                        if (nomia == "")
+                        string addressName = MercatorController.xFunctions.xNom("BDELIVERY_ADR", dr["BDELIVERY_ADR"].ToString());
+                        if (addressName == "")
                         {
                             StringBuilder corrections = stopEtLignesCorrigees.AppendLine(numligne + " : BDELIVERY_ADR -> " + _Divers.Iif_langue(Globals.Langue, "Erreur !", "Error !", "ﺍﺷﺘﺒﺎﻩ"));
                             testsOk = false;
                         }
                         else
                         {
-                            dr["BDELIVERY_DE"] = nomia;
+                            dr["BDELIVERY_DE"] = addressName;
                         }
                     }
                 }
@@ -442,15 +442,15 @@ namespace RennoRio.Forms.Booking.BookingObjects
                     }
                     else
                     {
-                        string nomia = MercatorController.xFunctions.xNom("BBILLING_ADR", dr["BBILLING_ADR"].ToString());
-                        if (nomia == "")
+                        string addressName = MercatorController.xFunctions.xNom("BBILLING_ADR", dr["BBILLING_ADR"].ToString());
+                        if (addressName == "")
                         {
                             StringBuilder corrections = stopEtLignesCorrigees.AppendLine(numligne + " : BBILLING_ADR -> " + _Divers.Iif_langue(Globals.Langue, "Erreur !", "Error !", "ﺍﺷﺘﺒﺎﻩ"));
                             testsOk = false;
                         }
                         else
                         {
-                            dr["BBILLING_DE"] = nomia;
+                            dr["BBILLING_DE"] = addressName;
                         }
                     }
                 }

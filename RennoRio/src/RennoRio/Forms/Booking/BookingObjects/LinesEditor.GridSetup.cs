@@ -677,7 +677,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 				grid.CellValidatedForEnterPressed = new DataGridViewXPro.DataGridViewCellEventHandlerForEnterStop(HandleEnterPressed);
 			}
 			grid.CellValueChanged += RememberClickedColumn;
-			grid.CellSuperClick += HandleCellClick2;
+			grid.CellSuperClick += HandleCellSuperClick;
             grid.EditingControlShowing += HandleEditingControlShowing;
             grid.Enter += OnGridEnterOnce;
 			if (enterStopDescriptor != null && enterStopDescriptor.dicoColumns != null)
@@ -714,7 +714,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
 			lineMenuItem = new ToolStripMenuItem(_Divers.Iif_langue(Globals.Langue, "Changer libelle des écritures auxilaires...", "Change description of selected entries...", "Beschrijving van de boekingsregels wijzigen..."));
 			lineMenuItem.Click += EditLine;
 			lineSubMenuItem = new ToolStripMenuItem(_Divers.Iif_langue(Globals.Langue, Dialogs2.StringPool.GetString(1437776), Dialogs2.StringPool.GetString(1437817), Dialogs2.StringPool.GetString(1437864)));
-			lineSubMenuItem.Click += AddLine2;
+			lineSubMenuItem.Click += InsertLoadedLine;
 			grid.ContextMenuStripGrid.Items.AddRange(new ToolStripMenuItem[] {changeSelectedDescription, lineMenuItem, lineSubMenuItem});
 			grid.ContextMenuStripGrid.Items.Add(new ToolStripSeparator());
 			addLineMenuItem = new ToolStripMenuItem(_Divers.Iif_langue(Globals.Langue, Dialogs2.StringPool.GetString(1437909), Dialogs2.StringPool.GetString(1437938), Dialogs2.StringPool.GetString(1437975)));

@@ -20,7 +20,7 @@ public partial class LinesEditor : UserControl, IMovableControl, IMovableControl
     /// any code that is no longer in that list. Modes 0 to 2, 3 and 4 each build their own query.
     /// Any other mode leaves the builder empty, so nothing is reloaded.
     /// </summary>
-    internal void SaveLines(bool refreshGrid)
+    internal void ReloadVatCodes(bool refreshGrid)
     {
         // Commits any pending edit on the header binding first, so the piece number and dates read
         // below reflect what the user just typed.

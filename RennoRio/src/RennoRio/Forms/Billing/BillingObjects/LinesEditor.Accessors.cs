@@ -25,7 +25,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
         /// Puts the current cell on the quantity column of the current line and opens it for
         /// typing, so the quantity can be entered right after an item was picked.
         /// </summary>
-        internal void LinesEditor_OnEnthalpySelect(object sender, EventArgs e)
+        internal void EditCurrentQuantity(object sender, EventArgs e)
         {
             if (grid.CurrentRow == null || !grid.Columns.Contains(Engine.AmountColumn)) return;
             grid.CurrentCell = grid.CurrentRow.Cells[Engine.AmountColumn];

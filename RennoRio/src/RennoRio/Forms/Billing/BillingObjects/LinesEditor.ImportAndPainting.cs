@@ -104,12 +104,12 @@ namespace RennoRio.Forms.Billing.BillingObjects
 		/// <summary>
 		/// A way to set back the focus onto the grid
 		/// </summary>
-		/// <param name="whereWeChill"></param>
-		internal void ScheduleFocus(int whereWeChill)
+		/// <param name="rowIndex"></param>
+		internal void ScheduleFocus(int rowIndex)
 		{
 			// The focus move is deferred through a one-shot timer rather than done inline.
-			// OnFocusTimerTick receives whereWeChill back from the timer.
-			new RennoRio._BaseClasses.TimerOneShot(new System.EventHandler(this.OnFocusTimerTick), whereWeChill);
+			// OnFocusTimerTick receives rowIndex back from the timer.
+			new RennoRio._BaseClasses.TimerOneShot(new System.EventHandler(this.OnFocusTimerTick), rowIndex);
 		}
 
 		/// <summary>
@@ -121,11 +121,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 		{
 			RennoRio._BaseClasses.TimerOneShot tos = (RennoRio._BaseClasses.TimerOneShot) sender;
 			// The row index given to ScheduleFocus travels in the timer's Tag.
-			int whereWeChill = Convert.ToInt32(tos.Tag);
-			// Runs later than ScheduleFocus, so whereWeChill must still be a valid index in
+			int rowIndex = Convert.ToInt32(tos.Tag);
+			// Runs later than ScheduleFocus, so rowIndex must still be a valid index in
 			// LinesTable. A fresh line is appended after it and the current cell moves to that
 			// line's first column.
-			int newRow = this.Engine.AppendLine(LinesTable.Rows[whereWeChill]);
+			int newRow = this.Engine.AppendLine(LinesTable.Rows[rowIndex]);
 			this.grid.CurrentCell = this.grid.Rows[newRow].Cells[0];
 
 		}

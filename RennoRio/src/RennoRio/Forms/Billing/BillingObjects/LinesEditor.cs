@@ -546,16 +546,16 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     {
                         if (Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1352893), StringTable.StringPool.GetString(1352936), StringTable.StringPool.GetString(1352987))))
                         {
-                            List<DataRow> b = new List<DataRow>();
+                            List<DataRow> childRows = new List<DataRow>();
                             // Children are collected by the engine from the parent's key value and
                             // then removed one by one from the lines table.
-                            Engine.CollectChildLines(b, row[StringTable.StringPool.GetString(27911)].ToString());
-                            using (List<DataRow>.Enumerator enumerator = b.GetEnumerator())
+                            Engine.CollectChildLines(childRows, row[StringTable.StringPool.GetString(27911)].ToString());
+                            using (List<DataRow>.Enumerator enumerator = childRows.GetEnumerator())
                             {
                                 while (enumerator.MoveNext())
                                 {
-                                    DataRow current2 = enumerator.Current;
-                                    LinesTable.Rows.Remove(current2);
+                                    DataRow childRow = enumerator.Current;
+                                    LinesTable.Rows.Remove(childRow);
                                 }
                             }
                         }
@@ -617,8 +617,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
             }
             else
             {
-                bool flag2 = Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(862441), StringTable.StringPool.GetString(862510), StringTable.StringPool.GetString(862575)));
-                if (!flag2)
+                bool confirmed = Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(862441), StringTable.StringPool.GetString(862510), StringTable.StringPool.GetString(862575)));
+                if (!confirmed)
                 {
                     return;
                 }

@@ -61,9 +61,9 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
             if (font != null)
             {
-                Size s50 = lblPayReceived.Size;
-                Size s125 = lblCash.Size;
-                Size s25 = integerInput1.Size;
+                Size labelSize = lblPayReceived.Size;
+                Size cashLabelSize = lblCash.Size;
+                Size sequenceInputSize = integerInput1.Size;
                 lblTotal.Font = font;
                 lblDiff.Font = font;
                 lblPayReceived.Font = font;
@@ -74,8 +74,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 // 12 pt a 131-pixel label becomes 190 pixels, truncated.
                 if (font.Size != 8.25F)
                 {
-                    s50 = new Size((int)(Math.Truncate(s50.Width * font.Size / 8.25)), (int)(Math.Truncate(s50.Height * font.Size / 8.25)));
-                    s125 = new Size((int)(Math.Truncate(s125.Width * font.Size / 8.25)), (int)(Math.Truncate(s125.Height * font.Size / 8.25)));
+                    labelSize = new Size((int)(Math.Truncate(labelSize.Width * font.Size / 8.25)), (int)(Math.Truncate(labelSize.Height * font.Size / 8.25)));
+                    cashLabelSize = new Size((int)(Math.Truncate(cashLabelSize.Width * font.Size / 8.25)), (int)(Math.Truncate(cashLabelSize.Height * font.Size / 8.25)));
                     // The paid amount uses 12/8 of the given size in bold. At the default size it
                     // is a fixed 12 pt.
                     secondInput.Font = new Font(font.FontFamily, (float)((font.Size * 12F) / 8F), FontStyle.Bold);
@@ -85,10 +85,10 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 {
                     secondInput.Font = new Font(font.FontFamily, 12F, FontStyle.Bold);
                 }
-                lblTotal.Size = s50;
-                lblDiff.Size = s50;
-                lblPayReceived.Size = s50;
-                lblCash.Size = s125;
+                lblTotal.Size = labelSize;
+                lblDiff.Size = labelSize;
+                lblPayReceived.Size = labelSize;
+                lblCash.Size = cashLabelSize;
                 doubleInput1.Font = secondInput.Font;
                 doubleInput1.Width = secondInput.Width;
                 doubleInput2.Font = font;
@@ -120,7 +120,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     textPayString.Left = textSumPay.Left;
                     lblSequence.Top = textPayString.Top + textPayString.Height + 24;
                     integerInput1.Top = lblSequence.Top - 3;
-                    integerInput1.Width = (int)(Math.Truncate(s25.Width * font.Size / 8.25));
+                    integerInput1.Width = (int)(Math.Truncate(sequenceInputSize.Width * font.Size / 8.25));
                 }
                 else
                 {

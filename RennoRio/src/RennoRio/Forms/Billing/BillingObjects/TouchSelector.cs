@@ -222,7 +222,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             {
                                 if (Globals.ParamsMap[StringPool.GetString(860253)] == StringPool.GetString(1878))
                                 {
-                                    this._touchSelector.billingEngine.BillingForm.LinesEditor.LinesEditor_OnEnthalpySelect(null, null);
+                                    this._touchSelector.billingEngine.BillingForm.LinesEditor.EditCurrentQuantity(null, null);
                                 }
                             }
                         }
@@ -257,7 +257,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             {
                                 if (Globals.ParamsMap[StringPool.GetString(860253)] == StringPool.GetString(1878))
                                 {
-                                    this._touchList.billingEngine.BillingForm.LinesEditor.LinesEditor_OnEnthalpySelect(null, null);
+                                    this._touchList.billingEngine.BillingForm.LinesEditor.EditCurrentQuantity(null, null);
                                 }
                             }
                         }

@@ -26,15 +26,15 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 int rowIndex = this.grid.CurrentCell.RowIndex;
                 if (rowIndex > -1)
                 {
-                    int defenceType = this.bookingEngine.Type;
+                    int bookingType = this.bookingEngine.Type;
                     // If the user is on the amount cell, its live value is read rather than the
                     // row cell, which may not yet hold the edit.
-                    double num3 = Convert.ToDouble(this.grid.CurrentCell.OwningColumn.Name == StringTable.StringPool.GetString(60286) ? this.grid.CurrentCell.Value : this.grid.Rows[rowIndex].Cells[StringTable.StringPool.GetString(60286)].Value);
+                    double amount = Convert.ToDouble(this.grid.CurrentCell.OwningColumn.Name == StringTable.StringPool.GetString(60286) ? this.grid.CurrentCell.Value : this.grid.Rows[rowIndex].Cells[StringTable.StringPool.GetString(60286)].Value);
                     // For document type 3 the searched side follows the sign of the amount. For
                     // other types it is the opposite of the current line's side, and it is empty
                     // when the grid has no side column.
-                    string dossierCode = (num3 < 0.0) && (defenceType == 3) ? StringTable.StringPool.GetString(29574) : ((num3 > 0.0) && (defenceType == 3) ? StringTable.StringPool.GetString(30349) : (this.grid.Columns.Contains(StringTable.StringPool.GetString(30338)) ? ((this.grid.Rows[rowIndex].Cells[StringTable.StringPool.GetString(30338)].Value.ToString() == StringTable.StringPool.GetString(30349)) ? StringTable.StringPool.GetString(29574) : StringTable.StringPool.GetString(30349)) : ""));
-                    using (HistAskSearchBooking booking = new HistAskSearchBooking(num3, num3, this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(33167)].ToString(), dossierCode, true))
+                    string searchedSide = (amount < 0.0) && (bookingType == 3) ? StringTable.StringPool.GetString(29574) : ((amount > 0.0) && (bookingType == 3) ? StringTable.StringPool.GetString(30349) : (this.grid.Columns.Contains(StringTable.StringPool.GetString(30338)) ? ((this.grid.Rows[rowIndex].Cells[StringTable.StringPool.GetString(30338)].Value.ToString() == StringTable.StringPool.GetString(30349)) ? StringTable.StringPool.GetString(29574) : StringTable.StringPool.GetString(30349)) : ""));
+                    using (HistAskSearchBooking booking = new HistAskSearchBooking(amount, amount, this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(33167)].ToString(), searchedSide, true))
                     {
                         if (booking.ShowDialog(Globals.iw) == DialogResult.OK)
                         {
@@ -206,9 +206,9 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 this.Form.BindingContext[this.Form.DataSource].EndCurrentEdit();
                 // The new line takes the opposite sign of the document total so that it balances
                 // the document; a total of -120 gives a line amount of 120.
-                double num2 = -Convert.ToDouble(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(72334)]);
-                double num3 = 0.0;
-                bool flag2 = true;
+                double total = -Convert.ToDouble(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(72334)]);
+                double taxRate = 0.0;
+                bool taxIncluded = true;
                 // Tax data is used only when the client code matched a tax-code row above;
                 // otherwise the rate stays 0 and the whole amount becomes net with zero tax.
                 if (dictionary.ContainsKey(StringTable.StringPool.GetString(61836)))
@@ -216,31 +216,31 @@ namespace RennoRio.Forms.Booking.BookingObjects
                     DataRow[] rowArray = this.bookingEngine.TVACODES.Select(string.Format(StringTable.StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(this.bookingEngine.ClientCode)));
                     if (rowArray.Length > 0)
                     {
-                        num3 = Convert.ToDouble(rowArray[0][StringTable.StringPool.GetString(72325)]);
+                        taxRate = Convert.ToDouble(rowArray[0][StringTable.StringPool.GetString(72325)]);
                         if (this.Mode == 2)
                         {
                             // For Mode 2 the sign of the document amount picks which of the two
                             // tax-code columns is read; an empty value there means the tax is
                             // included in the amount.
                             string column = Convert.ToDouble(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(26526)]) >= 0.0 ? StringTable.StringPool.GetString(72272) : StringTable.StringPool.GetString(72251);
-                            flag2 = rowArray[0][column].ToString() == "";
+                            taxIncluded = rowArray[0][column].ToString() == "";
                         }
                     }
                 }
                 // The amount is split into net and tax at the document's rounding precision. When
-                // the tax is included (flag2 true), net = total / (1 + rate/100) and tax is the
+                // the tax is included (taxIncluded true), net = total / (1 + rate/100) and tax is the
                 // remainder, so net + tax always equals the total; for a total of 120 at 20 % and
                 // 2 decimals, net is 100 and tax is 20. When the tax is not included, the full
                 // total is the net and the tax is computed on top of it.
-                double num4 = Math.Round((double) (num2 / (1.0 + (!flag2 ? 0.0 : (num3 / 100.0)))), Convert.ToInt32(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(26571)]));
-                double num5 = flag2 ? (num2 - num4) : Math.Round((double) ((num4 * num3) / 100.0), Convert.ToInt32(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(26571)]));
+                double net = Math.Round((total / (1.0 + (!taxIncluded ? 0.0 : (taxRate / 100.0)))), Convert.ToInt32(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(26571)]));
+                double tax = taxIncluded ? (total - net) : Math.Round(((net * taxRate) / 100.0), Convert.ToInt32(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(26571)]));
                 // A negative net is stored as positive amounts on the other side, so the side
                 // chosen earlier is swapped here according to Mode and HasFeet, and the amount
                 // columns never receive a negative value.
-                if (num4 < 0.0)
+                if (net < 0.0)
                 {
-                    num4 = -num4;
-                    num5 = -num5;
+                    net = -net;
+                    tax = -tax;
                     if (this.Mode == 1)
                     {
                         dictionary[StringTable.StringPool.GetString(30338)] = !this.HasFeet ? StringTable.StringPool.GetString(30349) : StringTable.StringPool.GetString(29574);
@@ -250,8 +250,8 @@ namespace RennoRio.Forms.Booking.BookingObjects
                         dictionary[StringTable.StringPool.GetString(30338)] = !this.HasFeet ? StringTable.StringPool.GetString(29574) : StringTable.StringPool.GetString(30349);
                     }
                 }
-                dictionary.Add(StringTable.StringPool.GetString(60286), num4);
-                dictionary.Add(StringTable.StringPool.GetString(60733), num5);
+                dictionary.Add(StringTable.StringPool.GetString(60286), net);
+                dictionary.Add(StringTable.StringPool.GetString(60733), tax);
             }
             // Modes 3 and 4 set this flag to 1 through the indexer, so it is written even if the
             // key were already present.
@@ -263,34 +263,34 @@ namespace RennoRio.Forms.Booking.BookingObjects
             // uses the partner name, and 4 and 5 join the two in either order. Every result is cut
             // to the configured description length. Options 3 to 5 add nothing when the partner
             // row is missing.
-            int num6 = Convert.ToInt32(this.bookingEngine.SEQUENC[StringTable.StringPool.GetString(30371)]);
-            if (num6 == 2)
+            int descriptionOption = Convert.ToInt32(this.bookingEngine.SEQUENC[StringTable.StringPool.GetString(30371)]);
+            if (descriptionOption == 2)
             {
                 dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
             }
             else
             {
-                if (((num6 == 3) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
+                if (((descriptionOption == 3) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
                 {
                     dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }
-                else if (((num6 == 3) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
+                else if (((descriptionOption == 3) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
                 {
                     dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }
-                else if (((num6 == 4) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
+                else if (((descriptionOption == 4) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
                 {
                     dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }
-                else if (((num6 == 4) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
+                else if (((descriptionOption == 4) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
                 {
                     dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }
-                else if (((num6 == 5) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
+                else if (((descriptionOption == 5) && (this.Mode == 1)) && (this.bookingEngine.CustomerRow != null))
                 {
                     dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.CustomerRow[StringTable.StringPool.GetString(30426)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }
-                else if (((num6 == 5) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
+                else if (((descriptionOption == 5) && (this.Mode == 2)) && (this.bookingEngine.SupplierRow != null))
                 {
                     dictionary.Add(StringTable.StringPool.GetString(30386), MercatorApi.Api.Left(this.bookingEngine.SupplierRow[StringTable.StringPool.GetString(30437)].ToString().TrimEnd(new char[0]) + StringTable.StringPool.GetString(30448) + this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(30407)].ToString().TrimEnd(new char[0]), Globals.EngineCptaInstance.maxTextLength));
                 }

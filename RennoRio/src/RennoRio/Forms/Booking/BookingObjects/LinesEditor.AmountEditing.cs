@@ -35,7 +35,7 @@ namespace RennoRio.Forms.Booking.BookingObjects {
             var rIndex = MercatorApi.Api.DataGridViewRowToDataTableRowIndex((grid.Rows[currentRow]));
             int decSectorsPerUnit = Convert.ToInt32(bookingEngine.PIEDS_C[MercatorApi.DataBase.PIEDS_Names.DSECT]);
             // Accounting sign -------------------------------------------------
-            string sec; double trAmt3;
+            string picture; double storedAmount;
             string taxInd = RennoRio.Base.Constants.CreditSign;
             // Type 3 lines skip the sign indicator and use a bare picture without the base format.
             if (bookingEngine.Type != 3) {
@@ -46,12 +46,12 @@ namespace RennoRio.Forms.Booking.BookingObjects {
                 amount *= taxInd == RennoRio.Base.Constants.DebitSign ? -1 : 1;
                 // Builds the display picture with the configured decimals: with 2 decimals each
                 // "9" becomes "9.99"; with 0 decimals it stays "9".
-                sec = Globals.CptaBasePict.Replace("9", "9" + (decSectorsPerUnit > 0 ? "." : "") + MercatorApi.Api.Replicate("9", decSectorsPerUnit));
-                trAmt3 = MercatorApi.Api.ConvertToDouble(bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.AMOUNT2]) *
+                picture = Globals.CptaBasePict.Replace("9", "9" + (decSectorsPerUnit > 0 ? "." : "") + MercatorApi.Api.Replicate("9", decSectorsPerUnit));
+                storedAmount = MercatorApi.Api.ConvertToDouble(bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.AMOUNT2]) *
                              (taxInd == RennoRio.Base.Constants.DebitSign ? -1 : 1);
             } else {
-                sec = "9" + (decSectorsPerUnit > 0 ? "." : "") + MercatorApi.Api.Replicate("9", decSectorsPerUnit);
-                trAmt3 = MercatorApi.Api.ConvertToDouble(bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.AMOUNT2]);
+                picture = "9" + (decSectorsPerUnit > 0 ? "." : "") + MercatorApi.Api.Replicate("9", decSectorsPerUnit);
+                storedAmount = MercatorApi.Api.ConvertToDouble(bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.AMOUNT2]);
             }
             int decVal = Globals.DEC_DEV_B;
             double tExchRt = bookingEngine.GetConversion(rIndex);
@@ -70,13 +70,12 @@ namespace RennoRio.Forms.Booking.BookingObjects {
             string letterAcc = bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.XLET].ToString().TrimEnd();
             string cptMsg = bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.ACC].ToString().TrimEnd() + " - " +
                             bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.NAMEA].ToString().TrimEnd() + "                                                 " +
-                            string.Format("{0" + sec + "}", trAmt3);
-            string msg = cptMsg;
+                            string.Format("{0" + picture + "}", storedAmount);
             // Recherche taux de change
             double dTxRt = System.Convert.ToDouble(bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.XTXRATE]);
             // The dialog receives the gap still to be matched: the new converted amount minus the
             // stored DAMOUNT minus the stored matched amount (XTXRATE).
-            Dialogs2.BookingMatchingDialog s = new Dialogs2.BookingMatchingDialog(Math.Round(amount * tExchRt, decVal) - sTrAmt - dTxRt, letterAcc != "", 0, lnkD, msg, bookingEngine, (bookingEngine.Id + bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.TYPE].ToString()), rIndex);
+            Dialogs2.BookingMatchingDialog s = new Dialogs2.BookingMatchingDialog(Math.Round(amount * tExchRt, decVal) - sTrAmt - dTxRt, letterAcc != "", 0, lnkD, cptMsg, bookingEngine, (bookingEngine.Id + bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.TYPE].ToString()), rIndex);
             try {
                 var dRes = s.ShowDialog(Globals.iw);
                 if (s.DialogResult == DialogResult.Cancel) {

@@ -233,7 +233,7 @@ namespace RennoRio.Forms.Billing
                         if (linesEditor.Grid.Columns["ID_TARIF"] is RennoRio.GridPro.DataGridViewComboBoxColumn)
                         {
                             var tariffColumn = (RennoRio.GridPro.DataGridViewComboBoxColumn)linesEditor.Grid.Columns["ID_TARIF"];
-                            var columnItems = (BindingList<TorlevikComboItem>)(object)tariffColumn.DataSource;
+                            var columnItems = (BindingList<TorlevikComboItem>)tariffColumn.DataSource;
                             int columnIndex = 0;
                             foreach (DataRow tariff in engine.TARIFS.Rows)
                             {

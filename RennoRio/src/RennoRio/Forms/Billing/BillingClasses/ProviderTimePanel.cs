@@ -167,28 +167,28 @@ namespace RennoRio.Forms.Billing.BillingClasses
                 return;
 
             if (_drLigne.Table.Columns.Contains("Heure_D"))
-                _drLigne["Heure_D"] = ((object)hourMinBeginBox.Value);
+                _drLigne["Heure_D"] = hourMinBeginBox.Value;
             if (_drLigne.Table.Columns.Contains("Heure_F"))
-                _drLigne["Heure_F"] = ((object)hourMinEndBox.Value);
+                _drLigne["Heure_F"] = hourMinEndBox.Value;
             if (_drLigne.Table.Columns.Contains("Temps_pause"))
-                _drLigne["Temps_pause"] = ((object)hourMinInterruptionBox.Value);
+                _drLigne["Temps_pause"] = hourMinInterruptionBox.Value;
 
             if (_drLigne.Table.Columns.Contains("Date_hr"))
-                _drLigne["Date_hr"] = ((object)dateTimeBox.Value);
+                _drLigne["Date_hr"] = dateTimeBox.Value;
             else
-                _engine.PIEDS["Date_hr"] = ((object)dateTimeBox.Value);
+                _engine.PIEDS["Date_hr"] = dateTimeBox.Value;
 
             if (_cell == null)
             {
                 // With no grid cell the quantity goes straight into the engine's amount column of
                 // the row.
-                _drLigne[_engine.AmountColumn] = ((object)_retQ);
+                _drLigne[_engine.AmountColumn] = _retQ;
             }
             else
             {
                 // With a grid cell the value goes through the cell, the edit is committed, and the
                 // editor's Enter handling runs on the amount column of the current row.
-                _cell.Value = ((object)_retQ);
+                _cell.Value = _retQ;
                 var grid = _cell.DataGridView;
                 grid.EndEdit();
                 LinesEditor editor = ((LinesEditor)((DataGridViewTextBoxCell)_cell).

@@ -100,7 +100,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             else
             {
                 ForceRecalc = false;
-                Engine = ((BillingForm)(object)MovableStatic.Form).BillingEngine;
+                Engine = ((BillingForm)MovableStatic.Form).BillingEngine;
                 LinesTable = Engine.LIGNES;
             }
 
@@ -117,7 +117,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
         #region Interface
         internal static bool IsNormalBillingType()
         {
-            BillingForm b = (BillingForm)(object)MovableControls.Tools.MovableStatic.Form;
+            BillingForm b = (BillingForm)MovableControls.Tools.MovableStatic.Form;
             return !(b.BillingEngine.Type == 5);
         }
 
@@ -208,7 +208,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 // so the tab is found at Parent.Parent.Parent.Parent.
                 if (Parent is MovableControls.MovableRectangle)
                 {
-                    if (!string.IsNullOrEmpty(((MovableControls.MovableRectangle)(object)Parent).attachedRectangleId))
+                    if (!string.IsNullOrEmpty(((MovableControls.MovableRectangle)Parent).attachedRectangleId))
                     {
                         return (BillingTabItem)((IMovableTabPage)Parent.Parent.Parent.Parent).TabItem;
                     }

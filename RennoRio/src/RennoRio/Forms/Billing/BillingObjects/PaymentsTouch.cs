@@ -609,7 +609,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 arr5cents = Api.RoundEuro(Convert.ToDouble(Engine.PIEDS["REGLE"]));
                 Api.SmartReplace(Engine.PIEDS, "REGLE5", Engine.SEQUENC["PAIEM"]);
                 solde = Convert.ToDouble(Engine.PIEDS["REGLE"]) - arr5cents;
-                Api.SmartReplace(Engine.PIEDS, "ARRONDI", (object)solde);
+                Api.SmartReplace(Engine.PIEDS, "ARRONDI", solde);
                 doubleInput3.Value = solde;
 
                 withArrt = true;
@@ -623,10 +623,10 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 if (advMovement.Nodes.Count < i)
                 {
                     Api.SmartReplace(Engine.PIEDS, "PIEMON" + s, 0.0, 5);
-                    Api.SmartReplace(Engine.PIEDS, "CODAPA" + s, (object)0);
+                    Api.SmartReplace(Engine.PIEDS, "CODAPA" + s, 0);
                     if (HasPayTermColumns)
                     {
-                        Api.SmartReplace(Engine.PIEDS, "IDDEV" + s, (object)Globals.ParamsMap["MONNAIE"]);
+                        Api.SmartReplace(Engine.PIEDS, "IDDEV" + s, Globals.ParamsMap["MONNAIE"]);
                         Api.SmartReplace(Engine.PIEDS, "CONVERT" + s, 1.0, 5);
                     }
                 }
@@ -634,7 +634,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 {
                     PaymentLineControl pm = (PaymentLineControl)advMovement.Nodes[i - 1].HostedControl;
                     Api.SmartReplace(Engine.PIEDS, "PIEMON" + s, pm.Amount, 5);
-                    Api.SmartReplace(Engine.PIEDS, "CODAPA" + s, (object)pm.ItemIndex);
+                    Api.SmartReplace(Engine.PIEDS, "CODAPA" + s, pm.ItemIndex);
                     if (!HasPayTermColumns)
                     {
                         // Without currency columns, amounts are summed as entered, with no
@@ -643,7 +643,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     }
                     else
                     {
-                        Api.SmartReplace(Engine.PIEDS, "IDDEV" + s, (object)pm.selectedCode);
+                        Api.SmartReplace(Engine.PIEDS, "IDDEV" + s, pm.selectedCode);
                         Api.SmartReplace(Engine.PIEDS, "CONVERT" + s, pm.exchangeRate, 5);
                         // Each line is converted into the invoice currency and rounded to NDec
                         // before summing. For example, 20 at rate 1.5 with Conversion 1 and NDec 2

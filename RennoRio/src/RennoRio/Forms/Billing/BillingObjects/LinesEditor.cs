@@ -100,7 +100,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             else
             {
                 ForceRecalc = false;
-                Engine = ((BillingForm)(object)MovableStatic.Form).BillingEngine;
+                Engine = ((BillingForm)MovableStatic.Form).BillingEngine;
                 LinesTable = Engine.LIGNES;
             }
 
@@ -117,7 +117,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
         #region Interface
         internal static bool IsNormalBillingType()
         {
-            BillingForm b = (BillingForm)(object)MovableControls.Tools.MovableStatic.Form;
+            BillingForm b = (BillingForm)MovableControls.Tools.MovableStatic.Form;
             return !(b.BillingEngine.Type == 5);
         }
 
@@ -208,7 +208,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 // so the tab is found at Parent.Parent.Parent.Parent.
                 if (Parent is MovableControls.MovableRectangle)
                 {
-                    if (!string.IsNullOrEmpty(((MovableControls.MovableRectangle)(object)Parent).attachedRectangleId))
+                    if (!string.IsNullOrEmpty(((MovableControls.MovableRectangle)Parent).attachedRectangleId))
                     {
                         return (BillingTabItem)((IMovableTabPage)Parent.Parent.Parent.Parent).TabItem;
                     }
@@ -272,11 +272,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // focus.
             if ((enterStopDescriptor == null) || (enterStopDescriptor.column1Name == null) || !(((DataGridView)grid).Columns.Contains(enterStopDescriptor.column1Name)))
             {
-                bool focus = Focus();
+                Focus();
             }
             else
             {
-            bool focus2 = Focus();
+            Focus();
                 // The current cell is set later through a one-shot timer rather than right away,
                 // after the Focus call.
                 TimerOneShot cd = new TimerOneShot(FocusCurrentCellDeferred);
@@ -475,7 +475,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // The row is appended at the end, so the new line is always the last one whatever row
             // was current.
             LinesTable.Rows.Add(dataRow);
-            bool focus = ((Control)Grid).Focus();
+            ((Control)Grid).Focus();
             // Totals are refreshed only after the row is in the table so that it is counted.
             RefreshTotals();
             // Moving to the first cell of the last row is done on a best effort basis; any failure
@@ -524,7 +524,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         // Inserting at the current index pushes the current line down by one, so
                         // the new line takes its old index.
                         LinesTable.Rows.InsertAt(dataRow, ((DataGridView)Grid).CurrentRow.Index);
-                        bool focus = ((Control)Grid).Focus();
+                        ((Control)Grid).Focus();
                         RefreshTotals();
                         ((DataGridView)Grid).CurrentCell = ((DataGridView)Grid).Rows[((DataGridView)Grid).CurrentRow.Index - 1].Cells[0];
                     }
@@ -546,16 +546,16 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     {
                         if (Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1352893), StringTable.StringPool.GetString(1352936), StringTable.StringPool.GetString(1352987))))
                         {
-                            List<DataRow> b = new List<DataRow>();
+                            List<DataRow> childRows = new List<DataRow>();
                             // Children are collected by the engine from the parent's key value and
                             // then removed one by one from the lines table.
-                            Engine.CollectChildLines(b, row[StringTable.StringPool.GetString(27911)].ToString());
-                            using (List<DataRow>.Enumerator enumerator = b.GetEnumerator())
+                            Engine.CollectChildLines(childRows, row[StringTable.StringPool.GetString(27911)].ToString());
+                            using (List<DataRow>.Enumerator enumerator = childRows.GetEnumerator())
                             {
                                 while (enumerator.MoveNext())
                                 {
-                                    DataRow current2 = enumerator.Current;
-                                    LinesTable.Rows.Remove(current2);
+                                    DataRow childRow = enumerator.Current;
+                                    LinesTable.Rows.Remove(childRow);
                                 }
                             }
                         }
@@ -617,8 +617,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
             }
             else
             {
-                bool flag2 = Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(862441), StringTable.StringPool.GetString(862510), StringTable.StringPool.GetString(862575)));
-                if (!flag2)
+                bool confirmed = Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(862441), StringTable.StringPool.GetString(862510), StringTable.StringPool.GetString(862575)));
+                if (!confirmed)
                 {
                     return;
                 }
@@ -626,8 +626,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             ((DataGridView)Grid).CurrentCell = null;
             // The rows come from Select as an array, so removing them from the table does not
             // disturb the loop.
-            DataRow[] array2 = array;
-            foreach (DataRow dataRow in array2)
+            foreach (DataRow dataRow in array)
             {
                 LinesTable.Rows.Remove(dataRow);
             }

@@ -107,7 +107,7 @@ namespace RennoRio.Forms.Booking
 				((BookingTabItem)pageTabs.SelectedTab).Page.FocusFirstControl();
 
 		}
-		private void OnFormClosing9(object sender, FormClosingEventArgs e)
+		private void HandleFormClosing(object sender, FormClosingEventArgs e)
 		{
 			// In layout mode only unsaved layout changes prompt; in normal mode unsaved data does.
 			// A "No" answer cancels the close.
@@ -125,7 +125,7 @@ namespace RennoRio.Forms.Booking
 						e.Cancel=true;
 			}
 		}
-		private void OnFormClosed8(object sender, FormClosedEventArgs e)
+		private void HandleFormClosed(object sender, FormClosedEventArgs e)
 		{
 			if(formMode==BookingFormMode.Param)
 				MovableStatic.EndParam();
@@ -336,7 +336,7 @@ namespace RennoRio.Forms.Booking
 							ok=bookingEngine.PeriodFromDate(b.Value);
 
 							if(Globals.ParamsMap["NATURE"]=="Cpta" && linesEditor!=null)
-								linesEditor.SaveLines(true);
+								linesEditor.ReloadVatCodes(true);
 						}
 
 						// Answer 3 (cancel) or a failed period extension restores the date the box
@@ -371,7 +371,7 @@ namespace RennoRio.Forms.Booking
 
 			if(Globals.ParamsMap["NATURE"]==StringPool.GetString(30349)
 				|| Convert.ToBoolean(bookingEngine.SEQUENC["AVEC_CHG_DATE"]))
-				linesEditor?.SaveLines(true);
+				linesEditor?.ReloadVatCodes(true);
 
 			isDateChanging=false;
 		}

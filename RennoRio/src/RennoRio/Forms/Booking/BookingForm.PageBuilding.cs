@@ -34,7 +34,7 @@ namespace RennoRio.Forms.Booking
         /// mode lays out the tabs for editing colors and order, and skips the user filters, event
         /// wiring and touch registration.
         /// </summary>
-        private void OnFormLoad2(object sender, EventArgs e)
+        private void BuildPagesOnLoad(object sender, EventArgs e)
         {
             string sql = _Divers.GetDeviceStatus(StringPool.GetString(4744) + moduleName, formMode == BookingFormMode.Param);
             if (formMode != BookingFormMode.Param)
@@ -332,7 +332,7 @@ namespace RennoRio.Forms.Booking
                 // Lines are saved and the combo handler is called once with null arguments so the
                 // initial state matches the loaded booking. Any handler reached this way must
                 // accept a null sender.
-                linesEditor.SaveLines(true);
+                linesEditor.ReloadVatCodes(true);
                 OnComboSelectedValueChanged(null, null);
                 // Debit values are rounded again when the display format changes; this applies
                 // only to the double text box column type.

@@ -76,7 +76,7 @@ namespace RennoRio.Forms.Billing {
 			}
 		}
 
-		internal static DataSet LoadBillingData(int billingType, string journal, string selectSql, bool option1, bool option2, bool option3) {
+		internal static DataSet LoadBillingData(int billingType, string journal, string selectSql, bool withoutDisplay, bool excludeLettering, bool simulationTransform) {
 			using (MercatorSqlConnection connection = new MercatorSqlConnection(Globals.RepDataValue, true)) {
 				if (connection.Connection == null) {
 					return null;
@@ -92,7 +92,7 @@ namespace RennoRio.Forms.Billing {
 					.Replace(StringPool.GetString(940239), StringPool.GetString(940252))
 					.Replace(StringPool.GetString(940269), StringPool.GetString(940290));
 
-				DataTable source = _Divers.LoadFilteredTable(billingType, journal, option1, option2, option3);
+				DataTable source = _Divers.LoadFilteredTable(billingType, journal, withoutDisplay, excludeLettering, simulationTransform);
 
 				using (SqlCommand command = new SqlCommand(insertSql)) {
 					command.Connection = connection.Connection;
@@ -260,7 +260,7 @@ namespace RennoRio.Forms.Billing {
 		/// In Param mode only layout changes count, and answering No to the prompt cancels the
 		/// close. In other modes the prompt is skipped while an action form is attached.
 		/// </summary>
-		private void OnFormClosing8(object sender, FormClosingEventArgs e) {
+		private void HandleFormClosing(object sender, FormClosingEventArgs e) {
 			if (formMode == BillingFormMode.Param) {
 				if (MovableStatic.Modif) {
 					if (!Saved) {
@@ -287,7 +287,7 @@ namespace RennoRio.Forms.Billing {
 		/// Teardown order matters here. The fictive line is checked and the event handler removed
 		/// before engine.Close. The bouclage timer only captures engine data for later.
 		/// </summary>
-		private void OnFormClosed7(object sender, FormClosedEventArgs e) {
+		private void HandleFormClosed(object sender, FormClosedEventArgs e) {
 			if (formMode == BillingFormMode.Param) {
 				MovableStatic.EndParam();
 				return;
@@ -451,7 +451,7 @@ namespace RennoRio.Forms.Billing {
 				actionForm.valider.PerformClickInButton();
 			}
 
-			bool focus = valider.Focus();
+			valider.Focus();
 			// The valider click is made only when the state built from the tab validation result
 			// is not active. The action form's own valider is clicked first when one exists.
 			if (!state.isActive) {

@@ -39,7 +39,7 @@ namespace RennoRio.Forms.Gescom
                     return;
                 }
             }
-            // The footers come from the holder's query (absent, so the list starts empty).
+            // The footers come from the holder's query; without one the list starts empty.
             string query = HolderTexts.Get(typeof(GescomAllowancesFootersForm), typeVA == TypeVAEnum.Sale ? "FootersSale" : "FootersPurchase");
             DataSet ds = string.IsNullOrEmpty(query) ? null : Api.Zselect(Globals.RepDataValue, query);
             if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Columns.Count < 2) ds = null;

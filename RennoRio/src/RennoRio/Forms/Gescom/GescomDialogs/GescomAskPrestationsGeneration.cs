@@ -23,7 +23,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             services.Columns.Add("ID");
             services.Columns.Add("LIB");
             services.Rows.Add("", _Divers.Iif_langue(Globals.Langue, "Toutes", "All", "Alle"));
-            // The list of services comes from the holder's query (absent, so only "all" is offered).
+            // The list of services comes from the holder's query; without one only "all" is offered.
             string listQuery = HolderTexts.Get(typeof(GescomAskPrestationsGeneration), "PrestationsList");
             DataSet ds = string.IsNullOrEmpty(listQuery) ? null : Api.Zselect(Globals.RepDataValue, listQuery);
             if (ds != null && ds.Tables.Count > 0 && ds.Tables[0].Columns.Count >= 2)

@@ -338,9 +338,9 @@ namespace RennoRio.Forms.Action
             // Select the entry whose id matches the stored value, then run the handler once by
             // hand, since the handler is attached after this assignment.
             viewComboBox.SelectedValue = firstDayOfWeek;
-            viewComboBox.SelectedValueChanged += OnViewChanged2;
+            viewComboBox.SelectedValueChanged += OnViewComboChanged;
 
-            OnViewChanged2(null, null);
+            OnViewComboChanged(null, null);
             newAppointmentButton.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(805427), StringPool.GetString(805438), StringPool.GetString(805453));
             workWeekMenuItem.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(576923), StringPool.GetString(576952), StringPool.GetString(576997));
             feedbackMenuItem.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(714273), StringPool.GetString(714288), StringPool.GetString(714309));

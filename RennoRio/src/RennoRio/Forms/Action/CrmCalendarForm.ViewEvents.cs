@@ -276,7 +276,7 @@ namespace RennoRio.Forms.Action
 			LoadAppointments();
 		}
 
-		private void OnViewChanged2(object sender, EventArgs e)
+		private void OnViewComboChanged(object sender, EventArgs e)
 		{
 			short num_affichage = Convert.ToInt16(viewComboBox.SelectedValue);
 
@@ -361,7 +361,7 @@ namespace RennoRio.Forms.Action
 			else if (sender is WeekView || sender is MonthView)
 			{
 				// Clicking empty space in week or month view switches to day view on the selected
-				// date. The value 1 maps to Day in OnViewChanged2.
+				// date. The value 1 maps to Day in OnViewComboChanged.
 				DateTime d = calendarView.DateSelectionStart.GetValueOrDefault();
 				calendarView.ShowDate(d);
 				viewComboBox.SelectedValue = (short)1;

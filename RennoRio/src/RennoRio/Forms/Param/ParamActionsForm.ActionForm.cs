@@ -122,17 +122,17 @@ namespace RennoRio.Forms.Param
             af.Show(Globals.iw);
             // While the editor is open, the action button and closing of this form stay disabled;
             // they are enabled again only in the closed handler.
-            af.FormClosed += new FormClosedEventHandler(OnActionFormClosed2);
+            af.FormClosed += new FormClosedEventHandler(OnDefaultModeActionFormClosed);
             actionButton.Enabled = false;
             FormClosable = false;
         }
 
-        private void OnActionFormClosed2(object sender, FormClosedEventArgs e)
+        private void OnDefaultModeActionFormClosed(object sender, FormClosedEventArgs e)
         {
             ActionForm af = (ActionForm)sender;
             // Detaching the handler stops the closed form from keeping a reference back to this
             // one.
-            af.FormClosed -= new FormClosedEventHandler(OnActionFormClosed2);
+            af.FormClosed -= new FormClosedEventHandler(OnDefaultModeActionFormClosed);
             actionButton.Enabled = true;
             FormClosable = true;
         }

@@ -25,7 +25,7 @@ namespace RennoRio.Forms.Param
     public partial class ParamActionsForm : RennoRio._BaseClasses.BaseForm, IExternalForm, IDisposable, IEditMenuNew, IEditMenuDuplicate, IEditMenuDelete, IEditMenuNewDuplicateDelete
     {
         //************************************************************************************************************
-        void OpenActionForm2(object sender, EventArgs e)
+        void OpenParamModeActionForm(object sender, EventArgs e)
         {
             if (dataTable.Rows.Count == 0)
             {

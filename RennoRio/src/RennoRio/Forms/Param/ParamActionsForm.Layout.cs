@@ -890,7 +890,7 @@ namespace RennoRio.Forms.Param
             this.secondMenuItem.Text = StringPool.GetString(961604);
             this.secondMenuItem.TextE = StringPool.GetString(961738);
             this.secondMenuItem.TextN = StringPool.GetString(961664);
-            this.secondMenuItem.Execute += new ButtonItemPro.ExecuteHandler(this.OpenActionForm2);
+            this.secondMenuItem.Execute += new ButtonItemPro.ExecuteHandler(this.OpenParamModeActionForm);
             // 
             // browseMenuItem
             // 
@@ -977,8 +977,8 @@ namespace RennoRio.Forms.Param
             this.Icon = ((Icon)(resources.GetObject(StringPool.GetString(9451))));
             this.Name = StringPool.GetString(1435835);
             this.Text = StringPool.GetString(1435868);
-            this.FormClosing += new FormClosingEventHandler(this.OnFormClosing15);
-            this.FormClosed += new FormClosedEventHandler(this.OnFormClosed26);
+            this.FormClosing += new FormClosingEventHandler(this.HandleFormClosing);
+            this.FormClosed += new FormClosedEventHandler(this.HandleFormClosed);
             this.Load += new EventHandler(this.ParamActionsForm_Load);
             this.tabControl.ResumeLayout(false);
             this.firstTab.ResumeLayout(false);

@@ -231,7 +231,7 @@ namespace RennoRio.Forms.Param
             return _mod;
         }
 
-        private void OnFormClosing15(object sender, FormClosingEventArgs e)
+        private void HandleFormClosing(object sender, FormClosingEventArgs e)
         {
             if (HasPendingChanges())
             {
@@ -240,7 +240,7 @@ namespace RennoRio.Forms.Param
                     e.Cancel = true;
             }
         }
-        private void OnFormClosed26(object sender, FormClosedEventArgs e)
+        private void HandleFormClosed(object sender, FormClosedEventArgs e)
         {
             if (customizer != null)
             {

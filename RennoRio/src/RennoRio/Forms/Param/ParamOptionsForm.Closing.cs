@@ -52,7 +52,7 @@ namespace RennoRio.Forms.Param
             StringBuilder b4 = sb.Replace("\r\n", "\\line\r\n");
             return sb.ToString();
         }
-        private void OnFormClosing25(object sender, FormClosingEventArgs e)
+        private void HandleFormClosing(object sender, FormClosingEventArgs e)
         {
             // The unsaved-changes prompt is shown only when isInitialized is false; answering no
             // cancels the close.
@@ -67,7 +67,7 @@ namespace RennoRio.Forms.Param
                 }
             }
         }
-        private void OnFormClosed37(object sender, FormClosedEventArgs e)
+        private void HandleFormClosed(object sender, FormClosedEventArgs e)
         {
             if (customizer != null)
             {

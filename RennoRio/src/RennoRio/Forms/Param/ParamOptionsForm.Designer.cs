@@ -368,8 +368,8 @@ namespace RennoRio.Forms.Param
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "ParamOptionsForm";
             this.Text = "Fiche recherche";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing25);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.OnFormClosed37);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.HandleFormClosing);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.HandleFormClosed);
             this.Load += new System.EventHandler(this.PopulateOptionsTree);
             this.Resize += new System.EventHandler(this.PositionButtons);
             this.acceptButton.ResumeLayout(false);

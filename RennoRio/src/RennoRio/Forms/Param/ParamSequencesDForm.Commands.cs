@@ -316,7 +316,7 @@ namespace RennoRio.Forms.Param
 			this.Close();
 		}
 
-		private void OnFormClosing26(object sender, FormClosingEventArgs e)
+		private void HandleFormClosing(object sender, FormClosingEventArgs e)
 		{
 			if (!HasPendingChanges())
 			{
@@ -331,7 +331,7 @@ namespace RennoRio.Forms.Param
 			e.Cancel = true;
 		}
 
-		private void OnFormClosed40(object sender, FormClosedEventArgs e)
+		private void HandleFormClosed(object sender, FormClosedEventArgs e)
 		{
 			// Detaching the handlers here keeps a child form that is still open from calling back
 			// into this closed form.

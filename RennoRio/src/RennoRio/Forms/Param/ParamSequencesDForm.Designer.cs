@@ -1730,8 +1730,8 @@ namespace RennoRio.Forms.Param
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "ParamSequencesDForm";
             this.Text = "Pickler >> Paramètres du calcul des séquences";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing26);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.OnFormClosed40);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.HandleFormClosing);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.HandleFormClosed);
             this.Load += new System.EventHandler(this.LoadSequenceData);
             this.contentPanel.ResumeLayout(false);
             this.contentPanel.PerformLayout();

@@ -350,7 +350,7 @@ namespace RennoRio.Forms.Param
             this.ClientSize = new System.Drawing.Size(716, 443);
             this.Controls.Add(this.MainPanel);
             this.Controls.Add(this.BleuButton);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing29);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.HandleFormClosing);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.HandleFormClosed);
             this.Load += new System.EventHandler(this.HandleFormLoad);
             this.ResumeLayout(false);

@@ -451,7 +451,7 @@ namespace RennoRio.Forms.Param
 
         #endregion
 
-        private void OnFormClosing29(object sender, FormClosingEventArgs e)
+        private void HandleFormClosing(object sender, FormClosingEventArgs e)
         {
             if (HasUnsavedChanges())
             {

@@ -98,7 +98,7 @@ namespace RennoRio.Forms.Gescom {
             itemsGrid.Columns["Qteliv"].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
 
             // BASE
-            if (clearExtraColumnsOnReset) {
+            if (isSecondRound) {
                 itemsGrid.Columns.Add("Base", "Base (#)");
                 itemsGrid.Columns["Base"].Width = 75;
                 itemsGrid.Columns["Base"].DataPropertyName = "Base";
@@ -136,11 +136,11 @@ namespace RennoRio.Forms.Gescom {
             // SUPPLIER REFERENCE
             DataGridViewUpperCaseTextBoxColumn Column_RefFou = new DataGridViewUpperCaseTextBoxColumn();
             Column_RefFou.Name = "Reffou";
-            Column_RefFou.HeaderText = applyTemplateDefaults ? Api.Iif_langue(Globals.Langue, "Ref. fou. ou UPP", "Sup. ref. or UPP", "Ref. ou UPP") : Api.Iif_langue(Globals.Langue, "Ref. fou.", "Sup. ref.", "Ref. fou.");
+            Column_RefFou.HeaderText = isProduction ? Api.Iif_langue(Globals.Langue, "Ref. fou. ou UPP", "Sup. ref. or UPP", "Ref. ou UPP") : Api.Iif_langue(Globals.Langue, "Ref. fou.", "Sup. ref.", "Ref. fou.");
             Column_RefFou.Width = 80;
             Column_RefFou.DataPropertyName = "Reffou";
             itemsGrid.Columns.Add(Column_RefFou);
-            Column_RefFou.ReadOnly = (applyTemplateDefaults && dataSet.Tables[2].Rows[0]["coefou2"].ToString() != "");
+            Column_RefFou.ReadOnly = (isProduction && dataSet.Tables[2].Rows[0]["coefou2"].ToString() != "");
 
             // SUPPLIER REFERENCE BUTTON
             DataGridViewHidableButtonXColumn Column_Btn_Reffou = new DataGridViewHidableButtonXColumn();

@@ -39,7 +39,7 @@ namespace RennoRio.Forms.Gescom
 					return;
 
 				/// save restock
-				if (applyTemplateDefaults && !SaveRestock(msc))
+				if (isProduction && !SaveRestock(msc))
 					return;
 
 				/// load items
@@ -121,7 +121,7 @@ namespace RennoRio.Forms.Gescom
 							continue;
 						}
 
-						if (applyTemplateDefaults)
+						if (isProduction)
 							if (Globals.ParamsMap["_NETVENTES-BACKORDER-RESTOCK"]=="B")
 								b.PIEDS["@PIEDS"]=_Divers.Iif_langue(Globals.Langue,"Quantité réapprovisionnement en commande fournisseur(s) ","Restock amount generated in furnisher orders ","Restock amount generated in furnisher orders ")+r["QTE"].ToString();
 						b.PIEDS["MAG"]=askRestockResult.IdDepot;
@@ -320,7 +320,7 @@ namespace RennoRio.Forms.Gescom
 				Close();
 
 				/// message
-				if (applyTemplateDefaults)
+				if (isProduction)
 				{
 					// The count picks between the plural and singular wording, and zero uses the
 					// singular text.
@@ -346,10 +346,10 @@ namespace RennoRio.Forms.Gescom
 					string zselectWhere=string.Format("BANCODE='{0}' and GSC_BILLID>={1} and GSC_BILLID<={2}",Api.UnquoteSql(jouPrefix),minBillingNumber,maxBillingNumber);
 					// The history opens on BCF documents when template defaults apply, and on BFAC
 					// otherwise.
-					Globals.MainInstance.ShowHistAfterAutomaticProcedure(applyTemplateDefaults?"BCF":"BFAC",zselectWhere,Convert.ToInt32(dataSet.Tables["THM"].Rows[0]["THMOUVERT"])!=1,jouPrefix);
+					Globals.MainInstance.ShowHistAfterAutomaticProcedure(isProduction?"BCF":"BFAC",zselectWhere,Convert.ToInt32(dataSet.Tables["THM"].Rows[0]["THMOUVERT"])!=1,jouPrefix);
 
 					/// run restock
-					if (applyTemplateDefaults)
+					if (isProduction)
 					{
 						// The connection is kept open because RunRestock reuses it after the using
 						// block would otherwise close it.

@@ -366,7 +366,7 @@ namespace RennoRio.Forms.Gescom
             MercatorApi.Api.DataRowResetContent(drRowInDataTable);
             drRowInDataTable[StringPool.GetString(214592)] = DBNull.Value;
             // The extra column is kept unless the form is set to clear it on reset.
-            if (clearExtraColumnsOnReset)
+            if (isSecondRound)
             {
                 drRowInDataTable[StringPool.GetString(150671)] = DBNull.Value;
             }

@@ -166,7 +166,7 @@ namespace RennoRio.Forms.Gescom
 			}
 			// With template defaults on, an article with no barcode takes the barcode and EAN
 			// given on the form's first header row, but only when that barcode is not empty.
-			if (applyTemplateDefaults)
+			if (isProduction)
 			{
 				if (dr_in_dt["ART_CODEBARRE"].ToString() == "")
 				{

@@ -22,12 +22,12 @@ namespace RennoRio.Forms.Gescom
 	{
 		private bool SaveRestock(MercatorSqlConnection con)
 		{
-            firstTable = new DataTable();
+            chainedLinesTable = new DataTable();
 
-            firstTable.Columns.Add("IDArt", typeof(string));
-            firstTable.Columns.Add("QteAchat", typeof(float));
-            firstTable.Columns.Add("QteAchatCtxt", typeof(int));
-            firstTable.Columns.Add("QteAchatCalc", typeof(float));
+            chainedLinesTable.Columns.Add("IDArt", typeof(string));
+            chainedLinesTable.Columns.Add("QteAchat", typeof(float));
+            chainedLinesTable.Columns.Add("QteAchatCtxt", typeof(int));
+            chainedLinesTable.Columns.Add("QteAchatCalc", typeof(float));
 
             pendingTable = new DataTable();
             pendingTable.Columns.Add("IDArt", typeof(string));
@@ -41,8 +41,8 @@ namespace RennoRio.Forms.Gescom
             }
 
             bool ItemAdded = false;
-            DataTable DtTouseTmp = firstTable.Clone();
-            foreach (DataRow DataRowTouse in firstTable.Rows)
+            DataTable DtTouseTmp = chainedLinesTable.Clone();
+            foreach (DataRow DataRowTouse in chainedLinesTable.Rows)
             {
                 // Rows with the same IDArt and the same chain depth collapse into one, with their
                 // QteAchatCalc summed. QteAchat is kept from the first such row, so only the
@@ -57,9 +57,9 @@ namespace RennoRio.Forms.Gescom
                     DataRowsColl[0]["QteAchatCalc"] = Convert.ToDouble(DataRowsColl[0]["QteAchatCalc"]) + Convert.ToDouble(DataRowTouse["QteAchatCalc"]);
                 }
             }
-            // The depth grouping has been copied into DtTouseTmp, and firstTable is no longer
+            // The depth grouping has been copied into DtTouseTmp, and chainedLinesTable is no longer
             // needed.
-            firstTable = null;
+            chainedLinesTable = null;
             SqlCommand cmd = new SqlCommand("", con.Connection);
             //Write the result
             try
@@ -210,7 +210,7 @@ namespace RennoRio.Forms.Gescom
                     // The calculated quantity never goes above what the chain asks for, nor above
                     // the stock left over.
                     double QteAchatCalcc = Api.Min(TmpQteAchatCalc, QteAchat);
-                    DataRow Dr = firstTable.Rows.Add(new object[] { IDArt, QteAchat, Ite, QteAchatCalcc });
+                    DataRow Dr = chainedLinesTable.Rows.Add(new object[] { IDArt, QteAchat, Ite, QteAchatCalcc });
                     // Recursion stops at depth 10, or when the rounded quantity is zero, so a
                     // chain that leads back to itself cannot loop forever. For example, 2 units
                     // with art_cond_achat 3 gives QteAchat 6, and the next level expands 6.
@@ -227,9 +227,9 @@ namespace RennoRio.Forms.Gescom
 
 		private double GetPendingQuantity(string IDArt)
 		{
-            // This sums only the rows already in firstTable, so it relies on AddChainedLines
+            // This sums only the rows already in chainedLinesTable, so it relies on AddChainedLines
             // adding each row before it recurses.
-            return (MercatorApi.Api.ConvertToDouble(firstTable.Compute("Sum(QteAchatCalc)", string.Format("IDArt = {0}", MercatorApi.Api.UnquoteSql(IDArt)))));
+            return (MercatorApi.Api.ConvertToDouble(chainedLinesTable.Compute("Sum(QteAchatCalc)", string.Format("IDArt = {0}", MercatorApi.Api.UnquoteSql(IDArt)))));
 		}
 
 		private bool ConfirmGenerate()
@@ -293,7 +293,7 @@ namespace RennoRio.Forms.Gescom
 		private void InitializeRow(DataRow Dr)
 		{
 			ResetRow(Dr);
-			if (applyTemplateDefaults)
+			if (isProduction)
 			{
 				// Template defaults apply only when the template sets a depot, and they fill both
 				// the code and its label.
@@ -354,8 +354,8 @@ namespace RennoRio.Forms.Gescom
                 return new Dictionary<string, object>
                 {
                     {"ReportTitle", Text },
-                    {"ClearPrintPrevMode", applyTemplateDefaults },
-                    {"ClearPrintMode", clearExtraColumnsOnReset},
+                    {"ClearPrintPrevMode", isProduction },
+                    {"ClearPrintMode", isSecondRound},
                     {"_DepartmentCode", currentFilePath },
                     {"DateDeb", askRestockResult.StockMinFlag},
                     {"DateFin", askRestockResult.StockMaxFlag},

@@ -181,7 +181,7 @@ namespace RennoRio.Forms.Gescom
                     e.Cancel = true;
                 }
 
-                if (clearExtraColumnsOnReset)
+                if (isSecondRound)
                 {
                     if (!ConfirmGenerate())
                     {

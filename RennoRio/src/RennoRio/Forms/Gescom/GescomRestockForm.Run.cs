@@ -37,7 +37,7 @@ namespace RennoRio.Forms.Gescom
 
             if (!sigStock.FieldList.ContainsKey(StringTable.StringPool.GetString(925103))) { Dialogs.Stop(StringTable.StringPool.GetString(925124)); CloseConnection(Connection); return; }
 
-            bool secondChoice = false;
+            bool isProd = false;
             string choiceClause = "";
             if (Globals.OptionsValue.Contains(StringTable.StringPool.GetString(142787))) {
                 int answer;
@@ -58,12 +58,12 @@ namespace RennoRio.Forms.Gescom
                 if (answer == 1)
                 {
                     choiceClause = StringTable.StringPool.GetString(925815);
-                    secondChoice = false;
+                    isProd = false;
                 }
                 else if (answer == 2)
                 {
                     choiceClause = StringTable.StringPool.GetString(925953);
-                    secondChoice = true;
+                    isProd = true;
                 }
                 else
                 {
@@ -72,7 +72,7 @@ namespace RennoRio.Forms.Gescom
                 }
             }
             string journal;
-            if (!secondChoice)
+            if (!isProd)
             {
                 if (Globals.ParamsMap[StringTable.StringPool.GetString(130688)] == StringTable.StringPool.GetString(131040))
                 {
@@ -139,7 +139,7 @@ namespace RennoRio.Forms.Gescom
             {
                 stockFilter = sigStock.SelectFilter();
                 supplierFilter = Globals.MainInstance.SigSelectFilter(StringTable.StringPool.GetString(26589));
-                using ( GescomAskRestock askDialog = new GescomAskRestock(secondChoice, stockFilter, supplierFilter))
+                using ( GescomAskRestock askDialog = new GescomAskRestock(isProd, stockFilter, supplierFilter))
                 {
                     if (askDialog.ShowDialog(Globals.ScreenWindow) == DialogResult.OK)
                     {
@@ -380,7 +380,7 @@ namespace RennoRio.Forms.Gescom
 
                         // The closing statement varies with a connection run and with the second
                         // choice, so each mode ends the batch its own way.
-                        string query = sql.ToString() + string.Format(StringTable.StringPool.GetString(935325), (hasConnection ? StringTable.StringPool.GetString(10191) : ""), (secondChoice ? StringTable.StringPool.GetString(142787) : ""));
+                        string query = sql.ToString() + string.Format(StringTable.StringPool.GetString(935325), (hasConnection ? StringTable.StringPool.GetString(10191) : ""), (isProd ? StringTable.StringPool.GetString(142787) : ""));
 
                         // A customizer, then the caller's own delegate, may rewrite the finished
                         // query; they run in this order, so the delegate sees the customizer's
@@ -439,7 +439,7 @@ namespace RennoRio.Forms.Gescom
                     if (hasFactor) { row[StringTable.StringPool.GetString(539)] = Math.Round(Convert.ToDouble(row[StringTable.StringPool.GetString(539)]) * Convert.ToDouble(row[StringTable.StringPool.GetString(935382)]), quantityDecimals); }
                 }
 
-                if (secondChoice)
+                if (isProd)
                 {
                     // In second-choice mode the two values from the first row of the third table
                     // are copied into every main row, but only when the first value is not empty.
@@ -487,7 +487,7 @@ namespace RennoRio.Forms.Gescom
             dataSet.Tables[1].TableName = StringTable.StringPool.GetString(919441);
             dataSet.Tables[2].TableName = StringTable.StringPool.GetString(131163);
 
-            new GescomRestockForm(secondChoice, hasConnection, journal, dataSet, restockParams).Show(Globals.ScreenWindow);
+            new GescomRestockForm(isProd, hasConnection, journal, dataSet, restockParams).Show(Globals.ScreenWindow);
 
         }
     }

@@ -18,8 +18,8 @@ namespace RennoRio.Forms.Gescom
 {
     public partial class GescomRestockForm : BaseForm, IPrintableForm, IStandardPrintableForm
     {
-        private bool applyTemplateDefaults;
-        private bool clearExtraColumnsOnReset;
+        private bool isProduction;
+        private bool isSecondRound;
         private string jouPrefix;
         private DataSet dataSet;
         internal GescomAskRestockRet askRestockResult;
@@ -37,7 +37,7 @@ namespace RennoRio.Forms.Gescom
         private static SqlConnection Connection;
         private static string identity = Api.Ident();
 
-        private DataTable firstTable = null;
+        private DataTable chainedLinesTable = null;
         private DataTable pendingTable = null;
 
         /// <summary>
@@ -48,12 +48,12 @@ namespace RennoRio.Forms.Gescom
         internal GescomRestockForm(bool isProd, bool secondRound, string jouPre, DataSet restockDataSet, GescomAskRestockRet askRestockRet)
             : base(StringTable.StringPool.GetString(936067))
         {
-            // The production flag is stored as applyTemplateDefaults, and IsProd reads that field
+            // The production flag is stored as isProduction, and IsProd reads that field
             // back.
-            applyTemplateDefaults = isProd;
-            // The second-round flag is stored as clearExtraColumnsOnReset, and SecondRound reads
+            isProduction = isProd;
+            // The second-round flag is stored as isSecondRound, and SecondRound reads
             // that field back.
-            clearExtraColumnsOnReset = secondRound;
+            isSecondRound = secondRound;
             jouPrefix = jouPre;
             askRestockResult = askRestockRet;
             dataSet = restockDataSet;
@@ -69,11 +69,11 @@ namespace RennoRio.Forms.Gescom
         #region GettersSetters
         public bool IsProd
         {
-            get { return applyTemplateDefaults; }
+            get { return isProduction; }
         }
         public bool SecondRound
         {
-            get { return clearExtraColumnsOnReset; }
+            get { return isSecondRound; }
         }
         public string JouPre
         {

@@ -158,19 +158,18 @@ namespace RennoRio.Forms.Param
                 {
                     if (r3["COUNTRY"].ToString() != "")
                     {
-                        // Despite its name, ok becomes true when parsing fails. An error is
-                        // reported when the country is not an EecCountryEnum name, or when it
-                        // equals the legislation's own country.
-                        bool ok = false;
+                        // An error is reported when the country is not an EecCountryEnum name, or
+                        // when it equals the legislation's own country.
+                        bool parseFailed = false;
                         try
                         {
                             EecCountryEnum eec1 = (EecCountryEnum)Enum.Parse(typeof(EecCountryEnum), r3["COUNTRY"].ToString());
                         }
                         catch
                         {
-                            ok = true;
+                            parseFailed = true;
                         }
-                        if (ok || r3["COUNTRY"].ToString() == legislation)
+                        if (parseFailed || r3["COUNTRY"].ToString() == legislation)
                         {
                             errors.AppendLine(ImportRowIndex + ": " + _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1607652), StringTable.StringPool.GetString(1607685), StringTable.StringPool.GetString(1607736)));
                         }

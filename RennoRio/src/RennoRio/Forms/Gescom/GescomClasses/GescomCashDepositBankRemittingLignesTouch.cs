@@ -48,7 +48,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
             this.panelBottom.BackColor = BackColor;
         }
 
-        internal void LoadData(DataSet ds, bool hiddenTotalCount)
+        internal void LoadData(DataSet ds, bool showTotalCount)
         {
             remittanceData = ds;
             // Takes the first category whose code matches the till parameter; if none matches,
@@ -132,9 +132,8 @@ namespace RennoRio.Forms.Gescom.GescomClasses
                 iIndex++;
             }
 
-            // Despite its name, a true hiddenTotalCount shows the note count label and input.
-            this.labelTotalCount.Visible = hiddenTotalCount;
-            this.countInput.Visible = hiddenTotalCount;
+            this.labelTotalCount.Visible = showTotalCount;
+            this.countInput.Visible = showTotalCount;
             this.countInput.CreateBinding((DataTable) ds.Tables["uncashedGroups"]);
             this.countInput.Increment = 1;
             this.countInput.MinValue = 0;

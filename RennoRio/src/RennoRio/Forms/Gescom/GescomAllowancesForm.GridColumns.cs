@@ -12,6 +12,7 @@ using FieldDescriptor = RennoRio.Sig.Tools.FieldDescriptor;
 using RennoRio.Interfaces;
 using RennoRio.ICustomizers;
 using RennoRio.Sig.Tools;
+using static RennoRio.Engine.Gescom.Billing;
 
 
 namespace RennoRio.Forms.Gescom
@@ -212,11 +213,11 @@ namespace RennoRio.Forms.Gescom
 			dbl.DefaultCellStyle.Alignment=DataGridViewContentAlignment.MiddleRight;
 			int iHt = ((DataGridView)grid).Columns.Add(dbl);
 			
-			// vaType decides which tax columns exist. With 0 the grid uses the tax code, its name,
+			// vaType decides which tax columns exist. With Sale the grid uses the tax code, its name,
 			// the tax-included and last-VAT columns. Any other value uses the tax-group code, its
 			// name and the group tax-included column. Code that looks columns up by name has to
 			// expect either set.
-			if ((int)vaType==0) {
+			if (vaType==TypeVAEnum.Sale) {
 				GridPro.DataGridViewUpperCaseTextBoxColumn txt3 = new GridPro.DataGridViewUpperCaseTextBoxColumn();
 				txt3.Name="FTax_Code";
 				txt3.HeaderText = _Divers.Iif_langue(Globals.Langue,"TVA","VAT","Taхь+0VA");
@@ -236,14 +237,14 @@ namespace RennoRio.Forms.Gescom
 			col = new GridPro.DataGridViewHidableButtonXColumn();
 			// The button column's name follows the tax column chosen above, so it reads
 			// "_DropDownTax_Code" or "_DropDownTaxGroup_Code".
-			col.Name="_DropDown" + ((int)vaType==0?"Tax_Code":"TaxGroup_Code");
+			col.Name="_DropDown" + (vaType==TypeVAEnum.Sale?"Tax_Code":"TaxGroup_Code");
 			col.HeaderText="";
 			col.Image=(System.Drawing.Image)StringTable.Resources2._catch;
 			col.Width=34;
 			col.BeforeCellPaint+=new EventHandler<DevControls.BeforeCellPaintEventArgs>(UpdateButtonCells);
 			((DataGridView)grid).Columns.Add(col);
 			
-			if ((int)vaType==0) {
+			if (vaType==TypeVAEnum.Sale) {
 				((DataGridView)grid).Columns.Add("FTax_Name","");
 				((DataGridView)grid).Columns["FTax_Name"].Width=120;
 				((DataGridView)grid).Columns["FTax_Name"].DataPropertyName="FTax_Name";
@@ -258,7 +259,7 @@ namespace RennoRio.Forms.Gescom
 				((DataGridView)grid).Columns["FTaxGroup_Name"].HeaderText = _Divers.Iif_langue(Globals.Langue,"Libell矇 de TVA","VAT Code","TaxC+0VA K좼");
 			}
 			
-	        if ((int)vaType==0) {
+	        if (vaType==TypeVAEnum.Sale) {
 				DevControls.DataGridViewComboBoxExColumn cmb3 = new DevControls.DataGridViewComboBoxExColumn();
 				cmb3.DropDownStyle=ComboBoxStyle.DropDownList;
 				cmb3.Name="FAllowance_TaxIncluded";

@@ -139,7 +139,7 @@ namespace RennoRio.Forms.Param
             {
                 filter = " and TYPE IN(4)";
             }
-            else if ((int)kind == 0)
+            else if (kind == SequencesEnum.V)
             {
                 filter = " and TYPE IN(8)";
             }
@@ -156,9 +156,9 @@ namespace RennoRio.Forms.Param
                 filter = " and TYPE IN(1,3,4)";
             }
 
-            // The suffix is added only for the kind with value 0, after the TYPE condition is
+            // The suffix is added only for kind V, after the TYPE condition is
             // chosen.
-            if ((int)kind == 0)
+            if (kind == SequencesEnum.V)
             {
                 AppendSuffix(ref filter);
             }

@@ -127,7 +127,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
                     // Type 0 reads order lines (FORDERL) and any other type reads invoice lines
                     // (INVOICEL). The result must be read from APP_IN before the next command
                     // drops the work table.
-                    Globals.TunnelInstance.DoCmd(string.Format("{{TABLE=*HIST_DETAIL_ENTETE|{0}}}", (int)_type == 0 ? "FORDERL" : "INVOICEL"), true);
+                    Globals.TunnelInstance.DoCmd(string.Format("{{TABLE=*HIST_DETAIL_ENTETE|{0}}}", _type == HistFormTypes.V ? "FORDERL" : "INVOICEL"), true);
                     documentTable = Globals.TunnelInstance.DataTableFromXml("TABLE=APP_IN");
                     Globals.TunnelInstance.DoCmd("{SQL=DROP TABLE HIST_DETAIL_ENTETE}", true);
                     if (documentTable != null)

@@ -316,7 +316,7 @@ namespace RennoRio.Forms.Sig.SigGrids
             DataGridViewButtonColumn dataGridViewButtonColumn = dataGridViewHidableButtonXColumn2;
             dataGridViewButtonColumn.Text = _Divers.Iif_langue(Globals.Langue, StringPool.GetString(353499), StringPool.GetString(353506), StringPool.GetString(85732));
             // Language 3 gets a smaller font, fitting the button caption in the 34-pixel column.
-            dataGridViewHidableButtonXColumn2.DefaultCellStyle.Font = new Font(StringPool.GetString(710522), (float)((Globals.Langue == (ApiLangues)3) ? 5 : 6));
+            dataGridViewHidableButtonXColumn2.DefaultCellStyle.Font = new Font(StringPool.GetString(710522), (float)((Globals.Langue == ApiLangues.D) ? 5 : 6));
             dataGridViewButtonColumn.UseColumnTextForButtonValue = true;
             int num10 = _grid.Columns.Add(dataGridViewHidableButtonXColumn2);
             _grid.Columns[StringPool.GetString(1667470)].Width = 34;

@@ -159,8 +159,8 @@ namespace RennoRio.Forms.Sig.SigObjects
             bool manualAmort = Convert.ToBoolean(form.DataSourceRow[StringPool.GetString(1746630)]);
             int firstYear = Convert.ToInt32(form.DataSourceRow[StringPool.GetString(1697676)]);
             int firstPeriod = Convert.ToInt32(form.DataSourceRow[StringPool.GetString(1697693)]);
-            // When PeriodicityImmValue is 0, only periodicity 5 is accepted.
-            if (((int) Globals.PeriodicityImmValue == 0) && (periodicity != 5))
+            // When PeriodicityImmValue is Monthly, only periodicity 5 is accepted.
+            if ((Globals.PeriodicityImmValue == PeriodicityEnum.Monthly) && (periodicity != 5))
             {
                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1754970), StringPool.GetString(1755027), StringPool.GetString(1755076)));
                 List<Control> controls = form.FindMovableControlsBySource(StringPool.GetString(1697712));
@@ -278,12 +278,12 @@ namespace RennoRio.Forms.Sig.SigObjects
             int periodStep = 12;
             // Yearly or manual amortization produces one row per year. periodStep is 4 or 12
             // depending on PeriodicityImmValue.
-            if ((periodicity == 5 || manualAmort) && ((int) Globals.PeriodicityImmValue == 0))
+            if ((periodicity == 5 || manualAmort) && (Globals.PeriodicityImmValue == PeriodicityEnum.Monthly))
             {
                 stepsPerYear = 1;
                 periodStep = 4;
             }
-            else if ((periodicity == 5 || manualAmort) && ((int) Globals.PeriodicityImmValue != 0))
+            else if ((periodicity == 5 || manualAmort) && (Globals.PeriodicityImmValue != PeriodicityEnum.Monthly))
             {
                 stepsPerYear = 1;
                 periodStep = 12;

@@ -22,7 +22,7 @@ namespace RennoRio.Forms.Param
       // The load query expects at least five result tables: 0 holds the action definitions, 1 the
       // tree groups, 2 and 3 feed the title, and 4 holds the column lengths. An empty table 2, 3
       // or 4 throws on Rows[0].
-      string str = string.Format(StringPool.GetString(1428402), (object) Globals.Langue, _Divers.Iif_langue(Globals.Langue, StringPool.GetString(539678), StringPool.GetString(539689), StringPool.GetString(539706)), _Divers.Iif_langue(Globals.Langue, StringPool.GetString(539719), StringPool.GetString(539738), StringPool.GetString(539755)), Globals.HelperInstance[StringPool.GetString(114697)]);
+      string str = string.Format(StringPool.GetString(1428402), Globals.Langue, _Divers.Iif_langue(Globals.Langue, StringPool.GetString(539678), StringPool.GetString(539689), StringPool.GetString(539706)), _Divers.Iif_langue(Globals.Langue, StringPool.GetString(539719), StringPool.GetString(539738), StringPool.GetString(539755)), Globals.HelperInstance[StringPool.GetString(114697)]);
       string query = str;
       // A customizer that updates strings can rewrite the query before it runs, so it must keep
       // the same result tables in the same order.
@@ -79,7 +79,7 @@ namespace RennoRio.Forms.Param
         }
         this.firstComboBox.ValueMember = StringPool.GetString(9708);
         this.firstComboBox.DisplayMember = StringPool.GetString(9685);
-        this.firstComboBox.DataSource = (object) mercatorComboItemList1;
+        this.firstComboBox.DataSource = mercatorComboItemList1;
         string str1 = MercatorApi.Api.Iif_langue(Globals.Langue, StringPool.GetString(1430274), StringPool.GetString(1430321), StringPool.GetString(1430358));
         List<TorlevikComboItem> mercatorComboItemList2 = new List<TorlevikComboItem>();
         int num1 = 1;
@@ -92,15 +92,15 @@ namespace RennoRio.Forms.Param
         }
         this.listCombo.ValueMember = StringPool.GetString(10197);
         this.listCombo.DisplayMember = StringPool.GetString(9685);
-        this.listCombo.DataSource = (object) mercatorComboItemList2;
+        this.listCombo.DataSource = mercatorComboItemList2;
         // A blank group row goes first so the tree can show no selection. Its grouping column is
         // cleared as well, which keeps it out of every named group.
         this.InsertEmptyRow(ds.Tables[1]);
-        ds.Tables[1].Rows[0][StringPool.GetString(1430403)] = (object) "";
+        ds.Tables[1].Rows[0][StringPool.GetString(1430403)] = "";
         this.groupTree.ValueMember = StringPool.GetString(23601);
         this.groupTree.DisplayMembers = StringPool.GetString(507949);
         this.groupTree.GroupingMembers = StringPool.GetString(1430403);
-        this.groupTree.DataSource = (object) ds.Tables[1];
+        this.groupTree.DataSource = ds.Tables[1];
         this.groupTree.AdvTree.Columns[0].Width.Absolute = 75;
         // The second column fills the rest of the tree width less 75 for the first column and 30
         // for margin. For a 400 wide tree that gives 295.
@@ -125,7 +125,7 @@ namespace RennoRio.Forms.Param
         }
         this.fourthComboBox.ValueMember = StringPool.GetString(10197);
         this.fourthComboBox.DisplayMember = StringPool.GetString(9685);
-        this.fourthComboBox.DataSource = (object) mercatorComboItemList3;
+        this.fourthComboBox.DataSource = mercatorComboItemList3;
         string str5 = MercatorApi.Api.Iif_langue(Globals.Langue, StringPool.GetString(1430612), StringPool.GetString(1430669), StringPool.GetString(1430740));
         List<TorlevikComboItem> mercatorComboItemList4 = new List<TorlevikComboItem>();
         int num3 = 1;
@@ -136,7 +136,7 @@ namespace RennoRio.Forms.Param
         }
         this.kindCombo.ValueMember = StringPool.GetString(10197);
         this.kindCombo.DisplayMember = StringPool.GetString(9685);
-        this.kindCombo.DataSource = (object) mercatorComboItemList4;
+        this.kindCombo.DataSource = mercatorComboItemList4;
         List<TorlevikComboItem> mercatorComboItemList5 = new List<TorlevikComboItem>();
         // The empty entry lets this setting be left blank.
         mercatorComboItemList5.Add(new TorlevikComboItem("", ""));
@@ -150,7 +150,7 @@ namespace RennoRio.Forms.Param
         mercatorComboItemList5.Add(new TorlevikComboItem(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(1431238), StringPool.GetString(1431249), StringPool.GetString(1167180)), StringPool.GetString(1336761)));
         this.seventhComboBox.ValueMember = StringPool.GetString(9708);
         this.seventhComboBox.DisplayMember = StringPool.GetString(9685);
-        this.seventhComboBox.DataSource = (object) mercatorComboItemList5;
+        this.seventhComboBox.DataSource = mercatorComboItemList5;
         // The choice list binds to a copy, so the blank row added at the top never reaches the
         // table that is saved.
         DataTable dataTable = this.dataTable.Copy();
@@ -158,14 +158,14 @@ namespace RennoRio.Forms.Param
         MercatorApi.Api.DataRowResetContent(row);
         // DataRowResetContent fills in defaults, then the caption for the current language is set
         // to empty so the blank entry shows no text.
-        row[StringPool.GetString(114952) + (object) Globals.Langue] = (object) "";
+        row[StringPool.GetString(114952) + Globals.Langue] = "";
         if (dataTable.Rows.Count == 0)
           dataTable.Rows.Add(row);
         else
           dataTable.Rows.InsertAt(row, 0);
-        this.choiceComboBox.DisplayMember = StringPool.GetString(114952) + (object) Globals.Langue;
+        this.choiceComboBox.DisplayMember = StringPool.GetString(114952) + Globals.Langue;
         this.choiceComboBox.ValueMember = StringPool.GetString(4610);
-        this.choiceComboBox.DataSource = (object) dataTable;
+        this.choiceComboBox.DataSource = dataTable;
         // Below version 860 the colour setting is hidden, not just disabled.
         if (Globals.VersionNumber < 860)
         {
@@ -199,8 +199,8 @@ namespace RennoRio.Forms.Param
     private void InsertEmptyRow(DataTable table)
     {
       DataRow row = table.NewRow();
-      row[table.Columns[0]] = (object) "";
-      row[table.Columns[1]] = (object) "";
+      row[table.Columns[0]] = "";
+      row[table.Columns[1]] = "";
       if (table.Rows.Count == 0)
         table.Rows.Add(row);
       else
@@ -216,11 +216,11 @@ namespace RennoRio.Forms.Param
       MercatorApi.Api.DataRowResetContent(row);
       // New keys take the last 7 characters of a fresh identifier after a fixed prefix, which
       // keeps them unique within the table.
-      row[StringPool.GetString(4610)] = (object) (StringPool.GetString(118810) + MercatorApi.Api.Right(MercatorApi.Api.Ident(), 7));
-      row[StringPool.GetString(121783)] = (object) 1;
-      row[StringPool.GetString(119650)] = (object) 1;
-      row[StringPool.GetString(114931)] = (object) 1;
-      row[StringPool.GetString(119755)] = (object) true;
+      row[StringPool.GetString(4610)] = StringPool.GetString(118810) + MercatorApi.Api.Right(MercatorApi.Api.Ident(), 7);
+      row[StringPool.GetString(121783)] = 1;
+      row[StringPool.GetString(119650)] = 1;
+      row[StringPool.GetString(114931)] = 1;
+      row[StringPool.GetString(119755)] = true;
       this.dataTable.Rows.Add(row);
       // The first row needs the controls bound now, because Load skipped binding for an empty
       // table. Later rows only move the position to the new last row.
@@ -232,7 +232,7 @@ namespace RennoRio.Forms.Param
       }
       else
       {
-        CurrencyManager currencyManager = (CurrencyManager) this.BindingContext[(object) this.dataTable];
+        CurrencyManager currencyManager = (CurrencyManager) this.BindingContext[this.dataTable];
         currencyManager.Position = currencyManager.Count - 1;
       }
       // The second refresh also runs after the first-row branch, which has refreshed already.
@@ -243,14 +243,14 @@ namespace RennoRio.Forms.Param
     {
       if (this.dataTable.Rows.Count == 0 || !this.HasCurrentRow())
         return;
-      CurrencyManager currencyManager = (CurrencyManager) this.BindingContext[(object) this.dataTable];
+      CurrencyManager currencyManager = (CurrencyManager) this.BindingContext[this.dataTable];
       // The source key is read before the copy gets a new key, because the movable controls are
       // duplicated from the old key to the new one.
       string s = this.dataTable.Rows[currencyManager.Position][StringPool.GetString(4610)].ToString();
       DataRow row = this.dataTable.NewRow();
       // DataRowMerge copies the current row's values, and only the key is replaced afterwards.
       MercatorApi.Api.DataRowMerge(row, this.dataTable.Rows[currencyManager.Position]);
-      row[StringPool.GetString(4610)] = (object) (StringPool.GetString(118810) + MercatorApi.Api.Right(MercatorApi.Api.Ident(), 7));
+      row[StringPool.GetString(4610)] = StringPool.GetString(118810) + MercatorApi.Api.Right(MercatorApi.Api.Ident(), 7);
       this.dataTable.Rows.Add(row);
       if (this.dataTable.Rows.Count == 1)
       {

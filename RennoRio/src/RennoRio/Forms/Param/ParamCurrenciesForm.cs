@@ -735,7 +735,7 @@ namespace RennoRio.Forms.Param
                         {
                             if (!Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, "Attention, les éléments dépendants de la devise '{0}' seront effacés si la devise '{1}' est sauvegardée. Souhaitez-vous sauvegarder votre nouveau choix ?",
                               "Attention, the selected currency '{0}' is treated in another Module, the devise '{1}' the currency will be erased  can choose your selection. ?",
-                              "Attention, the selected currency '{0}' esta tratada en another Module, the devise '{1}' the currency se borrará otra elección iras. ?"), (object)fDevisePrecedente, (object)lNewDevise)))
+                              "Attention, the selected currency '{0}' esta tratada en another Module, the devise '{1}' the currency se borrará otra elección iras. ?"), fDevisePrecedente, lNewDevise)))
                             {
                                 return;
                             }
@@ -748,7 +748,7 @@ namespace RennoRio.Forms.Param
                         {
                             if (!Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, "Attention, les éléments dépendants de la devise de réglement '{0}' seront effacés si le libellé de la devise de réglement '{1}' est sauvegardé. Souhaitez-vous sauvegarder votre nouveau choix ?",
                               "Attention, the selected settlement currency '{0}' is treated in another Module, the setteled currency '{1}' the currency will be erased  can choose your selection. ?",
-                              "Attention, la selected settlement currency '{0}' esta treated in another Module, the settled currency '{1}' se Borrará otra elección iras. ?"), (object)fMonnaiePrecedente, (object)lNewLib)))
+                              "Attention, la selected settlement currency '{0}' esta treated in another Module, the settled currency '{1}' se Borrará otra elección iras. ?"), fMonnaiePrecedente, lNewLib)))
                             {
                                 return;
                             }

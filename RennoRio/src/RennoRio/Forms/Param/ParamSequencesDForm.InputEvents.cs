@@ -68,7 +68,7 @@ namespace RennoRio.Forms.Param
 					// receives them, so the layout is designed against the same data a print
 					// preview would get.
 					transfertugoform.TransferEngine.OnPrintPrevPrepared(ds, parms);
-					path = transfertugoform.TransferEngine.ResolveSourcePath(((BindableTextBoxFile)cmp).Text);
+					path = transfertugoform.TransferEngine.ResolveSourcePath(cmp.Text);
 				}
 				else {
 					InventoryForm inventoryform = null;
@@ -91,7 +91,7 @@ namespace RennoRio.Forms.Param
 					ds = inventoryform.InventoryEngine.PrepareDataSetForPrint();
 					parms = inventoryform.InventoryEngine.PrepareParametersForPrint();
 					inventoryform.InventoryEngine.OnPrintPrevPrepared(ds, parms);
-					path = inventoryform.InventoryEngine.ResolveFilePath(((BindableTextBoxFile)cmp).Text);
+					path = inventoryform.InventoryEngine.ResolveFilePath(cmp.Text);
 				}
 				if (string.IsNullOrEmpty(path))
 					return;

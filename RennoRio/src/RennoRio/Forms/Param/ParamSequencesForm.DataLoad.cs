@@ -23,7 +23,7 @@ namespace RennoRio.Forms.Param
             // The query text is built from the sequence kind, the language and the kind's type
             // name. Kind C uses this base query unchanged. Every other kind patches it and appends
             // further result sets below.
-            string Sql = string.Format(StringTable.StringPool.GetString(1533954), (object)this.sequenceKind, (object)Globals.Langue, this.GetSequenceTypeName(this.sequenceKind), Globals.HelperInstance[StringTable.StringPool.GetString(26678)]);
+            string Sql = string.Format(StringTable.StringPool.GetString(1533954), this.sequenceKind, Globals.Langue, this.GetSequenceTypeName(this.sequenceKind), Globals.HelperInstance[StringTable.StringPool.GetString(26678)]);
             if (this.sequenceKind != SequencesEnum.C)
             {
                 // These substitutions only apply to the non-C kinds. They rewrite parts of the
@@ -33,7 +33,7 @@ namespace RennoRio.Forms.Param
                 // This appended batch differs between kind V and the other kinds, through the last
                 // two format arguments. The result-set indexes read later (5 to 10) depend on the
                 // order in which these batches are appended.
-                Sql += string.Format(StringTable.StringPool.GetString(1536520), (object)Globals.Langue, this.GetSequenceTypeName(this.sequenceKind), this.sequenceKind == SequencesEnum.V ? StringTable.StringPool.GetString(26582) : StringTable.StringPool.GetString(26589), this.sequenceKind == SequencesEnum.V ? StringTable.StringPool.GetString(113909) : StringTable.StringPool.GetString(12802));
+                Sql += string.Format(StringTable.StringPool.GetString(1536520), Globals.Langue, this.GetSequenceTypeName(this.sequenceKind), this.sequenceKind == SequencesEnum.V ? StringTable.StringPool.GetString(26582) : StringTable.StringPool.GetString(26589), this.sequenceKind == SequencesEnum.V ? StringTable.StringPool.GetString(113909) : StringTable.StringPool.GetString(12802));
                 // Both branches append one batch. The audit table at index 8 is only taken when
                 // this option is present, but index 9 is read either way, so each branch must keep
                 // producing a result set at that position.
@@ -49,9 +49,9 @@ namespace RennoRio.Forms.Param
                 // batch. They fall through to the final else branch instead.
                 if (Globals.MercatorComptaAvailable && this.sequenceKind != SequencesEnum.P && Globals.ApplicationKind != MercatorAppl.MCD && Globals.ApplicationKind != MercatorAppl.MFD)
                 {
-                    Sql += string.Format(StringTable.StringPool.GetString(1537540), (object)this.GetSequenceTypeName(this.sequenceKind));
+                    Sql += string.Format(StringTable.StringPool.GetString(1537540), this.GetSequenceTypeName(this.sequenceKind));
                     SigBase s = _SigsStatic.SigByModule(_SigEnum.GEN);
-                    string LangueNom = ((object)Globals.Langue).ToString();
+                    string LangueNom = Globals.Langue.ToString();
                     // The language-specific column is only substituted when the user's language
                     // differs from the base language parameter. It also requires that the general
                     // signature really has a field for that language; otherwise the default text
@@ -66,7 +66,7 @@ namespace RennoRio.Forms.Param
                 }
                 else if (Globals.AnyComptaAvailable && this.sequenceKind != SequencesEnum.P && Globals.ApplicationKind != MercatorAppl.MCD && Globals.ApplicationKind != MercatorAppl.MFD)
                 {
-                    Sql += string.Format(StringTable.StringPool.GetString(1538048), (object)this.GetSequenceTypeName(this.sequenceKind));
+                    Sql += string.Format(StringTable.StringPool.GetString(1538048), this.GetSequenceTypeName(this.sequenceKind));
                 }
                 else
                 {
@@ -76,7 +76,7 @@ namespace RennoRio.Forms.Param
                 // V gets one replacement, while A and P share another.
                 if (IsSelnora)
                 {
-                    string sql = string.Format(StringTable.StringPool.GetString(1538517), (object)Globals.Langue);
+                    string sql = string.Format(StringTable.StringPool.GetString(1538517), Globals.Langue);
                     if (this.sequenceKind == SequencesEnum.V)
                     {
                         sql = sql.Replace(StringTable.StringPool.GetString(1538741), StringTable.StringPool.GetString(1538784));
@@ -161,13 +161,13 @@ namespace RennoRio.Forms.Param
                     // would make Convert throw here.
                     if (Convert.ToInt32(row[StringTable.StringPool.GetString(30371)]) < 1)
                     {
-                        row[StringTable.StringPool.GetString(30371)] = (object)1;
+                        row[StringTable.StringPool.GetString(30371)] = 1;
                     }
                 }
                 // Kind C binds directly to the sequence table, since it has no detail relation.
                 // The retry delay controls do not apply to this kind.
                 this.bindingSource = new BindingSource();
-                this.bindingSource.DataSource = (object)ds;
+                this.bindingSource.DataSource = ds;
                 this.bindingSource.DataMember = this.sequenceTable.TableName;
                 this.retryLabel.Visible = false;
                 this.delayInput.Visible = false;
@@ -184,21 +184,21 @@ namespace RennoRio.Forms.Param
                     // 0.
                     if (Math.Round(Convert.ToDouble(row[StringTable.StringPool.GetString(181332)]), 5) < 0.0)
                     {
-                        row[StringTable.StringPool.GetString(181332)] = (object)0;
+                        row[StringTable.StringPool.GetString(181332)] = 0;
                     }
                     if (Convert.ToInt32(row[StringTable.StringPool.GetString(114931)]) < 1)
                     {
-                        row[StringTable.StringPool.GetString(114931)] = (object)1;
+                        row[StringTable.StringPool.GetString(114931)] = 1;
                     }
                     if (Convert.ToInt32(row[StringTable.StringPool.GetString(265654)]) < 1)
                     {
-                        row[StringTable.StringPool.GetString(265654)] = (object)1;
+                        row[StringTable.StringPool.GetString(265654)] = 1;
                     }
                     // For this site name or this option, the column is forced to 0 on every row,
                     // whatever the database holds.
                     if (Globals.NomSiteValue == StringTable.StringPool.GetString(23992) || Globals.OptionsValue.Contains(StringTable.StringPool.GetString(23985)))
                     {
-                        row[StringTable.StringPool.GetString(266904)] = (object)0;
+                        row[StringTable.StringPool.GetString(266904)] = 0;
                     }
                 }
                 ds.Tables[5].TableName = StringTable.StringPool.GetString(618181);
@@ -237,14 +237,14 @@ namespace RennoRio.Forms.Param
                         {
                             // The code is unquoted before it is inserted into the Select filter
                             // expression, so a quote inside the code does not break the filter.
-                            DataRow[] dataRowArray = Globals.ExternalGenTable.Select(string.Format(StringTable.StringPool.GetString(180749), (object)Api.UnquoteSql(row[StringTable.StringPool.GetString(27826)].ToString())));
+                            DataRow[] dataRowArray = Globals.ExternalGenTable.Select(string.Format(StringTable.StringPool.GetString(180749), Api.UnquoteSql(row[StringTable.StringPool.GetString(27826)].ToString())));
                             if (dataRowArray.Length > 0)
                             {
-                                row[StringTable.StringPool.GetString(71970)] = (object)dataRowArray[0][StringTable.StringPool.GetString(23616)].ToString();
+                                row[StringTable.StringPool.GetString(71970)] = dataRowArray[0][StringTable.StringPool.GetString(23616)].ToString();
                             }
                             else
                             {
-                                row[StringTable.StringPool.GetString(71970)] = (object)StringTable.StringPool.GetString(180791);
+                                row[StringTable.StringPool.GetString(71970)] = StringTable.StringPool.GetString(180791);
                             }
                         }
                     }
@@ -256,7 +256,7 @@ namespace RennoRio.Forms.Param
                         {
                             if (row[StringTable.StringPool.GetString(71970)] == DBNull.Value)
                             {
-                                row[StringTable.StringPool.GetString(71970)] = (object)StringTable.StringPool.GetString(180791);
+                                row[StringTable.StringPool.GetString(71970)] = StringTable.StringPool.GetString(180791);
                             }
                         }
                     }
@@ -267,8 +267,8 @@ namespace RennoRio.Forms.Param
                     // InsertAt at position 0 is used when rows already exist; Add is used on an
                     // empty table.
                     DataRow row = ds.Tables[10].NewRow();
-                    row[StringTable.StringPool.GetString(4610)] = (object)"";
-                    row[StringTable.StringPool.GetString(23616)] = (object)"";
+                    row[StringTable.StringPool.GetString(4610)] = "";
+                    row[StringTable.StringPool.GetString(23616)] = "";
                     if (ds.Tables[10].Rows.Count == 0)
                     {
                         ds.Tables[10].Rows.Add(row);
@@ -279,7 +279,7 @@ namespace RennoRio.Forms.Param
                     }
                     this.limitUnitComboBox.ValueMember = StringTable.StringPool.GetString(4610);
                     this.limitUnitComboBox.DisplayMember = StringTable.StringPool.GetString(23616);
-                    this.limitUnitComboBox.DataSource = (object)ds.Tables[10];
+                    this.limitUnitComboBox.DataSource = ds.Tables[10];
                 }
                 ToolTip toolTip = new ToolTip();
                 toolTip.ShowAlways = true;
@@ -337,9 +337,9 @@ namespace RennoRio.Forms.Param
                     this.detailBindingSource = new BindingSource();
                     // The detail source goes through the relation name, so the grid shows only the
                     // linked rows of the current sequence and follows the master position.
-                    this.bindingSource.DataSource = (object)this.masterDetailRelation.DataSet;
+                    this.bindingSource.DataSource = this.masterDetailRelation.DataSet;
                     this.bindingSource.DataMember = this.masterDetailRelation.ParentTable.TableName;
-                    this.detailBindingSource.DataSource = (object)this.bindingSource;
+                    this.detailBindingSource.DataSource = this.bindingSource;
                     this.detailBindingSource.DataMember = this.masterDetailRelation.RelationName;
                 }
                 else
@@ -347,7 +347,7 @@ namespace RennoRio.Forms.Param
                     // Without a grid table there is no relation, so the master source binds
                     // straight to the sequence table.
                     this.bindingSource = new BindingSource();
-                    this.bindingSource.DataSource = (object)ds;
+                    this.bindingSource.DataSource = ds;
                     this.bindingSource.DataMember = this.sequenceTable.TableName;
                 }
                 this.actionsPanel.BackColor = Globals.FormBackColorValue;
@@ -386,7 +386,7 @@ namespace RennoRio.Forms.Param
                         }
                         this.comboBoxExtra.ValueMember = StringTable.StringPool.GetString(9708);
                         this.comboBoxExtra.DisplayMember = StringTable.StringPool.GetString(9685);
-                        this.comboBoxExtra.DataSource = (object)codeItems;
+                        this.comboBoxExtra.DataSource = codeItems;
                         this.comboBoxExtra.Source = StringTable.StringPool.GetString(219657);
                     }
                 }
@@ -397,11 +397,11 @@ namespace RennoRio.Forms.Param
             this.detailTable = ds.Tables[1];
             this.filterComboBox.ValueMember = StringTable.StringPool.GetString(4610);
             this.filterComboBox.DisplayMember = StringTable.StringPool.GetString(17453);
-            this.filterComboBox.DataSource = (object)this.detailTable;
+            this.filterComboBox.DataSource = this.detailTable;
             this.lookupTable = ds.Tables[2];
             this.comboBoxSecondary.ValueMember = StringTable.StringPool.GetString(4610);
             this.comboBoxSecondary.DisplayMember = StringTable.StringPool.GetString(17453);
-            this.comboBoxSecondary.DataSource = (object)this.lookupTable;
+            this.comboBoxSecondary.DataSource = this.lookupTable;
             if (this.sequenceKind == SequencesEnum.C)
             {
                 List<TorlevikComboItem> mercatorComboItemList = new List<TorlevikComboItem>();
@@ -413,7 +413,7 @@ namespace RennoRio.Forms.Param
                 }
                 this.comboBoxPrimary.DisplayMember = StringTable.StringPool.GetString(9685);
                 this.comboBoxPrimary.ValueMember = StringTable.StringPool.GetString(10197);
-                this.comboBoxPrimary.DataSource = (object)mercatorComboItemList;
+                this.comboBoxPrimary.DataSource = mercatorComboItemList;
                 mercatorComboItemList = new List<TorlevikComboItem>();
                 foreach (string text in _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1540768), StringTable.StringPool.GetString(1540825), StringTable.StringPool.GetString(1540888)).Split(','))
                 {
@@ -431,7 +431,7 @@ namespace RennoRio.Forms.Param
                 }
                 this.typeComboBox.DisplayMember = StringTable.StringPool.GetString(9685);
                 this.typeComboBox.ValueMember = StringTable.StringPool.GetString(10197);
-                this.typeComboBox.DataSource = (object)mercatorComboItemList;
+                this.typeComboBox.DataSource = mercatorComboItemList;
                 mercatorComboItemList = new List<TorlevikComboItem>();
                 // The item value type must match the column type, byte or short, so that the combo
                 // recognises the stored value. That is why each combo is built in two variants.
@@ -450,7 +450,7 @@ namespace RennoRio.Forms.Param
                     this.comboBoxHidden.ValueMember = StringTable.StringPool.GetString(10197);
                 }
                 this.comboBoxHidden.DisplayMember = StringTable.StringPool.GetString(9685);
-                this.comboBoxHidden.DataSource = (object)mercatorComboItemList;
+                this.comboBoxHidden.DataSource = mercatorComboItemList;
                 mercatorComboItemList = new List<TorlevikComboItem>();
                 if (this.sequenceTable.Columns[StringTable.StringPool.GetString(1541321)].DataType == typeof(byte))
                 {
@@ -467,7 +467,7 @@ namespace RennoRio.Forms.Param
                     this.comboBoxAltPrimary.ValueMember = StringTable.StringPool.GetString(10197);
                 }
                 this.comboBoxAltPrimary.DisplayMember = StringTable.StringPool.GetString(9685);
-                this.comboBoxAltPrimary.DataSource = (object)mercatorComboItemList;
+                this.comboBoxAltPrimary.DataSource = mercatorComboItemList;
                 // The two combos share one position, so only one of them is meant to be visible at
                 // a time.
                 this.comboBoxAltPrimary.Location = this.comboBoxHidden.Location;
@@ -491,7 +491,7 @@ namespace RennoRio.Forms.Param
                     this.comboBoxLocked.ValueMember = StringTable.StringPool.GetString(10197);
                 }
                 this.comboBoxLocked.DisplayMember = StringTable.StringPool.GetString(9685);
-                this.comboBoxLocked.DataSource = (object)mercatorComboItemList;
+                this.comboBoxLocked.DataSource = mercatorComboItemList;
                 mercatorComboItemList = new List<TorlevikComboItem>();
                 if (this.sequenceTable.Columns[StringTable.StringPool.GetString(1541363)].DataType == typeof(byte))
                 {
@@ -510,7 +510,7 @@ namespace RennoRio.Forms.Param
                     this.comboBoxAltEnabled.ValueMember = StringTable.StringPool.GetString(10197);
                 }
                 this.comboBoxAltEnabled.DisplayMember = StringTable.StringPool.GetString(9685);
-                this.comboBoxAltEnabled.DataSource = (object)mercatorComboItemList;
+                this.comboBoxAltEnabled.DataSource = mercatorComboItemList;
                 this.comboBoxAltEnabled.Location = this.comboBoxLocked.Location;
                 mercatorComboItemList = new List<TorlevikComboItem>();
                 foreach (string text in _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1541384), StringTable.StringPool.GetString(1541564), StringTable.StringPool.GetString(1541756)).Split(','))
@@ -519,7 +519,7 @@ namespace RennoRio.Forms.Param
                 }
                 this.alignmentComboBox.DisplayMember = StringTable.StringPool.GetString(9685);
                 this.alignmentComboBox.ValueMember = StringTable.StringPool.GetString(10197);
-                this.alignmentComboBox.DataSource = (object)mercatorComboItemList;
+                this.alignmentComboBox.DataSource = mercatorComboItemList;
             }
             else
             {
@@ -549,12 +549,12 @@ namespace RennoRio.Forms.Param
                 }
                 this.scheduleModeComboBox.DisplayMember = StringTable.StringPool.GetString(71970);
                 this.scheduleModeComboBox.ValueMember = StringTable.StringPool.GetString(9782);
-                this.scheduleModeComboBox.DataSource = (object)this.parentTable;
+                this.scheduleModeComboBox.DataSource = this.parentTable;
                 this.sortComboBox.DisplayMember = StringTable.StringPool.GetString(71970);
                 this.sortComboBox.ValueMember = StringTable.StringPool.GetString(9782);
                 // A copy is bound so that the two combos do not share a currency manager and move
                 // together.
-                this.sortComboBox.DataSource = (object)this.parentTable.Copy();
+                this.sortComboBox.DataSource = this.parentTable.Copy();
                 this.amountRadioButton.ForeColor = this.checkBoxAllowed.ForeColor;
                 this.radioButtonSecond.ForeColor = this.checkBoxAllowed.ForeColor;
                 this.dailyRadioButton.ForeColor = this.checkBoxAllowed.ForeColor;
@@ -570,7 +570,7 @@ namespace RennoRio.Forms.Param
                 }
                 this.parentComboBox.ValueMember = StringTable.StringPool.GetString(10197);
                 this.parentComboBox.DisplayMember = StringTable.StringPool.GetString(9685);
-                this.parentComboBox.DataSource = (object)mercatorComboItemList1;
+                this.parentComboBox.DataSource = mercatorComboItemList1;
                 string s2 = _Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1541921), StringTable.StringPool.GetString(1542018), StringTable.StringPool.GetString(1542143));
                 List<TorlevikComboItem> mercatorComboItemList2 = new List<TorlevikComboItem>();
                 // The value type follows the column type, the same way as the kind C combos.
@@ -591,7 +591,7 @@ namespace RennoRio.Forms.Param
                     this.pathComboBox.ValueMember = StringTable.StringPool.GetString(10197);
                 }
                 this.pathComboBox.DisplayMember = StringTable.StringPool.GetString(9685);
-                this.pathComboBox.DataSource = (object)mercatorComboItemList2;
+                this.pathComboBox.DataSource = mercatorComboItemList2;
                 this.checkBoxTargetA.Enabled = Globals.OptionsValue.Contains(StringTable.StringPool.GetString(215610));
                 this.encodingNoteLabel.Enabled = Globals.OptionsValue.Contains(StringTable.StringPool.GetString(215610));
                 // Kind P hides the scheduling and rate controls and shifts the end checkbox left
@@ -634,7 +634,7 @@ namespace RennoRio.Forms.Param
                     viewComboBoxExColumn.DataPropertyName = StringTable.StringPool.GetString(74378);
                     // The grid combo gets its own copy of the list, including the blank row added
                     // earlier.
-                    viewComboBoxExColumn.DataSource = (object)this.parentTable.Copy();
+                    viewComboBoxExColumn.DataSource = this.parentTable.Copy();
                     viewComboBoxExColumn.DisplayMember = StringTable.StringPool.GetString(71970);
                     viewComboBoxExColumn.ValueMember = StringTable.StringPool.GetString(9782);
                     viewComboBoxExColumn.Width = 180;

@@ -236,7 +236,7 @@ namespace RennoRio.Forms.Param
                 }
                 else
                 {
-                    rnew["max_txt"] = (int)((sequenceKind == SequencesEnum.V) ? 01 : 02);
+                    rnew["max_txt"] = (sequenceKind == SequencesEnum.V) ? 01 : 02;
                     rnew["line_width"] = 01;
                     rnew["with_code_TVA_for_all_line"] = 0x01;
                 }

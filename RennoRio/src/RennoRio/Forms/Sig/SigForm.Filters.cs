@@ -48,7 +48,7 @@ namespace RennoRio.Forms.Sig
 			{
 				// The row value is passed through Api.UnquoteSql before it goes into the
 				// expression together with Letter1 and Module.
-				this.SigData.FilterExpression(this, string.Format(StringTable.StringPool.GetString(1747986), this.SigData.Letter1, (object)Api.UnquoteSql(text), (object)this.SigData.Module));
+				this.SigData.FilterExpression(this, string.Format(StringTable.StringPool.GetString(1747986), this.SigData.Letter1, Api.UnquoteSql(text), this.SigData.Module));
 			}
 		}
 

@@ -397,7 +397,7 @@ namespace RennoRio.Forms.Sig
                                                     {
                                                         if (gridTracab.Rows[e.RowIndex].Cells[StringTable.StringPool.GetString(114985)].Value.ToString() != StringTable.StringPool.GetString(30349))
                                                         {
-                                                            Globals.MainInstance.ShowBillingExisting((string)(gridTracab.Rows[e.RowIndex].Cells[StringTable.StringPool.GetString(114985)].Value.ToString()),
+                                                            Globals.MainInstance.ShowBillingExisting(gridTracab.Rows[e.RowIndex].Cells[StringTable.StringPool.GetString(114985)].Value.ToString(),
                                                             Convert.ToInt32(gridTracab.Rows[e.RowIndex].Cells[StringTable.StringPool.GetString(9782)].Value),
                                                             gridTracab.Rows[e.RowIndex].Cells[StringTable.StringPool.GetString(4610)].Value.ToString(),
                                                             gridTracab.Rows[e.RowIndex].Cells[StringTable.StringPool.GetString(23601)].Value.ToString().Replace(DataGridViewXPro.RuptureChar, "").PadRight(5),

@@ -159,7 +159,7 @@ namespace RennoRio.Forms.Action.ActionObjects
 
 				// A multi-mode value of 1 selects a sales document; any other value selects a
 				// purchase document.
-				TypeVAEnum typeVA = (TypeVAEnum)(Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_MULTI_MODE])==1 ? TypeVAEnum.Sale : TypeVAEnum.Purchase);
+				TypeVAEnum typeVA = Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_MULTI_MODE])==1 ? TypeVAEnum.Sale : TypeVAEnum.Purchase;
 
 				oBillingEngine = BillingEngine.CreateEngine(typeVA, Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_TYP_CODE]),
 					ActionCode, BillingEngine.ContextEnum.FromAction);
@@ -201,7 +201,7 @@ namespace RennoRio.Forms.Action.ActionObjects
 					string cMsg = _Divers.Iif_langue(Globals.Langue, "Erreur technique. Code non trouvé en base.", "Technical error. Code not found in the database.", "Error técnico. Código no encontrado en la base de datos.");
 					return; 
 				}
-				TypeVAEnum typeVA = (TypeVAEnum)(Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_MULTI_MODE]) == 1 ? TypeVAEnum.Sale : TypeVAEnum.Purchase);
+				TypeVAEnum typeVA = Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_MULTI_MODE]) == 1 ? TypeVAEnum.Sale : TypeVAEnum.Purchase;
 
 				oBillingEngine = BillingEngine.OpenEngine(typeVA, Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_TYP_CODE]), EdlNumber.Substring(0, 10).TrimEnd(),
 					codepiece, long.Parse(EdlNumber.Substring(15, 10)), false, BillingEngine.ContextEnum.FromAction);

@@ -107,7 +107,7 @@
   // The host form can only be set once; later assignments are ignored.
   set {
   if (m_formForMovableControls == null)
-  m_formForMovableControls = (IFormForMovableControls)value;
+  m_formForMovableControls = value;
   }
   }
 

@@ -134,7 +134,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
 
             this.labelTotalCount.Visible = showTotalCount;
             this.countInput.Visible = showTotalCount;
-            this.countInput.CreateBinding((DataTable) ds.Tables["uncashedGroups"]);
+            this.countInput.CreateBinding(ds.Tables["uncashedGroups"]);
             this.countInput.Increment = 1;
             this.countInput.MinValue = 0;
             // Each call builds and adds another keypad and subscribes OnKeyDown again, so LoadData

@@ -211,7 +211,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             // Finds the sequence row whose Ref matches the selection. UnquoteSql prepares the
             // value for the quoted filter string. Indexing [0] relies on the selected value being
             // present in dt_sequenc.
-            DataRow originRow = (DataRow)dt_sequenc.Select("Ref = '" + MercatorApi.Api.UnquoteSql(OrigSequenceTree.SelectedValue.ToString()) + "'")[0];
+            DataRow originRow = dt_sequenc.Select("Ref = '" + MercatorApi.Api.UnquoteSql(OrigSequenceTree.SelectedValue.ToString()) + "'")[0];
 
             // The period kind value 1 means monthly; any other value is treated as weekly. Only
             // the text boxes matching the chosen kind are read, so the other pair's contents never

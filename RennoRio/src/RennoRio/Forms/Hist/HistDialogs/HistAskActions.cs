@@ -287,7 +287,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
             // nothing. Otherwise {0} is the lower-cased language, {1} the module name and {2} its
             // first letter. For language "FR" and a module named ABC the clause becomes like
             // '%/fr/ABC/A%'.
-            query = string.Format(query, ((object)Globals.Langue).ToString().ToLower(), enumModule, ((object)enumModule).ToString().Substring(0, 1));
+            query = string.Format(query, Globals.Langue.ToString().ToLower(), enumModule, enumModule.ToString().Substring(0, 1));
             // Etats (circuits ou années)
             Int16 ixEtat = Convert.ToInt16(comboBoxEtat.SelectedValue);
 

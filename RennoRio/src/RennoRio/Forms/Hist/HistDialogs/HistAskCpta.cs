@@ -482,14 +482,14 @@ namespace RennoRio.Forms.Hist.HistDialogs
       {
         if (comboBoxPer1.SelectedValue.ToString() != "")
         {
-          query.AppendFormat(" AND Mvt.PerCpt_YearMonth>={0}", ((object)comboBoxPer1.SelectedValue).ToString());
+          query.AppendFormat(" AND Mvt.PerCpt_YearMonth>={0}", comboBoxPer1.SelectedValue.ToString());
         }
       }
       if (comboBoxPer2.SelectedValue != null)
       {
         if (comboBoxPer2.SelectedValue.ToString() != "")
         {
-          query.AppendFormat(" AND Mvt.PerCpt_YearMonth<={0}", ((object)comboBoxPer2.SelectedValue).ToString());
+          query.AppendFormat(" AND Mvt.PerCpt_YearMonth<={0}", comboBoxPer2.SelectedValue.ToString());
         }
       }
       // Dates at or before 1900-01-01, or at or after 2999-12-31, are treated as unset and add no

@@ -417,7 +417,7 @@ namespace RennoRio.Forms.Hist.HistDialogs
                    // Here the group state is either indeterminate or already equal to all its
                    // children. Pushing it down in RecalcNodeType therefore leaves the children as
                    // they are, and only the root is refreshed.
-                   RecalcNodeType((Int32)ll_noder);
+                   RecalcNodeType(ll_noder);
                }
            }
        }
@@ -722,14 +722,14 @@ namespace RennoRio.Forms.Hist.HistDialogs
          {
              if (comboBoxPer1.SelectedValue.ToString() != "")
              {
-                 whereClause += String.Format(" and m.date_range >= '{0}'", (String)comboBoxPer1.SelectedValue.ToString());
+                 whereClause += String.Format(" and m.date_range >= '{0}'", comboBoxPer1.SelectedValue.ToString());
              }
          }
          if (comboBoxPer2.SelectedValue != null)
          {
              if (comboBoxPer2.SelectedValue.ToString() != "")
              {
-                 whereClause += String.Format(" and m.date_range <= '{0}'", (String)comboBoxPer2.SelectedValue.ToString());
+                 whereClause += String.Format(" and m.date_range <= '{0}'", comboBoxPer2.SelectedValue.ToString());
              }
          }
          // 1900-01-01 and 2999-12-31 act as open bounds, so dates at or beyond them add no

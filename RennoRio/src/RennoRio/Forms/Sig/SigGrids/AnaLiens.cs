@@ -145,10 +145,10 @@ namespace RennoRio.Forms.Sig.SigGrids
 
                 buttons.AfterClickInGridButtons += new GridButtons.AfterClickInGridButtonsHandler(Buttons_AfterClickInGridButtons);
 
-                (buttons as GridButtons).Dock = DockStyle.Bottom;
-                (buttons as GridButtons).Enabled = !this.ReadOnly;
+                buttons.Dock = DockStyle.Bottom;
+                buttons.Enabled = !this.ReadOnly;
 
-                this.Controls.Add(buttons as GridButtons);
+                this.Controls.Add(buttons);
 
                 this.textBoxImportant = new TextBoxX();
                 this.textBoxImportant.Border.Class = _Divers.TextBoxBorderClass;
@@ -159,14 +159,14 @@ namespace RennoRio.Forms.Sig.SigGrids
                 this.textBoxImportant.TabIndex = 6;
                 this.textBoxImportant.TextAlign = HorizontalAlignment.Right;
                 this.textBoxImportant.Enabled = false;
-                (buttons as GridButtons).Controls.Add(this.textBoxImportant);
+                buttons.Controls.Add(this.textBoxImportant);
 
-                OnAssociatedPanelCreated(buttons as GridButtons);
+                OnAssociatedPanelCreated(buttons);
 
-                _grid.ButtonAddClickHandler = new EventHandler((buttons as GridButtons).buttonXAdd_Click);
-                _grid.ButtonDeleteClickHandler = new EventHandler((buttons as GridButtons).buttonXDelete_Click);
-                _grid.ButtonInsertClickHandler = new EventHandler((buttons as GridButtons).buttonXInsert_Click);
-                _grid.ButtonDeleteAllClickHandler = new EventHandler((buttons as GridButtons).buttonXDelete_Click);
+                _grid.ButtonAddClickHandler = new EventHandler(buttons.buttonXAdd_Click);
+                _grid.ButtonDeleteClickHandler = new EventHandler(buttons.buttonXDelete_Click);
+                _grid.ButtonInsertClickHandler = new EventHandler(buttons.buttonXInsert_Click);
+                _grid.ButtonDeleteAllClickHandler = new EventHandler(buttons.buttonXDelete_Click);
             }
 
             if (b_changed)

@@ -67,7 +67,7 @@ namespace RennoRio.Forms.Sig.SigGrids
             
             // The column gets its own copy, so the combo's source is separate from the shared
             // Globals table.
-            colAccCptaNum.DataSource = ((DataTable)Globals.PeriodesCptaImm).Copy();
+            colAccCptaNum.DataSource = Globals.PeriodesCptaImm.Copy();
             colAccCptaNum.HeaderText =    _Divers.Iif_langue(Globals.Langue,
                                             "Poste budgétaire",
                                             "Poste budgétaire",

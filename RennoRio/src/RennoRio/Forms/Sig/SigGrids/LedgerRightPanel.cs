@@ -101,7 +101,7 @@ namespace RennoRio.Forms.Sig.SigGrids
                     // the ledger refreshes once at line 113 instead of once per
                     // SelectedValueChanged.
                     _lock_refresh = true;
-                    DataTable dtRefInfosFiscales = (DataTable)MercatorApi.Api.DataTableFilter(Globals.CptaPeriodesTable,
+                    DataTable dtRefInfosFiscales = MercatorApi.Api.DataTableFilter(Globals.CptaPeriodesTable,
                         StringTable.StringPool.GetString(352065) + this.ledgerSelector.SelectedValue.ToString());
                     DataTable dt = dtRefInfosFiscales.Copy();
                     _Divers.InitComboPeriodes(dtRefInfosFiscales, dt);

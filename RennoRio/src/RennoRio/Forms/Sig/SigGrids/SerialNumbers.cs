@@ -207,7 +207,7 @@ namespace RennoRio.Forms.Sig.SigGrids
                     // Each clause from BuildFilterClause is taken to start with a five-character
                     // joiner, which is cut here so the row's clauses begin with a condition; a
                     // shorter prefix would cut into the condition.
-                    t = (string)t.Substring(5, t.Length - 5);
+                    t = t.Substring(5, t.Length - 5);
                     filter += (filter == "" ? "" : " OR ") + "(" + t + ")";
                 }
             }

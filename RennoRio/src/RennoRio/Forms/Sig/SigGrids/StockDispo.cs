@@ -52,7 +52,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 
                 if (totStk)
                 {
-                    sel += string.Format(StringTable.StringPool.GetString(1732277), (object)MercatorApi.Api.UnquoteSql(dt.Rows[0]["PrRef"].ToString().PadRight(10)));
+                    sel += string.Format(StringTable.StringPool.GetString(1732277), MercatorApi.Api.UnquoteSql(dt.Rows[0]["PrRef"].ToString().PadRight(10)));
 
                     if (Globals.CurrentUser["AchRef"].ToString() != "" && Globals.Params["AchOption"] != "1")
                     {
@@ -79,7 +79,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 
                 if (Globals.OptionsValue.Contains("EDINA"))
                 {
-                    sel += string.Format(StringTable.StringPool.GetString(1733137), (object)MercatorApi.Api.UnquoteSql(dt.Rows[0]["PrRef"].ToString().PadRight(10)));
+                    sel += string.Format(StringTable.StringPool.GetString(1733137), MercatorApi.Api.UnquoteSql(dt.Rows[0]["PrRef"].ToString().PadRight(10)));
                 }
 
                 sel += StringTable.StringPool.GetString(1733481);

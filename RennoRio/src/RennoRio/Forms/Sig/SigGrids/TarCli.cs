@@ -357,7 +357,7 @@ internal static bool IsEditAllowed(SigBase f)
             cayii22.DataPropertyName = "cliprv";
             // Copies are bound to the combos so that they do not share the DataSet tables with the
             // grid source.
-            cayii22.DataSource = (DataTable)ds.Tables[1].Copy();
+            cayii22.DataSource = ds.Tables[1].Copy();
             cayii22.DisplayMember = "pref";
             cayii22.ValueMember = "ValueMember";
             cayii22.Width = 200;
@@ -417,7 +417,7 @@ internal static bool IsEditAllowed(SigBase f)
             dayii22.Name = "clicdev";
             dayii22.HeaderText = _Divers.Iif_langue(Globals.Langue, "Devise", "Currency", "Währung");
             dayii22.DataPropertyName = "clicdev";
-            dayii22.DataSource = (DataTable)ds.Tables[2].Copy();
+            dayii22.DataSource = ds.Tables[2].Copy();
             dayii22.DisplayMember = "cdevlib";
             dayii22.ValueMember = "ValueMember";
             dayii22.Width = 120;

@@ -56,7 +56,7 @@ public partial class OutputSelector : System.Windows.Forms.UserControl, IMovable
             if ((i == 5))
                 continue;
             ;
-            Columns.Add(new TorlevikComboItem(MercatorController.xFunctions.xLibTypeDoc(((sgfrm.SigData.Module == _SigEnum.CLI) ? StringTable.StringPool.GetString(113909) : StringTable.StringPool.GetString(12802)), ((int)i), Globals.Langue), i));
+            Columns.Add(new TorlevikComboItem(MercatorController.xFunctions.xLibTypeDoc(((sgfrm.SigData.Module == _SigEnum.CLI) ? StringTable.StringPool.GetString(113909) : StringTable.StringPool.GetString(12802)), i, Globals.Langue), i));
         }
         var fieldColumnCombo = new DevComponents.DotNetBar.Controls.DataGridViewComboBoxExColumn();
         fieldColumnCombo.DisplayMember = StringTable.StringPool.GetString(9685);

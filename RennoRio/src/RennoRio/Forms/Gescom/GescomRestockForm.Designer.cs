@@ -250,7 +250,7 @@ namespace RennoRio.Forms.Gescom
 
 		#endregion Windows Form Designer generated code
 
-		private static string ResolveString()
+		private static string ExtraTablesQuery()
 		{
             return StringPool.GetString(935533);
 		}

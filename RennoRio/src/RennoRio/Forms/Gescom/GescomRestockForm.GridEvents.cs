@@ -131,7 +131,7 @@ namespace RennoRio.Forms.Gescom
                                 // A true result means the code was fully handled by the engine, so
                                 // nothing more is done here, not even the row invalidation below.
                                 if (gammesEngine.ProcessEnteredCode(text, out drEan, out bForcedEan, ref dCoefPrixChange, sigStock, this, e, RestockTable, itemsGrid, false,
-                                    new GenericDelegateVoidNoParam(ReservedHook), new GenericDelegateVoid1Int(ScheduleRowFocus)))
+                                    new GenericDelegateVoidNoParam(DoNothing), new GenericDelegateVoid1Int(ScheduleRowFocus)))
                                 {
                                     return;
                                 }

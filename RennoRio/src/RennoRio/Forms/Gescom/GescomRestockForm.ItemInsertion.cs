@@ -298,7 +298,7 @@ namespace RennoRio.Forms.Gescom
 			return false; //aucune ligne neuve ou modifiee
 		}
 
-		private void ReservedHook()
+		private void DoNothing()
 		{
 		}
 

@@ -364,10 +364,10 @@ namespace RennoRio.Forms.Gescom
 
 
 
-                // The text from ResolveString is appended last. The XML branch also runs it as a
+                // The text from ExtraTablesQuery is appended last. The XML branch also runs it as a
                 // query with the same depot and journal parameters, so it probably supplies the
                 // extra tables that follow the main result.
-                sql.Append(ResolveString());
+                sql.Append(ExtraTablesQuery());
 
 
 
@@ -468,7 +468,7 @@ namespace RennoRio.Forms.Gescom
                     }
                 }
 
-                var extraTables = Api.Zselect(Globals.RepDataValue, ResolveString(), new MercatorSqlParam(StringTable.StringPool.GetString(171083), restockParams.IdDepotValue, SqlDbType.Char), new MercatorSqlParam(StringTable.StringPool.GetString(926748), journal, SqlDbType.Char));
+                var extraTables = Api.Zselect(Globals.RepDataValue, ExtraTablesQuery(), new MercatorSqlParam(StringTable.StringPool.GetString(171083), restockParams.IdDepotValue, SqlDbType.Char), new MercatorSqlParam(StringTable.StringPool.GetString(926748), journal, SqlDbType.Char));
 
                 if (extraTables == null) { return; }
                 Api.TrimEndDataSet(extraTables);

@@ -241,7 +241,7 @@ namespace RennoRio.Forms.Other
             return string.IsNullOrEmpty(os) ? System.Environment.OSVersion.ToString() : os;
         }
 
-        private void InfoSysForm_Load2()
+        private void LoadConfigurationTab()
         {
             string sql = "Select name from sys.configurations order by name";
             DataSet ds = null;
@@ -303,7 +303,7 @@ namespace RennoRio.Forms.Other
             if (e.TabPage == tabConfig)
             {
                 if (AdvTree2.Nodes.Count == 0)
-                    InfoSysForm_Load2();
+                    LoadConfigurationTab();
             }
         }
 

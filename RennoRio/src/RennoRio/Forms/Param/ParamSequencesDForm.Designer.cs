@@ -1221,7 +1221,7 @@ namespace RennoRio.Forms.Param
             this.noteTextBox.TabIndex = 11;
             this.noteTextBox.DragDrop += new System.Windows.Forms.DragEventHandler(this.DragDropAppendText);
             this.noteTextBox.DragEnter += new System.Windows.Forms.DragEventHandler(this.DragEnterCheckText);
-            this.noteTextBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ThirdBoxKeyDown);
+            this.noteTextBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.NoteTextBoxKeyDown);
             // 
             // noteLabel
             // 
@@ -1258,7 +1258,7 @@ namespace RennoRio.Forms.Param
             this.limitTextBox.TabIndex = 9;
             this.limitTextBox.DragDrop += new System.Windows.Forms.DragEventHandler(this.DragDropAppendText);
             this.limitTextBox.DragEnter += new System.Windows.Forms.DragEventHandler(this.DragEnterCheckText);
-            this.limitTextBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.SecondBoxKeyDown);
+            this.limitTextBox.KeyDown += new System.Windows.Forms.KeyEventHandler(this.LimitTextBoxKeyDown);
             // 
             // subtitleLabel
             // 

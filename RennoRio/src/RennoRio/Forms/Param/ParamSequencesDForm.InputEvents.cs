@@ -115,24 +115,24 @@ namespace RennoRio.Forms.Param
 		{
 			if (!e.Alt) {
 				if (!e.Control)
-					forceFileRewrite = true;
+					forceFirstFormulaRewrite = true;
 			}
 		}
 
 
-		private void SecondBoxKeyDown(Object sender, KeyEventArgs e)
+		private void LimitTextBoxKeyDown(Object sender, KeyEventArgs e)
 		{
 			if (!e.Alt) {
 				if (!e.Control)
-					forceSecondRewrite = true;
+					forceSecondFormulaRewrite = true;
 			}
 		}
 
-		private void ThirdBoxKeyDown(Object sender, KeyEventArgs e)
+		private void NoteTextBoxKeyDown(Object sender, KeyEventArgs e)
 		{
 			if (!e.Alt) {
 				if (!e.Control)
-					forceThirdRewrite = true;
+					forceThirdFormulaRewrite = true;
 			}
 		}
 

@@ -37,7 +37,7 @@ namespace RennoRio.Forms.Param
             // A formula is recompiled only when forced, when the row is new, or when its text
             // differs from the original version; unchanged rows keep their stored bytes and guid,
             // so navigation does not rebuild every formula.
-            if (forceFileRewrite ||
+            if (forceFirstFormulaRewrite ||
                 sequenceTable.Rows[position].RowState == DataRowState.Added ||
                 sequenceTable.Rows[position]["c10836c7638867bc0cd24af65f4e0119b"].ToString() != sequenceTable.Rows[position]["c10836c7638867bc0cd24af65f4e0119b", DataRowVersion.Original].ToString()
                 )
@@ -72,7 +72,7 @@ namespace RennoRio.Forms.Param
             }
             // Same rule as the first formula, applied to the second formula and its own bytes and
             // guid columns; it runs only if the first formula succeeded.
-            if (forceSecondRewrite ||
+            if (forceSecondFormulaRewrite ||
                 sequenceTable.Rows[position].RowState == DataRowState.Added ||
                 sequenceTable.Rows[position]["c975a51beb0832e68a09da4bdda659201"].ToString() != sequenceTable.Rows[position]["c975a51beb0832e68a09da4bdda659201", DataRowVersion.Original].ToString()
                 )
@@ -99,7 +99,7 @@ namespace RennoRio.Forms.Param
             }
             // Same rule for the third formula; reaching the end means all three are either empty
             // or compiled.
-            if (forceThirdRewrite ||
+            if (forceThirdFormulaRewrite ||
                 sequenceTable.Rows[position].RowState == DataRowState.Added ||
                 sequenceTable.Rows[position]["cd02aa03444a3dc470271e1e49c34b843"].ToString() != sequenceTable.Rows[position]["cd02aa03444a3dc470271e1e49c34b843", DataRowVersion.Original].ToString()
                 )

@@ -22,9 +22,9 @@ namespace RennoRio.Forms.Param
         InventoryForm inventoryForm;
         DataTable detailTable;
         DataTable detailTable2;
-        bool forceFileRewrite;
-        bool forceSecondRewrite;
-        bool forceThirdRewrite;
+        bool forceFirstFormulaRewrite;
+        bool forceSecondFormulaRewrite;
+        bool forceThirdFormulaRewrite;
         private System.ComponentModel.IContainer components;
         private Panel contentPanel;
         private LabelX headerLabel;

@@ -1336,7 +1336,7 @@ namespace RennoRio.Forms.Reporting
         }
       }
 
-    private void GridImport2(object sender, EventArgs e)
+    private void ImportReportFile(object sender, EventArgs e)
       {
       if (!builtSqlAreOk())
         {
@@ -1893,7 +1893,7 @@ namespace RennoRio.Forms.Reporting
       this.itemOpenFile.Text = StringPool.GetString(1231781);
       this.itemOpenFile.TextE = StringPool.GetString(582523);
       this.itemOpenFile.TextN = StringPool.GetString(1231834);
-      this.itemOpenFile.Execute += new ButtonItemPro.ExecuteHandler(this.GridImport2);
+      this.itemOpenFile.Execute += new ButtonItemPro.ExecuteHandler(this.ImportReportFile);
       //
       // itemSaveFile
       //

@@ -291,8 +291,7 @@ namespace RennoRio.Forms.Gescom
 							continue;
 						}
 					}
-					bool result = true;
-					return result;
+					return true;
 				}
 			}
 			finally

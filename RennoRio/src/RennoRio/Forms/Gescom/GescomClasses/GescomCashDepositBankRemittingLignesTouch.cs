@@ -18,7 +18,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
         private string _repartLibelle;
         private string _defReglement;
         private string _lineLibelle;
-        private string _lineConditionnement;
+        private string _lineDisplayFormat;
         internal string lineCountText;
         internal int lineCount;
         private DevComponents.DotNetBar.Keyboard.KeyboardControl kbdCDegre;
@@ -33,7 +33,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
         private Panel panelMiddle;
         internal DevComponents.AdvTree.AdvTree tree;
         private int _currentRepart = -1;
-        private int _curColorTable = 2;
+        private int _lineDecimals = 2;
 
         public GescomCashDepositBankRemittingLignesTouch()
         {
@@ -204,7 +204,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
             if (tree.SelectedNode != null)
             {
                 var item = (CashAmountEditor)tree.SelectedNode.HostedControl;
-                item.LoadAmount(btnDegre.lineCode, btnDegre.Text, btnDegre.lineSign, btnDegre.lineDisplay);
+                item.LoadAmount(btnDegre.lineCode, btnDegre.Text, btnDegre.lineDecimals, btnDegre.lineDisplay);
 
                 foreach (Control control in panelBottom.Controls)
                 {
@@ -216,10 +216,10 @@ namespace RennoRio.Forms.Gescom.GescomClasses
                             button.Image = Resources2.selected;
                             _defReglement = btnDegre.lineCode;
                             _lineLibelle = btnDegre.Text;
-                            // The denomination's decimal count is stored in _curColorTable and
+                            // The denomination's decimal count is stored in _lineDecimals and
                             // passed to each new line in that position.
-                            _curColorTable = btnDegre.lineSign;
-                            _lineConditionnement = btnDegre.lineDisplay;
+                            _lineDecimals = btnDegre.lineDecimals;
+                            _lineDisplayFormat = btnDegre.lineDisplay;
                         }
                         else
                         {
@@ -255,7 +255,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
 
             // Every new line starts at 0 and takes the current denomination and mask, which are
             // null until a denomination button is clicked.
-            item.HostedControl = new CashAmountEditor(this, item, 0d, lineCountText, repart, repartLib, _defReglement, _lineLibelle, _curColorTable, _lineConditionnement);
+            item.HostedControl = new CashAmountEditor(this, item, 0d, lineCountText, repart, repartLib, _defReglement, _lineLibelle, _lineDecimals, _lineDisplayFormat);
             int iAddedTo = this.tree.Nodes.Add(item);
 
             foreach (Control control in panel3.Controls)
@@ -452,19 +452,19 @@ namespace RennoRio.Forms.Gescom.GescomClasses
         }
 
         /// <summary>
-        /// Button for one cash category: lineCode is the category value, lineSign its decimal
+        /// Button for one cash category: lineCode is the category value, lineDecimals its decimal
         /// count, and lineDisplay the mask built from that count.
         /// </summary>
         internal class RemittanceLineButton : DevComponents.DotNetBar.ButtonX
         {
             internal string lineCode;
-            internal int lineSign;
+            internal int lineDecimals;
             internal string lineDisplay;
 
             public RemittanceLineButton(string i, int dec)
             {
                 lineCode = i;
-                lineSign = dec;
+                lineDecimals = dec;
                 lineDisplay = "1." + MercatorApi.Api.Iif(dec > 0, "0", "") + MercatorApi.Api.Replicate("0", dec);
             }
         }

@@ -1124,17 +1124,17 @@ namespace RennoRio.Forms.Gescom
 
             foreach (GescomCashOpeningClosingCoupures page in _pages)
             {
-                // The total is rounded to the page's own PendingQuantity decimals, so a value such
+                // The total is rounded to the page's own Decimals, so a value such
                 // as 0.004 on a page with 2 decimals counts as empty.
-                if (Math.Round(page.DenominationPanel.TotalInput.Value, page.PendingQuantity) != 0)
+                if (Math.Round(page.DenominationPanel.TotalInput.Value, page.Decimals) != 0)
                 {
                     DataRow row = _Ds.Tables["Input"].NewRow();
                     row["Codession"] = page.Name;
                     // Npiece takes the per-screen denomination setting rather than a page-specific
-                    // value, and Coef takes the page's PendingQuantity.
+                    // value, and Coef takes the page's Decimals.
                     row["Npiece"] = _CoefDecimalForPieceValue;
                     row["Totpiece"] = page.DenominationPanel.TotalInput.Value;
-                    row["Coef"] = page.PendingQuantity;
+                    row["Coef"] = page.Decimals;
                     row["T_Libelle"] = i;
                     if (_Ds.Tables["Input"].Columns.Contains("T_Libelle2"))
                     {

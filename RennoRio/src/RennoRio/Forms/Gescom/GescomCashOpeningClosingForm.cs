@@ -130,19 +130,19 @@ namespace RennoRio.Forms.Gescom
                         DataRow[] rows = newDataSet.Tables[StringPool.GetString(579283)].Select(string.Format(StringPool.GetString(579768), Api.UnquoteSql(page.Name)));
                         if (rows.Length == 0)
                         {
-                            newDataSet.Tables[StringPool.GetString(579283)].Rows.Add(new object[] { page.Name, 0, c.Text, page.PendingQuantity, page.PendingAmount, Math.Round(page.DenominationPanel.TotalInput.Value, 2) });
+                            newDataSet.Tables[StringPool.GetString(579283)].Rows.Add(new object[] { page.Name, 0, c.Text, page.Decimals, page.PendingAmount, Math.Round(page.DenominationPanel.TotalInput.Value, 2) });
                         }
                         else
                         {
                             rows[0][StringPool.GetString(582843)] = c.Text;
                             rows[0][StringPool.GetString(582858)] = page.PendingAmount;
-                            rows[0][StringPool.GetString(307568)] = page.PendingQuantity;
+                            rows[0][StringPool.GetString(307568)] = page.Decimals;
                             rows[0][StringPool.GetString(136340)] = Math.Round(page.DenominationPanel.TotalInput.Value, 2);
                         }
 
                         foreach (DataRow row in page.DenominationPanel.CutsTable.Rows)
                         {
-                            DataRow newrow = new_datatable.Rows.Add(new object[] { page.Name, c.Text, page.PendingQuantity, row[StringPool.GetString(582888)], row[StringPool.GetString(1450)], Convert.ToDouble(row[StringPool.GetString(1450)]) * Convert.ToDouble(row[StringPool.GetString(582906)]) });
+                            DataRow newrow = new_datatable.Rows.Add(new object[] { page.Name, c.Text, page.Decimals, row[StringPool.GetString(582888)], row[StringPool.GetString(1450)], Convert.ToDouble(row[StringPool.GetString(1450)]) * Convert.ToDouble(row[StringPool.GetString(582906)]) });
                         }
                     }
                 }
@@ -550,17 +550,17 @@ namespace RennoRio.Forms.Gescom
                     else
                         rate = Convert.ToDouble(rows[0][StringPool.GetString(457709)]);
 
-                    // The counted total minus the expected rate, rounded to PendingQuantity
+                    // The counted total minus the expected rate, rounded to Decimals
                     // decimals, is what gets saved per currency. For example, a count of 105.50
                     // against a rate of 100 with 2 decimals gives a saved value of 5.50.
-                    page.SavedValue = Math.Round(page.DenominationPanel.TotalInput.Value - rate, page.PendingQuantity);
+                    page.SavedValue = Math.Round(page.DenominationPanel.TotalInput.Value - rate, page.Decimals);
                     
-                    String showed_before_after = StringPool.GetString(392015) + Api.Iif((page.PendingQuantity > 0), StringPool.GetString(4744), "") + Api.Replicate(StringPool.GetString(4747), page.PendingQuantity);
+                    String showed_before_after = StringPool.GetString(392015) + Api.Iif((page.Decimals > 0), StringPool.GetString(4744), "") + Api.Replicate(StringPool.GetString(4747), page.Decimals);
 
                     // A zero rounded difference means the count matches, so this currency skips
                     // all confirmation. A currency with no row in the expected balances uses a
                     // rate of 0, so its whole count is treated as the difference.
-                    if (Math.Round(page.DenominationPanel.TotalInput.Value - rate, page.PendingQuantity) != 0)
+                    if (Math.Round(page.DenominationPanel.TotalInput.Value - rate, page.Decimals) != 0)
                     {
                         // A subscriber can override how differences are handled. AcceptAndContinue
                         // skips this currency, CancelSave aborts the whole save, and the two Show
@@ -569,7 +569,7 @@ namespace RennoRio.Forms.Gescom
                         // tolerance check below.
                         if (HandlingError != null)
                         {
-                            HandlingErrorEventArgs args = new HandlingErrorEventArgs(page.Name, c.Text, showed_before_after, Math.Round(page.DenominationPanel.TotalInput.Value - rate, page.PendingQuantity), page.PendingAmount, page);
+                            HandlingErrorEventArgs args = new HandlingErrorEventArgs(page.Name, c.Text, showed_before_after, Math.Round(page.DenominationPanel.TotalInput.Value - rate, page.Decimals), page.PendingAmount, page);
                             HandlingError(this, args);
                             if (args.Action == HandlingErrorEnum.CancelSave)
                                 return;
@@ -577,7 +577,7 @@ namespace RennoRio.Forms.Gescom
                                 continue;
                             else if (args.Action == HandlingErrorEnum.ShowErrorWithoutAmountInAnswerYesNo)
                             {
-                                if (Math.Abs(Math.Round(page.DenominationPanel.TotalInput.Value - rate, page.PendingQuantity)) > page.PendingAmount)
+                                if (Math.Abs(Math.Round(page.DenominationPanel.TotalInput.Value - rate, page.Decimals)) > page.PendingAmount)
                                 {
                                     if (Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(579793), StringPool.GetString(579943), StringPool.GetString(580087)), Api.Transform(page.PendingAmount, showed_before_after) + StringPool.GetString(5243) + c.Text)))
                                         continue;
@@ -598,7 +598,7 @@ namespace RennoRio.Forms.Gescom
                         // accepted without asking. Beyond it, the user flag decides which message
                         // is shown: one quotes the tolerance, the other the signed difference. A
                         // "No" on either brings that currency's tab forward and stops the save.
-                        if (Math.Abs(Math.Round(page.DenominationPanel.TotalInput.Value - rate, page.PendingQuantity)) > page.PendingAmount)
+                        if (Math.Abs(Math.Round(page.DenominationPanel.TotalInput.Value - rate, page.Decimals)) > page.PendingAmount)
                         {
                             if (Convert.ToBoolean(Globals.CurrentUser[StringPool.GetString(580655)]) && !Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(579793), StringPool.GetString(579943), StringPool.GetString(580087)), Api.Transform(page.PendingAmount, showed_before_after) + StringPool.GetString(5243) + c.Text)) ||
                                 !Convert.ToBoolean(Globals.CurrentUser[StringPool.GetString(580655)]) && !Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(580251), StringPool.GetString(580381), StringPool.GetString(580511)), Api.Transform(page.DenominationPanel.TotalInput.Value - rate, showed_before_after) + StringPool.GetString(5243) + c.Text)))

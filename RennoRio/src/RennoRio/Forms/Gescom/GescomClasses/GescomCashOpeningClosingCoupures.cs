@@ -15,7 +15,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
 	public class GescomCashOpeningClosingCoupures : UserControl
 	{
 		internal double PendingAmount;
-		internal int PendingQuantity;
+		internal int Decimals;
 		internal double SavedValue;
 
 		private KeyboardControl _Keyboard;
@@ -43,12 +43,11 @@ namespace RennoRio.Forms.Gescom.GescomClasses
 			get { return SavedValue; }
 		}
 
-		internal void InitializeCoupures(string sqlForeach, string caption, int idMoyenReglement, double total)
+		internal void InitializeCoupures(string cutsList, string caption, int decimals, double total)
 		{
-			DenominationPanel.LoadCuts(sqlForeach, caption, idMoyenReglement, null);
+			DenominationPanel.LoadCuts(cutsList, caption, decimals, null);
 			PendingAmount = total;
-			// Holds the payment method id, despite the quantity name.
-			PendingQuantity = idMoyenReglement;
+			Decimals = decimals;
 			// The keypad is added on touch terminals when the current user's cash register
 			// parameter is set, or always when total is double.MinValue.
 			if ((Globals.TouchScreen && Convert.ToBoolean(Globals.CurrentUser[Operateurs.Params.GescomCaisse])) || total == double.MinValue) {

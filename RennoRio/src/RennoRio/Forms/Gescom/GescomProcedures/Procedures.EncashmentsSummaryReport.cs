@@ -7,10 +7,10 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
     public static partial class Procedures
     {
         /// <summary>
-        /// Returns the dataset and report parameters when miseEnDepot is true, otherwise prints or
+        /// Returns the dataset and report parameters when onlyTest is true, otherwise prints or
         /// previews the report and returns null; every abort path also returns null.
         /// </summary>
-        internal static RennoRio.Reporting.FilledDataSetFromFormRet BuildEncashmentsSummaryReport(bool miseEnDepot, EncashmentsSummaryRet options)
+        internal static RennoRio.Reporting.FilledDataSetFromFormRet BuildEncashmentsSummaryReport(bool onlyTest, EncashmentsSummaryRet options)
         {
             // When this flag on the current user is set, the method returns before any dialog or
             // query runs.
@@ -218,7 +218,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 
             // In this mode the data is handed back even when it is empty; the no-row check applies
             // only to direct printing.
-            if (miseEnDepot)
+            if (onlyTest)
             {
                 return new RennoRio.Reporting.FilledDataSetFromFormRet(data, null, parameters);
             }

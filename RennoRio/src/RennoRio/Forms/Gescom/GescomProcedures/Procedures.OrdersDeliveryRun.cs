@@ -157,15 +157,15 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 					}
 
 					if (ListeDocSource.CheckStock == 1)
-						query = LocalizedTextThird();
+						query = CheckStock1Query();
 					else if (ListeDocSource.CheckStock == 2)
-						query = LocalizedTextFirst();
+						query = CheckStock2Query();
 					else if (ListeDocSource.CheckStock == 3)
-						query = LocalizedTextSecond();
+						query = CheckStock3Query();
 					else if (ListeDocSource.CheckStock == 4)
-						query = LocalizedTextFifth();
+						query = CheckStock4Query();
 					else if (ListeDocSource.CheckStock == 5)
-						query = LocalizedTextFourth();
+						query = CheckStock5Query();
 					else
 						throw new ApplicationException("impossible");
 

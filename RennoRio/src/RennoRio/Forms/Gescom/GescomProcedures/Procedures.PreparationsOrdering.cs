@@ -9,29 +9,29 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
         #region Textes localisés
 
         /// <summary>
-        /// Each text is fetched from the string pool per call, so it follows the current language.
+        /// Each stock-check query is fetched from the string pool per call.
         /// </summary>
-        private static string LocalizedTextFirst()
+        private static string CheckStock2Query()
         {
             return StringTable.StringPool.GetString(638073);
         }
 
-        private static string LocalizedTextSecond()
+        private static string CheckStock3Query()
         {
             return StringTable.StringPool.GetString(647239);
         }
 
-        private static string LocalizedTextThird()
+        private static string CheckStock1Query()
         {
             return StringTable.StringPool.GetString(656193);
         }
 
-        private static string LocalizedTextFourth()
+        private static string CheckStock5Query()
         {
             return StringTable.StringPool.GetString(663991);
         }
 
-        private static string LocalizedTextFifth()
+        private static string CheckStock4Query()
         {
             return StringTable.StringPool.GetString(666093);
         }

@@ -844,7 +844,7 @@ namespace RennoRio.Forms.Transfer
                 return;
             }
             // Only a bare End key counts; End with Ctrl, Shift or Alt is not handled here.
-            if ((e.KeyCode == Keys.End) && e.Modifiers == 0)
+            if ((e.KeyCode == Keys.End) && e.Modifiers == Keys.None)
             {
                 EndKeyAction(e);
                 return;

@@ -50,7 +50,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
             {
                 // Only a bare End confirms, and only when OK is enabled; otherwise the key passes
                 // through unhandled.
-                if (e.Modifiers == 0)
+                if (e.Modifiers == Keys.None)
                     if (coupuresPanel.OkButton.Enabled)
                     {
                         e.Handled = true;

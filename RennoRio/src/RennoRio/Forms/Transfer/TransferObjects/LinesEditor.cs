@@ -2042,7 +2042,7 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 			{
 				// A plain End ends the edit and lets the form handle the key; End with modifiers
 				// keeps the grid's default behaviour.
-				if (e.Modifiers == 0)
+				if (e.Modifiers == Keys.None)
 				{
 					e.Handled = true;
 					bool b = _lineControl.EndEdit();

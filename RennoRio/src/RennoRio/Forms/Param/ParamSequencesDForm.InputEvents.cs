@@ -68,7 +68,7 @@ namespace RennoRio.Forms.Param
 					// receives them, so the layout is designed against the same data a print
 					// preview would get.
 					transfertugoform.TransferEngine.OnPrintPrevPrepared(ds, parms);
-					path = transfertugoform.TransferEngine.ResolveSourcePath(((BindableTextBoxFile)cmp).Text);
+					path = transfertugoform.TransferEngine.ResolveSourcePath(cmp.Text);
 				}
 				else {
 					InventoryForm inventoryform = null;
@@ -91,7 +91,7 @@ namespace RennoRio.Forms.Param
 					ds = inventoryform.InventoryEngine.PrepareDataSetForPrint();
 					parms = inventoryform.InventoryEngine.PrepareParametersForPrint();
 					inventoryform.InventoryEngine.OnPrintPrevPrepared(ds, parms);
-					path = inventoryform.InventoryEngine.ResolveFilePath(((BindableTextBoxFile)cmp).Text);
+					path = inventoryform.InventoryEngine.ResolveFilePath(cmp.Text);
 				}
 				if (string.IsNullOrEmpty(path))
 					return;
@@ -115,24 +115,24 @@ namespace RennoRio.Forms.Param
 		{
 			if (!e.Alt) {
 				if (!e.Control)
-					forceFileRewrite = true;
+					forceFirstFormulaRewrite = true;
 			}
 		}
 
 
-		private void SecondBoxKeyDown(Object sender, KeyEventArgs e)
+		private void LimitTextBoxKeyDown(Object sender, KeyEventArgs e)
 		{
 			if (!e.Alt) {
 				if (!e.Control)
-					forceSecondRewrite = true;
+					forceSecondFormulaRewrite = true;
 			}
 		}
 
-		private void ThirdBoxKeyDown(Object sender, KeyEventArgs e)
+		private void NoteTextBoxKeyDown(Object sender, KeyEventArgs e)
 		{
 			if (!e.Alt) {
 				if (!e.Control)
-					forceThirdRewrite = true;
+					forceThirdFormulaRewrite = true;
 			}
 		}
 

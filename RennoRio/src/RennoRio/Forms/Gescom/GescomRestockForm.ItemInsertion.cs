@@ -166,7 +166,7 @@ namespace RennoRio.Forms.Gescom
 			}
 			// With template defaults on, an article with no barcode takes the barcode and EAN
 			// given on the form's first header row, but only when that barcode is not empty.
-			if (applyTemplateDefaults)
+			if (isProduction)
 			{
 				if (dr_in_dt["ART_CODEBARRE"].ToString() == "")
 				{
@@ -298,7 +298,7 @@ namespace RennoRio.Forms.Gescom
 			return false; //aucune ligne neuve ou modifiee
 		}
 
-		private void ReservedHook()
+		private void DoNothing()
 		{
 		}
 

@@ -174,9 +174,9 @@ namespace RennoRio.Sig
             }
         }
         
-        internal override EntryList LoadFields(bool forList)
+        internal override EntryList LoadFields(bool keepGenData)
         {
-            var a = base.LoadFields(forList);
+            var a = base.LoadFields(keepGenData);
             // Maps a NULL language to an empty string, so the list never shows NULL for it.
             a.SetValue("rcli_langue", "ISNULL(rcli_langue,'')");
             // For postal-code id SUI0 only the trimmed name and a trailing space are kept.
@@ -207,7 +207,7 @@ namespace RennoRio.Sig
         /// the extra columns, then FROM CLIENTS and the joins. The subqueries refer to CLIENTS and
         /// RCLI_ID, so they depend on the FROM CLIENTS that follows them.
         /// </summary>
-        internal override string BuildScript(bool forSearch)
+        internal override string BuildScript(bool forMerge)
         {
             StringBuilder query = new StringBuilder();
 
@@ -218,7 +218,7 @@ namespace RennoRio.Sig
                 query.AppendLine("       ,(select top 1 h_date from horas where h_code_cli = rcli_id order by h_date desc) AS RCLI_DT_LASTCOM               ");
             }
 
-            StringBuilder stringBuilder15 = query.AppendLine(base.BuildScript(forSearch));
+            StringBuilder stringBuilder15 = query.AppendLine(base.BuildScript(forMerge));
             
                 if (Globals.MercatorComptaAvailable)
             {

@@ -106,7 +106,7 @@ namespace RennoRio.Sig
         /// Upgrade script: an optional column addition comes first, then the base script, then
         /// indexes added only for columns that exist in this database.
         /// </summary>
-        internal override string BuildScript(bool createment)
+        internal override string BuildScript(bool forMerge)
         {
             StringBuilder retVal = new StringBuilder();
 
@@ -116,7 +116,7 @@ namespace RennoRio.Sig
                 // follows refers to it.
                 retVal.AppendLine("  add D_TXT text not null;");
             }
-            retVal.AppendLine(base.BuildScript(createment));
+            retVal.AppendLine(base.BuildScript(forMerge));
 
             if (Globals.ApplicationKind != MercatorAppl.MTD)
             {

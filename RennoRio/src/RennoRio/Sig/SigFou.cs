@@ -135,10 +135,10 @@ namespace RennoRio.Sig
         /// The base field list is extended with two extra mappings: SIGMENTION maps to SIG.TXT and
         /// SIGMEMO maps to SIG.TXTLCP.
         /// </summary>
-        internal override StringTable.EntryList LoadFields(bool compta)
+        internal override StringTable.EntryList LoadFields(bool keepGenData)
         {
             StringTable.EntryList retVal;
-            retVal = base.LoadFields(compta);
+            retVal = base.LoadFields(keepGenData);
             retVal.SetValue("SIGMENTION", "SIG.TXT");
             retVal.SetValue("SIGMEMO", "SIG.TXTLCP");
             return retVal;
@@ -148,7 +148,7 @@ namespace RennoRio.Sig
         /// script, the accounting statement, and then pooled statements that are each guarded by
         /// the application kind or by whether a table or field exists.
         /// </summary>
-        internal override string BuildScript(bool createment)
+        internal override string BuildScript(bool forMerge)
         {
             StringBuilder retVal = new StringBuilder();
 
@@ -158,7 +158,7 @@ namespace RennoRio.Sig
                 // follows.
                 retVal.AppendLine("  add D_TXT text not null;");
             }
-            retVal.AppendLine(base.BuildScript(createment));
+            retVal.AppendLine(base.BuildScript(forMerge));
 
             if (Globals.MercatorComptaAvailable)
             {

@@ -98,10 +98,10 @@ Select * From RubSig WHERE RecDelete=1 AND RecLock=0 AND elt_f!='FF'";
         {
 
         }
-        internal override StringTable.EntryList LoadFields(bool exportWithData)
+        internal override StringTable.EntryList LoadFields(bool keepGenData)
         {
             // Only two captions are overridden; all other field settings come from the base class.
-            StringTable.EntryList c = base.LoadFields(exportWithData);
+            StringTable.EntryList c = base.LoadFields(keepGenData);
             c.SetValue("elt_librecompl", StringTable.StringPool.GetString(2003110));
             c.SetValue("elt_sigcomm", StringTable.StringPool.GetString(2003320));
             return c;

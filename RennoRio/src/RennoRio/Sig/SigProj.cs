@@ -170,7 +170,7 @@ namespace RennoRio.Sig
         /// Returns the upgrade script for this module. The order matters: the PROJ1 compta column
         /// is added before the base script, and the column drops and PROJ2 changes come after it.
         /// </summary>
-        internal override string BuildScript(bool createLog)
+        internal override string BuildScript(bool forMerge)
         {
             System.Text.StringBuilder myStringBuilder = new System.Text.StringBuilder();
 
@@ -180,7 +180,7 @@ namespace RennoRio.Sig
                 myStringBuilder.AppendLine("IF COL_LENGTH('PROJ1', 'PROJ1ComptaAffect') IS NULL ALTER TABLE PROJ1 ADD PROJ1ComptaAffect TINYINT NOT NULL DEFAULT 0");
             // AppendLine puts the base script on its own line, so the statements around it stay
             // separate.
-            myStringBuilder.AppendLine(base.BuildScript(createLog));
+            myStringBuilder.AppendLine(base.BuildScript(forMerge));
 
             // Applications other than MFACT drop PROJ1Cnx, but only when Api.ZfieldExists reports
             // the field. This keeps a second run from failing on a column that is already gone.

@@ -259,9 +259,9 @@ namespace RennoRio.Sig
         /// for each index 1 to 9, and then adds the matching entries. Every text is built in the
         /// current language.
         /// </summary>
-        internal override LocalStrings.EntryList LoadFields(bool isMinorVersion)
+        internal override LocalStrings.EntryList LoadFields(bool keepGenData)
         {
-            LocalStrings.EntryList l = base.LoadFields(isMinorVersion);
+            LocalStrings.EntryList l = base.LoadFields(keepGenData);
 
             l.SetValue(LocalStrings.ResourceStrings.GetString(978941),
                 LocalStrings.ResourceStrings.GetString(2143991)
@@ -345,7 +345,7 @@ namespace RennoRio.Sig
         /// The MFACT/MFD-only lines sit between fixed lines, so a fragment moved outside its place
         /// can break the script.
         /// </summary>
-        internal override string BuildScript(bool forExportOnly)
+        internal override string BuildScript(bool forMerge)
         {
             StringBuilder sb = new StringBuilder();
 
@@ -355,7 +355,7 @@ namespace RennoRio.Sig
                 sb.AppendLine(LocalStrings.ResourceStrings.GetString(2146697));
             }
             sb.AppendLine(LocalStrings.ResourceStrings.GetString(2146778));
-            sb.AppendLine(base.BuildScript(forExportOnly));
+            sb.AppendLine(base.BuildScript(forMerge));
             sb.AppendLine(LocalStrings.ResourceStrings.GetString(2146859));
             if (Globals.ApplicationKind == MercatorAppl.MFACT || Globals.ApplicationKind == MercatorAppl.MFD)
             {

@@ -470,13 +470,12 @@ namespace RennoRio.MovableControls
         }
 
         /// <summary>
-        /// Overload for callers that do not need the parent field. The name defaultOrder has no
-        /// effect: it is just the discarded ref argument.
+        /// Overload for callers that do not need the parent field, which is discarded.
         /// </summary>
         public static string QueryForList(string module, string Source)
         {
-            string defaultOrder = "";
-            return QueryForList(module, Source, ref defaultOrder);
+            string unusedParentField = "";
+            return QueryForList(module, Source, ref unusedParentField);
         }
         //
         public static string QueryForList(string module, string Source, ref string parentField)

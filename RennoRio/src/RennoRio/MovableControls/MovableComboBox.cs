@@ -339,9 +339,8 @@ namespace RennoRio.MovableControls
                                 // reset, so their refill uses the committed parent value.
                                 Form.BindingContext[Form.DataSource].EndCurrentEdit();
 
-                                // Despite its name, this is true when the row was already Modified
-                                // before the cascade started.
-                                bool notModified = Form.DataSource.Rows[0].RowState == DataRowState.Modified;
+                                // True when the row was already Modified before the cascade started.
+                                bool wasModified = Form.DataSource.Rows[0].RowState == DataRowState.Modified;
 
                                 foreach (IMovableComboBoxOrTree childCobo in _childComboBoxesOrTrees)
                                 {
@@ -374,7 +373,7 @@ namespace RennoRio.MovableControls
                                 // When the row had no pending edits before, the changes made only
                                 // by the cascade are accepted, so they do not count as a user
                                 // modification.
-                                if (!notModified)
+                                if (!wasModified)
                                 {
                                     if (Form.DataSource.Rows[0].RowState == DataRowState.Modified)
                                     {

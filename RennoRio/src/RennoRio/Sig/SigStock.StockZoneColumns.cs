@@ -21,7 +21,7 @@ namespace RennoRio.Sig
         /// <param name="targetTable">La table des données à intégrer.</param>
         /// <param name="fromClosure">if set to <c>true</c> [from closure].</param>
         /// <returns>System.String.</returns>
-        internal string DecodePublisher(string codeStock, DataTable targetTable, bool fromClosure)
+        internal string AddStockZoneColumns(string codeStock, DataTable targetTable, bool fromClosure)
         {
             var zone = Api.CleanRep(Dialogs.AskString(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(2209243), StringTable.StringPool.GetString(2209298), StringTable.StringPool.GetString(2209351)), codeStock).Replace(StringTable.StringPool.GetString(5243), StringTable.StringPool.GetString(115331)));
             if (zone == string.Empty) return null;

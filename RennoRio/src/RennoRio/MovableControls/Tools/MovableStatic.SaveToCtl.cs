@@ -28,9 +28,8 @@ namespace RennoRio.MovableControls.Tools
 			// enlist every control's command in it. It is disposed and reset to null after commit
 			// or rollback.
 			Transaction = dbConn.Connection.BeginTransaction();
-			// Despite its name, this stays true only while every statement succeeds. Commit
-			// depends on it.
-			bool errors = true;
+			// Stays true only while every statement succeeds. Commit depends on it.
+			bool allSaved = true;
 
 			// Recno is raised before each use in DoSqlCommandSaveToCtl, so the first control is
 			// stored with 1.
@@ -41,7 +40,7 @@ namespace RennoRio.MovableControls.Tools
 				cmd.Parameters.AddWithValue("@p_module", Form.Smodule).SqlDbType = SqlDbType.Char;
 				cmd.Parameters.AddWithValue("@p_smodule", ShortModuleForAssemblies(Form.Smodule)).SqlDbType = SqlDbType.Char;
 				if(!MercatorApi.Api.SqlExec(cmd))
-					errors = false;
+					allSaved = false;
 					
 				int recno = 1;
 				foreach(DevComponents.DotNetBar.TabItem tab in Form.TabStrip.Tabs)
@@ -93,7 +92,7 @@ namespace RennoRio.MovableControls.Tools
 					SqlParameter pRecno = cmd.Parameters.AddWithValue("@p_recno", recno);
 					recno++;
 					if(!MercatorApi.Api.SqlExec(cmd))
-						errors = false;
+						allSaved = false;
 				}
 				// The tab strip fonts are only written when at least one differs from its
 				// reference string. A font equal to its reference is saved as empty.
@@ -123,7 +122,7 @@ namespace RennoRio.MovableControls.Tools
 						}
 
 						if(!MercatorApi.Api.SqlExec(cmd))
-							errors = false;
+							allSaved = false;
 					}
 			}
 			#region save TabPages
@@ -139,7 +138,7 @@ namespace RennoRio.MovableControls.Tools
 						Interfaces.IMovableControlParam param1 = (Interfaces.IMovableControlParam)ctrl2;
 						// Once a save fails, && short-circuits, so SaveToCtl is no longer called
 						// for the remaining controls.
-						errors = errors && param1.SaveToCtl(Form.Smodule, ctrl2.Parent.Name);
+						allSaved = allSaved && param1.SaveToCtl(Form.Smodule, ctrl2.Parent.Name);
 					}
 					if(ctrl2 is Interfaces.IContainerForMovableControls)
 						foreach(Control ctrl3 in ctrl2.Controls)
@@ -147,13 +146,13 @@ namespace RennoRio.MovableControls.Tools
 							if(ctrl3 is Interfaces.IMovableControlParam)
 							{
 								Interfaces.IMovableControlParam param2 = (Interfaces.IMovableControlParam)ctrl3;
-								errors = errors && param2.SaveToCtl(Form.Smodule, ctrl3.Parent.Name);
+								allSaved = allSaved && param2.SaveToCtl(Form.Smodule, ctrl3.Parent.Name);
 							}
 						}
 				}
 			}
 			#endregion
-			if(errors)
+			if(allSaved)
 			{
 				Transaction.Commit();
 				// The cached device check is cleared only after a commit.
@@ -186,7 +185,7 @@ namespace RennoRio.MovableControls.Tools
 					psf.RefreshRowState();
 				}
 			}
-			return errors;
+			return allSaved;
 		}
 
 		/// <summary>

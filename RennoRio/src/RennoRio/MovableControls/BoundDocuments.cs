@@ -82,9 +82,9 @@ namespace RennoRio.MovableControls
 
         #region "------------- OnAfteread, OnBeforewrite, onafterwrite, OnParentResize -------------"
 
-        #region "----   OnAfterRead + ah   ----"
+        #region "----   OnAfterRead + afterReadHandlers   ----"
         public delegate void AfterReadHandler(object sender, EventArgs e);
-        private AfterReadHandler ah = null;
+        private AfterReadHandler afterReadHandlers = null;
 
         /// <summary>Après initialisation depuis une source externe</summary>
         /// <remarks>Déclenché après l'initialisation depuis une source externe</remarks>
@@ -96,14 +96,14 @@ namespace RennoRio.MovableControls
             add
             {
                 AfterReadHandler a1, a2;
-                // Lock-free subscribe: retry until no other thread has replaced ah between the
-                // read and the swap.
+                // Lock-free subscribe: retry until no other thread has replaced afterReadHandlers
+                // between the read and the swap.
                 do
                 {
-                    a1 = ah;
+                    a1 = afterReadHandlers;
                     a2 = (AfterReadHandler)System.Delegate.Combine(a1, value);
                 }
-                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref ah, a2, a1), a1));
+                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref afterReadHandlers, a2, a1), a1));
             }
             remove
             {
@@ -111,10 +111,10 @@ namespace RennoRio.MovableControls
                 AfterReadHandler a1, a2;
                 do
                 {
-                    a1 = ah;
+                    a1 = afterReadHandlers;
                     a2 = (AfterReadHandler)System.Delegate.Remove(a1, value);
                 }
-                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref ah, a2, a1), a1));
+                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref afterReadHandlers, a2, a1), a1));
             }
         }
 
@@ -126,16 +126,16 @@ namespace RennoRio.MovableControls
             // read.
             fillList();
 
-            if (ah != null)
+            if (afterReadHandlers != null)
             {
-                ah(this, e);
+                afterReadHandlers(this, e);
             }
         }
         #endregion
 
-        #region "----   OnBeforeWrite + ai   ----"
+        #region "----   OnBeforeWrite + beforeWriteHandlers   ----"
         public delegate void BeforeWriteHandler(object sender, EventArgs e);
-        private BeforeWriteHandler ai = null;
+        private BeforeWriteHandler beforeWriteHandlers = null;
 
         /// <summary>Avant écriture dans une source externe, le contenu du controle peut être modifié avant écriture</summary>
         /// <remarks>Déclenché avant écriture dans une source externe.
@@ -150,20 +150,20 @@ namespace RennoRio.MovableControls
                 BeforeWriteHandler a1, a2;
                 do
                 {
-                    a1 = ai;
+                    a1 = beforeWriteHandlers;
                     a2 = (BeforeWriteHandler)System.Delegate.Combine(a1, value);
                 }
-                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref ai, a2, a1), a1));
+                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref beforeWriteHandlers, a2, a1), a1));
             }
             remove
             {
                 BeforeWriteHandler a1, a2;
                 do
                 {
-                    a1 = ai;
+                    a1 = beforeWriteHandlers;
                     a2 = (BeforeWriteHandler)System.Delegate.Remove(a1, value);
                 }
-                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref ai, a2, a1), a1));
+                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref beforeWriteHandlers, a2, a1), a1));
             }
         }
 
@@ -172,16 +172,16 @@ namespace RennoRio.MovableControls
         /// <remarks>Le contenu du controle peut être modifié avant écriture</remarks>
         public virtual void OnBeforeWrite(EventArgs e)
         {
-            if (ai != null)
+            if (beforeWriteHandlers != null)
             {
-                ai(this, e);
+                beforeWriteHandlers(this, e);
             }
         }
         #endregion
 
-        #region "----   OnAfterWrite + aj   ----"
+        #region "----   OnAfterWrite + afterWriteHandlers   ----"
         public delegate void AfterWriteHandler(object sender, EventArgs e);
-        private AfterWriteHandler aj = null;
+        private AfterWriteHandler afterWriteHandlers = null;
 
         /// <summary>Après écriture dans une source externe, écriture du statut (donc après validation)</summary>
         /// <remarks> Déclenché après écriture dans une source externe, écriture de l'écriture (donc après validation).</remarks>
@@ -195,20 +195,20 @@ namespace RennoRio.MovableControls
                 AfterWriteHandler a1, a2;
                 do
                 {
-                    a1 = aj;
+                    a1 = afterWriteHandlers;
                     a2 = (AfterWriteHandler)System.Delegate.Combine(a1, value);
                 }
-                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref aj, a2, a1), a1));
+                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref afterWriteHandlers, a2, a1), a1));
             }
             remove
             {
                 AfterWriteHandler a1, a2;
                 do
                 {
-                    a1 = aj;
+                    a1 = afterWriteHandlers;
                     a2 = (AfterWriteHandler)System.Delegate.Remove(a1, value);
                 }
-                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref aj, a2, a1), a1));
+                while (!Object.ReferenceEquals(System.Threading.Interlocked.CompareExchange(ref afterWriteHandlers, a2, a1), a1));
             }
         }
 
@@ -217,9 +217,9 @@ namespace RennoRio.MovableControls
         /// <remarks> A utiliser pour préciser que l'écriture a bien eu lieu </remarks>
         public virtual void OnAfterWrite(EventArgs e)
         {
-            if (aj != null)
+            if (afterWriteHandlers != null)
             {
-                aj(this, e);
+                afterWriteHandlers(this, e);
             }
         }
         #endregion

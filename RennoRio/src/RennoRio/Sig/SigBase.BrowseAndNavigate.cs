@@ -104,11 +104,11 @@ INSERT INTO @TMP_newTable (zzrowidbrowse) SELECT {0}zzrowidbrowse FROM {1}", mod
                     stq.AppendLine(StringTable.StringPool.GetString(1870386));
                     stq.Replace("#i", "#tmp" + ident);
                     stq.Replace("#Z", "#tmpi" + ident);
-                    DataSet rih = Api.Zselect(pubConnection, stq.ToString());
-                    if (rih == null)
+                    DataSet zoneSet = Api.Zselect(pubConnection, stq.ToString());
+                    if (zoneSet == null)
                         return;
 
-                    filter = " AND " + sigForm.SigCode.Replace("+", "||") + " IN (SELECT " + MercatorApi.Api.UnquoteSql(rih.Tables[0].Rows[0]["THEZONE"].ToString()) + ")";
+                    filter = " AND " + sigForm.SigCode.Replace("+", "||") + " IN (SELECT " + MercatorApi.Api.UnquoteSql(zoneSet.Tables[0].Rows[0]["THEZONE"].ToString()) + ")";
                 }
             }
             else if (sigForm.Filter != "")

@@ -84,16 +84,16 @@ namespace RennoRio.Sig
 					// step with the table indexes used there.
 					strRequete = strRequete + " or tabl3d_nom='STBAT'";
 				}
-				bool flag3 = false;
+				bool hasArtfouTable = false;
 				if (this.moduleKind == _SigEnum.STOCK)
 				{
 					if ((Globals.ApplicationKind == MercatorAppl.MFACT) || (Globals.ApplicationKind == MercatorAppl.MFD))
 					{
 						strRequete = strRequete + " or tabl3d_nom='STBATEML'";
-						// flag3 means one more result table, ARTFOU, follows the stock rows. That
-						// moves the ArtliensFields and DispoFields source from the last table to
+						// hasArtfouTable means one more result table, ARTFOU, follows the stock rows.
+						// That moves the ArtliensFields and DispoFields source from the last table to
 						// the one before it.
-						flag3 = true;
+						hasArtfouTable = true;
 					}
 				}
 				if (Globals.IsMajuroFlag)
@@ -106,14 +106,14 @@ namespace RennoRio.Sig
 					parameter
 				};
 				string path = Globals.RepDataValue + this.moduleKind.ToString().ToLower() + ".sql";
-				bool flag5 = false;
+				bool hasModuleScript = false;
 				// An optional per-module script file in the data folder is sent as @blob with the
 				// same batch.
 				if (File.Exists(path))
 				{
 					strRequete = strRequete + StringTable.StringPool.GetString(1940974);
 					parameters.Add(new MercatorSqlParam("@blob", Api.FileToStr(path)));
-					flag5 = true;
+					hasModuleScript = true;
 				}
 				if (Globals.IsMajuroFlag)
 				{
@@ -183,7 +183,7 @@ namespace RennoRio.Sig
 				// delete is ignored.
 				if (ds != null)
 				{
-					if (flag5)
+					if (hasModuleScript)
 					{
 						try
 						{
@@ -302,19 +302,19 @@ namespace RennoRio.Sig
 					stock.ArtliensFields = new Dictionary<string, FieldDescriptor>();
 					// The source table is the last result, or the one before it when an ARTFOU
 					// table was appended after it.
-					foreach (DataRow row2 in ds.Tables[ds.Tables.Count - (flag3 ? 2 : 1)].Select(StringTable.StringPool.GetString(1944824)))
+					foreach (DataRow row2 in ds.Tables[ds.Tables.Count - (hasArtfouTable ? 2 : 1)].Select(StringTable.StringPool.GetString(1944824)))
 					{
 						string str7 = row2["COLUMN_NAME"].ToString().Trim().ToUpper();
 						stock.ArtliensFields.Add(str7, new FieldDescriptor(Convert.ToInt32(row2[StringTable.StringPool.GetString(270835)]), Convert.ToInt32(row2[StringTable.StringPool.GetString(270824)]), row2["COLUMN_NAME"].ToString().Trim(), row2["IS_NULLABLE"].ToString().Trim()));
 					}
 					stock.DispoFields = new Dictionary<string, FieldDescriptor>();
-					foreach (DataRow row3 in ds.Tables[ds.Tables.Count - (flag3 ? 2 : 1)].Select(StringTable.StringPool.GetString(1944865)))
+					foreach (DataRow row3 in ds.Tables[ds.Tables.Count - (hasArtfouTable ? 2 : 1)].Select(StringTable.StringPool.GetString(1944865)))
 					{
 						string str8 = row3["COLUMN_NAME"].ToString().Trim().ToUpper();
 						stock.DispoFields.Add(str8, new FieldDescriptor(Convert.ToInt32(row3[StringTable.StringPool.GetString(270835)]), Convert.ToInt32(row3[StringTable.StringPool.GetString(270824)]), row3["COLUMN_NAME"].ToString().Trim(), row3["IS_NULLABLE"].ToString().Trim()));
 					}
 				}
-				if (flag3 && (ds != null))
+				if (hasArtfouTable && (ds != null))
 				{
 					SigStock stock2 = (SigStock)this;
 					stock2.ArtfouFields = new Dictionary<string, FieldDescriptor>();
@@ -326,11 +326,11 @@ namespace RennoRio.Sig
 				}
 				if (ds != null)
 				{
-					// The expected table count is 3, plus 1 for STOCK, plus 1 when flag3 is set.
+					// The expected table count is 3, plus 1 for STOCK, plus 1 with hasArtfouTable.
 					// For example, STOCK under MFACT expects 5 tables. The extra statement runs
 					// only when that count matches, the flag in table 1 is true and the version is
 					// 740 or later.
-					if ((ds.Tables.Count == ((3 + (isStock ? 1 : 0)) + (flag3 ? 1 : 0))) && (Convert.ToBoolean(ds.Tables[1].Rows[0]["dolibarr"]) && (Globals.VersionNumber >= 740)))
+					if ((ds.Tables.Count == ((3 + (isStock ? 1 : 0)) + (hasArtfouTable ? 1 : 0))) && (Convert.ToBoolean(ds.Tables[1].Rows[0]["dolibarr"]) && (Globals.VersionNumber >= 740)))
 					{
 						// The table definition text from table 2 is rewritten before it is
 						// executed.

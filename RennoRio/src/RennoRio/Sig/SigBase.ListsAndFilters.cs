@@ -278,8 +278,8 @@ namespace RennoRio.Sig
                                 // Only movable controls of the requested type are refreshed, and
                                 // among them only those that implement IRefreshContent; other
                                 // controls are left unchanged.
-                                List<Control> soureList = form.FindMovableControlsByType(type);
-                                foreach (Control c in soureList)
+                                List<Control> movableControls = form.FindMovableControlsByType(type);
+                                foreach (Control c in movableControls)
                                 {
                                     if (c is IRefreshContent)
                                     {

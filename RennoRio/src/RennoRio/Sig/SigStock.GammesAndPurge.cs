@@ -174,11 +174,11 @@ namespace RennoRio.Sig
 
             // An empty filter means all pallets. Otherwise it names a table in mercator whose
             // itemCode values limit the delete.
-            string z0 = SelectFilter();
+            string filterTable = SelectFilter();
             string msg = string.Format(_Divers.Iif_langue(Globals.Langue, "{0}Confirmez-vous le mouvement de ces palettes à la date du {1}?",
                                                                             "{0}Confirm movement of these palletes on date {1}?",
                                                                              "{0}Confirm inventory of these pallets at date {1}?"),
-                                        z0 == "" ? _Divers.Iif_langue(Globals.Langue, "Toutes les palettes.\n", "All pallets.\n", "All pallets.\n") :
+                                        filterTable == "" ? _Divers.Iif_langue(Globals.Langue, "Toutes les palettes.\n", "All pallets.\n", "All pallets.\n") :
                                                                              _Divers.Iif_langue(Globals.Langue, "Palettes sélectionnées.\n", "Selected pallets.\n", "Selected pallets.\n"),
                                         d[0].ToShortDateString())
                             + "\n" + _Divers.Iif_langue(Globals.Langue, "Les lignes des lots seront effacés!", "Batch lines will be deleted!", "Batch lines will be deleted!");
@@ -187,25 +187,25 @@ namespace RennoRio.Sig
             if (!Dialogs.AnswerYesNo(msg))
                 return;
 
-            string pw;
-            if (z0 == "")
-                pw = "";
+            string itemFilter;
+            if (filterTable == "")
+                itemFilter = "";
             else
-                pw = "where itemCode in (select itemCode from mercator.." + z0 + ")";
+                itemFilter = "where itemCode in (select itemCode from mercator.." + filterTable + ")";
             // Only batch lines of stock moves with soucheouverte = 'O' are deleted. The text holds
             // neither {1} nor @dod, so the chosen date does not limit which rows are removed.
-            string aq = string.Format(@"delete from mercator..salotlign where mouvstock in (
+            string deleteSql = string.Format(@"delete from mercator..salotlign where mouvstock in (
 select mouvstock from mercator..SAMOUVTSTOCK where referenceitemcode in
 (
 select itemcode from dbo.SAITEMSC0 {0}
 )
-and soucheouverte = 'O')", pw, Globals.DatabaseName);
+and soucheouverte = 'O')", itemFilter, Globals.DatabaseName);
 
             using (MercatorSqlConnection cnx = new MercatorSqlConnection(Globals.RepDataValue, true))
             {
                 if (cnx.Connection == null)
                     return;
-                using (SqlCommand cmd = new SqlCommand(aq, cnx.Connection))
+                using (SqlCommand cmd = new SqlCommand(deleteSql, cnx.Connection))
                 {
                     cmd.Parameters.AddWithValue("@dod", d[0].ToString("yyyyMMdd", DateTimeFormatInfo.InvariantInfo)).SqlDbType = SqlDbType.Char;
                     if (Api.SqlExec(cmd))

@@ -369,10 +369,10 @@ namespace RennoRio.Validators
                     if (nomChampCodeRequete != null)
                     {
                         drData[nomChampCodeRequete] = frm.result.Record["Adr"];
-                        Form frm34 = _Divers.GetTopForm();
-                        if (frm34 != null && frm34 is IFormForMovableControls)
+                        Form topForm = _Divers.GetTopForm();
+                        if (topForm != null && topForm is IFormForMovableControls)
                         {
-                            IFormForMovableControls frmFees = (IFormForMovableControls)frm34;
+                            IFormForMovableControls frmFees = (IFormForMovableControls)topForm;
                             List<Control> lstCtrls = frmFees.FindMovableControlsBySource(nomChampCodeRequete);
                             if (lstCtrls.Count > 0)
                             {

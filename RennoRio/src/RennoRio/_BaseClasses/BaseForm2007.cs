@@ -34,7 +34,7 @@ namespace RennoRio._BaseClasses
 
 		private bool _IgnorePrefUserSize;
 
-		private int _o_stickB;
+		private int _cascadeCount;
 
 		private BoutonsPro.BleuPro bleuPro;
 
@@ -535,18 +535,18 @@ namespace RennoRio._BaseClasses
 								{
 									if (f.Name != Name)
 									{
-										_o_stickB += 1;
+										_cascadeCount += 1;
 									}
 								}
 							}
 						}
 
-						if (_o_stickB != 0)
+						if (_cascadeCount != 0)
 						{
 							// The host origin is subtracted here, turning the screen-based
 							// position into coordinates relative to the host window.
-							Location = new Point(-r.X + Left + _o_stickB * 10,
-								-r.Y + Top + _o_stickB * 10);
+							Location = new Point(-r.X + Left + _cascadeCount * 10,
+								-r.Y + Top + _cascadeCount * 10);
 						}
 					}
 				}
@@ -558,10 +558,10 @@ namespace RennoRio._BaseClasses
 				{
 					if (WindowState != FormWindowState.Minimized)
 					{
-						var Fraime = WMdll.GetWindowRectangle(Handle);
+						var formRect = WMdll.GetWindowRectangle(Handle);
 						var rforms = WMdll.GetWindowRectangle(Globals.ScreenHandle);
 						rforms.Inflate(-10, -10);
-						if (!rforms.Contains(Fraime))
+						if (!rforms.Contains(formRect))
 						{
 							if (this.FormBorderStyle != FormBorderStyle.FixedDialog)
 							{

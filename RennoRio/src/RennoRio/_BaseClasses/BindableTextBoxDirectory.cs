@@ -141,11 +141,11 @@ namespace RennoRio._BaseClasses
 					// silent invalid entry	
 				}
 			}
-			string foo = Dialogs.GetSqlDir(dialogPrompt, initialRoot);
+			string folder = Dialogs.GetSqlDir(dialogPrompt, initialRoot);
 			// An empty result leaves Text unchanged.
-			if (foo != "")
+			if (folder != "")
 			{
-				Text = foo;
+				Text = folder;
 			}
 		}
 #endregion

@@ -586,7 +586,7 @@ namespace RennoRio._BaseClasses {
         }
 
         // retire les utilisateurs dont le département n'est pas visible
-        internal void EliminerGroupsSansDept(string a)
+        internal void EliminerGroupsSansDept(string acttemplDept)
         {
             // Only user nodes carrying a department are tested. Nodes with an empty department are
             // always kept.
@@ -595,7 +595,7 @@ namespace RennoRio._BaseClasses {
                 // Iterates over a copy, because nodes are removed from the list being filtered.
                 foreach (NodeDroits node in nodeGroup.Nodes.Where(n => !string.IsNullOrEmpty(n.Dept)).ToArray())
                 {
-                    if (!General.IsDeptVisible(a, node.Dept))
+                    if (!General.IsDeptVisible(acttemplDept, node.Dept))
                         nodeGroup.Nodes.Remove(node);
                 }
             }

@@ -595,9 +595,9 @@ namespace RennoRio._BaseClasses
             object scantwain = _Divers.InstanciateObjectWithReflection("RennoRio.Twain.MercatorTwain", "Mercator.RennoRio.dll", new object[] { RennoRio.Twain.DeviceEnum.CAM, theKey });
             // If the capture object cannot be created, the click does nothing.
             if (scantwain == null) return;
-            var metmap = (RennoRio.Interfaces.ITwain)scantwain;
+            var twain = (RennoRio.Interfaces.ITwain)scantwain;
 
-            var scans = metmap.AvailableSources();
+            var scans = twain.AvailableSources();
             // With no source found, the user is told and nothing is captured. On 64-bit the
             // message also explains the 32-bit limitation.
             if (scans == null || scans.Count == 0)
@@ -640,7 +640,7 @@ namespace RennoRio._BaseClasses
             // unchanged.
             if (this._dataTypes == TorlevikPictureBoxDataTypes.Binary)
             {
-                byte[] bImg = metmap.AcquireFromCamToBytes(N);
+                byte[] bImg = twain.AcquireFromCamToBytes(N);
                 if (bImg != null) this.BinaryValue = bImg;
             }
             else if (this._dataTypes == TorlevikPictureBoxDataTypes.String)
@@ -675,7 +675,7 @@ namespace RennoRio._BaseClasses
                     tfe = RennoRio.Twain.FormatEnum.Png;
                 }
 
-                if (metmap.AcquireFromCamToFile(N, sFile, tfe))
+                if (twain.AcquireFromCamToFile(N, sFile, tfe))
                 {
                     // The setter returns early when the value is unchanged, so it is cleared first
                     // to make the same file name load again after a new capture overwrites it.

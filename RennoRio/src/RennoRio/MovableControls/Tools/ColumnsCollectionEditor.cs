@@ -466,13 +466,13 @@ namespace RennoRio.MovableControls.Tools
             }
         }
 
-        private Column columnFromItem(object ox)
+        private Column columnFromItem(object listItem)
         {
             // Entries in the editor's list box wrap the edited object in a non-public field named
             // "column", so the Column is read by reflection. This method expects every list box
             // item to have that field holding a Column.
-            FieldInfo fieldInfo = ox.GetType().GetField("column", BindingFlags.NonPublic | BindingFlags.Instance);
-            return (Column)fieldInfo.GetValue(ox);
+            FieldInfo fieldInfo = listItem.GetType().GetField("column", BindingFlags.NonPublic | BindingFlags.Instance);
+            return (Column)fieldInfo.GetValue(listItem);
         }
     }
 }

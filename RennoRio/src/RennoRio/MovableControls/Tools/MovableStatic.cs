@@ -134,15 +134,15 @@ namespace RennoRio.MovableControls.Tools {
                             PropertyGrid.IgnoredProperties = Api.StringArrayAdd(PropertyGrid.IgnoredProperties, "BackwardMovingOnlyWithEscape");
                         }
                         else {
-                            var rktie = (ITabItemExposer)PropertyGrid.SelectedObject;
+                            var tabItemExposer = (ITabItemExposer)PropertyGrid.SelectedObject;
                             // When records flow downwards, backward moving does not apply, so its
                             // property is hidden. Otherwise it is removed from the list so it
                             // shows again after an earlier hide.
-                            if (rktie.FlowDirection == FlowDirection.TopDown) {
+                            if (tabItemExposer.FlowDirection == FlowDirection.TopDown) {
                                 if (!Api.StringArrayContains(PropertyGrid.IgnoredProperties, "BackwardMovingOnlyWithEscape"))
                                     PropertyGrid.IgnoredProperties = Api.StringArrayAdd(PropertyGrid.IgnoredProperties, "BackwardMovingOnlyWithEscape");
                             }
-                            else if (rktie.FlowDirection != FlowDirection.TopDown) {
+                            else if (tabItemExposer.FlowDirection != FlowDirection.TopDown) {
                                 if (Api.StringArrayContains(PropertyGrid.IgnoredProperties, "BackwardMovingOnlyWithEscape"))
                                     PropertyGrid.IgnoredProperties = Api.StringArrayRemove(PropertyGrid.IgnoredProperties, "BackwardMovingOnlyWithEscape");
                             }

@@ -336,7 +336,7 @@ update bevel set ide_pl_tax = @target where ide_pl_tax = @source ", moduleKind, 
 							{
 								try
 								{
-									bool _f = Api.MergeFolder(sourcePl, targetPl);
+									Api.MergeFolder(sourcePl, targetPl);
 								}
 								catch (Exception ex)
 								{

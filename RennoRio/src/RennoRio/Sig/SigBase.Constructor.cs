@@ -409,7 +409,7 @@ namespace RennoRio.Sig
 							int result = 0;
 							// If the parameter does not parse, result stays 0 and nothing is
 							// marked. Only values 1 to 3 select a numbered field.
-							bool flag6 = int.TryParse(Globals.ParamsMap[StringTable.StringPool.GetString(970022)], out result);
+							int.TryParse(Globals.ParamsMap[StringTable.StringPool.GetString(970022)], out result);
 							if ((result >= 1) && (result <= 3))
 							{
 								this._fieldList[StringTable.StringPool.GetString(970043) + result.ToString()].SetNonDuplicable("");

@@ -73,8 +73,8 @@ namespace RennoRio.Sig
                     Int64 ChronoLimitMax = -1;
                     // A failed parse leaves the out value at zero, not at -1. The -1 checks below
                     // therefore do not catch an unparsable limit.
-                    bool x = Int64.TryParse(digitsBeforeLetter, out ChronoLimitMin);
-                    bool y = Int64.TryParse(digitsAfterLetter, out ChronoLimitMax);
+                    Int64.TryParse(digitsBeforeLetter, out ChronoLimitMin);
+                    Int64.TryParse(digitsAfterLetter, out ChronoLimitMax);
                     // The limits apply only when both sides of the setting are present.
                     if (digitsBeforeLetter != "")
                     {

@@ -690,7 +690,7 @@ namespace RennoRio.Sig
                                             {
                                                 source = SIG.RootData + Api.SqlFilePathRoots.Multi.ToString() + SIG.stoRoot + dw["ZlModule"].ToString().Trim() + "\\" + Api.CleanRep(dw["ZlK010"].ToString().Trim());
                                                 dest = SIG.RootData + Api.SqlFilePathRoots.Multi.ToString() + SIG.stoRoot + moduleKind.ToString() + "\\" + Api.CleanRep(dw["ZlK010"].ToString().Trim());
-                                                bool b2 = Api.MoveFolder(source, dest);
+                                                Api.MoveFolder(source, dest);
                                             }
                                         }
                                     }
@@ -708,7 +708,7 @@ namespace RennoRio.Sig
                                     }
                                     else
                                     {
-                                        bool b5 = Api.CopyFolder(source, dest);
+                                        Api.CopyFolder(source, dest);
                                     }
 
                                     if (Globals.VersionNumber >= 810)
@@ -717,11 +717,11 @@ namespace RennoRio.Sig
                                         dest = SIG.RootData + Api.SqlFilePathRoots.Multi.ToString() + "\\" + moduleKind.ToString() + "\\" + Api.CleanRep(sigForm.DataSourceRow[Letter1 + "Id"].ToString().Trim());
                                         if (cde)
                                         {
-                                            bool b2 = Api.MoveFolder(source, dest);
+                                            Api.MoveFolder(source, dest);
                                         }
                                         else
                                         {
-                                            bool b4 = Api.CopyFolder(source, dest);
+                                            Api.CopyFolder(source, dest);
                                         }
                                     }
                                 }

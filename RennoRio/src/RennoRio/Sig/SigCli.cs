@@ -218,7 +218,7 @@ namespace RennoRio.Sig
                 query.AppendLine("       ,(select top 1 h_date from horas where h_code_cli = rcli_id order by h_date desc) AS RCLI_DT_LASTCOM               ");
             }
 
-            StringBuilder stringBuilder15 = query.AppendLine(base.BuildScript(forMerge));
+            query.AppendLine(base.BuildScript(forMerge));
             
                 if (Globals.MercatorComptaAvailable)
             {
@@ -252,7 +252,7 @@ namespace RennoRio.Sig
 
                 if (MercatorApi.Api.ZfieldExists("FactsD", "YnotesD_id"))
                 {
-                    stringBuilder15 = query.AppendLine("       ,ISNULL( (SELECT SUM(ISNULL(FACTSD.TOT_Restant,0))  FROM FACTSD WHERE FACTSD.RCLI_ID = CLIENTS.RCLI_ID ) ,0)  AS RCLI_CA_DEVIS_RESTANT      ");
+                    query.AppendLine("       ,ISNULL( (SELECT SUM(ISNULL(FACTSD.TOT_Restant,0))  FROM FACTSD WHERE FACTSD.RCLI_ID = CLIENTS.RCLI_ID ) ,0)  AS RCLI_CA_DEVIS_RESTANT      ");
                 }
 
             }
@@ -268,7 +268,7 @@ namespace RennoRio.Sig
                         
             if (MercatorApi.Api.ZtableExists("compta_Clients_Rlg"))
             {
-                StringBuilder stringBuilder1 = query.AppendLine("     LEFT JOIN compta_clients_rlg ON CLIENTS.rcli_id=compta_clients_rlg.rcli_id    ");
+                query.AppendLine("     LEFT JOIN compta_clients_rlg ON CLIENTS.rcli_id=compta_clients_rlg.rcli_id    ");
             }
             if (MercatorApi.Api.ZfieldExists("CPTS_COM_REGLET", "rcli_id"))
             {
@@ -278,11 +278,11 @@ namespace RennoRio.Sig
             }
             if (MercatorApi.Api.ZtableExists("METIER"))
             {
-                StringBuilder stringBuilder5 = query.AppendLine("     LEFT JOIN METIER ON CLIENTS.rcli_metier = METIER.MET_ID                         ");
+                query.AppendLine("     LEFT JOIN METIER ON CLIENTS.rcli_metier = METIER.MET_ID                         ");
             }
             if (MercatorApi.Api.ZtableExists("PA_MODE_DISTRIB"))
             {
-                StringBuilder stringBuilder8 = query.AppendLine("     LEFT JOIN PA_MODE_DISTRIB ON CLIENTS.rcli_modeDistrib_id = PA_MODE_DISTRIB.PA_ModeDistrib_id  ");
+                query.AppendLine("     LEFT JOIN PA_MODE_DISTRIB ON CLIENTS.rcli_modeDistrib_id = PA_MODE_DISTRIB.PA_ModeDistrib_id  ");
             }
 
             

@@ -283,7 +283,7 @@ namespace RennoRio.Sig
                 if (Api.DirectoryExists(StrRep + regEx))
                 {
                     WaitStatic.WaitWindow(_Divers.Iif_langue(Globals.Langue, "!Déplacement du répertoire de l'article vers ", "!Moving the article directory to ", "!Moviong the article directory to ") + StrRep + regEx + LocalStrings.ResourceStrings.GetString(2240740));
-                    bool ok7 = Api.MoveFolder(StrRep + regEx, StrRep + Usr + "" + regEx);
+                    Api.MoveFolder(StrRep + regEx, StrRep + Usr + "" + regEx);
                 }
             }
             WaitStatic.WaitClear();

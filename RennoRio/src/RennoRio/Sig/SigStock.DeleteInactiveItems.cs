@@ -259,7 +259,7 @@ namespace RennoRio.Sig
                     {
                         cmd.Parameters.AddWithValue("@PAR_Code", Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1513080)]).SqlDbType = SqlDbType.Char;
                         cmd.Parameters.AddWithValue("@WriteUsr", sigForm.DataSourceRow["PGU_Code"]).SqlDbType = SqlDbType.Char;
-                        cmd.Parameters.AddWithValue("@RepGMAO2", (LocalStrings.ResourceStrings.GetString(24846) + ((Api.SqlFilePathRoots)2).ToString() + LocalStrings.ResourceStrings.GetString(2240669))).SqlDbType = SqlDbType.Char;
+                        cmd.Parameters.AddWithValue("@RepGMAO2", (LocalStrings.ResourceStrings.GetString(24846) + Api.SqlFilePathRoots.Standard.ToString() + LocalStrings.ResourceStrings.GetString(2240669))).SqlDbType = SqlDbType.Char;
                         cmd.Parameters.AddWithValue("@UsrGen", Api.CleanRep(Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1513080)])).SqlDbType = SqlDbType.Char;
                         rs = Api.Zselect(conn.Connection, cmd);
                         if (rs == null)

@@ -818,7 +818,7 @@ namespace RennoRio._BaseClasses
                             filename = files[0];
                             // FullName turns the dropped name into an absolute path.
                             filename = new System.IO.FileInfo(filename).FullName;
-                            string ext = Api.JustExt((string)filename).ToLower();
+                            string ext = Api.JustExt(filename).ToLower();
                             if (ext == ".jpeg" || ext == ".bmp" || ext == ".png" || ext == ".jpg" || ext == ".png" || ext == ".gif")
                             {
                                 retour = true;

@@ -316,7 +316,7 @@ namespace RennoRio.MovableControls.Tools
                     Font font = (Font)propertyValue;
                     MovableComboBox mc = (MovableComboBox)target;
                     mc.Font = font;
-                    if (font.Size == (double)8.25)
+                    if (font.Size == 8.25)
                         continue;
                     mc.ItemHeight = Convert.ToInt32(Math.Round(14 * font.Size / 8.25));
                     continue;

@@ -37,9 +37,9 @@ namespace RennoRio.Sig
 				{
 					this.filter = this.Letter1 + "CREATION";
 				}
-				bool flag = false;
-				// If the caller passes no connection, one is opened here and flag marks it as
-				// owned. It is then closed at the end of the constructor. If opening fails, an
+				bool ownsConnection = false;
+				// If the caller passes no connection, one is opened here and ownsConnection marks
+				// it as owned. It is then closed at the end of the constructor. If opening fails, an
 				// error is shown and construction stops with nothing loaded.
 				if (oConn == null)
 				{
@@ -50,7 +50,7 @@ namespace RennoRio.Sig
 						oConn = null;
 						return;
 					}
-					flag = true;
+					ownsConnection = true;
 				}
 				if (module == _SigEnum.STOCK)
 				{
@@ -203,7 +203,7 @@ namespace RennoRio.Sig
 						// module's CTL column is left out of the pair list. The trailing comma is
 						// removed once all rows have been read.
 						this.keyField = "update instrument set taba_nom='" + module.ToString() + "',";
-						string str4 = "";
+						string prefixedColumns = "";
 						StringBuilder builder = new StringBuilder();
 						StringBuilder builder2 = new StringBuilder();
 						StringBuilder builder3 = new StringBuilder();
@@ -214,13 +214,13 @@ namespace RennoRio.Sig
 							{
 								DataRow current = (DataRow)enumerator.Current;
 								string key = current["COLUMN_NAME"].ToString().Trim().ToUpper();
-								int num = Convert.ToInt32(current[StringTable.StringPool.GetString(270824)]);
-								FieldDescriptor descriptor = new FieldDescriptor(Convert.ToInt32(current[StringTable.StringPool.GetString(270835)]), num, current["COLUMN_NAME"].ToString().Trim(), current["IS_NULLABLE"].ToString().Trim());
+								int xtype = Convert.ToInt32(current[StringTable.StringPool.GetString(270824)]);
+								FieldDescriptor descriptor = new FieldDescriptor(Convert.ToInt32(current[StringTable.StringPool.GetString(270835)]), xtype, current["COLUMN_NAME"].ToString().Trim(), current["IS_NULLABLE"].ToString().Trim());
 								this._fieldList.Add(key, descriptor);
 								if (key != (module.ToString().Substring(0, 1) + "CTL"))
 								{
 									this.keyField = this.keyField + key + "=excluded." + key + ",";
-									str4 = str4 + StringTable.StringPool.GetString(84286) + key + ",";
+									prefixedColumns = prefixedColumns + StringTable.StringPool.GetString(84286) + key + ",";
 								}
 								// columnList skips byte columns and string columns whose length is
 								// 0 or int.MaxValue (unbounded). Only fixed-size, non-binary
@@ -235,7 +235,7 @@ namespace RennoRio.Sig
 								// Columns with xtype 175 use a separate select format in both
 								// lists. The continue skips the plain "MODULE.COL," entry for
 								// them.
-								if ((num == 0xaf) && (key != (this.Letter1 + "CTL")))
+								if ((xtype == 0xaf) && (key != (this.Letter1 + "CTL")))
 								{
 									builder3.AppendFormat(StringTable.StringPool.GetString(1944238), this.moduleKind, key);
 									builder2.AppendFormat(StringTable.StringPool.GetString(1944238), this.moduleKind, key);
@@ -272,19 +272,19 @@ namespace RennoRio.Sig
 						builder2.Length--;
 						this.description = builder2.ToString();
 						this.keyField = this.keyField.Substring(0, this.keyField.Length - 1) + StringTable.StringPool.GetString(1870574) + this.Letter1 + StringTable.StringPool.GetString(1944308) + this.Letter1 + StringTable.StringPool.GetString(1338766);
-						// str4 holds the prefixed column list without its trailing comma.
+						// prefixedColumns loses its trailing comma here.
 						// fieldsForSelect uses the same list with the prefix stripped out.
-						str4 = str4.Substring(0, str4.Length - 1);
-						this.fieldsForSelect = this.Letter1 + StringTable.StringPool.GetString(1859412) + str4.Replace(StringTable.StringPool.GetString(84286), "");
-						this.insertSql = StringTable.StringPool.GetString(1743135) + module.ToString() + StringTable.StringPool.GetString(140014) + this.fieldsForSelect + StringTable.StringPool.GetString(1944319) + this.Letter1 + StringTable.StringPool.GetString(1859412) + str4 + StringTable.StringPool.GetString(16911);
+						prefixedColumns = prefixedColumns.Substring(0, prefixedColumns.Length - 1);
+						this.fieldsForSelect = this.Letter1 + StringTable.StringPool.GetString(1859412) + prefixedColumns.Replace(StringTable.StringPool.GetString(84286), "");
+						this.insertSql = StringTable.StringPool.GetString(1743135) + module.ToString() + StringTable.StringPool.GetString(140014) + this.fieldsForSelect + StringTable.StringPool.GetString(1944319) + this.Letter1 + StringTable.StringPool.GetString(1859412) + prefixedColumns + StringTable.StringPool.GetString(16911);
 						this.label = this.insertSql;
 						// When this column is present, both the insert and the update text get a
 						// "{LetterModule}" marker in front of them.
-						if (str4.IndexOf(StringTable.StringPool.GetString(84286) + module.ToString().Substring(0, 1) + StringTable.StringPool.GetString(729108)) > -1)
+						if (prefixedColumns.IndexOf(StringTable.StringPool.GetString(84286) + module.ToString().Substring(0, 1) + StringTable.StringPool.GetString(729108)) > -1)
 						{
-							string str5 = string.Format("{{{0}{1}}}", this.Letter1, module);
-							this.insertSql = str5 + this.insertSql;
-							this.keyField = str5 + this.keyField;
+							string marker = string.Format("{{{0}{1}}}", this.Letter1, module);
+							this.insertSql = marker + this.insertSql;
+							this.keyField = marker + this.keyField;
 						}
 						if (this.moduleKind == _SigEnum.GEN)
 						{
@@ -467,7 +467,7 @@ namespace RennoRio.Sig
 				}
 				// Only a connection opened by this constructor is closed here. A connection
 				// supplied by the caller stays open. Errors during close are ignored.
-				if (flag)
+				if (ownsConnection)
 				{
 					try
 					{

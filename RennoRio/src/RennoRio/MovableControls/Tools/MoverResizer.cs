@@ -180,26 +180,26 @@ namespace RennoRio.MovableControls.Tools
 				if ((point.X != controlDragInitialPosition.X) || (LinkedControl.Location.Y != controlDragInitialPosition.Y))
 					if (MovableStatic.PropertyGridSelectedObjects != null)
 					{
-						object[] array = new object[MovableStatic.PropertyGridSelectedObjects.Length];
-						object[] array2 = new object[MovableStatic.PropertyGridSelectedObjects.Length];
-						object[] array3 = new object[MovableStatic.PropertyGridSelectedObjects.Length];
+						object[] selectedControls = new object[MovableStatic.PropertyGridSelectedObjects.Length];
+						object[] newValues = new object[MovableStatic.PropertyGridSelectedObjects.Length];
+						object[] oldValues = new object[MovableStatic.PropertyGridSelectedObjects.Length];
 						for (int i = 0; i < MovableStatic.PropertyGridSelectedObjects.Length; i++)
 						{
 							PropExposer propExposer2 = (PropExposer)MovableStatic.PropertyGridSelectedObjects[i];
 							// One selected item without a control abandons the undo entry for the
 							// whole gesture.
 							if (propExposer2.Control == null) return;
-							array[i] = propExposer2.Control;
-							array2[i] = propExposer2.Control.Location;
+							selectedControls[i] = propExposer2.Control;
+							newValues[i] = propExposer2.Control.Location;
 							// Each control's own start position, captured when the mouse-down was
 							// replayed to it, is the value undo restores.
-							array3[i] = propExposer2.Control.MoverResizer.controlDragInitialPosition;
+							oldValues[i] = propExposer2.Control.MoverResizer.controlDragInitialPosition;
 						}
 						IMovableTabItem iMovableTabItem = MovableStatic.Form.TabStrip.SelectedTab as IMovableTabItem;
 						{
 							// One undo entry covers every selected control, so a single undo puts
 							// the whole group back.
-							iMovableTabItem.ListUndo.Add(new UndoRedoProperties(iMovableTabItem, array, "Location", array2, array3));
+							iMovableTabItem.ListUndo.Add(new UndoRedoProperties(iMovableTabItem, selectedControls, "Location", newValues, oldValues));
 						}
 					}
 			}
@@ -299,22 +299,22 @@ namespace RennoRio.MovableControls.Tools
 				if ((size.Width != controlInitialSize.Width) || (LinkedControl.Size.Height != controlInitialSize.Height))
 					if (MovableStatic.PropertyGridSelectedObjects != null)
 					{
-						object[] array = new object[MovableStatic.PropertyGridSelectedObjects.Length];
-						object[] array2 = new object[MovableStatic.PropertyGridSelectedObjects.Length];
-						object[] array3 = new object[MovableStatic.PropertyGridSelectedObjects.Length];
+						object[] selectedControls = new object[MovableStatic.PropertyGridSelectedObjects.Length];
+						object[] newValues = new object[MovableStatic.PropertyGridSelectedObjects.Length];
+						object[] oldValues = new object[MovableStatic.PropertyGridSelectedObjects.Length];
 						for (int i = 0; i < MovableStatic.PropertyGridSelectedObjects.Length; i++)
 						{
 							PropExposer propExposer2 = (PropExposer)MovableStatic.PropertyGridSelectedObjects[i];
 							if (propExposer2.Control == null) return;
-							array[i] = propExposer2.Control;
-							array2[i] = propExposer2.Control.Size;
+							selectedControls[i] = propExposer2.Control;
+							newValues[i] = propExposer2.Control.Size;
 							// Undo restores each control's own size from the moment its resize
 							// began.
-							array3[i] = propExposer2.Control.MoverResizer.controlInitialSize;
+							oldValues[i] = propExposer2.Control.MoverResizer.controlInitialSize;
 						}
 						IMovableTabItem iMovableTabItem = MovableStatic.Form.TabStrip.SelectedTab as IMovableTabItem;
 						{
-							iMovableTabItem.ListUndo.Add(new UndoRedoProperties(iMovableTabItem, array, "Size", array2, array3));
+							iMovableTabItem.ListUndo.Add(new UndoRedoProperties(iMovableTabItem, selectedControls, "Size", newValues, oldValues));
 						}
 					}
 			}

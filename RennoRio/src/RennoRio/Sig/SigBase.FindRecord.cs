@@ -51,7 +51,7 @@ namespace RennoRio.Sig
             string ffsearch = GetPiedsCode(formContext);
 
             string Selection = "";
-            string PriceType = null;
+            string browseWhereClause = null;
 
             e = null;
 
@@ -66,14 +66,14 @@ namespace RennoRio.Sig
                 // lookups are skipped.
                 if (!String.IsNullOrEmpty(e.DesiredWhereClause))
                 {
-                    PriceType = e.DesiredWhereClause;
+                    browseWhereClause = e.DesiredWhereClause;
                 }
 
                 key = e.Key;
                 compl_where = e.ComplWhere;
             }
 
-            if (PriceType == null)
+            if (browseWhereClause == null)
             {
                 // The extra condition is wrapped in parentheses so its own or-terms cannot escape
                 // the and-chain built after it.
@@ -321,30 +321,30 @@ namespace RennoRio.Sig
                     whereKey = "( " + whereKey + ")" + compl_where;
                 }
 
-                PriceType = whereKey;
+                browseWhereClause = whereKey;
             }
 
-            string ST = "";
+            string browseOrder = "";
 
             // An empty start setting falls back to the same default as a missing one.
             if (Globals.ParamsMap.ContainsKey("T_LISTSTART_" + Letter1))
             {
                 if (Globals.ParamsMap["T_LISTSTART_" + Letter1] != "")
                 {
-                    ST = Globals.ParamsMap["T_LISTSTART_" + Letter1];
+                    browseOrder = Globals.ParamsMap["T_LISTSTART_" + Letter1];
                 }
                 else
                 {
-                    ST = Letter1 + "CART";
+                    browseOrder = Letter1 + "CART";
                 }
             }
             else
             {
-                ST = Letter1 + "CART";
+                browseOrder = Letter1 + "CART";
             }
 
             // An empty return means the user closed the list without choosing.
-            string SelectedKey = ShowBrowseForm(PriceType, ST, "", SigBrowseSearchType.KeySearch, "");
+            string SelectedKey = ShowBrowseForm(browseWhereClause, browseOrder, "", SigBrowseSearchType.KeySearch, "");
 
             if (SelectedKey == "")
             {

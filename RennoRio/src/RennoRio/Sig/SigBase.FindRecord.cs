@@ -22,7 +22,7 @@ namespace RennoRio.Sig
         {
             // The untouched input is kept so the handler can see both the raw and the normalised
             // key.
-            string NewKey = key;
+            string originalKey = key;
             key = key.ToUpper().Trim();
             if (Globals.ParamsMap.ContainsKey("T4_F6TOUCHE"))
             {
@@ -57,7 +57,7 @@ namespace RennoRio.Sig
 
             if (beforeSearchHandler != null)
             {
-                e = new BeforeSearchEventArgs(NewKey, key, compl_where, formContext);
+                e = new BeforeSearchEventArgs(originalKey, key, compl_where, formContext);
 
                 beforeSearchHandler(this, e);
 

@@ -10,9 +10,9 @@ namespace RennoRio.Sig
     {
         public string NewIdFlash(int internalIncrementForChronoFlash)
         {
-            string ExternalCalloutAlias = string.Format(LocalStrings.ResourceStrings.GetString(1863905), Letter1, moduleKind);
+            string sql = string.Format(LocalStrings.ResourceStrings.GetString(1863905), Letter1, moduleKind);
 
-            DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, ExternalCalloutAlias);
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, sql);
             // A null result from the query makes every caller get an empty id instead of an
             // exception.
             if (ds == null)
@@ -34,25 +34,25 @@ namespace RennoRio.Sig
 
         public string NewIdChrono(int internalIncrementForChronoFlash)
         {
-            string ExternalCalloutAlias = LocalStrings.ResourceStrings.GetString(1864158);
+            string sql = LocalStrings.ResourceStrings.GetString(1864158);
             if (Globals.ParamsMap.ContainsKey(LocalStrings.ResourceStrings.GetString(1516462)))
             {
                 if (Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1516462)] != "")
                 {
-                    ExternalCalloutAlias += LocalStrings.ResourceStrings.GetString(1864358);
+                    sql += LocalStrings.ResourceStrings.GetString(1864358);
                 }
             }
 
             // The format string has a third placeholder only when the limits parameter is
             // non-empty. The lookup of that parameter still runs even when the key check above
             // failed, and then the indexer throws.
-            ExternalCalloutAlias = string.Format(ExternalCalloutAlias,
+            sql = string.Format(sql,
                 Letter1,
                 Module,
                 Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1516462)].Replace(LocalStrings.ResourceStrings.GetString(100433), LocalStrings.ResourceStrings.GetString(140003))
                 );
 
-            DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, ExternalCalloutAlias);
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, sql);
             if (ds == null)
             {
                 return "";
@@ -119,15 +119,15 @@ namespace RennoRio.Sig
 
         public string NewId(string name, object customizer, DataRow dataSourceRow, int internalIncrementForChronoFlash)
         {
-            string PrefixCustomer = "";
+            string newId = "";
 
             // The setting key is built from this prefix. Three module kinds use a fixed resource
             // string, and the rest use their enum name cut to at most three characters.
-            string PrefixCustomerTemp = moduleKind.ToString();
-            if (moduleKind == _SigEnum.STOCK) PrefixCustomerTemp = LocalStrings.ResourceStrings.GetString(203996);
-            else if (moduleKind == _SigEnum.YPREST) PrefixCustomerTemp = LocalStrings.ResourceStrings.GetString(1864474);
-            else if (moduleKind == _SigEnum.XLEAD) PrefixCustomerTemp = LocalStrings.ResourceStrings.GetString(1864481);
-            else if (PrefixCustomerTemp.Length > 3) PrefixCustomerTemp = PrefixCustomerTemp.Substring(0, 3);
+            string settingPrefix = moduleKind.ToString();
+            if (moduleKind == _SigEnum.STOCK) settingPrefix = LocalStrings.ResourceStrings.GetString(203996);
+            else if (moduleKind == _SigEnum.YPREST) settingPrefix = LocalStrings.ResourceStrings.GetString(1864474);
+            else if (moduleKind == _SigEnum.XLEAD) settingPrefix = LocalStrings.ResourceStrings.GetString(1864481);
+            else if (settingPrefix.Length > 3) settingPrefix = settingPrefix.Substring(0, 3);
 
             // The branches are checked in order. The customer and supplier flash settings come
             // first, then the EMB and IMM modules, which always count chronologically, then the
@@ -137,23 +137,23 @@ namespace RennoRio.Sig
                 || (Module == _SigEnum.FOU && Globals.ParamsMap.ContainsKey(LocalStrings.ResourceStrings.GetString(1864520)) && Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1864520)] == LocalStrings.ResourceStrings.GetString(1864509))
                 )
             {
-                PrefixCustomer = NewIdFlash(internalIncrementForChronoFlash);
+                newId = NewIdFlash(internalIncrementForChronoFlash);
             }
             else if (Module == _SigEnum.EMB || Module == _SigEnum.IMM)
             {
-                PrefixCustomer = NewIdChrono(internalIncrementForChronoFlash);
+                newId = NewIdChrono(internalIncrementForChronoFlash);
             }
             else if (Module != _SigEnum.GEN
-                && Globals.ParamsMap.ContainsKey(LocalStrings.ResourceStrings.GetString(1864541) + PrefixCustomerTemp + LocalStrings.ResourceStrings.GetString(1864546))
-                && (Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1864541) + PrefixCustomerTemp + LocalStrings.ResourceStrings.GetString(1864546)] == LocalStrings.ResourceStrings.GetString(1878) || Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1864541) + PrefixCustomerTemp + LocalStrings.ResourceStrings.GetString(1864546)] == ""))
+                && Globals.ParamsMap.ContainsKey(LocalStrings.ResourceStrings.GetString(1864541) + settingPrefix + LocalStrings.ResourceStrings.GetString(1864546))
+                && (Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1864541) + settingPrefix + LocalStrings.ResourceStrings.GetString(1864546)] == LocalStrings.ResourceStrings.GetString(1878) || Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1864541) + settingPrefix + LocalStrings.ResourceStrings.GetString(1864546)] == ""))
             {
-                PrefixCustomer = NewIdAuto(name);
+                newId = NewIdAuto(name);
             }
             else if (Module != _SigEnum.GEN
-                && Globals.ParamsMap.ContainsKey(LocalStrings.ResourceStrings.GetString(1864541) + PrefixCustomerTemp + LocalStrings.ResourceStrings.GetString(1864546))
-                && Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1864541) + PrefixCustomerTemp + LocalStrings.ResourceStrings.GetString(1864546)] == LocalStrings.ResourceStrings.GetString(1507943))
+                && Globals.ParamsMap.ContainsKey(LocalStrings.ResourceStrings.GetString(1864541) + settingPrefix + LocalStrings.ResourceStrings.GetString(1864546))
+                && Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1864541) + settingPrefix + LocalStrings.ResourceStrings.GetString(1864546)] == LocalStrings.ResourceStrings.GetString(1507943))
             {
-                PrefixCustomer = NewIdChrono(internalIncrementForChronoFlash);
+                newId = NewIdChrono(internalIncrementForChronoFlash);
             }
             else
             {
@@ -163,7 +163,7 @@ namespace RennoRio.Sig
                     throw (new System.ApplicationException(LocalStrings.ResourceStrings.GetString(1864557)));
                 }
 
-                PrefixCustomer = PromptForId(name, dataSourceRow);
+                newId = PromptForId(name, dataSourceRow);
             }
 
             // passe par le customizer si l'interface INewSigId est ajoutee
@@ -179,7 +179,7 @@ namespace RennoRio.Sig
 
                 MercatorApi.Api.SmartReplace(dataSourceRow, LocalStrings.ResourceStrings.GetString(1864674), internalIncrementForChronoFlash);
 
-                PrefixCustomer = ((RennoRio.ICustomizers.INewSigId)customizer).NewSigId(PrefixCustomer, dataSourceRow);
+                newId = ((RennoRio.ICustomizers.INewSigId)customizer).NewSigId(newId, dataSourceRow);
 
                 if (dataSourceRow.Table.Columns.Contains(LocalStrings.ResourceStrings.GetString(1864674)))
                 {
@@ -187,7 +187,7 @@ namespace RennoRio.Sig
                 }
             }
 
-            return PrefixCustomer;
+            return newId;
         }
 
         public bool Write(RennoRio.Forms.Sig.SigForm sigForm)

@@ -226,22 +226,22 @@ namespace RennoRio.Sig
                     {
                         sql = sql + LocalStrings.ResourceStrings.GetString(2238530);
                     }
-                    string EtatUnitPkgList = "";
+                    string fieldSuffix = "";
                     foreach (SigBase cSig in _SigsStatic.SigRegistry)
                     {
                         for (int i = -1; i <= 9; i++)
                         {
                             if (i == -1)
                             {
-                                EtatUnitPkgList = "";
+                                fieldSuffix = "";
                             }
                             else
                             {
-                                EtatUnitPkgList = i.ToString();
+                                fieldSuffix = i.ToString();
                             }
-                            if (cSig.FieldList.ContainsKey(cSig.Letter1 + LocalStrings.ResourceStrings.GetString(2238766) + EtatUnitPkgList))
+                            if (cSig.FieldList.ContainsKey(cSig.Letter1 + LocalStrings.ResourceStrings.GetString(2238766) + fieldSuffix))
                             {
-                                sql = sql + string.Format(LocalStrings.ResourceStrings.GetString(2238781), cSig.Module, (cSig.Letter1 + LocalStrings.ResourceStrings.GetString(2238766) + EtatUnitPkgList).ToLower());
+                                sql = sql + string.Format(LocalStrings.ResourceStrings.GetString(2238781), cSig.Module, (cSig.Letter1 + LocalStrings.ResourceStrings.GetString(2238766) + fieldSuffix).ToLower());
                             }
                         }
                     }

@@ -30,17 +30,17 @@ namespace RennoRio.Sig
         /// </summary>
         internal static SigBase GetOrCreateSig(_SigEnum module, bool create, MercatorSqlConnection connection)
         {
-            SigBase PaSig;
-            PaSig = SigRegistry.Find(s => s.Module == module);
-            if (PaSig == null)
+            SigBase sig;
+            sig = SigRegistry.Find(s => s.Module == module);
+            if (sig == null)
             {
                 if (create)
                 {
-                    PaSig = SignatureTables.CreateSignature(module, connection, _Divers.LoadPeriodTable());
-                    SigRegistry.Add(PaSig);
+                    sig = SignatureTables.CreateSignature(module, connection, _Divers.LoadPeriodTable());
+                    SigRegistry.Add(sig);
                 }
             }
-            return PaSig;
+            return sig;
         }
         /// <summary>
         /// Account type 2 maps to customers, 3 maps to suppliers, and any other value maps to the

@@ -37,9 +37,9 @@ namespace RennoRio.Sig
 				{
 					this.filter = this.Letter1 + "CREATION";
 				}
-				bool flag = false;
-				// If the caller passes no connection, one is opened here and flag marks it as
-				// owned. It is then closed at the end of the constructor. If opening fails, an
+				bool ownsConnection = false;
+				// If the caller passes no connection, one is opened here and ownsConnection marks
+				// it as owned. It is then closed at the end of the constructor. If opening fails, an
 				// error is shown and construction stops with nothing loaded.
 				if (oConn == null)
 				{
@@ -50,7 +50,7 @@ namespace RennoRio.Sig
 						oConn = null;
 						return;
 					}
-					flag = true;
+					ownsConnection = true;
 				}
 				if (module == _SigEnum.STOCK)
 				{
@@ -84,16 +84,16 @@ namespace RennoRio.Sig
 					// step with the table indexes used there.
 					strRequete = strRequete + " or tabl3d_nom='STBAT'";
 				}
-				bool flag3 = false;
+				bool hasArtfouTable = false;
 				if (this.moduleKind == _SigEnum.STOCK)
 				{
 					if ((Globals.ApplicationKind == MercatorAppl.MFACT) || (Globals.ApplicationKind == MercatorAppl.MFD))
 					{
 						strRequete = strRequete + " or tabl3d_nom='STBATEML'";
-						// flag3 means one more result table, ARTFOU, follows the stock rows. That
-						// moves the ArtliensFields and DispoFields source from the last table to
+						// hasArtfouTable means one more result table, ARTFOU, follows the stock rows.
+						// That moves the ArtliensFields and DispoFields source from the last table to
 						// the one before it.
-						flag3 = true;
+						hasArtfouTable = true;
 					}
 				}
 				if (Globals.IsMajuroFlag)
@@ -106,14 +106,14 @@ namespace RennoRio.Sig
 					parameter
 				};
 				string path = Globals.RepDataValue + this.moduleKind.ToString().ToLower() + ".sql";
-				bool flag5 = false;
+				bool hasModuleScript = false;
 				// An optional per-module script file in the data folder is sent as @blob with the
 				// same batch.
 				if (File.Exists(path))
 				{
 					strRequete = strRequete + StringTable.StringPool.GetString(1940974);
 					parameters.Add(new MercatorSqlParam("@blob", Api.FileToStr(path)));
-					flag5 = true;
+					hasModuleScript = true;
 				}
 				if (Globals.IsMajuroFlag)
 				{
@@ -183,7 +183,7 @@ namespace RennoRio.Sig
 				// delete is ignored.
 				if (ds != null)
 				{
-					if (flag5)
+					if (hasModuleScript)
 					{
 						try
 						{
@@ -203,7 +203,7 @@ namespace RennoRio.Sig
 						// module's CTL column is left out of the pair list. The trailing comma is
 						// removed once all rows have been read.
 						this.keyField = "update instrument set taba_nom='" + module.ToString() + "',";
-						string str4 = "";
+						string prefixedColumns = "";
 						StringBuilder builder = new StringBuilder();
 						StringBuilder builder2 = new StringBuilder();
 						StringBuilder builder3 = new StringBuilder();
@@ -214,13 +214,13 @@ namespace RennoRio.Sig
 							{
 								DataRow current = (DataRow)enumerator.Current;
 								string key = current["COLUMN_NAME"].ToString().Trim().ToUpper();
-								int num = Convert.ToInt32(current[StringTable.StringPool.GetString(270824)]);
-								FieldDescriptor descriptor = new FieldDescriptor(Convert.ToInt32(current[StringTable.StringPool.GetString(270835)]), num, current["COLUMN_NAME"].ToString().Trim(), current["IS_NULLABLE"].ToString().Trim());
+								int xtype = Convert.ToInt32(current[StringTable.StringPool.GetString(270824)]);
+								FieldDescriptor descriptor = new FieldDescriptor(Convert.ToInt32(current[StringTable.StringPool.GetString(270835)]), xtype, current["COLUMN_NAME"].ToString().Trim(), current["IS_NULLABLE"].ToString().Trim());
 								this._fieldList.Add(key, descriptor);
 								if (key != (module.ToString().Substring(0, 1) + "CTL"))
 								{
 									this.keyField = this.keyField + key + "=excluded." + key + ",";
-									str4 = str4 + StringTable.StringPool.GetString(84286) + key + ",";
+									prefixedColumns = prefixedColumns + StringTable.StringPool.GetString(84286) + key + ",";
 								}
 								// columnList skips byte columns and string columns whose length is
 								// 0 or int.MaxValue (unbounded). Only fixed-size, non-binary
@@ -235,7 +235,7 @@ namespace RennoRio.Sig
 								// Columns with xtype 175 use a separate select format in both
 								// lists. The continue skips the plain "MODULE.COL," entry for
 								// them.
-								if ((num == 0xaf) && (key != (this.Letter1 + "CTL")))
+								if ((xtype == 0xaf) && (key != (this.Letter1 + "CTL")))
 								{
 									builder3.AppendFormat(StringTable.StringPool.GetString(1944238), this.moduleKind, key);
 									builder2.AppendFormat(StringTable.StringPool.GetString(1944238), this.moduleKind, key);
@@ -272,19 +272,19 @@ namespace RennoRio.Sig
 						builder2.Length--;
 						this.description = builder2.ToString();
 						this.keyField = this.keyField.Substring(0, this.keyField.Length - 1) + StringTable.StringPool.GetString(1870574) + this.Letter1 + StringTable.StringPool.GetString(1944308) + this.Letter1 + StringTable.StringPool.GetString(1338766);
-						// str4 holds the prefixed column list without its trailing comma.
+						// prefixedColumns loses its trailing comma here.
 						// fieldsForSelect uses the same list with the prefix stripped out.
-						str4 = str4.Substring(0, str4.Length - 1);
-						this.fieldsForSelect = this.Letter1 + StringTable.StringPool.GetString(1859412) + str4.Replace(StringTable.StringPool.GetString(84286), "");
-						this.insertSql = StringTable.StringPool.GetString(1743135) + module.ToString() + StringTable.StringPool.GetString(140014) + this.fieldsForSelect + StringTable.StringPool.GetString(1944319) + this.Letter1 + StringTable.StringPool.GetString(1859412) + str4 + StringTable.StringPool.GetString(16911);
+						prefixedColumns = prefixedColumns.Substring(0, prefixedColumns.Length - 1);
+						this.fieldsForSelect = this.Letter1 + StringTable.StringPool.GetString(1859412) + prefixedColumns.Replace(StringTable.StringPool.GetString(84286), "");
+						this.insertSql = StringTable.StringPool.GetString(1743135) + module.ToString() + StringTable.StringPool.GetString(140014) + this.fieldsForSelect + StringTable.StringPool.GetString(1944319) + this.Letter1 + StringTable.StringPool.GetString(1859412) + prefixedColumns + StringTable.StringPool.GetString(16911);
 						this.label = this.insertSql;
 						// When this column is present, both the insert and the update text get a
 						// "{LetterModule}" marker in front of them.
-						if (str4.IndexOf(StringTable.StringPool.GetString(84286) + module.ToString().Substring(0, 1) + StringTable.StringPool.GetString(729108)) > -1)
+						if (prefixedColumns.IndexOf(StringTable.StringPool.GetString(84286) + module.ToString().Substring(0, 1) + StringTable.StringPool.GetString(729108)) > -1)
 						{
-							string str5 = string.Format("{{{0}{1}}}", this.Letter1, module);
-							this.insertSql = str5 + this.insertSql;
-							this.keyField = str5 + this.keyField;
+							string marker = string.Format("{{{0}{1}}}", this.Letter1, module);
+							this.insertSql = marker + this.insertSql;
+							this.keyField = marker + this.keyField;
 						}
 						if (this.moduleKind == _SigEnum.GEN)
 						{
@@ -302,19 +302,19 @@ namespace RennoRio.Sig
 					stock.ArtliensFields = new Dictionary<string, FieldDescriptor>();
 					// The source table is the last result, or the one before it when an ARTFOU
 					// table was appended after it.
-					foreach (DataRow row2 in ds.Tables[ds.Tables.Count - (flag3 ? 2 : 1)].Select(StringTable.StringPool.GetString(1944824)))
+					foreach (DataRow row2 in ds.Tables[ds.Tables.Count - (hasArtfouTable ? 2 : 1)].Select(StringTable.StringPool.GetString(1944824)))
 					{
 						string str7 = row2["COLUMN_NAME"].ToString().Trim().ToUpper();
 						stock.ArtliensFields.Add(str7, new FieldDescriptor(Convert.ToInt32(row2[StringTable.StringPool.GetString(270835)]), Convert.ToInt32(row2[StringTable.StringPool.GetString(270824)]), row2["COLUMN_NAME"].ToString().Trim(), row2["IS_NULLABLE"].ToString().Trim()));
 					}
 					stock.DispoFields = new Dictionary<string, FieldDescriptor>();
-					foreach (DataRow row3 in ds.Tables[ds.Tables.Count - (flag3 ? 2 : 1)].Select(StringTable.StringPool.GetString(1944865)))
+					foreach (DataRow row3 in ds.Tables[ds.Tables.Count - (hasArtfouTable ? 2 : 1)].Select(StringTable.StringPool.GetString(1944865)))
 					{
 						string str8 = row3["COLUMN_NAME"].ToString().Trim().ToUpper();
 						stock.DispoFields.Add(str8, new FieldDescriptor(Convert.ToInt32(row3[StringTable.StringPool.GetString(270835)]), Convert.ToInt32(row3[StringTable.StringPool.GetString(270824)]), row3["COLUMN_NAME"].ToString().Trim(), row3["IS_NULLABLE"].ToString().Trim()));
 					}
 				}
-				if (flag3 && (ds != null))
+				if (hasArtfouTable && (ds != null))
 				{
 					SigStock stock2 = (SigStock)this;
 					stock2.ArtfouFields = new Dictionary<string, FieldDescriptor>();
@@ -326,11 +326,11 @@ namespace RennoRio.Sig
 				}
 				if (ds != null)
 				{
-					// The expected table count is 3, plus 1 for STOCK, plus 1 when flag3 is set.
+					// The expected table count is 3, plus 1 for STOCK, plus 1 with hasArtfouTable.
 					// For example, STOCK under MFACT expects 5 tables. The extra statement runs
 					// only when that count matches, the flag in table 1 is true and the version is
 					// 740 or later.
-					if ((ds.Tables.Count == ((3 + (isStock ? 1 : 0)) + (flag3 ? 1 : 0))) && (Convert.ToBoolean(ds.Tables[1].Rows[0]["dolibarr"]) && (Globals.VersionNumber >= 740)))
+					if ((ds.Tables.Count == ((3 + (isStock ? 1 : 0)) + (hasArtfouTable ? 1 : 0))) && (Convert.ToBoolean(ds.Tables[1].Rows[0]["dolibarr"]) && (Globals.VersionNumber >= 740)))
 					{
 						// The table definition text from table 2 is rewritten before it is
 						// executed.
@@ -409,7 +409,7 @@ namespace RennoRio.Sig
 							int result = 0;
 							// If the parameter does not parse, result stays 0 and nothing is
 							// marked. Only values 1 to 3 select a numbered field.
-							bool flag6 = int.TryParse(Globals.ParamsMap[StringTable.StringPool.GetString(970022)], out result);
+							int.TryParse(Globals.ParamsMap[StringTable.StringPool.GetString(970022)], out result);
 							if ((result >= 1) && (result <= 3))
 							{
 								this._fieldList[StringTable.StringPool.GetString(970043) + result.ToString()].SetNonDuplicable("");
@@ -467,7 +467,7 @@ namespace RennoRio.Sig
 				}
 				// Only a connection opened by this constructor is closed here. A connection
 				// supplied by the caller stays open. Errors during close are ignored.
-				if (flag)
+				if (ownsConnection)
 				{
 					try
 					{

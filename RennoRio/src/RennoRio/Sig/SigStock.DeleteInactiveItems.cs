@@ -226,22 +226,22 @@ namespace RennoRio.Sig
                     {
                         sql = sql + LocalStrings.ResourceStrings.GetString(2238530);
                     }
-                    string EtatUnitPkgList = "";
+                    string fieldSuffix = "";
                     foreach (SigBase cSig in _SigsStatic.SigRegistry)
                     {
                         for (int i = -1; i <= 9; i++)
                         {
                             if (i == -1)
                             {
-                                EtatUnitPkgList = "";
+                                fieldSuffix = "";
                             }
                             else
                             {
-                                EtatUnitPkgList = i.ToString();
+                                fieldSuffix = i.ToString();
                             }
-                            if (cSig.FieldList.ContainsKey(cSig.Letter1 + LocalStrings.ResourceStrings.GetString(2238766) + EtatUnitPkgList))
+                            if (cSig.FieldList.ContainsKey(cSig.Letter1 + LocalStrings.ResourceStrings.GetString(2238766) + fieldSuffix))
                             {
-                                sql = sql + string.Format(LocalStrings.ResourceStrings.GetString(2238781), cSig.Module, (cSig.Letter1 + LocalStrings.ResourceStrings.GetString(2238766) + EtatUnitPkgList).ToLower());
+                                sql = sql + string.Format(LocalStrings.ResourceStrings.GetString(2238781), cSig.Module, (cSig.Letter1 + LocalStrings.ResourceStrings.GetString(2238766) + fieldSuffix).ToLower());
                             }
                         }
                     }
@@ -259,7 +259,7 @@ namespace RennoRio.Sig
                     {
                         cmd.Parameters.AddWithValue("@PAR_Code", Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1513080)]).SqlDbType = SqlDbType.Char;
                         cmd.Parameters.AddWithValue("@WriteUsr", sigForm.DataSourceRow["PGU_Code"]).SqlDbType = SqlDbType.Char;
-                        cmd.Parameters.AddWithValue("@RepGMAO2", (LocalStrings.ResourceStrings.GetString(24846) + ((Api.SqlFilePathRoots)2).ToString() + LocalStrings.ResourceStrings.GetString(2240669))).SqlDbType = SqlDbType.Char;
+                        cmd.Parameters.AddWithValue("@RepGMAO2", (LocalStrings.ResourceStrings.GetString(24846) + Api.SqlFilePathRoots.Standard.ToString() + LocalStrings.ResourceStrings.GetString(2240669))).SqlDbType = SqlDbType.Char;
                         cmd.Parameters.AddWithValue("@UsrGen", Api.CleanRep(Globals.ParamsMap[LocalStrings.ResourceStrings.GetString(1513080)])).SqlDbType = SqlDbType.Char;
                         rs = Api.Zselect(conn.Connection, cmd);
                         if (rs == null)
@@ -283,7 +283,7 @@ namespace RennoRio.Sig
                 if (Api.DirectoryExists(StrRep + regEx))
                 {
                     WaitStatic.WaitWindow(_Divers.Iif_langue(Globals.Langue, "!Déplacement du répertoire de l'article vers ", "!Moving the article directory to ", "!Moviong the article directory to ") + StrRep + regEx + LocalStrings.ResourceStrings.GetString(2240740));
-                    bool ok7 = Api.MoveFolder(StrRep + regEx, StrRep + Usr + "" + regEx);
+                    Api.MoveFolder(StrRep + regEx, StrRep + Usr + "" + regEx);
                 }
             }
             WaitStatic.WaitClear();

@@ -11,23 +11,23 @@ namespace Dialogs2
 	/// </summary>
 	internal static class PluginLoader
 	{
-		private static MethodInfo versionMethod;
+		private static MethodInfo deviceIdMethod;
 		private static MethodInfo messageMethod;
-		private static MethodInfo evaluateMethod;
-		private static MethodInfo evaluateReversedMethod;
-		private static MethodInfo scoreMethod;
-		private static MethodInfo measureMethod;
-		private static MethodInfo weighMethod;
+		private static MethodInfo listFilesMethod;
+		private static MethodInfo copyToDeviceMethod;
+		private static MethodInfo copyFromDeviceMethod;
+		private static MethodInfo deleteFileMethod;
+		private static MethodInfo createFolderMethod;
 		internal static bool IsLoaded;
 
 		internal static string GetVersion()
 		{
-			if (versionMethod == null)
+			if (deviceIdMethod == null)
 			{
 				return null;
 			}
 			// These are static methods, so Invoke gets a null target.
-			return versionMethod.Invoke(null, new object[0]).ToString();
+			return deviceIdMethod.Invoke(null, new object[0]).ToString();
 		}
 
 		internal static string GetMessage(int code)
@@ -36,62 +36,58 @@ namespace Dialogs2
 			{
 				return StringPool.GetString(5010);
 			}
-			string str = messageMethod.Invoke(null, new object[] { code }).ToString();
-			return str;
+			return messageMethod.Invoke(null, new object[] { code }).ToString();
 		}
 
-		internal static int Evaluate(string input, string argument)
+		internal static int Evaluate(string pattern, string listFile)
 		{
-			if (evaluateMethod == null)
+			if (listFilesMethod == null)
 			{
 				RennoRio.Dialogs.Stop(StringPool.GetString(5010));
 				return 0;
 			}
-			object obj2 = evaluateMethod.Invoke(null, new object[] { input, argument });
 			// The cast throws if the component returns something other than an int.
-			return (int) obj2;
+			return (int) listFilesMethod.Invoke(null, new object[] { pattern, listFile });
 		}
 
-		internal static int EvaluateReversed(string key, string text)
+		internal static int EvaluateReversed(string sourceFile, string deviceFile)
 		{
-			if (evaluateReversedMethod == null)
+			if (copyToDeviceMethod == null)
 			{
 				RennoRio.Dialogs.Stop(StringPool.GetString(5010));
 				return -1;
 			}
-			return (int) evaluateReversedMethod.Invoke(null, new object[] { key, text });
+			return (int) copyToDeviceMethod.Invoke(null, new object[] { sourceFile, deviceFile });
 		}
 
-		internal static int Score(string text, string key)
+		internal static int Score(string deviceFile, string localFile)
 		{
-			if (scoreMethod == null)
+			if (copyFromDeviceMethod == null)
 			{
 				RennoRio.Dialogs.Stop(StringPool.GetString(5010));
 				return -1;
 			}
-			return (int) scoreMethod.Invoke(null, new object[] { text, key });
+			return (int) copyFromDeviceMethod.Invoke(null, new object[] { deviceFile, localFile });
 		}
 
-		internal static int Measure(string text)
+		internal static int Measure(string deviceFile)
 		{
-			if (measureMethod == null)
+			if (deleteFileMethod == null)
 			{
 				RennoRio.Dialogs.Stop(StringPool.GetString(5010));
 				return -1;
 			}
-			object obj2 = measureMethod.Invoke(null, new object[] { text });
-			return (int) obj2;
+			return (int) deleteFileMethod.Invoke(null, new object[] { deviceFile });
 		}
 
-		internal static int Weigh(string input)
+		internal static int Weigh(string deviceFolder)
 		{
-			if (weighMethod == null)
+			if (createFolderMethod == null)
 			{
 				RennoRio.Dialogs.Stop(StringPool.GetString(5010));
 				return 0;
 			}
-			object obj2 = weighMethod.Invoke(null, new object[] { input });
-			return (int) obj2;
+			return (int) createFolderMethod.Invoke(null, new object[] { deviceFolder });
 		}
 
 		internal static void LoadPlugin()
@@ -117,13 +113,13 @@ namespace Dialogs2
 				// GetType is told to throw, so a missing type ends up in the catch below. A
 				// missing method only leaves its field null.
 				Type type = assembly.GetType(StringPool.GetString(5246), true, false);
-				versionMethod = type.GetMethod(StringPool.GetString(5287));
+				deviceIdMethod = type.GetMethod(StringPool.GetString(5287));
 				messageMethod = type.GetMethod(StringPool.GetString(5310));
-				evaluateMethod = type.GetMethod(StringPool.GetString(5339));
-				evaluateReversedMethod = type.GetMethod(StringPool.GetString(5364));
-				scoreMethod = type.GetMethod(StringPool.GetString(5397));
-				measureMethod = type.GetMethod(StringPool.GetString(5432));
-				weighMethod = type.GetMethod(StringPool.GetString(5465));
+				listFilesMethod = type.GetMethod(StringPool.GetString(5339));
+				copyToDeviceMethod = type.GetMethod(StringPool.GetString(5364));
+				copyFromDeviceMethod = type.GetMethod(StringPool.GetString(5397));
+				deleteFileMethod = type.GetMethod(StringPool.GetString(5432));
+				createFolderMethod = type.GetMethod(StringPool.GetString(5465));
 			}
 			catch (Exception ex)
 			{

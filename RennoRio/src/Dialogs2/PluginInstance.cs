@@ -10,11 +10,11 @@ namespace Dialogs2
 	internal class PluginInstance : IDisposable
 	{
 		internal object instance;
-		private bool needsDescribe;
-		private MethodInfo translateMethod;
-		private MethodInfo lookupMethod;
-		private MethodInfo describeMethod;
-		private MethodInfo executeMethod;
+		private bool needsClose;
+		private MethodInfo connectMethod;
+		private MethodInfo createFileMethod;
+		private MethodInfo closeFileMethod;
+		private MethodInfo writeLineMethod;
 
 		public PluginInstance()
 		{
@@ -26,65 +26,62 @@ namespace Dialogs2
 			}
 			
 			Type type = instance.GetType();
-			translateMethod = type.GetMethod(StringPool.GetString(5576));
-			lookupMethod = type.GetMethod(StringPool.GetString(5595));
-			describeMethod = type.GetMethod(StringPool.GetString(5616));
-			executeMethod = type.GetMethod(StringPool.GetString(5643));
+			connectMethod = type.GetMethod(StringPool.GetString(5576));
+			createFileMethod = type.GetMethod(StringPool.GetString(5595));
+			closeFileMethod = type.GetMethod(StringPool.GetString(5616));
+			writeLineMethod = type.GetMethod(StringPool.GetString(5643));
 		}
 
 		public void Dispose()
 		{
 			// Describe's result is discarded; the call is made only for its effect on the
 			// component.
-			if (needsDescribe)
+			if (needsClose)
 			{
-				string str = Describe();
+				Describe();
 			}
-			needsDescribe = false;
+			needsClose = false;
 			instance = null;
 		}
 
-		internal string Translate(string value)
+		internal string Translate(string database)
 		{
-			if (translateMethod == null)
+			if (connectMethod == null)
 			{
 				return StringPool.GetString(5010);
 			}
 			// ToString throws if the method returns null.
-			string str = translateMethod.Invoke(instance, new object[] { value }).ToString();
-			return str;
+			return connectMethod.Invoke(instance, new object[] { database }).ToString();
 		}
 
-		internal string Lookup(string value)
+		internal string Lookup(string database)
 		{
-			if (lookupMethod == null)
+			if (createFileMethod == null)
 			{
 				return StringPool.GetString(5010);
 			}
-			string str = lookupMethod.Invoke(instance, new object[] { value }).ToString();
-			string str2 = str;
+			string str = createFileMethod.Invoke(instance, new object[] { database }).ToString();
 			// A null or empty lookup result flags the instance, so Dispose calls Describe once.
-			needsDescribe = string.IsNullOrEmpty(str2);
-			return str2;
+			needsClose = string.IsNullOrEmpty(str);
+			return str;
 		}
 
 		internal string Describe()
 		{
-			if (describeMethod == null)
+			if (closeFileMethod == null)
 			{
 				return StringPool.GetString(5010);
 			}
-			return describeMethod.Invoke(instance, new object[0]).ToString();
+			return closeFileMethod.Invoke(instance, new object[0]).ToString();
 		}
 
-		internal string Execute(string argument)
+		internal string Execute(string line)
 		{
-			if (executeMethod == null)
+			if (writeLineMethod == null)
 			{
 				return StringPool.GetString(5010);
 			}
-			object obj2 = executeMethod.Invoke(instance, new object[] { argument });
-			return obj2.ToString();
+			return writeLineMethod.Invoke(instance, new object[] { line }).ToString();
 		}
 	}
 }

@@ -13,29 +13,29 @@ namespace Dialogs2
 	/// </summary>
 	internal class RowFieldEditor : UserControl
 	{
-		public RowFieldEditor(DataTable t, int ix, bool numeric, string text1, string text2, double number, string str1, string str2)
+		public RowFieldEditor(DataTable table, int rowIndex, bool showText, string caption, string title, double value, string text, string note)
 		{
-			table = t;
-			rowIndex = ix;
+			this.table = table;
+			this.rowIndex = rowIndex;
 			InitializeComponent();
 			// TextInput takes ValueInput's place and size so only one box shows in that spot.
 			TextInput.Location = ValueInput.Location;
 			TextInput.Size = ValueInput.Size;
-			// When numeric is true the text box stays visible and the number box is hidden, so
-			// str1 is shown and number is never used.
-			if (numeric)
+			// When showText is true the text box stays visible and the number box is hidden, so
+			// text is shown and value is never used.
+			if (showText)
 			{
 				ValueInput.Visible = false;
-				TextInput.Text = str1;
+				TextInput.Text = text;
 			}
 			else
 			{
 				TextInput.Visible = false;
-				ValueInput.Value = number;
+				ValueInput.Value = value;
 			}
-			fieldLabel.Text = text1;
-			titleLabel.Text = text2;
-			noteInput.Text = str2;
+			fieldLabel.Text = caption;
+			titleLabel.Text = title;
+			noteInput.Text = note;
 		}
 
 		private void TextInput_Validated(object sender, EventArgs e)

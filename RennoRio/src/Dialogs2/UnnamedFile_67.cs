@@ -28,8 +28,8 @@ namespace Dialogs2
 		/// Lists folder rows in Paths, which is bound to grd. When readOnly is true, both the grid
 		/// and the three buttons are disabled.
 		/// </summary>
-		public PathListEditor(DevComponents.AdvTree.Node node, string text0, string text1, string text2, string text3, bool readOnly)
-			: base(node, text0, text1, text2, text3)
+		public PathListEditor(DevComponents.AdvTree.Node node, string id, string caption, string description, string value, bool readOnly)
+			: base(node, id, caption, description, value)
 		{
 			InitializeComponent();
 			btnAfr.Tooltip = RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(21378), StringPool.GetString(674097), StringPool.GetString(21363));

@@ -32,7 +32,7 @@ namespace Dialogs2 {
 
         #region Constructor Destructor
 
-        public ToastBalloon(String text, String text2)
+        public ToastBalloon(String message, String title)
         {
             #pragma warning disable 612, 618
             if (Globals.Theme3DEnabled)
@@ -58,8 +58,8 @@ namespace Dialogs2 {
                 this.Opacity = 1.0;
             }
             InitializeComponent(); 
-            txtPlus.Text = text;
-            txt.Text = text2;
+            txtPlus.Text = message;
+            txt.Text = title;
             if (!Globals.Theme3DEnabled)
             {
                 IconImage.ReflectionEnabled = false;

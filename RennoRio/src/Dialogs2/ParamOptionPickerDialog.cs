@@ -42,10 +42,9 @@ namespace Dialogs2
             {
                 ','
             });
-            string[] array2 = array;
-            for (int i = 0; i < array2.Length; i++)
+            for (int i = 0; i < array.Length; i++)
             {
-                string text = array2[i];
+                string text = array[i];
                 comboItems.Add(new TorlevikComboItem(text, text));
             }
             this.cbOption1.DisplayMember = StringPool.GetString(9685);
@@ -56,10 +55,9 @@ namespace Dialogs2
             {
                 ','
             });
-            string[] array3 = array;
-            for (int j = 0; j < array3.Length; j++)
+            for (int j = 0; j < array.Length; j++)
             {
-                string text2 = array3[j];
+                string text2 = array[j];
                 comboItems2.Add(new TorlevikComboItem(text2, text2));
             }
             this.cbOption2.DisplayMember = StringPool.GetString(9685);
@@ -70,10 +68,9 @@ namespace Dialogs2
             {
                 ','
             });
-            string[] array4 = array;
-            for (int k = 0; k < array4.Length; k++)
+            for (int k = 0; k < array.Length; k++)
             {
-                string text3 = array4[k];
+                string text3 = array[k];
                 comboItems3.Add(new TorlevikComboItem(text3, text3));
             }
             this.cbOption3.DisplayMember = StringPool.GetString(9685);
@@ -84,10 +81,9 @@ namespace Dialogs2
             {
                 ','
             });
-            string[] array5 = array;
-            for (int l = 0; l < array5.Length; l++)
+            for (int l = 0; l < array.Length; l++)
             {
-                string text4 = array5[l];
+                string text4 = array[l];
                 comboItems4.Add(new TorlevikComboItem(text4, text4));
             }
             this.cbOption4.DisplayMember = StringPool.GetString(9685);
@@ -123,13 +119,12 @@ namespace Dialogs2
                 {
                     ','
                 });
-                string[] array2 = array;
                 // A stored definition with any other part count is ignored: the lists keep their
                 // current selection, yet Delete is still enabled because the number exists.
-                if (array2.Length == 5)
+                if (array.Length == 5)
                 {
                     int i = 0;
-                    ComboBoxEx[] array3 = new ComboBoxEx[]
+                    ComboBoxEx[] combos = new ComboBoxEx[]
                     {
                         this.cbOption1,
                         this.cbOption2,
@@ -137,16 +132,15 @@ namespace Dialogs2
                         this.cbOption4,
                         this.cbOption5
                     };
-                    string[] array4 = array2;
-                    for (int j = 0; j < array4.Length; j++)
+                    for (int j = 0; j < array.Length; j++)
                     {
-                        string text = array4[j];
+                        string text = array[j];
                         // Setting SelectedValue to an id the list lacks would not select a
                         // matching item, so unknown parts are skipped and that list keeps its
                         // previous choice.
-                        if (this.ContainsValue(array3[i], text))
+                        if (this.ContainsValue(combos[i], text))
                         {
-                            array3[i].SelectedValue = text;
+                            combos[i].SelectedValue = text;
                         }
                         // The index advances even when a part is skipped, so part n always goes to
                         // list n.

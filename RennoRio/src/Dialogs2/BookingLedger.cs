@@ -76,8 +76,7 @@ namespace Dialogs2
                 dr["montant"] = -double.Parse(data.Substring(14, 15).Trim(), CultureInfo.InvariantCulture);
                 dr["keyParent"] = keyParent;
                 table.Rows.Add(dr);
-                string dv = data.Substring(30);
-                data = dv;
+                data = data.Substring(30);
             }
             // convert the amounts when an engine is given
             if (engine != null)
@@ -97,7 +96,7 @@ namespace Dialogs2
                     }
                     double lineAmount = Convert.ToDouble(engine.LIGNES_C.Rows[lineIndex ][ "montant" ]);
                     // compensate any rounding difference
-                    if (convertedSum != -Convert.ToDouble(lineAmount))
+                    if (convertedSum != -lineAmount)
                     {
                         double sumAmount = Convert.ToDouble(table.Compute("SUM(montant)", ""));
                         double sumConverted = Convert.ToDouble(table.Compute("SUM(A1Montant)", ""));

@@ -70,8 +70,8 @@ namespace Dialogs2 {
         /// A control with no fragment in the text, or an empty fragment, returns at once and keeps
         /// its current value.
         /// </summary>
-        internal void RestoreState(string sb) {
-            string s = Api.StrExtract(sb, "<" + m_control.Name , "</" + m_control.Name + ">");
+        internal void RestoreState(string savedText) {
+            string s = Api.StrExtract(savedText, "<" + m_control.Name , "</" + m_control.Name + ">");
             if (s == "") return;
             if (m_control is ComboBoxExReadOnly) {
                 ComboBoxExReadOnly cb = (ComboBoxExReadOnly)m_control;
@@ -114,8 +114,8 @@ namespace Dialogs2 {
                 string text=Api.StrExtract(s, "\">","<");
                 cbb.Checked=text=="true";
             } else if(m_control is TextBoxX) {
-                TextBoxX text=(TextBoxX)m_control;
-                text.Text=Api.StrExtract(s, "\">","<");
+                TextBoxX tb=(TextBoxX)m_control;
+                tb.Text=Api.StrExtract(s, "\">","<");
             } else if(m_control is TorlevikListViewEx) {
                 TorlevikListViewEx lv=(TorlevikListViewEx)m_control;
                 int i=int.Parse(Api.StrExtract(s, "\">","<"));

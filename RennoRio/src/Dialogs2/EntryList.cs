@@ -35,7 +35,7 @@ namespace Dialogs2
             return entry.Message;
         }
 
-        internal bool GetFlag(string key)
+        internal bool IsTextField(string key)
         {
             SigMessage entry = Find(item => (item.FileName == key));
             if (entry == null)
@@ -43,7 +43,7 @@ namespace Dialogs2
                 return false;
             }
 
-            return entry.IsRecoverable;
+            return entry.IsTextType;
         }
 
         internal void SetValue(string key, string value)

@@ -197,7 +197,7 @@ namespace Dialogs2
             }
         }
 
-        internal bool IsRecoverable
+        internal bool IsTextType
         {
             get
             {

@@ -9,15 +9,15 @@ namespace Dialogs2
     /// </summary>
     public class JobRecord
     {
-        public JobRecord(int id, string name, string fiscalYear, DateTime createdAt, DateTime modifiedAt, DateTime expiresAt, string notes)
+        public JobRecord(int documentType, string journal, string fiscalYear, DateTime periodStart, DateTime periodEnd, DateTime entryDate, string pieceNumber)
         {
-            Id = id;
-            Name = name;
+            Id = documentType;
+            Name = journal;
             FiscalYear = fiscalYear;
-            CreatedAt = createdAt;
-            ModifiedAt = modifiedAt;
-            ExpiresAt = expiresAt;
-            Notes = notes;
+            CreatedAt = periodStart;
+            ModifiedAt = periodEnd;
+            ExpiresAt = entryDate;
+            Notes = pieceNumber;
         }
 
         public int Id { get; }

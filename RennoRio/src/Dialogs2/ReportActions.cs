@@ -59,11 +59,11 @@ namespace Dialogs2
                 String wildcard = SqlConnection + "\\" + sqlTable.Trim()
                     + "\\" + id.ToString().Trim() + "\\*.*";
                 //file name
-                string[] xxx = MercatorApi.Api.GetFiles(pathName, wildcard);
+                string[] files = MercatorApi.Api.GetFiles(pathName, wildcard);
                 DataTable dataTable = new DataTable();
                 DataColumn dataColumn1 = dataTable.Columns.Add("name", typeof(string));
                 DataColumn dataColumn2 = dataTable.Columns.Add("pathName", typeof(string));
-                foreach (string pn in xxx)
+                foreach (string pn in files)
                 {
                     // Each file stem must end in a 14-digit yyyyMMddHHmmss stamp, e.g.
                     // "Invoice20240131143005" shows as "Invoice×01/31/2024 14:30:05" with MDY

@@ -52,10 +52,10 @@ internal class BudgetValues {
 			// A Ratio clipboard type leaves the ratio column untouched, and an Amount type leaves
 			// the amount column untouched.
 			if (ClipBoardType != RennoRio.Forms.Sig.SigGrids.BudgetClipBoardType.Ratio) { 
-				table.Rows[0][Dialogs2.StringPool.GetString (60299)] = (double)RatioValues[0]; 
+				table.Rows[0][Dialogs2.StringPool.GetString (60299)] = RatioValues[0]; 
 			}
 			if (ClipBoardType != RennoRio.Forms.Sig.SigGrids.BudgetClipBoardType.Amount) { 
-				table.Rows[0][Dialogs2.StringPool.GetString (1692608)] = (decimal)AmountValues[0]; 
+				table.Rows[0][Dialogs2.StringPool.GetString (1692608)] = AmountValues[0]; 
 			}
 			return; 
 		}
@@ -66,10 +66,10 @@ internal class BudgetValues {
 					System.Data.DataRow row = (System.Data.DataRow)enumerator.Current; 
 					if (ClipBoardType != RennoRio.Forms.Sig.SigGrids.BudgetClipBoardType.Ratio) { 
 						// Indexes by position; rows beyond the copied values are left untouched.
-						table.Rows[index][Dialogs2.StringPool.GetString (60299)] = (double)RatioValues[index]; 
+						table.Rows[index][Dialogs2.StringPool.GetString (60299)] = RatioValues[index]; 
 					}
 					if (ClipBoardType != RennoRio.Forms.Sig.SigGrids.BudgetClipBoardType.Amount) { 
-						table.Rows[index][Dialogs2.StringPool.GetString (1692608)] = (decimal)AmountValues[index]; 
+						table.Rows[index][Dialogs2.StringPool.GetString (1692608)] = AmountValues[index]; 
 					}
 					index++;
 					if (index == table.Rows.Count - 1) { 

@@ -20,8 +20,7 @@ namespace Dialogs2
 
         internal SigMessage FindEntry(string key)
         {
-            SigMessage entry = Find(item => (item.FileName == key));
-            return entry;
+            return Find(item => (item.FileName == key));
         }
 
         internal string GetValue(string key)

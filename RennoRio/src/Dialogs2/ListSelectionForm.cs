@@ -365,14 +365,14 @@ namespace Dialogs2
                 // All ticked rows must share the same TT_VALIDATE value. The first ticked row sets
                 // the reference stored in FirstRowFlag, which holds the negated value. Equality
                 // with it therefore means a mismatch.
-                bool bDate = true;
+                bool isFirst = true;
                 foreach (ListViewItem item2 in this.ItemList.Items)
                 {
                     if (item2.Checked)
                     {
-                        if (bDate)
+                        if (isFirst)
                         {
-                            bDate = false;
+                            isFirst = false;
                             this.FirstRowFlag = !Convert.ToBoolean(this.Table.Rows[item2.Index]["TT_VALIDATE"]);
                         }
                         else if (this.FirstRowFlag == Convert.ToBoolean(this.Table.Rows[item2.Index]["TT_VALIDATE"]))
@@ -382,16 +382,16 @@ namespace Dialogs2
                         }
                     }
                 }
-                bDate = true;
+                isFirst = true;
                 // All ticked rows must also agree on whether their icon type is 1. The first
                 // ticked row sets FirstItemIsOne.
                 foreach (ListViewItem item3 in this.ItemList.Items)
                 {
                     if (item3.Checked)
                     {
-                        if (bDate)
+                        if (isFirst)
                         {
-                            bDate = false;
+                            isFirst = false;
                             this.FirstItemIsOne = Convert.ToInt32(this.Table.Rows[item3.Index]["TT_LINK_REPORTS_ICON"]) == 1;
                         }
                         else if (this.FirstItemIsOne != (Convert.ToInt32(this.Table.Rows[item3.Index]["TT_LINK_REPORTS_ICON"]) == 1))

@@ -216,8 +216,7 @@ namespace MercatorApi
         public static DataTable DataTableSelectDistinct(string tableName, DataTable source, string[] columns, string filter = "")
         {
             var view = new DataView(source) { RowFilter = filter ?? "" };
-            DataTable result = view.ToTable(tableName, true, columns);
-            return result;
+            return view.ToTable(tableName, true, columns);
         }
 
         public static DataTable DataTableSelectDistinct(string tableName, DataTable source, string column, string filter) => DataTableSelectDistinct(tableName, source, new[] { column }, filter);

@@ -47,7 +47,7 @@ namespace MercatorTunnel
                 {
                     threadForm = new Control();
                     // Reading the handle creates it, on this thread.
-                    IntPtr handle = threadForm.Handle;
+                    _ = threadForm.Handle;
                 }
                 return threadForm;
             }

@@ -86,7 +86,7 @@ namespace MercatorTasks
                 return;
             }
 
-            string cert_thumb = ini.IniReadValue("MercatorTasks", "CertThumbPrint").Trim();
+            string cert_thumb = ini.IniReadValue(App, "CertThumbPrint").Trim();
             if (cert_thumb == "")
                 cert_thumb = null;
             MercatorController.Globals.MercatorSqlConnectionIni = new MercatorSqlConnectionIni(ini.IniReadValue(App, "SqlServer").Trim(), ini.IniReadValue(App, "DataBase").Trim(), ini.IniReadValue(App, "ComplSqlPwdDb").Trim(), cert_thumb);

@@ -217,7 +217,7 @@ namespace RennoRio.Engine.Cpta
                 // These are cleared before the lookup so that a failed or empty lookup never
                 // leaves the previous party's values in place.
                 AccountCode = null;
-                ReportTitle = null;
+                accountLibDefault = null;
 
                 string TypeReglt;
                 if (nGenre_local == 1)
@@ -321,56 +321,56 @@ namespace RennoRio.Engine.Cpta
                         {
                             if (dstemp.Tables[0].Rows.Count > 0)
                             {
-                                // AccountCode and the titles are set only when the lookup finds a
-                                // row. A failed query leaves them null, or leaves ReportSubtitle
+                                // AccountCode and its defaults are set only when the lookup finds a
+                                // row. A failed query leaves them null, or leaves accountSigDefault
                                 // unchanged.
                                 AccountCode = cbLocal.Rows[0][TypeReglt].ToString();
-                                ReportTitle = dstemp.Tables[0].Rows[0][StringTable.StringPool.GetString(23616)].ToString().TrimEnd();
-                                ReportSubtitle = dstemp.Tables[0].Rows[0][StringTable.StringPool.GetString(32899)].ToString().TrimEnd();
+                                accountLibDefault = dstemp.Tables[0].Rows[0][StringTable.StringPool.GetString(23616)].ToString().TrimEnd();
+                                accountSigDefault = dstemp.Tables[0].Rows[0][StringTable.StringPool.GetString(32899)].ToString().TrimEnd();
                             }
                         }
                     }
                 }
 
-                // The second journal applies only to customers and suppliers (values 1 and 2) and
-                // only when the option is on.
+                // The default Istat code applies only to customers and suppliers (values 1 and 2)
+                // and only when the option is on.
                 if (Globals.OptionsValue.Contains(StringTable.StringPool.GetString(32914)) && nGenre_local <= 2)
                 {
                     if (cbLocal.Columns.Contains((nGenre_local == 1) ? StringTable.StringPool.GetString(32946) : StringTable.StringPool.GetString(32925)))
                     {
-                        Journal2 = cbLocal.Rows[0][(nGenre_local == 1) ? StringTable.StringPool.GetString(32946) : StringTable.StringPool.GetString(32925)].ToString();
-                        // All three values are cleared together whenever the second journal is
-                        // blank, unknown, or the query fails. Reference and IsBatchMode therefore
-                        // never outlive their journal.
-                        if (Journal2 == "")
+                        istatCodeDefault = cbLocal.Rows[0][(nGenre_local == 1) ? StringTable.StringPool.GetString(32946) : StringTable.StringPool.GetString(32925)].ToString();
+                        // All three values are cleared together whenever the Istat code is
+                        // blank, unknown, or the query fails. istatLibDefault and istatQDefault
+                        // therefore never outlive their code.
+                        if (istatCodeDefault == "")
                         {
-                            Journal2 = null;
-                            Reference = null;
-                            IsBatchMode = false;
+                            istatCodeDefault = null;
+                            istatLibDefault = null;
+                            istatQDefault = false;
                         }
                         else
                         {
-                            DataSet dstemp = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format(StringTable.StringPool.GetString(32967) + ((object)Globals.Langue).ToString() + StringTable.StringPool.GetString(32990), AnaFilter), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(33120), Journal2));
+                            DataSet dstemp = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format(StringTable.StringPool.GetString(32967) + ((object)Globals.Langue).ToString() + StringTable.StringPool.GetString(32990), AnaFilter), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(33120), istatCodeDefault));
 
                             if (dstemp != null)
                             {
                                 if (dstemp.Tables[0].Rows.Count > 0)
                                 {
-                                    Reference = dstemp.Tables[0].Rows[0][StringTable.StringPool.GetString(23616)].ToString().TrimEnd();
-                                    IsBatchMode = Convert.ToBoolean(dstemp.Tables[0].Rows[0][StringTable.StringPool.GetString(33131)]);
+                                    istatLibDefault = dstemp.Tables[0].Rows[0][StringTable.StringPool.GetString(23616)].ToString().TrimEnd();
+                                    istatQDefault = Convert.ToBoolean(dstemp.Tables[0].Rows[0][StringTable.StringPool.GetString(33131)]);
                                 }
                                 else
                                 {
-                                    Journal2 = null;
-                                    Reference = null;
-                                    IsBatchMode = false;
+                                    istatCodeDefault = null;
+                                    istatLibDefault = null;
+                                    istatQDefault = false;
                                 }
                             }
                             else
                             {
-                                Journal2 = null;
-                                Reference = null;
-                                IsBatchMode = false;
+                                istatCodeDefault = null;
+                                istatLibDefault = null;
+                                istatQDefault = false;
                             }
                         }
                     }

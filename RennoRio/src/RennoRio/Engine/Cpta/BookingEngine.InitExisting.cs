@@ -14,7 +14,7 @@ namespace RennoRio.Engine.Cpta
 
         /// <summary>
         /// Clears import state so the engine can be reused; the table named after the signature
-        /// module is dropped and the account, journal, reference and batch flag go back to their
+        /// module is dropped and the account and the three Istat defaults go back to their
         /// unset values.
         /// </summary>
         private void ResetState()
@@ -24,9 +24,9 @@ namespace RennoRio.Engine.Cpta
                 this.Data.Tables.Remove(this.SignatureObject.Module.ToString());
             
             this.AccountCode = null;
-            Journal2 = null;
-            Reference = null;
-            IsBatchMode = false;
+            istatCodeDefault = null;
+            istatLibDefault = null;
+            istatQDefault = false;
         }
 
         public static BookingEngine InitExisting(int type, int num_ex, string journal, long piece)

@@ -74,25 +74,25 @@ namespace RennoRio.Engine.Cpta {
             if (!string.IsNullOrEmpty(this.accountCode)) {
                 builder.Append(StringTable.StringPool.GetString(28189) + this.accountCode + StringTable.StringPool.GetString(28226));
             }
-            if (!string.IsNullOrEmpty(this.ReportTitle)) {
+            if (!string.IsNullOrEmpty(this.accountLibDefault)) {
                 builder.Append(StringTable.StringPool.GetString(28265)
-                        + this.ReportTitle + StringTable.StringPool.GetString(28304));
+                        + this.accountLibDefault + StringTable.StringPool.GetString(28304));
             }
-            if (!string.IsNullOrEmpty(this.ReportSubtitle)) {
+            if (!string.IsNullOrEmpty(this.accountSigDefault)) {
                 builder.Append(StringTable.StringPool.GetString(28345) +
-                         this.ReportSubtitle + StringTable.StringPool.GetString(28386));
+                         this.accountSigDefault + StringTable.StringPool.GetString(28386));
             }
             if (!string.IsNullOrEmpty(this.ClientCode)) {
                 builder.Append(StringTable.StringPool.GetString(28429) +
                          this.ClientCode + StringTable.StringPool.GetString(28458));
             }
-            if (!string.IsNullOrEmpty(this.Journal2)) {
-                builder.Append(StringTable.StringPool.GetString(28489) + this.Journal2 + StringTable.StringPool.GetString(28526));
+            if (!string.IsNullOrEmpty(this.istatCodeDefault)) {
+                builder.Append(StringTable.StringPool.GetString(28489) + this.istatCodeDefault + StringTable.StringPool.GetString(28526));
             }
-            if (!string.IsNullOrEmpty(this.Reference)) {
-                builder.Append(StringTable.StringPool.GetString(28565) + this.Reference + StringTable.StringPool.GetString(28600));
+            if (!string.IsNullOrEmpty(this.istatLibDefault)) {
+                builder.Append(StringTable.StringPool.GetString(28565) + this.istatLibDefault + StringTable.StringPool.GetString(28600));
             }
-            if (this.IsBatchMode) {
+            if (this.istatQDefault) {
                 builder.Append(StringTable.StringPool.GetString(28637));
             }
             if (this.IsSimulation) {

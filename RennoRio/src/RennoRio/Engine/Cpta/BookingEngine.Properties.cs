@@ -179,13 +179,13 @@ namespace RennoRio.Engine.Cpta
             // while the lookup below runs.
             set {
                 accountCode = value; 
-                // A null or blank account clears the derived client code and both report texts,
+                // A null or blank account clears the derived client code and both account defaults,
                 // and skips the database lookup entirely.
                 if (MercatorApi.Api.IsNull(value) == "")
                 {
                     ClientCode = null;
-                    ReportTitle = null;
-                    ReportSubtitle = null;
+                    accountLibDefault = null;
+                    accountSigDefault = null;
                     return;
                 }
 
@@ -227,8 +227,8 @@ namespace RennoRio.Engine.Cpta
         /// Compte comptable par défault
         /// </summary>
         public string AccountIdDefault { get => accountCode; }
-        public string AccountLibDefault { get => ReportTitle; }
-        public string AccountSigDefault { get => ReportSubtitle; }
+        public string AccountLibDefault { get => accountLibDefault; }
+        public string AccountSigDefault { get => accountSigDefault; }
 
         /// <summary>
         /// A non-empty PartyVatCode always takes precedence. The value stored through the setter is
@@ -246,9 +246,9 @@ namespace RennoRio.Engine.Cpta
         /// <summary>
         /// Code statistique par défault
         /// </summary>
-        public string IstatCodeDefault { get => Journal2; }
-        public string IstatLibDefault { get => Reference; }
-        public bool IstatQDefault { get => IsBatchMode; }
+        public string IstatCodeDefault { get => istatCodeDefault; }
+        public string IstatLibDefault { get => istatLibDefault; }
+        public bool IstatQDefault { get => istatQDefault; }
 
         #endregion
 

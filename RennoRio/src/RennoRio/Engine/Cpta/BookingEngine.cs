@@ -80,29 +80,29 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         private string accountCode;
         /// <summary>
-        /// ReportTitle
+        /// accountLibDefault
         /// </summary>
-        internal string ReportTitle;
+        internal string accountLibDefault;
         /// <summary>
-        /// ReportSubtitle
+        /// accountSigDefault
         /// </summary>
-        internal string ReportSubtitle;
+        internal string accountSigDefault;
         /// <summary>
         /// accountVatCode
         /// </summary>
         private string accountVatCode;
         /// <summary>
-        /// Journal2
+        /// istatCodeDefault
         /// </summary>
-        internal string Journal2;
+        internal string istatCodeDefault;
         /// <summary>
-        /// Reference
+        /// istatLibDefault
         /// </summary>
-        internal string Reference;
+        internal string istatLibDefault;
         /// <summary>
-        /// IsBatchMode
+        /// istatQDefault
         /// </summary>
-        internal bool IsBatchMode;
+        internal bool istatQDefault;
         /// <summary>
         /// FirstPieceNumber
         /// </summary>
@@ -382,7 +382,7 @@ namespace RennoRio.Engine.Cpta
             this.EngineIdentifier = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28124), StringTable.StringPool.GetString(28133));
             this.IsSimulation = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114370), StringTable.StringPool.GetString(114385)) == StringTable.StringPool.GetString(81429));
             this.IsExtendedMode = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114402), StringTable.StringPool.GetString(114425)) == StringTable.StringPool.GetString(81429));
-            this.IsBatchMode = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114450), StringTable.StringPool.GetString(114481)) == StringTable.StringPool.GetString(81429));
+            this.istatQDefault = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114450), StringTable.StringPool.GetString(114481)) == StringTable.StringPool.GetString(81429));
             this.IsTaxIncluded = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114514), StringTable.StringPool.GetString(114567)) == StringTable.StringPool.GetString(81429));
             string text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28189), StringTable.StringPool.GetString(28226));
             // An empty extracted value keeps the field's earlier value, so a missing setting never
@@ -394,19 +394,19 @@ namespace RennoRio.Engine.Cpta
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28265), StringTable.StringPool.GetString(28304));
             if (text != "")
             {
-                this.ReportTitle = text;
+                this.accountLibDefault = text;
             }
-            // Repeats the same extraction into ReportTitle, so the result is the same as a single
+            // Repeats the same extraction into accountLibDefault, so the result is the same as a single
             // extraction.
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28265), StringTable.StringPool.GetString(28304));
             if (text != "")
             {
-                this.ReportTitle = text;
+                this.accountLibDefault = text;
             }
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28345), StringTable.StringPool.GetString(28386));
             if (text != "")
             {
-                this.ReportSubtitle = text;
+                this.accountSigDefault = text;
             }
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28429), StringTable.StringPool.GetString(28458));
             if (text != "")
@@ -416,12 +416,12 @@ namespace RennoRio.Engine.Cpta
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28489), StringTable.StringPool.GetString(28526));
             if (text != "")
             {
-                this.Journal2 = text;
+                this.istatCodeDefault = text;
             }
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28565), StringTable.StringPool.GetString(28600));
             if (text != "")
             {
-                this.Reference = text;
+                this.istatLibDefault = text;
             }
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28784), StringTable.StringPool.GetString(28809));
             if (text != "")

@@ -101,10 +101,10 @@ namespace RennoRio.Forms.Booking.BookingObjects
             dictionary.Add(StringTable.StringPool.GetString(26560), this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(26560)]);
             dictionary.Add(StringTable.StringPool.GetString(27911), MercatorApi.Api.Ident());
             dictionary.Add(StringTable.StringPool.GetString(30311), false);
-            if ((this.bookingEngine.AccountCode != null) && (this.bookingEngine.ReportTitle != null))
+            if ((this.bookingEngine.AccountCode != null) && (this.bookingEngine.accountLibDefault != null))
             {
                 dictionary.Add(StringTable.StringPool.GetString(27826), this.bookingEngine.AccountCode);
-                dictionary.Add(StringTable.StringPool.GetString(71970), this.bookingEngine.ReportTitle);
+                dictionary.Add(StringTable.StringPool.GetString(71970), this.bookingEngine.accountLibDefault);
                 if (Globals.OptionsValue.Contains(StringTable.StringPool.GetString(46543)) && !string.IsNullOrEmpty(this.bookingEngine.AccountCode))
                 {
                     DataSet data = MercatorApi.Api.Zselect(Globals.RepDataValue, StringTable.StringPool.GetString(1440145), new MercatorApi.MercatorSqlParam[] { new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(27559), this.bookingEngine.AccountCode, SqlDbType.Char) });
@@ -162,7 +162,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
             string newValue = string.Empty;
             if (this.Mode != 3)
             {
-                newValue = this.bookingEngine.ReportSubtitle;
+                newValue = this.bookingEngine.accountSigDefault;
                 if (string.IsNullOrEmpty(newValue))
                 {
                     if ((this.Mode == 1) && !this.HasFeet)

@@ -337,15 +337,16 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 {
                     if (this.grid.CurrentRow.Index < this._bookingEngine.LIGNES_ISTAT.Rows.Count)
                     {
-                        // New lines are prefilled from Journal2, Reference and IsBatchMode only
-                        // when Journal2 is set; otherwise they keep the reset content.
+                        // New lines are prefilled from istatCodeDefault, istatLibDefault and
+                        // istatQDefault only when istatCodeDefault is set; otherwise they keep the
+                        // reset content.
                         DataRow row = this._bookingEngine.LIGNES_ISTAT.NewRow();
                         Api.DataRowResetContent(row);
-                        if (!string.IsNullOrEmpty(this._bookingEngine.Journal2))
+                        if (!string.IsNullOrEmpty(this._bookingEngine.istatCodeDefault))
                         {
-                            row["c_code"] = this._bookingEngine.Journal2;
-                            row["c_libelle"] = this._bookingEngine.Reference;
-                            row["f_col1"] = this._bookingEngine.IsBatchMode;
+                            row["c_code"] = this._bookingEngine.istatCodeDefault;
+                            row["c_libelle"] = this._bookingEngine.istatLibDefault;
+                            row["f_col1"] = this._bookingEngine.istatQDefault;
                         }
                         this._bookingEngine.LIGNES_ISTAT.Rows.InsertAt(row, this.grid.CurrentRow.Index);
                         this.grid.Focus();
@@ -362,11 +363,11 @@ namespace RennoRio.Forms.Booking.BookingObjects
         {
             DataRow row = this._bookingEngine.LIGNES_ISTAT.NewRow();
             Api.DataRowResetContent(row);
-            if (!string.IsNullOrEmpty(this._bookingEngine.Journal2))
+            if (!string.IsNullOrEmpty(this._bookingEngine.istatCodeDefault))
             {
-                row["c_code"] = this._bookingEngine.Journal2;
-                row["c_libelle"] = this._bookingEngine.Reference;
-                row["f_col1"] = this._bookingEngine.IsBatchMode;
+                row["c_code"] = this._bookingEngine.istatCodeDefault;
+                row["c_libelle"] = this._bookingEngine.istatLibDefault;
+                row["f_col1"] = this._bookingEngine.istatQDefault;
             }
             this._bookingEngine.LIGNES_ISTAT.Rows.Add(row);
             this.grid.Focus();

@@ -50,10 +50,10 @@ namespace RennoRio.Engine.Cpta
 			// The statement text names the session's lock set through AnaFilter; the engine
 			// identifier itself is passed as @ClosedReflect_ rather than formatted into the text.
 			string requete = string.Format("INS_F_UNLOCK_ALL FOR ClosedReflect_{0} ", AnaFilter);
-			// The ImportCpta condition and the two login parameters are only added for a real,
-			// writable session. With an empty AnaFilter the database name is used as the condition
-			// value.
-			if(!IsSimulation && !IsReadOnlyMode)
+			// The ImportCpta condition and the two login parameters are only added for an
+			// existing, writable entry. With an empty AnaFilter the database name is used as the
+			// condition value.
+			if(!isNew && !IsReadOnlyMode)
 				requete += string.Format("WHERE ImportCpta = {0}", (AnaFilter == "" ? Globals.DatabaseNameValue + "" : AnaFilter));
 			
 			using(SqlCommand ncmd = new SqlCommand(requete))
@@ -66,7 +66,7 @@ namespace RennoRio.Engine.Cpta
 				ncmd.Parameters.AddWithValue("@ClosedReflect_", this.EngineIdentifier).SqlDbType = SqlDbType.VarChar;
 				// These parameters must be added under the same condition as the WHERE clause
 				// above, so that parameters and statement text always match.
-				if(!IsSimulation && !IsReadOnlyMode)
+				if(!isNew && !IsReadOnlyMode)
 				{
 					ncmd.Parameters.AddWithValue("@lockLogin", this.DocLockIdent).SqlDbType = SqlDbType.Char;
 					System.Data.SqlClient.SqlParameter lockLogin = 

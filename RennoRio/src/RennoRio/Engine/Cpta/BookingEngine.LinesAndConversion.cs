@@ -95,7 +95,7 @@ namespace RennoRio.Engine.Cpta {
             if (this.istatQDefault) {
                 builder.Append(StringTable.StringPool.GetString(28637));
             }
-            if (this.IsSimulation) {
+            if (this.isNew) {
                 builder.Append(StringTable.StringPool.GetString(28702));
             }
             if (this.IsExtendedMode) {

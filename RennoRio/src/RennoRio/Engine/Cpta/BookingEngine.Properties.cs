@@ -267,12 +267,12 @@ namespace RennoRio.Engine.Cpta
         /// <summary>
         /// Renvoie <c>vrai</c> si la pièce en cours est un nouvel enregistrement.
         /// </summary>
-        public bool IsNew { get => IsSimulation; }
+        public bool IsNew { get => isNew; }
 
         /// <summary>
         /// Renvoie <c>vrai</c> si l'instance est basée à partir d'une écriture comptable existante.
         /// </summary>
-        public bool CreatedForExistingBooking { get => IsStandalone; }
+        public bool CreatedForExistingBooking { get => createdForExistingBooking; }
 
         /// <summary>
         /// Identificateur unique de l'opération en cours.

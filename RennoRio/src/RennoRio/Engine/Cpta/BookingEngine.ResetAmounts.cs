@@ -8,8 +8,8 @@ namespace RennoRio.Engine.Cpta
     {
         private void ResetAmountColumns()
         {
-            // Outside a simulation the method changes nothing.
-            if (IsSimulation)
+            // For an entry that is not new the method changes nothing.
+            if (isNew)
             {
                 PIEDS_C[StringTable.StringPool.GetString(26560)] = 0;
                 foreach (DataRow row in LIGNES_C.Rows) { row[StringTable.StringPool.GetString(26560)] = 0; }

@@ -93,9 +93,9 @@ namespace RennoRio.Engine.Cpta
                 }
             }
 
-            // In simulation, the entry receives its number here. A number already given in
+            // A new entry receives its number here. A number already given in
             // FirstPieceNumber is reused so that repeated saves keep the same number.
-            if (IsSimulation)
+            if (isNew)
             {
                 long pieceNumber;
                 if (FirstPieceNumber > 0L)
@@ -152,9 +152,9 @@ namespace RennoRio.Engine.Cpta
                 PIEDS_C[StringPool.GetString(23601)] = SEQUENC[StringPool.GetString(23601)];
             }
 
-            // Outside simulation, the stored version of this entry is removed first, so header and
+            // For an existing entry, the stored version is removed first, so header and
             // lines can be written again under the same key.
-            if (!IsSimulation)
+            if (!isNew)
             {
                 StringBuilder cmdPied = new StringBuilder();
                 // The extra note part applies only to journal types 1 and 2, and only when
@@ -1442,11 +1442,11 @@ namespace RennoRio.Engine.Cpta
                         return false;
                 }
 
-                // For a virtual save this runs once: it ends simulation and sets unlockPending, so
+                // For a virtual save this runs once: it clears isNew and sets unlockPending, so
                 // later saves skip it.
                 if (Virtual == true && unlockPending == false)
                 {
-                    this.IsSimulation = false;
+                    this.isNew = false;
 
                     cmd.Parameters.Clear();
                     cmd.CommandText = String.Format(StringPool.GetString(60872), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter);

@@ -112,13 +112,13 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         internal long LastPieceNumber;
         /// <summary>
-        /// IsSimulation
+        /// isNew
         /// </summary>
-        internal bool IsSimulation;
+        internal bool isNew;
         /// <summary>
-        /// IsStandalone
+        /// createdForExistingBooking
         /// </summary>
-        internal bool IsStandalone;
+        internal bool createdForExistingBooking;
         /// <summary>
         /// EngineIdentifier
         /// </summary>
@@ -333,9 +333,9 @@ namespace RennoRio.Engine.Cpta
         /// Initializes a new instance of the <see cref="BookingEngine" /> class.
         /// </summary>
         /// <param name="externalDb">The external database.</param>
-        /// <param name="readOnly">if set to <c>true</c> [read only].</param>
+        /// <param name="isNew">if set to <c>true</c> [is new].</param>
         /// <param name="context">The context.</param>
-        internal BookingEngine(string externalDb, bool readOnly, BookingEngine.ContextEnum context)
+        internal BookingEngine(string externalDb, bool isNew, BookingEngine.ContextEnum context)
         {
             // A non-empty externalDb is refused unless Globals.FlagSixtyOne is set. An empty
             // string selects the shared default accounting.
@@ -346,11 +346,11 @@ namespace RennoRio.Engine.Cpta
             // The identifier is a fixed prefix followed by a value from MercatorApi.Api.Ident().
             this.EngineIdentifier = StringTable.StringPool.GetString(114353) + MercatorApi.Api.Ident();
             this.AnaFilter = externalDb;
-            this.IsSimulation = readOnly;
+            this.isNew = isNew;
             this.contextKind = context;
-            // IsStandalone is always the opposite of IsSimulation in this constructor, so a
-            // read-only engine is never standalone.
-            this.IsStandalone = !readOnly;
+            // createdForExistingBooking is always the opposite of isNew in this constructor, so a
+            // new entry is never one created for an existing booking.
+            this.createdForExistingBooking = !isNew;
             if (externalDb != "")
             {
                 // Creates at most one Cpta per external database name and keeps it in a
@@ -380,7 +380,7 @@ namespace RennoRio.Engine.Cpta
             // string. The boolean flags are true only when the extracted text equals one fixed
             // token; any other text, or a missing setting, gives false.
             this.EngineIdentifier = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28124), StringTable.StringPool.GetString(28133));
-            this.IsSimulation = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114370), StringTable.StringPool.GetString(114385)) == StringTable.StringPool.GetString(81429));
+            this.isNew = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114370), StringTable.StringPool.GetString(114385)) == StringTable.StringPool.GetString(81429));
             this.IsExtendedMode = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114402), StringTable.StringPool.GetString(114425)) == StringTable.StringPool.GetString(81429));
             this.istatQDefault = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114450), StringTable.StringPool.GetString(114481)) == StringTable.StringPool.GetString(81429));
             this.IsTaxIncluded = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114514), StringTable.StringPool.GetString(114567)) == StringTable.StringPool.GetString(81429));

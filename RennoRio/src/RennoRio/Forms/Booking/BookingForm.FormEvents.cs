@@ -139,10 +139,10 @@ namespace RennoRio.Forms.Booking
 					// Unsubscribes so the engine no longer holds a reference to this closed form.
 					bookingEngine.RegimeChangedByCustomerSupplier -= new BookingEngine.RegimeChangedByCustomerSupplierEventHandler(OnRegimeChangedByCustomerSupplier);
 
-					// After a save in a non-standalone engine, and when the sequence option is
-					// set, the journal's job record is marked as updated through a one-shot timer
-					// once the close has finished.
-					if(saveOnClose && !bookingEngine.IsStandalone )
+					// After a save in an engine not created for an existing booking, and when the
+					// sequence option is set, the journal's job record is marked as updated through
+					// a one-shot timer once the close has finished.
+					if(saveOnClose && !bookingEngine.createdForExistingBooking )
 						if(Convert.ToBoolean(bookingEngine.SEQUENC[StringPool.GetString(70114)]))
 							if(Globals.EngineCptaInstance.entriesByKey.ContainsKey(bookingEngine.Journal))
 								new TimerOneShot(new EventHandler(OnDeferredActionTimer),Globals.EngineCptaInstance.entriesByKey[bookingEngine.Journal]);

@@ -64,7 +64,7 @@ namespace RennoRio.Forms.Booking
             {
                 if (Globals.ParamsMap[T.T.ESPECE] == T.O.ESEXTERNAL)
                 {
-                    if (Math.Round(Convert.ToDouble(bookingEngine.PIEDS_C[T.T.TXESC]), xFlag) != 0 && !bookingEngine.IsStandalone)
+                    if (Math.Round(Convert.ToDouble(bookingEngine.PIEDS_C[T.T.TXESC]), xFlag) != 0 && !bookingEngine.createdForExistingBooking)
                     {
                         if (bookingEngine.Type == 1 && Globals.ParamsMap[T.T.CLICODE] != "" || bookingEngine.Type == 2 && Globals.ParamsMap[T.T.FOUCODE] != "")
                         {

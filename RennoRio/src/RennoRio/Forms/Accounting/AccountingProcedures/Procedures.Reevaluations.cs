@@ -302,7 +302,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 
 				// Existing lines are cleared and totals refreshed so a reloaded entry does not
 				// keep lines from the previous run.
-				if(!bk.IsSimulation)
+				if(!bk.isNew)
 				{
 					bk.LIGNES_C.Rows.Clear();
 					bk.UpdateAmounts();

@@ -175,7 +175,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                     pict = "-9." + (dec_dev > 0 ? "" : "") + "9".Replicate(dec_dev);
                 }
 
-                anaControl = new UserControlAna(hasAnaData, bookingEngine.Data, bookingEngine.Type, "-9." + (dec_dev > 0 ? "" : "") + "9".Replicate(dec_dev), pict, montanttva, idGen, libGen, Convert.ToInt32(bookingEngine.PIEDS_C["fp_c_mnt_signe"]), bookingEngine.PIEDS_C["FP_C_DEVXCPTA"].ToString(), Convert.ToInt64(bookingEngine.PIEDS_C["fp_c_pub_signunit"]), typebudget, exchangeRate, bookingEngine.IsSimulation, dec_dev, bookingEngine.LIGNES_C == null, bookingEngine, editorFont, rowHeight, enterStopKey)
+                anaControl = new UserControlAna(hasAnaData, bookingEngine.Data, bookingEngine.Type, "-9." + (dec_dev > 0 ? "" : "") + "9".Replicate(dec_dev), pict, montanttva, idGen, libGen, Convert.ToInt32(bookingEngine.PIEDS_C["fp_c_mnt_signe"]), bookingEngine.PIEDS_C["FP_C_DEVXCPTA"].ToString(), Convert.ToInt64(bookingEngine.PIEDS_C["fp_c_pub_signunit"]), typebudget, exchangeRate, bookingEngine.isNew, dec_dev, bookingEngine.LIGNES_C == null, bookingEngine, editorFont, rowHeight, enterStopKey)
                 {
                     Location = grid.Location,
                     Dock = DockStyle.Fill

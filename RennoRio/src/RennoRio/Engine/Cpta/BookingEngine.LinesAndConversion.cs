@@ -104,10 +104,10 @@ namespace RennoRio.Engine.Cpta {
             if (!string.IsNullOrEmpty(this.dlIdHeader)) {
                 builder.Append(StringTable.StringPool.GetString(28784) + this.dlIdHeader + StringTable.StringPool.GetString(28809));
             }
-            if (this.IsTaxIncluded) {
+            if (this.blockModifHeaderMatching) {
                 builder.Append(StringTable.StringPool.GetString(28836));
             }
-            if (this.IsProRata) {
+            if (this.blockVatCash) {
                 builder.Append(StringTable.StringPool.GetString(28945));
             }
             if (!string.IsNullOrEmpty(this.ExtraNoteTwo)) {

@@ -475,19 +475,19 @@ namespace RennoRio.Engine.Cpta {
             engine.nivDomWhenOpen = Convert.ToInt32(dsRequest.Tables[5].Rows[0][Pool.GetString(60570)]);
             engine.ExtraReference = dsRequest.Tables[5].Rows[0][Pool.GetString(45518)].ToString();
 
-            // Tax-included follows from the same field as the balance total: any positive value.
-            // Pro rata is only true when tax-included is also true.
-            engine.IsTaxIncluded = Convert.ToInt64(dsRequest.Tables[5].Rows[0][Pool.GetString(27796)]) > 0;
-            engine.IsProRata = Convert.ToBoolean(dsRequest.Tables[5].Rows[0][Pool.GetString(60583)]) && engine.IsTaxIncluded;
+            // The matching block follows from the same field as the balance total: any positive
+            // value. The cash-VAT block is only true when the matching block is also true.
+            engine.blockModifHeaderMatching = Convert.ToInt64(dsRequest.Tables[5].Rows[0][Pool.GetString(27796)]) > 0;
+            engine.blockVatCash = Convert.ToBoolean(dsRequest.Tables[5].Rows[0][Pool.GetString(60583)]) && engine.blockModifHeaderMatching;
             if (domaine <= 2) {
                 engine.PIEDS_C[Pool.GetString(60604)] = dsRequest.Tables[5].Rows[0][Pool.GetString(60604)];
-                engine.IsCreditNote = Convert.ToBoolean(dsRequest.Tables[11].Rows[0][Pool.GetString(60621)]);
+                engine.blockRegul = Convert.ToBoolean(dsRequest.Tables[11].Rows[0][Pool.GetString(60621)]);
             }
             if (domaine == 4) {
                 if (Convert.ToInt32(engine.SEQUENC[Pool.GetString(27682)]) == 4) {
                     if (engine.PIEDS_C.Table.Columns.Contains(Pool.GetString(60642))) {
                         if (engine.PIEDS_C[Pool.GetString(60642)].ToString() != "") {
-                            engine.IsDefaultContext = true;
+                            engine.blockReeval = true;
                         }
                     }
                 }
@@ -566,15 +566,15 @@ namespace RennoRio.Engine.Cpta {
 
             // Modification Ok ?
             bool bModifOk;
-            // Explicit read-only and read-write modes win. Otherwise credit notes and
-            // default-context entries open read-only. The checks that follow can only turn editing
+            // Explicit read-only and read-write modes win. Otherwise regularisation and
+            // revaluation entries open read-only. The checks that follow can only turn editing
             // off.
             if (mode == OpenModeEnum.ReadOnly) {
                 bModifOk = false;
             } else if (mode == OpenModeEnum.ReadWrite) {
                 bModifOk = true;
             } else {
-                bModifOk = !engine.IsCreditNote && !engine.IsDefaultContext;
+                bModifOk = !engine.blockRegul && !engine.blockReeval;
             }
 
             if (bModifOk && !Convert.ToBoolean(Globals.CurrentUser[Pool.GetString(60805) + engine.Type + Pool.GetString(60814)])) {
@@ -684,8 +684,8 @@ namespace RennoRio.Engine.Cpta {
                 }
             }
 
-            // Pro-rata entries keep their amounts, sides and account fixed while editing.
-            if (bModifOk && engine.IsProRata && engine.LIGNES_C != null) {
+            // Cash-VAT entries keep their amounts, sides and account fixed while editing.
+            if (bModifOk && engine.blockVatCash && engine.LIGNES_C != null) {
                 engine.LIGNES_C.Columns[Pool.GetString(27826)].ReadOnly = true;
                 engine.LIGNES_C.Columns[Pool.GetString(30338)].ReadOnly = true;
                 engine.LIGNES_C.Columns[Pool.GetString(61836)].ReadOnly = true;
@@ -793,9 +793,9 @@ namespace RennoRio.Engine.Cpta {
                 engine.HasDeletedRows = false;
             }
 
-            // Tax-included entries in edit mode lock the totals fields, so they stay consistent
-            // with the stored total.
-            if (bModifOk && engine.IsTaxIncluded) {
+            // Entries blocked by matching lock the totals fields in edit mode, so they stay
+            // consistent with the stored total.
+            if (bModifOk && engine.blockModifHeaderMatching) {
                 if (domaine == 1)
                     engine.PIEDS_C.Table.Columns[Pool.GetString(60663)].ReadOnly = true;
                 else if (domaine == 2)

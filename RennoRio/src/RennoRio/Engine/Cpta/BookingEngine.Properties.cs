@@ -324,19 +324,19 @@ namespace RennoRio.Engine.Cpta
         /// <summary>
         /// Indique que la pièce en cours est de Type <b>Lettrage Auto</b>
         /// </summary>
-        public bool BlockModifHeaderMatching { get => IsTaxIncluded; }
+        public bool BlockModifHeaderMatching { get => blockModifHeaderMatching; }
         /// <summary>
         /// Indique que la pièce en cours est de Type <b>TVA Encaissement</b>
         /// </summary>
-        public bool BlockVatCash { get => IsProRata; }
+        public bool BlockVatCash { get => blockVatCash; }
         /// <summary>
         /// Indique que la pièce en cours est de Type <b>Regul Produit à Recevoir / Charge à Payer</b>
         /// </summary>
-        public bool BlockRegul { get => IsCreditNote; }
+        public bool BlockRegul { get => blockRegul; }
         /// <summary>
         /// Indique que la pièce en cours est de Type <b>Réeval</b>
         /// </summary>
-        public bool BlockReeval { get => IsDefaultContext; }
+        public bool BlockReeval { get => blockReeval; }
         /// <summary>
         /// Identificateur d'une immobilisation
         /// </summary>

@@ -128,21 +128,21 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         internal bool HasDeletedRows;
         /// <summary>
-        /// IsTaxIncluded
+        /// blockModifHeaderMatching
         /// </summary>
-        internal bool IsTaxIncluded;
+        internal bool blockModifHeaderMatching;
         /// <summary>
-        /// IsProRata
+        /// blockVatCash
         /// </summary>
-        internal bool IsProRata;
+        internal bool blockVatCash;
         /// <summary>
-        /// IsCreditNote
+        /// blockRegul
         /// </summary>
-        internal bool IsCreditNote;
+        internal bool blockRegul;
         /// <summary>
-        /// IsDefaultContext
+        /// blockReeval
         /// </summary>
-        internal bool IsDefaultContext;
+        internal bool blockReeval;
         /// <summary>
         /// contextKind
         /// </summary>
@@ -383,7 +383,7 @@ namespace RennoRio.Engine.Cpta
             this.isNew = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114370), StringTable.StringPool.GetString(114385)) == StringTable.StringPool.GetString(81429));
             this.IsExtendedMode = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114402), StringTable.StringPool.GetString(114425)) == StringTable.StringPool.GetString(81429));
             this.istatQDefault = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114450), StringTable.StringPool.GetString(114481)) == StringTable.StringPool.GetString(81429));
-            this.IsTaxIncluded = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114514), StringTable.StringPool.GetString(114567)) == StringTable.StringPool.GetString(81429));
+            this.blockModifHeaderMatching = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114514), StringTable.StringPool.GetString(114567)) == StringTable.StringPool.GetString(81429));
             string text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28189), StringTable.StringPool.GetString(28226));
             // An empty extracted value keeps the field's earlier value, so a missing setting never
             // clears a default such as the empty dlIdHeader.
@@ -443,7 +443,7 @@ namespace RennoRio.Engine.Cpta
             {
                 this.PartyVatCode = text;
             }
-            this.IsProRata = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114622), StringTable.StringPool.GetString(114651)) == StringTable.StringPool.GetString(81429));
+            this.blockVatCash = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114622), StringTable.StringPool.GetString(114651)) == StringTable.StringPool.GetString(81429));
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(29158), StringTable.StringPool.GetString(29195));
             if (text != "")
             {

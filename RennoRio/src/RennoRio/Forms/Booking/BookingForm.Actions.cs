@@ -46,9 +46,9 @@ namespace RennoRio.Forms.Booking
 
         internal void ValidateLines2()
         {
-            if (bookingEngine.LIGNES_C != null && bookingEngine.IsCreditNote)
+            if (bookingEngine.LIGNES_C != null && bookingEngine.blockRegul)
                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1414886), StringTable.StringPool.GetString(1415052), StringTable.StringPool.GetString(1415224)), this);
-            if (bookingEngine.LIGNES_C != null && bookingEngine.IsDefaultContext)
+            if (bookingEngine.LIGNES_C != null && bookingEngine.blockReeval)
                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1415418), StringTable.StringPool.GetString(1415531), StringTable.StringPool.GetString(1415658)), this);
             if (bookingEngine.ReadOnly || bookingEngine.LIGNES_C == null)
                 return;

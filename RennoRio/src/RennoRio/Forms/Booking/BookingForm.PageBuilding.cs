@@ -346,9 +346,9 @@ namespace RennoRio.Forms.Booking
 
             if (formMode == BookingFormMode.Normal)
             {
-                if (bookingEngine.IsProRata) actionButtonX.Enabled = false;
+                if (bookingEngine.blockVatCash) actionButtonX.Enabled = false;
                 // Read-only mode locks validation, actions and the grid. It takes precedence over
-                // the tax-included field locks and the regime-change subscription that follow.
+                // the matching-block field locks and the regime-change subscription that follow.
                 if (bookingEngine.IsReadOnlyMode)
                 {
                     valider.Enabled = false;
@@ -356,11 +356,12 @@ namespace RennoRio.Forms.Booking
                     if (linesEditor != null)
                         linesEditor.GridGen.ReadOnly = true;
                 }
-                else if (bookingEngine.IsTaxIncluded)
+                else if (bookingEngine.blockModifHeaderMatching)
                 {
                     string[] sources = new string[] { "COMPTETIERS", "C_COMPTE1", "COMPTECOMPTABLE" };
-                    // With tax included, the third-party and account fields become read-only. The
-                    // type-specific account is added: C_COMPTE for type 1 and F_COMPTE for type 2.
+                    // When matching blocks the header, the third-party and account fields become
+                    // read-only. The type-specific account is added: C_COMPTE for type 1 and
+                    // F_COMPTE for type 2.
                     if (bookingEngine.Type == 1) sources = Api.StringArrayAdd(sources, "C_COMPTE");
                     else if (bookingEngine.Type == 2) sources = Api.StringArrayAdd(sources, "F_COMPTE");
                     foreach (string source in sources)

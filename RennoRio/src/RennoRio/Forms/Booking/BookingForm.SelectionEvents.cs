@@ -332,8 +332,8 @@ namespace RennoRio.Forms.Booking
             if (linesEditor != null)
             {
                 // Line actions are only available on the lines tab and only for entries that are
-                // neither read-only nor pro rata.
-                actionButtonX.Enabled = (linesEditor.OwnerTabItem == e.NewTab && !bookingEngine.IsReadOnlyMode && !bookingEngine.IsProRata);
+                // neither read-only nor blocked for cash VAT.
+                actionButtonX.Enabled = (linesEditor.OwnerTabItem == e.NewTab && !bookingEngine.IsReadOnlyMode && !bookingEngine.blockVatCash);
                 // Both sub-buttons depend on actionButtonX, so it must be computed first; each
                 // also needs its option letter.
                 anaButton.Enabled = (actionButtonX.Enabled && Globals.OptionsValue.Contains("K") && bookingEngine.LIGNES_C != null);

@@ -351,15 +351,15 @@ namespace RennoRio.Engine.Cpta
         /// <summary>
         /// Numéro de pièce interne de la pièce de régul précédente <seealso cref="BlockRegul"/>
         /// </summary>
-        public int PreviousRegulNumEx => EntryCount;
+        public int PreviousRegulNumEx => previousRegulNumEx;
         /// <summary>
         /// Numéro de journal de la pièce de régul précédente <seealso cref="BlockRegul"/>
         /// </summary>
-        public string PreviousRegulJournal => RegimeCode;
+        public string PreviousRegulJournal => previousRegulJournal;
         /// <summary>
         /// Numéro de pièce de la pièce de régul précédente <seealso cref="BlockRegul"/>
         /// </summary>
-        public long PreviousRegulPiece => TotalAmount;
+        public long PreviousRegulPiece => previousRegulPiece;
 
         /// <summary>
         /// Any deletion in a watched table marks the instance as modified. The flag is never

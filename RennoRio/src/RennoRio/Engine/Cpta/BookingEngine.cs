@@ -148,17 +148,17 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         private BookingEngine.ContextEnum contextKind;
         /// <summary>
-        /// EntryCount
+        /// previousRegulNumEx
         /// </summary>
-        internal int EntryCount;
+        internal int previousRegulNumEx;
         /// <summary>
-        /// RegimeCode
+        /// previousRegulJournal
         /// </summary>
-        internal string RegimeCode;
+        internal string previousRegulJournal;
         /// <summary>
-        /// TotalAmount
+        /// previousRegulPiece
         /// </summary>
-        internal long TotalAmount;
+        internal long previousRegulPiece;
         /// <summary>
         /// CommandForFinalTransaction
         /// </summary>

@@ -281,9 +281,9 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                     answer[0].Lib + " / " + answer[1].Lib), Globals.EngineCptaInstance.FieldListPieds["PI_C_REF_TEXTE"].Length);
                 dpSaisie.PIEDS_C[StringTable.StringPool.GetString(411784)] = dsRes.Tables[1].Rows[0][StringTable.StringPool.GetString(70202)];
                 dpSaisie.PIEDS_C[StringTable.StringPool.GetString(411803)] = dsRes.Tables[1].Rows[0][StringTable.StringPool.GetString(70232)];
-                dpSaisie.EntryCount = Api.ConvertToInt32(dsRes.Tables[1].Rows[0][StringTable.StringPool.GetString(411822)]);
-                dpSaisie.RegimeCode = dsRes.Tables[1].Rows[0][StringTable.StringPool.GetString(411853)] == DBNull.Value ? null : dsRes.Tables[1].Rows[0][StringTable.StringPool.GetString(411853)].ToString();
-                dpSaisie.TotalAmount = Api.ConvertToInt64(dsRes.Tables[1].Rows[0][StringTable.StringPool.GetString(411886)]);
+                dpSaisie.previousRegulNumEx = Api.ConvertToInt32(dsRes.Tables[1].Rows[0][StringTable.StringPool.GetString(411822)]);
+                dpSaisie.previousRegulJournal = dsRes.Tables[1].Rows[0][StringTable.StringPool.GetString(411853)] == DBNull.Value ? null : dsRes.Tables[1].Rows[0][StringTable.StringPool.GetString(411853)].ToString();
+                dpSaisie.previousRegulPiece = Api.ConvertToInt64(dsRes.Tables[1].Rows[0][StringTable.StringPool.GetString(411886)]);
                 SigBase dpSig = _SigsStatic.SigByModule(_SigEnum.GEN);
                 // First pass: each existing adjustment line from table 2 is copied into the
                 // booking with its signed amount split into an absolute value and a direction.

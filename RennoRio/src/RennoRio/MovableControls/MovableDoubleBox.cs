@@ -349,7 +349,7 @@ namespace RennoRio.MovableControls {
                 RennoRio.Forms.Booking.BookingForm sig = (RennoRio.Forms.Booking.BookingForm)_form;
                 // The engine flag is flipped before values are inverted, so the direction the
                 // engine uses stays in step with the stored rates.
-                sig.BookingEngine.IsExtendedMode = !sig.BookingEngine.ConverInv;
+                sig.BookingEngine.converInv = !sig.BookingEngine.ConverInv;
 
                 // The two codes in the button text swap places, so "A B" becomes "B A" and the
                 // tooltip follows the new direction.

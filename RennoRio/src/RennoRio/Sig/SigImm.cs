@@ -1295,7 +1295,7 @@ namespace RennoRio.Sig
 
             Boolean amountsUpdated = oEngBk.UpdateAmounts();
 
-            oEngBk.ExtraNoteTwo = account;
+            oEngBk.idImmRealis = account;
             BookingForm bookingForm = new BookingForm("Saisie en cours de " + journal, Forms.Booking.BookingClasses.BookingFormMode.Normal, oEngBk, "");
             bookingForm.Show(Globals.iw);
             if (Globals.OptionsValue.Contains("@A1:") && oEngBk.IsAnaSimplFlag)

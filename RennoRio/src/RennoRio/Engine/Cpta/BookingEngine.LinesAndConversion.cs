@@ -98,7 +98,7 @@ namespace RennoRio.Engine.Cpta {
             if (this.isNew) {
                 builder.Append(StringTable.StringPool.GetString(28702));
             }
-            if (this.IsExtendedMode) {
+            if (this.converInv) {
                 builder.Append(StringTable.StringPool.GetString(28735));
             }
             if (!string.IsNullOrEmpty(this.dlIdHeader)) {
@@ -110,8 +110,8 @@ namespace RennoRio.Engine.Cpta {
             if (this.blockVatCash) {
                 builder.Append(StringTable.StringPool.GetString(28945));
             }
-            if (!string.IsNullOrEmpty(this.ExtraNoteTwo)) {
-                builder.Append(StringTable.StringPool.GetString(29006) + this.ExtraNoteTwo + StringTable.StringPool.GetString(29033));
+            if (!string.IsNullOrEmpty(this.idImmRealis)) {
+                builder.Append(StringTable.StringPool.GetString(29006) + this.idImmRealis + StringTable.StringPool.GetString(29033));
             }
             if (!string.IsNullOrEmpty(this.JournalCode)) {
                 builder.Append(StringTable.StringPool.GetString(29062) + this.JournalCode + StringTable.StringPool.GetString(29085));
@@ -119,9 +119,9 @@ namespace RennoRio.Engine.Cpta {
             if (!string.IsNullOrEmpty(this.PartyVatCode)) {
                 builder.Append(StringTable.StringPool.GetString(29110) + this.PartyVatCode + StringTable.StringPool.GetString(29133));
             }
-            if (!string.IsNullOrEmpty(this.ExtraReference)) {
+            if (!string.IsNullOrEmpty(this.idGescomWhenOpen)) {
                 builder.Append(StringTable.StringPool.GetString(29158)
-                        + this.ExtraReference + StringTable.StringPool.GetString(29195));
+                        + this.idGescomWhenOpen + StringTable.StringPool.GetString(29195));
             }
             if (this.niveauWhenOpen != 0) {
                 builder.Append(StringTable.StringPool.GetString(29234) + this.niveauWhenOpen.ToString() + StringTable.StringPool.GetString(29267));
@@ -170,10 +170,10 @@ namespace RennoRio.Engine.Cpta {
                 if (this.PIEDS_C == null) {
                     return 0.0;
                 }
-                if (!this.IsExtendedMode) {
+                if (!this.converInv) {
                     return Convert.ToDouble(this.PIEDS_C[StringTable.StringPool.GetString(29513)]);
                 }
-                // In extended mode the stored rate is inverted, so 0.8 gives 1.25. A rate that
+                // With converInv the stored rate is inverted, so 0.8 gives 1.25. A rate that
                 // rounds to zero at 10 decimals returns 999.99 instead of dividing by zero.
                 if (Math.Round(Convert.ToDouble(this.PIEDS_C[StringTable.StringPool.GetString(29513)]), 10) != 0.0) {
                     return (1.0 / Convert.ToDouble(this.PIEDS_C[StringTable.StringPool.GetString(29513)]));
@@ -192,11 +192,11 @@ namespace RennoRio.Engine.Cpta {
             if ((((this.LIGNES_C != null) && (drLignesC != null)) && ((num > 2) && this.Accounting.FieldListLignes.ContainsKey(StringTable.StringPool.GetString(29534))))) {
                 double num2 = Convert.ToDouble(drLignesC[StringTable.StringPool.GetString(29513)]);
                 // Same orientation rule as Conversion: the value is returned as is, or inverted in
-                // extended mode, so 2 becomes 0.5.
-                if ((Math.Round(num2, 10) > 0.0) && !this.IsExtendedMode) {
+                // inverted mode, so 2 becomes 0.5.
+                if ((Math.Round(num2, 10) > 0.0) && !this.converInv) {
                     return num2;
                 }
-                if ((Math.Round(num2, 10) > 0.0) && this.IsExtendedMode) {
+                if ((Math.Round(num2, 10) > 0.0) && this.converInv) {
                     return (1.0 / num2);
                 }
             }
@@ -212,10 +212,10 @@ namespace RennoRio.Engine.Cpta {
             int num = (this.PIEDS_C == null) ? 0 : Convert.ToInt32(this.PIEDS_C[StringTable.StringPool.GetString(9782)]);
             if ((((this.LIGNES_C != null) && (num > 2)) && (Globals.EngineCpta.FieldListLignes.ContainsKey(StringTable.StringPool.GetString(29534)) && ((rowIndex >= 0) && (rowIndex < this.LIGNES_C.Rows.Count))))) {
                 double num2 = Convert.ToDouble(this.LIGNES_C.Rows[rowIndex][StringTable.StringPool.GetString(29513)]);
-                if ((Math.Round(num2, 10) > 0.0) && !this.IsExtendedMode) {
+                if ((Math.Round(num2, 10) > 0.0) && !this.converInv) {
                     return num2;
                 }
-                if ((Math.Round(num2, 10) > 0.0) && this.IsExtendedMode) {
+                if ((Math.Round(num2, 10) > 0.0) && this.converInv) {
                     return (1.0 / num2);
                 }
             }

@@ -473,7 +473,7 @@ namespace RennoRio.Engine.Cpta {
             engine.niveauWhenOpen = Convert.ToInt32(dsRequest.Tables[5].Rows[0][Pool.GetString(24437)]);
             engine.nivPaiemWhenOpen = Convert.ToInt32(dsRequest.Tables[5].Rows[0][Pool.GetString(60553)]);
             engine.nivDomWhenOpen = Convert.ToInt32(dsRequest.Tables[5].Rows[0][Pool.GetString(60570)]);
-            engine.ExtraReference = dsRequest.Tables[5].Rows[0][Pool.GetString(45518)].ToString();
+            engine.idGescomWhenOpen = dsRequest.Tables[5].Rows[0][Pool.GetString(45518)].ToString();
 
             // The matching block follows from the same field as the balance total: any positive
             // value. The cash-VAT block is only true when the matching block is also true.

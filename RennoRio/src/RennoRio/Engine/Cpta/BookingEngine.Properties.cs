@@ -340,8 +340,8 @@ namespace RennoRio.Engine.Cpta
         /// <summary>
         /// Identificateur d'une immobilisation
         /// </summary>
-        public string IdImmRealis { get => ExtraNoteTwo; }
-        public bool ConverInv { get => IsExtendedMode; }
+        public string IdImmRealis { get => idImmRealis; }
+        public bool ConverInv { get => converInv; }
 
         /// <summary>
         /// Contexte d'utilisation du moteur
@@ -373,7 +373,7 @@ namespace RennoRio.Engine.Cpta
         public int NiveauWhenOpen => niveauWhenOpen;
         public int NivPaiemWhenOpen => nivPaiemWhenOpen;
         public int NivDomWhenOpen => nivDomWhenOpen;
-        public string IdGescomWhenOpen => ExtraReference;
+        public string IdGescomWhenOpen => idGescomWhenOpen;
 
         #endregion
 

@@ -358,7 +358,7 @@ namespace RennoRio.Engine.Cpta
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85211), ((journalType == 1) ? -1 : 1) * Convert.ToDouble(PIEDS_C[StringPool.GetString(25940)]));
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85226), ((journalType == 1) ? -1 : 1) * Convert.ToDouble(PIEDS_C[StringPool.GetString(84219)]));
                     if (Accounting.FieldListLignes.ContainsKey(StringPool.GetString(45499)))
-                        cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85235), ExtraReference);
+                        cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85235), idGescomWhenOpen);
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85256), Api.Left(PIEDS_C[StringPool.GetString(69911)].ToString(), Accounting.maxTextLength)).SqlDbType = SqlDbType.Char;
                     // One special value is stored as an empty string.
                     cmdOpenItem.Parameters.AddWithValue(StringPool.GetString(85279), (PIEDS_C[StringPool.GetString(85288)].ToString() != StringPool.GetString(85295)) ? PIEDS_C[StringPool.GetString(85288)].ToString() : "").SqlDbType = SqlDbType.Char;
@@ -1028,9 +1028,9 @@ namespace RennoRio.Engine.Cpta
                             else if (hasRate && Convert.ToDecimal(lineRows[0][StringPool.GetString(29513)]) != 0m)
                             {
                                 double rateFactor;
-                                // The line rate multiplies in normal mode and divides in extended
+                                // The line rate multiplies in normal mode and divides in inverted
                                 // mode. For example, rate 4 gives 4 or 0.25.
-                                if (!IsExtendedMode)
+                                if (!converInv)
                                     rateFactor = Convert.ToDouble(lineRows[0][StringPool.GetString(29513)]);
                                 else
                                     rateFactor = 1.0 / Convert.ToDouble(lineRows[0][StringPool.GetString(29513)]);
@@ -1331,12 +1331,12 @@ namespace RennoRio.Engine.Cpta
                     }
                 }
 
-                if (ExtraNoteTwo != "")
+                if (idImmRealis != "")
                 {
                     cmd.Parameters.Clear();
                     cmd.CommandText = StringPool.GetString(108360);
                     cmd.Parameters.AddWithValue(StringPool.GetString(108798), PIEDS_C[StringPool.GetString(70151)]).SqlDbType = SqlDbType.Char;
-                    cmd.Parameters.AddWithValue(StringPool.GetString(108815), ExtraNoteTwo).SqlDbType = SqlDbType.Char;
+                    cmd.Parameters.AddWithValue(StringPool.GetString(108815), idImmRealis).SqlDbType = SqlDbType.Char;
                     if (!Api.SqlExec(cnx, cmd))
                     {
                         this.errorMessage = String.IsNullOrEmpty(Api.GetLastError()) ? StringPool.GetString(108844) : Api.GetLastError();

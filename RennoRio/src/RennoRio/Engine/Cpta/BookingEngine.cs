@@ -317,17 +317,17 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         internal string dlIdHeader = "";
         /// <summary>
-        /// ExtraNoteTwo
+        /// idImmRealis
         /// </summary>
-        internal string ExtraNoteTwo = "";
+        internal string idImmRealis = "";
         /// <summary>
-        /// IsExtendedMode
+        /// converInv
         /// </summary>
-        internal bool IsExtendedMode = Globals.ParamsMap[StringTable.StringPool.GetString(61744)] == StringTable.StringPool.GetString(61765);
+        internal bool converInv = Globals.ParamsMap[StringTable.StringPool.GetString(61744)] == StringTable.StringPool.GetString(61765);
         /// <summary>
-        /// ExtraReference
+        /// idGescomWhenOpen
         /// </summary>
-        internal string ExtraReference = "";
+        internal string idGescomWhenOpen = "";
 
         /// <summary>
         /// Initializes a new instance of the <see cref="BookingEngine" /> class.
@@ -381,7 +381,7 @@ namespace RennoRio.Engine.Cpta
             // token; any other text, or a missing setting, gives false.
             this.EngineIdentifier = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28124), StringTable.StringPool.GetString(28133));
             this.isNew = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114370), StringTable.StringPool.GetString(114385)) == StringTable.StringPool.GetString(81429));
-            this.IsExtendedMode = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114402), StringTable.StringPool.GetString(114425)) == StringTable.StringPool.GetString(81429));
+            this.converInv = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114402), StringTable.StringPool.GetString(114425)) == StringTable.StringPool.GetString(81429));
             this.istatQDefault = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114450), StringTable.StringPool.GetString(114481)) == StringTable.StringPool.GetString(81429));
             this.blockModifHeaderMatching = (MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(114514), StringTable.StringPool.GetString(114567)) == StringTable.StringPool.GetString(81429));
             string text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28189), StringTable.StringPool.GetString(28226));
@@ -431,7 +431,7 @@ namespace RennoRio.Engine.Cpta
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(29006), StringTable.StringPool.GetString(29033));
             if (text != "")
             {
-                this.ExtraNoteTwo = text;
+                this.idImmRealis = text;
             }
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(29062), StringTable.StringPool.GetString(29085));
             if (text != "")
@@ -447,7 +447,7 @@ namespace RennoRio.Engine.Cpta
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(29158), StringTable.StringPool.GetString(29195));
             if (text != "")
             {
-                this.ExtraReference = text;
+                this.idGescomWhenOpen = text;
             }
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(29234), StringTable.StringPool.GetString(29267));
             if (text != "")

@@ -570,12 +570,12 @@ namespace RennoRio.Forms.Accounting
                                 bookingEngine.PIEDS_C["IDC"] = posteCode + "/" + idc;
                                 string currency = this.dataSet.Tables[0].Rows[0]["compte"].ToString();
                                 // When the currency differs from the default, the entry carries
-                                // the currency, its rate and the decimal count. Extended mode
+                                // the currency, its rate and the decimal count. Inverted mode
                                 // stores the inverse rate, so a rate of 0.8 is stored as 1.25.
                                 if (currency != Globals.ParamsMap["DEF_DEVISE_C"])
                                 {
                                     bookingEngine.PIEDS_C["compte"] = currency;
-                                    if (bookingEngine.IsExtendedMode)
+                                    if (bookingEngine.converInv)
                                     {
                                         bookingEngine.PIEDS_C["cours"] = 1.0 / MercatorController.xFunctions.xCours(currency, Convert.ToDateTime(bookingEngine.PIEDS_C["Date_Piece"]));
                                     }

@@ -657,10 +657,10 @@ namespace RennoRio.Forms.Accounting
 								if (lsAccountCurrencyN != Globals.ParamsMap[StringPool.GetString(67324)])
 								{
 									oBkg.PIEDS_C[StringPool.GetString(33167)] = lsAccountCurrencyN;
-									// The stored rate is the inverse of xCours in extended mode
+									// The stored rate is the inverse of xCours in inverted mode
 									// and xCours itself otherwise. The rate is read for the
 									// entry's own date.
-									if (oBkg.IsExtendedMode)
+									if (oBkg.converInv)
 									{
 										oBkg.PIEDS_C[StringPool.GetString(29513)] = 1d / xFunctions.xCours(lsAccountCurrencyN, Convert.ToDateTime(oBkg.PIEDS_C[StringPool.GetString(33195)]));
 									}

@@ -91,9 +91,9 @@ namespace RennoRio.Forms.Booking
                     return;
                 }
 
-                // In extended mode the rate is stored inverted: a quoted rate of 4 gives a
+                // With converInv the rate is stored inverted: a quoted rate of 4 gives a
                 // conversion of 0.25.
-                if (bookingEngine.IsExtendedMode)
+                if (bookingEngine.converInv)
                 {
                     // This dereferences movableComboBox, so a non-null sender that is not a
                     // MovableComboBox would throw here.

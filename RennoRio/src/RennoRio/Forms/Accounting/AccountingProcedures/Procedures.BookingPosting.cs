@@ -257,7 +257,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                                     // The footer copy uses a field list chosen by the flag in
                                     // column 151914. When the flag is true, three more fields are
                                     // merged.
-                                    eng.IsExtendedMode = false;
+                                    eng.converInv = false;
 
                                     string[] fields;
 
@@ -287,7 +287,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                                     // characters in all. The forced number reuses the document
                                     // number.
                                     eng.PIEDS_C[StringPool.GetString(121882)] = StringPool.GetString(81429) + row[StringPool.GetString(23601)].ToString().PadRight(5) + row[StringPool.GetString(26560)].ToString().PadLeft(10) + StringPool.GetString(10948);
-                                    eng.ExtraReference = row[StringPool.GetString(23601)].ToString().PadRight(5) + row[StringPool.GetString(26560)].ToString().PadLeft(10);
+                                    eng.idGescomWhenOpen = row[StringPool.GetString(23601)].ToString().PadRight(5) + row[StringPool.GetString(26560)].ToString().PadLeft(10);
                                     eng.ForcedNumber = System.Convert.ToInt64(row[StringPool.GetString(26560)]);
 
                                     // The field is copied only when it is neither of the two

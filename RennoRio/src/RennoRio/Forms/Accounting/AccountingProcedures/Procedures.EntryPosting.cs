@@ -322,9 +322,9 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                                 oBooking.PIEDS_C[StringTable.StringPool.GetString(33167)] = row[StringTable.StringPool.GetString(33167)];
                                 oBooking.PIEDS_C[StringTable.StringPool.GetString(29513)] = row[StringTable.StringPool.GetString(29513)];
                                 oBooking.PIEDS_C[StringTable.StringPool.GetString(26571)] = xFunctions.xLookUpInt(StringTable.StringPool.GetString(33204), StringTable.StringPool.GetString(33219), row[StringTable.StringPool.GetString(33167)].ToString(), StringTable.StringPool.GetString(33224));
-                                if (oBooking.IsExtendedMode)
+                                if (oBooking.converInv)
                                 {
-                                    // In extended mode the stored rate is the inverse of the one
+                                    // In inverted mode the stored rate is the inverse of the one
                                     // read. For example, 0.8 becomes 1.25. A zero rate gives
                                     // infinity rather than an exception, because this is double
                                     // division.

@@ -317,7 +317,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                                     }
                                     // The flag at 254 is only raised when both the option and the
                                     // line field exist. It is never cleared here.
-                                    Booking.IsExtendedMode = false;
+                                    Booking.converInv = false;
 
                                     string[] fields;
                                     // The flag in this column selects the longer list, which
@@ -376,7 +376,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
 
                                     // This is the same 15-character key without the prefix and
                                     // suffix. It identifies the source document on the booking.
-                                    Booking.ExtraReference = drw[StringTable.StringPool.GetString(23601)].ToString().PadRight(5) + drw[StringTable.StringPool.GetString(26560)].ToString().PadLeft(10);
+                                    Booking.idGescomWhenOpen = drw[StringTable.StringPool.GetString(23601)].ToString().PadRight(5) + drw[StringTable.StringPool.GetString(26560)].ToString().PadLeft(10);
 
                                     // The booking number is forced to the document number. A
                                     // non-numeric number throws, which ends the whole run through

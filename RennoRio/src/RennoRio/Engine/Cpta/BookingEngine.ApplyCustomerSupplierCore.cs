@@ -86,7 +86,7 @@ namespace RennoRio.Engine.Cpta
                 DataSet dstemp = null;
                 if (code != "")
                 {
-                    dstemp = MercatorApi.Api.Zselect(Globals.RepData, string.Format(StringTable.StringPool.GetString(30872), AnaFilter + SignatureObject.Module.ToString(), SignatureObject.Letter1, (!string.IsNullOrEmpty(AnaFilter) ? StringTable.StringPool.GetString(5728) : SignatureObject.FieldsListForSelectRtrimNoBytes)), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(30963), code));
+                    dstemp = MercatorApi.Api.Zselect(Globals.RepData, string.Format(StringTable.StringPool.GetString(30872), externalDb + SignatureObject.Module.ToString(), SignatureObject.Letter1, (!string.IsNullOrEmpty(externalDb) ? StringTable.StringPool.GetString(5728) : SignatureObject.FieldsListForSelectRtrimNoBytes)), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(30963), code));
 
                     if (dstemp == null)
                     {
@@ -315,7 +315,7 @@ namespace RennoRio.Engine.Cpta
                             sModCol = StringTable.StringPool.GetString(32667);
                         }
 
-                        DataSet dstemp = MercatorApi.Api.Zselect(Globals.RepData, string.Format(StringTable.StringPool.GetString(32781) + sModCol + StringTable.StringPool.GetString(32812), AnaFilter), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(30963), cbLocal.Rows[0][TypeReglt].ToString()));
+                        DataSet dstemp = MercatorApi.Api.Zselect(Globals.RepData, string.Format(StringTable.StringPool.GetString(32781) + sModCol + StringTable.StringPool.GetString(32812), externalDb), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(30963), cbLocal.Rows[0][TypeReglt].ToString()));
 
                         if (dstemp != null)
                         {
@@ -350,7 +350,7 @@ namespace RennoRio.Engine.Cpta
                         }
                         else
                         {
-                            DataSet dstemp = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format(StringTable.StringPool.GetString(32967) + ((object)Globals.Langue).ToString() + StringTable.StringPool.GetString(32990), AnaFilter), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(33120), istatCodeDefault));
+                            DataSet dstemp = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format(StringTable.StringPool.GetString(32967) + ((object)Globals.Langue).ToString() + StringTable.StringPool.GetString(32990), externalDb), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(33120), istatCodeDefault));
 
                             if (dstemp != null)
                             {

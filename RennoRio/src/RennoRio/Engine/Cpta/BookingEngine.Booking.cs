@@ -40,10 +40,10 @@ namespace RennoRio.Engine.Cpta
 
             #endregion
 
-            // When AnaFilter is set, a fixed field list is selected from the filtered table;
+            // When externalDb is set, a fixed field list is selected from that database's table;
             // otherwise the full trimmed field list of the analytic signature is used.
             DataSet dsSig = Api.Zselect(Globals.RepData, string.Format(@"Select {1} from {0}SIG where id_sig = @id_ana",
-                                 AnaFilter, !string.IsNullOrEmpty(AnaFilter) ? StringTable.StringPool.GetString(5728) : _SigsStatic.SigByModule(_SigEnum.ANA).FieldsListForSelectRtrimNoBytes)
+                                 externalDb, !string.IsNullOrEmpty(externalDb) ? StringTable.StringPool.GetString(5728) : _SigsStatic.SigByModule(_SigEnum.ANA).FieldsListForSelectRtrimNoBytes)
                                  , new MercatorSqlParam("@id_ana", id_ana, SqlDbType.Char, 10)
                                  );
             if (dsSig == null)
@@ -172,7 +172,7 @@ namespace RennoRio.Engine.Cpta
             // This overload reads from Globals.RepDataValue, whereas InsertAnaFull reads from
             // Globals.RepData.
             DataSet dsSig = Api.Zselect(Globals.RepDataValue, string.Format(@"Select {1} from {0}SIG where id_sig = @id_ana",
-                                 AnaFilter, !string.IsNullOrEmpty(AnaFilter) ? StringTable.StringPool.GetString(5728) : _SigsStatic.SigByModule(_SigEnum.ANA).FieldsListForSelectRtrimNoBytes)
+                                 externalDb, !string.IsNullOrEmpty(externalDb) ? StringTable.StringPool.GetString(5728) : _SigsStatic.SigByModule(_SigEnum.ANA).FieldsListForSelectRtrimNoBytes)
                                  , new MercatorSqlParam("@id_ana", id_ana, SqlDbType.Char, 10)
                                  );
             if (dsSig == null)

@@ -47,14 +47,14 @@ namespace RennoRio.Engine.Cpta
 			
 			RaiseBeforeClose();
 			
-			// The statement text names the session's lock set through AnaFilter; the engine
+			// The statement text names the session's lock set through externalDb; the engine
 			// identifier itself is passed as @ClosedReflect_ rather than formatted into the text.
-			string requete = string.Format("INS_F_UNLOCK_ALL FOR ClosedReflect_{0} ", AnaFilter);
+			string requete = string.Format("INS_F_UNLOCK_ALL FOR ClosedReflect_{0} ", externalDb);
 			// The ImportCpta condition and the two login parameters are only added for an
-			// existing, writable entry. With an empty AnaFilter the database name is used as the
+			// existing, writable entry. With an empty externalDb the database name is used as the
 			// condition value.
 			if(!isNew && !IsReadOnlyMode)
-				requete += string.Format("WHERE ImportCpta = {0}", (AnaFilter == "" ? Globals.DatabaseNameValue + "" : AnaFilter));
+				requete += string.Format("WHERE ImportCpta = {0}", (externalDb == "" ? Globals.DatabaseNameValue + "" : externalDb));
 			
 			using(SqlCommand ncmd = new SqlCommand(requete))
 			{

@@ -51,7 +51,7 @@ namespace RennoRio.Engine.Cpta {
 				return false;
 			}
 			// The code is passed as a Char(10) parameter rather than placed in the query text.
-			System.Data.DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format(StringTable.StringPool.GetString(30872), (AnaFilter + sig.Module.ToString()), sig.Letter1, ((!(string.IsNullOrEmpty(AnaFilter))) 
+			System.Data.DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format(StringTable.StringPool.GetString(30872), (externalDb + sig.Module.ToString()), sig.Letter1, ((!(string.IsNullOrEmpty(externalDb))) 
 									? StringTable.StringPool.GetString(5728) 
 									: sig.FieldsListForSelectRtrimNoBytes)), new MercatorApi.MercatorSqlParam(StringTable.StringPool.GetString(30963), idAccount, System.Data.SqlDbType.Char, 10));
 			// A null result means the query itself failed, so the API's last error is reported.

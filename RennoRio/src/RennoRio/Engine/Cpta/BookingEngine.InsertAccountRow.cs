@@ -119,7 +119,7 @@ namespace RennoRio.Engine.Cpta {
 								}
 							}
 						} else {
-							var dst_sql = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format("{0} where (GENCODES.GENLIB=@st_compte or GENCODES.GENCPTCOL=@st_compte) and GENCODES.COMPTECRED=@bi_comptecredit", AnaFilter == "" ? StringTable.StringPool.GetString(46534) : AnaFilter),
+							var dst_sql = MercatorApi.Api.Zselect(Globals.RepDataValue, string.Format("{0} where (GENCODES.GENLIB=@st_compte or GENCODES.GENCPTCOL=@st_compte) and GENCODES.COMPTECRED=@bi_comptecredit", externalDb == "" ? StringTable.StringPool.GetString(46534) : externalDb),
 								new MercatorApi.MercatorSqlParam("st_compte", dr_sig["SIG"], SqlDbType.VarChar), new MercatorApi.MercatorSqlParam("bi_comptecredit", Credit, SqlDbType.Bit));
 							if (dst_sql != null && dst_sql.Tables[0].Rows.Count > 0) {
 								// Only the first returned row is read. If the query returns null,

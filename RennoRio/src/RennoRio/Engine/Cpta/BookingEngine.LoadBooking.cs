@@ -604,7 +604,7 @@ namespace RennoRio.Engine.Cpta {
             if (bModifOk) {
                 // The lock statement targets the analytic database when a filter is set, otherwise
                 // the current database with the suffix.
-                string sql = string.Format(Pool.GetString(60872), (engine.AnaFilter == "" ? Globals.DatabaseNameValue + Pool.GetString(26478) : engine.AnaFilter));
+                string sql = string.Format(Pool.GetString(60872), (engine.externalDb == "" ? Globals.DatabaseNameValue + Pool.GetString(26478) : engine.externalDb));
                 // When the footer has the extra key field and it is non-empty, a prefix statement
                 // is added, and its parameters below must match it.
                 if (engine.Accounting.FieldListPieds.ContainsKey(Pool.GetString(33641))) {
@@ -697,7 +697,7 @@ namespace RennoRio.Engine.Cpta {
             // data is dropped and an error is returned, so a half-registered entry is never
             // edited.
             if (bModifOk) {
-                using (SqlCommand cmd2 = new SqlCommand(string.Format(Pool.GetString(61849), (engine.AnaFilter == "" ? Globals.DatabaseNameValue + Pool.GetString(26478) : engine.AnaFilter)))) {
+                using (SqlCommand cmd2 = new SqlCommand(string.Format(Pool.GetString(61849), (engine.externalDb == "" ? Globals.DatabaseNameValue + Pool.GetString(26478) : engine.externalDb)))) {
                     cmd2.Parameters.AddWithValue(Pool.GetString(30963), engine.EngineIdentifier).SqlDbType = SqlDbType.VarChar;
                     cmd2.Parameters.AddWithValue(Pool.GetString(58931), engine.PIEDS_C[Pool.GetString(26547)]).SqlDbType = SqlDbType.TinyInt;
                     cmd2.Parameters.AddWithValue(Pool.GetString(58946), engine.PIEDS_C[Pool.GetString(23601)]).SqlDbType = SqlDbType.Char;

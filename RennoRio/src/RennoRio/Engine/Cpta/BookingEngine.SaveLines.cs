@@ -38,8 +38,8 @@ namespace RennoRio.Engine.Cpta
             // The first batch prepares the working tables for this save. Its columns come from the
             // line field list, so optional columns follow the accounting setup.
             StringBuilder syntaxe = new StringBuilder();
-            syntaxe.AppendFormat(StringPool.GetString(78683), AnaFilter);
-            syntaxe.AppendFormat(StringPool.GetString(78794), AnaFilter);
+            syntaxe.AppendFormat(StringPool.GetString(78683), externalDb);
+            syntaxe.AppendFormat(StringPool.GetString(78794), externalDb);
             foreach (KeyValuePair<string, FieldDescriptor> field in this.Accounting.FieldListLignes)
             {
                 // Three line columns are left out of this generated list; the line insert later
@@ -58,7 +58,7 @@ namespace RennoRio.Engine.Cpta
             // analytic step below and must stay in step with it.
             if (Globals.MercatorOptions.Contains(StringPool.GetString(46543)))
             {
-                syntaxe.AppendFormat(StringPool.GetString(79287), AnaFilter);
+                syntaxe.AppendFormat(StringPool.GetString(79287), externalDb);
                 syntaxe.AppendLine(StringPool.GetString(79459));
                 syntaxe.AppendLine(StringPool.GetString(79572));
             }
@@ -74,12 +74,12 @@ namespace RennoRio.Engine.Cpta
             syntaxe.AppendLine(StringPool.GetString(2123));
             syntaxe.AppendLine(StringPool.GetString(80201));
             syntaxe.AppendLine(StringPool.GetString(80373));
-            // When AnaFilter is empty, a fixed pool string is used in its place so the format
+            // When externalDb is empty, a fixed pool string is used in its place so the format
             // still receives a value.
-            syntaxe.AppendFormat(StringPool.GetString(80456), AnaFilter != "" ? AnaFilter : StringPool.GetString(46534));
-            syntaxe.AppendFormat(StringPool.GetString(80638), AnaFilter != "" ? AnaFilter : StringPool.GetString(46534));
+            syntaxe.AppendFormat(StringPool.GetString(80456), externalDb != "" ? externalDb : StringPool.GetString(46534));
+            syntaxe.AppendFormat(StringPool.GetString(80638), externalDb != "" ? externalDb : StringPool.GetString(46534));
             if (Globals.MercatorOptions.Contains(StringPool.GetString(46543)))
-                syntaxe.AppendFormat(StringPool.GetString(80822), AnaFilter != "" ? AnaFilter : StringPool.GetString(46534));
+                syntaxe.AppendFormat(StringPool.GetString(80822), externalDb != "" ? externalDb : StringPool.GetString(46534));
             syntaxe.AppendLine(StringPool.GetString(2278));
 
             using (SqlCommand cmd = new SqlCommand(syntaxe.ToString(), cnx.Connection, trans))
@@ -108,7 +108,7 @@ namespace RennoRio.Engine.Cpta
                     // 1900-01-01 date.
                     if (IsEUR)
                     {
-                        query = StringPool.GetString(81093) + AnaFilter + StringPool.GetString(81108) + AnaFilter + StringPool.GetString(81254);
+                        query = StringPool.GetString(81093) + externalDb + StringPool.GetString(81108) + externalDb + StringPool.GetString(81254);
                         pieceDate = new DateTime(1900, 1, 1);
                     }
                     else
@@ -124,7 +124,7 @@ namespace RennoRio.Engine.Cpta
                         }
                         pieceDate = Convert.ToDateTime(PIEDS_C[StringPool.GetString(70202)]);
                         query = String.Format(StringPool.GetString(81315),
-                                              (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter,
+                                              (externalDb == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : externalDb,
                                               Globals.FiscalYearOffset,
                                               (this.Accounting.externalLabels[StringPool.GetString(81408)] == StringPool.GetString(10951)) ? StringPool.GetString(4747) : StringPool.GetString(81429));
                     }
@@ -166,18 +166,18 @@ namespace RennoRio.Engine.Cpta
                         _Divers.Iif_langue(Globals.Langue, StringPool.GetString(81962), StringPool.GetString(82138), StringPool.GetString(82308))
                         );
                 }
-                cmdPied.AppendFormat(StringPool.GetString(82476), AnaFilter);
+                cmdPied.AppendFormat(StringPool.GetString(82476), externalDb);
 
                 if (Globals.MercatorOptions.Contains(StringPool.GetString(46543)))
-                    cmdPied.AppendFormat(StringPool.GetString(82630), AnaFilter);
+                    cmdPied.AppendFormat(StringPool.GetString(82630), externalDb);
 
                 // This optional statistical cleanup also applies only to journal types 1 and 2,
                 // matching the statistical insert near the end.
                 if (Globals.MercatorOptions.Contains(StringPool.GetString(32914)) && journalType <= 2)
-                    cmdPied.AppendFormat(StringPool.GetString(82822), AnaFilter);
+                    cmdPied.AppendFormat(StringPool.GetString(82822), externalDb);
 
-                cmdPied.AppendFormat(StringPool.GetString(83014), AnaFilter);
-                cmdPied.AppendFormat(StringPool.GetString(83198), AnaFilter);
+                cmdPied.AppendFormat(StringPool.GetString(83014), externalDb);
+                cmdPied.AppendFormat(StringPool.GetString(83198), externalDb);
 
                 using (SqlCommand cmdDelete = new SqlCommand(cmdPied.ToString(), cnx.Connection, trans))
                 {
@@ -705,14 +705,14 @@ namespace RennoRio.Engine.Cpta
                 String sideCurrency = (Convert.ToDouble(PIEDS_C[StringPool.GetString(26526)]) >= 0.0) ? StringPool.GetString(72272) : StringPool.GetString(72251);
                 StringBuilder sqlBalance = new StringBuilder();
                 sqlBalance.AppendFormat(StringPool.GetString(96125) + ((journalType == 4) ? StringPool.GetString(96478) : StringPool.GetString(96461)) + StringPool.GetString(96483),
-                    AnaFilter,
+                    externalDb,
                     sideAmount,
                     String.Format(Globals.SqlMajorVersion < 9 ? StringPool.GetString(96946) : StringPool.GetString(96835), sideAmount));
                 // The currency part is written for every journal type above 1.
                 if (journalType > 1)
                 {
                     sqlBalance.AppendFormat(StringPool.GetString(96967),
-                        AnaFilter,
+                        externalDb,
                         sideCurrency,
                         String.Format(Globals.SqlMajorVersion < 9 ? StringPool.GetString(97744) : StringPool.GetString(97643), sideCurrency));
                     // The simple balance form is used only when neither analytic nor the two
@@ -721,7 +721,7 @@ namespace RennoRio.Engine.Cpta
                         && !(Globals.OptionsValue.Contains(StringPool.GetString(58306)) && Accounting.FieldListLignes.ContainsKey(StringPool.GetString(58315)))
                         && !(Globals.OptionsValue.Contains(StringPool.GetString(58649)) && Accounting.FieldListLignes.ContainsKey(StringPool.GetString(58658))))
                     {
-                        sqlBalance.AppendFormat(StringPool.GetString(97765), AnaFilter, Globals.SqlMajorVersion < 9 ? StringPool.GetString(98929) : StringPool.GetString(98717));
+                        sqlBalance.AppendFormat(StringPool.GetString(97765), externalDb, Globals.SqlMajorVersion < 9 ? StringPool.GetString(98929) : StringPool.GetString(98717));
                     }
                     else
                     {
@@ -730,7 +730,7 @@ namespace RennoRio.Engine.Cpta
                             extraColumns += StringPool.GetString(98950);
                         if (Globals.OptionsValue.Contains(StringPool.GetString(58649)) && Accounting.FieldListLignes.ContainsKey(StringPool.GetString(58658)))
                             extraColumns += StringPool.GetString(98971);
-                        sqlBalance.AppendFormat(StringPool.GetString(98992), AnaFilter, Globals.SqlMajorVersion < 9 ? StringPool.GetString(98929) : StringPool.GetString(99714), extraColumns);
+                        sqlBalance.AppendFormat(StringPool.GetString(98992), externalDb, Globals.SqlMajorVersion < 9 ? StringPool.GetString(98929) : StringPool.GetString(99714), extraColumns);
                         // Marks that analytic data is already covered by this batch, so the final
                         // batch adds its analytic step.
                         analyticDone = Globals.OptionsValue.Contains(StringPool.GetString(46543));
@@ -747,7 +747,7 @@ namespace RennoRio.Engine.Cpta
                 if (journalType <= 2)
                 {
                     sqlBalance.AppendLine(StringPool.GetString(100359));
-                    sqlBalance.AppendLine(StringPool.GetString(100402) + (journalType == 2 ? StringPool.GetString(100433) : "") + StringPool.GetString(100436) + AnaFilter + StringPool.GetString(100515));
+                    sqlBalance.AppendLine(StringPool.GetString(100402) + (journalType == 2 ? StringPool.GetString(100433) : "") + StringPool.GetString(100436) + externalDb + StringPool.GetString(100515));
                     sqlBalance.AppendLine(StringPool.GetString(100628));
                     sqlBalance.AppendLine(StringPool.GetString(100673));
                     sqlBalance.AppendLine(StringPool.GetString(45122));
@@ -756,7 +756,7 @@ namespace RennoRio.Engine.Cpta
                     {
                         sqlBalance.AppendLine();
                         sqlBalance.AppendLine(StringPool.GetString(100895));
-                        sqlBalance.AppendLine(StringPool.GetString(100942) + AnaFilter + StringPool.GetString(101041));
+                        sqlBalance.AppendLine(StringPool.GetString(100942) + externalDb + StringPool.GetString(101041));
                         sqlBalance.AppendLine(StringPool.GetString(101271));
                         sqlBalance.AppendLine(StringPool.GetString(45122));
                         sqlBalance.AppendLine(StringPool.GetString(101314));
@@ -832,7 +832,7 @@ namespace RennoRio.Engine.Cpta
                             // example, -80 at rate 1.25 with 2 decimals gives -100.00.
                             double lineTotal = Math.Round(lineAmount * lineRate, baseDecimals);
                             int lineBase = (lineIndex + 1) * 100;
-                            string sqlDistribution = String.Format(StringPool.GetString(102061), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter);
+                            string sqlDistribution = String.Format(StringPool.GetString(102061), (externalDb == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : externalDb);
                             DataSet distribution = null;
                             using (SqlCommand cmdDistribution = new SqlCommand(sqlDistribution, cnx.Connection, trans))
                             {
@@ -1148,7 +1148,7 @@ namespace RennoRio.Engine.Cpta
             // presence of lines, closing mode and the label mode.
             StringBuilder sqlFinal = new StringBuilder();
             if (analyticDone)
-                sqlFinal.AppendFormat(StringPool.GetString(105088), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter);
+                sqlFinal.AppendFormat(StringPool.GetString(105088), (externalDb == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : externalDb);
             sqlFinal.AppendLine(StringPool.GetString(105171));
             sqlFinal.AppendLine(StringPool.GetString(105214));
             sqlFinal.AppendLine(StringPool.GetString(105303));
@@ -1202,9 +1202,9 @@ namespace RennoRio.Engine.Cpta
                 sqlFinal.AppendFormat(StringPool.GetString(106245), Api.UnquoteSql(label));
             }
             if (LIGNES_C != null && PIEDS_C[StringPool.GetString(33167)].ToString() != Accounting.externalLabels[StringPool.GetString(67324)])
-                sqlFinal.AppendFormat(StringPool.GetString(106555), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter);
+                sqlFinal.AppendFormat(StringPool.GetString(106555), (externalDb == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : externalDb);
             if (Globals.OptionsValue.Contains(StringPool.GetString(46543)))
-                sqlFinal.AppendFormat(StringPool.GetString(106606), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter);
+                sqlFinal.AppendFormat(StringPool.GetString(106606), (externalDb == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : externalDb);
 
             using (SqlCommand cmdFinal = new SqlCommand(sqlFinal.ToString(), cnx.Connection, trans))
             {
@@ -1252,7 +1252,7 @@ namespace RennoRio.Engine.Cpta
             }
 
             StringBuilder sqlCheck = new StringBuilder();
-            sqlCheck.AppendFormat(StringPool.GetString(107194), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter);
+            sqlCheck.AppendFormat(StringPool.GetString(107194), (externalDb == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : externalDb);
             sqlCheck.AppendLine("");
             using (SqlCommand cmd = new SqlCommand(sqlCheck.ToString(), cnx.Connection, trans))
             {
@@ -1276,12 +1276,12 @@ namespace RennoRio.Engine.Cpta
                 if (Convert.ToBoolean(checkData.Tables[0].Rows[0][StringPool.GetString(107352)]))
                 {
                     StringBuilder sqlCleanup = new StringBuilder();
-                    sqlCleanup.AppendFormat(StringPool.GetString(107359), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter);
+                    sqlCleanup.AppendFormat(StringPool.GetString(107359), (externalDb == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : externalDb);
                     if (dlIdHeader.TrimEnd() != "")
-                        sqlCleanup.AppendFormat(StringPool.GetString(107533), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter, EngineIdentifier + dlIdHeader, Globals.SpIdValue);
+                        sqlCleanup.AppendFormat(StringPool.GetString(107533), (externalDb == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : externalDb, EngineIdentifier + dlIdHeader, Globals.SpIdValue);
                     foreach (DataRow row in LIGNES_C.Rows)
-                        sqlCleanup.AppendFormat(StringPool.GetString(107533), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter, EngineIdentifier + row[StringPool.GetString(27911)].ToString(), Globals.SpIdValue);
-                    sqlCleanup.AppendFormat(StringPool.GetString(107620), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter, EngineIdentifier, Globals.SpIdValue);
+                        sqlCleanup.AppendFormat(StringPool.GetString(107533), (externalDb == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : externalDb, EngineIdentifier + row[StringPool.GetString(27911)].ToString(), Globals.SpIdValue);
+                    sqlCleanup.AppendFormat(StringPool.GetString(107620), (externalDb == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : externalDb, EngineIdentifier, Globals.SpIdValue);
                     cmd.Parameters.Clear();
                     cmd.CommandText = sqlCleanup.ToString();
                     cmd.Parameters.AddWithValue(StringPool.GetString(58963), PIEDS_C[StringPool.GetString(26560)]);
@@ -1304,7 +1304,7 @@ namespace RennoRio.Engine.Cpta
                         if (istatRow[StringPool.GetString(107768)].ToString() != "" && Convert.ToDouble(istatRow[StringPool.GetString(107777)]) != 0.0)
                         {
                             cmd.Parameters.Clear();
-                            cmd.CommandText = String.Format(StringPool.GetString(107796), AnaFilter);
+                            cmd.CommandText = String.Format(StringPool.GetString(107796), externalDb);
                             foreach (DataColumn istatCol in LIGNES_ISTAT.Columns)
                             {
                                 string istatColName = istatCol.ColumnName.ToUpper();
@@ -1421,7 +1421,7 @@ namespace RennoRio.Engine.Cpta
                 // The document lock rows for this session are released inside the same
                 // transaction.
                 cmd.Parameters.Clear();
-                cmd.CommandText = String.Format(StringPool.GetString(113589), AnaFilter);
+                cmd.CommandText = String.Format(StringPool.GetString(113589), externalDb);
                 cmd.Parameters.AddWithValue(StringPool.GetString(26489), this.DocLockIdent).SqlDbType = SqlDbType.Char;
                 cmd.Parameters.AddWithValue(StringPool.GetString(26502), Globals.SpIdValue);
                 if (!Api.SqlExec(cnx, cmd))
@@ -1449,7 +1449,7 @@ namespace RennoRio.Engine.Cpta
                     this.isNew = false;
 
                     cmd.Parameters.Clear();
-                    cmd.CommandText = String.Format(StringPool.GetString(60872), (AnaFilter == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : AnaFilter);
+                    cmd.CommandText = String.Format(StringPool.GetString(60872), (externalDb == "") ? Globals.DatabaseNameValue + StringPool.GetString(26478) : externalDb);
                     cmd.Parameters.AddWithValue(StringPool.GetString(26489), this.DocLockIdent).SqlDbType = SqlDbType.Char;
                     cmd.Parameters.AddWithValue(StringPool.GetString(26502), Globals.SpIdValue);
                     if (!Api.SqlExec(cnx, cmd))

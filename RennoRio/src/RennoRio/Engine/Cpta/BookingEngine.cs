@@ -48,9 +48,9 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         internal bool MultiUserLockFlag;
         /// <summary>
-        /// AnaFilter
+        /// externalDb
         /// </summary>
-        internal string AnaFilter;
+        internal string externalDb;
         /// <summary>
         /// IsAnaSimplFlag
         /// </summary>
@@ -345,7 +345,7 @@ namespace RennoRio.Engine.Cpta
             }
             // The identifier is a fixed prefix followed by a value from MercatorApi.Api.Ident().
             this.EngineIdentifier = StringTable.StringPool.GetString(114353) + MercatorApi.Api.Ident();
-            this.AnaFilter = externalDb;
+            this.externalDb = externalDb;
             this.isNew = isNew;
             this.contextKind = context;
             // createdForExistingBooking is always the opposite of isNew in this constructor, so a
@@ -780,7 +780,7 @@ namespace RennoRio.Engine.Cpta
         {
             get
             {
-                return this.AnaFilter;
+                return this.externalDb;
             }
         }
 

@@ -161,15 +161,15 @@ namespace RennoRio.Forms.Booking
 									{
 										SigBase sig = _SigsStatic.SigByModule(_SigEnum.GEN);
 
-										string sql = string.Format(StringPool.GetString(30872), bookingEngine.AnaFilter + sig.Module.ToString(), sig.Letter1, !string.IsNullOrEmpty(bookingEngine.AnaFilter) ? StringPool.GetString(5728) : sig.FieldsListForSelectRtrimNoBytes);
+										string sql = string.Format(StringPool.GetString(30872), bookingEngine.externalDb + sig.Module.ToString(), sig.Letter1, !string.IsNullOrEmpty(bookingEngine.externalDb) ? StringPool.GetString(5728) : sig.FieldsListForSelectRtrimNoBytes);
 
 
 										// When the analytic filter starts with the given prefix,
 										// has a non-empty extracted part and contains more than
 										// two dots, the query is rewritten before it runs.
-										if (bookingEngine.AnaFilter.StartsWith(StringPool.GetString(571275)))
+										if (bookingEngine.externalDb.StartsWith(StringPool.GetString(571275)))
 										{
-											if (Api.StrExtract(bookingEngine.AnaFilter, StringPool.GetString(571275), StringPool.GetString(571278)) != "" && Api.Occurs('.', bookingEngine.AnaFilter) > 2)
+											if (Api.StrExtract(bookingEngine.externalDb, StringPool.GetString(571275), StringPool.GetString(571278)) != "" && Api.Occurs('.', bookingEngine.externalDb) > 2)
 												sql = sql.Replace(StringPool.GetString(851369), StringPool.GetString(1414687));
 										}
 

@@ -82,9 +82,9 @@ namespace RennoRio.Engine.Cpta {
                 builder.Append(StringTable.StringPool.GetString(28345) +
                          this.accountSigDefault + StringTable.StringPool.GetString(28386));
             }
-            if (!string.IsNullOrEmpty(this.ClientCode)) {
+            if (!string.IsNullOrEmpty(this.VatCode)) {
                 builder.Append(StringTable.StringPool.GetString(28429) +
-                         this.ClientCode + StringTable.StringPool.GetString(28458));
+                         this.VatCode + StringTable.StringPool.GetString(28458));
             }
             if (!string.IsNullOrEmpty(this.istatCodeDefault)) {
                 builder.Append(StringTable.StringPool.GetString(28489) + this.istatCodeDefault + StringTable.StringPool.GetString(28526));

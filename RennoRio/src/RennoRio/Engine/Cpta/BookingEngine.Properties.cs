@@ -168,9 +168,9 @@ namespace RennoRio.Engine.Cpta
 
         public DataSet DataSet { get => dataSetStore; }
 
-        public DataRow BillingPiedWhenPosting { get => CurrentDataRow; }
+        public DataRow BillingPiedWhenPosting { get => billingPiedWhenPosting; }
 
-        public DataRow[] BillingLignesWhenPosting { get => CurrentDataRows; }
+        public DataRow[] BillingLignesWhenPosting { get => billingLignesWhenPosting; }
 
         public RennoRio.Sig.SigBase SigCliFou { get => SignatureObject; }
 
@@ -179,17 +179,17 @@ namespace RennoRio.Engine.Cpta
             // while the lookup below runs.
             set {
                 accountCode = value; 
-                // A null or blank account clears the derived client code and both account defaults,
+                // A null or blank account clears the derived VAT code and both account defaults,
                 // and skips the database lookup entirely.
                 if (MercatorApi.Api.IsNull(value) == "")
                 {
-                    ClientCode = null;
+                    VatCode = null;
                     accountLibDefault = null;
                     accountSigDefault = null;
                     return;
                 }
 
-                // With no DataSet loaded, ClientCode keeps whatever value it had before. It is
+                // With no DataSet loaded, VatCode keeps whatever value it had before. It is
                 // neither looked up nor cleared.
                 if (Data != null)
                     {
@@ -213,12 +213,12 @@ namespace RennoRio.Engine.Cpta
                                     {
                                         // Trailing spaces are trimmed because the column is
                                         // fixed-width. For example, "604000    " becomes "604000".
-                                        ClientCode = dsAccount.Tables[0].Rows[0]["cod_PEA_C_CPTE_ACH"].ToString().TrimEnd();
+                                        VatCode = dsAccount.Tables[0].Rows[0]["cod_PEA_C_CPTE_ACH"].ToString().TrimEnd();
                                         return;
                                     }
-                    // Any other outcome resets the client code to null, so a failed lookup never
+                    // Any other outcome resets the VAT code to null, so a failed lookup never
                     // leaves the code from a previous account in place.
-                    ClientCode = null;
+                    VatCode = null;
                 }
             }
         }
@@ -232,16 +232,16 @@ namespace RennoRio.Engine.Cpta
 
         /// <summary>
         /// A non-empty PartyVatCode always takes precedence. The value stored through the setter is
-        /// returned only when PartyVatCode is null or empty, so setting ClientCode may not change
+        /// returned only when PartyVatCode is null or empty, so setting VatCode may not change
         /// what is read back.
         /// </summary>
-        internal string ClientCode { get => !string.IsNullOrEmpty(PartyVatCode) ? PartyVatCode : accountVatCode; 
+        internal string VatCode { get => !string.IsNullOrEmpty(PartyVatCode) ? PartyVatCode : accountVatCode; 
             set => accountVatCode = value; }
 
         /// <summary>
         /// Identifiant de TVA encadrée par défaut, à partir du compte comptable en cours
         /// </summary>
-        public string VatIdDefault { get => ClientCode; }
+        public string VatIdDefault { get => VatCode; }
 
         /// <summary>
         /// Code statistique par défault

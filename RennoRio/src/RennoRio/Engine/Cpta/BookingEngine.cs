@@ -64,13 +64,13 @@ namespace RennoRio.Engine.Cpta
         /// </summary>
         private System.Data.DataSet dataSetStore;
         /// <summary>
-        /// CurrentDataRow
+        /// billingPiedWhenPosting
         /// </summary>
-        internal System.Data.DataRow CurrentDataRow;
+        internal System.Data.DataRow billingPiedWhenPosting;
         /// <summary>
-        /// CurrentDataRows
+        /// billingLignesWhenPosting
         /// </summary>
-        internal System.Data.DataRow[] CurrentDataRows;
+        internal System.Data.DataRow[] billingLignesWhenPosting;
         /// <summary>
         /// SignatureObject
         /// </summary>
@@ -411,7 +411,7 @@ namespace RennoRio.Engine.Cpta
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28429), StringTable.StringPool.GetString(28458));
             if (text != "")
             {
-                this.ClientCode = text;
+                this.VatCode = text;
             }
             text = MercatorApi.Api.StrExtract(parameters, StringTable.StringPool.GetString(28489), StringTable.StringPool.GetString(28526));
             if (text != "")

@@ -338,14 +338,14 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                                     double cumremisetot = 0;
                                     double cumremise = 0;
                                     double REMISE, REMISETTC, REMISETOT;
-                                    eng.CurrentDataRow = row;
+                                    eng.billingPiedWhenPosting = row;
 
                                     // The document's lines are picked from table 1 by three keys,
                                     // with the string keys passed through Api.UnquoteSql first.
                                     // Lines whose amount rounds to zero at 5 decimals produce no
                                     // booking line.
-                                    eng.CurrentDataRows = dsQuery1.Tables[StringPool.GetString(277286)].Select(string.Format(StringPool.GetString(233713), Api.UnquoteSql(row[StringPool.GetString(4610)].ToString()), Api.UnquoteSql(row[StringPool.GetString(23601)].ToString()), row[StringPool.GetString(26560)]));
-                                    foreach (DataRow LigneCur in eng.CurrentDataRows)
+                                    eng.billingLignesWhenPosting = dsQuery1.Tables[StringPool.GetString(277286)].Select(string.Format(StringPool.GetString(233713), Api.UnquoteSql(row[StringPool.GetString(4610)].ToString()), Api.UnquoteSql(row[StringPool.GetString(23601)].ToString()), row[StringPool.GetString(26560)]));
+                                    foreach (DataRow LigneCur in eng.billingLignesWhenPosting)
                                     {
                                         if (Math.Round(System.Convert.ToDouble(LigneCur[StringPool.GetString(60286)]), 5) != 0)
                                         {

@@ -437,18 +437,18 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures
                                     double tAmount = 0;
                                     double tAmountTax = 0;
                                     double tAmountTaxGenerated = 0;
-                                    Booking.CurrentDataRow = drw;
+                                    Booking.billingPiedWhenPosting = drw;
                                     // The lines are matched on account, reference and number. Text
                                     // values go through UnquoteSql so that quotes do not break the
                                     // filter expression.
-                                    Booking.CurrentDataRows = ds.Tables[StringTable.StringPool.GetString(277286)].Select(
+                                    Booking.billingLignesWhenPosting = ds.Tables[StringTable.StringPool.GetString(277286)].Select(
                                         string.Format(StringTable.StringPool.GetString(233713)
                                             , Api.UnquoteSql(drw[StringTable.StringPool.GetString(4610)].ToString())
                                             , Api.UnquoteSql(drw[StringTable.StringPool.GetString(23601)].ToString())
                                             , drw[StringTable.StringPool.GetString(26560)])
                                             );
                                     
-                                    foreach (DataRow drw2 in Booking.CurrentDataRows)
+                                    foreach (DataRow drw2 in Booking.billingLignesWhenPosting)
                                     {
                                         // Lines whose amount rounds to zero at 5 decimals get no
                                         // booking line at all.

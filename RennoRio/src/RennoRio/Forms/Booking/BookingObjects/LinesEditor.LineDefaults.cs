@@ -151,11 +151,11 @@ namespace RennoRio.Forms.Booking.BookingObjects
                     }
                 }
             }
-            // The client code is passed on only when it exists among the tax codes, which the
+            // The VAT code is passed on only when it exists among the tax codes, which the
             // amount split below relies on.
-            if (((this.bookingEngine.ClientCode != null) && (this.bookingEngine.TVACODES != null)) && (this.bookingEngine.TVACODES.Select(string.Format(StringTable.StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(this.bookingEngine.ClientCode))).Length > 0))
+            if (((this.bookingEngine.VatCode != null) && (this.bookingEngine.TVACODES != null)) && (this.bookingEngine.TVACODES.Select(string.Format(StringTable.StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(this.bookingEngine.VatCode))).Length > 0))
             {
-                dictionary.Add(StringTable.StringPool.GetString(61836), this.bookingEngine.ClientCode);
+                dictionary.Add(StringTable.StringPool.GetString(61836), this.bookingEngine.VatCode);
             }
             // Mode 3 never sets a side. Otherwise the header's side is used, inverted when HasFeet
             // is set, or a default is chosen from Mode and HasFeet.
@@ -209,11 +209,11 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 double total = -Convert.ToDouble(this.bookingEngine.PIEDS_C[StringTable.StringPool.GetString(72334)]);
                 double taxRate = 0.0;
                 bool taxIncluded = true;
-                // Tax data is used only when the client code matched a tax-code row above;
+                // Tax data is used only when the VAT code matched a tax-code row above;
                 // otherwise the rate stays 0 and the whole amount becomes net with zero tax.
                 if (dictionary.ContainsKey(StringTable.StringPool.GetString(61836)))
                 {
-                    DataRow[] rowArray = this.bookingEngine.TVACODES.Select(string.Format(StringTable.StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(this.bookingEngine.ClientCode)));
+                    DataRow[] rowArray = this.bookingEngine.TVACODES.Select(string.Format(StringTable.StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(this.bookingEngine.VatCode)));
                     if (rowArray.Length > 0)
                     {
                         taxRate = Convert.ToDouble(rowArray[0][StringTable.StringPool.GetString(72325)]);

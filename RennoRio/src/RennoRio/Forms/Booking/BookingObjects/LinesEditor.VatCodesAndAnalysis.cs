@@ -188,20 +188,20 @@ public partial class LinesEditor : UserControl, IMovableControl, IMovableControl
                         Api.SmartReplace(ligneRow, StringTable.StringPool.GetString(60733), 0);
                     }
                 }
-                // A client code missing from the reloaded list is dropped. It then falls back to
+                // A VAT code missing from the reloaded list is dropped. It then falls back to
                 // the account code when one is set.
-                if (this.bookingEngine.ClientCode != null)
+                if (this.bookingEngine.VatCode != null)
                 {
-                    if (xFunctions.xLookupLocalString(this.bookingEngine.TVACODES, string.Format(StringTable.StringPool.GetString(72234), Api.UnquoteSql(this.bookingEngine.ClientCode)), StringTable.StringPool.GetString(107768)) == "")
+                    if (xFunctions.xLookupLocalString(this.bookingEngine.TVACODES, string.Format(StringTable.StringPool.GetString(72234), Api.UnquoteSql(this.bookingEngine.VatCode)), StringTable.StringPool.GetString(107768)) == "")
                     {
-                        this.bookingEngine.ClientCode = null;
+                        this.bookingEngine.VatCode = null;
                     }
                 }
-                if (this.bookingEngine.ClientCode == null)
+                if (this.bookingEngine.VatCode == null)
                 {
                     if (this.bookingEngine.AccountCode != null)
                     {
-                        this.bookingEngine.ClientCode = this.bookingEngine.AccountCode;
+                        this.bookingEngine.VatCode = this.bookingEngine.AccountCode;
                     }
                 }
             }

@@ -379,14 +379,14 @@ namespace RennoRio.Engine.Gescom
             }
             this.customizer = null;
             // A descriptor rebinds the footer to an existing document's id, journal, piece and
-            // state, and flags the engine.
+            // state, and marks the engine as new.
             if (pBillingDocDescriptor != null)
             {
                 this.PIEDS["IDDOCUMENT"] = pBillingDocDescriptor.Id;
                 this.PIEDS["JOURNAL"] = pBillingDocDescriptor.Journal;
                 this.PIEDS["PIECE"] = pBillingDocDescriptor.Piece;
                 this.PIEDS["ETAT"] = pBillingDocDescriptor.Type;
-                this.IsFlagged = true;
+                this.isNew = true;
             }
             string str7 = this.SEQUENC["SCRIPTDEFINITION"].ToString();
             if (str7 != "")

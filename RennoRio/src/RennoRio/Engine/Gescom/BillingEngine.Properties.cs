@@ -719,7 +719,7 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return this.IsFlagged;
+                return this.isNew;
             }
         }
 
@@ -727,7 +727,7 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return this.IsCatalogued;
+                return this.createdForExistingBilling;
             }
         }
 

@@ -219,7 +219,7 @@ namespace RennoRio.Engine.Gescom
             {
                 text.Append(" Check_PrixConstant");
             }
-            if (IsFlagged)
+            if (isNew)
             {
                 text.Append(" Check_PrixMagique");
             }
@@ -231,7 +231,7 @@ namespace RennoRio.Engine.Gescom
             {
                 text.Append(" Check_PrixMoinsCher");
             }
-            if (IsCatalogued)
+            if (createdForExistingBilling)
             {
                 text.Append(" CentraleCheckMoinsCher");
             }

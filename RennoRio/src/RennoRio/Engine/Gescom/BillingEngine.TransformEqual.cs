@@ -89,9 +89,9 @@ namespace RennoRio.Engine.Gescom
                     Dialogs.Stop(lastError);
                 return false;
             }
-            if (!IsFlagged)
+            if (!isNew)
             {
-                // When the common-account option "C" plus the document type is "O", an unflagged
+                // When the common-account option "C" plus the document type is "O", an existing
                 // document must still match the journals' common account.
                 if (Globals.ParamsMap.ContainsKey("C" + typeVa.ToString()))
                 {
@@ -169,7 +169,7 @@ namespace RennoRio.Engine.Gescom
             // IsDirty, which later decides whether the date and payment-term columns are unlocked
             // before being written.
             IsDirty = Convert.ToBoolean(DS.Tables[1].Rows[0][0]);
-            bool oldEqual = IsFlagged;
+            bool oldEqual = isNew;
             string idEdition = MercatorApi.Api.Ident();
             InitializeBilling(true, true, new BillingDocDescriptor(typeVa, iTypeCreation, idEdition, newJournal, 0));
             AutoNumbering = true;
@@ -379,7 +379,7 @@ namespace RennoRio.Engine.Gescom
             else
                 UpdateAmounts();
 
-            // Lock only if the document was not already flagged before the move; IsFlagged is
+            // Lock only if the document was not already new before the move; isNew is
             // saved before InitializeBilling changes the state.
             if (!oldEqual)
                 IsLocked = true;

@@ -191,9 +191,9 @@ namespace RennoRio.Engine.Gescom
                             isCashRegisterOpen = true;
                         }
 
-            // A document that is not flagged must be unchanged since loading, so unsaved edits are
+            // A document that is not new must be unchanged since loading, so unsaved edits are
             // never carried into the transformed copy.
-            if (!IsFlagged && !IsUnchanged(true))
+            if (!isNew && !IsUnchanged(true))
             {
                 lastError = _Divers.Iif_langue(
                     Globals.Langue,

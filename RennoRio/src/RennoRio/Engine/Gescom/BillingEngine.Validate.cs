@@ -310,9 +310,9 @@ namespace RennoRio.Engine.Gescom
         {
                 //Mise à zero des champs transformations
             
-            if (IsFlagged)
+            if (isNew)
             {
-                // A flagged document loses its control amounts on the footer and on every line. It
+                // A new document loses its control amounts on the footer and on every line. It
                 // also loses its reference id and the PREFINV flag where those columns exist.
                 PIEDS[Billing.PIEDS.CTRLMONTANTS.ToString()] = 0;
                 foreach (DataRow _row in LIGNES.Rows)
@@ -359,10 +359,10 @@ namespace RennoRio.Engine.Gescom
         /// <returns>True si pas de modifications sinon False</returns>
         private bool IsUnchanged(bool checktype)
         {
-            // A flagged document, or one without a saved footer snapshot in PIEDS2, always counts
+            // A new document, or one without a saved footer snapshot in PIEDS2, always counts
             // as changed. This means the field-by-field comparison only runs when PIEDS2[0]
             // exists.
-            if (IsFlagged || PIEDS2 == null || PIEDS2.Count == 0)
+            if (isNew || PIEDS2 == null || PIEDS2.Count == 0)
             {
                 return false;
             }

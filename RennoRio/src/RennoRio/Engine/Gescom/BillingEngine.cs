@@ -89,9 +89,9 @@ namespace RennoRio.Engine.Gescom
 
         private Billing.TypeVAEnum typeVa;
 
-        internal bool IsFlagged;
+        internal bool isNew;
 
-        internal bool IsCatalogued;
+        internal bool createdForExistingBilling;
 
         internal bool IsEditable = false;
 
@@ -234,14 +234,14 @@ namespace RennoRio.Engine.Gescom
         private DateTime tagDateTime;
 
         /// <summary>
-        /// IsCatalogued is always the opposite of isNew in this constructor.
+        /// createdForExistingBilling is always the opposite of isNew in this constructor.
         /// </summary>
         internal BillingEngine(Billing.TypeVAEnum typeVA, bool isNew, ContextEnum context)
         {
             typeVa = typeVA;
-            IsFlagged = isNew;
+            this.isNew = isNew;
             this.context = context;
-            IsCatalogued = !isNew;
+            createdForExistingBilling = !isNew;
             if (typeVa == Billing.TypeVAEnum.Sale)
             {
                 billing = Globals.EngineBillingVInstance;
@@ -270,11 +270,11 @@ namespace RennoRio.Engine.Gescom
                 typeVa = Billing.TypeVAEnum.Purchase;
                 billing = Globals.EngineBillingAInstance;
             }
-            IsFlagged = Api.StrExtract(write, ";;taxexcl=", ";") == "Y";
+            isNew = Api.StrExtract(write, ";;taxexcl=", ";") == "Y";
             // This overrides the value computed from ParamsMap in the field initializer.
             IsSimplified = Api.StrExtract(write, ";;withtax=", ";") == "Y";
             bouclage = Api.StrExtract(write, ";;contextNoOrder=", ";") == "Y";
-            IsCatalogued = Api.StrExtract(write, ";;customerTvaNonApplicable=", ";") == "Y";
+            createdForExistingBilling = Api.StrExtract(write, ";;customerTvaNonApplicable=", ";") == "Y";
             string text2 = Api.StrExtract(write, ";;fichier=", ";");
             if (text2 != "")
             {

@@ -103,7 +103,7 @@ namespace RennoRio.Forms.Billing
                                 bool journalSwitched = false;
                                 if (BillingEngine.signature.FieldList.ContainsKey(BillingEngine.signature.Letter1 + "FLDTOURNEE"))
                                     if (cs[BillingEngine.signature.Letter1 + "FLDTOURNEE"].ToString() != "") // saut de fiche
-                                        if (BillingEngine.Type <= 4 && BillingEngine.IsFlagged)
+                                        if (BillingEngine.Type <= 4 && BillingEngine.isNew)
                                             if (BillingEngine.Journal != cs[BillingEngine.signature.Letter1 + "FLDTOURNEE"].ToString())
                                             {
                                                 String message = _Divers.Iif_langue(Globals.Langue, "Transformer ce document en '", "Convertir este documento en '", "Transform this document to '") + cs[BillingEngine.signature.Letter1 + "FLDTOURNEE"].ToString() + _Divers.Iif_langue(Globals.Langue, "' prioritaire sur '", "' prioritaridad sobre '", "' priority on '") + BillingEngine.Journal + "' ?";

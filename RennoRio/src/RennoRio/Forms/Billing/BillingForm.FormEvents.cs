@@ -307,7 +307,7 @@ namespace RennoRio.Forms.Billing {
 
 					engine.RegimeChangedByCustomerSupplier -= new BillingEngine.RegimeChangedByCustomerSupplierEventHandler(OnRegimeChangedByCustomerSupplier);
 
-					if (isBouclageRequested && !engine.IsCatalogued) {
+					if (isBouclageRequested && !engine.createdForExistingBilling) {
 						if (engine.Bouclage) {
 							// The bouclage processing is deferred to a one-shot timer so that it
 							// runs after this close has finished.

@@ -300,11 +300,11 @@ namespace RennoRio.Forms.Billing
                     return false;
                 }
 
-                // A flagged, non-type-5 document with no value in this footer field and no
+                // A new, non-type-5 document with no value in this footer field and no
                 // enclosing action form may be a blank draft. When numbering is not allowed, such
                 // a draft with only blank lines in this column is treated as unmodified, so an
                 // untouched new document closes silently.
-                if (this.engine.IsFlagged && (this.engine.Type != 5) && this.linesEditor != null) {
+                if (this.engine.isNew && (this.engine.Type != 5) && this.linesEditor != null) {
                     if ((this.engine.PIEDS[StringTable.StringPool.GetString(121882)].ToString() == "") && (this.actionForm == null)) {
                         // On ne fait rien si on n'a pas le droit de numéroter
                         // et que l'utilisateur n'a rien saisi
@@ -347,10 +347,10 @@ namespace RennoRio.Forms.Billing
                     }
                 }
 
-                // For a flagged document, files placed in the file-view directory also count as an
+                // For a new document, files placed in the file-view directory also count as an
                 // unsaved change. A missing or unreadable directory throws, and the empty catch
                 // leaves the flag false, so that case reads as no files.
-                if ((this.FileViewInitialDirectory != null) && (this.engine.IsFlagged)) {
+                if ((this.FileViewInitialDirectory != null) && (this.engine.isNew)) {
                     try {
                         this.engine.IsTransactional = Directory.GetFiles(this.FileViewInitialDirectory).Length > 0;
                     } catch {}

@@ -455,9 +455,9 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         return;
                     }
                     // Any manual change of the proposed amount (compared to the cent) on a
-                    // document that is not flagged turns off the transformer and starts dirty
+                    // document that is not new turns off the transformer and starts dirty
                     // tracking, so the edited amount is treated as a user change.
-                    if (!this.Engine.IsFlagged && Math.Round(proposed - amount, 2) != 0)
+                    if (!this.Engine.isNew && Math.Round(proposed - amount, 2) != 0)
                     {
                         this.Engine.BillingForm.transformer.Enabled = false;
                         this.Engine.BillingForm.isDirtyTracking = true;
@@ -502,7 +502,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         PrepareState = PrepareEnum.Cancel;
                         return;
                     }
-                    if (!this.Engine.IsFlagged && Math.Round(proposed - amount, 2) != 0)
+                    if (!this.Engine.isNew && Math.Round(proposed - amount, 2) != 0)
                     {
                         this.Engine.BillingForm.transformer.Enabled = false;
                         this.Engine.BillingForm.isDirtyTracking = true;

@@ -574,13 +574,13 @@ namespace RennoRio. Engine.Gescom
 					bool prevIsWeb = MercatorApi.Api.IsWeb;
 					MercatorApi.Api.IsWeb = true;
 					// When the lock fails, the document opens read-only. The one recognised error
-					// still sets AllowEdit.
+					// still sets multiUserLocked.
 					if (!MercatorApi.Api.SqlExec(Globals.RepDataValue, sqlCmd))
 					{
 						isvalid = false;
 						if (MercatorApi.Api.GetLastError().Contains(Resources2.StringTable.GetString(61711)))
 						{
-							retour.AllowEdit = true;
+							retour.multiUserLocked = true;
 						}
 					}
 					MercatorApi.Api.IsWeb = prevIsWeb;

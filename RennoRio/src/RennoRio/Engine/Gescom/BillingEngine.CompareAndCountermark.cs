@@ -151,7 +151,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "Fatal error: table has changed.";
                 return false;
             }
-            if (this.isLocked2)
+            if (this.isReadOnly)
             {
                 lastError = "Fatal error: calculation in progress.";
                 return false;

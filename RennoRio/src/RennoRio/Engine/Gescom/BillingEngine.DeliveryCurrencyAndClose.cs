@@ -293,7 +293,7 @@ namespace RennoRio.Engine.Gescom
 
             if (PIEDS2 != null)
             {
-                if (!isLocked2)
+                if (!isReadOnly)
                 {
                     if (!IsBlocked)
                     {
@@ -327,7 +327,7 @@ namespace RennoRio.Engine.Gescom
 
             // The first run releases what is held under the document's lock identity. The loop
             // then releases each serial line in PIEDS2 with the same command text.
-            if (Globals.OptionsValue.Contains("BT_UTLDEPOT") && !isLocked2)
+            if (Globals.OptionsValue.Contains("BT_UTLDEPOT") && !isReadOnly)
             {
                 using (SqlCommand cmd = new SqlCommand(Resources2.StringTable.GetString(152666)))
                 {

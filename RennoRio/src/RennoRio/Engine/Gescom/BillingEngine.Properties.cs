@@ -47,7 +47,7 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return this.isLocked2;
+                return this.isReadOnly;
             }
             set
             {
@@ -60,7 +60,7 @@ namespace RennoRio.Engine.Gescom
                 }
                 // The flag is stored after the API call, so the getter reports the new state only
                 // once the data has actually been changed.
-                this.isLocked2 = value;
+                this.isReadOnly = value;
             }
         }
 
@@ -68,13 +68,13 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return this.isLocked2;
+                return this.isReadOnly;
             }
             set
             {
                 // Setting the same value again is a no-op, so neither of the guards below is
                 // evaluated in that case.
-                if (value != this.isLocked2)
+                if (value != this.isReadOnly)
                 {
                     // The mode cannot change while a billing form is attached, because the form's
                     // bindings depend on it.
@@ -84,7 +84,7 @@ namespace RennoRio.Engine.Gescom
                     }
                     // Once locked, a document cannot be switched back to editable through this
                     // property. Only the transition from unlocked to locked is allowed.
-                    if (this.isLocked2)
+                    if (this.isReadOnly)
                     {
                         throw new ApplicationException(StringTable.StringPool.GetString(0x22bbd));
                     }
@@ -114,7 +114,7 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return this.AllowEdit;
+                return this.multiUserLocked;
             }
         }
 

@@ -19,7 +19,7 @@ namespace RennoRio.Engine.Gescom
 		// --------------------------------------------------------------------
 		internal bool RecomputeDocumentRow(DataRow PIED, DataTable LIGNE)
 		{
-			if (isLocked2) return true;
+			if (isReadOnly) return true;
 
 			// Update the comparison DataTable
 			if (PIED == PIEDS_COMPARE) Api.DataRowMerge(PIEDS_COMPARE, PIEDS);

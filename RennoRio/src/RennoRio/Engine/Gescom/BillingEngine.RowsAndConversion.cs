@@ -215,7 +215,7 @@ namespace RennoRio.Engine.Gescom
 
             // Flags are appended on one line without separators between them and the header lines
             // end with "\n".
-            if (isLocked2)
+            if (isReadOnly)
             {
                 text.Append(" Check_PrixConstant");
             }

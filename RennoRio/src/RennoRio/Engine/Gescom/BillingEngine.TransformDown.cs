@@ -31,7 +31,7 @@ namespace RennoRio.Engine.Gescom
 				lastError = StringTable.StringPool.GetString(122338);
 				return false;
 			}
-			if(isLocked2) {
+			if(isReadOnly) {
 				lastError = StringTable.StringPool.GetString(122428);
 				return false;
 			}
@@ -120,7 +120,7 @@ namespace RennoRio.Engine.Gescom
 				lastError = StringTable.StringPool.GetString(122338);
 				return false;
 			}
-			if(isLocked2) {
+			if(isReadOnly) {
 				lastError = StringTable.StringPool.GetString(122428);
 				return false;
 			}
@@ -317,7 +317,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = StringTable.StringPool.GetString(122338);
                 return false;
             }
-            if(isLocked2) {
+            if(isReadOnly) {
                 lastError = StringTable.StringPool.GetString(122428);
                 return false;
             }

@@ -23,7 +23,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "Impossible de transformer un document en cours de création";
                 return false;
             }
-            if (isLocked2)
+            if (isReadOnly)
             {
                 lastError = "Impossible de transformer un document en cours de modification";
                 return false;

@@ -39,7 +39,7 @@ namespace RennoRio.Engine.Gescom
                 return false;
             }
 
-            if (isLocked2)
+            if (isReadOnly)
             {
                 lastError = "EngineBilling_TransformMustBeLastInvoiceWarning";
                 return false;

@@ -29,7 +29,7 @@ namespace RennoRio.Engine.Gescom {
 			}
 
 			//	Check if Invoice is already transformed
-			if (isLocked2) {
+			if (isReadOnly) {
 				lastError = "Document already transformed. TransformUp was stopped.\n";
 				return false;
 			}

@@ -56,7 +56,7 @@ namespace RennoRio.Engine.Gescom
                 lastError = "La facture doit être sauvegardée avant d'être importée dans un document client !";
                 return false;
             }
-            if (isLocked2)
+            if (isReadOnly)
             {
                 lastError = Resources2.StringTable.GetString(122428);
                 return false;

@@ -65,9 +65,9 @@ namespace RennoRio.Engine.Gescom
 
         internal bool hasError = false;
 
-        internal bool isLocked2 = false;
+        internal bool isReadOnly = false;
 
-        internal bool AllowEdit = false;
+        internal bool multiUserLocked = false;
 
         internal string Reference;
 

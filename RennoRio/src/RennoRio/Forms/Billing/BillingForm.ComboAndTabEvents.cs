@@ -315,7 +315,7 @@ namespace RennoRio.Forms.Billing
                 {
                     actionButton.Enabled = 
                         (linesEditor.OwningTab == e.NewTab) 
-                        && !engine.isLocked2
+                        && !engine.isReadOnly
                         && linesEditor.Enabled;
                     ActiveLinesEditor2 = BillingFormActiveLinesEditor.Standard;
                 }
@@ -325,14 +325,14 @@ namespace RennoRio.Forms.Billing
                     // that same tab; on any other tab it requires the standard editor to own it.
                     if (comparison.Editor.OwningTab == e.NewTab)
                     {
-                        actionButton.Enabled = !engine.isLocked2
+                        actionButton.Enabled = !engine.isReadOnly
                             && linesEditor.OwningTab == e.NewTab
                             && linesEditor.Enabled;
                         ActiveLinesEditor2 = BillingFormActiveLinesEditor.Comparison;
                     }
                     else
                     {
-                        actionButton.Enabled = !engine.isLocked2
+                        actionButton.Enabled = !engine.isReadOnly
                             && linesEditor.OwningTab == e.NewTab
                             && linesEditor.Enabled;
                         ActiveLinesEditor2 = BillingFormActiveLinesEditor.Standard;

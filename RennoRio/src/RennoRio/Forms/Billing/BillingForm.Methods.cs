@@ -90,14 +90,14 @@ namespace RennoRio.Forms.Billing
                         transformer.Enabled = true;
                     }
 
-                    ConfirmButton.Enabled = (formTypeCode > 1) && !engine.isLocked2;
+                    ConfirmButton.Enabled = (formTypeCode > 1) && !engine.isReadOnly;
                     // Auto payment is offered only on a new document (piece 0) whose FIRSTLINE is
                     // empty and whose form type code is below 4, and never when locked.
                     autoPayButton.Enabled = (engine.Piece == 0
                                              && engine.PIEDS["FIRSTLINE"].ToString() == "" && formTypeCode < 4)
-                                                ? !engine.isLocked2
+                                                ? !engine.isReadOnly
                                                 : false;
-                    ConfirmAltButton.Enabled = !engine.isLocked2 && ((engine.Piece == 0) || (formTypeCode > 1));
+                    ConfirmAltButton.Enabled = !engine.isReadOnly && ((engine.Piece == 0) || (formTypeCode > 1));
 
                     // When the BillingForm_SetItemStateEval setting for this TypeVA is "True", the
                     // checks below are skipped and ConfirmAltButton keeps the state set above.
@@ -269,7 +269,7 @@ namespace RennoRio.Forms.Billing
                 }
 
                 // même principe de modal pour afficher la fenetre suivante
-                bool modal = Modal && engine.isLocked2;
+                bool modal = Modal && engine.isReadOnly;
 
                 BillingEngine oNewBilling = BillingEngine.CreateDocument(nextTypeVA, nextType, nextJournal, lcodeTILIBRE,
                                                                   nextPiece, modal, BillingEngine.ContextEnum.UserInterface, nextFromTemp);
@@ -372,9 +372,9 @@ namespace RennoRio.Forms.Billing
             }
             else
             {
-                // A read-only or editable-flagged document cannot be deleted. For type 1, neither
+                // A read-only or multi-user locked document cannot be deleted. For type 1, neither
                 // can any piece other than the one held in SEQUENC.
-                if (engine.DataReadOnly || engine.AllowEdit
+                if (engine.DataReadOnly || engine.multiUserLocked
                     || ((engine.Piece != Convert.ToInt64(engine.SEQUENC[SoucheBillingDesc.c_piece])) && (engine.Type == 1)))
                 {
                     Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, 1035, 2412, 3510));

@@ -206,9 +206,9 @@ namespace RennoRio.Forms.Action.ActionObjects
 				oBillingEngine = BillingEngine.OpenEngine(typeVA, Convert.ToInt32(oDataSet.Tables[0].Rows[0][Globals.ACS_TYP_CODE]), EdlNumber.Substring(0, 10).TrimEnd(),
 					codepiece, long.Parse(EdlNumber.Substring(15, 10)), false, BillingEngine.ContextEnum.FromAction);
 				if (oBillingEngine == null || oBillingEngine.WorkingData == null) return;
-				// The host's validate button is disabled when the reopened document is editable or
-				// read-only.
-				if ((oBillingEngine.AllowEdit) || (oBillingEngine.ReadOnly))
+				// The host's validate button is disabled when the reopened document is locked by
+				// another user or read-only.
+				if ((oBillingEngine.multiUserLocked) || (oBillingEngine.ReadOnly))
 					Form_.valider.Enabled = false;
 				// A read-only action forces its linked document's data to read-only as well.
 				if (Form_.CurrentEngine.ReadOnly && !oBillingEngine.ReadOnly)

@@ -299,7 +299,7 @@ Declare @NC1 smallint;SELECT @NC1 = columnproperty(object_id(@Table1 + @Extensio
 			// This handler detaches itself, so only the first entry into an empty grid adds a
 			// starting row.
 			grid.Enter -= OnGridEnter;
-			if (grid.Rows.Count == 0 && !Engine.isLocked2 && OwnerForm.actionButton.Enabled)
+			if (grid.Rows.Count == 0 && !Engine.isReadOnly && OwnerForm.actionButton.Enabled)
 			{
 				bool wasModified = OwnerForm.IsModified;
 				AddRowAtEnd(null, null);

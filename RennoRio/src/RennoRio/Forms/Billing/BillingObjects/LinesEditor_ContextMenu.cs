@@ -48,10 +48,10 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // Paste needs an unlocked document, an enabled action button, something on the
             // internal clipboard and a current row to paste at. These are the same checks
             // PasteLines repeats before acting.
-            editMenu.Enabled = !Engine.isLocked2 && (OwnerForm.actionButton.Enabled) && (Globals.EngineBillingVAInstance.PastedDataSet != null) && grid.CurrentCell != null && grid.CurrentCell.RowIndex > -1;
+            editMenu.Enabled = !Engine.isReadOnly && (OwnerForm.actionButton.Enabled) && (Globals.EngineBillingVAInstance.PastedDataSet != null) && grid.CurrentCell != null && grid.CurrentCell.RowIndex > -1;
             // Most editing entries follow this one flag, so they are enabled or disabled together
             // with it.
-            gridMenuItemFive.Enabled = !Engine.isLocked2 && (OwnerForm.actionButton.Enabled);
+            gridMenuItemFive.Enabled = !Engine.isReadOnly && (OwnerForm.actionButton.Enabled);
             gridMenuItemSeven.Enabled = gridMenuItemFive.Enabled;
             if (gridMenuItemEight != null)
                 gridMenuItemEight.Enabled = gridMenuItemSeven.Enabled;
@@ -371,7 +371,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
         private void PasteLines(object sender, EventArgs e)
         {
             // Coller le presse papier normal
-            if (Engine.isLocked2)
+            if (Engine.isReadOnly)
                 return;
 
             if (Globals.EngineBillingVAInstance.PastedDataSet == null) return;

@@ -402,7 +402,7 @@ namespace RennoRio.Engine.Gescom
 
         public GammesSubEngine GammesSubEngine
         {
-            get { return RoutingEngine; }
+            get { return GammesEngine; }
         }
 
         public BillingEngine BillingEngineAskingAdvance

@@ -160,10 +160,10 @@ namespace RennoRio.Engine.Gescom
                     // missing type throws. The result is converted to double only to check that it
                     // is numeric.
                     Type type = assembly.GetType("MercatorTunnel." + typeName, true, false);
-                    this.InitMethod = type.GetMethod("CallInsertLigne");
+                    this.CallInsertLigneMethod = type.GetMethod("CallInsertLigne");
                     DataRow row2 = this.LIGNES.NewRow();
                     Api.DataRowResetContent(row2);
-                    object obj = this.InitMethod.Invoke(null, new object[] { this, row2 });
+                    object obj = this.CallInsertLigneMethod.Invoke(null, new object[] { this, row2 });
                     double num2 = Convert.ToDouble(obj);
                 }
                 catch (Exception exception)
@@ -306,7 +306,7 @@ namespace RennoRio.Engine.Gescom
                 this.lotEngine = new LotSubEngine((this.typeVa == Billing.TypeVAEnum.Sale) ? LotSubEngine.LotTypeEnumVADI.Billing : LotSubEngine.LotTypeEnumVADI.Receipt, this);
             }
             this.SerialEngine = new SerialSubEngine((this.typeVa == Billing.TypeVAEnum.Sale) ? SerialSubEngine.SerialTypeEnum.Sale : SerialSubEngine.SerialTypeEnum.Sale, this);
-            this.RoutingEngine = new GammesSubEngine(this);
+            this.GammesEngine = new GammesSubEngine(this);
             if (!silent)
             {
                 this.ResetPendingVat();

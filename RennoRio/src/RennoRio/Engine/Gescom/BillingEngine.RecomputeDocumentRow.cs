@@ -108,13 +108,13 @@ namespace RennoRio.Engine.Gescom
 							Math.Round(Convert.ToDouble(Row[Resources2.StringTable.GetString(148825)]) / Convert.ToDouble(Row[Resources2.StringTable.GetString(153516)]), DEC_Q), DEC_Q);
 				}
 			}
-			else if (InitMethod != null)
+			else if (CallInsertLigneMethod != null)
 			{
 				// The hook receives the engine and the row. Its result replaces the unit price and
 				// is rounded to the quantity decimals.
 				foreach (DataRow Row in BASES)
 					Api.SmartReplace(Row, Resources2.StringTable.GetString(539),
-						Convert.ToDouble(InitMethod.Invoke(null, new object[] { this, Row })), DEC_Q);
+						Convert.ToDouble(CallInsertLigneMethod.Invoke(null, new object[] { this, Row })), DEC_Q);
 			}
 
 			// The currency total is computed before the amount loop, from values as they stand at

@@ -53,7 +53,7 @@ namespace RennoRio.Engine.Gescom
 
         internal SerialSubEngine SerialEngine;
 
-        internal GammesSubEngine RoutingEngine;
+        internal GammesSubEngine GammesEngine;
 
         private BillingEngine ParentEngine;
 
@@ -107,7 +107,7 @@ namespace RennoRio.Engine.Gescom
 
         internal bool IsTransactional = false;
 
-        internal MethodInfo InitMethod = null;
+        internal MethodInfo CallInsertLigneMethod = null;
 
         internal MethodInfo CallUpdateLigneMethod = null;
 

@@ -157,9 +157,9 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 }
                             }
                             // The "x" coefficient is handled only when the engine has no
-                            // InitMethod. The split at the item-lookup stage is guarded the same
-                            // way.
-                            if (Engine.InitMethod == null)
+                            // CallInsertLigneMethod. The split at the item-lookup stage is guarded
+                            // the same way.
+                            if (Engine.CallInsertLigneMethod == null)
                             {
                                 if (typed.EndsWith("x"))
                                 {
@@ -262,7 +262,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             // Double.MinValue marks "no value given" for price and discount. Later
                             // code tests against it before writing anything.
                             double price = Double.MinValue;
-                            if (grid.Columns.Contains(Engine.AmountColumn) && Engine.InitMethod == null)
+                            if (grid.Columns.Contains(Engine.AmountColumn) && Engine.CallInsertLigneMethod == null)
                             {
                                 // This may strip an "x" suffix from typed and return its value in
                                 // price. The same SEQUENC flag decides the sign, as above.
@@ -338,7 +338,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                 }
                                 // Both direct code lookups run only when canEdit is false. The
                                 // first match is taken and marked foundByWildcard, which later
-                                // skips routing.
+                                // skips the product-range fill.
                                 if (!canEdit)
                                 {
                                     if (Globals.ParamsMap[StringTable.StringPool.GetString(1358563)] == StringTable.StringPool.GetString(81429) || Globals.ParamsMap[StringTable.StringPool.GetString(1358563)] == StringTable.StringPool.GetString(10191) || Globals.ParamsMap[StringTable.StringPool.GetString(1358563)] == StringTable.StringPool.GetString(2627))
@@ -371,14 +371,14 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                         }
                                     }
                                 }
-                                bool routed = false;
-                                DataRow routedRow = null;
-                                // The routing engine may consume the code entirely, including
-                                // inserting lines and refreshing totals. In that case nothing more
-                                // is done here.
+                                bool gammeResolved = false;
+                                DataRow gammeRow = null;
+                                // The product-range engine may consume the code entirely,
+                                // including inserting lines and refreshing totals. In that case
+                                // nothing more is done here.
                                 if (drSig == null)
                                 {
-                                    if (Engine.RoutingEngine.ProcessEnteredCode(typed, out routedRow, out routed, ref price, SignatureStock, OwnerForm, e, LinesTable, grid, ForceRecalc, new GenericDelegateVoidNoParam(RefreshTotals), new GenericDelegateVoid1Int(ScheduleFocus)))
+                                    if (Engine.GammesEngine.ProcessEnteredCode(typed, out gammeRow, out gammeResolved, ref price, SignatureStock, OwnerForm, e, LinesTable, grid, ForceRecalc, new GenericDelegateVoidNoParam(RefreshTotals), new GenericDelegateVoid1Int(ScheduleFocus)))
                                     {
                                         return;
                                     }
@@ -415,22 +415,22 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                     }
                                 }
                                 BeforeSearchEventArgs args = null;
-                                // A row returned by routing takes precedence over any serial or
-                                // lot match. The generic FindRecord search is the last resort and
+                                // A row returned by the product range takes precedence over any
+                                // serial or lot match. The generic FindRecord search is the last resort and
                                 // also yields the search args passed to InsertBillingItem.
-                                if (routedRow != null)
+                                if (gammeRow != null)
                                 {
-                                    drSig = routedRow;
+                                    drSig = gammeRow;
                                 }
                                 else if (drSig == null)
                                 {
                                     drSig = SignatureStock.FindRecord(typed, SignatureStock.SearchDefaultWhereClause, OwnerForm, out args);
                                 }
-                                // Routing by item is skipped for direct-lookup matches. It can
-                                // take over the whole Enter handling and return early.
+                                // The product-range fill is skipped for direct-lookup matches. It
+                                // can take over the whole Enter handling and return early.
                                 if (!foundByWildcard)
                                 {
-                                    if (Engine.RoutingEngine.TryFillCellFromRow("PUHT", routed, drSig, grid.Rows[e.RowIndex], ClickedColumn, new DataGridViewXPro.DataGridViewCellEventHandlerForEnterStop(OnCellEnterPressed), e, this))
+                                    if (Engine.GammesEngine.TryFillCellFromRow("PUHT", gammeResolved, drSig, grid.Rows[e.RowIndex], ClickedColumn, new DataGridViewXPro.DataGridViewCellEventHandlerForEnterStop(OnCellEnterPressed), e, this))
                                     {
                                         return;
                                     }

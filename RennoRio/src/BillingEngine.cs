@@ -323,7 +323,7 @@ namespace RennoRio. Engine.Gescom
 			retour.WorkingData = myDs;
 			// The label is taken out of the header row and its column is removed before the rows
 			// are initialized.
-			retour.Label = retour.PIEDS[Resources2.StringTable.GetString(60267)].ToString();
+			retour.userName = retour.PIEDS[Resources2.StringTable.GetString(60267)].ToString();
 			retour.PIEDS.Table.Columns.Remove(Resources2.StringTable.GetString(60267));
 			InitializeRows(retour, myDs.Tables[0], myDs.Tables[1]);
 			// A missing entry in the joined table stops the load, naming the requested number.
@@ -594,7 +594,7 @@ namespace RennoRio. Engine.Gescom
 			{
 				retour.PIEDS[Resources2.StringTable.GetString(29513)] = Math.Round(Convert.ToDouble(retour.PIEDS[Resources2.StringTable.GetString(29513)]), 10) == 0d ? 1d : 1d / Convert.ToDouble(retour.PIEDS[Resources2.StringTable.GetString(29513)]);
 			}
-			retour.Reference = retour.PIEDS[Resources2.StringTable.GetString(33167)].ToString() == Globals.ParamsMap[Resources2.StringTable.GetString(67324)] ? Globals.ParamsMap[Resources2.StringTable.GetString(182119)] : xFunctions.xDev(retour.PIEDS[Resources2.StringTable.GetString(33167)].ToString());
+			retour.currencyLabel = retour.PIEDS[Resources2.StringTable.GetString(33167)].ToString() == Globals.ParamsMap[Resources2.StringTable.GetString(67324)] ? Globals.ParamsMap[Resources2.StringTable.GetString(182119)] : xFunctions.xDev(retour.PIEDS[Resources2.StringTable.GetString(33167)].ToString());
 			// For every type except 5, each line's second column is reset from the first before
 			// the document is generated.
 			if (retour.Type != 5)

@@ -590,7 +590,7 @@ namespace RennoRio
             // Sales documents (V) use the customer signature. Every other TypeVA uses the supplier
             // signature.
             billingEngine.signature = billingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI) : RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU);
-            billingEngine.Label = Globals.CurrentUser[StringTable.StringPool.GetString(17453)].ToString();
+            billingEngine.userName = Globals.CurrentUser[StringTable.StringPool.GetString(17453)].ToString();
             billingEngine.GenerateDocument(true, true);
             // The document generated from received data is the new baseline, so no change is
             // pending when the form opens.

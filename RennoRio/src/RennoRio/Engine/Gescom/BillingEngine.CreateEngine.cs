@@ -399,7 +399,7 @@ namespace RennoRio.Engine.Gescom
 			// Table 3 is read here, and again just below, before it is removed by name further
 			// down. These reads must stay ahead of that removal.
 			piedsRow[	 Resources2.StringTable.GetString(33167) ] = resultData.Tables[3].Rows[0][	 Resources2.StringTable.GetString(33167) ];
-			_self.Reference	 = Globals.ParamsMap[Resources2.StringTable.GetString(182119)];
+			_self.currencyLabel	 = Globals.ParamsMap[Resources2.StringTable.GetString(182119)];
 			piedsRow[	 Resources2.StringTable.GetString(26571) ] = resultData.Tables[3].Rows[0][	 Resources2.StringTable.GetString(70284) ];
 			piedsRow[	 Resources2.StringTable.GetString(142592) ] = resultData.Tables[3].Rows[0][	 Resources2.StringTable.GetString(266976) ];
 			piedsRow[	 Resources2.StringTable.GetString(60604) ] = DateTime.MinValue;
@@ -481,7 +481,7 @@ namespace RennoRio.Engine.Gescom
 					}
 				}
 			}
-			_self.Label	 = Globals.CurrentUser[	 Resources2.StringTable.GetString(17453)].ToString();
+			_self.userName	 = Globals.CurrentUser[	 Resources2.StringTable.GetString(17453)].ToString();
 			// The document is generated only after the header row and the extra line columns are
 			// in place.
 			_self.GenerateDocument(true);

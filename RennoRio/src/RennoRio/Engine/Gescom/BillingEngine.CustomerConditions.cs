@@ -379,13 +379,13 @@ namespace RennoRio.Engine.Gescom
 						{
 							var vTempChange = xFunctions.xLookUpString("Devise", "changetaux", vNewCodeDevi, "@Devise='~'");
 							// The looked-up text is read as three fixed 10-character fields: the
-							// last date, a reference and a decimals value. Any other length leaves
+							// last date, a currency label and a decimals value. Any other length leaves
 							// all three unchanged.
 							if (vTempChange.Length == 30)
 							{
 								PIEDS["VaLastDate"] = Api.ValSafeInt(Api.Left(vTempChange, 10));
 
-								Reference = vTempChange.Substring(10, 10).TrimEnd();
+								currencyLabel = vTempChange.Substring(10, 10).TrimEnd();
 
 								PIEDS["ValDec"] = Api.ValSafeInt(Api.Right(vTempChange, 10));
 							}

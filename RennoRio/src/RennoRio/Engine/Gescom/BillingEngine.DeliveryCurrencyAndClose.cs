@@ -224,7 +224,7 @@ namespace RennoRio.Engine.Gescom
 
         /// <summary>
         /// Without a form, the currency's rate and rounding are written directly into PIEDS. With a
-        /// form, only Reference is set from lib_dev.
+        /// form, only currencyLabel is set from lib_dev.
         /// </summary>
         public bool ChangeCurrency(string id_dev, string lib_dev)
         {
@@ -254,13 +254,13 @@ namespace RennoRio.Engine.Gescom
                     string tmp = MercatorController.xFunctions.xLookUpString("dev", "ID_DEV", id_dev, "TAUX,MONNAIE_DEV,ARRONDI_GEN");
 
                     PIEDS["VALEUR_DEV"] = MercatorApi.Api.ValSafeInt(MercatorApi.Api.Left(tmp, 10));
-                    Reference = tmp.Substring(10, 10).TrimEnd();
+                    currencyLabel = tmp.Substring(10, 10).TrimEnd();
                     PIEDS["ARRONDI_DEV"] = MercatorApi.Api.ValSafeInt(MercatorApi.Api.Right(tmp, 10));
                 }
             }
             else
             {
-                Reference = lib_dev;
+                currencyLabel = lib_dev;
             }
             return true;
         }

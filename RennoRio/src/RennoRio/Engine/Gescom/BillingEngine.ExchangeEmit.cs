@@ -178,7 +178,7 @@ namespace RennoRio.Engine.Gescom
                     // The added columns are filled only on row 0, which holds the document's
                     // single header row.
                     DataColumn piepsIdLycee = data.Tables[Tables.TIERS.ToString() + typeVa].Columns.Add("PDS_LY_CODEMZG", typeof(string));
-                    data.Tables[Tables.TIERS.ToString() + typeVa].Rows[0]["PDS_LY_CODEMZG"] = Reference;
+                    data.Tables[Tables.TIERS.ToString() + typeVa].Rows[0]["PDS_LY_CODEMZG"] = currencyLabel;
 
                     DataColumn piepsIdEmetteur = data.Tables[Tables.TIERS.ToString() + typeVa].Columns.Add("PDS_ET_CODEMZG", typeof(string));
                     data.Tables[Tables.TIERS.ToString() + typeVa].Rows[0]["PDS_ET_CODEMZG"] = AmountColumn;

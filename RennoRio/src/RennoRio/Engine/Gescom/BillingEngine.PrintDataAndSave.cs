@@ -189,7 +189,7 @@ namespace RennoRio.Engine.Gescom
                 },
                 { 
                     Resources2.StringTable.GetString(216759),
-                    this.Reference
+                    this.currencyLabel
                 },
                 { 
                     Resources2.StringTable.GetString(216772),

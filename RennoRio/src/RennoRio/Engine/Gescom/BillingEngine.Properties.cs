@@ -122,7 +122,7 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return this.Reference;
+                return this.currencyLabel;
             }
         }
 
@@ -130,7 +130,7 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return this.Label;
+                return this.userName;
             }
         }
 

@@ -240,9 +240,9 @@ namespace RennoRio.Engine.Gescom
             {
                 text.Append("StockFilter = \"" + journalForBouclage + "\"  /!\\ However KEYFACT \n");
             }
-            if (!string.IsNullOrEmpty(Reference))
+            if (!string.IsNullOrEmpty(currencyLabel))
             {
-                text.Append("stockSort = \"" + Reference + "\" \n");
+                text.Append("stockSort = \"" + currencyLabel + "\" \n");
             }
             if (typeForBouclage != 0)
             {

@@ -234,7 +234,7 @@ namespace RennoRio.Engine.Gescom
 			InitializeBilling(true, true, new BillingDocDescriptor(typeVa, docType, ident, newJournal, 0L));
 #region PIEDS TYPEINDOC
 			PIEDS[StringTable.StringPool.GetString(70291)] = Globals.UserIdValue;
-			Label = Globals.CurrentUser[StringTable.StringPool.GetString(17453)].ToString();
+			userName = Globals.CurrentUser[StringTable.StringPool.GetString(17453)].ToString();
 			// When IsDirty is true these columns are read-only. Each one is unlocked only for the
 			// write and then locked again.
 			if (IsDirty) {

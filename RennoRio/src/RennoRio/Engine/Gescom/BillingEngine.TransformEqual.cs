@@ -174,7 +174,7 @@ namespace RennoRio.Engine.Gescom
             InitializeBilling(true, true, new BillingDocDescriptor(typeVa, iTypeCreation, idEdition, newJournal, 0));
             AutoNumbering = true;
             PIEDS[Lib.M_USER] = Globals.UserIdValue;
-            Label = Globals.CurrentUser[Lib.NUM_ADR].ToString();
+            userName = Globals.CurrentUser[Lib.NUM_ADR].ToString();
             if (hadDiscount)
                 PIEDS[Lib.c1Displayabbreviation] = false;
             if (lastValidationId != 0)

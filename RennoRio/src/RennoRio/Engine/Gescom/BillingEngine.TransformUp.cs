@@ -533,7 +533,7 @@ namespace RennoRio.Engine.Gescom
             }
 
             PIEDS["UPDTICK"] = Globals.UserIdValue;
-            Label = Globals.CurrentUser[Resources2.StringTable.GetString(17453)].ToString();
+            userName = Globals.CurrentUser[Resources2.StringTable.GetString(17453)].ToString();
             // Each line keeps the source journal and number, padded to 5 and 10, in TEXTRA for
             // type 3 sources and in TEXTRA2 for type 2 sources.
             if (oldType == 3)

@@ -69,9 +69,9 @@ namespace RennoRio.Engine.Gescom
 
         internal bool multiUserLocked = false;
 
-        internal string Reference;
+        internal string currencyLabel;
 
-        internal string Label;
+        internal string userName;
 
         internal string AmountColumn;
 
@@ -283,7 +283,7 @@ namespace RennoRio.Engine.Gescom
             text2 = Api.StrExtract(write, ";;journal=", ";");
             if (text2 != "")
             {
-                Reference = text2;
+                currencyLabel = text2;
             }
             text2 = Api.StrExtract(write, ";;piece=", ";");
             if (text2 != "")

@@ -65,7 +65,7 @@ namespace RennoRio.Forms.Billing {
                 // selected row of the combo's own data table.
                 priceDecimals = xFunctions.xLookupLocalInt((DataTable)((ComboBox)movableComboBox).DataSource, string.Format("CODE = {0}", Api.UnquoteSql(movableComboBox.SelectedValue.ToString())), "ARRONDI");
                 purchaseDecimals = xFunctions.xLookupLocalInt((DataTable)((ComboBox)movableComboBox).DataSource, string.Format("CODE = {0}", Api.UnquoteSql(movableComboBox.SelectedValue.ToString())), "ARRONDI_ACHAT");
-                this.engine.Reference = ((Control)movableComboBox).Text;
+                this.engine.currencyLabel = ((Control)movableComboBox).Text;
                 if (this.payments != null)
                     flag = true;
                 // Conversion is only offered when a line has PARTICIPATION = 0 and the change came

@@ -318,7 +318,7 @@ namespace RennoRio.Forms.Billing
                 if (Math.Round(payments.DeltaValue, engine.NDec) > 0)
                     ToastBalloon.ShowBalloon(
                         MercatorApi.Api.Transform(payments.DeltaValue, engine.DisplayFormat),
-                        engine.Reference);
+                        engine.currencyLabel);
             }
             // User mode is restored on every control even when the save failed; OnAfterWrite only
             // runs on success, and an exception in one control is shown without stopping the

@@ -73,7 +73,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             string PriceHT = Api.Transform(Convert.ToDouble(LineRow["_RealPriceHT"]), Engine.DisplayFormat);
             // The price is padded to fill LengthSupp minus the quantity, the reference and the
             // one-space separator, so the reference ends at the display edge.
-            string Line = Ticket + Qty + PriceHT.PadLeft(LengthSupp - 1 - Qty.Length - Engine.Reference.Length) + " " + Engine.Reference;
+            string Line = Ticket + Qty + PriceHT.PadLeft(LengthSupp - 1 - Qty.Length - Engine.currencyLabel.Length) + " " + Engine.currencyLabel;
             Ticket = Line;
             _Divers.DispatchCommand(Ticket);            
         }

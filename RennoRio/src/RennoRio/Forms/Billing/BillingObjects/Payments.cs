@@ -839,7 +839,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     labelDelta.Visible = true;
 
                     textboxDelta.ForeColor = Color.Green;
-                    textboxDelta.Text = Api.Transform(DeltaValue, caisse.DisplayFormat) + " " + this.Engine.Reference;
+                    textboxDelta.Text = Api.Transform(DeltaValue, caisse.DisplayFormat) + " " + this.Engine.currencyLabel;
                     textboxDelta.Visible = true;
                     if (!ReadOnly)
                     {
@@ -855,7 +855,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
                 textboxDelta.ForeColor = Color.Red;
                 textboxDelta.Text = Api.Transform(-DeltaValue, caisse.DisplayFormat) + " " +
-                        this.Engine.Reference;
+                        this.Engine.currencyLabel;
                 textboxDelta.Visible = true;
 
                 if (!ReadOnly)
@@ -931,8 +931,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // row of NbCaractDisplay characters, counting the label length. A label and reference
             // longer than the row make the pad width negative, and PadLeft throws.
             string dispFin = MercatorPos.Pos.Evaluate(Globals.ParamPosMap["DIS_INIPAI"]) +
-                                s_devise + Api.Transform(Convert.ToDouble(this.Engine.PIEDS[Consts.S_DEVISE_F]), this.Engine.DisplayFormat).PadLeft(NbCaractDisplay - 1 - s_devise.Length - this.Engine.Reference.Length) +
-                                " " + this.Engine.Reference;
+                                s_devise + Api.Transform(Convert.ToDouble(this.Engine.PIEDS[Consts.S_DEVISE_F]), this.Engine.DisplayFormat).PadLeft(NbCaractDisplay - 1 - s_devise.Length - this.Engine.currencyLabel.Length) +
+                                " " + this.Engine.currencyLabel;
 
             if (Globals.ParamPosMap["DIS_FINPAI7"] != "")
                 dispFin += MercatorPos.Pos.Evaluate(Globals.ParamPosMap["DIS_FINPAI7"]);
@@ -940,8 +940,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
             if (Math.Round(this.DeltaValue, this.Engine.NDec) > 0)
             {
                 string s_devise2 = _Divers.Iif_langue(Globals.Langue, "Reste ", "Resto ", "Rest ");
-                dispFin += s_devise2 + Api.Transform(this.DeltaValue, this.Engine.DisplayFormat).PadLeft(NbCaractDisplay - 1 - s_devise2.Length - this.Engine.Reference.Length) +
-                                " " + this.Engine.Reference;
+                dispFin += s_devise2 + Api.Transform(this.DeltaValue, this.Engine.DisplayFormat).PadLeft(NbCaractDisplay - 1 - s_devise2.Length - this.Engine.currencyLabel.Length) +
+                                " " + this.Engine.currencyLabel;
             }
             else
             {

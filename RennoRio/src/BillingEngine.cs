@@ -70,13 +70,13 @@ namespace RennoRio. Engine.Gescom
 					return retour;
 				}
 			}
-			// An exchange document is always loaded as read-only (forced save) and with locked
-			// prices.
+			// An exchange document is always loaded as read-only (forced save) and marked as
+			// original.
 			if (pExchange == true)
 			{
 				pForceSavePrt = true;
 			}
-			retour.IsPriceLocked = pExchange;
+			retour.isOriginal = pExchange;
 
 			StringBuilder sb = new StringBuilder();
 			sb.AppendLine(Resources2.StringTable.GetString(171552));
@@ -256,7 +256,7 @@ namespace RennoRio. Engine.Gescom
 			// indexes used below still point at the right tables.
 			retour.IsInitialized = Convert.ToBoolean(myDs.Tables[12].Rows[0][Resources2.StringTable.GetString(180138)]);
 			myDs.Tables.RemoveAt(12);
-			retour.IsDirty = Convert.ToBoolean(myDs.Tables[11].Rows[0][0]);
+			retour.cashAccessControl = Convert.ToBoolean(myDs.Tables[11].Rows[0][0]);
 			myDs.Tables.RemoveAt(11);
 
 			// Trimming runs after the status tables are removed, so only the data tables are
@@ -493,7 +493,7 @@ namespace RennoRio. Engine.Gescom
 			// A locked drawer aborts the load with WorkingData null. A closed drawer asks the
 			// user, except on the web where no prompt is shown. Declining aborts the load;
 			// accepting opens the document read-only.
-			if (retour.IsDirty && checkCashDrawer && isvalid)
+			if (retour.cashAccessControl && checkCashDrawer && isvalid)
 			{
 				xFunctions.CashDrawerStateEnum drawerState = xFunctions.xCashDrawerState(Convert.ToInt32(retour.PIEDS[Resources2.StringTable.GetString(142609)]), Convert.ToDateTime(retour.PIEDS[Resources2.StringTable.GetString(33195)]));
 				if (drawerState == xFunctions.CashDrawerStateEnum.Locked)
@@ -527,7 +527,7 @@ namespace RennoRio. Engine.Gescom
 			}
 			// Other document types check the drawer only when numbering is automatic. A closed
 			// drawer here only turns numbering off and leaves the document editable.
-			if (retour.IsDirty && !checkCashDrawer && isvalid && retour.AutoNumbering)
+			if (retour.cashAccessControl && !checkCashDrawer && isvalid && retour.AutoNumbering)
 			{
 				xFunctions.CashDrawerStateEnum drawerState = xFunctions.xCashDrawerState(Convert.ToInt32(retour.PIEDS[Resources2.StringTable.GetString(142609)]), Convert.ToDateTime(retour.PIEDS[Resources2.StringTable.GetString(33195)]));
 				if (drawerState == xFunctions.CashDrawerStateEnum.Locked)

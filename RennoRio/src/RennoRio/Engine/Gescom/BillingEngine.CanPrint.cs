@@ -569,7 +569,7 @@ namespace RennoRio.Engine.Gescom
 				if(Piece > 0)
 				{
 					string SqlText;
-					if(!IsPriceLocked)
+					if(!isOriginal)
 					{
 						SqlText = Resources2.StringTable.GetString(215917)+string.Format(Resources2.StringTable.GetString(216061), typeVa)+Resources2.StringTable.GetString(119413);
 					}
@@ -579,7 +579,7 @@ namespace RennoRio.Engine.Gescom
 					}
 					using(SqlCommand cmd10 = new SqlCommand(SqlText))
 					{
-						if(!IsPriceLocked)
+						if(!isOriginal)
 						{
 							cmd10.Parameters.AddWithValue(Resources2.StringTable.GetString(26489), DocLockIdent).SqlDbType = SqlDbType.Char;
 							cmd10.Parameters.AddWithValue(Resources2.StringTable.GetString(26502), Globals.SpIdValue);

@@ -534,17 +534,17 @@ namespace RennoRio.Engine.Gescom
         }
 
         /// <summary>
-        /// This has a side effect on IsDirty, which is overwritten with the current
-        /// CashAccessControl setting. Callers that read IsDirty afterwards get that flag, not an
-        /// edit state.
+        /// This has a side effect on cashAccessControl, which is overwritten with the current
+        /// Globals.CashAccessControl setting. Callers that read cashAccessControl afterwards get
+        /// that setting.
         /// </summary>
         private void AppendCashAccessStatus(StringBuilder sb)
         {
-            IsDirty = Globals.CashAccessControl;
+            cashAccessControl = Globals.CashAccessControl;
             // With access control off, "--AccessControl" is written on its own line. It is a SQL
             // line comment and contributes no condition, and AppendLine keeps it from swallowing
             // the text that follows.
-            if (IsDirty) sb.AppendLine(Resources2.StringTable.GetString(146048));
+            if (cashAccessControl) sb.AppendLine(Resources2.StringTable.GetString(146048));
             else sb.AppendLine("--AccessControl");
         }
 

@@ -146,7 +146,7 @@ namespace RennoRio.Engine.Gescom
 			_self.AppendComptaSummary(	 sql,	 thirdPartyId);
 			// Set before the Append calls below, so they see this provisional value. It covers
 			// types 1 to 3 and 5, and only when cash access control is on.
-			_self.IsDirty	 = (docType==5 || docType<=3) && Globals.CashAccessControl;
+			_self.cashAccessControl	 = (docType==5 || docType<=3) && Globals.CashAccessControl;
 			_self.AppendCashAccessStatus( sql);
 			_self.AppendVatRegimeInfo( sql, typeVA);
 			_self.AppendTypeVaSection( sql);
@@ -247,9 +247,10 @@ namespace RennoRio.Engine.Gescom
 				}
 			}
 			_self.WorkingData	 = resultData;
-			// This replaces the IsDirty value set before the Append calls. From here on, the cash
-			// drawer check depends on the first row of this result set, not on the document type.
-			_self.IsDirty	 = Convert.ToBoolean(resultData.Tables[Resources2.StringTable.GetString(266825)].Rows[0][0]);
+			// This replaces the cashAccessControl value set before the Append calls. From here on,
+			// the cash drawer check depends on the first row of this result set, not on the
+			// document type.
+			_self.cashAccessControl	 = Convert.ToBoolean(resultData.Tables[Resources2.StringTable.GetString(266825)].Rows[0][0]);
 			// No rows here means the third-party id was not found, and the stop message includes
 			// that id.
 			if (resultData.Tables[Resources2.StringTable.GetString(26678)].Rows.Count==0)
@@ -307,8 +308,8 @@ namespace RennoRio.Engine.Gescom
 				docDate	 = DateTime.Today;
 				docTime	 = DateTime.Now.Hour.ToString().PadLeft(2, '0')+Resources2.StringTable.GetString(70254)+DateTime.Now.Minute.ToString().PadLeft(2, '0');
 			}
-			// Deliveries invoicing skips the cash drawer check even when IsDirty is true.
-			if (_self.IsDirty  && (context!=BillingEngine.ContextEnum.DeliveriesInvoicing))
+			// Deliveries invoicing skips the cash drawer check even when cashAccessControl is true.
+			if (_self.cashAccessControl  && (context!=BillingEngine.ContextEnum.DeliveriesInvoicing))
 			{
 				// An undefined drawer state for the document date is refused without a dialog.
 				MercatorController.xFunctions.CashDrawerStateEnum		cashDrawerState	 	= xFunctions.xCashDrawerState(Globals.CashDrawerValue, docDate);

@@ -422,7 +422,7 @@ namespace RennoRio.Engine.Gescom
 
         public bool IsOriginal
         {
-            get { return IsPriceLocked; }
+            get { return isOriginal; }
         }
 
         public EngineLignesEnum LignesType 

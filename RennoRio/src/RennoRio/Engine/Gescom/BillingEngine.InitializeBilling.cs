@@ -355,14 +355,14 @@ namespace RennoRio.Engine.Gescom
                 this.DataReadOnly = true;
             }
             // Under cash access control, and outside installments, these footer columns become
-            // read-only when IsDirty is true.
+            // read-only when cashAccessControl is true.
             if (cancelable && (Globals.CashAccessControl && (this.context != ContextEnum.Installment)))
             {
-                this.PIEDS.Table.Columns["NETTOYER"].ReadOnly = this.IsDirty;
-                this.PIEDS.Table.Columns["CLIFCODE"].ReadOnly = this.IsDirty;
+                this.PIEDS.Table.Columns["NETTOYER"].ReadOnly = this.cashAccessControl;
+                this.PIEDS.Table.Columns["CLIFCODE"].ReadOnly = this.cashAccessControl;
                 if (this.PIEDS.Table.Columns.Contains("MODEREGL"))
                 {
-                    this.PIEDS.Table.Columns["MODEREGL"].ReadOnly = this.IsDirty;
+                    this.PIEDS.Table.Columns["MODEREGL"].ReadOnly = this.cashAccessControl;
                 }
             }
             // Customizers left from an earlier document receive their closed hooks, and the

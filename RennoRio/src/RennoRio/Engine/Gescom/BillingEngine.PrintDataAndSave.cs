@@ -148,9 +148,9 @@ namespace RennoRio.Engine.Gescom
             {
                 set.Tables.Remove(string.Format("LIGNES_{0}_CRCalcLines", this.typeVa));
             }
-            // When prices are locked, these customer columns are dropped from the footer table of
+            // For an original document, these customer columns are dropped from the footer table of
             // the copy before printing.
-            if (this.IsPriceLocked)
+            if (this.isOriginal)
             {
                 DataTable table = set.Tables["PIEDS_" + this.typeVa.ToString()];
                 string[] strArray = new string[] { "CLI_VENDEUR", "CLI_ACTIVITE", "CLI_REPRESENTANT", "CLI_DRAPEAU" };

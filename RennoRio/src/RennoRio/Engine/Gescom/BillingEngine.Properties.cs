@@ -795,11 +795,11 @@ namespace RennoRio.Engine.Gescom
             }
         }
 
-        internal bool IsReady
+        internal bool CashAccessControl
         {
             get
             {
-                return this.IsDirty;
+                return this.cashAccessControl;
             }
         }
 

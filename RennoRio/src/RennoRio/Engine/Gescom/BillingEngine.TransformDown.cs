@@ -201,9 +201,9 @@ namespace RennoRio.Engine.Gescom
 			int nbLevel = Type;
 			Api.DataRowMerge(SEQUENC, d.Tables[0].Rows[0]);
 #region SEQUENC TYPEINDOC
-			// The second result table holds the flag that drives IsDirty. It decides below whether
-			// protected footer columns must be unlocked before writing.
-			IsDirty = Convert.ToBoolean(d.Tables[1].Rows[0][0]);
+			// The second result table holds the flag that drives cashAccessControl. It decides
+			// below whether protected footer columns must be unlocked before writing.
+			cashAccessControl = Convert.ToBoolean(d.Tables[1].Rows[0][0]);
 #endregion
 			string ident = Api.Ident();
 			DataRow gridRow;
@@ -235,13 +235,13 @@ namespace RennoRio.Engine.Gescom
 #region PIEDS TYPEINDOC
 			PIEDS[StringTable.StringPool.GetString(70291)] = Globals.UserIdValue;
 			userName = Globals.CurrentUser[StringTable.StringPool.GetString(17453)].ToString();
-			// When IsDirty is true these columns are read-only. Each one is unlocked only for the
-			// write and then locked again.
-			if (IsDirty) {
+			// When cashAccessControl is true these columns are read-only. Each one is unlocked
+			// only for the write and then locked again.
+			if (cashAccessControl) {
 				PIEDS.Table.Columns[StringTable.StringPool.GetString(33195)].ReadOnly = false;
 			}
 			PIEDS[StringTable.StringPool.GetString(33195)] = dt.Date;
-			if (IsDirty) {
+			if (cashAccessControl) {
 				PIEDS.Table.Columns[StringTable.StringPool.GetString(33195)].ReadOnly = true;
 			}
 			PIEDS[StringTable.StringPool.GetString(70131)] = dt.ToString(StringTable.StringPool.GetString(70306), DateTimeFormatInfo.InvariantInfo);
@@ -256,11 +256,11 @@ namespace RennoRio.Engine.Gescom
 			}
 			PIEDS[StringTable.StringPool.GetString(135789)] = ((decimal)0);
 			MercatorPayTerm.PayTerm.SetPiedToEmpty(PIEDS);
-			if (IsDirty) {
+			if (cashAccessControl) {
 				PIEDS.Table.Columns[StringTable.StringPool.GetString(142609)].ReadOnly = false;
 			}
 			PIEDS[StringTable.StringPool.GetString(142609)] = Globals.CashDrawerValue;
-			if (IsDirty) {
+			if (cashAccessControl) {
 				PIEDS.Table.Columns[StringTable.StringPool.GetString(142609)].ReadOnly = true;
 			}
 

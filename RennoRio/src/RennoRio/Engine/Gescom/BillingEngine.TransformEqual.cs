@@ -166,9 +166,9 @@ namespace RennoRio.Engine.Gescom
             // values.
             MercatorApi.Api.DataRowMerge(SEQUENC, DS.Tables[0].Rows[0]);
             // DS must hold a second result table whose first cell converts to bool; it sets
-            // IsDirty, which later decides whether the date and payment-term columns are unlocked
-            // before being written.
-            IsDirty = Convert.ToBoolean(DS.Tables[1].Rows[0][0]);
+            // cashAccessControl, which later decides whether the date and payment-term columns are
+            // unlocked before being written.
+            cashAccessControl = Convert.ToBoolean(DS.Tables[1].Rows[0][0]);
             bool oldEqual = isNew;
             string idEdition = MercatorApi.Api.Ident();
             InitializeBilling(true, true, new BillingDocDescriptor(typeVa, iTypeCreation, idEdition, newJournal, 0));
@@ -182,12 +182,12 @@ namespace RennoRio.Engine.Gescom
                 if (Globals.ParamsMap.ContainsKey("C" + typeVa.ToString()) && Globals.ParamsMap["C" + typeVa.ToString()] == "O"
                     && (iTypeCreation == 3 || iTypeCreation == 2))
                 {
-                    // When IsDirty is set the DATE column is read-only; it is unlocked just long
-                    // enough for this write and then locked again.
-                    if (IsDirty)
+                    // When cashAccessControl is set the DATE column is read-only; it is unlocked
+                    // just long enough for this write and then locked again.
+                    if (cashAccessControl)
                         PIEDS.Table.Columns[Lib.DATE].ReadOnly = false;
                     PIEDS[Lib.DATE] = d.Date;
-                    if (IsDirty)
+                    if (cashAccessControl)
                         PIEDS.Table.Columns[Lib.DATE].ReadOnly = true;
                     PIEDS[Lib.M_VALID_DATE] = d.ToString(DataStruct.MODIFIED_DATE_FORMAT, DateTimeFormatInfo.InvariantInfo);
                     // Append a trace of the source document: the creation type digit, the journal
@@ -212,10 +212,10 @@ namespace RennoRio.Engine.Gescom
 
                     MercatorPayTerm.PayTerm.SetPiedToEmpty(this.PIEDS);
 
-                    if (IsDirty)
+                    if (cashAccessControl)
                         PIEDS.Table.Columns[Lib.c0CODECHEANCE].ReadOnly = false;
                     PIEDS[Lib.c0CODECHEANCE] = Globals.CashDrawerValue;
-                    if (IsDirty)
+                    if (cashAccessControl)
                         PIEDS.Table.Columns[Lib.c0CODECHEANCE].ReadOnly = true;
                     PIEDS[Lib.c0TXBPR] = 0;
 

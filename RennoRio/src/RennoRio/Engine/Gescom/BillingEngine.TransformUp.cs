@@ -272,17 +272,17 @@ namespace RennoRio.Engine.Gescom
             // Table 3 decides whether DUDDAT and the cash drawer column are read-only on the
             // rebuilt header; while that flag is set, the code below lifts ReadOnly around each
             // write and restores it.
-            IsDirty = Convert.ToBoolean(result.Tables[3].Rows[0][0]);
+            cashAccessControl = Convert.ToBoolean(result.Tables[3].Rows[0][0]);
             var resultIdent = MercatorApi.Api.Ident();
             InitializeBilling(true, true,
                 new BillingDocDescriptor(typeVa,
                     Convert.ToInt32(result.Tables[0].Rows[0]["Count"]), resultIdent, newJournal, 0L));
             AutoNumbering = true;
 
-            if (IsDirty)
+            if (cashAccessControl)
                 PIEDS.Table.Columns["DUDDAT"].ReadOnly = false;
             PIEDS["DUDDAT"] = moment.Date;
-            if (IsDirty)
+            if (cashAccessControl)
                 PIEDS.Table.Columns["DUDDAT"].ReadOnly = true;
             PIEDS["ACCDAT"] = moment.ToString("yyyyMMdd", DateTimeFormatInfo.InvariantInfo);
 
@@ -409,10 +409,10 @@ namespace RennoRio.Engine.Gescom
             PIEDS["TTC"] = 0;
             MercatorPayTerm.PayTerm.SetPiedToEmpty(PIEDS);
 
-            if (IsDirty)
+            if (cashAccessControl)
                 PIEDS.Table.Columns[Resources2.StringTable.GetString(142609)].ReadOnly = false;
             PIEDS[Resources2.StringTable.GetString(142609)] = Globals.CashDrawerValue;
-            if (IsDirty)
+            if (cashAccessControl)
                 PIEDS.Table.Columns[Resources2.StringTable.GetString(142609)].ReadOnly = true;
 
             PIEDS[Resources2.StringTable.GetString(135800)] = 0;

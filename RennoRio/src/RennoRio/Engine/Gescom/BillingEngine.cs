@@ -61,7 +61,7 @@ namespace RennoRio.Engine.Gescom
 
         private double Discount;
 
-        private bool IsPriceLocked;
+        private bool isOriginal;
 
         internal bool hasError = false;
 
@@ -97,7 +97,7 @@ namespace RennoRio.Engine.Gescom
 
         private ContextEnum context;
 
-        private bool IsDirty;
+        private bool cashAccessControl;
 
         public SqlCommand CommandForFinalTransaction = null;
 

@@ -551,16 +551,16 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 noPayment &= Math.Round(Convert.ToDouble(this.Engine.PIEDS[field]), n_dec) == 0;
 
             // With no payment entered, the cash-drawer number is written to the footer. The
-            // read-only flag of the column is lifted only while the engine is ready, and it is
-            // restored right after the write.
+            // read-only flag of the column is lifted only when the engine's cash access control
+            // applies, and it is restored right after the write.
             if (noPayment)
             {
                 if (this.Engine.PIEDS.Table.Columns.Contains(StringPool.GetString(851777)))
                 {
-                    if (this.Engine.IsReady)
+                    if (this.Engine.CashAccessControl)
                         this.Engine.PIEDS.Table.Columns[StringPool.GetString(851777)].ReadOnly = false;
                     this.Engine.PIEDS[StringPool.GetString(142609)] = Globals.CashDrawer;
-                    if (this.Engine.IsReady)
+                    if (this.Engine.CashAccessControl)
                         this.Engine.PIEDS.Table.Columns[StringPool.GetString(851777)].ReadOnly = true;
                 }
             }

@@ -37,7 +37,7 @@ namespace RennoRio.Tests
             lines.Columns.Add("EG_GRAND_LIVRE", typeof(bool));
             lines.Rows.Add("A", 6.0, 0.0, false, false); lines.Rows.Add("A1", 2.0, 0.0, false, false);
             var engine = (BillingEngine)FormatterServices.GetUninitializedObject(typeof(BillingEngine));
-            typeof(BillingEngine).GetField("AmountColumn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(engine, "QTE");
+            typeof(BillingEngine).GetField("quantityColumn", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(engine, "QTE");
             engine.ChangeQLiens(lines.Rows[0], false, 6, 4);
             Assert.Equal(6.0, lines.Rows[0]["QTE"]);
             Assert.Equal(3.0, lines.Rows[1]["QTE"]);

@@ -197,7 +197,7 @@ namespace RennoRio.Engine.Gescom
                     // The R_Q option chooses which procedure is called; the rest of the command is
                     // built the same way for both.
                     string procName = (Globals.OptionsValue.Contains("R_Q_GESCOM_SAISIE_DEVIS") ? "R_Q_GESCOM_SAISIE_DEVIS" : "PRO_GESCOM_SAISIE_DEVIS");
-                    string cmdText = String.Format("EXEC dbo.{1} 0, '{0}', @Var, '{2}'", Globals.Langue, AmountColumn, procName).Replace(MercatorConstants.NEWLINESQL, MercatorConstants.SPACE).Replace(MercatorConstants.SPACE + Api.Replicate(MercatorConstants.SPACE, 6), MercatorConstants.SPACE);
+                    string cmdText = String.Format("EXEC dbo.{1} 0, '{0}', @Var, '{2}'", Globals.Langue, quantityColumn, procName).Replace(MercatorConstants.NEWLINESQL, MercatorConstants.SPACE).Replace(MercatorConstants.SPACE + Api.Replicate(MercatorConstants.SPACE, 6), MercatorConstants.SPACE);
                     if (Globals.OptionsValue.Contains("R_Q_GESCOM_SAISIE_DEVIS"))
                         cmdText += "".Replace(MercatorConstants.NEWLINESQL, MercatorConstants.SPACE).Replace(MercatorConstants.SPACE + Api.Replicate(MercatorConstants.SPACE, 7), MercatorConstants.SPACE);
                     cmdText += "".Replace(MercatorConstants.NEWLINESQL, MercatorConstants.SPACE).Replace(MercatorConstants.SPACE + Api.Replicate(MercatorConstants.SPACE, 6), MercatorConstants.SPACE).Replace("@N_DEC_Q", Globals.N_DEC_Q.ToString());

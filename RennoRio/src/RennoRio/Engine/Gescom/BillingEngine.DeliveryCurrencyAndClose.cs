@@ -448,7 +448,7 @@ namespace RennoRio.Engine.Gescom
                 DataRow r = LIGNES.NewRow();
                 Api.DataRowResetContent(r);
                 r["ID_ART"] = id_article.TrimEnd();
-                r[this.AmountColumn] = q;
+                r[this.quantityColumn] = q;
 
                 return GetPricingInfosA(r);
             }

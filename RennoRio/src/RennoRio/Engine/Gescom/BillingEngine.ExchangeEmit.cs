@@ -181,7 +181,7 @@ namespace RennoRio.Engine.Gescom
                     data.Tables[Tables.TIERS.ToString() + typeVa].Rows[0]["PDS_LY_CODEMZG"] = currencyLabel;
 
                     DataColumn piepsIdEmetteur = data.Tables[Tables.TIERS.ToString() + typeVa].Columns.Add("PDS_ET_CODEMZG", typeof(string));
-                    data.Tables[Tables.TIERS.ToString() + typeVa].Rows[0]["PDS_ET_CODEMZG"] = AmountColumn;
+                    data.Tables[Tables.TIERS.ToString() + typeVa].Rows[0]["PDS_ET_CODEMZG"] = quantityColumn;
 
                     // A column that belongs to a constraint cannot be removed, so constraints are
                     // cleared before the column removals.

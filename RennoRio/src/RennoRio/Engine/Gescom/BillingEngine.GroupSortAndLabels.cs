@@ -153,7 +153,7 @@ namespace RennoRio.Engine.Gescom
                 {
                     // Merged lines add up quantity, unit price and both amounts; the summed PrixHT
                     // is replaced below by a recomputed unit price.
-                    drs[0][AmountColumn] = (System.Convert.ToDouble(drs[0][AmountColumn]) + System.Convert.ToDouble(dr[AmountColumn]));
+                    drs[0][quantityColumn] = (System.Convert.ToDouble(drs[0][quantityColumn]) + System.Convert.ToDouble(dr[quantityColumn]));
                     drs[0]["PrixHT"] = (System.Convert.ToDouble(drs[0]["PrixHT"]) + System.Convert.ToDouble(dr["PrixHT"]));
                     drs[0]["MontantHT"] = (System.Convert.ToDouble(drs[0]["MontantHT"]) + System.Convert.ToDouble(dr["MontantHT"]));
                     drs[0]["MontantHTFVL"] = (System.Convert.ToDouble(drs[0]["MontantHTFVL"]) + System.Convert.ToDouble(dr["MontantHTFVL"]));
@@ -177,8 +177,8 @@ namespace RennoRio.Engine.Gescom
                 // Unit price = MontantHTFVL / quantity, rounded to NDecPu; e.g. 30.00 over 4 units
                 // gives 7.50. Skipped when the quantity rounds to zero, to avoid dividing by zero;
                 // the summed PrixHT is then kept.
-                if (System.Math.Round(System.Convert.ToDouble(dr2[AmountColumn]), NDecQu) != 0)
-                dr2["PrixHT"] = System.Math.Round((System.Convert.ToDouble(dr2["MontantHTFVL"])/System.Convert.ToDouble(dr2[AmountColumn])), NDecPu);
+                if (System.Math.Round(System.Convert.ToDouble(dr2[quantityColumn]), NDecQu) != 0)
+                dr2["PrixHT"] = System.Math.Round((System.Convert.ToDouble(dr2["MontantHTFVL"])/System.Convert.ToDouble(dr2[quantityColumn])), NDecPu);
 
                 LIGNES.Rows.Add(dr2);
             }

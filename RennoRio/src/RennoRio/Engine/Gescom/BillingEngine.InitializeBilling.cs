@@ -44,11 +44,11 @@ namespace RennoRio.Engine.Gescom
             // instead of CODART.
             if (this.billing.FieldListLignes.ContainsKey("CODART") && this.billing.FieldListLignes["CODART"].IsNumeric && this.billing.FieldListLignes.ContainsKey("INTITULE") && this.billing.FieldListLignes["INTITULE"].IsNumeric)
             {
-                this.AmountColumn = "LIBART";
+                this.quantityColumn = "LIBART";
             }
             else
             {
-                this.AmountColumn = "CODART";
+                this.quantityColumn = "CODART";
             }
             // This runs only without TorlevikCompta. It adds a copy of the external VAT code table
             // under the shared name TableCodTva for the document side. An existing TableCodTva is

@@ -405,7 +405,7 @@ namespace RennoRio.Engine.Gescom
 			{
 				if (dForcedQ != double.MinValue)
 				{
-					Api.SmartReplace(dr_BillingLine, AmountColumn, (object)dForcedQ);
+					Api.SmartReplace(dr_BillingLine, quantityColumn, (object)dForcedQ);
 				}
 				else
 				{
@@ -414,7 +414,7 @@ namespace RennoRio.Engine.Gescom
 					{
 						dInitialP = 1;
 					}
-					Api.SmartReplace(dr_BillingLine, AmountColumn, (object)(dInitialP * (Convert.ToBoolean(SEQUENC[StringTable.StringPool.GetString(26513)]) ? -1 : 1)));
+					Api.SmartReplace(dr_BillingLine, quantityColumn, (object)(dInitialP * (Convert.ToBoolean(SEQUENC[StringTable.StringPool.GetString(26513)]) ? -1 : 1)));
 				}
 			}
 
@@ -465,13 +465,13 @@ namespace RennoRio.Engine.Gescom
 						{
 							if (!Convert.ToBoolean(dr_BillingLine[StringTable.StringPool.GetString(140088)]))
 							{
-								Api.SmartReplace(dr_BillingLine, AmountColumn, RoundToMultiple(Convert.ToDouble(dr_BillingLine[AmountColumn]), dMultiple), rndQ);
+								Api.SmartReplace(dr_BillingLine, quantityColumn, RoundToMultiple(Convert.ToDouble(dr_BillingLine[quantityColumn]), dMultiple), rndQ);
 								// Rounding a small quantity to the multiple can give zero, so one
 								// multiple is used instead, signed like the default quantity: with
 								// multiple 6 a quantity of 2 becomes 6, or -6 with the flag set.
-								if (Math.Round(Convert.ToDouble(dr_BillingLine[AmountColumn]), rndQ) == 0)
+								if (Math.Round(Convert.ToDouble(dr_BillingLine[quantityColumn]), rndQ) == 0)
 								{
-									Api.SmartReplace(dr_BillingLine, AmountColumn, dMultiple * (Convert.ToBoolean(SEQUENC[StringTable.StringPool.GetString(26513)]) ? -1 : 1), rndQ);
+									Api.SmartReplace(dr_BillingLine, quantityColumn, dMultiple * (Convert.ToBoolean(SEQUENC[StringTable.StringPool.GetString(26513)]) ? -1 : 1), rndQ);
 								}
 							}
 						}
@@ -481,7 +481,7 @@ namespace RennoRio.Engine.Gescom
 
 			// When the line is entered in the alternate unit the base quantity is derived by
 			// dividing by the conversion factor, e.g. 12 / 6 gives 2.
-			if (AmountColumn == StringTable.StringPool.GetString(148825))
+			if (quantityColumn == StringTable.StringPool.GetString(148825))
 			{
 				Api.SmartReplace(dr_BillingLine, StringTable.StringPool.GetString(539), Math.Round(Convert.ToDouble(dr_BillingLine[StringTable.StringPool.GetString(148825)]) / Convert.ToDouble(dr_BillingLine[StringTable.StringPool.GetString(153516)]), rndQ), rndQ);
 			}
@@ -495,7 +495,7 @@ namespace RennoRio.Engine.Gescom
 			{
 				if (!string.IsNullOrEmpty(dr[StringTable.StringPool.GetString(15270)].ToString()))
 				{
-					if (Math.Abs(Math.Round(Convert.ToDouble(dr_BillingLine[AmountColumn]), rndQ)) == 1)
+					if (Math.Abs(Math.Round(Convert.ToDouble(dr_BillingLine[quantityColumn]), rndQ)) == 1)
 					{
 						bDontDoApplyPricingInfos = false;
 					}
@@ -503,7 +503,7 @@ namespace RennoRio.Engine.Gescom
 			}
 			if (nAcompte > 0 || nAvoir > 0 || nReliquat > 0)
 			{
-				if (Math.Abs(Math.Round(Convert.ToDouble(dr_BillingLine[AmountColumn]), rndQ)) != 1)
+				if (Math.Abs(Math.Round(Convert.ToDouble(dr_BillingLine[quantityColumn]), rndQ)) != 1)
 				{
 					bDontDoApplyPricingInfos = true;
 				}
@@ -519,9 +519,9 @@ namespace RennoRio.Engine.Gescom
 						// before the dialog. A quantity of exactly zero counts as negative here.
 						if (dr_BillingLine.Table.Columns.Contains(StringTable.StringPool.GetString(150612)) ? !Convert.ToBoolean(dr_BillingLine[StringTable.StringPool.GetString(150612)]) : true)
 						{
-							double dSign = Math.Round(Convert.ToDouble(dr_BillingLine[AmountColumn]), rndQ) > 0 ? 1 : -1;
-							Api.SmartReplace(dr_BillingLine, AmountColumn, dSign, rndQ);
-							if (AmountColumn == StringTable.StringPool.GetString(148825))
+							double dSign = Math.Round(Convert.ToDouble(dr_BillingLine[quantityColumn]), rndQ) > 0 ? 1 : -1;
+							Api.SmartReplace(dr_BillingLine, quantityColumn, dSign, rndQ);
+							if (quantityColumn == StringTable.StringPool.GetString(148825))
 							{
 								Api.SmartReplace(dr_BillingLine, StringTable.StringPool.GetString(539), dSign, rndQ);
 								Api.SmartReplace(dr_BillingLine, StringTable.StringPool.GetString(153516), 1d, rndQ);
@@ -568,11 +568,11 @@ namespace RennoRio.Engine.Gescom
 									// anything else -1.
 									if (serial.Outward && billing.DocumentType == Billing.TypeVAEnum.Sale || !serial.Outward && billing.DocumentType == Billing.TypeVAEnum.Purchase)
 									{
-										dr_BillingLine[AmountColumn] = 1;
+										dr_BillingLine[quantityColumn] = 1;
 									}
 									else
 									{
-										dr_BillingLine[AmountColumn] = -1;
+										dr_BillingLine[quantityColumn] = -1;
 									}
 									currentRow = dr_BillingLine;
 								}
@@ -757,7 +757,7 @@ namespace RennoRio.Engine.Gescom
 											{
 												dr_BillingLine[StringTable.StringPool.GetString(210885)] = true;
 											}
-											dr_BillingLine[AmountColumn] = toadd4[StringTable.StringPool.GetString(210894)];
+											dr_BillingLine[quantityColumn] = toadd4[StringTable.StringPool.GetString(210894)];
 											currentRow = dr_BillingLine;
 										}
 										else
@@ -885,7 +885,7 @@ namespace RennoRio.Engine.Gescom
 													// at the voucher value, so it reduces the total. A
 													// missing or invalid voucher shows a message and
 													// drops the line.
-													dr_BillingLine[AmountColumn] = -1;
+													dr_BillingLine[quantityColumn] = -1;
 													dr_BillingLine[StringTable.StringPool.GetString(4628)] = val.Valeur;
 													dr_BillingLine[StringTable.StringPool.GetString(211122)] = val.Id;
 												}
@@ -1108,7 +1108,7 @@ namespace RennoRio.Engine.Gescom
 														}
 														else
 														{
-															dr_BillingLine[AmountColumn] = dP * dCostFinal;
+															dr_BillingLine[quantityColumn] = dP * dCostFinal;
 															if (b)
 															{
 																ApplyPricingInfos(dr_BillingLine);
@@ -1141,7 +1141,7 @@ namespace RennoRio.Engine.Gescom
 											int iNewIndex = AppendLine(SelectedIndex == -1 ? dr_BillingLine : dr_BillingLine.Table.Rows[SelectedIndex]);
 											int iPreviousIndex = SelectedIndex;
 											SelectedIndex = iNewIndex;
-											dr_BillingLine.Table.Rows[iNewIndex][AmountColumn] = Math.Round(dNewP, rndQ);
+											dr_BillingLine.Table.Rows[iNewIndex][quantityColumn] = Math.Round(dNewP, rndQ);
 											bool useDealer = Convert.ToBoolean(toadd[StringTable.StringPool.GetString(213689)]);
 											dr_BillingLine.Table.Rows[iNewIndex][StringTable.StringPool.GetString(210498)] = !useDealer;
 											if ((nIdx == 0 || nIdx == 2))

@@ -85,7 +85,7 @@ namespace RennoRio.Engine.Gescom
                         }
                     }
                 }
-                double quantity = Convert.ToDouble(row[AmountColumn]);
+                double quantity = Convert.ToDouble(row[quantityColumn]);
                 // Proforma and purchase documents work with negated quantities, so a credit of -5
                 // is checked as 5 against stock.
                 if ((TypeVAP == Billing.TypeVAPEnum.Proforma))

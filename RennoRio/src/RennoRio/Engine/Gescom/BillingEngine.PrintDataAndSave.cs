@@ -193,7 +193,7 @@ namespace RennoRio.Engine.Gescom
                 },
                 { 
                     Resources2.StringTable.GetString(216772),
-                    this.AmountColumn
+                    this.quantityColumn
                 }
              };
         }

@@ -138,7 +138,7 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return this.AmountColumn;
+                return this.quantityColumn;
             }
         }
 

@@ -97,7 +97,7 @@ namespace RennoRio.Engine.Gescom
 			}
 
 			// Prix unitaires
-			if (AmountColumn == Resources2.StringTable.GetString(148825))
+			if (quantityColumn == Resources2.StringTable.GetString(148825))
 			{
 				foreach (DataRow Row in BASES)
 				{
@@ -142,7 +142,7 @@ namespace RennoRio.Engine.Gescom
 						if (LIGNES.Columns.Contains(Resources2.StringTable.GetString(140182))) R2 = (100 - Convert.ToDouble(Row[Resources2.StringTable.GetString(140182)])) / 100;
 						if (LIGNES.Columns.Contains(Resources2.StringTable.GetString(140197))) R3 = (100 - Convert.ToDouble(Row[Resources2.StringTable.GetString(140197)])) / 100;
 
-						Api.SmartReplace(Row, Resources2.StringTable.GetString(140156), Math.Round(Convert.ToDouble(Row[AmountColumn]) *
+						Api.SmartReplace(Row, Resources2.StringTable.GetString(140156), Math.Round(Convert.ToDouble(Row[quantityColumn]) *
 							Convert.ToDouble(Row[Resources2.StringTable.GetString(4628)]) * ((100 - Convert.ToDouble(Row[Resources2.StringTable.GetString(122070)])) / 100) * R1 * R2 * R3, NDEC), NDEC);
 					}
 					else

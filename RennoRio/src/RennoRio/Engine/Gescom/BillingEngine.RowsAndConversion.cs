@@ -211,7 +211,7 @@ namespace RennoRio.Engine.Gescom
         {
             StringBuilder text = new StringBuilder();
             text.Append("Type VA : " + typeVa.ToString() + "\n");
-            text.Append("Champ de quantité livrée : " + AmountColumn + "\n");
+            text.Append("Champ de quantité livrée : " + quantityColumn + "\n");
 
             // Flags are appended on one line without separators between them and the header lines
             // end with "\n".
@@ -508,14 +508,14 @@ namespace RennoRio.Engine.Gescom
             // a previous quantity of 0 no ratio exists, so only the parent takes the new quantity.
             if (q_previous == 0)
             {
-                dr_ligne_parent[AmountColumn] = q_new;
+                dr_ligne_parent[quantityColumn] = q_new;
                 if (change_prix)
                 {
                     ApplyPricingInfos(dr_ligne_parent);
                 }
                 return;
             }
-            dr_ligne_parent[AmountColumn] = q_previous;
+            dr_ligne_parent[quantityColumn] = q_previous;
             UpdateQuantities(dr_ligne_parent, change_prix, q_new/q_previous, true);
         }
 
@@ -536,7 +536,7 @@ namespace RennoRio.Engine.Gescom
 
             if (updateParent)
             {
-                dr_ligne_parent[AmountColumn] = Math.Round(Convert.ToDouble(dr_ligne_parent[AmountColumn]) * ratio, nDecQ);
+                dr_ligne_parent[quantityColumn] = Math.Round(Convert.ToDouble(dr_ligne_parent[quantityColumn]) * ratio, nDecQ);
                 if (change_prix)
                 {
                     ApplyPricingInfos(dr_ligne_parent);
@@ -548,7 +548,7 @@ namespace RennoRio.Engine.Gescom
             // from the range.
             foreach (DataRow dr_ligne in dr_ligne_parent.Table.Select(String.Format("DL_ID > '{0}' AND DL_ID < '{0}z'", Api.UnquoteSql(dr_ligne_parent["DL_ID"].ToString()))))
             {
-                dr_ligne[AmountColumn] = Math.Round(Convert.ToDouble(dr_ligne[AmountColumn]) * ratio, nDecQ);
+                dr_ligne[quantityColumn] = Math.Round(Convert.ToDouble(dr_ligne[quantityColumn]) * ratio, nDecQ);
 
                 if (Math.Round(Convert.ToDouble(dr_ligne["DL_MONTANTHT"]), nDecQ) != 0)
                 {
@@ -556,7 +556,7 @@ namespace RennoRio.Engine.Gescom
                     {
                         // Unless the price is fixed, the scaled quantity is then set to a multiple
                         // of DL_MONTANTHT through RoundToMultiple.
-                        dr_ligne[AmountColumn] = RoundToMultiple(Convert.ToDouble(dr_ligne[AmountColumn]), Convert.ToDouble(dr_ligne["DL_MONTANTHT"]));
+                        dr_ligne[quantityColumn] = RoundToMultiple(Convert.ToDouble(dr_ligne[quantityColumn]), Convert.ToDouble(dr_ligne["DL_MONTANTHT"]));
                     }
                 }
 

@@ -72,7 +72,7 @@ namespace RennoRio.Engine.Gescom
             Api.DataRowResetContent(dataRow);
             // Trailing padding is trimmed, as the id is passed to the query as a Char parameter.
             dataRow[Resources2.StringTable.GetString(4525)] = id_article.TrimEnd(new char[0]);
-            dataRow[AmountColumn] = q;
+            dataRow[quantityColumn] = q;
             return GetPricingInfosV(dataRow);
         }
         

@@ -17,7 +17,7 @@ namespace RennoRio.Engine.Gescom
                 // The line's current amount is captured before re-pricing and passed as the forced
                 // amount, so the lookup refreshes article details without changing what the line
                 // is worth.
-                double forcecamt = Convert.ToDouble(dataRow[AmountColumn]);
+                double forcecamt = Convert.ToDouble(dataRow[quantityColumn]);
                 DataSet ds;
                 // With option "R" and a retailer code in ARART, the lookup also takes that code as
                 // @CCTI; otherwise only the article code is sent.

@@ -71,7 +71,7 @@ namespace RennoRio.Engine.Gescom
                             continue;
                         }
                         double dConv = 1;
-                        if (this.AmountColumn == StringTable.StringPool.GetString(148825))
+                        if (this.quantityColumn == StringTable.StringPool.GetString(148825))
                         {
                             dConv = Convert.ToDouble(oDRArticle["cours"]);
                         }

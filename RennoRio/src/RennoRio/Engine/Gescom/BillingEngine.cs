@@ -73,7 +73,7 @@ namespace RennoRio.Engine.Gescom
 
         internal string userName;
 
-        internal string AmountColumn;
+        internal string quantityColumn;
 
         internal BindingList<DataRow> LineRows;
 
@@ -427,7 +427,7 @@ namespace RennoRio.Engine.Gescom
         /// </summary>
         private void FillLineAmounts(BillingEngine engine, DataRow row, double amount, bool SansRemisePiedLiees)
         {
-            row[engine.AmountColumn] = amount;
+            row[engine.quantityColumn] = amount;
             row["PAUSETOT"] = 0;
             // PAUSETOT2 to PAUSETOT4 are optional columns and are cleared only when they are
             // present.

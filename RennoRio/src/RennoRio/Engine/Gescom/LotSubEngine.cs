@@ -400,7 +400,7 @@ namespace RennoRio.Engine.Gescom
                 }
             }
             // Column of the line that receives the chosen lot's link; billing documents use their
-            // amount column instead.
+            // quantity column instead.
             string lotLink2sig = @"heLigneId";
 
             bool secureTransfer = false;
@@ -409,7 +409,7 @@ namespace RennoRio.Engine.Gescom
             if (_parentEngine is BillingEngine)
             {
                 billingEngine = (BillingEngine)_parentEngine;
-                lotLink2sig = billingEngine.AmountColumn;
+                lotLink2sig = billingEngine.quantityColumn;
                 // With this option, lines of billing documents from type 2 up that match the check
                 // in the line loop are skipped.
                 secureTransfer = Globals.OptionsValue.Contains(StringTable.StringPool.GetString(142787)) && Convert.ToBoolean(billingEngine.SEQUENC["gestionSecure"]) && billingEngine.Type >= 2;

@@ -611,7 +611,7 @@ namespace RennoRio.Engine.Gescom
             {
                 billingEngine = (BillingEngine)_parentEngine;
                 lignes = billingEngine.LIGNES;
-                numQte = billingEngine.AmountColumn;
+                numQte = billingEngine.quantityColumn;
                 depI = billingEngine.PIEDS["Dc_s"].ToString();
             }
             else if (_parentEngine is TransferEngine)

@@ -164,9 +164,9 @@ namespace RennoRio.Forms.Gescom
 									// that rounds to zero, it is set to QQ itself, negated when
 									// the sequence is a credit (CONTRE), so the line never keeps a
 									// zero amount.
-									Api.SmartReplace(b.LIGNES.Rows[n],b.AmountColumn,b.RoundToMultiple(Convert.ToDouble(b.LIGNES.Rows[n][b.AmountColumn]),q),DecimalNbQ);
-									if (System.Math.Round(Convert.ToDouble(b.LIGNES.Rows[n][b.AmountColumn]),DecimalNbQ)==0)
-										Api.SmartReplace(b.LIGNES.Rows[n],b.AmountColumn,q*(Convert.ToBoolean(b.SEQUENC["CONTRE"])?-1:1),DecimalNbQ);
+									Api.SmartReplace(b.LIGNES.Rows[n],b.quantityColumn,b.RoundToMultiple(Convert.ToDouble(b.LIGNES.Rows[n][b.quantityColumn]),q),DecimalNbQ);
+									if (System.Math.Round(Convert.ToDouble(b.LIGNES.Rows[n][b.quantityColumn]),DecimalNbQ)==0)
+										Api.SmartReplace(b.LIGNES.Rows[n],b.quantityColumn,q*(Convert.ToBoolean(b.SEQUENC["CONTRE"])?-1:1),DecimalNbQ);
 								}
 							}
 

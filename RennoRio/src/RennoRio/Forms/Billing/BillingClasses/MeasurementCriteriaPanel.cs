@@ -54,7 +54,7 @@ namespace RennoRio.Forms.Billing.BillingClasses{
         /// <summary>
         /// Fills the panel from itemRow, the stock item, and targets targetRow for saving. embedded
         /// chooses between values already on the line and the item's defaults; cell, when not null,
-        /// receives the total in place of the row's amount column.
+        /// receives the total in place of the row's quantity column.
         /// </summary>
         internal void LoadCriteria(BillingEngine billingEngine, DataRow itemRow, DataRow targetRow, Boolean embedded, DataGridViewDoubleTextBoxCell cell){
             this.engine = billingEngine;
@@ -219,10 +219,10 @@ namespace RennoRio.Forms.Billing.BillingClasses{
             if(this.lineRow.Table.Columns.Contains(_BLF_CRITERE3)) {
                 this.lineRow[_BLF_CRITERE3] = this.criterion3Input.Value;
             }//if
-            // With no grid cell the total goes straight into the line row's amount column; with a
+            // With no grid cell the total goes straight into the line row's quantity column; with a
             // cell it goes into the grid instead.
             if(this.amountCell == null) {
-                this.lineRow[this.engine.AmountColumn] = this.totalInput.Value;
+                this.lineRow[this.engine.quantityColumn] = this.totalInput.Value;
             } else {
                 this.amountCell.Value = this.totalInput.Value;
                 DataGridView c = this.amountCell.DataGridView;
@@ -230,7 +230,7 @@ namespace RennoRio.Forms.Billing.BillingClasses{
                 // the new amount. The grid's parent must be a LinesEditor and the grid must have a
                 // current row, or the cast or index fails.
                 c.EndEdit();
-                ((BillingObjects.LinesEditor)this.amountCell.DataGridView.Parent).RaiseEnterPressed(c, new DataGridViewCellEventArgs(c.Columns[this.engine.AmountColumn].Index, c.CurrentRow.Index));
+                ((BillingObjects.LinesEditor)this.amountCell.DataGridView.Parent).RaiseEnterPressed(c, new DataGridViewCellEventArgs(c.Columns[this.engine.quantityColumn].Index, c.CurrentRow.Index));
 
             }//if
         }//CmdOK_Click

@@ -180,21 +180,21 @@ namespace RennoRio.Forms.Billing.BillingClasses
 
             if (_cell == null)
             {
-                // With no grid cell the quantity goes straight into the engine's amount column of
+                // With no grid cell the quantity goes straight into the engine's quantity column of
                 // the row.
-                _drLigne[_engine.AmountColumn] = _retQ;
+                _drLigne[_engine.quantityColumn] = _retQ;
             }
             else
             {
                 // With a grid cell the value goes through the cell, the edit is committed, and the
-                // editor's Enter handling runs on the amount column of the current row.
+                // editor's Enter handling runs on the quantity column of the current row.
                 _cell.Value = _retQ;
                 var grid = _cell.DataGridView;
                 grid.EndEdit();
                 LinesEditor editor = ((LinesEditor)((DataGridViewTextBoxCell)_cell).
                     DataGridView.Parent);
                 editor.RaiseEnterPressed(grid,
-                    new DataGridViewCellEventArgs(grid.Columns[_engine.AmountColumn].Index,
+                    new DataGridViewCellEventArgs(grid.Columns[_engine.quantityColumn].Index,
                         grid.CurrentRow.Index));
             }
 

@@ -299,7 +299,7 @@ namespace RennoRio.Forms.Billing.BillingDialogs
 					// Depending on version and a setting, the line is kept with quantity 0 instead
 					// of being removed.
 					if (Globals.VersionNumber >= 860 && Globals.ParamsMap[StringPool.GetString(845446)] == "0")
-						rows[0][oBillingForm.BillingEngine.AmountColumn] = 0;
+						rows[0][oBillingForm.BillingEngine.quantityColumn] = 0;
 					else
 						oBillingForm.BillingEngine.LIGNES.Rows.Remove(rows[0]);
 				}
@@ -319,7 +319,7 @@ namespace RennoRio.Forms.Billing.BillingDialogs
 						if (rows.Length == 0)
 							return;
 
-						rows[0][oBillingForm.BillingEngine.AmountColumn] = System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.AmountColumn]) + ecart - q_stock;
+						rows[0][oBillingForm.BillingEngine.quantityColumn] = System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.quantityColumn]) + ecart - q_stock;
 					}
 					else
 					{
@@ -339,13 +339,13 @@ namespace RennoRio.Forms.Billing.BillingDialogs
 							if (rows.Length == 0)
 								return;
 
-							double before = System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.AmountColumn]);
+							double before = System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.quantityColumn]);
 							// Clamped at zero so a line never goes negative. Only the amount
 							// actually removed is subtracted from remaining on the next line.
-							rows[0][oBillingForm.BillingEngine.AmountColumn] = System.Math.Max(System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.AmountColumn]) - remaining, 0d);
-							remaining -= before - System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.AmountColumn]);
+							rows[0][oBillingForm.BillingEngine.quantityColumn] = System.Math.Max(System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.quantityColumn]) - remaining, 0d);
+							remaining -= before - System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.quantityColumn]);
 
-							if (System.Math.Round(System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.AmountColumn]), n_dec_q) == 0d)
+							if (System.Math.Round(System.Convert.ToDouble(rows[0][oBillingForm.BillingEngine.quantityColumn]), n_dec_q) == 0d)
 								oBillingForm.BillingEngine.LIGNES.Rows.Remove(rows[0]);
 						}
 					}

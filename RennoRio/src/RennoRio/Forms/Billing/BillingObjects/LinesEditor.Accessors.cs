@@ -27,8 +27,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
         /// </summary>
         internal void EditCurrentQuantity(object sender, EventArgs e)
         {
-            if (grid.CurrentRow == null || !grid.Columns.Contains(Engine.AmountColumn)) return;
-            grid.CurrentCell = grid.CurrentRow.Cells[Engine.AmountColumn];
+            if (grid.CurrentRow == null || !grid.Columns.Contains(Engine.quantityColumn)) return;
+            grid.CurrentCell = grid.CurrentRow.Cells[Engine.quantityColumn];
             grid.BeginEdit(true);
         }
 

@@ -167,7 +167,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                     {
                                         if (previousRow.Cells["PUHT"].Value.ToString().TrimEnd() != "")
                                         {
-                                            if (grid.Columns.Contains(Engine.AmountColumn))
+                                            if (grid.Columns.Contains(Engine.quantityColumn))
                                             {
                                                 double coefficient;
                                                 if (Double.TryParse(typed.Substring(0, typed.Length - 1).Trim(), out coefficient))
@@ -198,10 +198,10 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                     // emptyValue holds the target's old amount, both for
                                                     // the purchase-price scaling below and for the
                                                     // recursive call.
-                                                    emptyValue = grid.Rows[rowIndexForPxVente].Cells[Engine.AmountColumn].Value;
-                                                    grid.Rows[rowIndexForPxVente].Cells[Engine.AmountColumn].Value = coefficient;
-                                                    ClickedColumn = grid.Columns[Engine.AmountColumn];
-                                                    if (Engine.AmountColumn == "PXVENTE_HT")
+                                                    emptyValue = grid.Rows[rowIndexForPxVente].Cells[Engine.quantityColumn].Value;
+                                                    grid.Rows[rowIndexForPxVente].Cells[Engine.quantityColumn].Value = coefficient;
+                                                    ClickedColumn = grid.Columns[Engine.quantityColumn];
+                                                    if (Engine.quantityColumn == "PXVENTE_HT")
                                                     {
                                                         if (Engine.LIGNES.Columns.Contains("PXACH_HT"))
                                                         {
@@ -216,7 +216,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                             }
                                                         }
                                                     }
-                                                    RaiseEnterPressed(sender, new DataGridViewCellEventArgs(grid.Columns[Engine.AmountColumn].Index, rowIndexForPxVente));
+                                                    RaiseEnterPressed(sender, new DataGridViewCellEventArgs(grid.Columns[Engine.quantityColumn].Index, rowIndexForPxVente));
                                                     emptyValue = previousValue;
                                                     grid.Rows[e.RowIndex].Cells["PUHT"].Value = emptyValue;
                                                     e.BlockEnterStop = true;
@@ -262,7 +262,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             // Double.MinValue marks "no value given" for price and discount. Later
                             // code tests against it before writing anything.
                             double price = Double.MinValue;
-                            if (grid.Columns.Contains(Engine.AmountColumn) && Engine.CallInsertLigneMethod == null)
+                            if (grid.Columns.Contains(Engine.quantityColumn) && Engine.CallInsertLigneMethod == null)
                             {
                                 // This may strip an "x" suffix from typed and return its value in
                                 // price. The same SEQUENC flag decides the sign, as above.
@@ -836,8 +836,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         }
                     }
                     // The column name is compared without regard to case, so this branch matches
-                    // AmountColumn whatever its case.
-                    if (!handled && String.Equals(grid.Columns[e.ColumnIndex].Name, Engine.AmountColumn, StringComparison.OrdinalIgnoreCase))
+                    // quantityColumn whatever its case.
+                    if (!handled && String.Equals(grid.Columns[e.ColumnIndex].Name, Engine.quantityColumn, StringComparison.OrdinalIgnoreCase))
                     {
                         if (grid.Columns.Contains("PUHT"))
                         {
@@ -845,7 +845,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                             {
                                 // Work is done only when the amount actually changed at the
                                 // quantity precision. Retyping the same value does nothing.
-                                if (Math.Round(Convert.ToDouble(emptyValue), decimals) != Math.Round(Convert.ToDouble(grid.Rows[e.RowIndex].Cells[Engine.AmountColumn].Value), decimals))
+                                if (Math.Round(Convert.ToDouble(emptyValue), decimals) != Math.Round(Convert.ToDouble(grid.Rows[e.RowIndex].Cells[Engine.quantityColumn].Value), decimals))
                                 {
                                     if (grid.Columns.Contains("P16U") && !ForceRecalc)
                                     {
@@ -853,7 +853,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                         // old value and handling stops without recalculating.
                                         if (!Engine.CheckPricingExists(false, Engine.Piece == 0 ? 0d : Convert.ToDouble(emptyValue), Convert.ToDouble(emptyValue), grid.Rows[e.RowIndex].Cells["P16U"].Value.ToString(), LinesTable.Rows[e.RowIndex]))
                                         {
-                                            grid.Rows[e.RowIndex].Cells[Engine.AmountColumn].Value = emptyValue;
+                                            grid.Rows[e.RowIndex].Cells[Engine.quantityColumn].Value = emptyValue;
                                             return;
                                         }
                                     }
@@ -916,9 +916,9 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                             // 1.5, which UpdateQuantities applies from the
                                                             // parent row. The cell is put back to the old value
                                                             // and emptyValue holds the new one before that call.
-                                                            double ratio = Convert.ToDouble(grid.Rows[e.RowIndex].Cells[Engine.AmountColumn].Value) / Convert.ToDouble(emptyValue);
-                                                            double newValue = Convert.ToDouble(grid.Rows[e.RowIndex].Cells[Engine.AmountColumn].Value);
-                                                            grid.Rows[e.RowIndex].Cells[Engine.AmountColumn].Value = emptyValue;
+                                                            double ratio = Convert.ToDouble(grid.Rows[e.RowIndex].Cells[Engine.quantityColumn].Value) / Convert.ToDouble(emptyValue);
+                                                            double newValue = Convert.ToDouble(grid.Rows[e.RowIndex].Cells[Engine.quantityColumn].Value);
+                                                            grid.Rows[e.RowIndex].Cells[Engine.quantityColumn].Value = emptyValue;
                                                             emptyValue = newValue;
                                                             Engine.UpdateQuantities(FindParentRow(LinesTable.Rows[e.RowIndex]), applyPricer, ratio, true);
                                                         }
@@ -932,10 +932,10 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                     grid.InvalidateRow(e.RowIndex);
                                     // This reports the value held in emptyValue and the cell's
                                     // value after recalculation.
-                                    Engine.RaiseQtyChanged(Convert.ToDouble(emptyValue), Convert.ToDouble(grid.Rows[e.RowIndex].Cells[Engine.AmountColumn].Value), e.RowIndex, grid);
+                                    Engine.RaiseQtyChanged(Convert.ToDouble(emptyValue), Convert.ToDouble(grid.Rows[e.RowIndex].Cells[Engine.quantityColumn].Value), e.RowIndex, grid);
                                     // emptyValue is refreshed so that the next change to this cell
                                     // is compared against the value now shown.
-                                    emptyValue = grid.Rows[e.RowIndex].Cells[Engine.AmountColumn].Value;
+                                    emptyValue = grid.Rows[e.RowIndex].Cells[Engine.quantityColumn].Value;
                                     handled = true;
                                 }
                             }

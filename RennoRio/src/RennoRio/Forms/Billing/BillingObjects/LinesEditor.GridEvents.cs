@@ -69,7 +69,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
             if (Globals.ParamPosMap["SUPP_TestClassName"] != "")
                 Ticket += Pos.Evaluate(Globals.ParamPosMap["SUPP_TestClassName"]);
-            string Qty = Api.Transform(Convert.ToDouble(LineRow[Engine.AmountColumn]), Globals.PictQ);
+            string Qty = Api.Transform(Convert.ToDouble(LineRow[Engine.quantityColumn]), Globals.PictQ);
             string PriceHT = Api.Transform(Convert.ToDouble(LineRow["_RealPriceHT"]), Engine.DisplayFormat);
             // The price is padded to fill LengthSupp minus the quantity, the reference and the
             // one-space separator, so the reference ends at the display edge.

@@ -710,7 +710,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 			// looks up "Selection" by name still finds one.
 			if ( grid.Columns.Contains("Selection") )
 			{
-				if (Engine.AmountColumn == "UNITE")
+				if (Engine.quantityColumn == "UNITE")
 				{
 					grid.Columns["Selection"].Name = "UNITE";
 					grid.Columns["UNITE"].DataPropertyName = "UNITE";
@@ -731,11 +731,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
 				}
 			}
 
-			if (grid.Columns.Contains(Engine.AmountColumn))
+			if (grid.Columns.Contains(Engine.quantityColumn))
 			{
-				if (grid.Columns[Engine.AmountColumn] is DataGridViewDoubleTextBoxColumn)
+				if (grid.Columns[Engine.quantityColumn] is DataGridViewDoubleTextBoxColumn)
 				{
-					((DataGridViewDoubleTextBoxColumn) grid.Columns[Engine.AmountColumn]).DisplayFormat=Globals.PictQ;
+					((DataGridViewDoubleTextBoxColumn) grid.Columns[Engine.quantityColumn]).DisplayFormat=Globals.PictQ;
 				}
 			}			
 
@@ -785,7 +785,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 			if (enterStopDescriptor != null)
 			{
-				if (Engine.AmountColumn == "UNITE")
+				if (Engine.quantityColumn == "UNITE")
 				{
 					// With the UNITE layout, Enter navigation must use the renamed quantity
 					// column.

@@ -351,7 +351,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 			if (e.RowIndex > -1)
 				if (e.ColumnIndex > -1)
 					if (this.Engine.TypeVAP == RennoRio.Engine.Gescom.Billing.TypeVAPEnum.Proforma)
-						if (this.grid.Columns[e.ColumnIndex].Name.ToLower() == this.Engine.AmountColumn)
+						if (this.grid.Columns[e.ColumnIndex].Name.ToLower() == this.Engine.quantityColumn)
 							if (this.Engine.Type == 2 || this.Engine.Type == 3)
 								if (this.Engine.LIGNES.Rows[e.RowIndex][RennoRio.Engine.Erp.Billing.BillingProvider.articleSqlFieldName].ToString() == "")
 									// utilisation d'un parent ou texte libre

@@ -150,11 +150,11 @@ namespace RennoRio.Forms.Billing.BillingObjects
             int row_index = grid.CurrentCell.RowIndex;
 
             // Nothing is changed on a read-only engine, an empty quantity, a line flagged
-            // DONT_HANDLE_STOCK, or when the grid lacks the amount column.
+            // DONT_HANDLE_STOCK, or when the grid lacks the quantity column.
             if (Engine.ReadOnly ||
                 LinesTable.Rows[row_index]["QUANTITE"].ToString() == "" ||
                 Convert.ToBoolean(LinesTable.Rows[row_index]["DONT_HANDLE_STOCK"]) ||
-                !grid.Columns.Contains(Engine.AmountColumn))
+                !grid.Columns.Contains(Engine.quantityColumn))
                 return;
 
             DataRow dr_commande_from_ligne;
@@ -176,18 +176,18 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // restored at the end, so the field keeps its outer value.
             object old_current_quantity_value = emptyValue;
 
-            emptyValue = grid.Rows[row_index].Cells[Engine.AmountColumn].Value;
+            emptyValue = grid.Rows[row_index].Cells[Engine.quantityColumn].Value;
 
             // Step is the row's IS_MODIFIED_Q when that column exists and rounds to nonzero at
             // N_DEC_Q decimals, otherwise 1. Example: amount 4, IS_MODIFIED_Q 6, subtract gives
             // -2; with no step, add gives 5.
-            double new_quantité = LinesTable.Columns.Contains("IS_MODIFIED_Q") && System.Math.Round(Convert.ToDouble(LinesTable.Rows[row_index]["IS_MODIFIED_Q"]), Globals.N_DEC_Q) != 0 ? (Convert.ToDouble(grid.Rows[row_index].Cells[Engine.AmountColumn].Value) + Convert.ToDouble(LinesTable.Rows[row_index]["IS_MODIFIED_Q"]) * (add ? 1 : -1)) : Convert.ToDouble(grid.Rows[row_index].Cells[Engine.AmountColumn].Value) + (add ? 1 : -1);
+            double new_quantité = LinesTable.Columns.Contains("IS_MODIFIED_Q") && System.Math.Round(Convert.ToDouble(LinesTable.Rows[row_index]["IS_MODIFIED_Q"]), Globals.N_DEC_Q) != 0 ? (Convert.ToDouble(grid.Rows[row_index].Cells[Engine.quantityColumn].Value) + Convert.ToDouble(LinesTable.Rows[row_index]["IS_MODIFIED_Q"]) * (add ? 1 : -1)) : Convert.ToDouble(grid.Rows[row_index].Cells[Engine.quantityColumn].Value) + (add ? 1 : -1);
              
 
-            grid.Rows[row_index].Cells[Engine.AmountColumn].Value = new_quantité;
+            grid.Rows[row_index].Cells[Engine.quantityColumn].Value = new_quantité;
 
             // If it's "Quantité", then "Prix" is proportional.
-            if (Engine.AmountColumn == "QUANTITE" && Engine.LIGNES.Columns.Contains("PRIX"))
+            if (Engine.quantityColumn == "QUANTITE" && Engine.LIGNES.Columns.Contains("PRIX"))
             {
                 // emptyValue now holds the amount before the step, so PRIX scales by new/old, e.g.
                 // 10 at amount 4 becomes 15 at amount 6. A zero old amount skips rescaling to
@@ -197,10 +197,10 @@ namespace RennoRio.Forms.Billing.BillingObjects
             }
 
             // ClickedColumn is set only while RaiseEnterPressed runs so the handler treats this as
-            // an edit of the amount column.
-            ClickedColumn = grid.Columns[Engine.AmountColumn];
+            // an edit of the quantity column.
+            ClickedColumn = grid.Columns[Engine.quantityColumn];
 
-            RaiseEnterPressed(grid, new DataGridViewCellEventArgs(grid.Columns[Engine.AmountColumn].Index, row_index));
+            RaiseEnterPressed(grid, new DataGridViewCellEventArgs(grid.Columns[Engine.quantityColumn].Index, row_index));
 
             emptyValue = old_current_quantity_value;
             ClickedColumn = null;

@@ -501,7 +501,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                                     // Zero-quantity lines are dropped after grouping, so groups
                                     // that add up to zero are dropped as well.
                                     if (askRet.WithoutQZero)
-                                        foreach (DataRow drwLg in engine2.LIGNES.Select(string.Format(StringTable.StringPool.GetString(618414), engine2.AmountColumn)))
+                                        foreach (DataRow drwLg in engine2.LIGNES.Select(string.Format(StringTable.StringPool.GetString(618414), engine2.quantityColumn)))
                                             engine2.LIGNES.Rows.Remove(drwLg);
 
                                     // Amounts are updated again because grouping and line removal

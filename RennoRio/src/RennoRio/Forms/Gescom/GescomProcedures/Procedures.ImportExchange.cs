@@ -657,7 +657,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                 double dCode = oEngine.billing.FieldListLignes.ContainsKey(StringPool.GetString(213787)) ? Convert.ToDouble(oEngine.LIGNES.Rows[iPos][StringPool.GetString(140197)]) : 0;
                 double dDecPu = Math.Round(Convert.ToDouble(oEngine.LIGNES.Rows[iPos][StringPool.GetString(4628)]), oEngine.NDecPu);
                 String sDescription = oEngine.LIGNES.Rows[iPos][StringPool.GetString(4546)].ToString();
-                double dPrixVente = oData.Tables[StringPool.GetString(122413) + sTypeVA].Columns.Contains(oEngine.AmountColumn) ? Convert.ToDouble(oEngine.LIGNES.Rows[iPos][oEngine.AmountColumn]) : Convert.ToDouble(oEngine.LIGNES.Rows[iPos][StringPool.GetString(539)]);
+                double dPrixVente = oData.Tables[StringPool.GetString(122413) + sTypeVA].Columns.Contains(oEngine.quantityColumn) ? Convert.ToDouble(oEngine.LIGNES.Rows[iPos][oEngine.quantityColumn]) : Convert.ToDouble(oEngine.LIGNES.Rows[iPos][StringPool.GetString(539)]);
 
                 if (!oEngine.InsertItem(rSeekArt, oEngine.LIGNES.Rows[iPos], Convert.ToDouble(rDetail[sSens])))
                 {
@@ -686,7 +686,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
                     {
                         if (Globals.ParamsMap[StringPool.GetString(628906)] == StringPool.GetString(1878))
                         {
-                            oEngine.LIGNES.Rows[iPos][oEngine.AmountColumn] = dPrixVente;
+                            oEngine.LIGNES.Rows[iPos][oEngine.quantityColumn] = dPrixVente;
                         }
                     }
                 }

@@ -517,7 +517,7 @@ namespace RennoRio.Forms.Gescom.GescomProcedures
 											}
 
 											if (ListeDocSource.CheckStock == 5)
-												engine.LIGNES.Rows[rgEsc][engine.AmountColumn] = Api.Min(Convert.ToDouble(drEsc[engine.AmountColumn]), Convert.ToDouble(drEsc["QTE"]), N_DEC_Q);
+												engine.LIGNES.Rows[rgEsc][engine.quantityColumn] = Api.Min(Convert.ToDouble(drEsc[engine.quantityColumn]), Convert.ToDouble(drEsc["QTE"]), N_DEC_Q);
 										}
 
 										bool retVal = engine.RecomputeDocumentRow(dr, engine.LineTable);

@@ -591,10 +591,10 @@ WHERE
                                         Boolean unused3 = engineBilling.Group();
                                     }
 
-                                    // Lines whose amount column is exactly 0 are removed when the
+                                    // Lines whose quantity column is exactly 0 are removed when the
                                     // user asked to leave out zero quantities.
                                     if (askRet.WithoutQZero) {
-                                        foreach (DataRow r0 in engineBilling.LIGNES.Select(String.Format(@"{0} = 0", engineBilling.AmountColumn))) {
+                                        foreach (DataRow r0 in engineBilling.LIGNES.Select(String.Format(@"{0} = 0", engineBilling.quantityColumn))) {
                                             engineBilling.LIGNES.Rows.Remove(r0);
                                         }
 

@@ -57,7 +57,7 @@ namespace RennoRio.Engine.Gescom
             }
 
             long lngLoAT_POSTE;
-            if (hasTransformed)
+            if (isNew)
             {
                 if (forcedNumberValue > 0)
                 {
@@ -293,7 +293,7 @@ FOURNISSEUR = NULL
                                     return false;
                                 }
                                 W_VALIDATION_RSE = true;
-                                if (!UpdateStockQuantities(true, strDEVISTempTableName, PM_CONNEXION, PpoTRANSACTION, S, hasTransformed))
+                                if (!UpdateStockQuantities(true, strDEVISTempTableName, PM_CONNEXION, PpoTRANSACTION, S, isNew))
                                     return false;
                                 fournisseur1EquipeFournisseur2 = true;
                             }
@@ -305,7 +305,7 @@ FOURNISSEUR = NULL
                 {
                     if (PIEDS_D[@"CODE_FOURNISSEUR2"].ToString() != "")
                     {
-                        if (!UpdateStockQuantities(false, strDEVISTempTableName, PM_CONNEXION, PpoTRANSACTION, S, fournisseur1EquipeFournisseur2 && hasTransformed))
+                        if (!UpdateStockQuantities(false, strDEVISTempTableName, PM_CONNEXION, PpoTRANSACTION, S, fournisseur1EquipeFournisseur2 && isNew))
                             return false;
                     }
                 }
@@ -447,7 +447,7 @@ FOURNISSEUR = NULL
                 Pss_Exec.AppendLine(StringPool.GetString(119413));
                 GoCMD.Parameters.AddWithValue("@CODE_DEVIS", DocLockIdent).SqlDbType = SqlDbType.Char;
                 SqlParameter oPar = GoCMD.Parameters.AddWithValue(StringPool.GetString(26502), Globals.SpIdValue);
-                if (hasTransformed)
+                if (isNew)
                 {
                     if (PB_ECRITURE_DEFINITIVE && BoundRows != null && !IsReadOnly && !SkipSave)
                     {
@@ -502,13 +502,13 @@ FOURNISSEUR = NULL
 
             if (PB_ECRITURE_DEFINITIVE)
             {
-                hasTransformed = false;
+                isNew = false;
             }
             using (SqlCommand GoCMD = new SqlCommand("", PM_CONNEXION.Connection, PpoTRANSACTION))
             {
                 if (PB_ECRITURE_DEFINITIVE && !documentLocked)
                 {
-                    hasTransformed = false;
+                    isNew = false;
                     GoCMD.Parameters.Clear();
                     GoCMD.CommandText = string.Format(@"UPDATE {0}d_ETAPE SET DEL_TS=2 WHERE CODE_DEVIS=@CODE_DEVIS", Globals.DatabaseNameValue + StringPool.GetString(26478));
                     GoCMD.Parameters.AddWithValue("@CODE_DEVIS", DocLockIdent).SqlDbType = SqlDbType.Char;

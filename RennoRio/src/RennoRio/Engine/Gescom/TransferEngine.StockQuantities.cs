@@ -15,8 +15,8 @@ namespace RennoRio.Engine.Gescom
 	{
 		private void ResetDiscountColumns()
 		{
-			// Amounts to pay are cleared on the footer and every line only after a transformation.
-			if (hasTransformed) 
+			// Amounts to pay are cleared on the footer and every line only for a new document.
+			if (isNew) 
 			{
 				PIEDS_D["SDK_MONTANT_A_PAYER"]=0;
 				foreach (DataRow LIGNE in LIGNES_D.Rows) {

@@ -157,7 +157,7 @@ namespace RennoRio.Engine.Gescom
       PIEDS_D[StringTable.StringPool.GetString(70131)] = date.ToString(StringTable.StringPool.GetString(70306), DateTimeFormatInfo.InvariantInfo);
       PIEDS_D[StringTable.StringPool.GetString(26560)] = 0;
       // These flags mark the data as a new document that is not locked.
-      this.hasTransformed = true;
+      this.isNew = true;
       this.documentLocked = false;
 
       // When converting from type 3 under this option and parameter value, the column is cleared
@@ -362,7 +362,7 @@ namespace RennoRio.Engine.Gescom
       PIEDS_D[StringTable.StringPool.GetString(33195)] = date.Date;
       PIEDS_D[StringTable.StringPool.GetString(70131)] = date.ToString(StringTable.StringPool.GetString(70306), DateTimeFormatInfo.InvariantInfo);
       PIEDS_D[StringTable.StringPool.GetString(26560)] = 0;
-      this.hasTransformed = true;
+      this.isNew = true;
       this.documentLocked = false;
       #endregion
 

@@ -41,7 +41,7 @@ namespace RennoRio.Engine.Gescom
         /// </summary>
         internal long forcedNumberValue;
         internal long savedNumberValue;
-        internal bool hasTransformed;
+        internal bool isNew;
         internal bool isExistingTransfer;
         internal bool IsDirty;
         private TransferEngine.ContextEnum context;
@@ -83,7 +83,7 @@ namespace RennoRio.Engine.Gescom
         {
             // A new document starts with IsNew true and CreatedForExistingTransfer false. Opening
             // an existing one gives the reverse, so exactly one of the two is always true.
-            this.hasTransformed = isNew;
+            this.isNew = isNew;
             this.isExistingTransfer = !isNew;
             this.context = context;
             // Every engine shares the same global Diverse instance rather than owning one.
@@ -699,7 +699,7 @@ namespace RennoRio.Engine.Gescom
         {
             get
             {
-                return this.hasTransformed;
+                return this.isNew;
             }
         }
 

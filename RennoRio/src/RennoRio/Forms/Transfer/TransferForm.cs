@@ -214,8 +214,8 @@ namespace RennoRio.Forms.Transfer
                     return false;
 
                 BindingContext[DataSource].EndCurrentEdit();
-                // isCustomised is reset on every call and set again only when the document has
-                // been transformed and its attached-files folder holds at least one file.
+                // isCustomised is reset on every call and set again only when the document is new
+                // and its attached-files folder holds at least one file.
                 _transferEngine.isCustomised = false;
 
                 if (_transferEngine.IsModified)
@@ -226,7 +226,7 @@ namespace RennoRio.Forms.Transfer
                         if (((IWritableMovableControl)ctrl).IsModified)
                             return true;
 
-                if (_fileViewInitialDirectory != null && _transferEngine.hasTransformed)
+                if (_fileViewInitialDirectory != null && _transferEngine.isNew)
                 {
                     try
                     {

@@ -75,7 +75,7 @@ namespace RennoRio.Engine.Gescom
         /// <summary>
         /// [Get] Indice de ligne sélectionnée juste avant la copie des pices dans le clip-board interne
         /// </summary>
-        internal int PastedCount
+        internal int ClipBoardFirstSelectedRowIndex
         {
             get
             {

@@ -380,7 +380,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
             // Lines are inserted at the current row index, using the source document type recorded
             // on the clipboard.
-            Globals.EngineBillingVAInstance.PasteLines(Engine, Globals.EngineBillingVAInstance.ClipBoardTypeVA, Globals.EngineBillingVAInstance.PastedCount, Globals.EngineBillingVAInstance.PastedDataSet, grid.CurrentCell.RowIndex, null, BillingEngine.LinesPastedImportedEnum.Paste);
+            Globals.EngineBillingVAInstance.PasteLines(Engine, Globals.EngineBillingVAInstance.ClipBoardTypeVA, Globals.EngineBillingVAInstance.ClipBoardFirstSelectedRowIndex, Globals.EngineBillingVAInstance.PastedDataSet, grid.CurrentCell.RowIndex, null, BillingEngine.LinesPastedImportedEnum.Paste);
 
             RefreshReadOnlyColumns();
         }

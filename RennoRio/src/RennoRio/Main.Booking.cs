@@ -361,7 +361,7 @@ namespace RennoRio {
       // AcceptChanges runs after Show, so the flags and any edits made while loading count as the
       // baseline, not pending changes.
       bookingEngine.Data.AcceptChanges();
-      theBookForm.ValidateLines2();
+      theBookForm.CheckLockedLines();
       return theBookForm;
     }
     /// <summary>

@@ -144,7 +144,7 @@ namespace RennoRio
             newForm.Show(Globals.iw);
             // Lines are validated only after Show, because they belong to the form that is now
             // visible.
-            newForm.ValidateLines2();
+            newForm.CheckLockedLines();
             if (originalForm != null)
             {
                 originalForm.Close();

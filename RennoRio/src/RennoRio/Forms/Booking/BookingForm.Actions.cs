@@ -44,7 +44,7 @@ namespace RennoRio.Forms.Booking
             }
         }
 
-        internal void ValidateLines2()
+        internal void CheckLockedLines()
         {
             if (bookingEngine.LIGNES_C != null && bookingEngine.blockRegul)
                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringTable.StringPool.GetString(1414886), StringTable.StringPool.GetString(1415052), StringTable.StringPool.GetString(1415224)), this);
@@ -199,9 +199,9 @@ namespace RennoRio.Forms.Booking
                 form.Location = new Point(Location.X - screenRectangle.X, Location.Y - screenRectangle.Y);
             }
             form.Show(Globals.iw);
-            // ValidateLines2 runs only after Show, so its dialogs are parented to the new window
+            // CheckLockedLines runs only after Show, so its dialogs are parented to the new window
             // and its Close call acts on a visible form.
-            form.ValidateLines2();
+            form.CheckLockedLines();
             // Saved is set before Close so the closing handler does not ask again about changes
             // that were already written or discarded above.
             Saved = true;

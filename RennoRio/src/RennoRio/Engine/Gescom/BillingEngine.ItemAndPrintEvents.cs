@@ -140,12 +140,12 @@ namespace RennoRio.Engine.Gescom
                 AfterInsertItem(this, e);
             // Runs after the handlers so a handler setting CancelInsertItem stops the read-only
             // column update; each step also needs the form, its lines editor and the control-based
-            // editor mode, and only applies when ActiveLinesEditor2 is 0.
+            // editor mode, and only applies when ActiveEditor is 0.
             if (!e.CancelInsertItem)
                 if (billingForm != null)
                     if (billingForm.LinesEditor != null)
                         if (billingForm.LinesEditor.canInsert)
-                            if (billingForm.ActiveLinesEditor2 == 0)
+                            if (billingForm.ActiveEditor == 0)
                                 MovableControls.CommonObjects.LinesEditorReadOnlyColumnStatic.afterAfterInsertItem(e.DataRowStock, e.DataRowLignes, billingForm.LinesEditor.Grid, this, billingForm.LinesEditor.tooltipText);
         }
         #endregion

@@ -414,11 +414,11 @@ namespace RennoRio.Forms.Billing
 
         /// <summary>
         /// Line commands go to the standard lines editor or to the comparison grid, whichever
-        /// ActiveLinesEditor2 names. The matching editor must not be null.
+        /// ActiveEditor names. The matching editor must not be null.
         /// </summary>
         private void OnExecuteFirst(object sender, EventArgs e)
         {
-            if (ActiveLinesEditor2 == BillingFormActiveLinesEditor.Standard)
+            if (ActiveEditor == BillingFormActiveLinesEditor.Standard)
             {
                 linesEditor.AddRowAtEnd(sender, e);
             }
@@ -430,7 +430,7 @@ namespace RennoRio.Forms.Billing
 
         private void OnExecuteSecond(object sender, EventArgs e)
         {
-            if (ActiveLinesEditor2 == BillingFormActiveLinesEditor.Standard)
+            if (ActiveEditor == BillingFormActiveLinesEditor.Standard)
             {
                 linesEditor.InsertRowAbove(sender, e);
             }
@@ -442,7 +442,7 @@ namespace RennoRio.Forms.Billing
 
         private void OnExecuteThird(object sender, EventArgs e)
         {
-            if (ActiveLinesEditor2 == BillingFormActiveLinesEditor.Standard)
+            if (ActiveEditor == BillingFormActiveLinesEditor.Standard)
             {
                 linesEditor.DeleteSelectedRow(sender, e);
             }
@@ -454,7 +454,7 @@ namespace RennoRio.Forms.Billing
 
         private void OnExecuteFourth(object sender, EventArgs e)
         {
-            if (ActiveLinesEditor2 == BillingFormActiveLinesEditor.Standard)
+            if (ActiveEditor == BillingFormActiveLinesEditor.Standard)
             {
                 linesEditor.DeleteRows(sender, e);
             }

@@ -279,7 +279,7 @@ namespace RennoRio.Forms.Billing
                     engine, linesEditor.errorMessage);
         }
 
-        internal BillingFormActiveLinesEditor ActiveLinesEditor2
+        internal BillingFormActiveLinesEditor ActiveEditor
         {
             get { return activeLinesEditor; }
             set
@@ -317,7 +317,7 @@ namespace RennoRio.Forms.Billing
                         (linesEditor.OwningTab == e.NewTab) 
                         && !engine.isReadOnly
                         && linesEditor.Enabled;
-                    ActiveLinesEditor2 = BillingFormActiveLinesEditor.Standard;
+                    ActiveEditor = BillingFormActiveLinesEditor.Standard;
                 }
                 else
                 {
@@ -328,14 +328,14 @@ namespace RennoRio.Forms.Billing
                         actionButton.Enabled = !engine.isReadOnly
                             && linesEditor.OwningTab == e.NewTab
                             && linesEditor.Enabled;
-                        ActiveLinesEditor2 = BillingFormActiveLinesEditor.Comparison;
+                        ActiveEditor = BillingFormActiveLinesEditor.Comparison;
                     }
                     else
                     {
                         actionButton.Enabled = !engine.isReadOnly
                             && linesEditor.OwningTab == e.NewTab
                             && linesEditor.Enabled;
-                        ActiveLinesEditor2 = BillingFormActiveLinesEditor.Standard;
+                        ActiveEditor = BillingFormActiveLinesEditor.Standard;
                     }
                 }
             }

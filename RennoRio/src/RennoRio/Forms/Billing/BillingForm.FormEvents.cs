@@ -63,15 +63,15 @@ namespace RennoRio.Forms.Billing {
 		private void OnEditorFocusChanged(object sender, EventArgs e) {
 			if (linesEditor != null) {
 				// The standard editor is checked first, so it wins if both grids report focus.
-				// When neither has focus, ActiveLinesEditor2 keeps its last value.
+				// When neither has focus, ActiveEditor keeps its last value.
 				if (linesEditor.Grid.ContainsFocus) {
-					ActiveLinesEditor2 = BillingFormActiveLinesEditor.Standard;
+					ActiveEditor = BillingFormActiveLinesEditor.Standard;
 					return;
 				}
 			}
 			if (comparison != null) {
 				if (comparison.Editor.Grid.ContainsFocus) {
-					ActiveLinesEditor2 = BillingFormActiveLinesEditor.Comparison;
+					ActiveEditor = BillingFormActiveLinesEditor.Comparison;
 				}
 			}
 		}

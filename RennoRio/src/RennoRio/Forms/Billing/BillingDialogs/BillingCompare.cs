@@ -276,7 +276,7 @@ namespace RennoRio.Forms.Billing.BillingDialogs
 
 					// Selects the standard lines editor before appending, so the new line goes
 					// into that editor.
-					oBillingForm.ActiveLinesEditor2 = BillingFormActiveLinesEditor.Standard;
+					oBillingForm.ActiveEditor = BillingFormActiveLinesEditor.Standard;
 
 					int iD_RowIndex = oBillingForm.BillingEngine.AppendLine();
 

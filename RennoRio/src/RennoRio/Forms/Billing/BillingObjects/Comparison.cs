@@ -102,7 +102,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // match the ones created for this TypeVA.
             Editor.Engine.DataSet.Tables.Remove(String.Format("TextsComparisons{0}", Editor.Engine.TypeVA));
             Editor.Engine.DataSet.Tables.Remove(String.Format("ActionsComparisons{0}", Editor.Engine.TypeVA));
-            Editor.Engine.BillingForm.ActiveLinesEditor2 = BillingFormActiveLinesEditor.Standard;
+            Editor.Engine.BillingForm.ActiveEditor = BillingFormActiveLinesEditor.Standard;
             // Clearing the reference marks that no comparison is open.
             Editor.Engine.BillingForm.comparison = null;
         }
@@ -123,9 +123,9 @@ namespace RennoRio.Forms.Billing.BillingObjects
         {
             BillingForm frm = Editor.Engine.BillingForm;
             // Switches the active editor first so the import goes into the comparison lines.
-            if (frm.ActiveLinesEditor2 != BillingFormActiveLinesEditor.Comparison)
+            if (frm.ActiveEditor != BillingFormActiveLinesEditor.Comparison)
             {
-                frm.ActiveLinesEditor2 = BillingFormActiveLinesEditor.Comparison;
+                frm.ActiveEditor = BillingFormActiveLinesEditor.Comparison;
             }
             myBarcode.ProcessImportItems(frm);
         }

@@ -93,7 +93,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 			OwnerForm.comparison.DeltaLocationWenDetached = new Point(25, 25);
 			OwnerForm.comparison.Undock();
 
-			OwnerForm.ActiveLinesEditor2 = BillingFormActiveLinesEditor.Comparison;
+			OwnerForm.ActiveEditor = BillingFormActiveLinesEditor.Comparison;
 
 			// These handlers need FormWhenUndocked, so they are attached only after Undock has
 			// run.
@@ -122,7 +122,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
 		private void OnUndockedFormActivated(object sender, EventArgs e)
 		{
-			OwnerForm.ActiveLinesEditor2 = BillingFormActiveLinesEditor.Comparison;
+			OwnerForm.ActiveEditor = BillingFormActiveLinesEditor.Comparison;
 		}
 
 		private void OnDockStateChanged(object sender, EventArgs e)
@@ -320,7 +320,7 @@ Declare @NC1 smallint;SELECT @NC1 = columnproperty(object_id(@Table1 + @Extensio
 			}
 			// ForceRecalc decides whether this editor counts as the comparison editor or the
 			// standard one.
-			OwnerForm.ActiveLinesEditor2 = ForceRecalc ? BillingFormActiveLinesEditor.Comparison : BillingFormActiveLinesEditor.Standard;
+			OwnerForm.ActiveEditor = ForceRecalc ? BillingFormActiveLinesEditor.Comparison : BillingFormActiveLinesEditor.Standard;
 		}
 
 		#endregion

@@ -1221,24 +1221,24 @@ namespace RennoRio.Forms.Accounting
             DateTime date2;
             using (DateRangeDialog3 de = new DateRangeDialog3())
             {
-                de.c124aa4424db72099e26b1e551b0b52c2.Value = Convert.ToDateTime(drxx[StringPool.GetString(70221)]);
-                de.ccf9e82a8e8df06d6131ab98bcd7987d4.Value = Convert.ToDateTime(drxx[StringPool.GetString(70247)]);
+                de.StartDateInput.Value = Convert.ToDateTime(drxx[StringPool.GetString(70221)]);
+                de.EndDateInput.Value = Convert.ToDateTime(drxx[StringPool.GetString(70247)]);
                 de.ShowDialog(Globals.ScreenWindow);
                 if (de.DialogResult != DialogResult.OK)
                 {
                     return;
                 }
-                if (!de.c32ff7d1ed4f4c457d6e865e34b2b4ef9.Checked && !de.ca118343638e616a5cf7681e8d85c71a7.Checked && !de.ca30d8e43a28a544da8ac5d129ccf92db.Checked)
+                if (!de.BetweenDatesCheckBox.Checked && !de.OfExerciseCheckBox.Checked && !de.WithAnnexCheckBox.Checked)
                 {
                     return;
                 }
 
-                betweenDates = de.c32ff7d1ed4f4c457d6e865e34b2b4ef9.Checked;
-                ofAnExercise = de.ca118343638e616a5cf7681e8d85c71a7.Checked;
-                withAnnex = de.ca30d8e43a28a544da8ac5d129ccf92db.Checked;
-                date1 = de.c124aa4424db72099e26b1e551b0b52c2.Value;
-                date2 = de.ccf9e82a8e8df06d6131ab98bcd7987d4.Value;
-                allLines = de.c2b289096f3562df1a085e117d09eac2d.Checked;
+                betweenDates = de.BetweenDatesCheckBox.Checked;
+                ofAnExercise = de.OfExerciseCheckBox.Checked;
+                withAnnex = de.WithAnnexCheckBox.Checked;
+                date1 = de.StartDateInput.Value;
+                date2 = de.EndDateInput.Value;
+                allLines = de.AllLinesCheckBox.Checked;
             }
 
             string separator = StringPool.GetString(1145996);

@@ -197,7 +197,7 @@ namespace Dialogs2
 			// Runs only when not in disconnected mode, and before the temp file path is chosen.
 			if (setupMode != BarcodeTermSetupEnum.Disconnected) // Mode local uniquement
 			{
-				PluginLoader.Weigh(txt_SerialNumber.Text);
+				PluginLoader.CreateFolder(txt_SerialNumber.Text);
 			}
 
 			string sFichierConfigSrc;
@@ -309,7 +309,7 @@ namespace Dialogs2
 			{
 				RennoRio.Dialogs.Stop(String.Format(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(11195), StringPool.GetString(11335), StringPool.GetString(11458)), sFichierConfigSrc));
 			}
-			else if (PluginLoader.EvaluateReversed(sFichierConfigSrc, Api.AddBS(txt_SerialNumber.Text) + StringPool.GetString(10544)) != 0)
+			else if (PluginLoader.CopyToDevice(sFichierConfigSrc, Api.AddBS(txt_SerialNumber.Text) + StringPool.GetString(10544)) != 0)
 			{
 				RennoRio.Dialogs.Stop(RennoRio._Divers.Iif_langue(RennoRio.Globals.Langue, StringPool.GetString(11596), StringPool.GetString(11701), StringPool.GetString(11814)));
 				return;

@@ -6,7 +6,7 @@ namespace Dialogs2
 {
 	/// <summary>
 	/// Methods are bound once by LoadPlugin. Until then, or when a method is not found, each
-	/// wrapper falls back: GetVersion returns null, GetMessage returns a pooled text, and the
+	/// wrapper falls back: GetDeviceId returns null, GetMessage returns a pooled text, and the
 	/// others show a stop dialog and return 0 or -1.
 	/// </summary>
 	internal static class PluginLoader
@@ -20,7 +20,7 @@ namespace Dialogs2
 		private static MethodInfo createFolderMethod;
 		internal static bool IsLoaded;
 
-		internal static string GetVersion()
+		internal static string GetDeviceId()
 		{
 			if (deviceIdMethod == null)
 			{
@@ -39,7 +39,7 @@ namespace Dialogs2
 			return messageMethod.Invoke(null, new object[] { code }).ToString();
 		}
 
-		internal static int Evaluate(string pattern, string listFile)
+		internal static int ListFiles(string pattern, string listFile)
 		{
 			if (listFilesMethod == null)
 			{
@@ -50,7 +50,7 @@ namespace Dialogs2
 			return (int) listFilesMethod.Invoke(null, new object[] { pattern, listFile });
 		}
 
-		internal static int EvaluateReversed(string sourceFile, string deviceFile)
+		internal static int CopyToDevice(string sourceFile, string deviceFile)
 		{
 			if (copyToDeviceMethod == null)
 			{
@@ -60,7 +60,7 @@ namespace Dialogs2
 			return (int) copyToDeviceMethod.Invoke(null, new object[] { sourceFile, deviceFile });
 		}
 
-		internal static int Score(string deviceFile, string localFile)
+		internal static int CopyFromDevice(string deviceFile, string localFile)
 		{
 			if (copyFromDeviceMethod == null)
 			{
@@ -70,7 +70,7 @@ namespace Dialogs2
 			return (int) copyFromDeviceMethod.Invoke(null, new object[] { deviceFile, localFile });
 		}
 
-		internal static int Measure(string deviceFile)
+		internal static int DeleteFile(string deviceFile)
 		{
 			if (deleteFileMethod == null)
 			{
@@ -80,7 +80,7 @@ namespace Dialogs2
 			return (int) deleteFileMethod.Invoke(null, new object[] { deviceFile });
 		}
 
-		internal static int Weigh(string deviceFolder)
+		internal static int CreateFolder(string deviceFolder)
 		{
 			if (createFolderMethod == null)
 			{

@@ -275,7 +275,7 @@ namespace RennoRio.BarcodeTerm
         string localFile = Api.TmpFilename();
         // Writes the list of matching remote files to localFile and returns how many there are. A
         // negative value means the device could not be reached.
-        int nbFile = PluginLoader.Evaluate(localPath + "PTPDA.*.csv", localFile);
+        int nbFile = PluginLoader.ListFiles(localPath + "PTPDA.*.csv", localFile);
         if (nbFile < 0)
         {
           Dialogs.Stop(Api.Iif_langue(Globals.Langue, 34).Replace("[Delivery term]", "[PDA " + _pocketId + "]"));
@@ -342,7 +342,7 @@ namespace RennoRio.BarcodeTerm
       // Récupération du fichier
       string localFileName = Api.TmpFilename();
       // Any non-zero result means the copy from the device failed.
-      if (PluginLoader.Score(_remoteFileName, localFileName) != 0)
+      if (PluginLoader.CopyFromDevice(_remoteFileName, localFileName) != 0)
       {
         Dialogs.Stop(string.Format(_Divers.Iif_langue(Globals.Langue, "Impossible de rapatrier le fichier {0}. \r\nVérifiez que votre PDA soit connecté.", "Unable to download the file {0}. \r\nPlease make sur your PDA is connected.", "Unable to download the file {0}. \r\nPlease make sur your PDA is connected."), _remoteFileName));
         return null;  // Ne pas colorer le pocket PC en rouge
@@ -415,7 +415,7 @@ namespace RennoRio.BarcodeTerm
         // Deletion on the device is offered only when a file was actually imported.
         if (Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, "Souhaitez-vous supprimer le fichier {0} du PDA ?", "Would you like to delete {0} file from the PDA ?", "Souhaitez-vous supprimer le fichier {0} du PDA ?"), _remoteFileName)))
         {
-          int ret = PluginLoader.Measure(_remoteFileName);
+          int ret = PluginLoader.DeleteFile(_remoteFileName);
         }
       }
       // Cleared so that a later import cannot offer to delete a file that has already been
@@ -430,7 +430,7 @@ namespace RennoRio.BarcodeTerm
       // Répète 10 fois au plus pour récupérer un résultat qui convient. On tente de faire chauffer le pocket PC.
       for (int i = 1; i <= 10; i++)
       {
-        result = PluginLoader.GetVersion();
+        result = PluginLoader.GetDeviceId();
         if (!string.IsNullOrEmpty(result))
         {
           if (!result.StartsWith("#KO"))
@@ -672,7 +672,7 @@ namespace RennoRio.BarcodeTerm
         {
           Wait.WaitStatic.WaitWindow(_Divers.Iif_langue(Globals.Langue, "Envoi du fichier vers votre PDA ", "Sending of the file to the PDA ", "Envoi du fichier vers votre PDA ") + Api.Proper(sourceFile) + _Divers.Iif_langue(Globals.Langue, " en ", " in ", " en ") + Api.Proper(destFile));
 
-          rc = PluginLoader.EvaluateReversed(sourceFile, destFile);
+          rc = PluginLoader.CopyToDevice(sourceFile, destFile);
           Wait.WaitStatic.WaitClear();
 
           if (rc == 0)

@@ -34,17 +34,17 @@ namespace Dialogs2
 
 		public void Dispose()
 		{
-			// Describe's result is discarded; the call is made only for its effect on the
+			// CloseFile's result is discarded; the call is made only for its effect on the
 			// component.
 			if (needsClose)
 			{
-				Describe();
+				CloseFile();
 			}
 			needsClose = false;
 			instance = null;
 		}
 
-		internal string Translate(string database)
+		internal string Connect(string database)
 		{
 			if (connectMethod == null)
 			{
@@ -54,19 +54,19 @@ namespace Dialogs2
 			return connectMethod.Invoke(instance, new object[] { database }).ToString();
 		}
 
-		internal string Lookup(string database)
+		internal string CreateFile(string database)
 		{
 			if (createFileMethod == null)
 			{
 				return StringPool.GetString(5010);
 			}
 			string str = createFileMethod.Invoke(instance, new object[] { database }).ToString();
-			// A null or empty lookup result flags the instance, so Dispose calls Describe once.
+			// A null or empty CreateFile result flags the instance, so Dispose calls CloseFile once.
 			needsClose = string.IsNullOrEmpty(str);
 			return str;
 		}
 
-		internal string Describe()
+		internal string CloseFile()
 		{
 			if (closeFileMethod == null)
 			{
@@ -75,7 +75,7 @@ namespace Dialogs2
 			return closeFileMethod.Invoke(instance, new object[0]).ToString();
 		}
 
-		internal string Execute(string line)
+		internal string WriteLine(string line)
 		{
 			if (writeLineMethod == null)
 			{

@@ -508,7 +508,7 @@ namespace RennoRio.BarcodeTerm
         }
 
         // Connect to database
-        string doError = doPtpda.Translate(Globals.RepDataValue);
+        string doError = doPtpda.Connect(Globals.RepDataValue);
         if (doError != "")
         {
           Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Impossible de charger les options.", "Unable to read options", "Impossible de charger les options.") + doError);
@@ -576,7 +576,7 @@ namespace RennoRio.BarcodeTerm
         Api.TrimEndDataSet(ds);
         
         // Traitement du résultat
-        doError = doPtpda.Lookup(Globals.RepDataValue);
+        doError = doPtpda.CreateFile(Globals.RepDataValue);
         if (doError != "")
         {
           Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Une erreur est apparue lors de la constitution du fichier.", "An error occurred during the file constitution", "Une erreur est apparue lors de la constitution du fichier.") + doError);
@@ -592,7 +592,7 @@ namespace RennoRio.BarcodeTerm
         {
           Progress.ProgressIncrement(1);
           // One semicolon-separated line per article, with five fields in this fixed order.
-          doError = doPtpda.Execute(string.Format("{0};{1};{2};{3};{4}",
+          doError = doPtpda.WriteLine(string.Format("{0};{1};{2};{3};{4}",
             Api.UnquoteSql(row["CA_PRESENTATION"].ToString()),
             Api.UnquoteSql(row["AR_DESIGN"].ToString()),
             Api.UnquoteSql(row["CB_CODE"].ToString()),
@@ -603,8 +603,8 @@ namespace RennoRio.BarcodeTerm
             Wait.WaitStatic.WaitClear();
             Dialogs.Stop("Erreur apparue lors du remplissage du fichier catalog.csv\r\n" + doError);
             Progress.ProgressDestroy();
-            // Describe is also called on the error path before leaving the using block.
-            doPtpda.Describe();
+            // CloseFile is also called on the error path before leaving the using block.
+            doPtpda.CloseFile();
             return;
           }
 
@@ -617,7 +617,7 @@ namespace RennoRio.BarcodeTerm
           {
             Progress.ProgressIncrement(1);
             // One line per range row: the label, then the barcode.
-            doError = doPtpda.Execute(string.Format("{0};{1}",
+            doError = doPtpda.WriteLine(string.Format("{0};{1}",
               Api.UnquoteSql(row["GA_LIBELLE"].ToString()),
               Api.UnquoteSql(row["CB_CODE"].ToString())));
             if (doError != "")
@@ -626,7 +626,7 @@ namespace RennoRio.BarcodeTerm
 
               Dialogs.Stop("Erreur apparue lors du remplissage du fichier catalog_cat.csv\r\n" + doError);
               Progress.ProgressDestroy();
-              doPtpda.Describe();
+              doPtpda.CloseFile();
               return;
             }
           }
@@ -635,7 +635,7 @@ namespace RennoRio.BarcodeTerm
         Progress.ProgressDestroy();
 
         // Copie
-        doPtpda.Describe();
+        doPtpda.CloseFile();
         Wait.WaitStatic.WaitClear();
         Dialogs.Stop(Api.Iif_langue(Globals.Langue, 14));
 

@@ -13,8 +13,8 @@ namespace Dialogs2
     {
         internal DataRow[] CheckedRows;
         internal string SelectedKey = "";
-        internal bool FirstRowFlag = true;
-        internal bool FirstItemIsOne;
+        internal bool Preview = true;
+        internal bool IsFixed;
         internal DataTable Table;
         internal string OwnerCode;
         internal string InitialDirectory;
@@ -296,10 +296,10 @@ namespace Dialogs2
                     if (this.Search)
                     {
                         this.CheckedRows = new DataRow[] { this.Table.Rows[this.ItemList.SelectedIndices[0]] };
-                        // FirstRowFlag is true when the chosen row is not validated (TT_VALIDATE
-                        // false). FirstItemIsOne is true when its icon type is 1.
-                        this.FirstRowFlag = !Convert.ToBoolean(this.Table.Rows[this.ItemList.SelectedIndices[0]]["TT_VALIDATE"]);
-                        this.FirstItemIsOne = Convert.ToInt32(this.Table.Rows[this.ItemList.SelectedIndices[0]]["TT_LINK_REPORTS_ICON"]) == 1;
+                        // Preview is true when the chosen row is not validated (TT_VALIDATE
+                        // false). IsFixed is true when its icon type is 1.
+                        this.Preview = !Convert.ToBoolean(this.Table.Rows[this.ItemList.SelectedIndices[0]]["TT_VALIDATE"]);
+                        this.IsFixed = Convert.ToInt32(this.Table.Rows[this.ItemList.SelectedIndices[0]]["TT_LINK_REPORTS_ICON"]) == 1;
                     }
                 }
                 return str;
@@ -322,7 +322,7 @@ namespace Dialogs2
                 int num2 = 0;
                 num = 0;
                 // The array is sized to the ticked count from the pass above and filled in list
-                // order. FirstRowFlag and FirstItemIsOne are taken from the first ticked row only.
+                // order. Preview and IsFixed are taken from the first ticked row only.
                 this.CheckedRows = new DataRow[count];
                 foreach (ListViewItem item2 in this.ItemList.Items)
                 {
@@ -331,8 +331,8 @@ namespace Dialogs2
                         this.CheckedRows[num2] = this.Table.Rows[num];
                         if (num2 == 0)
                         {
-                            this.FirstRowFlag = !Convert.ToBoolean(this.Table.Rows[num]["TT_VALIDATE"]);
-                            this.FirstItemIsOne = Convert.ToInt32(this.Table.Rows[num]["TT_LINK_REPORTS_ICON"]) == 1;
+                            this.Preview = !Convert.ToBoolean(this.Table.Rows[num]["TT_VALIDATE"]);
+                            this.IsFixed = Convert.ToInt32(this.Table.Rows[num]["TT_LINK_REPORTS_ICON"]) == 1;
                         }
                         num2++;
                     }
@@ -363,7 +363,7 @@ namespace Dialogs2
                     }
                 }
                 // All ticked rows must share the same TT_VALIDATE value. The first ticked row sets
-                // the reference stored in FirstRowFlag, which holds the negated value. Equality
+                // the reference stored in Preview, which holds the negated value. Equality
                 // with it therefore means a mismatch.
                 bool isFirst = true;
                 foreach (ListViewItem item2 in this.ItemList.Items)
@@ -373,9 +373,9 @@ namespace Dialogs2
                         if (isFirst)
                         {
                             isFirst = false;
-                            this.FirstRowFlag = !Convert.ToBoolean(this.Table.Rows[item2.Index]["TT_VALIDATE"]);
+                            this.Preview = !Convert.ToBoolean(this.Table.Rows[item2.Index]["TT_VALIDATE"]);
                         }
-                        else if (this.FirstRowFlag == Convert.ToBoolean(this.Table.Rows[item2.Index]["TT_VALIDATE"]))
+                        else if (this.Preview == Convert.ToBoolean(this.Table.Rows[item2.Index]["TT_VALIDATE"]))
                         {
                             Dialogs.Stop(_Divers.Iif_langue(RennoRio.Globals.Langue, "Attention! Sélection mixte : modèles validés et modèles non validés", "Warning! Mixed selection : validated and not validated models", "Atención! Selección mixta : moldelos validados y no validados"));
                             return false;
@@ -384,7 +384,7 @@ namespace Dialogs2
                 }
                 isFirst = true;
                 // All ticked rows must also agree on whether their icon type is 1. The first
-                // ticked row sets FirstItemIsOne.
+                // ticked row sets IsFixed.
                 foreach (ListViewItem item3 in this.ItemList.Items)
                 {
                     if (item3.Checked)
@@ -392,9 +392,9 @@ namespace Dialogs2
                         if (isFirst)
                         {
                             isFirst = false;
-                            this.FirstItemIsOne = Convert.ToInt32(this.Table.Rows[item3.Index]["TT_LINK_REPORTS_ICON"]) == 1;
+                            this.IsFixed = Convert.ToInt32(this.Table.Rows[item3.Index]["TT_LINK_REPORTS_ICON"]) == 1;
                         }
-                        else if (this.FirstItemIsOne != (Convert.ToInt32(this.Table.Rows[item3.Index]["TT_LINK_REPORTS_ICON"]) == 1))
+                        else if (this.IsFixed != (Convert.ToInt32(this.Table.Rows[item3.Index]["TT_LINK_REPORTS_ICON"]) == 1))
                         {
                             Dialogs.Stop(_Divers.Iif_langue(RennoRio.Globals.Langue, "Attention! Sélection mixte : modèles de références et de recherches de dates", "Warning! Mixed selection : models of references and date search", "Atención! Selección mixta : moldelos de referencias y de busquedas de fechas"));
                             return false;

@@ -111,7 +111,7 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
 			dictionary.Add(sigForm.SigData.Module, sigForm);
 			// The rows handed on are sorted by the "libelle" column suffixed with the current
 			// language.
-			DialogAskReportingRet dialogAskReportingRet = new DialogAskReportingRet(listForm.FirstRowFlag, listForm.FirstItemIsOne, dataSet.Tables[0].Select("", "libelle" + Globals.Langue), dictionary);
+			DialogAskReportingRet dialogAskReportingRet = new DialogAskReportingRet(listForm.Preview, listForm.IsFixed, dataSet.Tables[0].Select("", "libelle" + Globals.Langue), dictionary);
 			return dialogAskReportingRet;
 		}
 

@@ -4,7 +4,7 @@ using Node = DevComponents.AdvTree.Node;
 
 namespace Dialogs2 {
     /// <summary>
-    /// Tree-list entry carrying two numbers, an index and a label; all four are set together by the
+    /// Tree-list entry carrying two numbers, a decimals count and a label; all four are set together by the
     /// constructor or Assign.
     /// </summary>
     internal class DataNode : Node {
@@ -12,28 +12,28 @@ namespace Dialogs2 {
 
         internal double FirstValue;
 
-        internal int Index;
+        internal int Decimals;
 
         internal string Label;
 
         /// <summary>
-        /// Default entry has zero values, index zero and an empty label.
+        /// Default entry has zero values, zero decimals and an empty label.
         /// </summary>
         public DataNode()
             : this(0d, 0d, 0, "") {
         }
 
-        public DataNode(double firstValue, double secondValue, int index, string label) {
+        public DataNode(double firstValue, double secondValue, int decimals, string label) {
             SecondValue = secondValue;
             FirstValue = firstValue;
-            Index = index;
+            Decimals = decimals;
             Label = label;
         }
 
-        internal void Assign(double firstValue, double secondValue, int index, string label) {
+        internal void Assign(double firstValue, double secondValue, int decimals, string label) {
             SecondValue = secondValue;
             FirstValue = firstValue;
-            Index = index;
+            Decimals = decimals;
             Label = label;
         }
     }

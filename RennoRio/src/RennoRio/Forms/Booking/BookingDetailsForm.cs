@@ -485,9 +485,8 @@ namespace RennoRio.Forms.Booking
 					value = node.SecondValue;
 				}
 				double amount = value;
-				// Node.Index is the decimals value passed to the DataNode constructor or Assign,
-				// not a tree position. The second amount always uses Globals.DEC_DEV_C.
-				int decimals = useSecondValue ? Globals.DEC_DEV_C : node.Index;
+				// The second amount always uses Globals.DEC_DEV_C.
+				int decimals = useSecondValue ? Globals.DEC_DEV_C : node.Decimals;
 				// The column is chosen from the signs of both stored values, whatever view is
 				// shown, so a node never moves between columns 6 and 7 when the view is switched.
 				// The other column is not cleared here; it keeps the text it had when the tree was

@@ -36,7 +36,7 @@ namespace Dialogs2
 
 		internal ButtonX ClearButton;
 
-		public CashAmountEditor(GescomCashDepositBankRemittingLignesTouch depositsControl0, Node node0, double total, string dbName, int idMoyenReglement, string sqlText, string textNodeMoyenReglement, string sqlTextValue, int isCurrencyValue, string displayFormat)
+		public CashAmountEditor(GescomCashDepositBankRemittingLignesTouch depositsControl0, Node node0, double total, string dbName, int idMoyenReglement, string sqlText, string textNodeMoyenReglement, string sqlTextValue, int decimals, string displayFormat)
 		{
 			_depositsControl0 = depositsControl0;
 			_node0 = node0;
@@ -58,7 +58,7 @@ namespace Dialogs2
 				CurrencyFormat = sqlText;
 				UnitLabel.Text = sqlTextValue;
 				AmountInput.DisplayFormat = displayFormat;
-				Precision = isCurrencyValue;
+				Precision = decimals;
 			}
 			// Shrinks the amount box and shifts it right by the unit label width plus a 10 pixel
 			// gap, so the label sits to its left without overlap. With the designer label width of

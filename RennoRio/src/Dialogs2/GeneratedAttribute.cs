@@ -69,7 +69,7 @@ namespace Dialogs2 {
 				this.handleReady.WaitOne();
 				// Stores the UI thread's id so ShowForm can call Show directly when it is already
 				// running on this thread.
-				RennoRio.Globals.CounterB = this.thread.ManagedThreadId;
+				RennoRio.Globals.UIThreadId = this.thread.ManagedThreadId;
 				this.thread.CurrentCulture = _Divers.CultureFromLangue(RennoRio.Globals.Langue, RennoRio.Globals.DateMDY);
 			}
 		}
@@ -92,7 +92,7 @@ namespace Dialogs2 {
 			if (owner == null) {
 				// When the caller is already on the UI thread, the form is shown directly with no
 				// marshalling.
-				if (System.Threading.Thread.CurrentThread.ManagedThreadId == RennoRio.Globals.CounterB) {
+				if (System.Threading.Thread.CurrentThread.ManagedThreadId == RennoRio.Globals.UIThreadId) {
 					form.Show();
 				}
 				else {
@@ -101,7 +101,7 @@ namespace Dialogs2 {
 				}
 			}
 			else {
-				if (System.Threading.Thread.CurrentThread.ManagedThreadId == RennoRio.Globals.CounterB) {
+				if (System.Threading.Thread.CurrentThread.ManagedThreadId == RennoRio.Globals.UIThreadId) {
 					form.Show(owner);
 				}
 				else {

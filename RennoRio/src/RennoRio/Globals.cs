@@ -439,7 +439,7 @@ namespace RennoRio
       static internal DevComponents.DotNetBar.StyleManager StyleManagerInstance = new DevComponents.DotNetBar.StyleManager();
 
       static internal int InitThreadId = 0;
-      static internal int CounterB = 0;
+      static internal int UIThreadId = 0;
 
       public static RennoRio.Interfaces.IFidelConnector FidelConnector = null;
 

@@ -67,9 +67,9 @@ namespace RennoRio
 			if (Globals.HostedInVfpFlag)
 			{
 				// Hosted in VFP, the form may only be created on the thread whose id is held in
-				// Globals.CounterB; any other thread gets an exception instead of a silent
+				// Globals.UIThreadId; any other thread gets an exception instead of a silent
 				// marshal.
-				if (System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.CounterB)
+				if (System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId)
 				{
 					throw new ApplicationException("Creation BillingForm not thread safe");
 				}
@@ -109,7 +109,7 @@ namespace RennoRio
 		{
 			if (Globals.HostedInVfpFlag)
 			{
-				if (System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.CounterB)
+				if (System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId)
 				{
 					throw new System.ApplicationException ("Creation BillingForm not thread safe");
 				}
@@ -232,7 +232,7 @@ namespace RennoRio
 				// skipThreadCheck lets an internal caller already on the right thread bypass the
 				// thread-id check.
 				if (!skipThreadCheck) {
-				if (System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.CounterB)
+				if (System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId)
 				{
 					throw new ApplicationException("Creation BillingForm not thread safe");
 				}

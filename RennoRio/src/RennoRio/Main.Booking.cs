@@ -289,9 +289,9 @@ namespace RennoRio {
 
     public RennoRio.Forms.Booking.BookingForm ShowBookingNewInThread(int type,string journal) {
       if (Globals.HostedInVfpFlag) {
-        // When hosted, the InThread variants must run on thread Globals.CounterB. Other callers
+        // When hosted, the InThread variants must run on thread Globals.UIThreadId. Other callers
         // must use the non-thread entry points.
-        if (Thread.CurrentThread.ManagedThreadId!=Globals.CounterB) {
+        if (Thread.CurrentThread.ManagedThreadId!=Globals.UIThreadId) {
           throw new ApplicationException("ShowBookingNewInThread invoked from wrong thread. Use ShowBookingNew instead.");
         }
       }
@@ -388,7 +388,7 @@ namespace RennoRio {
     }
     public RennoRio.Forms.Booking.BookingForm ShowBookingExistingInThread(int type,int num_ex,string journal,long piece,string dl_id) {
       if (Globals.HostedInVfpFlag) {
-        if (Thread.CurrentThread.ManagedThreadId!=Globals.CounterB) {
+        if (Thread.CurrentThread.ManagedThreadId!=Globals.UIThreadId) {
           throw new ApplicationException("ShowBookingExistingInThread invoked from wrong thread. Use ShowBookingExisting instead.");
         }
       }

@@ -76,7 +76,7 @@ namespace RennoRio
 		}
 		public ActionForm ShowActionExistingInThread(string id, RennoRio.Sig._SigEnum module, string id_sig)
 		{
-			if (Globals.HostedInVfpFlag && Thread.CurrentThread.ManagedThreadId != Globals.CounterB)
+			if (Globals.HostedInVfpFlag && Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId)
 			{
 				throw new ApplicationException("FAIS CHIER AUDREY CES ACTIONS, JE T'ÉCRIS POUR TE SAVONNER LA BINETTE AU PHOTOSHOP CARNIEUX");
 			}

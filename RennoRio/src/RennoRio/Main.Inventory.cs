@@ -280,8 +280,8 @@ public partial class Main : MercatorController.IMainRennoRio, IDisposable
         if (Globals.HostedInVfpFlag)
         {
             // When hosted, forms may only be created from the thread whose id is held in
-            // Globals.CounterB; any other thread throws.
-            if (Thread.CurrentThread.ManagedThreadId != Globals.CounterB) throw new ApplicationException("Wrong UIThreadId.");
+            // Globals.UIThreadId; any other thread throws.
+            if (Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId) throw new ApplicationException("Wrong UIThreadId.");
         }
         // A non-null MovableStatic.Form blocks opening any document window; the method returns
         // null instead of throwing.
@@ -294,7 +294,7 @@ public partial class Main : MercatorController.IMainRennoRio, IDisposable
     {
         if (Globals.HostedInVfpFlag)
         {
-            if (Thread.CurrentThread.ManagedThreadId != Globals.CounterB) throw new ApplicationException("Wrong UIThreadId.");
+            if (Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId) throw new ApplicationException("Wrong UIThreadId.");
         }
         if (Globals.IsApiFlag)
         {

@@ -419,8 +419,8 @@ namespace RennoRio
             if (Globals.HostedInVfpFlag)
             {
                 // When hosted in VFP, this method must be called on the thread whose id is stored
-                // in CounterB; any other thread gets an exception before any query runs.
-                if (Thread.CurrentThread.ManagedThreadId != Globals.CounterB)
+                // in UIThreadId; any other thread gets an exception before any query runs.
+                if (Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId)
                 {
                     throw new ApplicationException(StringPool.GetString(738073));
                 }

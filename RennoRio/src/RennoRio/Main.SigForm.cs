@@ -155,9 +155,9 @@ namespace RennoRio
 		{
 			if (Globals.HostedInVfpFlag)
 			{
-				// When hosted, only the thread whose id is stored in CounterB may open a form; any
+				// When hosted, only the thread whose id is stored in UIThreadId may open a form; any
 				// other thread gets an exception.
-				if (Thread.CurrentThread.ManagedThreadId != Globals.CounterB)
+				if (Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId)
 				{
 					throw new ApplicationException(StringTable.StringPool.GetString(772418));
 				}

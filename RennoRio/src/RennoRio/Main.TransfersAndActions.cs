@@ -43,9 +43,9 @@ namespace RennoRio {
 		public InventoryForm ShowInventoryExistingInThread(int type, string id_doc, long piece, string id) {
 			
 			// When hosted, the thread must be the one whose managed id is stored in
-			// Globals.CounterB; any other thread gets an exception before any data is touched.
+			// Globals.UIThreadId; any other thread gets an exception before any data is touched.
 			if(Globals.HostedInVfpFlag) {
-				if(System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.CounterB)
+				if(System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId)
 					throw new ApplicationException("ShowInventoryExistingInThread call from a non principal thread");
 			}
 			// In API mode the call is refused unless the options contain "ServerTcpBatch".
@@ -221,7 +221,7 @@ namespace RennoRio {
 		public TransferForm ShowTransferExistingInThread(int type, string id_doc, long piece, string id) {
 			
 			if(Globals.HostedInVfpFlag) {
-				if(System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.CounterB)
+				if(System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId)
 					throw new ApplicationException("ShowTransferExistingInThread call from a non principal thread");
 			}
 			// This is the same server-mode rule as in ShowInventoryExistingInThread, written as
@@ -341,7 +341,7 @@ namespace RennoRio {
 			
 			// This overload has no API/server-mode check, unlike ShowTransferNewInThread(int).
 			if(Globals.HostedInVfpFlag) {
-				if(System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.CounterB)
+				if(System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId)
 					throw new ApplicationException("ShowTransferNewInThread call from a non principal thread");
 			}
 			
@@ -367,7 +367,7 @@ namespace RennoRio {
 		public TransferForm ShowTransferNewInThread(int type) {
 			
 			if(Globals.HostedInVfpFlag) {
-				if(System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.CounterB)
+				if(System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId)
 					throw new ApplicationException("ShowTransferExistingInThread call from a non principal thread");
 			}
 			if(Globals.IsApiFlag) {
@@ -540,7 +540,7 @@ namespace RennoRio {
 		public ActionForm ShowActionNewInThread(_SigEnum module, string id_sig, string id_actempl) {
 			
 			if(Globals.HostedInVfpFlag) {
-				if(System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.CounterB)
+				if(System.Threading.Thread.CurrentThread.ManagedThreadId != Globals.UIThreadId)
 					throw new ApplicationException("ShowActionNewInThread call from a non principal thread");
 			}
 			// The server-mode message here says ShowNew instead of ShowExisting; the condition is

@@ -627,8 +627,8 @@ namespace RennoRio._BaseClasses {
 					Globals.WmSenderInstance.SendUnicode(Globals.DotnetHwnd, "_SZEN.OFD=.F.,szenFormHwnd=" + this.Handle.ToString(), IntPtr.Zero);
 					if (Globals.TunnelInstance != null) {
 						// Host commands are sent only from the thread whose id matches
-						// Globals.CounterB, and only while the host is not already processing.
-						if (System.Threading.Thread.CurrentThread.ManagedThreadId == Globals.CounterB) {
+						// Globals.UIThreadId, and only while the host is not already processing.
+						if (System.Threading.Thread.CurrentThread.ManagedThreadId == Globals.UIThreadId) {
 							if (!Globals.ProcessingFlag) {
 								Globals.TunnelInstance.DoCmd("do case" +
 				 "\r" + "case type([_ff]) <> 'O'" +
@@ -697,7 +697,7 @@ namespace RennoRio._BaseClasses {
 					// sent on first activation.
 					Globals.WmSenderInstance.SendUnicode(Globals.DotnetHwnd, "_SZEN.OFD=.t.", IntPtr.Zero);
 					if (Globals.TunnelInstance != null) {
-						if (System.Threading.Thread.CurrentThread.ManagedThreadId == Globals.CounterB) {
+						if (System.Threading.Thread.CurrentThread.ManagedThreadId == Globals.UIThreadId) {
 							if (!Globals.ProcessingFlag) {
 								Globals.TunnelInstance.DoCmd("szenVfpForm.format('-C')");
 							}

@@ -684,8 +684,8 @@ namespace RennoRio._BaseClasses
 					if (Globals.TunnelInstance != null)
 					{
 						// The host command is only sent from the thread whose id is stored in
-						// CounterB, and only while no other processing is flagged.
-						if (System.Threading.Thread.CurrentThread.ManagedThreadId == Globals.CounterB &&
+						// UIThreadId, and only while no other processing is flagged.
+						if (System.Threading.Thread.CurrentThread.ManagedThreadId == Globals.UIThreadId &&
 							!Globals.ProcessingFlag)
 						{
 							Globals.TunnelInstance.DoCmd(StringPool.GetString(5793));
@@ -799,7 +799,7 @@ namespace RennoRio._BaseClasses
 					StringPool.GetString(5820), IntPtr.Zero);
 				if (Globals.TunnelInstance != null)
 				{
-					if (System.Threading.Thread.CurrentThread.ManagedThreadId == Globals.CounterB &&
+					if (System.Threading.Thread.CurrentThread.ManagedThreadId == Globals.UIThreadId &&
 						!Globals.ProcessingFlag)
 					{
 						Globals.TunnelInstance.DoCmd(StringPool.GetString(5879));

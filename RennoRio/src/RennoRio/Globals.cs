@@ -449,7 +449,7 @@ namespace RennoRio
       static internal AutoCompleteStringCollection AutoCompleteCodes = null;
       static internal AutoCompleteStringCollection AutoCompleteNames = null;
       
-      static internal bool FlagFifty = false;
+      static internal bool AutoCompleteLoadedFlag = false;
       static internal bool FlagSixtyOne = false;
 
       static internal string DecimalSeparator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;

@@ -86,13 +86,13 @@ namespace RennoRio {
             // failed.
             backgroundWorker=null;
             if (e!=null) {
-                // On any result other than "OK" a notice is shown and FlagFifty stays unset.
+                // On any result other than "OK" a notice is shown and AutoCompleteLoadedFlag stays unset.
                 if (e.Error!=null || e.Result.ToString()!="OK") {
                     _Divers.BuildNotice("L'initialisation de la base de données locale a échoué.",e.Error!=null ? e.Error.Message : e.Result.ToString());
                     return;
                 }
             }
-            Globals.FlagFifty=true;
+            Globals.AutoCompleteLoadedFlag=true;
         }
         private void ShowStartupMessage() {
             _Divers.PostMercatorMessage("Merci de votre patience pendant l'initialisation de la base de données...");

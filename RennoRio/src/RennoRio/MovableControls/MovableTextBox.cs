@@ -550,7 +550,7 @@ namespace RennoRio.MovableControls
             if (Source == ("VILLE") || (Source.Length == 7 && Source.EndsWith(("VILLE"))
                 || (Source.Length == 9 && Source.EndsWith("VILLE_MUT"))))
             {
-                if (Globals.FlagFifty)
+                if (Globals.AutoCompleteLoadedFlag)
                 {
                     AutoCompleteCustomSource = Globals.AutoCompleteCodes;
                     AutoCompleteMode = AutoCompleteMode.Suggest;
@@ -560,7 +560,7 @@ namespace RennoRio.MovableControls
             else if (Source == ("CP") || (Source.Length == 7 && Source.EndsWith("CP"))
                 || (Source.Length == 10 && Source.EndsWith("CP_CLASS")))
             {
-                if (Globals.FlagFifty)
+                if (Globals.AutoCompleteLoadedFlag)
                 {
                     AutoCompleteCustomSource = Globals.AutoCompleteNames;
                     AutoCompleteMode = AutoCompleteMode.Suggest;

@@ -18,7 +18,7 @@ namespace RennoRio._BaseClasses
         protected override void OnEnter(EventArgs e)
         {
             base.OnEnter(e);
-            if (Globals.FlagFifty && AutoCompleteSource == AutoCompleteSource.CustomSource && Globals.AutoCompleteCodes != null)
+            if (Globals.AutoCompleteLoadedFlag && AutoCompleteSource == AutoCompleteSource.CustomSource && Globals.AutoCompleteCodes != null)
                 AutoCompleteCustomSource = Globals.AutoCompleteCodes;
         }
 

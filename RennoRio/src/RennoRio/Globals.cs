@@ -434,7 +434,7 @@ namespace RennoRio
       static internal bool ExtraFlagA = false;
       static internal bool ExtraFlagB = false;
 
-      static internal string ExtraTextValue = "";
+      static internal string SwitchedOffSettings = "";
 
       static internal DevComponents.DotNetBar.StyleManager StyleManagerInstance = new DevComponents.DotNetBar.StyleManager();
 

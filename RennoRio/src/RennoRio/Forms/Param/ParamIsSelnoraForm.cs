@@ -292,7 +292,7 @@ namespace RennoRio.Forms.Param {
                 // This is set before Close so that FormClosing does not ask about unsaved changes
                 // that were just saved.
                 _cdStandAlone = true;
-                Globals.ExtraTextValue = str;
+                Globals.SwitchedOffSettings = str;
 
                 // The form is hidden first, so the message box does not appear over the finished
                 // dialog.

@@ -820,7 +820,7 @@ namespace RennoRio
       static internal bool SigFiltersFlag = false;
       public static bool SigFiltersExists { get { return SigFiltersFlag; } }
 
-      static internal bool DefaultFlagB = false;
+      static internal bool SigFiltersZoomFlag = false;
 
       static internal bool NumSeriesFlag = false;
       public static bool NumSeriesExists { get { return NumSeriesFlag; } }

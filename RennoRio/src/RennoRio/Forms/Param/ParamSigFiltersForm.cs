@@ -90,9 +90,9 @@ namespace RennoRio.Forms.Param
             if (Globals.VersionNumber >= 860)
             {
                 //Comme on ne savait pas le vérifier / créer dans la DB, on le fait ici...
-                if (!Globals.DefaultFlagB)
+                if (!Globals.SigFiltersZoomFlag)
                 {
-                    // The IF NOT EXISTS guard keeps this safe to rerun. DefaultFlagB then skips
+                    // The IF NOT EXISTS guard keeps this safe to rerun. SigFiltersZoomFlag then skips
                     // the check for the rest of the session.
                     strSQL = "if not exists (select COLUMN_NAME from INFORMATION_SCHEMA.COLUMNS where TABLE_NAME = '_SIGFILTRE' and COLUMN_NAME = 'Zoom') " +
                             "alter table _SIGFILTRE add Zoom INT DEFAULT 0";
@@ -109,7 +109,7 @@ namespace RennoRio.Forms.Param
             }
             if (Globals.VersionNumber >= 860)
             {
-                Globals.DefaultFlagB = true;
+                Globals.SigFiltersZoomFlag = true;
             }
 
             // Table 0 carries the input length limits, then one table per module follows in

@@ -122,7 +122,7 @@ namespace RennoRio.Forms.Sig
             if (Globals.VersionNumber >= 850 && FormMode == SigFormMode.Normal && Globals.SigFiltersFlag)
             {
                 string filterCondition = "";
-                if (Globals.VersionNumber >= 860 && Globals.DefaultFlagB)
+                if (Globals.VersionNumber >= 860 && Globals.SigFiltersZoomFlag)
                 {
                     filterCondition = " AND FLAG_B=1";
                 }

@@ -79,7 +79,7 @@ namespace RennoRio
       internal static string FontName { get { return SystemFonts.DefaultFont.Name; } }
       internal static string StaticDirectoryTemp { get { return Path.GetTempPath(); } }
       internal static string CheminDossierActions { get { return RepDataValue; } }
-      internal static string W { get { return PathOnCValue; } }
+      internal static string PathOnCFolder { get { return PathOnCValue; } }
       /// <summary>The data folder without its closing backslash.</summary>
       internal static string ConnectionKey { get { return RepDataValue.TrimEnd('\\'); } }
 

@@ -26,9 +26,9 @@ namespace RennoRio.Forms.Accounting
 				this.contactEmail.Focus();
 				return;
 			}
-			// Setting DIR-DEDOU to "NON" writes to Globals.W instead of the DEADOUANEMENT
+			// Setting DIR-DEDOU to "NON" writes to Globals.PathOnCFolder instead of the DEADOUANEMENT
 			// subfolder of the data directory.
-			string dest = Globals.ParamsMap.ContainsKey("DIR-DEDOU") && Globals.Params["DIR-DEDOU"] == "NON" ? Globals.W : Globals.RepDataValue + "DEADOUANEMENT\\";
+			string dest = Globals.ParamsMap.ContainsKey("DIR-DEDOU") && Globals.Params["DIR-DEDOU"] == "NON" ? Globals.PathOnCFolder : Globals.RepDataValue + "DEADOUANEMENT\\";
 			if (!_Divers.EnsureDirectory(dest)) return;
 			int i = 0;
 			string[] s = Api.GetFiles(dest, "*.txt");

@@ -434,12 +434,12 @@ namespace RennoRio
       static internal bool ExtraFlagA = false;
       static internal bool ExtraFlagB = false;
 
-      static internal string ExtraTextValue = "";
+      static internal string SwitchedOffSettings = "";
 
       static internal DevComponents.DotNetBar.StyleManager StyleManagerInstance = new DevComponents.DotNetBar.StyleManager();
 
       static internal int InitThreadId = 0;
-      static internal int CounterB = 0;
+      static internal int UIThreadId = 0;
 
       public static RennoRio.Interfaces.IFidelConnector FidelConnector = null;
 
@@ -449,7 +449,7 @@ namespace RennoRio
       static internal AutoCompleteStringCollection AutoCompleteCodes = null;
       static internal AutoCompleteStringCollection AutoCompleteNames = null;
       
-      static internal bool FlagFifty = false;
+      static internal bool AutoCompleteLoadedFlag = false;
       static internal bool FlagSixtyOne = false;
 
       static internal string DecimalSeparator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
@@ -820,7 +820,7 @@ namespace RennoRio
       static internal bool SigFiltersFlag = false;
       public static bool SigFiltersExists { get { return SigFiltersFlag; } }
 
-      static internal bool DefaultFlagB = false;
+      static internal bool SigFiltersZoomFlag = false;
 
       static internal bool NumSeriesFlag = false;
       public static bool NumSeriesExists { get { return NumSeriesFlag; } }

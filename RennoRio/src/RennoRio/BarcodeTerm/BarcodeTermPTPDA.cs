@@ -275,7 +275,7 @@ namespace RennoRio.BarcodeTerm
         string localFile = Api.TmpFilename();
         // Writes the list of matching remote files to localFile and returns how many there are. A
         // negative value means the device could not be reached.
-        int nbFile = PluginLoader.Evaluate(localPath + "PTPDA.*.csv", localFile);
+        int nbFile = PluginLoader.ListFiles(localPath + "PTPDA.*.csv", localFile);
         if (nbFile < 0)
         {
           Dialogs.Stop(Api.Iif_langue(Globals.Langue, 34).Replace("[Delivery term]", "[PDA " + _pocketId + "]"));
@@ -342,7 +342,7 @@ namespace RennoRio.BarcodeTerm
       // Récupération du fichier
       string localFileName = Api.TmpFilename();
       // Any non-zero result means the copy from the device failed.
-      if (PluginLoader.Score(_remoteFileName, localFileName) != 0)
+      if (PluginLoader.CopyFromDevice(_remoteFileName, localFileName) != 0)
       {
         Dialogs.Stop(string.Format(_Divers.Iif_langue(Globals.Langue, "Impossible de rapatrier le fichier {0}. \r\nVérifiez que votre PDA soit connecté.", "Unable to download the file {0}. \r\nPlease make sur your PDA is connected.", "Unable to download the file {0}. \r\nPlease make sur your PDA is connected."), _remoteFileName));
         return null;  // Ne pas colorer le pocket PC en rouge
@@ -415,7 +415,7 @@ namespace RennoRio.BarcodeTerm
         // Deletion on the device is offered only when a file was actually imported.
         if (Dialogs.AnswerYesNo(string.Format(_Divers.Iif_langue(Globals.Langue, "Souhaitez-vous supprimer le fichier {0} du PDA ?", "Would you like to delete {0} file from the PDA ?", "Souhaitez-vous supprimer le fichier {0} du PDA ?"), _remoteFileName)))
         {
-          int ret = PluginLoader.Measure(_remoteFileName);
+          int ret = PluginLoader.DeleteFile(_remoteFileName);
         }
       }
       // Cleared so that a later import cannot offer to delete a file that has already been
@@ -430,7 +430,7 @@ namespace RennoRio.BarcodeTerm
       // Répète 10 fois au plus pour récupérer un résultat qui convient. On tente de faire chauffer le pocket PC.
       for (int i = 1; i <= 10; i++)
       {
-        result = PluginLoader.GetVersion();
+        result = PluginLoader.GetDeviceId();
         if (!string.IsNullOrEmpty(result))
         {
           if (!result.StartsWith("#KO"))
@@ -508,7 +508,7 @@ namespace RennoRio.BarcodeTerm
         }
 
         // Connect to database
-        string doError = doPtpda.Translate(Globals.RepDataValue);
+        string doError = doPtpda.Connect(Globals.RepDataValue);
         if (doError != "")
         {
           Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Impossible de charger les options.", "Unable to read options", "Impossible de charger les options.") + doError);
@@ -576,7 +576,7 @@ namespace RennoRio.BarcodeTerm
         Api.TrimEndDataSet(ds);
         
         // Traitement du résultat
-        doError = doPtpda.Lookup(Globals.RepDataValue);
+        doError = doPtpda.CreateFile(Globals.RepDataValue);
         if (doError != "")
         {
           Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Une erreur est apparue lors de la constitution du fichier.", "An error occurred during the file constitution", "Une erreur est apparue lors de la constitution du fichier.") + doError);
@@ -592,7 +592,7 @@ namespace RennoRio.BarcodeTerm
         {
           Progress.ProgressIncrement(1);
           // One semicolon-separated line per article, with five fields in this fixed order.
-          doError = doPtpda.Execute(string.Format("{0};{1};{2};{3};{4}",
+          doError = doPtpda.WriteLine(string.Format("{0};{1};{2};{3};{4}",
             Api.UnquoteSql(row["CA_PRESENTATION"].ToString()),
             Api.UnquoteSql(row["AR_DESIGN"].ToString()),
             Api.UnquoteSql(row["CB_CODE"].ToString()),
@@ -603,8 +603,8 @@ namespace RennoRio.BarcodeTerm
             Wait.WaitStatic.WaitClear();
             Dialogs.Stop("Erreur apparue lors du remplissage du fichier catalog.csv\r\n" + doError);
             Progress.ProgressDestroy();
-            // Describe is also called on the error path before leaving the using block.
-            doPtpda.Describe();
+            // CloseFile is also called on the error path before leaving the using block.
+            doPtpda.CloseFile();
             return;
           }
 
@@ -617,7 +617,7 @@ namespace RennoRio.BarcodeTerm
           {
             Progress.ProgressIncrement(1);
             // One line per range row: the label, then the barcode.
-            doError = doPtpda.Execute(string.Format("{0};{1}",
+            doError = doPtpda.WriteLine(string.Format("{0};{1}",
               Api.UnquoteSql(row["GA_LIBELLE"].ToString()),
               Api.UnquoteSql(row["CB_CODE"].ToString())));
             if (doError != "")
@@ -626,7 +626,7 @@ namespace RennoRio.BarcodeTerm
 
               Dialogs.Stop("Erreur apparue lors du remplissage du fichier catalog_cat.csv\r\n" + doError);
               Progress.ProgressDestroy();
-              doPtpda.Describe();
+              doPtpda.CloseFile();
               return;
             }
           }
@@ -635,7 +635,7 @@ namespace RennoRio.BarcodeTerm
         Progress.ProgressDestroy();
 
         // Copie
-        doPtpda.Describe();
+        doPtpda.CloseFile();
         Wait.WaitStatic.WaitClear();
         Dialogs.Stop(Api.Iif_langue(Globals.Langue, 14));
 
@@ -672,7 +672,7 @@ namespace RennoRio.BarcodeTerm
         {
           Wait.WaitStatic.WaitWindow(_Divers.Iif_langue(Globals.Langue, "Envoi du fichier vers votre PDA ", "Sending of the file to the PDA ", "Envoi du fichier vers votre PDA ") + Api.Proper(sourceFile) + _Divers.Iif_langue(Globals.Langue, " en ", " in ", " en ") + Api.Proper(destFile));
 
-          rc = PluginLoader.EvaluateReversed(sourceFile, destFile);
+          rc = PluginLoader.CopyToDevice(sourceFile, destFile);
           Wait.WaitStatic.WaitClear();
 
           if (rc == 0)

@@ -8,7 +8,7 @@ using RennoRio.Interfaces;
 using RennoRio.Sig;
 using MercatorController;
 
-namespace RennoRio. Engine.Gescom
+namespace RennoRio.Engine.Gescom
 {
 	public partial class BillingEngine : IEngineGescom, RennoRio.Interfaces.IEngine, IDisposable, MercatorController.IBillingEngine
 	{

@@ -1,6 +1,6 @@
 // Names and texts that forms of several folders read from small holders: names (fields, columns,
-// keys, members) are their own names and texts come from the holder's text resource, null when it
-// has none.
+// keys, members) are their own names and texts come from the holder's text resource (absent, so
+// null).
 namespace RennoRio.Forms.Accounting
 {
     /// <summary>Default-code field names looked up in the customer, supplier and general signaletics.</summary>
@@ -75,7 +75,7 @@ namespace RennoRio.Forms.Param
 
 namespace RennoRio
 {
-    /// <summary>Common captions, from the holder's text resource (null when it has none).</summary>
+    /// <summary>Common captions, from the holder's text resource (absent, so null).</summary>
     internal static class Universal
     {
         internal static string Ordonnance => HolderTexts.Get(typeof(Universal), nameof(Ordonnance));

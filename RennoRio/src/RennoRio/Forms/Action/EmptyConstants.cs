@@ -1,7 +1,7 @@
 namespace RennoRio.Forms.Action
 {
     /// <summary>
-    /// Values of the CRM calendar's filter: each comes from the holder's text resource (null when it has none).
+    /// Values of the CRM calendar's filter: each comes from the holder's text resource (absent, so null).
     /// </summary>
     internal static class EmptyConstants
     {

@@ -2,7 +2,7 @@ namespace RennoRio.Forms.Action
 {
     /// <summary>
     /// Column names and date format of the CRM calendar: a column name is its own name; the format comes from
-    /// the holder's text resource (null when it has none).
+    /// the holder's text resource (absent, so null).
     /// </summary>
     internal static class EngineDataCrm
     {

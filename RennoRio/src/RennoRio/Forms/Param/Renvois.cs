@@ -1,8 +1,8 @@
 namespace RennoRio.Forms.Param
 {
     /// <summary>
-    /// Commands sent to the host by the titles form: each comes from the holder's text resource (null when
-    /// it has none).
+    /// Commands sent to the host by the titles form: each comes from the holder's text resource (absent, so
+    /// null).
     /// </summary>
     internal static class Renvois
     {

@@ -1,7 +1,7 @@
 namespace RennoRio.Forms.Param
 {
     /// <summary>
-    /// Messages of the VAT rates form: each comes from the holder's text resource (null when it has none).
+    /// Messages of the VAT rates form: each comes from the holder's text resource (absent, so null).
     /// </summary>
     internal static class StringsMessages
     {

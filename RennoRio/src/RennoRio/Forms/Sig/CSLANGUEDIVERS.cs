@@ -1,7 +1,7 @@
 namespace RennoRio.Forms.Sig
 {
     /// <summary>
-    /// Messages of the loyalty form: each comes from the holder's text resource (null when it has none).
+    /// Messages of the loyalty form: each comes from the holder's text resource (absent, so null).
     /// </summary>
     internal static class CSLANGUEDIVERS
     {

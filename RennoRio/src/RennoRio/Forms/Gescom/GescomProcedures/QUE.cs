@@ -1,7 +1,7 @@
 namespace RennoRio.Forms.Gescom.GescomProcedures
 {
     /// <summary>
-    /// SQL of the services procedure: each comes from the holder's text resource (null when it has none).
+    /// SQL of the services procedure: each comes from the holder's text resource (absent, so null).
     /// </summary>
     internal static class QUE
     {

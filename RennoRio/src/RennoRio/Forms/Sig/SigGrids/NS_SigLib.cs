@@ -1,7 +1,7 @@
 namespace RennoRio.Forms.Sig.SigGrids
 {
     /// <summary>
-    /// SQL of the insured contacts grid: each comes from the holder's text resource (null when it has none).
+    /// SQL of the insured contacts grid: each comes from the holder's text resource (absent, so null).
     /// </summary>
     internal static class NS_SigLib
     {

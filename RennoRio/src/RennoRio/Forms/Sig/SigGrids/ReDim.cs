@@ -4,7 +4,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 {
     /// <summary>
     /// Names and texts of the lots grid (Lots): a column, table, parameter, option or key name is its own
-    /// name; a header, SQL or format piece comes from the holder's text resource (null when it has none).
+    /// name; a header, SQL or format piece comes from the holder's text resource (absent, so null).
     /// </summary>
     internal static class ReDim
     {

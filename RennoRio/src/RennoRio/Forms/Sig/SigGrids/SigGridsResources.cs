@@ -2,7 +2,7 @@ namespace RennoRio.Forms.Sig.SigGrids
 {
     /// <summary>
     /// Names and texts of the linked-articles grid (ArtLiens): a column, parameter or key name is its own
-    /// name; a header, SQL or format piece comes from the holder's text resource (null when it has none).
+    /// name; a header, SQL or format piece comes from the holder's text resource (absent, so null).
     /// </summary>
     internal static class SigGridsResources
     {

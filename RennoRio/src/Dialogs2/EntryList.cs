@@ -20,8 +20,7 @@ namespace Dialogs2
 
         internal SigMessage FindEntry(string key)
         {
-            SigMessage entry = Find(item => (item.FileName == key));
-            return entry;
+            return Find(item => (item.FileName == key));
         }
 
         internal string GetValue(string key)
@@ -35,7 +34,7 @@ namespace Dialogs2
             return entry.Message;
         }
 
-        internal bool GetFlag(string key)
+        internal bool IsTextField(string key)
         {
             SigMessage entry = Find(item => (item.FileName == key));
             if (entry == null)
@@ -43,7 +42,7 @@ namespace Dialogs2
                 return false;
             }
 
-            return entry.IsRecoverable;
+            return entry.IsTextType;
         }
 
         internal void SetValue(string key, string value)

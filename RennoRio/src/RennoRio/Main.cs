@@ -37,18 +37,18 @@ namespace RennoRio
       }
     }
 
-    private string cachedLabel = "RennoRio";
-    private bool isActive = true;
+    private string styleName = "RennoRio";
+    private bool theme3DEnabled = true;
 
-    private int screenHandle;
+    private int displayOffset;
     private string displayText;
     private int displayWidth;
     private MercatorApi.ApiLangues languages;
     internal object Customizer = null;
-    internal object firstStringCustomizer = null;
-    internal object dataObject = null;
-    internal object contextObject = null;
-    internal object fourthStringCustomizer = null;
+    internal object elementSigCustomizer = null;
+    internal object sha1Customizer = null;
+    internal object disposCustomizer = null;
+    internal object downloadYXCustomizer = null;
     private bool formOpening = false;
     static Main()
     {

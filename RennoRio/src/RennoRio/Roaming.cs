@@ -144,7 +144,7 @@ namespace RennoRio
             newForm.Show(Globals.iw);
             // Lines are validated only after Show, because they belong to the form that is now
             // visible.
-            newForm.ValidateLines2();
+            newForm.CheckLockedLines();
             if (originalForm != null)
             {
                 originalForm.Close();
@@ -590,7 +590,7 @@ namespace RennoRio
             // Sales documents (V) use the customer signature. Every other TypeVA uses the supplier
             // signature.
             billingEngine.signature = billingEngine.TypeVA == RennoRio.Engine.Gescom.Billing.TypeVAEnum.Sale ? RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.CLI) : RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU);
-            billingEngine.Label = Globals.CurrentUser[StringTable.StringPool.GetString(17453)].ToString();
+            billingEngine.userName = Globals.CurrentUser[StringTable.StringPool.GetString(17453)].ToString();
             billingEngine.GenerateDocument(true, true);
             // The document generated from received data is the new baseline, so no change is
             // pending when the form opens.

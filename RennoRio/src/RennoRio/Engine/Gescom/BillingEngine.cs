@@ -29,9 +29,9 @@ namespace RennoRio.Engine.Gescom
 
         internal int SelectedIndex = -1;
 
-        private static Billing.TypeVAEnum DefaultVatType;
+        private static Billing.TypeVAEnum CachedTypeVa;
 
-        private bool isLocked;
+        private bool isClosed;
 
         private bool IsNew2;
 
@@ -39,11 +39,11 @@ namespace RennoRio.Engine.Gescom
 
         internal string lastError;
 
-        private bool IncludeAs;
+        private bool bouclage;
 
-        private string Comment2;
+        private string journalForBouclage;
 
-        private int DueDays = 0;
+        private int typeForBouclage = 0;
 
         internal object customizer;
 
@@ -53,7 +53,7 @@ namespace RennoRio.Engine.Gescom
 
         internal SerialSubEngine SerialEngine;
 
-        internal GammesSubEngine RoutingEngine;
+        internal GammesSubEngine GammesEngine;
 
         private BillingEngine ParentEngine;
 
@@ -61,19 +61,19 @@ namespace RennoRio.Engine.Gescom
 
         private double Discount;
 
-        private bool IsPriceLocked;
+        private bool isOriginal;
 
         internal bool hasError = false;
 
-        internal bool isLocked2 = false;
+        internal bool isReadOnly = false;
 
-        internal bool AllowEdit = false;
+        internal bool multiUserLocked = false;
 
-        internal string Reference;
+        internal string currencyLabel;
 
-        internal string Label;
+        internal string userName;
 
-        internal string AmountColumn;
+        internal string quantityColumn;
 
         internal BindingList<DataRow> LineRows;
 
@@ -89,15 +89,15 @@ namespace RennoRio.Engine.Gescom
 
         private Billing.TypeVAEnum typeVa;
 
-        internal bool IsFlagged;
+        internal bool isNew;
 
-        internal bool IsCatalogued;
+        internal bool createdForExistingBilling;
 
         internal bool IsEditable = false;
 
         private ContextEnum context;
 
-        private bool IsDirty;
+        private bool cashAccessControl;
 
         public SqlCommand CommandForFinalTransaction = null;
 
@@ -107,11 +107,11 @@ namespace RennoRio.Engine.Gescom
 
         internal bool IsTransactional = false;
 
-        internal MethodInfo InitMethod = null;
+        internal MethodInfo CallInsertLigneMethod = null;
 
-        internal MethodInfo ValidateMethod = null;
+        internal MethodInfo CallUpdateLigneMethod = null;
 
-        internal MethodInfo PrintMethod = null;
+        internal MethodInfo CallDefinitionPiedMethod = null;
 
         internal List<BillingDocDescriptor> DocDescriptors = null;
 
@@ -163,7 +163,7 @@ namespace RennoRio.Engine.Gescom
 
         private DuringSaveEventHandler duringSaveHandler;
 
-        private EventHandler committedHandler;
+        private EventHandler initiateCompareHandler;
 
         private BeforeCompareEventHandler beforeCompareHandler;
 
@@ -227,21 +227,21 @@ namespace RennoRio.Engine.Gescom
 
         private DataRow currentRow;
 
-        private object lastValue;
+        private object tagValue;
 
-        private string pendingCode;
+        private string tagText;
 
-        private DateTime createdAt;
+        private DateTime tagDateTime;
 
         /// <summary>
-        /// IsCatalogued is always the opposite of inTTC in this constructor.
+        /// createdForExistingBilling is always the opposite of isNew in this constructor.
         /// </summary>
-        internal BillingEngine(Billing.TypeVAEnum typeVA, bool inTTC, ContextEnum context)
+        internal BillingEngine(Billing.TypeVAEnum typeVA, bool isNew, ContextEnum context)
         {
             typeVa = typeVA;
-            IsFlagged = inTTC;
+            this.isNew = isNew;
             this.context = context;
-            IsCatalogued = !inTTC;
+            createdForExistingBilling = !isNew;
             if (typeVa == Billing.TypeVAEnum.Sale)
             {
                 billing = Globals.EngineBillingVInstance;
@@ -270,38 +270,38 @@ namespace RennoRio.Engine.Gescom
                 typeVa = Billing.TypeVAEnum.Purchase;
                 billing = Globals.EngineBillingAInstance;
             }
-            IsFlagged = Api.StrExtract(write, ";;taxexcl=", ";") == "Y";
+            isNew = Api.StrExtract(write, ";;taxexcl=", ";") == "Y";
             // This overrides the value computed from ParamsMap in the field initializer.
             IsSimplified = Api.StrExtract(write, ";;withtax=", ";") == "Y";
-            IncludeAs = Api.StrExtract(write, ";;contextNoOrder=", ";") == "Y";
-            IsCatalogued = Api.StrExtract(write, ";;customerTvaNonApplicable=", ";") == "Y";
+            bouclage = Api.StrExtract(write, ";;contextNoOrder=", ";") == "Y";
+            createdForExistingBilling = Api.StrExtract(write, ";;customerTvaNonApplicable=", ";") == "Y";
             string text2 = Api.StrExtract(write, ";;fichier=", ";");
             if (text2 != "")
             {
-                Comment2 = text2;
+                journalForBouclage = text2;
             }
             text2 = Api.StrExtract(write, ";;journal=", ";");
             if (text2 != "")
             {
-                Reference = text2;
+                currencyLabel = text2;
             }
             text2 = Api.StrExtract(write, ";;piece=", ";");
             if (text2 != "")
             {
-                // The "piece" value is parsed to an int and stored in DueDays.
-                DueDays = Api.ValSafeInt(text2);
+                // The "piece" value is parsed to an int and stored in typeForBouclage.
+                typeForBouclage = Api.ValSafeInt(text2);
             }
         }
 
-        private static string CachedCode = null;
+        private static string CachedQuery = null;
 
-        private static int CachedIndex = -1;
+        private static int CachedDocType = -1;
 
-        private static string CachedLabel = null;
+        private static string CachedThirdPartyId = null;
 
         private static DataSet CachedDataSet = null;
 
-        private static int OpenCount = 0;
+        private static int ExportFileCounter = 0;
 
         /// <summary>
         /// Builds a deposit invoice for the given amount on this document's customer and saves it
@@ -427,7 +427,7 @@ namespace RennoRio.Engine.Gescom
         /// </summary>
         private void FillLineAmounts(BillingEngine engine, DataRow row, double amount, bool SansRemisePiedLiees)
         {
-            row[engine.AmountColumn] = amount;
+            row[engine.quantityColumn] = amount;
             row["PAUSETOT"] = 0;
             // PAUSETOT2 to PAUSETOT4 are optional columns and are cleared only when they are
             // present.

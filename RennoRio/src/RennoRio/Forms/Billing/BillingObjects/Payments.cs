@@ -455,9 +455,9 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         return;
                     }
                     // Any manual change of the proposed amount (compared to the cent) on a
-                    // document that is not flagged turns off the transformer and starts dirty
+                    // document that is not new turns off the transformer and starts dirty
                     // tracking, so the edited amount is treated as a user change.
-                    if (!this.Engine.IsFlagged && Math.Round(proposed - amount, 2) != 0)
+                    if (!this.Engine.isNew && Math.Round(proposed - amount, 2) != 0)
                     {
                         this.Engine.BillingForm.transformer.Enabled = false;
                         this.Engine.BillingForm.isDirtyTracking = true;
@@ -502,7 +502,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                         PrepareState = PrepareEnum.Cancel;
                         return;
                     }
-                    if (!this.Engine.IsFlagged && Math.Round(proposed - amount, 2) != 0)
+                    if (!this.Engine.isNew && Math.Round(proposed - amount, 2) != 0)
                     {
                         this.Engine.BillingForm.transformer.Enabled = false;
                         this.Engine.BillingForm.isDirtyTracking = true;
@@ -551,16 +551,16 @@ namespace RennoRio.Forms.Billing.BillingObjects
                 noPayment &= Math.Round(Convert.ToDouble(this.Engine.PIEDS[field]), n_dec) == 0;
 
             // With no payment entered, the cash-drawer number is written to the footer. The
-            // read-only flag of the column is lifted only while the engine is ready, and it is
-            // restored right after the write.
+            // read-only flag of the column is lifted only when the engine's cash access control
+            // applies, and it is restored right after the write.
             if (noPayment)
             {
                 if (this.Engine.PIEDS.Table.Columns.Contains(StringPool.GetString(851777)))
                 {
-                    if (this.Engine.IsReady)
+                    if (this.Engine.CashAccessControl)
                         this.Engine.PIEDS.Table.Columns[StringPool.GetString(851777)].ReadOnly = false;
                     this.Engine.PIEDS[StringPool.GetString(142609)] = Globals.CashDrawer;
-                    if (this.Engine.IsReady)
+                    if (this.Engine.CashAccessControl)
                         this.Engine.PIEDS.Table.Columns[StringPool.GetString(851777)].ReadOnly = true;
                 }
             }
@@ -615,7 +615,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                 "Le paiement est superieur au montant de la pièce ! Baissez les paiements !",
                                                 "Pagamento eccedente !Abbassare i pagamenti !",
                                                 "Zuviel bezahlt!"));
-                bool isFocus = this.controlToFocusIfChechReturnsError.Focus();
+                this.controlToFocusIfChechReturnsError.Focus();
                 return false;
             }
 
@@ -636,7 +636,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                 "Sie legen einen in die Geldbörse eingegebenen Wert nicht fest. Er wird automatisch gelöscht!\n" +
                                                 "Fortfahren?")))
                         {
-                            bool isFocus = this.controlToFocusIfChechReturnsError.Focus();
+                            this.controlToFocusIfChechReturnsError.Focus();
                             return false;
                         }
                     }
@@ -657,7 +657,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                                                 "Sie werden einen negativer Abzug in Ihrer Kasse vornehmen!\n" +
                                                 "Fortfahren?")))
                     {
-                        bool isFocus1 = this.controlToFocusIfChechReturnsError.Focus();
+                        this.controlToFocusIfChechReturnsError.Focus();
                         return false;
                     }
                 }
@@ -839,7 +839,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
                     labelDelta.Visible = true;
 
                     textboxDelta.ForeColor = Color.Green;
-                    textboxDelta.Text = Api.Transform(DeltaValue, caisse.DisplayFormat) + " " + this.Engine.Reference;
+                    textboxDelta.Text = Api.Transform(DeltaValue, caisse.DisplayFormat) + " " + this.Engine.currencyLabel;
                     textboxDelta.Visible = true;
                     if (!ReadOnly)
                     {
@@ -855,7 +855,7 @@ namespace RennoRio.Forms.Billing.BillingObjects
 
                 textboxDelta.ForeColor = Color.Red;
                 textboxDelta.Text = Api.Transform(-DeltaValue, caisse.DisplayFormat) + " " +
-                        this.Engine.Reference;
+                        this.Engine.currencyLabel;
                 textboxDelta.Visible = true;
 
                 if (!ReadOnly)
@@ -931,8 +931,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
             // row of NbCaractDisplay characters, counting the label length. A label and reference
             // longer than the row make the pad width negative, and PadLeft throws.
             string dispFin = MercatorPos.Pos.Evaluate(Globals.ParamPosMap["DIS_INIPAI"]) +
-                                s_devise + Api.Transform(Convert.ToDouble(this.Engine.PIEDS[Consts.S_DEVISE_F]), this.Engine.DisplayFormat).PadLeft(NbCaractDisplay - 1 - s_devise.Length - this.Engine.Reference.Length) +
-                                " " + this.Engine.Reference;
+                                s_devise + Api.Transform(Convert.ToDouble(this.Engine.PIEDS[Consts.S_DEVISE_F]), this.Engine.DisplayFormat).PadLeft(NbCaractDisplay - 1 - s_devise.Length - this.Engine.currencyLabel.Length) +
+                                " " + this.Engine.currencyLabel;
 
             if (Globals.ParamPosMap["DIS_FINPAI7"] != "")
                 dispFin += MercatorPos.Pos.Evaluate(Globals.ParamPosMap["DIS_FINPAI7"]);
@@ -940,8 +940,8 @@ namespace RennoRio.Forms.Billing.BillingObjects
             if (Math.Round(this.DeltaValue, this.Engine.NDec) > 0)
             {
                 string s_devise2 = _Divers.Iif_langue(Globals.Langue, "Reste ", "Resto ", "Rest ");
-                dispFin += s_devise2 + Api.Transform(this.DeltaValue, this.Engine.DisplayFormat).PadLeft(NbCaractDisplay - 1 - s_devise2.Length - this.Engine.Reference.Length) +
-                                " " + this.Engine.Reference;
+                dispFin += s_devise2 + Api.Transform(this.DeltaValue, this.Engine.DisplayFormat).PadLeft(NbCaractDisplay - 1 - s_devise2.Length - this.Engine.currencyLabel.Length) +
+                                " " + this.Engine.currencyLabel;
             }
             else
             {

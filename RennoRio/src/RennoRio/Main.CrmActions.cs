@@ -166,7 +166,8 @@ namespace RennoRio
 			DataTable simpleParams = null;
 			if (type_pim == 2)
 			{
-				simpleParams = Globals.TunnelInstance.DataTableFromXml("select * from action where num=@" + actionNum);
+				DataSet dataSet = Api.Zselect(Globals.RepDataValue, "select * from action where num=@num", new MercatorSqlParam("num", actionNum));
+				simpleParams = (dataSet == null) ? null : dataSet.Tables[0];
 				if (simpleParams == null || simpleParams.Rows.Count == 0)
 				{
 					return;

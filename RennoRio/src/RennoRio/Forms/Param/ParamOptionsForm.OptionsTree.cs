@@ -568,7 +568,7 @@ namespace RennoRio.Forms.Param
                                                 StringPool.GetString(1510810) + letterSig.Caption[ApiLangues.S],
                                                 StringPool.GetString(1510841) + letterSig.Caption[ApiLangues.D],
                                                 StringPool.GetString(1510866) + letterSig.Caption[ApiLangues.I],
-                                                valunit
+                                                Api.UnquoteSql(valunit)
                                             );
                                             valunit = StringPool.GetString(936102);
                                             theFinds = dbfTable.Select(String.Format(StringPool.GetString(1510897), letterSig.Letter1));
@@ -581,7 +581,7 @@ namespace RennoRio.Forms.Param
                                                 StringPool.GetString(1511443) + letterSig.Caption[ApiLangues.S],
                                                 StringPool.GetString(1511476) + letterSig.Caption[ApiLangues.D],
                                                 StringPool.GetString(1511503) + letterSig.Caption[ApiLangues.I],
-                                                valunit
+                                                Api.UnquoteSql(valunit)
                                             );
                                         }
                                     }

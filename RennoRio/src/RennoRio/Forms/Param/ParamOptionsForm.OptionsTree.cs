@@ -111,7 +111,7 @@ namespace RennoRio.Forms.Param
                             accountingTable.Rows.Add(StringPool.GetString(1505901), StringPool.GetString(1878));
                             accountingTable.Rows.Add(StringPool.GetString(1505922), StringPool.GetString(1878));
                         }
-                        if (!Api.BulkDataTable(Globals.MainResourcesInstance.XmlToDataTable(Globals.AccountingAliasValue.ToLower() + StringPool.GetString(361271)), StringPool.GetString(1505943) + cnn.TempIdent, cnn.Connection, null, StringPool.GetString(1505972)))
+                        if (!Api.BulkDataTable(accountingTable, StringPool.GetString(1505943) + cnn.TempIdent, cnn.Connection, null, StringPool.GetString(1505972)))
                         {
                             acceptButton.Enabled = false;
                             return;

@@ -53,10 +53,17 @@ FROM Public.C460300038
 SELECT
 [Description] AS OpenId1
 FROM Public.C460300038
+
+SELECT c.[name]
+	  ,c.xtype
+FROM dbo.syscolumns c
+JOIN dbo.sysobjects o ON c.id =o.id
+Where o.[name]='ACTTEMPL' AND o.uid=1 AND LEFT(c.[name],1) NOT IN ('$') AND c.[name] NOT IN ('ComputerName_','InstallId_','DateModified_')
+ORDER BY c.colid ASC
 ";
 			// Result sets come back in batch order: 0 column list, 1 and 2 single-row values used
-			// for selectFromClause. When the call returns null the dictionary and both fragments
-			// stay null.
+			// for selectFromClause, 3 the template column list. When the call returns null the
+			// dictionary and both fragments stay null.
 			DataSet ds = MercatorApi.Api.Zselect(Globals.RepDataValue, sql);
 			if (ds != null)
 			{
@@ -100,8 +107,7 @@ FROM Public.C460300038
 					sb.Append(" Convert(int,1) ");
 				}
 				this._FieldsListActionsForSelectRtrim = sb.ToString();
-				// Template columns come from table index 3, but the batch above returns only three
-				// result sets (0 to 2); a fourth set is needed here.
+				// Template columns come from table index 3, the fourth result set of the batch.
 				foreach (DataRow row in ds.Tables[3].Rows /* pimActionTemplates */)
 				{
 					string fieldName = row["name"].ToString().Trim().ToUpper();

@@ -110,6 +110,7 @@ UPDATE d_LOT_AT
 SET ORIGINE = (SELECT LOT FROM d_LOT_AT O WHERE d_LOT_AT.CODE_DEVIS = O.CODE_DEVIS AND d_LOT_AT.POSTE_DEVIS = O.POSTE_DEVIS AND d_LOT_AT.PIED_D = O.PIED_D AND O.NUTS_NUMERO IN ("
 + strListeNutsNumero + StringPool.GetString(315756) + strListeCodesFournisseur.Replace("@", StringPool.GetString(315795)).Replace(StringPool.GetString(315800), StringPool.GetString(315817)).Replace(StringPool.GetString(315834), "@CODE_FOURNISSEUR2").Replace(StringPool.GetString(315855), StringPool.GetString(4747)).Replace(StringPool.GetString(315870), StringPool.GetString(4747)).Replace(StringPool.GetString(315895), StringPool.GetString(4747)) + @")),
 FOURNISSEUR = NULL
+WHERE CODE_DEVIS=@CODE_DEVIS AND NUTS_NUMERO=@NUTS_NUMERO
 ";
                 noMarkedLots = strCCT_STATUT;
             }
@@ -222,6 +223,7 @@ FOURNISSEUR = NULL
                             SqlCommand GoCMD = new SqlCommand(noMarkedLots, PM_CONNEXION.Connection, PpoTRANSACTION);
                             try
                             {
+                                GoCMD.Parameters.AddWithValue("@CODE_DEVIS", DocLockIdent).SqlDbType = SqlDbType.Char;
                                 GoCMD.Parameters.AddWithValue("@NUTS_NUMERO", doLigne["CHRONOLOT2"]).SqlDbType = SqlDbType.Char;
                                 GoCMD.Parameters.AddWithValue("@CODE_FOURNISSEUR1", strAlterCODEFOURNISSEUR1).SqlDbType = SqlDbType.Char;
                                 GoCMD.Parameters.AddWithValue("@CODE_FOURNISSEUR2", strAlterCODEFOURNISSEUR2).SqlDbType = SqlDbType.Char;

@@ -111,7 +111,7 @@ namespace RennoRio.Forms.Param
                             accountingTable.Rows.Add(StringPool.GetString(1505901), StringPool.GetString(1878));
                             accountingTable.Rows.Add(StringPool.GetString(1505922), StringPool.GetString(1878));
                         }
-                        if (!Api.BulkDataTable(Globals.MainResourcesInstance.XmlToDataTable(Globals.AccountingAliasValue.ToLower() + StringPool.GetString(361271)), StringPool.GetString(1505943) + cnn.TempIdent, cnn.Connection, null, StringPool.GetString(1505972)))
+                        if (!Api.BulkDataTable(accountingTable, StringPool.GetString(1505943) + cnn.TempIdent, cnn.Connection, null, StringPool.GetString(1505972)))
                         {
                             acceptButton.Enabled = false;
                             return;
@@ -568,7 +568,7 @@ namespace RennoRio.Forms.Param
                                                 StringPool.GetString(1510810) + letterSig.Caption[ApiLangues.S],
                                                 StringPool.GetString(1510841) + letterSig.Caption[ApiLangues.D],
                                                 StringPool.GetString(1510866) + letterSig.Caption[ApiLangues.I],
-                                                valunit
+                                                Api.UnquoteSql(valunit)
                                             );
                                             valunit = StringPool.GetString(936102);
                                             theFinds = dbfTable.Select(String.Format(StringPool.GetString(1510897), letterSig.Letter1));
@@ -581,7 +581,7 @@ namespace RennoRio.Forms.Param
                                                 StringPool.GetString(1511443) + letterSig.Caption[ApiLangues.S],
                                                 StringPool.GetString(1511476) + letterSig.Caption[ApiLangues.D],
                                                 StringPool.GetString(1511503) + letterSig.Caption[ApiLangues.I],
-                                                valunit
+                                                Api.UnquoteSql(valunit)
                                             );
                                         }
                                     }

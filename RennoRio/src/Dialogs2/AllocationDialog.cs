@@ -170,8 +170,8 @@ namespace Dialogs2 {
 				// suffix after it; the suffix is put back after conversion.
 				if (record.Contains("#"))
 				{
-					record = Api.StrExtract("#" + record, "#", "#");
 					S = Api.StrExtract(record + "#", "#", "#");
+					record = Api.StrExtract("#" + record, "#", "#");
 				}
 
 				if (record != "")

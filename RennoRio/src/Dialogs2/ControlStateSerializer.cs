@@ -102,33 +102,33 @@ namespace Dialogs2 {
                 throw new ApplicationException("Unkmonwm data atype");
             } else if (m_control is CheckBoxXReadOnly) {
                 CheckBoxXReadOnly cb=(CheckBoxXReadOnly)m_control;
-                string text=Api.StrExtract(s, "\">","<");
+                string text=Api.StrExtract(s, ">","<");
                 cb.Checked=text=="true";
             } else if (m_control is MercatorDateTimeInput) {
                 MercatorDateTimeInput dt=(MercatorDateTimeInput)m_control;
-                string text=Api.StrExtract(s, "\">","<");
+                string text=Api.StrExtract(s, ">","<");
                 // Must use the same format and culture as SerializeState, or ParseExact throws.
                 dt.Value=DateTime.ParseExact(text, key.DATE_FORMAT,DateTimeFormatInfo.InvariantInfo);
             } else if(m_control is RadioButton) {
                 RadioButton cbb=(RadioButton)m_control;
-                string text=Api.StrExtract(s, "\">","<");
+                string text=Api.StrExtract(s, ">","<");
                 cbb.Checked=text=="true";
             } else if(m_control is TextBoxX) {
                 TextBoxX tb=(TextBoxX)m_control;
-                tb.Text=Api.StrExtract(s, "\">","<");
+                tb.Text=Api.StrExtract(s, ">","<");
             } else if(m_control is TorlevikListViewEx) {
                 TorlevikListViewEx lv=(TorlevikListViewEx)m_control;
-                int i=int.Parse(Api.StrExtract(s, "\">","<"));
+                int i=int.Parse(Api.StrExtract(s, ">","<"));
                 // A stored index at or beyond the current item count is ignored, since the list
                 // may now hold fewer items.
                 if (i < lv.Items.Count) lv.Items[i].Selected=true;
             } else if(m_control is IntegerInput) {
                 IntegerInput ii=(IntegerInput)m_control;
-                string text=Api.StrExtract(s, "\">","<");
+                string text=Api.StrExtract(s, ">","<");
                 ii.Value=int.Parse(text);
             } else if(m_control is Integer64InputReadOnlyPro) {
                 Integer64InputReadOnlyPro ii=(Integer64InputReadOnlyPro)m_control;
-                string text=Api.StrExtract(s, "\">","<");
+                string text=Api.StrExtract(s, ">","<");
                 ii.Value=long.Parse(text);
             } else throw new ApplicationException(String.Format("Control {0} not found",m_control.GetType()));
         }

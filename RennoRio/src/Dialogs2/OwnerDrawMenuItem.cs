@@ -176,11 +176,11 @@ namespace Dialogs2
 				int keys = (int) Shortcut;
 				int keyCode = keys & 0xFF;
 				if((0x20000 & keys) > 0) {text += 
-						"Alt+";}
-				if((0x10000 & keys) > 0) {text += 
 						"Ctrl+";}
-				if((0x40000 & keys) > 0) {text += 
+				if((0x10000 & keys) > 0) {text += 
 						"Shift+";}
+				if((0x40000 & keys) > 0) {text += 
+						"Alt+";}
 				// Key codes 112..123 are F1..F12, so 112 gives "F1".
 				if(keyCode >= 112 && keyCode <= 123) {
 					text += "F" + (keyCode - 112 + 1);

@@ -50,14 +50,14 @@ namespace Dialogs2
 			this.InitializeComponent();
 			this.integerInput.Enabled = !readOnly;
 			// Text that does not parse, such as an empty string, leaves num at 0, so the row
-			// starts at zero.
+			// starts at zero, or at the nearer bound when zero lies outside them.
 			int num = 0;
 			bool flag = int.TryParse(value, out num);
-			this.integerInput.Value = num;
-			// The bounds are set after the value. For example, a stored "500" with a maximum of
-			// 100 is assigned before the maximum applies.
+			// The bounds are set before the value, so a stored "500" with a maximum of 100 starts
+			// at 100.
 			this.integerInput.MinValue = minValue;
 			this.integerInput.MaxValue = maxValue;
+			this.integerInput.Value = num;
 		}
 
 		protected override void Dispose(bool disposing)

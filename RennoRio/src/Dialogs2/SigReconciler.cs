@@ -514,13 +514,13 @@ namespace Dialogs2 {
             }
         }
         /// <summary>
-        /// The FOU pass matching on amount alone. Its field-list check uses the same key as the CLI
-        /// pass.
+        /// The FOU pass matching on amount alone. It runs only when the FOU field list holds its
+        /// key.
         /// </summary>
         internal static void MarkFouRowsByCodeList(System.Data.DataSet dataSet)
         {
             RennoRio.Sig.SigBase sig = RennoRio.Sig._SigsStatic.SigByModule(RennoRio.Sig._SigEnum.FOU);
-            if (sig.FieldList.ContainsKey(StringPool.GetString(1053599)))
+            if (sig.FieldList.ContainsKey(StringPool.GetString(1053614)))
             {
                 string query = StringPool.GetString(1160328);
                 foreach (System.Data.DataRow row in dataSet.Tables[StringPool.GetString(1036783)].Rows)

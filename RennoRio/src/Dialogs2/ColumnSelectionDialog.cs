@@ -101,7 +101,7 @@ namespace Dialogs2
 				}
 			}
 
-			DataSet dataSet = MercatorApi.Api.Zselect(RennoRio.Globals.RepDataValue,"select ccom from ecogest order by 1 ");
+			DataSet dataSet = MercatorApi.Api.Zselect(RennoRio.Globals.RepDataValue,"select top 0 * from ecogest");
 			// A failed query yields an empty list, which leaves the OK button disabled in the Load
 			// handler.
 			if (dataSet==null) {return items;}

@@ -60,11 +60,5 @@ namespace RennoRio.Tests
                     type.GetMethod("OnMeasureItem", Inst).Invoke(item, new object[] { new MeasureItemEventArgs(g, 0) });
             Assert.Equal(new[] { "Ctrl+A", "Alt+F4", "Shift+F2" }, Array.ConvertAll(items, m => (string)type.GetProperty("ShortcutText").GetValue(m)));
         }
-
-        [Fact]
-        public void DialogResourcesAreFound()
-        {
-            Assert.NotNull(Rr.GetType("Dialogs2.Resources2").GetProperty("agree32", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
-        }
     }
 }

@@ -108,5 +108,23 @@ namespace RennoRio.Tests
             typeof(LinesEditor).GetMethod("HandleComboKeyPress", Inst).Invoke(editor, new object[] { new DevComponents.DotNetBar.Controls.ComboBoxEx(), new KeyPressEventArgs(' ') });
             Assert.Equal(new object[] { DBNull.Value, "400000" }, new[] { grid.Rows[1].Cells[0].Value, grid.Rows[1].Cells[1].Value });
         }
+
+        [Fact]
+        public void APlainNumberOnANonSepaTransferPassesTheDestinationCheckAndTheBadAmountBelowIsBlamed()
+        {
+            var form = (AccountingBankVirementForm)FormatterServices.GetUninitializedObject(typeof(AccountingBankVirementForm));
+            GC.SuppressFinalize(form);
+            var t = new DataTable();
+            t.Columns.Add("DATE_EFF", typeof(DateTime)); t.Columns.Add("MONTANT", typeof(double)); t.Columns.Add("DEC_NUMBER_AMOUNT", typeof(int));
+            foreach (var c in new[] { "BBAN", "CODE_BANK_TO", "BBAN_TO", "EMAIL_ADDR", "BENEFICIARY_NAME" }) t.Columns.Add(c);
+            foreach (var c in new[] { "INTERNAL_VIREMENT", "SEPA", "SEND_BY_EMAIL" }) t.Columns.Add(c, typeof(bool));
+            t.Rows.Add(new DateTime(2024, 1, 1), 10.0, 2, "", "", "539007547034", "", "X", false, false, false);
+            t.Rows.Add(new DateTime(2024, 1, 1), 0.0, 2, "", "", "539007547034", "", "X", false, false, false);
+            typeof(AccountingBankVirementForm).GetField("bankDataSet", Inst).SetValue(form, new DataSet { Tables = { t } });
+            typeof(Control).GetField("binding_context", Inst).SetValue(form, new BindingContext());
+            // The blamed row is made current before the hidden-string error that follows here.
+            Assert.ThrowsAny<Exception>(() => typeof(AccountingBankVirementForm).GetMethod("ValidateRows", Inst).Invoke(form, null));
+            Assert.Equal(1, form.BindingContext[t].Position);
+        }
     }
 }

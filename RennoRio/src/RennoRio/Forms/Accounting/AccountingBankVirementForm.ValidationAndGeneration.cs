@@ -75,11 +75,11 @@ namespace RennoRio.Forms.Accounting
                 }
                 bool sepa = Convert.ToBoolean(this.virementTable.Rows[i]["SEPA"]);
                 // The destination is rejected when it is empty or fails the check for its format.
-                // Non-SEPA uses the IBAN/BIC check and SEPA uses the number-code check. It is also
+                // SEPA uses the IBAN/BIC check and non-SEPA uses the number-code check. It is also
                 // rejected when it equals the source with spaces ignored, so a transfer cannot go
                 // to its own account.
-                if (calibban == "" || (!sepa && !ControlValidator.CheckIbanBic(calibban))
-                    || (sepa && !ControlValidator.IsValidNumberCode(calibban))
+                if (calibban == "" || (sepa && !ControlValidator.CheckIbanBic(calibban))
+                    || (!sepa && !ControlValidator.IsValidNumberCode(calibban))
                     || celibban.Replace(" ", "") == calibban.Replace(" ", ""))
                 {
                     bm.Position = i;

@@ -126,5 +126,21 @@ namespace RennoRio.Tests
             Assert.ThrowsAny<Exception>(() => typeof(AccountingBankVirementForm).GetMethod("ValidateRows", Inst).Invoke(form, null));
             Assert.Equal(1, form.BindingContext[t].Position);
         }
+
+        [Fact]
+        public void CancelAfterTheMinusButtonGivesTheRemovedFeeRowBack()
+        {
+            var form = (RennoRio.Forms.Accounting.AccountingDialogs.AccountingDTALUAnnexeFraisForm)FormatterServices.GetUninitializedObject(typeof(RennoRio.Forms.Accounting.AccountingDialogs.AccountingDTALUAnnexeFraisForm));
+            GC.SuppressFinalize(form);
+            var fees = new DataTable();
+            fees.Columns.Add("at_libelle"); fees.Rows.Add("a"); fees.Rows.Add("b"); fees.AcceptChanges();
+            var grid = new DataGridViewXPro { AllowUserToAddRows = false, BindingContext = new BindingContext(), DataSource = fees };
+            grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "at_libelle" });
+            grid.Rows[0].Cells[0].Selected = true;
+            form.GetType().GetField("dataGridViewXPro1", Inst).SetValue(form, grid);
+            form.GetType().GetMethod("BoutonMoins_Event", Inst).Invoke(form, new object[] { null, EventArgs.Empty });
+            fees.RejectChanges(); // what the cancel button does before it closes
+            Assert.Equal(2, fees.Rows.Count);
+        }
     }
 }

@@ -198,11 +198,11 @@ namespace RennoRio.Forms.Accounting
             tableSumLine.Add(StringTable.StringPool.GetString(1202629), tableSumLine[StringTable.StringPool.GetString(1202340)] + SumMatchingRows(StringTable.StringPool.GetString(1202638)));
             tableSumLine.Add(StringTable.StringPool.GetString(1202657), SumMatchingRows(StringTable.StringPool.GetString(1202666)));
             tableSumLine.Add(StringTable.StringPool.GetString(1202946), tableSumLine[StringTable.StringPool.GetString(1202657)] + SumMatchingRows(StringTable.StringPool.GetString(1202955)));
-            // These two accumulate over every row of a separate table, with no filter applied.
+            // These two accumulate over every row still in a separate table, with no filter applied.
             double GUBIDEB = 0;
             double RP3UNDEB = 0;
 
-            foreach (DataRow dr in dataSet.Tables[StringTable.StringPool.GetString(1202974)].Rows)
+            foreach (DataRow dr in dataSet.Tables[StringTable.StringPool.GetString(1202974)].Select())
             {
                 GUBIDEB += Convert.ToDouble(dr[StringTable.StringPool.GetString(353402)]);
                 RP3UNDEB += Convert.ToDouble(dr[StringTable.StringPool.GetString(353482)]);

@@ -108,12 +108,12 @@ namespace RennoRio.Forms.Accounting.AccountingDialogs
                 if (dataGridViewXPro1.SelectedCells.Count > 0)
                 {
                     // Guards against a selected cell whose row index has no matching row in the
-                    // table, such as a new-row placeholder.
-                    if (dataGridViewXPro1.SelectedCells[0].RowIndex < bs.Rows.Count)
+                    // table's view, such as a new-row placeholder.
+                    if (dataGridViewXPro1.SelectedCells[0].RowIndex < bs.DefaultView.Count)
                     {
-                        // Remove deletes the row from the collection rather than marking it
-                        // deleted, so the caller sees it gone; only RejectChanges brings it back.
-                        bs.Rows.Remove(bs.Rows[dataGridViewXPro1.SelectedCells[0].RowIndex]);
+                        // The row is only marked deleted, through the view the grid shows, so the
+                        // caller sees it gone and the cancel button's RejectChanges brings it back.
+                        bs.DefaultView[dataGridViewXPro1.SelectedCells[0].RowIndex].Delete();
                     }
                 }
             }

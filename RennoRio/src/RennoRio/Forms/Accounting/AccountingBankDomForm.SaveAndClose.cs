@@ -202,10 +202,9 @@ namespace RennoRio.Forms.Accounting
             // payee dialog start with an empty dom, so they are skipped here.
             foreach (DataRow dr in dataSet.Tables[1].Select("Not dom Is Null  and Len(dom)>0"))
             {
-              SqlCmd.Parameters.AddWithValue("@section", dr["order_num"]).SqlDbType = SqlDbType.TinyInt;
-              SqlCmd.Parameters.AddWithValue("@sendetail", dr["dom"]).SqlDbType = SqlDbType.Char;
-              SqlParameter param = SqlCmd.Parameters.AddWithValue("@order_num", dr["WeekCds"]);
-              SqlCmd.Parameters.AddWithValue("@ident", dr["ident"]).SqlDbType = SqlDbType.Char;
+              // Each parameter takes the row's column of the same name, as in the loop above.
+              foreach (DataColumn dc in dataSet.Tables[1].Columns)
+                SqlCmd.Parameters.AddWithValue("@" + dc.ColumnName, dr[dc]);
               if (!Api.SqlExec(SqlCmd))
               {
                 Api.SafeRollback(SqlTrans);

@@ -190,7 +190,7 @@ namespace RennoRio.Forms.Accounting
                         DataRow[] oRows = dataSet.Tables[1].Select(string.Format("BBAN='{0}'", Api.UnquoteSql(bankComboBox.SelectedValue.ToString())));
                         if (oRows.Length > 0)
                         {
-                            bankNameTextBox.Text = oRows[0]["BBAN"].ToString();
+                            bankNameTextBox.Text = oRows[0][bankComboBox.DisplayMember].ToString();
                         }
                     }
                 }

@@ -110,6 +110,24 @@ namespace RennoRio.Tests
         }
 
         [Fact]
+        public void WithoutABudgetTypeTheAnalysisPanelShowsTheLevelsWhoseOwnParameterIsSet()
+        {
+            for (int n = 1; n <= 9; n++) Globals.Params["ANA_" + n + "_UTILISE_PC"] = n == 2 ? "X" : "";
+            var ds = new DataSet();
+            ds.Tables.Add("lignecom_ana").Columns.Add("palier");
+            var engine = FormatterServices.GetUninitializedObject(typeof(BookingEngine));
+            GC.SuppressFinalize(engine);
+            typeof(BookingEngine).GetField("dataSetStore", Inst).SetValue(engine, ds);
+            var editor = FormatterServices.GetUninitializedObject(typeof(LinesEditor));
+            GC.SuppressFinalize(editor);
+            typeof(LinesEditor).GetField("grid", Inst).SetValue(editor, new DataGridViewXPro());
+            typeof(LinesEditor).GetField("bookingEngine", Inst).SetValue(editor, engine);
+            // The chosen levels' tables are built before the panel, which needs the footer row left out here.
+            Assert.ThrowsAny<Exception>(() => typeof(LinesEditor).GetMethod("ShowAnalysis", Inst).Invoke(editor, new object[] { 0, "", "", null, 0.0, 1.0 }));
+            Assert.Equal(new[] { false, true }, new[] { ds.Tables.Contains("ANA_C_LIGNE1"), ds.Tables.Contains("ANA_C_LIGNE2") });
+        }
+
+        [Fact]
         public void APlainNumberOnANonSepaTransferPassesTheDestinationCheckAndTheBadAmountBelowIsBlamed()
         {
             var form = (AccountingBankVirementForm)FormatterServices.GetUninitializedObject(typeof(AccountingBankVirementForm));

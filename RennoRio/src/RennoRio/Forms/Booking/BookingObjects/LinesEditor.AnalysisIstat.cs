@@ -131,7 +131,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 }
 
                 // With a budget type, the ISMANAG flags of the selected grid row pick the levels;
-                // otherwise a level is used when its ANA_1_UTILISE_PC parameter is not empty.
+                // otherwise a level is used when its ANA_n_UTILISE_PC parameter is not empty.
                 if (typebudget != null)
                 {
                     if (grid.Columns.Contains("ISMANAG" + numAnal))
@@ -150,7 +150,7 @@ namespace RennoRio.Forms.Booking.BookingObjects
                 }
                 else
                 {
-                    hasAnaData[c - 1] = Globals.ParamsMap["ANA_1_UTILISE_PC" + numAnal] != "";
+                    hasAnaData[c - 1] = Globals.ParamsMap["ANA_" + numAnal + "_UTILISE_PC"] != "";
                     if (hasAnaData[c - 1])
                     {
                         hasData = true;

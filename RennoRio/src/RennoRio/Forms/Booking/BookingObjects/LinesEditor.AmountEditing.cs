@@ -122,9 +122,9 @@ namespace RennoRio.Forms.Booking.BookingObjects {
                     sc.Parameters.AddWithValue("@OLDHISTID", lnkD);
                     sc.Parameters.AddWithValue("@ITEM_ID", (Globals.SpIdValue));
                     sc.Parameters.AddWithValue("@ITEM_TB", (bookingEngine.EngineIdentifier)).SqlDbType = System.Data.SqlDbType.VarChar;
-                    sc.Parameters.AddWithValue("@ITEM_BD", (bookingEngine.PIEDS_C[MercatorApi.DataBase.PIEDS_Names.BOOK])).SqlDbType = System.Data.SqlDbType.Char;
-                    sc.Parameters.AddWithValue("@ITEM_NB", bookingEngine.PIEDS_C[MercatorApi.DataBase.PIEDS_Names.BOOKNUM]);
-                    sc.Parameters.AddWithValue("@ITEM_LN", bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.TYPE]);
+                    sc.Parameters.AddWithValue("@ITEM_DBID", (bookingEngine.PIEDS_C[MercatorApi.DataBase.PIEDS_Names.BOOK])).SqlDbType = System.Data.SqlDbType.Char;
+                    sc.Parameters.AddWithValue("@ITEM_PIECENB", bookingEngine.PIEDS_C[MercatorApi.DataBase.PIEDS_Names.BOOKNUM]);
+                    sc.Parameters.AddWithValue("@ITEM_LINENB", bookingEngine.LIGNES_C.Rows[rIndex][MercatorApi.DataBase.LIGNES_Names.TYPE]);
                     bool isUpd = MercatorApi.Api.SqlExec(Globals.RepDataValue, sc);
                 }
             }

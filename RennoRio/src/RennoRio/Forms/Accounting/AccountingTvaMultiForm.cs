@@ -674,10 +674,10 @@ namespace RennoRio.Forms.Accounting
                 // the next.
                 sb_source.AppendLine(StringPool.GetString(1269602) + Api.Left(Globals.ParamIdentifMap[StringPool.GetString(138563)], 2) + StringPool.GetString(1193526)
                     + Api.NumOnly(Globals.ParamIdentifMap[StringPool.GetString(138563)]) + StringPool.GetString(1269715));
-                sb_source.AppendLine(StringPool.GetString(1269754) + Api.TransfXml(Globals.ParamsMap[StringPool.GetString(741130)]).ToUpper() + StringPool.GetString(1269771));
-                sb_source.AppendLine(StringPool.GetString(1269786) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361385)]).ToUpper() + StringPool.GetString(1269807));
-                sb_source.AppendLine(StringPool.GetString(1269826) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361400)]).ToUpper() + StringPool.GetString(1269851));
-                sb_source.AppendLine(StringPool.GetString(1269874) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361413)]).ToUpper() + StringPool.GetString(1269891));
+                sb_source.AppendLine(StringPool.GetString(1269754) + Api.TransfXml(Globals.ParamsMap[StringPool.GetString(741130)].ToUpper()) + StringPool.GetString(1269771));
+                sb_source.AppendLine(StringPool.GetString(1269786) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361385)].ToUpper()) + StringPool.GetString(1269807));
+                sb_source.AppendLine(StringPool.GetString(1269826) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361400)].ToUpper()) + StringPool.GetString(1269851));
+                sb_source.AppendLine(StringPool.GetString(1269874) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361413)].ToUpper()) + StringPool.GetString(1269891));
                 sb_source.AppendLine(StringPool.GetString(1269906) + _legislat + StringPool.GetString(1269937));
                 sb_source.AppendLine(StringPool.GetString(1269966) + Globals.ParamIdentifMap[StringPool.GetString(808658)] + StringPool.GetString(1269999));
                 sb_source.AppendLine(StringPool.GetString(1270030) + Globals.ParamIdentifMap[StringPool.GetString(361476)] + StringPool.GetString(1270049));
@@ -731,10 +731,10 @@ namespace RennoRio.Forms.Accounting
                 sb_source.AppendLine(StringPool.GetString(1269559));
                 sb_source.AppendLine(StringPool.GetString(1269602) + Api.Left(Globals.ParamIdentifMap[StringPool.GetString(138563)], 2) + StringPool.GetString(1193526)
                     + Api.NumOnly(Globals.ParamIdentifMap[StringPool.GetString(138563)]) + StringPool.GetString(1269715));
-                sb_source.AppendLine(StringPool.GetString(1269754) + Api.TransfXml(Globals.ParamsMap[StringPool.GetString(741130)]).ToUpper() + StringPool.GetString(1269771));
-                sb_source.AppendLine(StringPool.GetString(1269786) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361385)]).ToUpper() + StringPool.GetString(1269807));
-                sb_source.AppendLine(StringPool.GetString(1269826) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361400)]).ToUpper() + StringPool.GetString(1269851));
-                sb_source.AppendLine(StringPool.GetString(1269874) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361413)]).ToUpper() + StringPool.GetString(1269891));
+                sb_source.AppendLine(StringPool.GetString(1269754) + Api.TransfXml(Globals.ParamsMap[StringPool.GetString(741130)].ToUpper()) + StringPool.GetString(1269771));
+                sb_source.AppendLine(StringPool.GetString(1269786) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361385)].ToUpper()) + StringPool.GetString(1269807));
+                sb_source.AppendLine(StringPool.GetString(1269826) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361400)].ToUpper()) + StringPool.GetString(1269851));
+                sb_source.AppendLine(StringPool.GetString(1269874) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361413)].ToUpper()) + StringPool.GetString(1269891));
                 sb_source.AppendLine(StringPool.GetString(1269906) + _legislat + StringPool.GetString(1269937));
                 sb_source.AppendLine(StringPool.GetString(1269966) + Globals.ParamIdentifMap[StringPool.GetString(808658)] + StringPool.GetString(1269999));
                 sb_source.AppendLine(StringPool.GetString(1270030) + Globals.ParamIdentifMap[StringPool.GetString(361476)] + StringPool.GetString(1270049));
@@ -791,10 +791,10 @@ namespace RennoRio.Forms.Accounting
                 sb_source.AppendLine(StringPool.GetString(1269559));
                 sb_source.AppendLine(StringPool.GetString(1269602) + Api.Left(Globals.ParamIdentifMap[StringPool.GetString(138563)], 2) + StringPool.GetString(1193526)
                     + Api.NumOnly(Globals.ParamIdentifMap[StringPool.GetString(138563)]) + StringPool.GetString(1269715));
-                sb_source.AppendLine(StringPool.GetString(1269754) + Api.TransfXml(Globals.ParamsMap[StringPool.GetString(741130)]).ToUpper() + StringPool.GetString(1269771));
-                sb_source.AppendLine(StringPool.GetString(1269786) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361385)]).ToUpper() + StringPool.GetString(1269807));
-                sb_source.AppendLine(StringPool.GetString(1269826) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361400)]).ToUpper() + StringPool.GetString(1269851));
-                sb_source.AppendLine(StringPool.GetString(1269874) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361413)]).ToUpper() + StringPool.GetString(1269891));
+                sb_source.AppendLine(StringPool.GetString(1269754) + Api.TransfXml(Globals.ParamsMap[StringPool.GetString(741130)].ToUpper()) + StringPool.GetString(1269771));
+                sb_source.AppendLine(StringPool.GetString(1269786) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361385)].ToUpper()) + StringPool.GetString(1269807));
+                sb_source.AppendLine(StringPool.GetString(1269826) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361400)].ToUpper()) + StringPool.GetString(1269851));
+                sb_source.AppendLine(StringPool.GetString(1269874) + Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361413)].ToUpper()) + StringPool.GetString(1269891));
                 sb_source.AppendLine(StringPool.GetString(1269906) + _legislat + StringPool.GetString(1269937));
                 sb_source.AppendLine(StringPool.GetString(1269966) + Globals.ParamIdentifMap[StringPool.GetString(808658)] + StringPool.GetString(1269999));
                 sb_source.AppendLine(StringPool.GetString(1270030) + Globals.ParamIdentifMap[StringPool.GetString(361476)] + StringPool.GetString(1270049));

@@ -120,10 +120,10 @@ namespace RennoRio.Forms.Accounting
             e.AppendLine(StringPool.GetString(1323893));
             e.AppendLine(StringPool.GetString(1283869));
             e.AppendLine(StringPool.GetString(1283904) + MercatorApi.Api.NumOnly(tvaNumber) + StringPool.GetString(1283933));
-            e.AppendLine(StringPool.GetString(1283958) + MercatorApi.Api.TransfXml(Globals.ParamsMap[StringPool.GetString(741130)]).ToUpper() + StringPool.GetString(1269771));
-            e.AppendLine(StringPool.GetString(1283977) + MercatorApi.Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361385)]).ToUpper() + StringPool.GetString(1269807));
-            e.AppendLine(StringPool.GetString(1284000) + MercatorApi.Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361400)]).ToUpper() + StringPool.GetString(1269851));
-            e.AppendLine(StringPool.GetString(1284027) + MercatorApi.Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361413)]).ToUpper() + StringPool.GetString(1269891));
+            e.AppendLine(StringPool.GetString(1283958) + MercatorApi.Api.TransfXml(Globals.ParamsMap[StringPool.GetString(741130)].ToUpper()) + StringPool.GetString(1269771));
+            e.AppendLine(StringPool.GetString(1283977) + MercatorApi.Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361385)].ToUpper()) + StringPool.GetString(1269807));
+            e.AppendLine(StringPool.GetString(1284000) + MercatorApi.Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361400)].ToUpper()) + StringPool.GetString(1269851));
+            e.AppendLine(StringPool.GetString(1284027) + MercatorApi.Api.TransfXml(Globals.ParamIdentifMap[StringPool.GetString(361413)].ToUpper()) + StringPool.GetString(1269891));
             e.AppendLine(StringPool.GetString(1284046) + currentAction + StringPool.GetString(1269937));
             e.AppendLine(StringPool.GetString(1284079) + emailTextBox.Text.Trim() + StringPool.GetString(1269999));
             e.AppendLine(StringPool.GetString(1284114));

@@ -154,7 +154,7 @@ namespace RennoRio.Forms.Accounting.AccountingProcedures {
 					// The temporary table lives on cnx's connection; the bulk copy, the workers
 					// and the final drop must use that same connection, or the # table is not
 					// visible to them.
-					SqlCommand cmd=new System.Data.SqlClient.SqlCommand("create Table #"+tempTable+"(DocEntry int,InvoiceId nvarchar(20),LastDocEntry int,CurIsLocCur bit,PostingDate Date,DocCur nvarchar(5),DocTotalFc decimal(20,6),DocTotal decimal(20,6),DocTotalFcNoSign decimal(20,6),DocTotalNoSign decimal(20,6),DocSource int,LineCount int,AccCostAmountSystem decimal(20,6),DiffCostAmountSystem decimal(20,6),DocTotalAr decimal(20,6),TaxDate Date,VatNum nvarchar(20))",cnx.Connection);
+					SqlCommand cmd=new System.Data.SqlClient.SqlCommand("create Table #"+tempTable+"(DocEntry int,InvoiceId nvarchar(20),LastDocEntry int,CurIsLocCur bit,PostingDate Date,DocCur nvarchar(5),DocTotalFc decimal(20,6),DocTotal decimal(20,6),DocTotalFcNoSign decimal(20,6),DocTotalNoSign decimal(20,6),DocSource int,LineCount int,AccCostAmountSystem decimal(20,6),DiffCostAmountSystem decimal(20,6),DocTotalAr decimal(20,6),TaxDate Date,VatNum nvarchar(20),CardCode nvarchar(20))",cnx.Connection);
 					try {
 						if(!MercatorApi.Api.SqlExec(cmd)) {
 							if(postIntoAccountingParams!=null) {

@@ -52,7 +52,7 @@ namespace RennoRio.Forms.Gescom.GescomClasses
             InitializeComponent();
             // An empty DEPOT_ID drops the WHERE clause and lists every register. Otherwise single
             // quotes are doubled so the store id stays inside the SQL literal.
-            string cmd = "SELECT * FROM GESCAISSES " + MercatorApi.Api.Iif(Globals.CurrentUser["DEPOT_ID"].ToString() != "", "WHERE MAGASIN='" + Globals.CurrentUser["DEPOT_ID"].ToString().Replace("'", "''") + "'", "") + " ORDER BY NO_CAISSE";
+            string cmd = "SELECT NO_CAISSE AS Value, NO_CAISSE AS Text FROM GESCAISSES " + MercatorApi.Api.Iif(Globals.CurrentUser["DEPOT_ID"].ToString() != "", "WHERE MAGASIN='" + Globals.CurrentUser["DEPOT_ID"].ToString().Replace("'", "''") + "'", "") + " ORDER BY NO_CAISSE";
             DataSet ddDepot = MercatorApi.Api.Zselect(Globals.RepDataValue, cmd);
             DataTable cashTable;
 

@@ -336,7 +336,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                 {
                     // Only the first matching row is flagged, and returned rows with no match in
                     // _dt are ignored.
-                    var selectedRows = _dt.Select(string.Format("PIECE = '{0}' and DOCUMENT = {1} and FILE_TYPE = {2}", MercatorApi.Api.UnquoteSql(dataRowToReplaceByError["PIECE"].ToString()), MercatorApi.Api.UnquoteSql(dataRowToReplaceByError["DOCUMENT"].ToString()), dataRowToReplaceByError["DATE_PIECE"]));
+                    var selectedRows = _dt.Select(string.Format("PIECE = '{0}' and DOCUMENT = '{1}' and DATE_PIECE = {2}", MercatorApi.Api.UnquoteSql(dataRowToReplaceByError["PIECE"].ToString()), MercatorApi.Api.UnquoteSql(dataRowToReplaceByError["DOCUMENT"].ToString()), dataRowToReplaceByError["DATE_PIECE"]));
                     if (selectedRows.Length > 0)
                         selectedRows[0]["HIGHLIGHT"] = true;
                 }

@@ -245,7 +245,7 @@ namespace RennoRio.Forms.Gescom
 				_drToFill["TARIF_HT"] = _ds.Tables[0].Rows[0]["TARIF_HT"];
 				_drToFill["TARIF_TTC"] = _ds.Tables[0].Rows[0]["TARIF_TTC"];
 				_drToFill["ART_PRIXACH"] = _ds.Tables[0].Rows[0]["ART_PRIXACH"];
-				_drToFill["ART_EMBQTE"] = _ds.Tables[0].Rows[0]["ART_EMBQTE"];
+				_drToFill["ART_EMBQTE"] = _ds.Tables[0].Rows[0]["ART_EMBQTE0"];
 				// Packaging quantities 1 to 3 are copied only when the result set has that column.
 				for (int i = 1; i <= 3; i++)
 				{

@@ -66,5 +66,18 @@ namespace RennoRio.Tests
             typeof(ParamCurrenciesForm).GetMethod("_MenuItem_Nouvelle_Execute", Inst).Invoke(form, new object[] { null, EventArgs.Empty });
             Assert.Equal(1m, history.Rows[0]["DEVK_DEVMIN"]);
         }
+
+        [Fact]
+        public void DuplicatingAfterTheUserListIsSortedCopiesTheShownUser()
+        {
+            var users = new DataTable();
+            foreach (string c in new[] { "NOM", "LOGIN", "EMP", "COLLABORATEUR", "Publication" }) users.Columns.Add(c);
+            users.Rows.Add("Zoe", "Z", "1", "", "Z"); users.Rows.Add("Anna", "A", "2", "", "A");
+            var form = Bare<ParamUsersForm>("dataTable", users);
+            typeof(Control).GetField("binding_context", Inst).SetValue(form, new BindingContext());
+            users.DefaultView.Sort = "NOM";
+            form.EditMenuDuplicate();
+            Assert.Equal("COPIE DE Anna", users.Rows[2]["NOM"]);
+        }
     }
 }

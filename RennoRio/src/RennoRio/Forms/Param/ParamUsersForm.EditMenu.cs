@@ -31,7 +31,7 @@ namespace RennoRio.Forms.Param
             DR = dataTable.NewRow();
             // The copy starts from every column of the current row, then the identifying fields
             // are reset so it does not clash with the source user.
-            MercatorApi.Api.DataRowMerge(DR, dataTable.Rows[Manager.Position]);
+            MercatorApi.Api.DataRowMerge(DR, ((DataRowView)Manager.Current).Row);
 
             DR["NOM"] = "COPIE DE " + DR["NOM"].ToString();
             DR["LOGIN"] = "";
@@ -40,7 +40,7 @@ namespace RennoRio.Forms.Param
             // An empty Publication on the copy is filled with the source user's login, read from
             // the original row because the copy's LOGIN has just been cleared.
             if (DR["Publication"].ToString() == "")
-                DR["Publication"] = dataTable.Rows[Manager.Position]["LOGIN"];
+                DR["Publication"] = ((DataRowView)Manager.Current).Row["LOGIN"];
             dataTable.Rows.Add(DR);
             // The new row is appended at the end of the table, so the last position selects the
             // copy.
@@ -70,18 +70,18 @@ namespace RennoRio.Forms.Param
 
             string Login = "";
             CurrencyManager Manager = (CurrencyManager)BindingContext[dataTable];
-            int Pos = Manager.Position;
+            DataRow Row = ((DataRowView)Manager.Current).Row;
 
-            Login = dataTable.Rows[Pos]["LOGIN"].ToString();
-            // Step to the previous row, or to the next one when deleting the first; after RemoveAt
+            Login = Row["LOGIN"].ToString();
+            // Step to the previous row, or to the next one when deleting the first; after Remove
             // the next row slides down to index 0, so the form ends up on the neighbour either
             // way.
             if (Manager.Position > 0) Manager.Position -= 1;
             else Manager.Position += 1;
             // Remove only after the position has moved off the row: removing the current row first
             // would leave the manager on a shifted or out-of-range index. With one row left
-            // deletion is refused above, so Pos + 1 always exists when Pos is 0.
-            dataTable.Rows.RemoveAt(Pos);
+            // deletion is refused above, so a next row always exists when the first is deleted.
+            dataTable.Rows.Remove(Row);
 
             // Logins are remembered so the removal can be carried out on save. A user without a
             // login is dropped from the table only, and HasUnsavedChanges then sees no pending
@@ -398,9 +398,9 @@ namespace RennoRio.Forms.Param
                     return;
                 }
                 UsersBrowser.Enabled = true;
-                // This assumes the manager position and the table row index match, which holds
-                // while the manager follows the table in its own row order.
-                UsersBrowser.LoadFromRow(dataTable.Rows[Manager.Position]);
+                // The manager's current row is loaded: its position counts rows in the bound view,
+                // which a sort in the browse list reorders, not in dataTable.Rows.
+                UsersBrowser.LoadFromRow(((DataRowView)Manager.Current).Row);
             }
         }
 

@@ -368,7 +368,7 @@ namespace RennoRio.Forms.Param
                     {
                         // The row at the current binding position is the one being edited, so it
                         // is not reported as a duplicate of itself.
-                        if (_dr != dataTable.Rows[_Binding.Position])
+                        if (_dr != ((DataRowView)_Binding.Current).Row)
                         {
                             // Each conflicting user is listed, with the bracketed part added only
                             // when that row has one.

@@ -10,8 +10,8 @@ namespace RennoRio.Forms.Param
     {
         private void HandleSelectedValueChanged(object sender, ComboBoxExReadOnly.SelectedValueChangedAfterValidatedEventArgs e)
         {
-            // The form's CurrencyManager for dataTable supplies the row being edited; its Position
-            // indexes dataTable.Rows directly.
+            // The form's CurrencyManager for dataTable supplies the row being edited: its Current
+            // row, since Position counts rows in the bound view and not in dataTable.Rows.
             CurrencyManager currencyManager = (CurrencyManager)this.BindingContext[dataTable];
             // Position is -1 when no row is current, such as an empty table, so there is no record
             // to update.
@@ -20,7 +20,7 @@ namespace RennoRio.Forms.Param
 
             if (this.TitleComboBox.SelectedValue == null)
             {
-                MercatorApi.Api.SmartReplace(this.dataTable.Rows[currencyManager.Position], StringTable.StringPool.GetString(60248), "");
+                MercatorApi.Api.SmartReplace(((DataRowView)currencyManager.Current).Row, StringTable.StringPool.GetString(60248), "");
             }
             else
             {
@@ -29,7 +29,7 @@ namespace RennoRio.Forms.Param
                 DataRow[] matches = this.lookupTable.Select(string.Format(StringTable.StringPool.GetString(72234), MercatorApi.Api.UnquoteSql(this.TitleComboBox.SelectedValue.ToString())));
                 if (matches.Length > 0)
                 {
-                    MercatorApi.Api.SmartReplace(this.dataTable.Rows[currencyManager.Position], StringTable.StringPool.GetString(60248), matches[0][StringTable.StringPool.GetString(17453)]);
+                    MercatorApi.Api.SmartReplace(((DataRowView)currencyManager.Current).Row, StringTable.StringPool.GetString(60248), matches[0][StringTable.StringPool.GetString(17453)]);
                     // Commits the pending edit so the replaced value reaches the row now.
                     this.BindingContext[dataTable].EndCurrentEdit();
                 }

@@ -21,7 +21,7 @@ DataSet dsData = null;
 if (Globals.IsMajuroFlag)
 {
 // The login is taken from the first column, or from the second when the first is empty.
-String login = ((dataTable.Rows[cm.Position][StringPool.GetString(4610)].ToString().Equals(""))) ? dataTable.Rows[cm.Position][StringPool.GetString(1571251)].ToString() : dataTable.Rows[cm.Position][StringPool.GetString(4610)].ToString();
+String login = ((((DataRowView)cm.Current).Row[StringPool.GetString(4610)].ToString().Equals(""))) ? ((DataRowView)cm.Current).Row[StringPool.GetString(1571251)].ToString() : ((DataRowView)cm.Current).Row[StringPool.GetString(4610)].ToString();
 dsData = Api.Zselect(Globals.RepData, StringPool.GetString(1574038), new MercatorApi.MercatorSqlParam(StringPool.GetString(725009), login, System.Data.SqlDbType.Char));
 // An empty result is treated like no result, so a user without rights rows falls back to the plain
 // fixed-width format.
@@ -32,15 +32,15 @@ if (dsData == null)
 // Fixed-width layout: a prefix, four lengths each padded left to ten characters, a separator, then
 // the four fields joined without delimiters. The import splits them again using those lengths.
 StringBuilder sb = new StringBuilder(StringPool.GetString(1574216));
-sb.Append(dataTable.Rows[cm.Position][StringPool.GetString(1573698)].ToString().Length.ToString().PadLeft(10));
-sb.Append(dataTable.Rows[cm.Position][StringPool.GetString(1573760)].ToString().Length.ToString().PadLeft(10));
-sb.Append(dataTable.Rows[cm.Position][StringPool.GetString(1573777)].ToString().Length.ToString().PadLeft(10));
-sb.Append(dataTable.Rows[cm.Position][StringPool.GetString(1574245)].ToString().Length.ToString().PadLeft(10));
+sb.Append(((DataRowView)cm.Current).Row[StringPool.GetString(1573698)].ToString().Length.ToString().PadLeft(10));
+sb.Append(((DataRowView)cm.Current).Row[StringPool.GetString(1573760)].ToString().Length.ToString().PadLeft(10));
+sb.Append(((DataRowView)cm.Current).Row[StringPool.GetString(1573777)].ToString().Length.ToString().PadLeft(10));
+sb.Append(((DataRowView)cm.Current).Row[StringPool.GetString(1574245)].ToString().Length.ToString().PadLeft(10));
 sb.Append(StringPool.GetString(5503));
-sb.Append(dataTable.Rows[cm.Position][StringPool.GetString(1573698)].ToString());
-sb.Append(dataTable.Rows[cm.Position][StringPool.GetString(1573760)].ToString());
-sb.Append(dataTable.Rows[cm.Position][StringPool.GetString(1573777)].ToString());
-sb.Append(dataTable.Rows[cm.Position][StringPool.GetString(1574245)].ToString());
+sb.Append(((DataRowView)cm.Current).Row[StringPool.GetString(1573698)].ToString());
+sb.Append(((DataRowView)cm.Current).Row[StringPool.GetString(1573760)].ToString());
+sb.Append(((DataRowView)cm.Current).Row[StringPool.GetString(1573777)].ToString());
+sb.Append(((DataRowView)cm.Current).Row[StringPool.GetString(1574245)].ToString());
 Api.StrToFile(sb.ToString(), path);
 }
 else
@@ -54,7 +54,7 @@ column = dt.Columns.Add(StringPool.GetString(1573760), typeof(string));
 column = dt.Columns.Add(StringPool.GetString(1573777), typeof(string));
 column = dt.Columns.Add(StringPool.GetString(1574245), typeof(string));
 dsData.Tables.Add(dt);
-dt.Rows.Add(new object[] { dataTable.Rows[cm.Position][StringPool.GetString(1573698)].ToString(), dataTable.Rows[cm.Position][StringPool.GetString(1573760)].ToString(), dataTable.Rows[cm.Position][StringPool.GetString(1573777)].ToString(), dataTable.Rows[cm.Position][StringPool.GetString(1574245)].ToString() });
+dt.Rows.Add(new object[] { ((DataRowView)cm.Current).Row[StringPool.GetString(1573698)].ToString(), ((DataRowView)cm.Current).Row[StringPool.GetString(1573760)].ToString(), ((DataRowView)cm.Current).Row[StringPool.GetString(1573777)].ToString(), ((DataRowView)cm.Current).Row[StringPool.GetString(1574245)].ToString() });
 Api.DataSetToXmlFile(dsData, path);
 }
 }
@@ -103,10 +103,10 @@ if (n3 > 0) { s3 = str.Substring(0, n3); str = str.Substring(n3, str.Length - n3
 // The fourth field stays empty when the file came from the three-field variant, because n4 is
 // never read there and remains 0.
 if (n4 > 0) { s4 = str.Substring(0, n4); }
-dataTable.Rows[cm.Position][StringPool.GetString(1573698)] = s1;
-dataTable.Rows[cm.Position][StringPool.GetString(1573760)] = s2;
-dataTable.Rows[cm.Position][StringPool.GetString(1573777)] = s3;
-dataTable.Rows[cm.Position][StringPool.GetString(1574245)] = s4;
+((DataRowView)cm.Current).Row[StringPool.GetString(1573698)] = s1;
+((DataRowView)cm.Current).Row[StringPool.GetString(1573760)] = s2;
+((DataRowView)cm.Current).Row[StringPool.GetString(1573777)] = s3;
+((DataRowView)cm.Current).Row[StringPool.GetString(1574245)] = s4;
 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(526476), StringPool.GetString(526563), StringPool.GetString(526650)));
 return;
 }
@@ -123,11 +123,11 @@ if (ds.DataSetName != StringPool.GetString(1574266) || ds.Tables.Count != 2 || d
 { Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(525641), StringPool.GetString(525684), StringPool.GetString(15891))); return; }
 // Same login choice as in the export: the first column, falling back to the second when it is
 // empty.
-String login = ((dataTable.Rows[cm.Position][StringPool.GetString(4610)].ToString().Equals(""))) ? dataTable.Rows[cm.Position][StringPool.GetString(1571251)].ToString() : dataTable.Rows[cm.Position][StringPool.GetString(4610)].ToString();
-dataTable.Rows[cm.Position][StringPool.GetString(1573698)] = TagXmlRows(ds.Tables[1].Rows[0][StringPool.GetString(1573698)].ToString(), login);
-dataTable.Rows[cm.Position][StringPool.GetString(1573760)] = TagXmlRows(ds.Tables[1].Rows[0][StringPool.GetString(1573760)].ToString(), login);
-dataTable.Rows[cm.Position][StringPool.GetString(1573777)] = TagXmlRows(ds.Tables[1].Rows[0][StringPool.GetString(1573777)].ToString(), login);
-dataTable.Rows[cm.Position][StringPool.GetString(1574245)] = TagXmlRows(ds.Tables[1].Rows[0][StringPool.GetString(1574245)].ToString(), login);
+String login = ((((DataRowView)cm.Current).Row[StringPool.GetString(4610)].ToString().Equals(""))) ? ((DataRowView)cm.Current).Row[StringPool.GetString(1571251)].ToString() : ((DataRowView)cm.Current).Row[StringPool.GetString(4610)].ToString();
+((DataRowView)cm.Current).Row[StringPool.GetString(1573698)] = TagXmlRows(ds.Tables[1].Rows[0][StringPool.GetString(1573698)].ToString(), login);
+((DataRowView)cm.Current).Row[StringPool.GetString(1573760)] = TagXmlRows(ds.Tables[1].Rows[0][StringPool.GetString(1573760)].ToString(), login);
+((DataRowView)cm.Current).Row[StringPool.GetString(1573777)] = TagXmlRows(ds.Tables[1].Rows[0][StringPool.GetString(1573777)].ToString(), login);
+((DataRowView)cm.Current).Row[StringPool.GetString(1574245)] = TagXmlRows(ds.Tables[1].Rows[0][StringPool.GetString(1574245)].ToString(), login);
 if (ds.Tables[0].Rows.Count > 0)
 {
 // Each imported rights row is re-keyed to the target login while keeping the last five characters
@@ -153,12 +153,12 @@ if (path == "") return;
 CurrencyManager cm = (CurrencyManager)(BindingContext[dataTable]);
 // For the logged-in user the layout is read live from the desktop rather than from the stored
 // column.
-if (dataTable.Rows[cm.Position][StringPool.GetString(4610)].ToString() == Globals.UserIdValue)
+if (((DataRowView)cm.Current).Row[StringPool.GetString(4610)].ToString() == Globals.UserIdValue)
 {
 Api.StrToFile(BuildWidgetLayoutXml(), path);
 return;
 }
-Api.StrToFile(dataTable.Rows[cm.Position][StringPool.GetString(739201)].ToString(), path);
+Api.StrToFile(((DataRowView)cm.Current).Row[StringPool.GetString(739201)].ToString(), path);
 }
 private String BuildWidgetLayoutXml()
 {
@@ -195,9 +195,9 @@ String s0 = Api.FileToStr(path).TrimEnd(new char[] { });
 // that also contains the expected element.
 if (s0.Equals("") || (s0.StartsWith(StringPool.GetString(1574340)) && s0.Contains(StringPool.GetString(1574773))))
 {
-dataTable.Rows[cm.Position][StringPool.GetString(739201)] = s0;
+((DataRowView)cm.Current).Row[StringPool.GetString(739201)] = s0;
 // When loading into the current user, the form is set to read-only.
-if (dataTable.Rows[cm.Position][StringPool.GetString(4610)].ToString() == Globals.UserIdValue) this.IsReadOnly = true;
+if (((DataRowView)cm.Current).Row[StringPool.GetString(4610)].ToString() == Globals.UserIdValue) this.IsReadOnly = true;
 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, StringPool.GetString(526476), StringPool.GetString(526563), StringPool.GetString(526650)));
 return;
 }

@@ -99,7 +99,7 @@ namespace RennoRio.Forms.Mcd {
         
         private void HandleLoad(object sender, EventArgs e) {
             // Rows whose nom starts with "Valet " are never loaded. The save deletes the site's
-            // rows without that filter, so any such rows are removed when it runs.
+            // rows with the same filter, so such rows are kept as they are.
             string strSql = "select * from PA_PARAM_VALET where site=\'xxSITExx\' and not (nom like \'Valet %\')".Replace("\t", " ").Replace("\r\n" + MercatorApi.Api.Replicate(" ", 4), "\r\n");
             DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, strSql, new List<MercatorSqlParam>(), true);
             // If the query fails, the ribbon is disabled and _dataTable stays null. The save and
@@ -377,10 +377,10 @@ namespace RennoRio.Forms.Mcd {
                 return;
             }
             using (SqlTransaction transaction = cnx.Connection.BeginTransaction()) {
-                // All of the site's rows are deleted and then reinserted inside one transaction.
+                // All of the site's loaded rows are deleted and then reinserted inside one transaction.
                 // On a SqlException the delete is rolled back along with the inserts, so the
                 // stored rows stay as they were.
-                using (SqlCommand cmd = new SqlCommand("DELETE FROM PA_PARAM_VALET WHERE site=\'xxSITEXX\'", cnx.Connection)) {
+                using (SqlCommand cmd = new SqlCommand("DELETE FROM PA_PARAM_VALET WHERE site=\'xxSITEXX\' and not (nom like \'Valet %\')", cnx.Connection)) {
                     cmd.CommandTimeout = Globals.SqlTimeoutSeconds;
                     cmd.Transaction = transaction;
                     try {
@@ -388,6 +388,7 @@ namespace RennoRio.Forms.Mcd {
                         string strInsert = @"INSERT INTO PA_PARAM_VALET(
                         site,
                         id,
+                        nom,
                         libelle,
                         mail_log1,
                         mail_log2,
@@ -397,6 +398,7 @@ namespace RennoRio.Forms.Mcd {
                         VALUES (
                         'xxSITEXX',
                         @id,
+                        @nom,
                         @libelle,
                         @mail_log1,
                         @mail_log2,
@@ -412,6 +414,7 @@ namespace RennoRio.Forms.Mcd {
                             cmd.CommandText = strInsert;
                             cmd.Parameters.Clear();
                             cmd.Parameters.Add(new SqlParameter("@id", row["id"]));
+                            cmd.Parameters.Add(new SqlParameter("@nom", row["nom"]));
                             cmd.Parameters.Add(new SqlParameter("@libelle", row["libelle"]));
                             cmd.Parameters.Add(new SqlParameter("@mail_log1", row["mail_log1"]));
                             cmd.Parameters.Add(new SqlParameter("@mail_log2", row["mail_log2"]));

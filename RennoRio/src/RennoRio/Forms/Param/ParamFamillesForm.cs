@@ -36,14 +36,15 @@ namespace RennoRio.Forms.Param
 			// On purge le texte du formulaire selon la langue en cours
 			this.Text = _Divers.Iif_langue(Globals.Langue, "Familles d'articles", "Article families", "Artikelfamilie");
 
-            StringBuilder sb = new StringBuilder("SELECT FML_IDENT, FML_IDENTPARFML, FML_COD, FML_LIB ");
-            sb.Append("FROM (SELECT 0 AS 'FML_IDENT', '' AS 'FML_IDENTPARFML', '' AS 'FML_COD', '' AS 'FML_LIB'");
+            // Three tables: the families, the column lengths, and the parent list.
+            StringBuilder sb = new StringBuilder("SELECT FML_IDENT AS Ident, ISNULL(FML_IDENTPARFML,'') AS IdentParFml, FML_COD AS Cod, FML_LIB FROM T_FAMILLE ORDER BY FML_COD ");
+            sb.Append("SELECT COL_LENGTH('T_FAMILLE','FML_COD') AS FML_COD_L");
             foreach (ApiLangues langue in Enum.GetValues(typeof(ApiLangues)))
             {
-                sb.AppendFormat(", '' AS 'FML_LIB_{0}'", langue);
+                sb.AppendFormat(", COL_LENGTH('T_FAMILLE','FML_LIB_{0}') AS FML_LIB_L_{0}", langue);
             }
             sb.Append(" ");
-            sb.Append("UNION SELECT FML_IDENT, ISNULL(FML_IDENTPARFML,''), FML_COD, FML_LIB FROM T_FAMILLE) r ORDER BY r.FML_COD ");
+            sb.Append("SELECT FML_IDENT AS Ident, FML_COD AS Cod FROM T_FAMILLE ORDER BY FML_COD ");
 
             // on utilise un customizer pour modifier la string 
             string sqlstring = sb.ToString();

@@ -166,7 +166,7 @@ namespace RennoRio.Forms.Other.OtherClasses
                             "Il faut procéder à l'autorisation initiale !");
                         return null;
                     }
-                    var refreshToken = Api.JsonConvertDeserializeObject<OAuthTokenResponse>(obj.ToString());
+                    var refreshToken = Api.JsonConvertDeserializeObject<OAuthTokenResponse>(CryptorEngine.MercatorDecryptRsaAes(obj.ToString()));
                      // A token that fails to deserialize falls through to the refresh path, where
                      // refreshToken.refresh_token is read.
                      if (refreshToken != null && DateTime.Now<refreshToken.expireOn)
@@ -203,8 +203,8 @@ namespace RennoRio.Forms.Other.OtherClasses
 else 
     insert into PARAMSENCRYPTED (type,valeur) values ('SUPRPDPTOK',@valeur)";
 
-                    // The token JSON is encrypted before storage; the select above hands the
-                    // stored value straight to the deserializer.
+                    // The token JSON is encrypted before storage; the select above decrypts the
+                    // stored value before deserializing it.
                     cmd.Parameters.AddWithValue("@valeur",
                             CryptorEngine.MercatorEncryptRsaAes(Api.JsonConvertSerializeObject(kk, true)))
                         .SqlDbType = SqlDbType.VarChar;
@@ -256,7 +256,7 @@ else
                             "Il faut procéder à l'autorisation initiale !"));
                         
                     }
-                    var refreshToken = Api.JsonConvertDeserializeObject<OAuthTokenResponse>(qq.Result.ToString());
+                    var refreshToken = Api.JsonConvertDeserializeObject<OAuthTokenResponse>(CryptorEngine.MercatorDecryptRsaAes(qq.Result.ToString()));
                     if (refreshToken != null && DateTime.Now<refreshToken.expireOn)
                     {
                         return(refreshToken.access_token,null);

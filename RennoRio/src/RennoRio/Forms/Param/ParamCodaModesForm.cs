@@ -94,7 +94,7 @@ namespace RennoRio.Forms.Param{
       if(!modified()){
         Close();
         return;}
-      string request="update CodaParam set CodaModes=@CodaModes";
+      string request="if exists(select * from CodaParam) update CodaParam set CodaModes=@CodaModes else insert into CodaParam (CodaModes) values (@CodaModes)";
       using(var sqlc=new SqlCommand(request)){
         var para=sqlc.Parameters.Add(new SqlParameter("@CodaModes",BuildCodaString()));
         // On failure the form stays open and the edits remain.
@@ -133,7 +133,7 @@ namespace RennoRio.Forms.Param{
         r=Globals.TunnelInstance.EvalString("{CbInterne(CodaModesString)}");// initialisé par défaut par l'api banque 
         // An empty default from the extension is neither written back nor replaced.
         if(r.TrimEnd()!=""){
-          string request="update CodaParam set CodaModes=@CodaModes";
+          string request="if exists(select * from CodaParam) update CodaParam set CodaModes=@CodaModes else insert into CodaParam (CodaModes) values (@CodaModes)";
           using(var sqlc=new SqlCommand(request)){
             sqlc.Parameters.Add(new SqlParameter("@CodaModes",r));
             bool done=MercatorApi.Api.SqlExec(Globals.RepDataValue,sqlc);}}

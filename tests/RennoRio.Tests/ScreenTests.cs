@@ -182,5 +182,21 @@ namespace RennoRio.Tests
             }
             listener.Stop();
         }
+
+        [Fact]
+        public void McdExportOrImportEndingWithoutErrorShowsNoFailureMessage()
+        {
+            var form = (RennoRio.Forms.Mcd.McdForm)FormatterServices.GetUninitializedObject(typeof(RennoRio.Forms.Mcd.McdForm));
+            GC.SuppressFinalize(form);
+            var worker = (ExclusiveBackgroundWorker)FormatterServices.GetUninitializedObject(typeof(ExclusiveBackgroundWorker));
+            GC.SuppressFinalize(worker);
+            worker.SbError = new StringBuilder();
+            // A failure message would go through Dialogs.Stop, which throws here for want of its texts.
+            foreach (string handler in new[] { "workerExport_RunWorkerCompleted", "workerImport_RunWorkerCompleted" })
+            {
+                typeof(RennoRio.Forms.Mcd.McdForm).GetField("_connector", Inst).SetValue(form, FormatterServices.GetUninitializedObject(typeof(McdConnector)));
+                typeof(RennoRio.Forms.Mcd.McdForm).GetMethod(handler, Inst).Invoke(form, new object[] { worker, null });
+            }
+        }
     }
 }

@@ -468,9 +468,9 @@ namespace RennoRio.Forms.Mcd
                 return;
             }
 
-            // With no error text and no exception recorded, the run is still treated as failed and
-            // the memory message is shown.
-            if (worker.ExceptionDuringDoWork == null)
+            // With no error text, a recorded exception means the run failed, and the memory
+            // message is shown.
+            if (worker.ExceptionDuringDoWork != null)
                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Unfortunately the machine group was not exported: lack of memory.", "Malheureusement le groupe de machine n'a pas été exporté: manque de mémoire.", "Machinengruppe kann nicht exportiert werden: lackt_de_mémoire"), this);
         }
 
@@ -545,8 +545,8 @@ namespace RennoRio.Forms.Mcd
                 return;
             }
 
-            // Empty error text with no recorded exception ends on the memory message.
-            if (worker.ExceptionDuringDoWork == null)
+            // Empty error text with a recorded exception ends on the memory message.
+            if (worker.ExceptionDuringDoWork != null)
                 Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Unfortunately the machine group was not imported: lack of memory.", "Malheureusement le groupe de machine n'a pas été importé: manque de mémoire.", "Machinengruppe kann nicht importiert werden: lackt_de_mémoire"), this);
         }
 

@@ -88,10 +88,12 @@ namespace RennoRio.Forms.Param
                             // characters before truncation, e.g. "21 0555" becomes "00000210555".
                             row["em_tel"] = MercatorApi.Api.Left(MercatorApi.Api.NumOnly(Globals.ParamIdentifMap["tel"]).PadLeft(11, '0'), accountTable.Columns["em_tel"].MaxLength);
                         }
-                        // A selected account row overrides this codeswift.
+                        // codeswift is assigned three times; the last unconditional write
+                        // overrides this one, and a selected account row overrides both.
                         row["codeswift"] = Globals.ParamsMap["country"] == "GR" ? num.Substring(0, 3) : "";
                         row["prvnum"] = Globals.ParamsMap["diadosiaroundingnum"];
                         row["prvdevise"] = "EUR";
+                        row["codeswift"] = "GR7601100940000061215000102";
                         // A row picked in the dialog supplies the label and swift, replacing the
                         // company name set earlier.
                         if (task.SelectedAccountRow != null)

@@ -151,6 +151,49 @@ namespace RennoRio.Tests
             Assert.Equal(new object[] { 0, 5.0, 6.0, 7.0 }, record.Rows[0].ItemArray);
         }
 
+        public class FoxHost
+        {
+            public string Last;
+            public void DoCmd(string command) { Last = command; }
+        }
+
+        [Fact]
+        public void FidelityPrintThroughTheTunnelWritesAmountsWithAPoint()
+        {
+            var record = new DataTable();
+            record.Columns.Add("num_ano");
+            record.Rows.Add("7");
+            Type formType = Rr.GetType("RennoRio.Forms.Sig.SigForm");
+            var form = (Form)FormatterServices.GetUninitializedObject(formType);
+            GC.SuppressFinalize(form);
+            formType.GetField("SourceTable", Inst).SetValue(form, record);
+            typeof(Control).GetField("binding_context", Inst).SetValue(form, new BindingContext());
+            var slots = new DataTable();
+            slots.Columns.Add("Key", typeof(int)); slots.Columns.Add("recup_d", typeof(DateTime)); slots.Columns.Add("Montant", typeof(double));
+            slots.Rows.Add(1, new DateTime(2024, 3, 5), 1.5);
+            Type type = Rr.GetType("RennoRio.Forms.Sig.SigObjects.CliFidel");
+            object fidel = FormatterServices.GetUninitializedObject(type);
+            GC.SuppressFinalize(fidel);
+            type.GetField("_Form", Inst).SetValue(fidel, form);
+            type.GetField("_FidelBuffer", Inst).SetValue(fidel, slots);
+            var host = new FoxHost();
+            FieldInfo tunnel = typeof(Globals).GetField("TunnelInstance", BindingFlags.Static | BindingFlags.NonPublic);
+            tunnel.SetValue(null, new MercatorTunnel.Tunnel(host));
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+            try
+            {
+                type.GetMethod("ImageButtonXPrintA4_Click", Inst).Invoke(fidel, new object[] { null, EventArgs.Empty });
+                Application.DoEvents();
+                Assert.Contains("replace fidelvalue1 with 1.5;", host.Last);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                tunnel.SetValue(null, null);
+            }
+        }
+
         [Fact]
         public void PastingASignatureWithCtrlVMarksItEdited()
         {

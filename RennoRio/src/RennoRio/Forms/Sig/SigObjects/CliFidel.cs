@@ -394,8 +394,8 @@ namespace RennoRio.Forms.Sig.SigObjects
                 {
                     int key = Convert.ToInt32(dr["Key"]);
                     DateTime recupDate = Convert.ToDateTime(dr["recup_d"]);
-                    sb.AppendFormat("replace fidelvalue{1} with {0};\r\n", dr["Montant"], key);
-                    sb.AppendFormat("replace anoclifid.fidelvalue{1} with {0};\r\n", dr["Montant"], key);
+                    sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "replace fidelvalue{1} with {0};\r\n", dr["Montant"], key);
+                    sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "replace anoclifid.fidelvalue{1} with {0};\r\n", dr["Montant"], key);
                     sb.AppendFormat("replace fidelsrv{3} with date({2:0000},{1:00},{0:00});\r\n", recupDate.Day, recupDate.Month, recupDate.Year, key);
                     sb.AppendFormat("replace anoclifid.fidelsrv{3} with date({2:0000},{1:00},{0:00});\r\n", recupDate.Day, recupDate.Month, recupDate.Year, key);
                 }

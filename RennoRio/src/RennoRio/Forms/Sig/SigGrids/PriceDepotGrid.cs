@@ -235,7 +235,7 @@ namespace RennoRio.Forms.Sig.SigGrids
         stringBuilder1.Append(" ORDER BY 8 ");
       }
       stringBuilder1.Append(" SELECT * FROM SIG_GAM_PRIX ORDER BY SIG_PRX_COLONNE_ID ");
-      DataSet MercatorDataSource = Api.Zselect(Globals.RepData, stringBuilder1.ToString(), new MercatorSqlParam("@SIG_DIM1_ID", sigForm.DataSourceRow["SIG_DIM2_ID"], SqlDbType.Char), new MercatorSqlParam("@SIG_DIM2_ID", sigForm.DataSourceRow["SIG_UNI_ID"], SqlDbType.Char));
+      DataSet MercatorDataSource = Api.Zselect(Globals.RepData, stringBuilder1.ToString(), new MercatorSqlParam("@SIG_DIM1_ID", sigForm.DataSourceRow["SIG_DIM1_ID"], SqlDbType.Char), new MercatorSqlParam("@SIG_DIM2_ID", sigForm.DataSourceRow["SIG_DIM2_ID"], SqlDbType.Char));
       if (MercatorDataSource == null)
         return;
       Api.TrimEndDataSet(MercatorDataSource);

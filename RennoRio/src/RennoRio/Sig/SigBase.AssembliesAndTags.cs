@@ -22,7 +22,7 @@ namespace RennoRio.Sig
             if (Globals.IsMercator64bits)
             {
                 if (!Globals.ParamPosMap.ContainsKey("CPUArch") ||
-                    Globals.ParamPosMap["CPUArch"].ToUpper() != "x64")
+                    Globals.ParamPosMap["CPUArch"].ToUpper() != "X64")
                 {
                     Dialogs.Stop(_Divers.Iif_langue(Globals.Langue, "Torlevik est installé en 64 bits. ", "Torlevik is installed in 64 bits. ",
                         "Torlevik se instala en 64 bits. ") +

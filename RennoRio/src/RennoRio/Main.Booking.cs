@@ -134,9 +134,10 @@ namespace RennoRio {
             {
             				connections=new List<MercatorApi.MercatorSqlConnection>();
             				command.Disposed+=new System.EventHandler(OnCommandDisposed);
-                            // Keeps opening new connections until one whose session user passes
-                            // the rights query. Rejected ones stay open in connections until the
-                            // command is disposed.
+                            // Opens a new connection and runs the rights query for the session
+                            // user on it. The same user gets the same answer on any connection,
+                            // so a rejected one ends the search with an error; it stays open in
+                            // connections until the command is disposed.
                             while (true) {
                                 MercatorApi.MercatorSqlConnection candidate=new MercatorApi.MercatorSqlConnection(connectionString,false,StringTable.StringPool.GetString(755035),true);
                                 // A candidate with no Connection is returned as is, so callers
@@ -176,6 +177,7 @@ namespace RennoRio {
                                         connections.Add(candidate);
                                     }
                                     MercatorApi.Api.SafeCommit(transaction);
+                                    throw new System.ApplicationException(_Divers.Iif_langue(Globals.Langue,"Accès refusé pour cet utilisateur.","Access denied for this user."));
                                 }
                             }
             }

@@ -126,8 +126,8 @@ namespace RennoRio.Sig.SigDialogs
             if (wGrd1.CurrentRow != null)
             {
                 // Substring(10) assumes the stored path carries a 10-character prefix; a shorter
-                // value throws ArgumentOutOfRangeException. The stripped path is what the DELETE
-                // matches on.
+                // value throws ArgumentOutOfRangeException. The stripped path is only shown; the
+                // DELETE matches on the stored value.
                 path = wGrd1.CurrentRow.Cells["chemin"].Value.ToString().Substring(10);
                 if (!Dialogs.AnswerYesNo(_Divers.Iif_langue(Globals.Langue, "Demandez-vous confirmation", "Please confirm", "La prego confermarlo") + "\r\n\r\n" + "Fichier/lien : " + path))
                 {
@@ -175,7 +175,7 @@ namespace RennoRio.Sig.SigDialogs
                     {
                         using (SqlCommand sql_Command = new SqlCommand(sql, sql_Connection.Connection, wTrans))
                         {
-                            sql_Command.Parameters.AddWithValue("@chemin", path);
+                            sql_Command.Parameters.AddWithValue("@chemin", wGrd1.CurrentRow.Cells["chemin"].Value.ToString());
 
                             // Either both deletes are applied or neither: on failure the
                             // transaction is rolled back and the grid is left as it was, with no

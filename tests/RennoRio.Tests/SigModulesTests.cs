@@ -13,7 +13,8 @@ namespace RennoRio.Tests
 
         public class Host
         {
-            public void DoCmd(string command) { }
+            public string Last;
+            public void DoCmd(string command) { Last = command; }
             public object Eval(string expression) { return "4006381333931"; }
         }
 

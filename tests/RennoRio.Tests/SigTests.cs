@@ -151,12 +151,6 @@ namespace RennoRio.Tests
             Assert.Equal(new object[] { 0, 5.0, 6.0, 7.0 }, record.Rows[0].ItemArray);
         }
 
-        public class FoxHost
-        {
-            public string Last;
-            public void DoCmd(string command) { Last = command; }
-        }
-
         [Fact]
         public void FidelityPrintThroughTheTunnelWritesAmountsWithAPoint()
         {
@@ -176,7 +170,7 @@ namespace RennoRio.Tests
             GC.SuppressFinalize(fidel);
             type.GetField("_Form", Inst).SetValue(fidel, form);
             type.GetField("_FidelBuffer", Inst).SetValue(fidel, slots);
-            var host = new FoxHost();
+            var host = new SigModulesTests.Host();
             FieldInfo tunnel = typeof(Globals).GetField("TunnelInstance", BindingFlags.Static | BindingFlags.NonPublic);
             tunnel.SetValue(null, new MercatorTunnel.Tunnel(host));
             CultureInfo culture = Thread.CurrentThread.CurrentCulture;

@@ -7,6 +7,8 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using MercatorApi;
+using RennoRio._BaseClasses;
+using RennoRio.Forms.Gescom.GescomDialogs;
 using RennoRio.Forms.Other;
 using RennoRio.Forms.Reporting.ReportingClasses;
 using RennoRio.Forms.Reporting.ReportingDialogs;
@@ -77,5 +79,22 @@ namespace RennoRio.Tests
                 Assert.Equal(DialogResult.Yes, dialog.DialogResult);
             }
         }
+
+        [Fact]
+        public void ThirdPartyFilterEndingWithAHashStillGivesAWhereClause()
+        {
+            var dialog = FormatterServices.GetUninitializedObject(typeof(GescomAskCountermarksGeneration));
+            GC.SuppressFinalize(dialog);
+            Type type = typeof(GescomAskAutomaticProcedures);
+            var sequences = new DataTable();
+            sequences.Columns.Add("code", typeof(int)); sequences.Rows.Add(1);
+            type.GetField("OrigSequenceTree", Any).SetValue(dialog, new BindableComboTree { DisplayMembers = "code", ValueMember = "code", DataSource = sequences, SelectedValue = 1 });
+            type.GetField("textBoxTiers", Any).SetValue(dialog, new DevComponents.DotNetBar.Controls.TextBoxX { Text = "AB#" });
+            foreach (string input in new[] { "DocMinInput", "DocMaxInput" }) type.GetField(input, Any).SetValue(dialog, new Integer64InputReadOnlyPro());
+            foreach (string input in new[] { "DateStartPicker", "DateEndPicker" }) type.GetField(input, Any).SetValue(dialog, new MercatorDateTimeInput());
+            string clause = (string)type.GetMethod("getWhereClause", Any).Invoke(dialog, null);
+            Assert.Contains("u.CT_NOM LIKE 'AB'", clause);
+        }
+
     }
 }

@@ -301,12 +301,12 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
             {
                 // Text containing '#' is split into two search terms. The first term is everything
                 // before '#'. The second starts 3 characters after '#', so the 2 characters that
-                // follow '#' are skipped. For example, "AB#xyCD" gives "AB" and "CD". At least two
-                // characters must follow '#'.
+                // follow '#' are skipped. For example, "AB#xyCD" gives "AB" and "CD". Fewer than two
+                // characters after '#' leave the second term empty.
                 if (textBoxTiers.Text.IndexOf("#") > -1)
                 {
                     string s = textBoxTiers.Text.Substring(0, textBoxTiers.Text.IndexOf("#"));
-                    string n = textBoxTiers.Text.Substring(textBoxTiers.Text.IndexOf("#") + 3, textBoxTiers.Text.Length - textBoxTiers.Text.IndexOf("#") - 3);
+                    string n = textBoxTiers.Text.Substring(Math.Min(textBoxTiers.Text.IndexOf("#") + 3, textBoxTiers.Text.Length));
                     condit.AppendFormat(" AND (u.CT_NOM LIKE '{0}' OR u.CT_PRENOM LIKE '{1}') ", Api.UnquoteSql(s), Api.UnquoteSql(n));
                 }
                 else
@@ -320,7 +320,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                 if (textBoxTiers.Text.IndexOf("#") > -1)
                 {
                     string s = textBoxTiers.Text.Substring(0, textBoxTiers.Text.IndexOf("#"));
-                    string n = textBoxTiers.Text.Substring(textBoxTiers.Text.IndexOf("#") + 3, textBoxTiers.Text.Length - textBoxTiers.Text.IndexOf("#") - 3);
+                    string n = textBoxTiers.Text.Substring(Math.Min(textBoxTiers.Text.IndexOf("#") + 3, textBoxTiers.Text.Length));
                     condit.AppendFormat(" AND (u.CF_NOM LIKE '{0}' OR f.C_CTESAISIE LIKE '{1}') ", Api.UnquoteSql(s), Api.UnquoteSql(n));
                 }
                 else
@@ -370,7 +370,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                     if (rightPanel.textBoxRef.Text.IndexOf("#") > -1)
                     {
                         string s = rightPanel.textBoxRef.Text.Substring(0, rightPanel.textBoxRef.Text.IndexOf("#"));
-                        string n = rightPanel.textBoxRef.Text.Substring(rightPanel.textBoxRef.Text.IndexOf("#") + 3, rightPanel.textBoxRef.Text.Length - rightPanel.textBoxRef.Text.IndexOf("#") - 3);
+                        string n = rightPanel.textBoxRef.Text.Substring(Math.Min(rightPanel.textBoxRef.Text.IndexOf("#") + 3, rightPanel.textBoxRef.Text.Length));
                         condit.AppendFormat(" AND (u.C_REFEXTERNE LIKE '{0}' OR u.C_REFLIBRE LIKE '{1}' OR u.C_REFINTERNE LIKE '{1}') ", Api.UnquoteSql(s), Api.UnquoteSql(n));
                     }
                     else
@@ -388,7 +388,7 @@ namespace RennoRio.Forms.Gescom.GescomDialogs
                             if (tb.Text.IndexOf("#") > -1)
                             {
                                 string s = tb.Text.Substring(0, tb.Text.IndexOf("#"));
-                                string n = tb.Text.Substring(tb.Text.IndexOf("#") + 3, tb.Text.Length - tb.Text.IndexOf("#") - 3);
+                                string n = tb.Text.Substring(Math.Min(tb.Text.IndexOf("#") + 3, tb.Text.Length));
                                 condit.AppendFormat(" AND ({2} LIKE '{0}' OR {2} LIKE '{1}') ", Api.UnquoteSql(s), Api.UnquoteSql(n), dr["ColumnTable"]);
                             }
                             else

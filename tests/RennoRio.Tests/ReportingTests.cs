@@ -96,5 +96,20 @@ namespace RennoRio.Tests
             Assert.Contains("u.CT_NOM LIKE 'AB'", clause);
         }
 
+        [Fact]
+        public void DuplicatedValetRowKeepsItsLabelAfterThePrefix()
+        {
+            var table = new DataTable();
+            table.Columns.Add("id"); table.Columns.Add("libelle");
+            table.Rows.Add("1", "Matin");
+            var form = (RennoRio.Forms.Mcd.McdValetParamForm)FormatterServices.GetUninitializedObject(typeof(RennoRio.Forms.Mcd.McdValetParamForm));
+            typeof(Form).GetConstructor(Type.EmptyTypes).Invoke(form, null);
+            using (form)
+            {
+                typeof(RennoRio.Forms.Mcd.McdValetParamForm).GetField("_dataTable", Any).SetValue(form, table);
+                form.EditMenuDuplicate();
+                Assert.Equal("(Copie) Matin", table.Rows[1]["libelle"]);
+            }
+        }
     }
 }

@@ -189,9 +189,9 @@ namespace RennoRio.Forms.Mcd {
             // id.
             MercatorApi.Api.DataRowMerge(row, this._dataTable.Rows[cm.Position]);
             row["id"] = MercatorApi.Api.GetGuid();
-            // The source label is cut to MaxLength - 1 characters before the prefix is added. For
-            // example, with MaxLength 50 the first 49 characters are kept.
-            row["libelle"] = ("(Copie) " + MercatorApi.Api.Left(row["libelle"].ToString(), (this._dataTable.Columns["libelle"].MaxLength - 1)));
+            // The prefix is put before the whole source label, and the result is cut to MaxLength
+            // when the column has one (a plain load leaves it at -1, meaning no limit).
+            row["libelle"] = MercatorApi.Api.Left("(Copie) " + row["libelle"].ToString(), ((this._dataTable.Columns["libelle"].MaxLength > 0) ? this._dataTable.Columns["libelle"].MaxLength : int.MaxValue));
             this._dataTable.Rows.Add(row);
             cm.Position = (cm.Count - 1);
         }

@@ -95,11 +95,11 @@ namespace RennoRio.Forms.Reporting.ReportingClasses
 			// First half: reports with a name in the current language that are either not
 			// all-documents reports or have SQL in that language. Legacy rows and rows whose
 			// statelabel01 is 'N' are left out.
-			string b2 = $"select REQSQL,libelle=NAME{Globals.Langue},docum.* from docum inner join reportings on docum.id_reporting=reportings.id where IDF0018 in ({b}) and IS_LEGACY=0 and (statelabel01=null or statelabel01<>'N') and (IS_ALLDOCS=0 or (REQSQL{Globals.Langue}>'' and REQSQL{Globals.Langue}<>null)) and NAME{Globals.Langue}>'' and NAME{Globals.Langue}<>null";
+			string b2 = $"select REQSQL,libelle=NAME{Globals.Langue},docum.* from docum inner join reportings on docum.id_reporting=reportings.id where IDF0018 in ({b}) and IS_LEGACY=0 and (statelabel01 is null or statelabel01<>'N') and (IS_ALLDOCS=0 or (REQSQL{Globals.Langue}>'' and REQSQL{Globals.Langue} is not null)) and NAME{Globals.Langue}>'' and NAME{Globals.Langue} is not null";
 			// Second half: all-documents reports with no SQL in the current language. These fall
 			// back to REQSQL00 and NAME00, so each report appears under only one of the two
 			// branches.
-			dataSet = MercatorApi.Api.Zselect(innerClause2, $"{b2}\nunion all select REQSQL00,NAME00,docum.* from docum inner join reportings on docum.id_reporting=reportings.id where IDF0018 in ({b}) and IS_LEGACY=0 and (statelabel01=null or statelabel01<>'N') and IS_ALLDOCS<>0 and (REQSQL{Globals.Langue}='' or REQSQL{Globals.Langue}=null) \norder by libelle");
+			dataSet = MercatorApi.Api.Zselect(innerClause2, $"{b2}\nunion all select REQSQL00,NAME00,docum.* from docum inner join reportings on docum.id_reporting=reportings.id where IDF0018 in ({b}) and IS_LEGACY=0 and (statelabel01 is null or statelabel01<>'N') and IS_ALLDOCS<>0 and (REQSQL{Globals.Langue}='' or REQSQL{Globals.Langue} is null) \norder by libelle");
 			if (dataSet == null)
 			{
 				return null;

@@ -54,7 +54,7 @@ namespace RennoRio.Sig
                 _Divers.Iif_langue(Globals.Langue, "Recherche de la procédure stockée", "Searching for stored procedure", "Buscando procedimiento"));
             // Every exit below clears the wait window before it shows a message, so none of the
             // failure paths leaves the window open.
-            DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, "SELECT DATA FROM SIG WHERE FLTYPE = @fltype", new MercatorSqlParam("fltype", moduleKind, SqlDbType.Char));
+            DataSet ds = MercatorApi.Api.Zselect(Globals.RepData, "SELECT DATA, PROCNAME FROM SIG WHERE FLTYPE = @fltype", new MercatorSqlParam("fltype", moduleKind, SqlDbType.Char));
             // A null result gives no message here.
             if (ds == null)
             {

@@ -55,11 +55,10 @@ namespace RennoRio.Forms.Param
                         row["number"] = num;
                         // For a Greek setup with a Greek IBAN, only the first 19 characters go
                         // through the BBAN conversion and anything past them, such as a "|"
-                        // suffix, is appended unchanged; a number shorter than 19 characters would
-                        // make Substring throw.
+                        // suffix, is appended unchanged; a shorter number goes through whole.
                         if (Globals.ParamsMap["country"] == "GR" && num.StartsWith("GR"))
                         {
-                            row["prvnumber"] = MercatorController.xFunctions.xIbanToBban(num.Substring(0, 19), true)
+                            row["prvnumber"] = MercatorController.xFunctions.xIbanToBban(MercatorApi.Api.Left(num, 19), true)
                                               + (num.Length > 19 ? num.Substring(19) :"");
                         }
                         else
@@ -90,7 +89,7 @@ namespace RennoRio.Forms.Param
                         }
                         // codeswift is assigned three times; the last unconditional write
                         // overrides this one, and a selected account row overrides both.
-                        row["codeswift"] = Globals.ParamsMap["country"] == "GR" ? num.Substring(0, 3) : "";
+                        row["codeswift"] = Globals.ParamsMap["country"] == "GR" ? MercatorApi.Api.Left(num, 3) : "";
                         row["prvnum"] = Globals.ParamsMap["diadosiaroundingnum"];
                         row["prvdevise"] = "EUR";
                         row["codeswift"] = "GR7601100940000061215000102";

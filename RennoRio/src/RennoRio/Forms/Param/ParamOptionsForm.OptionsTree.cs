@@ -404,15 +404,13 @@ namespace RennoRio.Forms.Param
                         {
                             foreach (var mcdRow in rowsToadd)
                             {
-                                mcdRow[StringPool.GetString(1508402)] = ParamPosStem();
-                                // The row is edited before ImportRow, so the imported copy carries
-                                // the station stem. The template row keeps the modified value in
-                                // memory as well.
-                                dataSet.Tables[1].ImportRow(mcdRow);
+                                // The copy takes the station stem; the template row keeps its own.
+                                DataRow stationRow = dataSet.Tables[1].Rows.Add(mcdRow.ItemArray);
+                                stationRow[StringPool.GetString(1508402)] = ParamPosStem();
                                 // All values are sent as char parameters. The parameter list is
                                 // cleared after each row so that the next row can add the same
                                 // names again without a duplicate-name error.
-                                sqlComm.Parameters.AddWithValue(StringPool.GetString(802089), mcdRow[StringPool.GetString(1508402)]).SqlDbType = SqlDbType.Char;
+                                sqlComm.Parameters.AddWithValue(StringPool.GetString(802089), stationRow[StringPool.GetString(1508402)]).SqlDbType = SqlDbType.Char;
                                 sqlComm.Parameters.AddWithValue(StringPool.GetString(1439), mcdRow[StringPool.GetString(9782)]).SqlDbType = SqlDbType.Char;
                                 sqlComm.Parameters.AddWithValue(StringPool.GetString(1844), mcdRow[StringPool.GetString(1450)]).SqlDbType = SqlDbType.Char;
                                 sqlComm.Parameters.AddWithValue(StringPool.GetString(1509170), mcdRow[StringPool.GetString(1509191)]).SqlDbType = SqlDbType.Char;

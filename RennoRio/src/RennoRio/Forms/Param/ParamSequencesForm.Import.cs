@@ -495,10 +495,9 @@ namespace RennoRio.Forms.Param
 							}
 						}
 					}
-					// Letter receives the label lookup result and Label receives the header key
-					// looked up above, so the column values are not copied straight across from
-					// the file.
-					dataRow["Letter"] = label;
+					// Letter keeps the validated letter from the file; Label receives the header
+					// key looked up above instead of the file's text.
+					dataRow["Letter"] = letter;
 					dataRow["KeyLbddSequence"] = keyLbddSequence;
 					dataRow["Label"] = keyLbddSequenceH;
 					// For kind C, fields that do not apply to the row's type are reset, so values

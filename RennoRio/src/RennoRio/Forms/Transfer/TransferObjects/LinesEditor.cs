@@ -1804,10 +1804,10 @@ namespace RennoRio.Forms.Transfer.TransferObjects
 				{
 					if (!transferEngine.TryInsertItem(dataRow, LIGNES.Rows[lineIndex], null, Convert.ToDouble(dataRow[StringPool.GetString(539)]), true, true, null, false, null))
 					{
-						// A failed insert removes the line that was reserved for it. Later rows
-						// still append after dataRowMax, which still points at the last line that
-						// succeeded.
-						LIGNES.Rows.Remove(LIGNES.Rows[lineIndex]);
+						// A failed insert removes a line appended for it. The line at rowIndex is
+						// kept, so the next source row reuses it instead of the line below. Later
+						// rows still append after dataRowMax, the last line that succeeded.
+						if (dataRowMax != null || lineIndex != rowIndex) LIGNES.Rows.Remove(LIGNES.Rows[lineIndex]);
 						continue;
 					}
 					LIGNES.Rows[lineIndex][StringPool.GetString(4546)] = dataRow[StringPool.GetString(4546)];

@@ -89,6 +89,18 @@ namespace RennoRio.Tests
         }
 
         [Fact]
+        public void DepotSearchMatchesEachCheckedDepotAsAWholeEntry()
+        {
+            Type type = Rr.GetType("RennoRio.Forms.Sig.SigObjects.Depots");
+            object depots = FormatterServices.GetUninitializedObject(type);
+            GC.SuppressFinalize(depots);
+            type.GetField("cs_Depots", Inst).SetValue(depots, "D_DEPORG");
+            type.GetField("nodeArray", Inst).SetValue(depots, new[] { new Node { DataKeyString = "3", Checked = true }, new Node { DataKeyString = "5" }, new Node { DataKeyString = "7", Checked = true } });
+            type.GetField("node_Tout", Inst).SetValue(depots, new Node());
+            Assert.Equal(" ';'+D_DEPORG like '%;3;%' and ';'+D_DEPORG like '%;7;%'", type.GetMethod("Filter").Invoke(depots, null));
+        }
+
+        [Fact]
         public void DecimalFilterKeepsAPointUnderACommaCulture()
         {
             var t = new DataTable();

@@ -356,10 +356,10 @@ namespace RennoRio.Forms.Sig.SigObjects
 
 
         /// <summary>
-        /// Checking "all" gives a condition on the value '-1'. Otherwise the whole semicolon list
-        /// is matched as one substring. For example, "3;7;" gives " X_DEPORG like '%3;7;%'", which
-        /// matches only records containing that exact sequence. An empty selection gives no
-        /// condition.
+        /// Checking "all" gives a condition on the value '-1'. Otherwise each checked depot must
+        /// occur in the stored list as a whole entry. For example, "3;7;" gives
+        /// " ';'+X_DEPORG like '%;3;%' and ';'+X_DEPORG like '%;7;%'", which matches "3;5;7;"
+        /// but not "13;7;". An empty selection gives no condition.
         /// </summary>
         public string Filter()
         {
@@ -375,7 +375,8 @@ namespace RennoRio.Forms.Sig.SigObjects
                 {
                     if (Receipt_Depots () != "")
                     {
-                        ls_Where = " " + cs_Depots + " like '%" + Receipt_Depots ().Replace("'", "''") + "%'";
+                        foreach (String ls_Depot in Receipt_Depots ().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                            ls_Where += (ls_Where == "" ? " " : " and ") + "';'+" + cs_Depots + " like '%;" + ls_Depot.Replace("'", "''") + ";%'";
                     }
                 }
             }

@@ -163,8 +163,7 @@ namespace RennoRio.Tests
             Assert.Equal(new object[] { 0, 5.0, 6.0, 7.0 }, record.Rows[0].ItemArray);
         }
 
-        [Fact]
-        public void FidelityPrintThroughTheTunnelWritesAmountsWithAPoint()
+        static string FidelityPrint(DateTime? recovery)
         {
             var record = new DataTable();
             record.Columns.Add("num_ano");
@@ -176,7 +175,7 @@ namespace RennoRio.Tests
             typeof(Control).GetField("binding_context", Inst).SetValue(form, new BindingContext());
             var slots = new DataTable();
             slots.Columns.Add("Key", typeof(int)); slots.Columns.Add("recup_d", typeof(DateTime)); slots.Columns.Add("Montant", typeof(double));
-            slots.Rows.Add(1, new DateTime(2024, 3, 5), 1.5);
+            slots.Rows.Add(1, (object)recovery ?? DBNull.Value, 1.5);
             Type type = Rr.GetType("RennoRio.Forms.Sig.SigObjects.CliFidel");
             object fidel = FormatterServices.GetUninitializedObject(type);
             GC.SuppressFinalize(fidel);
@@ -191,13 +190,25 @@ namespace RennoRio.Tests
             {
                 type.GetMethod("ImageButtonXPrintA4_Click", Inst).Invoke(fidel, new object[] { null, EventArgs.Empty });
                 Application.DoEvents();
-                Assert.Contains("replace fidelvalue1 with 1.5;", host.Last);
+                return host.Last;
             }
             finally
             {
                 Thread.CurrentThread.CurrentCulture = culture;
                 tunnel.SetValue(null, null);
             }
+        }
+
+        [Fact]
+        public void FidelityPrintThroughTheTunnelWritesAmountsWithAPoint()
+        {
+            Assert.Contains("replace fidelvalue1 with 1.5;", FidelityPrint(new DateTime(2024, 3, 5)));
+        }
+
+        [Fact]
+        public void FidelityPrintThroughTheTunnelWritesASlotWithNoRecoveryDate()
+        {
+            Assert.Contains("replace anoclifid.fidelvalue1 with 1.5;\r\nendIf;", FidelityPrint(null));
         }
 
         [Fact]

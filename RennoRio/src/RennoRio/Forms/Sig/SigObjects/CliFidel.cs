@@ -389,13 +389,14 @@ namespace RennoRio.Forms.Sig.SigObjects
                 sb.AppendLine("if &structureVar==1 ");
                 // Each slot adds commands that set the value and the date on both the local and
                 // the anoclifid field. The date is written year, month, day, so 5 March 2024
-                // becomes date(2024,03,05).
+                // becomes date(2024,03,05). A slot with no date stored gets no date commands.
                 foreach (DataRow dr in _FidelBuffer.Rows)
                 {
                     int key = Convert.ToInt32(dr["Key"]);
-                    DateTime recupDate = Convert.ToDateTime(dr["recup_d"]);
                     sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "replace fidelvalue{1} with {0};\r\n", dr["Montant"], key);
                     sb.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "replace anoclifid.fidelvalue{1} with {0};\r\n", dr["Montant"], key);
+                    if (dr["recup_d"] == DBNull.Value) continue;
+                    DateTime recupDate = Convert.ToDateTime(dr["recup_d"]);
                     sb.AppendFormat("replace fidelsrv{3} with date({2:0000},{1:00},{0:00});\r\n", recupDate.Day, recupDate.Month, recupDate.Year, key);
                     sb.AppendFormat("replace anoclifid.fidelsrv{3} with date({2:0000},{1:00},{0:00});\r\n", recupDate.Day, recupDate.Month, recupDate.Year, key);
                 }

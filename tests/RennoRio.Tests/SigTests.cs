@@ -163,7 +163,7 @@ namespace RennoRio.Tests
             Assert.Equal(new object[] { 0, 5.0, 6.0, 7.0 }, record.Rows[0].ItemArray);
         }
 
-        static string FidelityPrint(DateTime? recovery)
+        static object Fidelity(DateTime? recovery)
         {
             var record = new DataTable();
             record.Columns.Add("num_ano");
@@ -181,6 +181,12 @@ namespace RennoRio.Tests
             GC.SuppressFinalize(fidel);
             type.GetField("_Form", Inst).SetValue(fidel, form);
             type.GetField("_FidelBuffer", Inst).SetValue(fidel, slots);
+            return fidel;
+        }
+
+        static string FidelityPrint(DateTime? recovery)
+        {
+            object fidel = Fidelity(recovery);
             var host = new SigModulesTests.Host();
             FieldInfo tunnel = typeof(Globals).GetField("TunnelInstance", BindingFlags.Static | BindingFlags.NonPublic);
             tunnel.SetValue(null, new MercatorTunnel.Tunnel(host));
@@ -188,7 +194,7 @@ namespace RennoRio.Tests
             Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
             try
             {
-                type.GetMethod("ImageButtonXPrintA4_Click", Inst).Invoke(fidel, new object[] { null, EventArgs.Empty });
+                fidel.GetType().GetMethod("ImageButtonXPrintA4_Click", Inst).Invoke(fidel, new object[] { null, EventArgs.Empty });
                 Application.DoEvents();
                 return host.Last;
             }
@@ -209,6 +215,29 @@ namespace RennoRio.Tests
         public void FidelityPrintThroughTheTunnelWritesASlotWithNoRecoveryDate()
         {
             Assert.Contains("replace anoclifid.fidelvalue1 with 1.5;\r\nendIf;", FidelityPrint(null));
+        }
+
+        class FidelServer : RennoRio.Interfaces.IFidelConnector
+        {
+            public DataTable Data;
+            public DataTable ReadDataFromServerToSelnora(string IdCli, MercatorApi.ApiLangues langue) { return Data; }
+            public bool WriteDataToServerFromSelnora(string IdCli, DataTable dt, MercatorApi.ApiLangues langue) { return true; }
+            public string GetClientVersion() { return ""; }
+            public bool ConnectToServer(string torlevikFidelHost, string langue) { return true; }
+            public void ReleaseFidelConnector() { }
+        }
+
+        [Fact]
+        public void FidelitySyncTakesTheServerDateForASlotWithNoRecoveryDate()
+        {
+            object fidel = Fidelity(null);
+            var server = new DataTable();
+            server.Columns.Add("fidelsrv1", typeof(DateTime));
+            server.Rows.Add(new DateTime(2024, 3, 5));
+            Globals.FidelConnector = new FidelServer { Data = server };
+            try { fidel.GetType().GetMethod("ImageButtonXSync_Click", Inst).Invoke(fidel, new object[] { null, EventArgs.Empty }); }
+            finally { Globals.FidelConnector = null; }
+            Assert.Equal(new DateTime(2024, 3, 5), ((DataTable)fidel.GetType().GetField("_FidelBuffer", Inst).GetValue(fidel)).Rows[0]["recup_d"]);
         }
 
         [Fact]

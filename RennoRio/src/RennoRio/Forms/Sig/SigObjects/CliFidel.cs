@@ -289,9 +289,9 @@ namespace RennoRio.Forms.Sig.SigObjects
                 int key = Convert.ToInt32(dr["Key"]);
                 if (lrecTmp.Columns.Contains("fidelsrv" + key.ToString()))
                 {
-                    // A DBNull date on either side makes Convert.ToDateTime throw, so this
-                    // comparison expects both sides to hold a date.
-                    if (Convert.ToDateTime(dr["recup_d"]) != Convert.ToDateTime(lrecTmp.Rows[0]["fidelsrv" + key.ToString()]))
+                    // A DBNull date on either side is compared as such, since Convert.ToDateTime
+                    // would throw on it.
+                    if (dr["recup_d"] == DBNull.Value || lrecTmp.Rows[0]["fidelsrv" + key.ToString()] == DBNull.Value ? dr["recup_d"] != lrecTmp.Rows[0]["fidelsrv" + key.ToString()] : Convert.ToDateTime(dr["recup_d"]) != Convert.ToDateTime(lrecTmp.Rows[0]["fidelsrv" + key.ToString()]))
                     {
                         dr["recup_d"] = lrecTmp.Rows[0]["fidelsrv" + key.ToString()];
                     }

@@ -89,6 +89,18 @@ namespace RennoRio.Tests
         }
 
         [Fact]
+        public void DepotSearchMatchesEachCheckedDepotAsAWholeEntry()
+        {
+            Type type = Rr.GetType("RennoRio.Forms.Sig.SigObjects.Depots");
+            object depots = FormatterServices.GetUninitializedObject(type);
+            GC.SuppressFinalize(depots);
+            type.GetField("cs_Depots", Inst).SetValue(depots, "D_DEPORG");
+            type.GetField("nodeArray", Inst).SetValue(depots, new[] { new Node { DataKeyString = "3", Checked = true }, new Node { DataKeyString = "5" }, new Node { DataKeyString = "7", Checked = true } });
+            type.GetField("node_Tout", Inst).SetValue(depots, new Node());
+            Assert.Equal(" ';'+D_DEPORG like '%;3;%' and ';'+D_DEPORG like '%;7;%'", type.GetMethod("Filter").Invoke(depots, null));
+        }
+
+        [Fact]
         public void DecimalFilterKeepsAPointUnderACommaCulture()
         {
             var t = new DataTable();
@@ -151,8 +163,7 @@ namespace RennoRio.Tests
             Assert.Equal(new object[] { 0, 5.0, 6.0, 7.0 }, record.Rows[0].ItemArray);
         }
 
-        [Fact]
-        public void FidelityPrintThroughTheTunnelWritesAmountsWithAPoint()
+        static object Fidelity(DateTime? recovery)
         {
             var record = new DataTable();
             record.Columns.Add("num_ano");
@@ -164,12 +175,18 @@ namespace RennoRio.Tests
             typeof(Control).GetField("binding_context", Inst).SetValue(form, new BindingContext());
             var slots = new DataTable();
             slots.Columns.Add("Key", typeof(int)); slots.Columns.Add("recup_d", typeof(DateTime)); slots.Columns.Add("Montant", typeof(double));
-            slots.Rows.Add(1, new DateTime(2024, 3, 5), 1.5);
+            slots.Rows.Add(1, (object)recovery ?? DBNull.Value, 1.5);
             Type type = Rr.GetType("RennoRio.Forms.Sig.SigObjects.CliFidel");
             object fidel = FormatterServices.GetUninitializedObject(type);
             GC.SuppressFinalize(fidel);
             type.GetField("_Form", Inst).SetValue(fidel, form);
             type.GetField("_FidelBuffer", Inst).SetValue(fidel, slots);
+            return fidel;
+        }
+
+        static string FidelityPrint(DateTime? recovery)
+        {
+            object fidel = Fidelity(recovery);
             var host = new SigModulesTests.Host();
             FieldInfo tunnel = typeof(Globals).GetField("TunnelInstance", BindingFlags.Static | BindingFlags.NonPublic);
             tunnel.SetValue(null, new MercatorTunnel.Tunnel(host));
@@ -177,15 +194,50 @@ namespace RennoRio.Tests
             Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
             try
             {
-                type.GetMethod("ImageButtonXPrintA4_Click", Inst).Invoke(fidel, new object[] { null, EventArgs.Empty });
+                fidel.GetType().GetMethod("ImageButtonXPrintA4_Click", Inst).Invoke(fidel, new object[] { null, EventArgs.Empty });
                 Application.DoEvents();
-                Assert.Contains("replace fidelvalue1 with 1.5;", host.Last);
+                return host.Last;
             }
             finally
             {
                 Thread.CurrentThread.CurrentCulture = culture;
                 tunnel.SetValue(null, null);
             }
+        }
+
+        [Fact]
+        public void FidelityPrintThroughTheTunnelWritesAmountsWithAPoint()
+        {
+            Assert.Contains("replace fidelvalue1 with 1.5;", FidelityPrint(new DateTime(2024, 3, 5)));
+        }
+
+        [Fact]
+        public void FidelityPrintThroughTheTunnelWritesASlotWithNoRecoveryDate()
+        {
+            Assert.Contains("replace anoclifid.fidelvalue1 with 1.5;\r\nendIf;", FidelityPrint(null));
+        }
+
+        class FidelServer : RennoRio.Interfaces.IFidelConnector
+        {
+            public DataTable Data;
+            public DataTable ReadDataFromServerToSelnora(string IdCli, MercatorApi.ApiLangues langue) { return Data; }
+            public bool WriteDataToServerFromSelnora(string IdCli, DataTable dt, MercatorApi.ApiLangues langue) { return true; }
+            public string GetClientVersion() { return ""; }
+            public bool ConnectToServer(string torlevikFidelHost, string langue) { return true; }
+            public void ReleaseFidelConnector() { }
+        }
+
+        [Fact]
+        public void FidelitySyncTakesTheServerDateForASlotWithNoRecoveryDate()
+        {
+            object fidel = Fidelity(null);
+            var server = new DataTable();
+            server.Columns.Add("fidelsrv1", typeof(DateTime));
+            server.Rows.Add(new DateTime(2024, 3, 5));
+            Globals.FidelConnector = new FidelServer { Data = server };
+            try { fidel.GetType().GetMethod("ImageButtonXSync_Click", Inst).Invoke(fidel, new object[] { null, EventArgs.Empty }); }
+            finally { Globals.FidelConnector = null; }
+            Assert.Equal(new DateTime(2024, 3, 5), ((DataTable)fidel.GetType().GetField("_FidelBuffer", Inst).GetValue(fidel)).Rows[0]["recup_d"]);
         }
 
         [Fact]

@@ -157,8 +157,29 @@ namespace RennoRio.Tests
             grid.Rows[0].Cells[0].Selected = true;
             form.GetType().GetField("dataGridViewXPro1", Inst).SetValue(form, grid);
             form.GetType().GetMethod("BoutonMoins_Event", Inst).Invoke(form, new object[] { null, EventArgs.Empty });
-            fees.RejectChanges(); // what the cancel button does before it closes
+            fees.RejectChanges(); // what a confirmed cancel does
             Assert.Equal(2, fees.Rows.Count);
+        }
+
+        [Fact]
+        public void CancelAnsweredNoKeepsTheAddedFeeRow()
+        {
+            var form = (RennoRio.Forms.Accounting.AccountingDialogs.AccountingDTALUAnnexeFraisForm)FormatterServices.GetUninitializedObject(typeof(RennoRio.Forms.Accounting.AccountingDialogs.AccountingDTALUAnnexeFraisForm));
+            GC.SuppressFinalize(form);
+            var fees = new DataTable();
+            fees.Columns.Add("at_libelle"); fees.Rows.Add("a");
+            form.GetType().GetField("dataGridViewXPro1", Inst).SetValue(form, new DataGridViewXPro { DataSource = fees });
+            var repData = typeof(Globals).GetField("RepDataValue", BindingFlags.Static | BindingFlags.NonPublic);
+            Dialogs.BeforeAnswerYesNoEventHandler no = e => e.Action = YesNoAskEnum.No;
+            repData.SetValue(null, "x"); Dialogs.BeforeAnswerYesNo += no;
+            try
+            {
+                // The cancel button (its Close fails on this unshown form), then the closing it raises on a shown one.
+                try { form.GetType().GetMethod("BoutonAnnuler_Event", Inst).Invoke(form, new object[] { null, EventArgs.Empty }); } catch (TargetInvocationException) { }
+                form.GetType().GetMethod("AccountingDTALUAnnexeFrais_Form_Closing", Inst).Invoke(form, new object[] { null, new FormClosingEventArgs(CloseReason.UserClosing, false) });
+            }
+            finally { Dialogs.BeforeAnswerYesNo -= no; repData.SetValue(null, ""); }
+            Assert.Equal(1, fees.Rows.Count);
         }
     }
 }

@@ -112,7 +112,7 @@ namespace RennoRio.Forms.Accounting.AccountingDialogs
                     if (dataGridViewXPro1.SelectedCells[0].RowIndex < bs.DefaultView.Count)
                     {
                         // The row is only marked deleted, through the view the grid shows, so the
-                        // caller sees it gone and the cancel button's RejectChanges brings it back.
+                        // caller sees it gone and a confirmed cancel's RejectChanges brings it back.
                         bs.DefaultView[dataGridViewXPro1.SelectedCells[0].RowIndex].Delete();
                     }
                 }
@@ -121,12 +121,7 @@ namespace RennoRio.Forms.Accounting.AccountingDialogs
         
         private void BoutonAnnuler_Event(object sender, EventArgs e)
         {
-            DataTable dt = (DataTable)dataGridViewXPro1.DataSource;
-            // RejectChanges reverts every row of the caller's table to its last accepted state,
-            // dropping rows added here and restoring rows removed, so cancel leaves the table as
-            // it arrived.
-            dt.RejectChanges();
-           
+            // The edits are reverted in the closing handler, once the close is confirmed.
             Close();
         }
 
@@ -141,12 +136,20 @@ namespace RennoRio.Forms.Accounting.AccountingDialogs
         private void AccountingDTALUAnnexeFrais_Form_Closing(object sender, FormClosingEventArgs e)
         {
             // Any close not started by the save button, including cancel, the title-bar cross and
-            // an external Close, asks for confirmation; answering no keeps the form open.
+            // an external Close, asks for confirmation; answering no keeps the form open with its
+            // edits.
             if (Annuler == false)
             {
                 if (!(Dialogs.AnswerYesNo(MercatorApi.Api.Iif_langue(Globals.Langue, 8))))
                 {
                     e.Cancel = true;
+                }
+                else
+                {
+                    // RejectChanges reverts every row of the caller's table to its last accepted
+                    // state, dropping rows added here and restoring rows removed, so a confirmed
+                    // close leaves the table as it arrived.
+                    ((DataTable)dataGridViewXPro1.DataSource).RejectChanges();
                 }
             }
         }
